@@ -1,0 +1,19 @@
+using System.Xml.Serialization;
+using DataProcessingBlocks.Inventory_Grid_View;
+using BaseUtilities;
+
+namespace DataProcessingBlocks
+{
+    /// <summary>
+    /// Holds only the account's full name; a null FullName is left out by XmlSerializer.
+    /// </summary>
+    public class QBAccountQueryList
+    {
+        private string m_FullName;
+        public string FullName
+        {
+            get { return m_FullName; }
+            set { m_FullName = value; }
+        }
+    }
+}

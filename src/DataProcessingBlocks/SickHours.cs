@@ -1,0 +1,71 @@
+using System.Xml.Serialization;
+
+namespace DataProcessingBlocks
+{
+    /// <summary>
+    /// Sick-time accrual settings. Every value is a string and is passed on as written, with no
+    /// parsing or range check; null properties are left out of the XML.
+    /// </summary>
+    [XmlRoot("SickHours", Namespace = "", IsNullable = false)]
+    public class SickHours
+    {
+        /// <summary>
+        /// Element order follows the property order below and is sent unchanged, so reordering
+        /// properties reorders the request.
+        /// </summary>
+        private string m_HoursAvailable;
+        private string m_AccrualPeriod;
+        private string m_HoursAccrued;
+        private string m_MaximumHours;
+        private string m_IsResettingHoursEachNewYear;
+        private string m_HoursUsed;
+        private string m_AccrualStartDate;
+
+        public SickHours()
+        {
+        }
+
+        public string HoursAvailable
+        {
+            get { return m_HoursAvailable; }
+            set { m_HoursAvailable = value; }
+        }
+
+        public string AccrualPeriod
+        {
+            get { return m_AccrualPeriod; }
+            set { m_AccrualPeriod = value; }
+        }
+
+        public string HoursAccrued
+        {
+            get { return m_HoursAccrued; }
+            set { m_HoursAccrued = value; }
+        }
+
+        public string MaximumHours
+        {
+            get { return m_MaximumHours; }
+            set { m_MaximumHours = value; }
+        }
+
+         public string IsResettingHoursEachNewYear
+        {
+            get { return m_IsResettingHoursEachNewYear; }
+            set { m_IsResettingHoursEachNewYear = value; }
+        }
+
+        public string HoursUsed
+        {
+            get { return m_HoursUsed; }
+            set { m_HoursUsed = value; }
+        }
+
+        public string AccrualStartDate
+        {
+            get { return m_AccrualStartDate; }
+            set { m_AccrualStartDate = value; }
+        }
+    }
+
+}
