@@ -5,7 +5,7 @@ using Intuit.Ipp.Data;
 
 namespace DataProcessingBlocks
 {
-    public class GenerateExportData
+    public partial class GenerateExportData
     {
         /// <summary>
         /// Builds one row per charge, so a charge's linked transactions and lines are squeezed into

@@ -13,7 +13,7 @@ namespace DataProcessingBlocks
     /// <summary>
     /// Builds flat DataTables from fetched accounting transactions for spreadsheet export.
     /// </summary>
-    public class GenerateExportData
+    public partial class GenerateExportData
     {
 
     /// <summary>

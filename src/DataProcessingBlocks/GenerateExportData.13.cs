@@ -14,7 +14,7 @@ namespace DataProcessingBlocks
     /// value written in is stored as text. Rows are filled by column name, so the order of the
     /// Columns.Add calls alone sets the column order in the export.
     /// </summary>
-    public class GenerateExportData
+    public partial class GenerateExportData
     {
         /// <summary>
         /// Builds the "Customer" table. CustomerData must not be null, or the foreach throws. An

@@ -10,7 +10,7 @@ namespace DataProcessingBlocks
     /// a DepositLineDetail; deposit header, cash-back, tax and target account values repeat on each
     /// of those rows.
     /// </summary>
-    public class GenerateExportData
+    public partial class GenerateExportData
     {
 
         //for deposits

@@ -22,7 +22,7 @@ namespace DataProcessingBlocks
     /// Flattens invoice collections into a single export table: one row per invoice line and one
     /// row per grouped-item line, each repeating its invoice's header fields.
     /// </summary>
-    public class GenerateExportData
+    public partial class GenerateExportData
     {
         /// <summary>
         /// Turns off JIT optimization and inlining for this method only; the rows and columns it

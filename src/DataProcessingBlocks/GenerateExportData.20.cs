@@ -9,7 +9,7 @@ namespace DataProcessingBlocks
     /// item line, then one row per non-null group line, and its header fields are copied into each
     /// of these rows.
     /// </summary>
-    public class GenerateExportData
+    public partial class GenerateExportData
     {
         /// <summary>
         /// Export to excel sales Receipt

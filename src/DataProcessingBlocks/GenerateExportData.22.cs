@@ -10,7 +10,7 @@ namespace DataProcessingBlocks
     /// ID becomes a row carrying its memo's header fields, and custom fields become extra columns
     /// as they are found.
     /// </summary>
-    public class GenerateExportData
+    public partial class GenerateExportData
     {
         /// <summary>
         /// This method used to create data table for credit memo

@@ -14,7 +14,7 @@ namespace DataProcessingBlocks
     /// Builds export tables from fetched records. Both methods also write null string fields back
     /// to the source items as empty strings, so the call changes the input collections.
     /// </summary>
-    public class GenerateExportData
+    public partial class GenerateExportData
     {
         /// <summary>
         /// Create a table for Received Payments Report 

@@ -12,7 +12,7 @@ namespace DataProcessingBlocks
     /// Builds the flat export table. It holds no state between calls, so each call returns a new
     /// DataTable.
     /// </summary>
-    public class GenerateExportData
+    public partial class GenerateExportData
     {
         /// <summary>
         /// Flattens every bill into rows in a fixed order: all of its expense rows, then its item

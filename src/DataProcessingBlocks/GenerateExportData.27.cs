@@ -6,7 +6,7 @@ using System.Windows.Forms;
 
 namespace DataProcessingBlocks
 {
-    public class GenerateExportData
+    public partial class GenerateExportData
     {
         /// <summary>
         /// Builds one flat table in which each expense, item or group line becomes a row carrying a

@@ -3,7 +3,7 @@ using System.Data;
 
 namespace DataProcessingBlocks
 {
-    public class GenerateExportData
+    public partial class GenerateExportData
     {   
         /// <summary>
         /// Builds one "VendorCredit" table with one row per expense line, item line and group

@@ -9,7 +9,7 @@ namespace DataProcessingBlocks
     /// Turns fetched invoices into a DataTable for export. It holds no state, and each call builds
     /// a new table.
     /// </summary>
-    public class GenerateExportData
+    public partial class GenerateExportData
     {
         /// <summary>
         /// Builds one flat table named "Invoice" with one row per exported invoice line.

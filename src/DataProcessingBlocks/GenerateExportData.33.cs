@@ -16,7 +16,7 @@ namespace DataProcessingBlocks
     /// column order are what the export sees, so renaming or reordering a column changes the output
     /// format.
     /// </summary>
-    public class GenerateExportData
+    public partial class GenerateExportData
     {
         #region Customer Data Table
 

@@ -10,23 +10,8 @@ namespace DataProcessingBlocks
     /// name only, so every column is a string column. Custom fields add further columns as they are
     /// first seen.
     /// </summary>
-    public class GenerateExportData
+    public partial class GenerateExportData
     {
-        #region Member Variable
-
-        string versions;
-
-        #endregion
-        /// <summary>
-        /// This is the report type name that decides how CreateGeneralDetailReportDataTable builds
-        /// rows. It is static, so every instance shares it, and it must be set before that call. A
-        /// null value makes its ToString calls throw.
-        /// </summary>
-        public static string GeneralReportValue
-        {
-            get;
-            set;
-        }
         /// <summary>
         /// Writes one row per non-null component of each assembly. The assembly's own fields are
         /// repeated on every component row. Component name and quantity are taken from the same

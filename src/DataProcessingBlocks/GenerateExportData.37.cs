@@ -7,7 +7,7 @@ namespace DataProcessingBlocks
     /// Flattens item receipts into one export table where each expense, item or group line becomes
     /// its own row, with the receipt's header fields repeated on every row.
     /// </summary>
-    public class GenerateExportData
+    public partial class GenerateExportData
     {
         /// <summary>
         /// Row order per receipt is expense rows, then item rows, then group rows. A receipt whose

@@ -25,7 +25,7 @@ namespace DataProcessingBlocks
     /// discounts. Each table gets a fixed name, one string column per exported field, and one row
     /// per record, with null fields written as empty strings.
     /// </summary>
-    public class GenerateExportData
+    public partial class GenerateExportData
     {
         /// <summary>
         /// Returns an "ItemInventory" table with one row per item. An empty collection gives a

@@ -17,7 +17,7 @@ namespace DataProcessingBlocks
     /// several lines of each kind, but the row has one set of columns per kind. Each loop therefore
     /// overwrites the same cells, and only the last line of each collection survives in the row.
     /// </summary>
-    public class GenerateExportData
+    public partial class GenerateExportData
     {
         /// <summary>
         /// Maps AU payroll payslips, one row each, into a table with per-line columns for earnings,

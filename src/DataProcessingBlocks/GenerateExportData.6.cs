@@ -8,7 +8,7 @@ namespace DataProcessingBlocks
     /// Turns collections read from the accounting service into flat DataTables for export. It holds
     /// no state, so each method builds and returns a new table.
     /// </summary>
-    public class GenerateExportData
+    public partial class GenerateExportData
     {
         #region getDatatable
         

@@ -11,7 +11,7 @@ namespace DataProcessingBlocks
     /// Builds the CreditMemo export table from credit memos returned by the QuickBooks Online SDK,
     /// one row per exported memo line.
     /// </summary>
-    public class GenerateExportData
+    public partial class GenerateExportData
     {
 
         /// <summary>

@@ -1797,7 +1797,7 @@ namespace DataProcessingBlocks
                             {
                                 string strItemSalesTax = drow["SalesTaxCodeFullName"].ToString();
                                 strTaxCodeFullName = QBCommonUtilities.GetItemSaleTaxFullName(QBFileName, strItemSalesTax);
-                                decimal decTax = QBCommonUtilities.GetTaxRateFromSalesTaxCode(QBFileName, strTaxCodeFullName);
+                                string decTax = QBCommonUtilities.GetTaxRateFromSalesTaxCode(QBFileName, strTaxCodeFullName);
 
                             }
                         }

@@ -8,23 +8,10 @@ namespace DataProcessingBlocks
     using System.Windows.Forms;
     using System.Collections.Generic;
 
-    public class UserMappings
+    public partial class UserMappings
     {
         // Fields
-        private string m_Name;
-        private NameValueCollection m_Mappings;
-        private NameValueCollection m_ConstantMappings;
-        private NameValueCollection m_FunctionMappings;
-        private NameValueCollection m_ConstantMappingsXML;
         private static string m_settingsPath = string.Empty;
-        public static string assembly_version;
-
-        public string ImType { get; set; }        
-        public string MappingType { get; set; }
-        public string Name { get; set; }
-        public NameValueCollection Mappings { get; set; }
-        public NameValueCollection ConstantMappings { get; set; }
-        public NameValueCollection FunctionMappings { get; set; }
 
         public void RemoveForDeleteDialog()
         {

@@ -1,5 +1,4 @@
 using DataProcessingBlocks;
-using Interop.QBPOSXMLRP2Lib;
 using Interop.QBXMLRP2Lib;
 using System;
 using System.Collections.Generic;

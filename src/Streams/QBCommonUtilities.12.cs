@@ -2,11 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Xml;
-using DataAccessLayer;
 using TransactionImporter;
 namespace Streams
 {
-    public class QBCommonUtilities
+    public partial class QBCommonUtilities
     {
         /// <summary>
         /// Builds a single desktop qbXML query of type TransTypeReq that is limited by transaction

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using TransactionImporter;
 using DataProcessingBlocks;
-using Interop.QBPOSXMLRPLib;
 using Interop.QBXMLRP2Lib;
 using System.Xml;
 using  Streams ;

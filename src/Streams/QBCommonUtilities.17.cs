@@ -7,7 +7,7 @@ using DataProcessingBlocks;
 
 namespace Streams
 {
-    public class QBCommonUtilities
+    public partial class QBCommonUtilities
     {
 
         #region checks the whether paidstatus "as report filter" in the export request for all transaction except bill payment

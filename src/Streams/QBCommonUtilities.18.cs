@@ -1,18 +1,14 @@
 using System;
 using System.Linq;
 using System.Xml;
-using Interop.QBFC13;
 using Interop.QBXMLRP2Lib;
 using EDI.Constant;
 using System.Dynamic;
-using Intuit.Ipp.OAuth2PlatformClient;
-using Intuit.Ipp.Security;
 using Intuit.Ipp.Core;
 using Intuit.Ipp.DataService;
 using Intuit.Ipp.QueryFilter;
+using Intuit.Ipp.Data;
 using System.Threading.Tasks;
-using DevDefined.OAuth.Framework;
-using Newtonsoft.Json.Linq;
 using DataProcessingBlocks;
 
 namespace Streams
@@ -21,7 +17,7 @@ namespace Streams
     /// Static helpers that build qbXML requests, send them through the shared request processor in
     /// CommonUtilities, and read values or status messages out of the replies.
     /// </summary>
-    public class QBCommonUtilities
+    public partial class QBCommonUtilities
     {
         #region get parent tax name
         //below method have the code to get the parent tax name of any item

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using System.Xml;
-using Telerik.WinControls.UI;
 using DataProcessingBlocks;
 using TransactionImporter;
 namespace Streams

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Xml;
 using EDI.Constant;
-using Streams.Properties;
 using DataProcessingBlocks;
 using System.Runtime.CompilerServices;
 
@@ -13,7 +12,7 @@ namespace Streams
     /// processor held by CommonUtilities, log the request and response, and collect status messages
     /// in CommonUtilities.GetInstance().sb.
     /// </summary>
-    public class QBCommonUtilities
+    public partial class QBCommonUtilities
     {
         #region GenerateXML
 

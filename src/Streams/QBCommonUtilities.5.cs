@@ -6,17 +6,13 @@ using System.Web;
 using System.IO;
 using System.Xml.Serialization;
 using System.Data.Odbc;
-using System.Data.OleDb;
 using DataProcessingBlocks;
 using System.Windows.Forms;
 using System.Media;
 using System.Diagnostics;
-using DataAccessLayer;
 using Streams;
 using Microsoft.Win32;
 using System.Windows.Forms.Design;
-using System.ServiceProcess;
-using MySql.Data.MySqlClient;
 
 
 

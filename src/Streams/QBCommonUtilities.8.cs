@@ -14,19 +14,8 @@ namespace Streams
     /// processor and returns the response XML. The two report settings below and the process flag
     /// are static, so every caller shares them.
     /// </summary>
-    public class QBCommonUtilities
+    public partial class QBCommonUtilities
     {
-        /// <summary>
-        /// Gets or sets the GeneralDetailReportValue.
-        /// </summary>
-        public static string GeneralDetailReportValue { get; set; }
-
-
-        /// <summary>
-        /// Gets or sets the AccountTypeFilter.
-        /// </summary>
-        public static List<string> AccountTypeFilterValue { get; set; }
-
         /// <summary>
         /// Cooperative cancel flag. Each call resets it to "Continue". Setting it to "Quit" from
         /// elsewhere ends the paging loop on its next pass, and the loop then closes the partial

@@ -14,21 +14,8 @@ namespace Streams
     /// processor, write the request and response to the log folder, and append any non-OK status
     /// message to the shared error buffer.
     /// </summary>
-    public class QBCommonUtilities
+    public partial class QBCommonUtilities
     {
-        /// <summary>
-        /// Report type written as the GeneralDetailReportType or GeneralSummaryReportType value; it
-        /// must be set before a report query is built, or reading it throws and the query is never
-        /// sent.
-        /// </summary>
-        public static string GeneralDetailReportValue { get; set; }
-
-        /// <summary>
-        /// Account filter used only for the MissingChecks detail report. Its ToString() is written
-        /// as the FullName text, so the element gets the list's type name, not its entries.
-        /// </summary>
-        public static List<string> AccountTypeFilterValue { get; set; }
-
         #region GetListFromQuickBookForInactive
 
         /// <summary>

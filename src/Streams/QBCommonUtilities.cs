@@ -15,7 +15,7 @@ namespace Streams
     /// it over the current desktop or online session, write the request and response to the log
     /// folder, and append any non-OK status messages to the shared export report buffer.
     /// </summary>
-    public class QBCommonUtilities
+    public partial class QBCommonUtilities
     {
 
         #region Public Properties

@@ -13,8 +13,6 @@ namespace Streams
 {
     public partial class QBInvoicesListCollection : Collection<InvoicesList>
     {
-        QBItemDetails itemList;
-
         /// <summary>
         /// This fetches invoices by transaction date and reference number range, limited to the
         /// given entities, then loads them through getInvoiceData. It returns this same collection

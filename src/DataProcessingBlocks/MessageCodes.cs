@@ -1,0 +1,29 @@
+using System.Collections.Generic;
+
+namespace DataProcessingBlocks
+{
+    /// <summary>
+    /// Message texts for the codes that the program shows or logs.
+    /// </summary>
+    public static class MessageCodes
+    {
+        #region Private Members
+        private static readonly Dictionary<string, string> m_Messages = new Dictionary<string, string>
+        {
+            { "ProductName", "Transaction Importer" },
+            { "Weltevia Axis MSG098", "Default account settings could not be read. Please set the default accounts and tax code before importing." },
+        };
+        #endregion
+
+        #region Public Methods
+        /// <summary>
+        /// Returns the text of a message code, or the code itself where no text is known.
+        /// </summary>
+        public static string GetValue(string code)
+        {
+            string text;
+            return m_Messages.TryGetValue(code, out text) ? text : code;
+        }
+        #endregion
+    }
+}
