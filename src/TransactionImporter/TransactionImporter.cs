@@ -235,7 +235,7 @@ namespace TransactionImporter
                         (CustomerQBEntry entry, ref string status, ref string request, int row, string app) => entry.ExportToQuickBooks(ref status, ref request, row, app),
                         (CustomerQBEntry entry, ref string status, ref string request, int row, string app, string id, string edit) => entry.UpdateCustomerInQuickBooks(ref status, ref request, row, app, id, edit, "0"));
                 default:
-                    return "Importing " + importType + " into QuickBooks Desktop is not available.";
+                    return ImportTransactionRows(importType, table, companyFile, logDirectory, defaults);
             }
         }
 

@@ -16,7 +16,7 @@ namespace TransactionImporter.Tests
     /// Drives the main window as a user would: QuickBooks Desktop chosen, a new company file
     /// opened, a file chosen and imported. Dialogs that come up are answered by a timer.
     /// </summary>
-    internal sealed class MainWindow : IDisposable
+    internal sealed partial class MainWindow : IDisposable
     {
         public readonly TransactionImporter Form = new TransactionImporter();
         public readonly string CompanyFile = Path.Combine(Path.GetTempPath(), "ti-" + Guid.NewGuid().ToString("N") + ".qbw");
