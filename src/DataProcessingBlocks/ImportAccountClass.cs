@@ -1,7 +1,5 @@
 using System;
 using QuickBookEntities;
-using CoreEntities;
-using DataProcessingBlocks.QBDesktopEntity;
 using TransactionImporter;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;

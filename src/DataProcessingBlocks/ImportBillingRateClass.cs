@@ -8,7 +8,6 @@ using DataProcessingBlocks;
 using System.Threading;
 using System.Data.SqlTypes;
 using System.ComponentModel;
-using EDI.Confirmation;
 
 
 namespace DataProcessingBlocks

@@ -5,7 +5,6 @@ using Streams;
 using System.Data;
 using Interop.QBXMLRP2Lib;
 using System.Xml;
-using EDI.Message;
 using System.Threading;
 using QuickBookEntities;
 

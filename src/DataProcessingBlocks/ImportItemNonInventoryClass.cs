@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.Data;
 using EDI.Constant;
-using EDI.Message;
 using DataProcessingBlocks;
 using System.Xml;
 using Streams;
@@ -621,8 +620,8 @@ namespace DataProcessingBlocks
                     // skipped, and the import returns null.
                     if (defaultSettings == null)
                     {
-                        CommonUtilities.WriteErrorLog(EDI.Message.MessageCodes.GetValue("Zed Axis MSG098"));
-                        MessageBox.Show(EDI.Message.MessageCodes.GetValue("Zed Axis MSG098"), "Zed Axis", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                        CommonUtilities.WriteErrorLog(MessageCodes.GetValue("Zed Axis MSG098"));
+                        MessageBox.Show(MessageCodes.GetValue("Zed Axis MSG098"), "Zed Axis", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                         return null;
             
                     }
@@ -1404,8 +1403,8 @@ namespace DataProcessingBlocks
                         // parent is added.
                         if (defaultSettings == null)
                         {
-                            CommonUtilities.WriteErrorLog(EDI.Message.MessageCodes.GetValue("Zed Axis MSG098"));
-                            MessageBox.Show(EDI.Message.MessageCodes.GetValue("Zed Axis MSG098"), "Zed Axis", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                            CommonUtilities.WriteErrorLog(MessageCodes.GetValue("Zed Axis MSG098"));
+                            MessageBox.Show(MessageCodes.GetValue("Zed Axis MSG098"), "Zed Axis", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                             return null;
 
                         }

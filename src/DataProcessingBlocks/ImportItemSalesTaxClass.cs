@@ -3,7 +3,6 @@ using System.Windows.Forms;
 
 using DataProcessingBlocks;
 using EDI.Constant;
-using CDSHelper;
 using TransactionImporter;
 
 namespace DataProcessingBlocks

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 
 using DataProcessingBlocks;
 using EDI.Constant;
-using CDSHelper;
 using System.Data.SqlClient;
 using System.Data;
 using QuickBookEntities;

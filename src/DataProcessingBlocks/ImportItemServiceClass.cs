@@ -5,11 +5,7 @@ namespace DataProcessingBlocks
     using System.Data;
     using System.Windows.Forms;
     using System.Xml;
-    using Interop.QBFC13;
-    using QBEntity;
-    using QBPOSEntities;
     using Streams;
-    using TransactionImporter;
 
     /// <summary>
     /// Class to import service item data.

@@ -3,8 +3,6 @@ using System;
 using System.Data;
 using System.Linq;
 using System.Windows.Forms;
-using QBSync = OnlineSync;
-using SyncAgent;
 namespace DataProcessingBlocks
 {
     /// <summary>

@@ -1,6 +1,3 @@
-using Intuit.Ipp.Data;
-using Intuit.Ipp.DataService;
-using Intuit.Ipp.QueryFilter;
 
 using QuickBookEntities;
 
@@ -13,23 +10,9 @@ using System.Windows.Forms;
 
 using TransactionImporter;
 
-using DataAccessLayer.QuickbooksMapping;
 
-using DataAccessLayer.PayPalMapping;
 
-using DataAccessLayer.ExportDataMapping;
-using DataAccessLayer.ExportCustomerMapping;
-using DataAccessLayer.ExportBillMapping;
-using DataAccessLayer.ExportInvoiceMapping;
 using System.Linq;
-using DataAccessLayer.ExportPOMapping;
-using DataAccessLayer.ExportSalesReceiptMapping;
-using Intuit.Ipp.Core;
-using DataAccessLayer;
-using Intuit.Ipp.Utility;
-using Intuit.Ipp.Exception;
-using DataMigration;
-using Intuit.Ipp.ReportService;
 
 namespace DataProcessingBlocks
 {

@@ -1,4 +1,3 @@
-using DataProcessingBlocks.Core.IIF.Lists;
 using Interop.QBXMLRP2Lib;
 using System;
 using System.Collections.ObjectModel;
