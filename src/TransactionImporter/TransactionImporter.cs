@@ -234,6 +234,103 @@ namespace TransactionImporter
                         entry => FullNameOf(entry.ParentRef, entry.Name),
                         (CustomerQBEntry entry, ref string status, ref string request, int row, string app) => entry.ExportToQuickBooks(ref status, ref request, row, app),
                         (CustomerQBEntry entry, ref string status, ref string request, int row, string app, string id, string edit) => entry.UpdateCustomerInQuickBooks(ref status, ref request, row, app, id, edit, "0"));
+                case ImportType.Account:
+                    return SendListEntries(ImportAccountClass.GetInstance().ImportAccountData(companyFile, table, ref logDirectory, defaults), "Account",
+                        entry => FullNameOf(entry.ParentRef.Count == 0 ? null : entry.ParentRef[0], entry.Name),
+                        (AccountQBEntry entry, ref string status, ref string request, int row, string app) => entry.ExportToQuickBooks(ref status, ref request, row, app),
+                        (AccountQBEntry entry, ref string status, ref string request, int row, string app, string id, string edit) => entry.UpdateAccountInQuickBooks(ref status, ref request, row, app, id, edit, "0"));
+                case ImportType.BillingRate:
+                    return SendListEntries(ImportBillingRateClass.GetInstance().ImportBillingRateData(companyFile, table, ref logDirectory, defaults), "BillingRate",
+                        entry => entry.Name,
+                        (BillingRateQBEntry entry, ref string status, ref string request, int row, string app) => entry.ExportToQuickBooks(ref status, ref request, row, app), null);
+                case ImportType.CustomFieldList:
+                    return SendListEntries(ImportDataExtClass.GetInstance().ImportDataExt(companyFile, table, ref logDirectory, defaults), "DataExt",
+                        entry => entry.DataExtName + " of " + entry.ListObjRef[0].FullName,
+                        (DataExtQBEntry entry, ref string status, ref string request, int row, string app) => entry.ExportToQuickBooks(ref status, ref request, row, app),
+                        (DataExtQBEntry entry, ref string status, ref string request, int row, string app, string id, string edit) => entry.UpdateDataExtInQuickBooks(ref status, ref request, row, app),
+                        FindDataExtValue);
+                case ImportType.Employee:
+                    return SendListEntries(ImportEmployeeClass.GetInstance().ImportEmployeeData(companyFile, table, ref logDirectory, defaults), "Employee",
+                        entry => NameOfPerson(entry.FirstName, entry.MiddleName, entry.LastName),
+                        (EmployeeQBEntry entry, ref string status, ref string request, int row, string app) => entry.ExportToQuickBooks(ref status, ref request, row, app),
+                        (EmployeeQBEntry entry, ref string status, ref string request, int row, string app, string id, string edit) => entry.UpdateEmployeeInQuickBooks(ref status, ref request, row, app, id, edit));
+                case ImportType.ItemDiscount:
+                    return SendListEntries(ImportItemDiscountClass.GetInstance().ImportItemDiscountData(companyFile, table, ref logDirectory, defaults), "Item",
+                        entry => FullNameOf(entry.ParentRef, entry.Name),
+                        (ItemDiscountQBEntry entry, ref string status, ref string request, int row, string app) => entry.ExportToQuickBooks(ref status, ref request, row, app),
+                        (ItemDiscountQBEntry entry, ref string status, ref string request, int row, string app, string id, string edit) => entry.UpdateItemDiscountInQuickBooks(ref status, ref request, row, app, id, edit));
+                case ImportType.ItemGroup:
+                    return SendListEntries(ImportItemGroupClass.GetInstance().ImportItemGroupData(companyFile, table, ref logDirectory, defaults), "Item",
+                        entry => entry.Name,
+                        (ItemGroupQBEntry entry, ref string status, ref string request, int row, string app) => entry.ExportToQuickBooks(ref status, ref request, row, app),
+                        (ItemGroupQBEntry entry, ref string status, ref string request, int row, string app, string id, string edit) => entry.UpdateItemGroupInQuickBooks(ref status, ref request, row, app, id, edit));
+                case ImportType.ItemInventory:
+                    return SendListEntries(ImportItemInventoryClass.GetInstance().ImportItemInventoryData(companyFile, table, ref logDirectory, defaults), "Item",
+                        entry => FullNameOf(entry.ParentRef, entry.Name),
+                        (ItemInventoryQBEntry entry, ref string status, ref string request, int row, string app) => entry.ExportToQuickBooks(ref status, ref request, row, app),
+                        (ItemInventoryQBEntry entry, ref string status, ref string request, int row, string app, string id, string edit) => entry.UpdateItemInventoryInQuickBooks(ref status, ref request, row, app, id, edit));
+                case ImportType.ItemNonInventory:
+                    return SendListEntries(ImportItemNonInventoryClass.GetInstance().ImportItemNonInventoryData(companyFile, table, ref logDirectory, defaults), "Item",
+                        entry => FullNameOf(entry.ParentRef, entry.Name),
+                        (ItemNonInventoryQBEntry entry, ref string status, ref string request, int row, string app) => entry.ExportToQuickBooks(ref status, ref request, row, app),
+                        (ItemNonInventoryQBEntry entry, ref string status, ref string request, int row, string app, string id, string edit) => entry.UpdateItemNonInventoryInQuickBooks(ref status, ref request, row, app, id, edit));
+                case ImportType.ItemOtherCharge:
+                    return SendListEntries(ImportItemOtherChargeClass.GetInstance().ImportItemOtherChargeData(companyFile, table, ref logDirectory, defaults), "Item",
+                        entry => FullNameOf(entry.ParentRef, entry.Name),
+                        (ItemOtherChargeQBEntry entry, ref string status, ref string request, int row, string app) => entry.ExportToQuickBooks(ref status, ref request, row, app),
+                        (ItemOtherChargeQBEntry entry, ref string status, ref string request, int row, string app, string id, string edit) => entry.UpdateItemOtherChargeInQuickBooks(ref status, ref request, row, app, id, edit));
+                case ImportType.ItemPayment:
+                    return SendListEntries(ImportItemPaymentClass.GetInstance().ImportItemPaymentData(companyFile, table, ref logDirectory, defaults), "Item",
+                        entry => entry.Name,
+                        (ItemPaymentQBEntry entry, ref string status, ref string request, int row, string app) => entry.ExportToQuickBooks(ref status, ref request, row, app),
+                        (ItemPaymentQBEntry entry, ref string status, ref string request, int row, string app, string id, string edit) => entry.UpdateItemPaymentInQuickBooks(ref status, ref request, row, app, id, edit));
+                case ImportType.ItemSalesTax:
+                    return SendListEntries(ImportItemSalesTaxClass.GetInstance().ImportItemSalesTaxData(companyFile, table, ref logDirectory, defaults), "Item",
+                        entry => entry.Name,
+                        (ItemSalesTaxQBEntry entry, ref string status, ref string request, int row, string app) => entry.ExportToQuickBooks(ref status, ref request, row, app),
+                        (ItemSalesTaxQBEntry entry, ref string status, ref string request, int row, string app, string id, string edit) => entry.UpdateItemSalesTaxInQuickBooks(ref status, ref request, row, app, id, edit));
+                case ImportType.ItemSalesTaxGroup:
+                    return SendListEntries(ImportItemSalesTaxGroupClass.GetInstance().ImportItemSalesTaxGroupData(companyFile, table, ref logDirectory, defaults), "Item",
+                        entry => entry.Name,
+                        (ItemSalesTaxGroupQBEntry entry, ref string status, ref string request, int row, string app) => entry.ExportToQuickBooks(ref status, ref request, row, app),
+                        (ItemSalesTaxGroupQBEntry entry, ref string status, ref string request, int row, string app, string id, string edit) => entry.UpdateItemSalesTaxGroupInQuickBooks(ref status, ref request, row, app, id, edit));
+                case ImportType.ItemService:
+                    return SendListEntries(ImportItemServiceClass.GetInstance().ImportItemServiceData(companyFile, table, ref logDirectory, defaults), "Item",
+                        entry => FullNameOf(entry.ParentRef, entry.Name),
+                        (ItemServiceQBEntry entry, ref string status, ref string request, int row, string app) => entry.ExportToQuickBooks(ref status, ref request, row, app),
+                        (ItemServiceQBEntry entry, ref string status, ref string request, int row, string app, string id, string edit) => entry.UpdateItemServiceInQuickBooks(ref status, ref request, row, app, id, edit));
+                case ImportType.ListMerge:
+                    return SendListMergeEntries(ImportListMergeClass.GetInstance().ImportListMergeData(companyFile, table, ref logDirectory, defaults));
+                case ImportType.OtherName:
+                    return SendListEntries(ImportOtherNameClass.GetInstance().ImportOtherNameData(companyFile, table, ref logDirectory, defaults), "OtherName",
+                        entry => entry.Name,
+                        (OtherNameQBEntry entry, ref string status, ref string request, int row, string app) => entry.ExportToQuickBooks(ref status, ref request, row, app),
+                        (OtherNameQBEntry entry, ref string status, ref string request, int row, string app, string id, string edit) => entry.UpdateOtherNameInQuickBooks(ref status, ref request, row, app, id, edit));
+                case ImportType.PayrollItemWage:
+                    return SendListEntries(ImportPayrollItemWageClass.GetInstance().ImportPayrollItemWageData(companyFile, table, ref logDirectory, defaults), "PayrollItemWage",
+                        entry => entry.Name,
+                        (PayrollItemWageQBEntry entry, ref string status, ref string request, int row, string app) => entry.ExportToQuickBooks(ref status, ref request, row, app), null);
+                case ImportType.PriceLevel:
+                    return SendListEntries(ImportPriceLevelClass.GetInstance().ImportPriceLevelData(table, ref logDirectory, defaults), "PriceLevel",
+                        entry => entry.Name,
+                        (PriceLevelAddEntry entry, ref string status, ref string request, int row, string app) => entry.ExportToQuickBooks(ref status, ref request, row, app),
+                        (PriceLevelAddEntry entry, ref string status, ref string request, int row, string app, string id, string edit) => entry.UpdatePriceLevelInQuickBooks(ref status, ref request, row, app, id, edit),
+                        FindPriceLevel);
+                case ImportType.UnitOfMeasureSet:
+                    return SendListEntries(ImportUnitOfMeasureSetClass.GetInstance().ImportUnitOfMeasureSetData(companyFile, table, ref logDirectory, defaults), "UnitOfMeasureSet",
+                        entry => entry.Name,
+                        (UnitOfMeasureSetEntry entry, ref string status, ref string request, int row, string app) => entry.ExportToQuickBooks(ref status, ref request, row, app), null);
+                case ImportType.Vehicle:
+                case ImportType.VehicleList:
+                    return SendListEntries(ImportVehicleListClass.GetInstance().ImportVehicleListData(companyFile, table, ref logDirectory, defaults), "Vehicle",
+                        entry => entry.Name,
+                        (VehicleListQBEntry entry, ref string status, ref string request, int row, string app) => entry.ExportToQuickBooks(ref status, ref request, row, app),
+                        (VehicleListQBEntry entry, ref string status, ref string request, int row, string app, string id, string edit) => entry.UpdateVehicleInQuickBooks(ref status, ref request, row, app, id, edit));
+                case ImportType.Vendor:
+                    return SendListEntries(ImportVendorClass.GetInstance().ImportVendorData(companyFile, table, ref logDirectory, defaults), "Vendor",
+                        entry => entry.Name,
+                        (VendorQBEntry entry, ref string status, ref string request, int row, string app) => entry.ExportToQuickBooks(ref status, ref request, row, app),
+                        (VendorQBEntry entry, ref string status, ref string request, int row, string app, string id, string edit) => entry.UpdateVendorInQuickBooks(ref status, ref request, row, app, id, edit));
                 default:
                     return ImportTransactionRows(importType, table, companyFile, logDirectory, defaults);
             }
@@ -245,10 +342,11 @@ namespace TransactionImporter
         }
 
         /// <summary>
-        /// Sends list records: with overwrite set, a record found by its FullName is updated with
-        /// its ListID and EditSequence; every other record is added.
+        /// Sends list records: with overwrite set, a record found by its FullName (or by the
+        /// entry's own lookup) is updated with its ListID and EditSequence; every other record is
+        /// added. Records QuickBooks can not change (no update) are always added.
         /// </summary>
-        private string SendListEntries<T>(IList<T> entries, string listType, Func<T, string> fullName, AddEntry<T> add, UpdateEntry<T> update)
+        private string SendListEntries<T>(IList<T> entries, string listType, Func<T, string> fullName, AddEntry<T> add, UpdateEntry<T> update, Func<T, string[]> lookup = null)
         {
             if (entries == null)
             {
@@ -267,7 +365,7 @@ namespace TransactionImporter
                 backgroundWorkerProcessLoader.ReportProgress(row * 100 / entries.Count);
                 string status = string.Empty;
                 string request = string.Empty;
-                string[] existing = rdbuttonoverwrite ? FindListRecord(listType, fullName(entry)) : null;
+                string[] existing = rdbuttonoverwrite && update != null ? (lookup != null ? lookup(entry) : FindListRecord(listType, fullName(entry))) : null;
                 bool sent = existing != null
                     ? update(entry, ref status, ref request, row, companyFile, existing[0], existing[1])
                     : add(entry, ref status, ref request, row, companyFile);
