@@ -365,6 +365,11 @@ namespace Interop.QBXMLRP2Lib
             {
                 return name.Substring(0, name.Length - 3) + "Ret";
             }
+            if (name.EndsWith("PerItem", StringComparison.Ordinal))
+            {
+                // PriceLevelPerItem / BillingRatePerItem are stored as ...PerItemRet.
+                return name + "Ret";
+            }
             if (name.Length > 3 && name.EndsWith("Mod", StringComparison.Ordinal))
             {
                 string stem = name.Substring(0, name.Length - 3);
