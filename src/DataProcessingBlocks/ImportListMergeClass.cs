@@ -142,7 +142,7 @@ namespace DataProcessingBlocks
                                     {
                                         continue;
                                     }
-                                    else if (Convert.ToString(res) == "No")
+                                    else if (Convert.ToString(dialogResult) == "No")
                                     {
                                         return null;
                                     }

@@ -267,6 +267,9 @@ namespace TransactionImporter.Tests
             using (MainWindow window = new MainWindow())
             {
                 window.Import(ImportType.Vendor, "Name\nPaper Co\nPaper Company\n");
+                // No to the dialog about an invalid value stops the merges.
+                Assert.Equal("The import was stopped.", window.Import(ImportType.ListMerge, "ListMergeType,MergeFrom,MergeTo,SameShipAddrOk\nVendor,Paper Co,Paper Company,maybe\n", dialogButton: "buttonNo").Trim());
+                Assert.Equal(2, window.Query("<VendorQueryRq />").SelectNodes("//VendorRet").Count);
                 string summary = window.Import(ImportType.ListMerge, "ListMergeType,MergeFrom,MergeTo\nVendor,Paper Co,Paper Company\nVendor,Missing,Paper Company\n");
                 Assert.StartsWith("1 merged, 1 failed", summary);
                 Assert.Contains("Missing was not found", summary);
