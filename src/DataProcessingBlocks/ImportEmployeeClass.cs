@@ -177,7 +177,7 @@ namespace DataProcessingBlocks
                                             // Nothing set on it so far is added to the collection.
                                             continue;//to the next record
                                         }
-                                        else if (System.Convert.ToString(temp) == "No")
+                                        else if (System.Convert.ToString(dlgrslt) == "No")
                                         {
                                             return null;
                                         }
@@ -2342,7 +2342,7 @@ namespace DataProcessingBlocks
                                         {
                                             continue;//to the next record
                                         }
-                                        else if (System.Convert.ToString(temp) == "No")
+                                        else if (System.Convert.ToString(dlgrslt) == "No")
                                         {
                                             return null;
                                         }
@@ -2641,7 +2641,7 @@ namespace DataProcessingBlocks
                                         {
                                             continue;//to the next record
                                         }
-                                        else if (System.Convert.ToString(iResult) == "No")
+                                        else if (System.Convert.ToString(dlgrslt) == "No")
                                         {
                                             return null;
                                         }
@@ -3193,7 +3193,7 @@ namespace DataProcessingBlocks
                                         {
                                             continue;//to the next record
                                         }
-                                        else if (System.Convert.ToString(iResult) == "No")
+                                        else if (System.Convert.ToString(dlgrslt) == "No")
                                         {
                                             return null;
                                         }
@@ -3778,7 +3778,7 @@ namespace DataProcessingBlocks
                                         {
                                             continue;//to the next record
                                         }
-                                        else if (System.Convert.ToString(iResult) == "No")
+                                        else if (System.Convert.ToString(dlgrslt) == "No")
                                         {
                                             return null;
                                         }
