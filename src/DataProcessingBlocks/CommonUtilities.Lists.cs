@@ -148,7 +148,7 @@ namespace DataProcessingBlocks
 
         public string ValidMessageofDataExt(DataExtQBEntry entry)
         {
-            return ValidMessage("Data Ext", entry);
+            return ValidMessage("Custom field", entry);
         }
 
         public string ValidMessageofEmployee(EmployeeQBEntry entry)
