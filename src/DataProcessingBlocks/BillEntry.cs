@@ -5,7 +5,6 @@ using System.Xml;
 using System.Collections.ObjectModel;
 using System.Xml.Serialization;
 using QuickBookEntities;
-using XeroEntities;
 
 namespace DataProcessingBlocks
 {

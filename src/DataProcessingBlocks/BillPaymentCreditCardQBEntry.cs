@@ -5,6 +5,7 @@ using Interop.QBXMLRP2Lib;
 using System.Windows.Forms;
 using System.IO;
 using EDI.Constant;
+using QuickBookEntities;
 using Streams;
 
 

@@ -1,7 +1,6 @@
 using QuickBookEntities;
 using System.Xml.Serialization;
 using System.Collections.ObjectModel;
-using QuickBookStreams;
 
 namespace DataProcessingBlocks
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using QuickBookEntities;
-using DataProcessingBlocks.QBDesktopEntity;
 using TransactionImporter;
 using System.ComponentModel;
 using System.Threading;

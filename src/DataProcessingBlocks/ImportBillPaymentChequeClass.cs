@@ -7,6 +7,7 @@ using System.Globalization;
 using DataProcessingBlocks;
 using System.Linq;
 using EDI.Constant;
+using QuickBookEntities;
 
 
 namespace DataProcessingBlocks

@@ -6,7 +6,6 @@ using System.Globalization;
 using EDI.Constant;
 using System.Threading;
 using QuickBookEntities;
-using ComponentObject;
 namespace DataProcessingBlocks
 {
     /// <summary>

@@ -6,7 +6,6 @@ using QuickBookEntities;
 using System.Xml;
 using Interop.QBXMLRP2Lib;
 using System.Xml.XPath;
-using EDI.DataAccess;
 using System.Windows.Forms;
 using System.Globalization;
 namespace DataProcessingBlocks
@@ -67,7 +66,7 @@ namespace DataProcessingBlocks
             int countlist = 1;
             // Requires an open form named "TransactionImporter". If it is missing, the cast or the
             // field access throws before any row is read.
-            System.ComponentModel.BackgroundWorker backgroundWorker = ((DataProcessingBlocks.TransactionImporter.TransactionImporter)System.Windows.Forms.Application.OpenForms["TransactionImporter"]).backgroundWorkerProcessLoader;
+            System.ComponentModel.BackgroundWorker backgroundWorker = ((TransactionImporter.TransactionImporter)System.Windows.Forms.Application.OpenForms["TransactionImporter"]).backgroundWorkerProcessLoader;
 
             foreach (DataRow dr in dt.Rows)
             {

@@ -5,6 +5,7 @@ using System.Data;
 using System.ComponentModel;
 using System.Threading;
 using System.Globalization;
+using EDI.Constant;
 namespace DataProcessingBlocks
 {
     public class ImportJournalClass

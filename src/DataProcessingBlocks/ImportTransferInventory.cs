@@ -6,7 +6,6 @@ using System.Data;
 using System.Globalization;
 using System.ComponentModel;
 using System.Threading;
-using DataProcessingBlocks.QBSync;
 using System.Xml;
 
 namespace DataProcessingBlocks

@@ -3,14 +3,6 @@ using System.Collections.ObjectModel;
 using System.Xml.Serialization;
 using EDI.Constant;
 using QuickBookEntities;
-using Intuit.Ipp.Data;
-using Intuit.Ipp.Core;
-using Intuit.Ipp.Exception;
-using Intuit.Ipp.QueryFilter;
-using Intuit.Ipp.Security;
-using Intuit.Ipp.Utility;
-using Intuit.Ipp.LinqExtender;
-using Intuit.Ipp.DataService;
 
 namespace DataProcessingBlocks
 {

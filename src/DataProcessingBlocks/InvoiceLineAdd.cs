@@ -1,6 +1,5 @@
 using System;
 using System.Xml.Serialization;
-using QuickBookStreams;
 using QuickBookEntities;
 
 namespace DataProcessingBlocks
@@ -54,7 +53,7 @@ namespace DataProcessingBlocks
         private System.Collections.ObjectModel.Collection<LinkToTxn> m_LinkToTxn = new System.Collections.ObjectModel.Collection<LinkToTxn>();
 
 
-        private System.Collections.ObjectModel.Collection<QuickBookStreams.DataExt> m_DataExt = new System.Collections.ObjectModel.Collection<QuickBookStreams.DataExt>();
+        private System.Collections.ObjectModel.Collection<DataExt> m_DataExt = new System.Collections.ObjectModel.Collection<DataExt>();
 
         private string m_SerialNumber;
 
@@ -328,7 +327,7 @@ namespace DataProcessingBlocks
         /// Serialized under the element name DataExtREM rather than DataExt.
         /// </summary>
         [XmlArray("DataExtREM")]
-        public System.Collections.ObjectModel.Collection<QuickBookStreams.DataExt> DataExt
+        public System.Collections.ObjectModel.Collection<DataExt> DataExt
         {
             get
             {

@@ -1,7 +1,6 @@
 using System.Xml.Serialization;
 using QuickBookEntities;
 
-using QuickBookStreams;
 namespace DataProcessingBlocks
 {
     /// <summary>
@@ -21,7 +20,7 @@ namespace DataProcessingBlocks
         /// <summary>
         /// Initialised so that DataExt is never null on a new instance.
         /// </summary>
-        private System.Collections.ObjectModel.Collection<QuickBookStreams.DataExt> m_DataExt = new System.Collections.ObjectModel.Collection<QuickBookStreams.DataExt>();
+        private System.Collections.ObjectModel.Collection<DataExt> m_DataExt = new System.Collections.ObjectModel.Collection<DataExt>();
 
         #region Constructor
         public InvoiceLineGroupAdd()
@@ -94,7 +93,7 @@ namespace DataProcessingBlocks
         /// Serialized under the element name DataExtREM rather than DataExt.
         /// </summary>
         [XmlArray("DataExtREM")]
-        public System.Collections.ObjectModel.Collection<QuickBookStreams.DataExt> DataExt
+        public System.Collections.ObjectModel.Collection<DataExt> DataExt
         {
             get
             {

@@ -20,7 +20,6 @@ using Streams;
 
 using System.Xml.Schema;
 
-using DocumentItem = EDI.Constant.DocumentItem;
 
 
 

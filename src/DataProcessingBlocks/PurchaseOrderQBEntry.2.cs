@@ -1,9 +1,6 @@
 using System;
 using System.Xml.Serialization;
 using System.Collections.ObjectModel;
-using DataProcessingBlocks.Inventory_Grid_View;
-using CommonEnum;
-using DataAccessLayer;
 using DataProcessingBlocks;
 namespace DataProcessingBlocks
 {

@@ -3,14 +3,11 @@ using System;
 using System.IO;
 using System.Xml;
 using System.Linq;
-using System.Net.Http;
 using System.Windows.Forms;
-using System.Web.Services;
 using System.Xml.Serialization;
 using System.Collections.ObjectModel;
 using System.Web;
 using Interop.QBXMLRP2Lib;
-using Newtonsoft.Json;
 using DataProcessingBlocks;
 #endregion
 

@@ -1,7 +1,6 @@
 using System.Runtime.CompilerServices;
 using System.Xml.Serialization;
 using System.Collections.ObjectModel;
-using QuickBookStreams;
 using QuickBookEntities;
 
 namespace DataProcessingBlocks

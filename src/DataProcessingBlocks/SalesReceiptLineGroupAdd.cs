@@ -1,6 +1,5 @@
 using System.Xml.Serialization;
 using System.Collections.ObjectModel;
-using QuickBookStreams;
 using QuickBookEntities;
 
 namespace DataProcessingBlocks

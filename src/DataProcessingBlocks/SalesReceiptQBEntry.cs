@@ -8,7 +8,6 @@ using Interop.QBXMLRP2Lib;
 using System.Xml.Serialization;
 
 using System.Collections.ObjectModel;
-using CustomClasses;
 using QuickBookEntities;
 
 #endregion

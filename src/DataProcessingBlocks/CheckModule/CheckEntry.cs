@@ -7,7 +7,6 @@ using Interop.QBXMLRP2Lib;
 using System.Windows.Forms;
 using System.IO;
 using System.Xml;
-using Telerik.WinControls.UI;
 using System.Data.OleDb;
 
 namespace DataProcessingBlocks.CheckModule

@@ -6,7 +6,7 @@ using System.Xml.Serialization;
 using System.Windows.Forms;
 using System.Collections.ObjectModel;
 using DataProcessingBlocks;
-using CommonUtilities = TransactionImporter.CommonUtilities;
+using QuickBookEntities;
 namespace DataProcessingBlocks.CreditCardModule
 {
     /// <summary>
