@@ -109,7 +109,7 @@ namespace DataProcessingBlocks
         /// Sends this record as a single request and appends any error text to statusMessage.
         /// Returns false when serialization fails, when no reply arrives, or when the reply has any
         /// Error severity. The request is wrapped in a BuildAssemblyQBEntry element rather than an
-        /// Add request element, and the reply is searched for BuilAssemblyRet to read the new id.
+        /// Add request element, and the reply is searched for BuildAssemblyRet to read the new id.
         /// </summary>
         public bool ExportToQuickBooks1(ref string statusMessage, ref string requestText, int rowcount, string AppName)
         {
@@ -262,11 +262,11 @@ namespace DataProcessingBlocks
                         }
                     }
 
-                    foreach (XmlNode DocElement in outputXMLDoc.SelectNodes("/QBXML/QBXMLMsgsRs/BuilAssemblyAddRs/BuilAssemblyRet"))
+                    foreach (XmlNode DocElement in outputXMLDoc.SelectNodes("/QBXML/QBXMLMsgsRs/BuildAssemblyAddRs/BuildAssemblyRet"))
                     {
                         // If several nodes match, the last one wins, because TxnId is a single
                         // shared value.
-                        CommonUtilities.GetInstance().TxnId = DocElement["ListID"].InnerText;
+                        CommonUtilities.GetInstance().TxnId = DocElement["TxnID"].InnerText;
                     }
 
                     // The response is stored next to the saved request, using the name returned by

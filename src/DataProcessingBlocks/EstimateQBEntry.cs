@@ -501,7 +501,7 @@ namespace DataProcessingBlocks
         }
         /// <summary>
         /// Queries estimates by reference number. It returns a Hashtable with a single entry,
-        /// ListID → EditSequence, when both are found. It returns an empty table on an exception,
+        /// TxnID → EditSequence, when both are found. It returns an empty table on an exception,
         /// an empty response, an Error or Warn severity, or when either value is missing.
         /// </summary>
         public System.Collections.Hashtable CheckAndGetRefNoExistsInQuickBooks(string RefNo, string AppName)
@@ -573,9 +573,9 @@ namespace DataProcessingBlocks
             //Parse and verify whether the estimate is in QuickBooks
             foreach (System.Xml.XmlNode node in xmldollarbillrespCheck.SelectNodes("/QBXML/QBXMLMsgsRs/EstimateQueryRs/EstimateRet"))
             {
-                if (node.SelectSingleNode("ListID") != null)
+                if (node.SelectSingleNode("TxnID") != null)
                 {
-                    ListID = node.SelectSingleNode("ListID").InnerText.ToString();
+                    ListID = node.SelectSingleNode("TxnID").InnerText.ToString();
                 }
 
                 if (node.SelectSingleNode("EditSequence") != null)

@@ -472,8 +472,8 @@ namespace DataProcessingBlocks
             // With several matching charges, only the last one's values are kept.
             foreach (XmlNode oNode in outputXMLDoc.SelectNodes("/QBXML/QBXMLMsgsRs/ChargeQueryRs/ChargeRet"))
             {
-                if (oNode.SelectSingleNode("ListID") != null)
-                    listID = oNode.SelectSingleNode("ListID").InnerText.ToString();
+                if (oNode.SelectSingleNode("TxnID") != null)
+                    listID = oNode.SelectSingleNode("TxnID").InnerText.ToString();
                 if (oNode.SelectSingleNode("EditSequence") != null)
                     editSequence = oNode.SelectSingleNode("EditSequence").InnerText.ToString();
             }

@@ -232,7 +232,7 @@ namespace DataProcessingBlocks
             {
                 if (DeleteNode.SelectSingleNode("InventorySiteLocationRef") != null)
                 {
-                    XmlNode DELExistDecliningBalance = doc.SelectSingleNode("/QBXML/QBXMLMsgsRq/EstimateAddRq/TransferInventoryModRq/TransferInventoryMod");
+                    XmlNode DELExistDecliningBalance = doc.SelectSingleNode("/QBXML/QBXMLMsgsRq/TransferInventoryModRq/TransferInventoryMod/InventorySiteLocationRef");
                     DELExistDecliningBalance.ParentNode.RemoveChild(DELExistDecliningBalance);
                     DELExistDecliningBalance.RemoveAll();
                 }
@@ -361,7 +361,7 @@ namespace DataProcessingBlocks
             XmlElement inner = doc.CreateElement("QBXMLMsgsRq");
             outer.AppendChild(inner);
             inner.SetAttribute("onError", "stopOnError");
-            XmlElement findRequestElement = doc.CreateElement("TransferInventoryAddRq");
+            XmlElement findRequestElement = doc.CreateElement("TransferInventoryQueryRq");
             inner.AppendChild(findRequestElement);
 
             XmlElement NameFilter = doc.CreateElement("RefNumber");
@@ -477,7 +477,7 @@ namespace DataProcessingBlocks
             {
                 if (DeleteNode.SelectSingleNode("InventorySiteLocationRef") != null)
                 {
-                    XmlNode DELExistDecliningBalance = doc.SelectSingleNode("/QBXML/QBXMLMsgsRq/EstimateAddRq/TransferInventoryModRq/TransferInventoryMod");
+                    XmlNode DELExistDecliningBalance = doc.SelectSingleNode("/QBXML/QBXMLMsgsRq/TransferInventoryModRq/TransferInventoryMod/InventorySiteLocationRef");
                     DELExistDecliningBalance.ParentNode.RemoveChild(DELExistDecliningBalance);
                     DELExistDecliningBalance.RemoveAll();
                 }
@@ -726,7 +726,7 @@ namespace DataProcessingBlocks
             {
                 if (DeleteNode.SelectSingleNode("InventorySiteLocationRef") != null)
                 {
-                    XmlNode DELExistDecliningBalance = doc.SelectSingleNode("/QBXML/QBXMLMsgsRq/EstimateAddRq/TransferInventoryModRq/TransferInventoryMod");
+                    XmlNode DELExistDecliningBalance = doc.SelectSingleNode("/QBXML/QBXMLMsgsRq/TransferInventoryModRq/TransferInventoryMod/InventorySiteLocationRef");
                     DELExistDecliningBalance.ParentNode.RemoveChild(DELExistDecliningBalance);
                     DELExistDecliningBalance.RemoveAll();
                 }

@@ -115,6 +115,7 @@ namespace TransactionImporter
                 }
                 common.SuportedVersion = highest.ToString("0.0", System.Globalization.CultureInfo.InvariantCulture);
                 common.CountryVersion = hostRet["Country"] == null ? "US" : hostRet["Country"].InnerText;
+                common.MajorVersion = hostRet["MajorVersion"] == null ? common.MajorVersion : hostRet["MajorVersion"].InnerText;
             }
             labelCompanyFile.Text = companyFile;
         }
@@ -123,7 +124,7 @@ namespace TransactionImporter
         #region File
         private void buttonBrowse_Click(object sender, EventArgs e)
         {
-            using (OpenFileDialog dialog = new OpenFileDialog { Filter = "Data files (*.csv;*.txt;*.iif)|*.csv;*.txt;*.iif|All files (*.*)|*.*" })
+            using (OpenFileDialog dialog = new OpenFileDialog { Filter = "Data files (*.csv;*.txt;*.iif;*.xls;*.xlsx;*.xml)|*.csv;*.txt;*.iif;*.xls;*.xlsx;*.xml|All files (*.*)|*.*" })
             {
                 if (dialog.ShowDialog(this) == DialogResult.OK)
                 {
@@ -133,11 +134,15 @@ namespace TransactionImporter
         }
 
         /// <summary>
-        /// Reads a comma- or tab-separated file into a table whose columns are named by its first
-        /// line.
+        /// Reads a comma- or tab-separated file, or the first sheet of an Excel workbook, into a
+        /// table whose columns are named by its first line.
         /// </summary>
         public static DataTable ReadDataFile(string fileName)
         {
+            if (IsExcelFile(fileName))
+            {
+                return ReadExcelFile(fileName);
+            }
             DataTable table = new DataTable();
             string extension = Path.GetExtension(fileName).ToLowerInvariant();
             using (TextFieldParser parser = new TextFieldParser(fileName))
@@ -180,7 +185,7 @@ namespace TransactionImporter
                 MessageBox.Show(this, "Open a QuickBooks company file first.", MessageCodes.GetValue("ProductName"));
                 return;
             }
-            DataTable table = ReadDataFile(textBoxFileName.Text);
+            object table = IsQbXmlFile(textBoxFileName.Text) ? (object)textBoxFileName.Text : ReadDataFile(textBoxFileName.Text);
             buttonImport.Enabled = false;
             buttonCancel.Enabled = true;
             progressBarImport.Value = 0;
@@ -195,7 +200,7 @@ namespace TransactionImporter
         private void backgroundWorkerProcessLoader_DoWork(object sender, DoWorkEventArgs e)
         {
             object[] arguments = (object[])e.Argument;
-            e.Result = ImportRows((ImportType)arguments[0], (DataTable)arguments[1]);
+            e.Result = arguments[1] is DataTable ? ImportRows((ImportType)arguments[0], (DataTable)arguments[1]) : ImportQbXmlFile((ImportType)arguments[0], (string)arguments[1]);
         }
 
         private void backgroundWorkerProcessLoader_ProgressChanged(object sender, ProgressChangedEventArgs e)
