@@ -554,13 +554,16 @@ namespace DataProcessingBlocks
             {
                 InvAdd.SetAttribute("requestID", "Row Number : " + rowcount.ToString());
             }
-            // requestText is captured before TxnID is inserted, so it does not show the ID sent.
+            // requestText is captured before TxnID and EditSequence are inserted, so it does not
+            // show them.
             requestText = xmldoc.OuterXml;
             XmlNode oldNode = xmldoc.SelectSingleNode("/QBXML/QBXMLMsgsRq/ChargeModRq/ChargeMod").FirstChild;
             XmlElement lineID = xmldoc.CreateElement("TxnID");
             // TxnID must be the first child of ChargeMod, hence the insert before the current
             // first element.
             xmldoc.SelectSingleNode("/QBXML/QBXMLMsgsRq/ChargeModRq/ChargeMod").InsertBefore(lineID, oldNode).InnerText = listID;
+            XmlElement editSequenceElement = xmldoc.CreateElement("EditSequence");
+            xmldoc.SelectSingleNode("/QBXML/QBXMLMsgsRq/ChargeModRq/ChargeMod").InsertAfter(editSequenceElement, lineID).InnerText = editSequence;
 
             String reqXML = String.Empty;
             String resp = String.Empty;

@@ -715,8 +715,7 @@ namespace DataProcessingBlocks
             QBEntryNode = QBEntryNode.Replace("<TransferInventoryAdd>", "<TransferInventoryMod>");
             QBEntryNode = QBEntryNode.Replace("</TransferInventoryAdd>", "</TransferInventoryMod>");
 
-            // Only the closing line tag is renamed here. Opening tags now precede the TxnLineID
-            // text inserted above.
+            QBEntryNode = QBEntryNode.Replace("<TransferInventoryLineAdd>", "<TransferInventoryLineMod>");
             QBEntryNode = QBEntryNode.Replace("</TransferInventoryLineAdd>", "</TransferInventoryLineMod>");
             findREElement.InnerXml = QBEntryNode;
 

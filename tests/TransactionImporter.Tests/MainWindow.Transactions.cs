@@ -1,0 +1,77 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Windows.Forms;
+using EDI.Constant;
+using Xunit;
+
+namespace TransactionImporter.Tests
+{
+    /// <summary>
+    /// Driving the main window with a file of any kind (Excel, qbXML) and seeding the company
+    /// file with records the transactions refer to.
+    /// </summary>
+    internal sealed partial class MainWindow
+    {
+        /// <summary>
+        /// Imports the file as the given type and returns the summary shown at the end. A row
+        /// dialog is answered by clicking the named button.
+        /// </summary>
+        public string ImportFile(ImportType type, string file, bool overwrite = false, string dialogButton = "buttonIgnore")
+        {
+            Control<TextBox>("textBoxFileName").Text = file;
+            Control<ComboBox>("comboBoxImportType").SelectedItem = type;
+            Control<CheckBox>("checkBoxOverwrite").Checked = overwrite;
+            using (Timer answer = new Timer { Interval = 50 })
+            {
+                answer.Tick += (sender, e) =>
+                {
+                    Form dialog = Application.OpenForms["MessageDialog"];
+                    if (dialog != null && dialog.Visible)
+                    {
+                        Dialogs.Add(dialog.Controls["labelMessage"].Text);
+                        ((Button)dialog.Controls[dialogButton]).PerformClick();
+                    }
+                };
+                answer.Start();
+                Control<Button>("buttonImport").PerformClick();
+                Stopwatch watch = Stopwatch.StartNew();
+                while (Application.OpenForms["ErrorSummary"] == null)
+                {
+                    Assert.True(watch.Elapsed < TimeSpan.FromSeconds(120), "the import did not end");
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(10);
+                }
+            }
+            Form summary = Application.OpenForms["ErrorSummary"];
+            string text = summary.Controls["textBoxSummary"].Text;
+            summary.Close();
+            return text;
+        }
+
+        /// <summary>
+        /// Sends qbXML add requests and returns the TxnID or ListID of the record added by each.
+        /// </summary>
+        public string[] Add(params string[] addRequests)
+        {
+            string[] ids = new string[addRequests.Length];
+            for (int i = 0; i < addRequests.Length; i++)
+            {
+                System.Xml.XmlNode ret = Query(addRequests[i]).SelectSingleNode("/QBXML/QBXMLMsgsRs/*/*[TxnID or ListID]");
+                Assert.True(ret != null, "not added: " + addRequests[i]);
+                ids[i] = (ret["TxnID"] ?? ret["ListID"]).InnerText;
+            }
+            return ids;
+        }
+
+        /// <summary>
+        /// Writes text to a new file of the extension in the temporary folder.
+        /// </summary>
+        public static string TempFile(string extension, string text)
+        {
+            string file = Path.Combine(Path.GetTempPath(), "ti-" + Guid.NewGuid().ToString("N") + extension);
+            File.WriteAllText(file, text);
+            return file;
+        }
+    }
+}
