@@ -148,35 +148,150 @@ namespace DataProcessingBlocks
         #endregion
 
         #region Validation messages
-        public string ValidMessageofAccount(AccountQBEntry entry) { return ValidMessage("Account", entry); }
-        public string ValidMessageofTransfer(BankTransfersQBEntry entry) { return ValidMessage("Transfer", entry); }
-        public string ValidMessageofBill(BillEntry entry) { return ValidMessage("Bill", entry); }
-        public string ValidMessageofBuildAssembly(BuildAssemblyQBEntry entry) { return ValidMessage("Build assembly", entry); }
-        public string ValidMessageofCharge(StatementChargesQBEntry entry) { return ValidMessage("Statement charge", entry); }
-        public string ValidMessageofCheck(CheckModule.CheckEntry entry) { return ValidMessage("Check", entry); }
-        public string ValidMessageofClearedStatus(ClearedStatusQBEntry entry) { return ValidMessage("Cleared status", entry); }
-        public string ValidMessageofCreditCardCharge(CreditModule.CreditCardChargeEntry entry) { return ValidMessage("Credit card charge", entry); }
-        public string ValidMessageofCreditCardCredit(CreditCardModule.CreditCardCreditEntry entry) { return ValidMessage("Credit card credit", entry); }
-        public string ValidMessageofEstimate(EstimateQBEntry entry) { return ValidMessage("Estimate", entry); }
-        public string ValidMessageofInventoryAdjustment(InventoryAdjustmentEntry entry) { return ValidMessage("Inventory adjustment", entry); }
-        public string ValidMessageofInventorySite(InventorySiteQBEntry entry) { return ValidMessage("Inventory site", entry); }
-        public string ValidMessageofInvoice(InvoiceQBEntry entry) { return ValidMessage("Invoice", entry); }
-        public string ValidMessageofItemFixedAsset(ItemFixedAssetQBEntry entry) { return ValidMessage("Fixed asset item", entry); }
-        public string ValidMessageofItemInventoryAssembly(ItemInventoryAssemblyQBEntry entry) { return ValidMessage("Inventory assembly item", entry); }
-        public string ValidMessageofItemReceipt(ItemReceiptQBEntry entry) { return ValidMessage("Item receipt", entry); }
-        public string ValidMessageofItemSubtotal(ItemSubtotalQBEntry entry) { return ValidMessage("Subtotal item", entry); }
-        public string ValidMessageofJournal(JournalQBEntry entry) { return ValidMessage("Journal entry", entry); }
-        public string ValidMessageofPurchaseOrder(PurchaseOrderQBEntry entry) { return ValidMessage("Purchase order", entry); }
-        public string ValidMessageofSalesOrder(SalesOrderQBEntry entry) { return ValidMessage("Sales order", entry); }
-        public string ValidMessageofSalesReceipt(SalesReceiptQBEntry entry) { return ValidMessage("Sales receipt", entry); }
-        public string ValidMessageofTimeTracking(TimeTrackingAddEntry entry) { return ValidMessage("Time tracking", entry); }
-        public string ValidMessageofTransferInventory(TransferInventoryQBEntry entry) { return ValidMessage("Inventory transfer", entry); }
-        public string ValidMessageofVehicleMileage(VehicleMileageQBEntry entry) { return ValidMessage("Vehicle mileage", entry); }
-        public string ValidateMessageOfBillPaymentCheck(BillPaymentCheckQBEntry entry) { return ValidMessage("Bill payment by check", entry); }
-        public string ValidateMessageOfBillPaymentCreditCard(BillPaymentCreditCardQBEntry entry) { return ValidMessage("Bill payment by credit card", entry); }
-        public string ValidateMessageOfCreditMemo(CreditMemoQBEntry entry) { return ValidMessage("Credit memo", entry); }
-        public string ValidateMessageOfDeposit(DepositQBEntry entry) { return ValidMessage("Deposit", entry); }
-        public string ValidateMessageOfReceivePayment(ReceivePaymentQBEntry entry) { return ValidMessage("Received payment", entry); }
+        public string ValidMessageofAccount(AccountQBEntry entry)
+        {
+            return ValidMessage("Account", entry);
+        }
+
+        public string ValidMessageofTransfer(BankTransfersQBEntry entry)
+        {
+            return ValidMessage("Transfer", entry);
+        }
+
+        public string ValidMessageofBill(BillEntry entry)
+        {
+            return ValidMessage("Bill", entry);
+        }
+
+        public string ValidMessageofBuildAssembly(BuildAssemblyQBEntry entry)
+        {
+            return ValidMessage("Build assembly", entry);
+        }
+
+        public string ValidMessageofCharge(StatementChargesQBEntry entry)
+        {
+            return ValidMessage("Statement charge", entry);
+        }
+
+        public string ValidMessageofCheck(CheckModule.CheckEntry entry)
+        {
+            return ValidMessage("Check", entry);
+        }
+
+        public string ValidMessageofClearedStatus(ClearedStatusQBEntry entry)
+        {
+            return ValidMessage("Cleared status", entry);
+        }
+
+        public string ValidMessageofCreditCardCharge(CreditModule.CreditCardChargeEntry entry)
+        {
+            return ValidMessage("Credit card charge", entry);
+        }
+
+        public string ValidMessageofCreditCardCredit(CreditCardModule.CreditCardCreditEntry entry)
+        {
+            return ValidMessage("Credit card credit", entry);
+        }
+
+        public string ValidMessageofEstimate(EstimateQBEntry entry)
+        {
+            return ValidMessage("Estimate", entry);
+        }
+
+        public string ValidMessageofInventoryAdjustment(InventoryAdjustmentEntry entry)
+        {
+            return ValidMessage("Inventory adjustment", entry);
+        }
+
+        public string ValidMessageofInventorySite(InventorySiteQBEntry entry)
+        {
+            return ValidMessage("Inventory site", entry);
+        }
+
+        public string ValidMessageofInvoice(InvoiceQBEntry entry)
+        {
+            return ValidMessage("Invoice", entry);
+        }
+
+        public string ValidMessageofItemFixedAsset(ItemFixedAssetQBEntry entry)
+        {
+            return ValidMessage("Fixed asset item", entry);
+        }
+
+        public string ValidMessageofItemInventoryAssembly(ItemInventoryAssemblyQBEntry entry)
+        {
+            return ValidMessage("Inventory assembly item", entry);
+        }
+
+        public string ValidMessageofItemReceipt(ItemReceiptQBEntry entry)
+        {
+            return ValidMessage("Item receipt", entry);
+        }
+
+        public string ValidMessageofItemSubtotal(ItemSubtotalQBEntry entry)
+        {
+            return ValidMessage("Subtotal item", entry);
+        }
+
+        public string ValidMessageofJournal(JournalQBEntry entry)
+        {
+            return ValidMessage("Journal entry", entry);
+        }
+
+        public string ValidMessageofPurchaseOrder(PurchaseOrderQBEntry entry)
+        {
+            return ValidMessage("Purchase order", entry);
+        }
+
+        public string ValidMessageofSalesOrder(SalesOrderQBEntry entry)
+        {
+            return ValidMessage("Sales order", entry);
+        }
+
+        public string ValidMessageofSalesReceipt(SalesReceiptQBEntry entry)
+        {
+            return ValidMessage("Sales receipt", entry);
+        }
+
+        public string ValidMessageofTimeTracking(TimeTrackingAddEntry entry)
+        {
+            return ValidMessage("Time tracking", entry);
+        }
+
+        public string ValidMessageofTransferInventory(TransferInventoryQBEntry entry)
+        {
+            return ValidMessage("Inventory transfer", entry);
+        }
+
+        public string ValidMessageofVehicleMileage(VehicleMileageQBEntry entry)
+        {
+            return ValidMessage("Vehicle mileage", entry);
+        }
+
+        public string ValidateMessageOfBillPaymentCheck(BillPaymentCheckQBEntry entry)
+        {
+            return ValidMessage("Bill payment by check", entry);
+        }
+
+        public string ValidateMessageOfBillPaymentCreditCard(BillPaymentCreditCardQBEntry entry)
+        {
+            return ValidMessage("Bill payment by credit card", entry);
+        }
+
+        public string ValidateMessageOfCreditMemo(CreditMemoQBEntry entry)
+        {
+            return ValidMessage("Credit memo", entry);
+        }
+
+        public string ValidateMessageOfDeposit(DepositQBEntry entry)
+        {
+            return ValidMessage("Deposit", entry);
+        }
+
+        public string ValidateMessageOfReceivePayment(ReceivePaymentQBEntry entry)
+        {
+            return ValidMessage("Received payment", entry);
+        }
 
         /// <summary>
         /// The text added where QuickBooks gave no answer to a qbXML file: the request sent.

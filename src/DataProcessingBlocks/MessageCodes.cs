@@ -12,6 +12,9 @@ namespace DataProcessingBlocks
         {
             { "ProductName", "Transaction Importer" },
             { "Weltevia Axis MSG098", "Default account settings could not be read. Please set the default accounts and tax code before importing." },
+            { "Weltevia Axis MSG126", "The bill that the payment applies to (ApplyToBillRef) is not in QuickBooks. The import is stopped." },
+            { "Zed Axis MSG125", "The credit memo to set against the invoice (SetCreditMemoRef) is not in QuickBooks for this customer. The import is stopped." },
+            { "Zed Axis MSG0144", "Skip this payment or cancel the import: no invoice in QuickBooks has the reference number" },
         };
         #endregion
 

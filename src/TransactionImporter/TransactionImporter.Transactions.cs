@@ -90,7 +90,8 @@ namespace TransactionImporter
                         entry => entry.RefNumber,
                         entry => string.IsNullOrEmpty(entry.RefNumber) ? null : FoundIn(entry.CheckAndGetRefNoExistsInQuickBooks(entry.RefNumber, companyFile), "ReceivePayment"),
                         (ReceivePaymentQBEntry entry, ref string status, ref string request, int row, string app) => entry.ExportToQuickBooks(ref status, ref request, row, app),
-                        (ReceivePaymentQBEntry entry, ref string status, ref string request, int row, string app, FoundTxn found) => entry.UpdateReceivePaymentInQuickBooks(ref status, ref request, row, app, found.TxnID, found.EditSequence));
+                        (ReceivePaymentQBEntry entry, ref string status, ref string request, int row, string app, FoundTxn found) => entry.UpdateReceivePaymentInQuickBooks(ref status, ref request, row, app, found.TxnID, found.EditSequence),
+                        skip: entry => entry.ApplyToInvoiceRef == "Skip");
                 case ImportType.Charge:
                 case ImportType.StatementCharges:
                     return SendTxnEntries(ImportStatementChargeClass.GetInstance().ImportStatementChargeData(companyFile, table, ref logDirectory, defaults),
@@ -125,9 +126,10 @@ namespace TransactionImporter
         /// <summary>
         /// Sends transactions: with overwrite set (or always, for updateOnly), a transaction found
         /// by find is updated with its TxnID and EditSequence (and line IDs); every other one is
-        /// added. Returns the counts and the failures, as SendListEntries does.
+        /// added, except those the user chose to skip while the rows were read. Returns the counts
+        /// and the failures, as SendListEntries does.
         /// </summary>
-        private string SendTxnEntries<T>(IList<T> entries, Func<T, string> label, Func<T, FoundTxn> find, AddEntry<T> add, UpdateTxnEntry<T> update, bool updateOnly = false)
+        private string SendTxnEntries<T>(IList<T> entries, Func<T, string> label, Func<T, FoundTxn> find, AddEntry<T> add, UpdateTxnEntry<T> update, bool updateOnly = false, Func<T, bool> skip = null)
         {
             if (entries == null)
             {
@@ -144,6 +146,11 @@ namespace TransactionImporter
                 }
                 row++;
                 backgroundWorkerProcessLoader.ReportProgress(row * 100 / entries.Count);
+                if (skip != null && skip(entry))
+                {
+                    failures.AppendLine("Record " + row + (string.IsNullOrEmpty(label(entry)) ? string.Empty : " (" + label(entry) + ")") + ": skipped.");
+                    continue;
+                }
                 string status = string.Empty;
                 string request = string.Empty;
                 FoundTxn existing = (rdbuttonoverwrite || updateOnly) && find != null ? find(entry) : null;

@@ -15,9 +15,9 @@ namespace TransactionImporter.Tests
     {
         /// <summary>
         /// Imports the file as the given type and returns the summary shown at the end. A row
-        /// dialog is answered by clicking the named button.
+        /// dialog is answered by clicking the named button, a skip-or-cancel dialog by popupButton.
         /// </summary>
-        public string ImportFile(ImportType type, string file, bool overwrite = false, string dialogButton = "buttonIgnore")
+        public string ImportFile(ImportType type, string file, bool overwrite = false, string dialogButton = "buttonIgnore", string popupButton = "buttonSkip")
         {
             Control<TextBox>("textBoxFileName").Text = file;
             Control<ComboBox>("comboBoxImportType").SelectedItem = type;
@@ -31,6 +31,12 @@ namespace TransactionImporter.Tests
                     {
                         Dialogs.Add(dialog.Controls["labelMessage"].Text);
                         ((Button)dialog.Controls[dialogButton]).PerformClick();
+                    }
+                    Form popup = Application.OpenForms["MessagesPopup"];
+                    if (popup != null && popup.Visible)
+                    {
+                        Dialogs.Add(popup.Controls["growLabelMessags"].Text);
+                        ((Button)popup.Controls[popupButton]).PerformClick();
                     }
                 };
                 answer.Start();

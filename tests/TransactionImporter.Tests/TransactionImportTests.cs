@@ -176,6 +176,20 @@ namespace TransactionImporter.Tests
         }
 
         [Fact]
+        public void APaymentForAnInvoiceNotInQuickBooksCanBeSkipped()
+        {
+            using (MainWindow window = new MainWindow())
+            {
+                window.Add(Customer);
+                string summary = window.ImportFile(ImportType.ReceivePayment, MainWindow.TempFile(".csv", "RefNumber,TxnDate,CustomerRefFullName,TotalAmount,ApplyToInvoiceRef,PaymentAmount\nP-2,2024-03-10,Acme,50.00,INV-9,50.00\n"));
+                Assert.Contains("INV-9", Assert.Single(window.Dialogs));
+                Assert.StartsWith("0 added, 0 updated, 0 failed", summary);
+                Assert.Contains("Record 1 (P-2): skipped.", summary);
+                Assert.Null(window.Query("<ReceivePaymentQueryRq />").SelectSingleNode("//ReceivePaymentRet"));
+            }
+        }
+
+        [Fact]
         public void StatementChargesLandWithTheirCustomerAndItemAndOverwriteUpdatesTheChargeOfTheRefNumber()
         {
             using (MainWindow window = new MainWindow())
