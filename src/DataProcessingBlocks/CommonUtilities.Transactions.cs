@@ -38,8 +38,8 @@ namespace DataProcessingBlocks
         public bool is_statement_preview { get; set; }
 
         /// <summary>
-        /// Whether the rows come from a bank statement (see is_statement_preview); statement rows
-        /// carry no customer, so billable status is left off their lines.
+        /// Whether the rows come from a bank statement (see is_statement_preview); the check and
+        /// credit card entries then leave BillableStatus off lines that name no customer.
         /// </summary>
         public bool IsStatementFeature()
         {
