@@ -232,7 +232,7 @@ namespace DataProcessingBlocks
             {
                 if (DeleteNode.SelectSingleNode("InventorySiteLocationRef") != null)
                 {
-                    XmlNode DELExistDecliningBalance = doc.SelectSingleNode("/QBXML/QBXMLMsgsRq/EstimateAddRq/TransferInventoryModRq/TransferInventoryMod");
+                    XmlNode DELExistDecliningBalance = doc.SelectSingleNode("/QBXML/QBXMLMsgsRq/TransferInventoryModRq/TransferInventoryMod/InventorySiteLocationRef");
                     DELExistDecliningBalance.ParentNode.RemoveChild(DELExistDecliningBalance);
                     DELExistDecliningBalance.RemoveAll();
                 }
@@ -361,7 +361,7 @@ namespace DataProcessingBlocks
             XmlElement inner = doc.CreateElement("QBXMLMsgsRq");
             outer.AppendChild(inner);
             inner.SetAttribute("onError", "stopOnError");
-            XmlElement findRequestElement = doc.CreateElement("TransferInventoryAddRq");
+            XmlElement findRequestElement = doc.CreateElement("TransferInventoryQueryRq");
             inner.AppendChild(findRequestElement);
 
             XmlElement NameFilter = doc.CreateElement("RefNumber");
@@ -477,7 +477,7 @@ namespace DataProcessingBlocks
             {
                 if (DeleteNode.SelectSingleNode("InventorySiteLocationRef") != null)
                 {
-                    XmlNode DELExistDecliningBalance = doc.SelectSingleNode("/QBXML/QBXMLMsgsRq/EstimateAddRq/TransferInventoryModRq/TransferInventoryMod");
+                    XmlNode DELExistDecliningBalance = doc.SelectSingleNode("/QBXML/QBXMLMsgsRq/TransferInventoryModRq/TransferInventoryMod/InventorySiteLocationRef");
                     DELExistDecliningBalance.ParentNode.RemoveChild(DELExistDecliningBalance);
                     DELExistDecliningBalance.RemoveAll();
                 }
@@ -715,8 +715,7 @@ namespace DataProcessingBlocks
             QBEntryNode = QBEntryNode.Replace("<TransferInventoryAdd>", "<TransferInventoryMod>");
             QBEntryNode = QBEntryNode.Replace("</TransferInventoryAdd>", "</TransferInventoryMod>");
 
-            // Only the closing line tag is renamed here. Opening tags now precede the TxnLineID
-            // text inserted above.
+            QBEntryNode = QBEntryNode.Replace("<TransferInventoryLineAdd>", "<TransferInventoryLineMod>");
             QBEntryNode = QBEntryNode.Replace("</TransferInventoryLineAdd>", "</TransferInventoryLineMod>");
             findREElement.InnerXml = QBEntryNode;
 
@@ -726,7 +725,7 @@ namespace DataProcessingBlocks
             {
                 if (DeleteNode.SelectSingleNode("InventorySiteLocationRef") != null)
                 {
-                    XmlNode DELExistDecliningBalance = doc.SelectSingleNode("/QBXML/QBXMLMsgsRq/EstimateAddRq/TransferInventoryModRq/TransferInventoryMod");
+                    XmlNode DELExistDecliningBalance = doc.SelectSingleNode("/QBXML/QBXMLMsgsRq/TransferInventoryModRq/TransferInventoryMod/InventorySiteLocationRef");
                     DELExistDecliningBalance.ParentNode.RemoveChild(DELExistDecliningBalance);
                     DELExistDecliningBalance.RemoveAll();
                 }
