@@ -1,16 +1,9 @@
-using DataAccessLayer;
-using DataProcessingBlocks.ExportQBTemplate;
 using Streams;
 using System.Data;
 using System.Linq;
-using QBFCRequestItemsForRespectiveTransaction;
 using System.Web;
-using QuickBookShare;
-using DevDefined.OAuth;
-using QBPOSCommonOperations.Common;
 using Intuit.Ipp.Core;
 using Intuit.Ipp.Data;
-using Intuit.Ipp.OAuth2PlatformClient;
 using System.Diagnostics.Eventing.Reader;
 using System.Runtime.CompilerServices;
 using System.Security.Policy;

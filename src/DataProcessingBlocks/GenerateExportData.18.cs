@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using Streams = DataProcessingBlocks.Streams;
 namespace DataProcessingBlocks
 {
     public partial class GenerateExportData

@@ -5,7 +5,6 @@ using QueryPair = System.Collections.Generic.KeyValuePair<string, string>;
 using QueryPairList = System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<string, string>>;
 using System.Xml.XPath;
 using System.Management;
-using DataProcessingBlocks.Controls;
 
 
 

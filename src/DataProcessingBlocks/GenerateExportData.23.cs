@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using Intuit.Ipp.Data;
 using Intuit.Ipp.QueryFilter;
 using Intuit.Ipp.Core;
-using Intuit.Ipp.Exception;
 using Intuit.Ipp.DataService;
 using System.Management;
 using Streams;

@@ -1,5 +1,4 @@
 using System;
-using DataModel;
 using System.Data;
 using Streams;
 using System.Linq;

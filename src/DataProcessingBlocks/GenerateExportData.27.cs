@@ -1,7 +1,6 @@
 using System.Data;
 using System.Linq;
 using Streams;
-using DataProcessingBlocks.Core;
 using System.Windows.Forms;
 
 namespace DataProcessingBlocks

@@ -1,15 +1,12 @@
-using Interop.QBXMLRP2;
 using System;
 using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 using Streams;
-using Telerik.WinControls.UI;
 using EDI.Constant;
 using System.Text.RegularExpressions;
 using System.Net.Mail;
 using System.Xml.Serialization;
-using ImportSPSinvoice;
 
 namespace DataProcessingBlocks
 {

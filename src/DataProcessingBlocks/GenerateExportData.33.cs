@@ -6,7 +6,6 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Data.Common;
 
-using DataAccessLayer;
 
 namespace DataProcessingBlocks
 {

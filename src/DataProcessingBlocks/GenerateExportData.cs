@@ -1,14 +1,4 @@
 using System.Windows.Forms;
-using DataAccessLayer;
-using DataAccessLayer.DataAccess;
-using DataAccessLayer.PROC;
-using DataAccessLayer.BL;
-using System.Web.UI;
-using DataAccess;
-using Telerik.WinControls.UI;
-using DataAccessLayer.BALClass;
-using DataAccessLayer.DAL;
-using GemBox.Spreadsheet;
 using System.Data.SqlClient;
 using System.Management;
 

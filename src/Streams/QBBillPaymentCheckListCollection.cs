@@ -1,6 +1,4 @@
 using DataProcessingBlocks;
-using SyncQBData;
-using SyncStart;
 using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel;

@@ -1795,8 +1795,8 @@ namespace Streams
         public Collection<BuildAssemblyList> PopulateBuildAssemblyList(string QBFileName, DateTime FromDate, string ToDate, string FromRefnum, string ToRefnum)
         {
             string resBuildAssemblyXmlList = String.Empty;
-            // The bounds are passed through unchanged; the string end date is not parsed here.
-            resBuildAssemblyXmlList = QBCommonUtilities.GetListFromQuickBook("BuildAssemblyQueryRq", QBFileName, FromDate, ToDate, FromRefnum, ToRefnum);           
+            // The string end date is read as a date for the date-and-reference-number query.
+            resBuildAssemblyXmlList = QBCommonUtilities.GetListFromQuickBook("BuildAssemblyQueryRq", QBFileName, FromDate, Convert.ToDateTime(ToDate), FromRefnum, ToRefnum);           
             BuildAssemblyList BuildAssemblyList;
             BackgroundWorker bw = ((TransactionImporter.TransactionImporter)System.Windows.Forms.Application.OpenForms["TransactionImporter"]).backgroundWorkerQBItemLoader;
 

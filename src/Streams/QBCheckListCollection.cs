@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Xml;
 using System.Windows.Forms;
 using System.Globalization;
-using BillEntry;
 namespace Streams
 {
     // The collection class that holds CheckList objects.

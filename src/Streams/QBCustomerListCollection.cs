@@ -6,7 +6,6 @@ using System.Xml;
 using System.Windows.Forms;
 using System.ComponentModel;
 using TransactionImporter;
-using QuickBookAPIDataProccessing;
 
 namespace Streams
 {

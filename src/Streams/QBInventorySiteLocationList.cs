@@ -7,7 +7,6 @@ using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Forms;
 using System.ComponentModel;
-using QBSDKCore;
 
 namespace Streams
 {

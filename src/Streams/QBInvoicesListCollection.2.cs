@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Data.Sql;
 using System.Windows.Forms;
 using System.Xml;
-using DataAccessLayer;
 using DataProcessingBlocks;
 using System.Globalization;
 using System.Collections.ObjectModel;

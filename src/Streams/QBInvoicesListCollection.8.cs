@@ -25,7 +25,7 @@ namespace Streams
             // The response arrives as one XML string. When it is empty nothing is parsed, and the
             // collection comes back unchanged.
             strQBFileName = QBCommonUtilities.ModifiedGetListFromQuickBook("InvoiceQueryRq", QBFileName,FromDate,ToDate);            
-            DataProcessingBlocks.InvoicesList objInvList;
+            InvoicesList objInvList;
             // This requires the form registered as "TransactionImporter" to be open. Only the
             // CancellationPending flag of its background worker is read here.
             BackgroundWorker backgroundWorkerQBItemLoader = ((TransactionImporter.TransactionImporter)Application.OpenForms["TransactionImporter"]).backgroundWorkerQBItemLoader;

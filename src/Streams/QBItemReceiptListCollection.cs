@@ -6,7 +6,6 @@ using System.Globalization;
 using System.Windows.Forms;
 using System.Xml;
 using DataProcessingBlocks;
-using DataAccessLayer;
 
 namespace Streams
 {

@@ -8,10 +8,8 @@ using System.Xml;
 using System.Data.OleDb;
 using System.Data.Odbc;
 using DataProcessingBlocks;
-using EDI.Synchronization;
 using EDI.Constant;
 using System.ComponentModel;
-using DataAccessLayer;
 using System.Linq;
 
 using System.Management;
@@ -20,7 +18,6 @@ using System.Net.Mail;
 using Intuit.Ipp.QueryFilter;
 using Intuit.Ipp.Data;
 
-using Telerik.WinControls.UI;
 
 namespace Streams
 {
