@@ -1,4 +1,3 @@
-
 namespace Streams
 {
     /// <summary>
@@ -18,6 +17,25 @@ namespace Streams
         protected string[] m_TextRow;
         protected string[] m_TotalRowColData;
         protected string[] m_TotalRowColID;
+        #endregion
+
+        #region Constructor
+        /// <summary>
+        /// The report's reader writes its cells by position without sizing the arrays, and the
+        /// table builder reads one place past the last cell, so the arrays are made with room for
+        /// a report of up to 100 columns and 100000 cells; unused places stay null.
+        /// </summary>
+        public GeneralDetailReport()
+        {
+            m_ColDescColTitle = new string[100];
+            m_DataRowColData = new string[100000];
+            m_DataRowColID = new string[100000];
+            m_SubtotalRowColData = new string[100000];
+            m_SubtotalRowColID = new string[100000];
+            m_TextRow = new string[100000];
+            m_TotalRowColData = new string[100000];
+            m_TotalRowColID = new string[100000];
+        }
         #endregion
 
         #region Properties

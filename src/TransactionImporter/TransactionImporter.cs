@@ -49,6 +49,7 @@ namespace TransactionImporter
             comboBoxImportType.SelectedItem = ImportType.Customer;
             radioButtonQBDesktop.Checked = true;
             rdbuttonoverwrite = checkBoxOverwrite.Checked;
+            InitializeExport();
         }
         #endregion
 
