@@ -56,6 +56,18 @@ namespace QBPOSStreams
         protected string m_WebNumber;
         #endregion
 
+        #region Constructor
+        /// <summary>
+        /// The reader writes the custom fields by position without sizing the arrays: room for 100;
+        /// unused places stay null.
+        /// </summary>
+        public POSCustomerList()
+        {
+            m_DataExtName = new string[100];
+            m_DataExtValue = new string[100];
+        }
+        #endregion
+
         #region Properties
         public string BillCity
         {

@@ -20,5 +20,20 @@ namespace Streams
         protected string m_TxnID;
         protected string m_TxnNumber;
         #endregion
+
+        #region Constructor
+        /// <summary>
+        /// The reader of the transfers writes these at the first place only.
+        /// </summary>
+        public BaseBankTransferList()
+        {
+            m_TransferFromAccountRef = new string[1];
+            m_TransferToAccountRef = new string[1];
+            m_ClassRef = new string[1];
+            m_FromAccountBalance = new decimal?[1];
+            m_ToAccountBalance = new decimal?[1];
+            m_Amount = new decimal?[1];
+        }
+        #endregion
     }
 }

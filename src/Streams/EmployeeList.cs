@@ -63,6 +63,19 @@ namespace Streams
         protected string m_VacationMaximumHours;
         #endregion
 
+        #region Constructor
+        /// <summary>
+        /// The table builder reads the first 200 places of ListID (the record's own ListID is the first),
+        /// and the reader writes the custom fields by position without sizing the arrays: room for 100.
+        /// </summary>
+        public EmployeeList()
+        {
+            m_ListID = new string[200];
+            m_DataExtName = new string[100];
+            m_DataExtValue = new string[100];
+        }
+        #endregion
+
         #region Properties
         public string AccountNumber
         {

@@ -31,6 +31,22 @@ namespace Streams
         protected string m_TotalBalance;
         #endregion
 
+        #region Constructor
+        /// <summary>
+        /// The reader writes the custom fields (and the account's tax lines) by position without
+        /// sizing the arrays: room for 100 each; unused places stay null.
+        /// </summary>
+        public QBAccountList()
+        {
+            m_LineId = new string[100];
+            m_LineName = new string[100];
+            m_SalesID = new string[100];
+            m_SalesRefFullName = new string[100];
+            m_DataExtName = new string[100];
+            m_DataExtValue = new string[100];
+        }
+        #endregion
+
         #region Properties
         public string AccountNumber
         {

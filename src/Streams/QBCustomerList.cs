@@ -70,6 +70,18 @@ namespace Streams
         protected string m_TotalBalance;
         #endregion
 
+        #region Constructor
+        /// <summary>
+        /// The reader writes the custom fields by position without sizing the arrays: room for 100;
+        /// unused places stay null.
+        /// </summary>
+        public QBCustomerList()
+        {
+            m_DataExtName = new string[100];
+            m_DataExtValue = new string[100];
+        }
+        #endregion
+
         #region Properties
         public string AccountNumber
         {

@@ -37,6 +37,20 @@ namespace Streams
         protected string m_UnitOfMeasureSetRefFullName;
         #endregion
 
+        #region Constructor
+        /// <summary>
+        /// The reader writes the components and their quantities by position without sizing the arrays:
+        /// room for 500 components.
+        /// </summary>
+        public QBItemInventoryAssemblyList()
+        {
+            m_ItemInventoryFullName = new string[500];
+            m_Quantity = new decimal?[500];
+            m_DataExtName = new string[100];
+            m_DataExtValue = new string[100];
+        }
+        #endregion
+
         #region Properties
         public string AssetAccountRefFullName
         {

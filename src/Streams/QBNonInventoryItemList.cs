@@ -32,6 +32,18 @@ namespace Streams
         protected string m_UnitOfMeasureSetRefFullName;
         #endregion
 
+        #region Constructor
+        /// <summary>
+        /// The reader writes the custom fields by position without sizing the arrays: room for 100;
+        /// unused places stay null.
+        /// </summary>
+        public QBNonInventoryItemList()
+        {
+            m_DataExtName = new string[100];
+            m_DataExtValue = new string[100];
+        }
+        #endregion
+
         #region Properties
         public string AccountRefFullName
         {

@@ -25,6 +25,22 @@ namespace Streams
         protected string m_TxnNumber;
         #endregion
 
+        #region Constructor
+        /// <summary>
+        /// The reader writes the lines by position without sizing the arrays: room for 500 lines; unused places stay null.
+        /// </summary>
+        public QBTransferInventoryList()
+        {
+            m_TxnLineID = new string[500];
+            m_ItemRefFullName = new string[500];
+            m_FromInventorySiteLineRefFullName = new string[500];
+            m_ToInventorySiteLineRefFullName = new string[500];
+            m_SerialNumber = new string[500];
+            m_LotNumber = new string[500];
+            m_QuantityToTransfer = new string[500];
+        }
+        #endregion
+
         #region Properties
         public string[] FromInventorySiteLineRefFullName
         {

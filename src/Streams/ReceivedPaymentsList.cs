@@ -29,6 +29,16 @@ namespace Streams
         protected string m_UnusedPayment;
         #endregion
 
+        #region Constructor
+        /// <summary>
+        /// The reader writes the applied transactions' types by position without sizing the array: room for 500.
+        /// </summary>
+        public ReceivedPaymentsList()
+        {
+            m_ATRTxnType = new string[500];
+        }
+        #endregion
+
         #region Properties
         public string ARAccountRefFullName
         {

@@ -312,6 +312,7 @@ namespace TransactionImporter
             if (e.Error != null)
             {
                 labelExportStatus.Text = e.Error.Message;
+                CommonUtilities.WriteErrorLog(e.Error.ToString());
                 return;
             }
             DataTable table = e.Result as DataTable;

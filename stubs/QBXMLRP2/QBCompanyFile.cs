@@ -202,6 +202,10 @@ namespace Interop.QBXMLRP2Lib
                 {
                     record.Add(new XElement("IsPaid", "false"));
                 }
+                if (type == "BuildAssembly")
+                {
+                    AddComponentLines(record);
+                }
             }
             else
             {
@@ -216,6 +220,35 @@ namespace Interop.QBXMLRP2Lib
             Root.Add(record);
             Changed = true;
             return Reply(record);
+        }
+
+        /// <summary>
+        /// A build gets one ComponentItemLineRet per line of its assembly item: the component,
+        /// its description, the quantity on hand and the quantity the build needs (line quantity
+        /// times QuantityToBuild).
+        /// </summary>
+        private void AddComponentLines(XElement build)
+        {
+            XElement assemblyRef = build.Element("ItemInventoryAssemblyRef");
+            string assemblyID = assemblyRef == null ? null : (string)assemblyRef.Element("ListID");
+            XElement assembly = Records("ItemInventoryAssembly").FirstOrDefault(r => assemblyID != null && (string)r.Element("ListID") == assemblyID);
+            if (assembly == null)
+            {
+                return;
+            }
+            decimal toBuild = ParseAmount((string)build.Element("QuantityToBuild"));
+            foreach (XElement line in assembly.Elements("ItemInventoryAssemblyLine"))
+            {
+                XElement itemRef = line.Element("ItemInventoryRef");
+                string itemID = itemRef == null ? null : (string)itemRef.Element("ListID");
+                XElement item = Root.Elements().FirstOrDefault(r => itemID != null && (string)r.Element("ListID") == itemID);
+                build.Add(new XElement("ComponentItemLineRet",
+                    new XElement("TxnLineID", NewTxnID()),
+                    new XElement("ItemRef", new XElement("ListID", itemID), new XElement("FullName", item == null ? (string)itemRef.Element("FullName") : (string)item.Element("FullName"))),
+                    new XElement("Desc", item == null ? string.Empty : (string)item.Element("SalesDesc") ?? string.Empty),
+                    new XElement("QuantityOnHand", item == null ? "0" : (string)item.Element("QuantityOnHand") ?? "0"),
+                    new XElement("QuantityNeeded", (ParseAmount((string)line.Element("Quantity")) * toBuild).ToString(CultureInfo.InvariantCulture))));
+            }
         }
 
         /// <summary>
@@ -1325,18 +1358,19 @@ namespace Interop.QBXMLRP2Lib
         }
 
         /// <summary>
-        /// Adds Amount = Quantity x Rate where Amount is missing, and sets the type's total
-        /// element to the sum of the lines.
+        /// Adds Amount = Quantity x Rate (or x Cost on purchase lines) where Amount is missing, and
+        /// sets the type's total element to the sum of the lines.
         /// </summary>
         private static void ComputeAmounts(XElement record, string type)
         {
-            foreach (XElement element in new[] { record }.Concat(record.Descendants()).Where(e => e.Element("Amount") == null && e.Element("Quantity") != null && e.Element("Rate") != null).ToList())
+            foreach (XElement element in new[] { record }.Concat(record.Descendants()).Where(e => e.Element("Amount") == null && e.Element("Quantity") != null && (e.Element("Rate") ?? e.Element("Cost")) != null).ToList())
             {
+                XElement price = element.Element("Rate") ?? element.Element("Cost");
                 decimal quantity, rate;
                 if (decimal.TryParse((string)element.Element("Quantity"), NumberStyles.Number, CultureInfo.InvariantCulture, out quantity)
-                    && decimal.TryParse((string)element.Element("Rate"), NumberStyles.Number, CultureInfo.InvariantCulture, out rate))
+                    && decimal.TryParse((string)price, NumberStyles.Number, CultureInfo.InvariantCulture, out rate))
                 {
-                    element.Element("Rate").AddAfterSelf(new XElement("Amount", FormatAmount(quantity * rate)));
+                    price.AddAfterSelf(new XElement("Amount", FormatAmount(quantity * rate)));
                 }
             }
             string totalName;
