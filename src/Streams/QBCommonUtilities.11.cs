@@ -662,7 +662,7 @@ namespace Streams
             if(cMPList.Count>0)
             {
                 //Filtering Cusomters in the Query
-                if (TransTypeReq == "SalesOrderQueryRq" || TransTypeReq == "SalesRecieptQueryRq")
+                if (TransTypeReq == "SalesOrderQueryRq" || TransTypeReq == "SalesReceiptQueryRq")
                 {
                     // Only the first company name is looked up. The loop breaks after it whether
                     // or not customer ids were found.

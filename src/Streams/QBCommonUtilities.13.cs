@@ -490,7 +490,7 @@ namespace Streams
            {
                // The customer filter is applied only when TransTypeReq matches one of these two
                // exact strings.
-               if (TransTypeReq == "SalesOrderQueryRq" || TransTypeReq == "SalesRecieptQueryRq")
+               if (TransTypeReq == "SalesOrderQueryRq" || TransTypeReq == "SalesReceiptQueryRq")
                {
                    foreach (string custTypeName in companyTypeList)
                    {

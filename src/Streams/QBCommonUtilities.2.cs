@@ -256,7 +256,7 @@ namespace Streams
             {
                 // Customer filtering applies only to these two request names. Matching is exact,
                 // so any other spelling of a name adds nothing.
-                if (TransTypeReq == "SalesOrderQueryRq" || TransTypeReq == "SalesRecieptQueryRq")
+                if (TransTypeReq == "SalesOrderQueryRq" || TransTypeReq == "SalesReceiptQueryRq")
                 {
                     foreach (string dr in comp)
                     {
@@ -322,7 +322,7 @@ namespace Streams
                     System.Xml.XmlDocument doc2 = new System.Xml.XmlDocument();
                     doc2.LoadXml(resp);
                     // Only nodes named after the request with "Rq" changed to "Rs" are scanned,
-                    // e.g. SalesRecieptQueryRq becomes SalesRecieptQueryRs.
+                    // e.g. SalesReceiptQueryRq becomes SalesReceiptQueryRs.
                     foreach (XmlNode node in doc2.SelectNodes("/QBPOSXML/QBPOSXMLMsgsRs/" + TransTypeReq.Replace("Rq", "Rs")))
                     {
                         string ResponseStatusSeverity = node.Attributes["statusSeverity"].Value.ToString();

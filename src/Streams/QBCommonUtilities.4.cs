@@ -61,10 +61,7 @@ namespace Streams
             }
             if (lstCompanyName.Count > 0)
             {
-                // This compares against the literal "SalesRecieptQueryRq", while the date filter
-                // below compares against "SalesReceiptQueryRq". Each check only fires for its own
-                // exact spelling.
-                if (TransTypeReq == "SalesOrderQueryRq" || TransTypeReq == "SalesRecieptQueryRq")
+                if (TransTypeReq == "SalesOrderQueryRq" || TransTypeReq == "SalesReceiptQueryRq")
                 {
                     foreach (string item in lstCompanyName)
                     {
@@ -622,7 +619,7 @@ namespace Streams
                         break;
                     }
                 }
-                else if (TransTypeReq == "SalesOrderQueryRq" || TransTypeReq == "SalesRecieptQueryRq")
+                else if (TransTypeReq == "SalesOrderQueryRq" || TransTypeReq == "SalesReceiptQueryRq")
                 {
                     foreach (string item in lstCompanyName)
                     {

@@ -266,7 +266,7 @@ namespace Streams
                 InvoiceQueryRqElement.AppendChild(OwnerIDElement).InnerText = "0";
             }
             // CreditMemoQueryRq is not in this list, so here it is sent without OwnerID.
-            if (TransTypeReq == "SalesOrderQueryRq" || TransTypeReq == "BillPaymentCreditCardQueryRq" || TransTypeReq == "CreditCardChargeQueryRq" || TransTypeReq == "CreditCardCreditQueryRq" || TransTypeReq == "CheckQueryRq" || TransTypeReq == "PurchaseOrderQueryRq" || TransTypeReq == "EstimateQueryRq" || TransTypeReq == "SalesReceiptQueryRq" || TransTypeReq == "ItemGruopQueryRq")
+            if (TransTypeReq == "SalesOrderQueryRq" || TransTypeReq == "BillPaymentCreditCardQueryRq" || TransTypeReq == "CreditCardChargeQueryRq" || TransTypeReq == "CreditCardCreditQueryRq" || TransTypeReq == "CheckQueryRq" || TransTypeReq == "PurchaseOrderQueryRq" || TransTypeReq == "EstimateQueryRq" || TransTypeReq == "SalesReceiptQueryRq" || TransTypeReq == "ItemGroupQueryRq")
             {
                 XmlElement OwnerIDElement = MyRequestXML.CreateElement("OwnerID");
                 InvoiceQueryRqElement.AppendChild(OwnerIDElement).InnerText = "0";

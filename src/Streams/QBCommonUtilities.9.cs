@@ -371,9 +371,7 @@ namespace Streams
 
 
                         
-                    // This case label has no "Query" in its name, so an ItemReceiptQueryRq request
-                    // never matches it and goes out without these elements.
-                    case "ItemReceiptRq":
+                    case "ItemReceiptQueryRq":
                         {
                             XmlElement IncludeLinkedTxns = xmldoc.CreateElement("IncludeLinkedTxns");
                             innerElement.AppendChild(IncludeLinkedTxns).InnerText = "1";

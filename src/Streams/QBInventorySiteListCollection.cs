@@ -290,8 +290,10 @@ namespace Streams
             }
             XmlDocument inventorySiteListDoc = new XmlDocument();
 
-            // This overload has no empty-response check before LoadXml, so an empty response
-            // throws here instead of returning this.
+            if (StrInventorySiteListXml == string.Empty || StrInventorySiteListXml == null)
+            {
+                return this;
+            }
             inventorySiteListDoc.LoadXml(StrInventorySiteListXml);
             this.XmlFileData = StrInventorySiteListXml;
 
@@ -444,8 +446,10 @@ namespace Streams
 
             XmlDocument inventorySiteListDoc = new XmlDocument();
 
-            // LoadXml runs without an empty-response guard, so an empty string raises an
-            // XmlException to the caller.
+            if (StrInventorySiteListXml == string.Empty || StrInventorySiteListXml == null)
+            {
+                return this;
+            }
             inventorySiteListDoc.LoadXml(StrInventorySiteListXml);
             this.XmlFileData = StrInventorySiteListXml;
 

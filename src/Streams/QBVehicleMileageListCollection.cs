@@ -24,7 +24,7 @@ namespace Streams
         /// </summary>
         public List<string> GetAllVehicleMileageList(string QBFileName)
         {
-            string strVehicleMileageList = QBCommonUtilities.GetListFromQuickBook("VehiclemileageQueryRq", QBFileName);
+            string strVehicleMileageList = QBCommonUtilities.GetListFromQuickBook("VehicleMileageQueryRq", QBFileName);
             List<string> newVehiclemileageListFromQBD = new List<string>();
             XmlDocument inputXMLDocVehicleMileageListFromQBD = new XmlDocument();
             // Both null and empty responses skip parsing here. The Populate methods other than
