@@ -679,9 +679,10 @@ namespace Streams
                     else
                     {
                         remainCount = "-1";
-                        // On cancel, the closing tags are added unless the joined text already
-                        // ends the document. This keeps the pages gathered so far loadable as XML.
-                        if (!resultRspXml.ToString().Contains("</QBXML>"))
+                        // On cancel, the closing tags are added to the pages gathered so far unless
+                        // the joined text already ends the document, so that it stays loadable as
+                        // XML; with no page gathered yet the reply stays empty.
+                        if (resultRspXml.Length > 0 && !resultRspXml.ToString().Contains("</QBXML>"))
                         {
                             String resType = TransTypeReq.Replace("Rq", "Rs");
                             resultRspXml.Append("</" + resType + "></QBXMLMsgsRs></QBXML>");

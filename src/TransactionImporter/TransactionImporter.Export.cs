@@ -248,7 +248,8 @@ namespace TransactionImporter
                 Type = (QBExportType)comboBoxExportType.SelectedItem,
                 Filter = comboBoxExportFilter.SelectedItem is QBExportFilter ? (QBExportFilter)comboBoxExportFilter.SelectedItem : QBExportFilter.All,
                 From = dateTimePickerExportFrom.Value.Date,
-                To = dateTimePickerExportTo.Value.Date,
+                // The last moment of the day, so that a modified-date range takes in the whole day.
+                To = dateTimePickerExportTo.Value.Date.AddDays(1).AddSeconds(-1),
                 FromRef = textBoxExportFromRef.Text.Trim(),
                 ToRef = textBoxExportToRef.Text.Trim(),
                 PaidStatus = Convert.ToString(comboBoxExportPaidStatus.SelectedItem),

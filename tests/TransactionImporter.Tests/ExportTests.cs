@@ -72,5 +72,146 @@ namespace TransactionImporter.Tests
                 Assert.Contains(value, Column(table, column));
             }
         }
+
+        private static string Invoice(string customer, string date, string refNumber, string paid = "false")
+        {
+            return "<InvoiceAdd><CustomerRef><FullName>" + customer + "</FullName></CustomerRef><TxnDate>" + date + "</TxnDate><RefNumber>" + refNumber
+                + "</RefNumber><IsPaid>" + paid + "</IsPaid><InvoiceLineAdd><Desc>Line of " + refNumber + "</Desc><Amount>10.00</Amount></InvoiceLineAdd></InvoiceAdd>";
+        }
+
+        [Fact]
+        public void TransactionDateRangeKeepsTheInvoicesDatedInIt()
+        {
+            using (MainWindow window = new MainWindow())
+            {
+                window.Add("<CustomerAdd><Name>Acme</Name></CustomerAdd>", Invoice("Acme", "2024-01-10", "1001"), Invoice("Acme", "2024-02-10", "1002"), Invoice("Acme", "2024-03-10", "1003"));
+                DataTable table = window.Export(QBExportType.Invoice, QBExportFilter.TransactionDate, new DateTime(2024, 2, 1), new DateTime(2024, 2, 29));
+                Assert.Equal(new[] { "1002" }, Column(table, "RefNumber"));
+            }
+        }
+
+        [Fact]
+        public void ReferenceNumbersAndChosenNamesNarrowTheInvoices()
+        {
+            using (MainWindow window = new MainWindow())
+            {
+                window.Add("<CustomerAdd><Name>Acme</Name></CustomerAdd>", "<CustomerAdd><Name>Zenith</Name></CustomerAdd>",
+                    Invoice("Acme", "2024-01-10", "1001"), Invoice("Zenith", "2024-01-11", "1002"), Invoice("Acme", "2024-01-12", "1003"), Invoice("Zenith", "2024-01-13", "1004"));
+                Assert.Equal(new[] { "1002", "1003" }, Column(window.Export(QBExportType.Invoice, QBExportFilter.RefNumber, fromRef: "1002", toRef: "1003"), "RefNumber"));
+                Assert.Equal(new[] { "1001", "1003" }, Column(window.Export(QBExportType.Invoice, QBExportFilter.RefNumber, fromRef: "1001", toRef: "1003", entities: "Acme"), "RefNumber"));
+                Assert.Equal(new[] { "1002", "1004" }, Column(window.Export(QBExportType.Invoice, entities: "Zenith"), "RefNumber"));
+            }
+        }
+
+        [Fact]
+        public void PaidStatusSplitsTheInvoices()
+        {
+            using (MainWindow window = new MainWindow())
+            {
+                window.Add("<CustomerAdd><Name>Acme</Name></CustomerAdd>", Invoice("Acme", "2024-01-10", "1001", "true"), Invoice("Acme", "2024-01-11", "1002"));
+                Assert.Equal(new[] { "1001" }, Column(window.Export(QBExportType.Invoice, QBExportFilter.PaidStatus, paid: "PaidOnly"), "RefNumber"));
+                Assert.Equal(new[] { "1002" }, Column(window.Export(QBExportType.Invoice, QBExportFilter.PaidStatus, paid: "NotPaidOnly"), "RefNumber"));
+            }
+        }
+
+        [Fact]
+        public void ModifiedDateRangeTakesTodaysChangesAndAnEmptyRangeGivesAnEmptyTable()
+        {
+            using (MainWindow window = new MainWindow())
+            {
+                window.Add("<CustomerAdd><Name>Acme</Name></CustomerAdd>", Invoice("Acme", "2020-01-10", "1001"));
+                Assert.Equal(new[] { "1001" }, Column(window.Export(QBExportType.Invoice, QBExportFilter.ModifiedDate, DateTime.Today, DateTime.Today), "RefNumber"));
+                DataTable none = window.Export(QBExportType.Invoice, QBExportFilter.ModifiedDate, new DateTime(2001, 1, 1), new DateTime(2001, 1, 31));
+                Assert.Equal(0, none.Rows.Count);
+                Assert.Equal("0 rows", window.ExportStatus);
+                Assert.Equal(0, window.Export(QBExportType.Class, QBExportFilter.ModifiedDate, new DateTime(2001, 1, 1), new DateTime(2001, 1, 31)).Rows.Count);
+            }
+        }
+
+        [Fact]
+        public void InactiveRecordsComeOnlyWhenAskedFor()
+        {
+            using (MainWindow window = new MainWindow())
+            {
+                window.Add("<CustomerAdd><Name>Acme</Name></CustomerAdd>", "<CustomerAdd><Name>Gone</Name><IsActive>false</IsActive></CustomerAdd>");
+                Assert.Equal(new[] { "Acme" }, Column(window.Export(QBExportType.Customer), "CustomerName"));
+                Assert.Equal(new[] { "Acme", "Gone" }, Column(window.Export(QBExportType.Customer, inactive: true), "CustomerName"));
+            }
+        }
+
+        [Fact]
+        public void CustomersComeInPagesOfFiveHundredAndQuitStopsAfterAPage()
+        {
+            using (MainWindow window = new MainWindow())
+            {
+                window.Query(string.Concat(Enumerable.Range(1, 1001).Select(i => "<CustomerAddRq><CustomerAdd><Name>C" + i.ToString("0000") + "</Name></CustomerAdd></CustomerAddRq>")));
+                DataTable all = window.Export(QBExportType.Customer);
+                Assert.Equal(1001, all.Rows.Count);
+                Assert.Equal("C1001", Column(all, "CustomerName").Last());
+
+                using (Timer quit = new Timer { Interval = 20 })
+                {
+                    quit.Tick += (sender, e) =>
+                    {
+                        Form splash = Application.OpenForms["ExportSplashScreen"];
+                        if (splash != null && splash.Visible)
+                        {
+                            ((Button)splash.Controls["buttonQuitSplashScreen"]).PerformClick();
+                            quit.Stop();
+                        }
+                    };
+                    quit.Start();
+                    DataTable stopped = window.Export(QBExportType.Customer);
+                    Assert.True(stopped.Rows.Count < 1001);
+                    Assert.Contains("Quit", window.ExportStatus);
+                }
+            }
+        }
+
+        [Fact]
+        public void TheReportPeriodLimitsTheSummaryReport()
+        {
+            using (MainWindow window = new MainWindow())
+            {
+                window.Add("<CustomerAdd><Name>Acme</Name></CustomerAdd>", "<CustomerAdd><Name>Zenith</Name></CustomerAdd>",
+                    Invoice("Acme", "2024-01-10", "1001"), Invoice("Zenith", "2024-02-10", "1002"));
+                DataTable table = window.Export(QBExportType.GeneralSummaryReport, QBExportFilter.TransactionDate, new DateTime(2024, 2, 1), new DateTime(2024, 2, 29), reportType: "SalesByCustomerSummary");
+                Assert.Equal(new[] { "Zenith", "TOTAL" }, Column(table, " "));
+            }
+        }
+
+        [Fact]
+        public void TheTableSavesAsCsvAndAsAnExcelWorkbook()
+        {
+            using (MainWindow window = new MainWindow())
+            {
+                window.Add("<CustomerAdd><Name>Acme, Inc</Name><CompanyName>Acme \"Best\"</CompanyName></CustomerAdd>");
+                DataTable table = window.Export(QBExportType.Customer);
+                string csv = Path.Combine(Path.GetTempPath(), "ti-" + Guid.NewGuid().ToString("N") + ".csv");
+                string xlsx = Path.ChangeExtension(csv, ".xlsx");
+                try
+                {
+                    window.SaveExport(csv);
+                    string[] lines = File.ReadAllLines(csv);
+                    Assert.Equal(2, lines.Length);
+                    Assert.StartsWith(string.Join(",", table.Columns.Cast<DataColumn>().Take(2).Select(c => c.ColumnName)), lines[0]);
+                    Assert.Contains("\"Acme, Inc\"", lines[1]);
+
+                    window.SaveExport(xlsx);
+                    using (ExcelPackage package = new ExcelPackage(new FileInfo(xlsx)))
+                    {
+                        ExcelWorksheet sheet = package.Workbook.Worksheets[1];
+                        int column = table.Columns.IndexOf("CustomerName") + 1;
+                        Assert.Equal("CustomerName", sheet.Cells[1, column].Text);
+                        Assert.Equal("Acme, Inc", sheet.Cells[2, column].Text);
+                    }
+                }
+                finally
+                {
+                    File.Delete(csv);
+                    File.Delete(xlsx);
+                }
+            }
+        }
     }
 }
