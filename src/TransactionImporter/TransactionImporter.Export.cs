@@ -263,6 +263,7 @@ namespace TransactionImporter
             buttonExportSave.Enabled = false;
             labelExportStatus.Text = "Exporting " + request.Type + "...";
             CommonUtilities.GetInstance().sb.Clear();
+            QBCommonUtilities.process = "Continue";
             m_ExportSplash = ExportSplashScreen.GetInstance();
             m_ExportSplash.MessageToShow = "Exporting " + request.Type + " from QuickBooks...";
             m_ExportSplash.CancelSplash = true;
