@@ -178,13 +178,6 @@ namespace TransactionImporter
 
             comboBoxExportPaidStatus.Items.AddRange(new object[] { "All", "PaidOnly", "NotPaidOnly" });
             comboBoxExportPaidStatus.SelectedIndex = 0;
-            comboBoxExportReportType.Items.AddRange(new object[]
-            {
-                "ProfitAndLossStandard", "BalanceSheetStandard", "SalesByCustomerSummary", "SalesByItemSummary", "SalesByRepSummary",
-                "PurchaseByVendorSummary", "PurchaseByItemSummary", "TxnListByDate", "AuditTrail", "Journal", "SalesByRepDetail",
-                "CheckDetail", "DepositDetail", "IncomeTaxDetail", "OpenPOs", "PendingSales"
-            });
-            comboBoxExportReportType.SelectedIndex = 0;
             comboBoxExportType.SelectedIndexChanged += comboBoxExportType_SelectedIndexChanged;
             buttonExport.Click += buttonExport_Click;
             buttonExportBrowse.Click += buttonExportBrowse_Click;
@@ -228,6 +221,14 @@ namespace TransactionImporter
             textBoxExportEntities.Enabled = Enum.GetValues(typeof(QBExportFilter)).Cast<QBExportFilter>().Any(f => job.For(f, true) != null);
             checkBoxExportInactive.Enabled = job.HasInactive;
             comboBoxExportReportType.Enabled = job.IsReport;
+            comboBoxExportReportType.Items.Clear();
+            if (job.IsReport)
+            {
+                comboBoxExportReportType.Items.AddRange((QBExportType)comboBoxExportType.SelectedItem == QBExportType.GeneralSummaryReport
+                    ? new object[] { "ProfitAndLossStandard", "BalanceSheetStandard", "SalesByCustomerSummary", "SalesByItemSummary", "SalesByRepSummary", "PurchaseByVendorSummary", "PurchaseByItemSummary" }
+                    : new object[] { "TxnListByDate", "AuditTrail", "Journal", "SalesByRepDetail", "CheckDetail", "DepositDetail", "IncomeTaxDetail", "OpenPOs", "PendingSales" });
+                comboBoxExportReportType.SelectedIndex = 0;
+            }
         }
         #endregion
 
