@@ -58,7 +58,7 @@ namespace TransactionImporter.Tests
         /// <summary>
         /// Sends qbXML add requests and returns the TxnID or ListID of the record added by each.
         /// </summary>
-        public string[] Add(params string[] addRequests)
+        public string[] AddRequests(params string[] addRequests)
         {
             string[] ids = new string[addRequests.Length];
             for (int i = 0; i < addRequests.Length; i++)

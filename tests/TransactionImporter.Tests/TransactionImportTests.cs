@@ -30,7 +30,7 @@ namespace TransactionImporter.Tests
         {
             using (MainWindow window = new MainWindow())
             {
-                window.Add(Bank, "<AccountAddRq><AccountAdd><Name>Savings</Name><AccountType>Bank</AccountType></AccountAdd></AccountAddRq>");
+                window.AddRequests(Bank, "<AccountAddRq><AccountAdd><Name>Savings</Name><AccountType>Bank</AccountType></AccountAdd></AccountAddRq>");
                 string summary = window.Import(ImportType.Transfer, "TxnDate,TransferFromAccountRef,TransferToAccountRef,Amount,Memo\n2024-03-01,Checking,Savings,250.00,Rent reserve\n");
                 Assert.StartsWith("1 added, 0 updated, 0 failed", summary);
                 XmlNode transfer = window.Query("<TransferQueryRq />").SelectSingleNode("//TransferRet");
@@ -49,7 +49,7 @@ namespace TransactionImporter.Tests
         {
             using (MainWindow window = new MainWindow())
             {
-                string billID = window.Add(Bank, Vendor, Bill("B-100"))[2];
+                string billID = window.AddRequests(Bank, Vendor, Bill("B-100"))[2];
                 const string header = "RefNumber,TxnDate,PayeeEntityRefFullName,BankAccountRefFullName,ApplyToBillRef,PaymentAmount\n";
                 string summary = window.Import(ImportType.BillPaymentCheck, header + "101,2024-03-05,Acme Supplies,Checking,B-100,200.00\n");
                 Assert.StartsWith("1 added, 0 updated, 0 failed", summary);
@@ -69,7 +69,7 @@ namespace TransactionImporter.Tests
         {
             using (MainWindow window = new MainWindow())
             {
-                string billID = window.Add(Vendor, Bill("B-200"), "<AccountAddRq><AccountAdd><Name>Visa</Name><AccountType>CreditCard</AccountType></AccountAdd></AccountAddRq>")[1];
+                string billID = window.AddRequests(Vendor, Bill("B-200"), "<AccountAddRq><AccountAdd><Name>Visa</Name><AccountType>CreditCard</AccountType></AccountAdd></AccountAddRq>")[1];
                 string summary = window.Import(ImportType.BillPaymentCreditCard, "RefNumber,TxnDate,PayeeEntityRefFullName,CreditCardAccountRefFullName,ApplyToBillRef,PaymentAmount\nCC-1,2024-03-06,Acme Supplies,Visa," + billID + ",500.00\n");
                 Assert.StartsWith("1 added, 0 updated, 0 failed", summary);
                 XmlNode payment = window.Query("<BillPaymentCreditCardQueryRq />").SelectSingleNode("//BillPaymentCreditCardRet");
@@ -83,7 +83,7 @@ namespace TransactionImporter.Tests
         {
             using (MainWindow window = new MainWindow())
             {
-                window.Add("<ItemInventoryAssemblyAddRq><ItemInventoryAssemblyAdd><Name>Widget Kit</Name></ItemInventoryAssemblyAdd></ItemInventoryAssemblyAddRq>");
+                window.AddRequests("<ItemInventoryAssemblyAddRq><ItemInventoryAssemblyAdd><Name>Widget Kit</Name></ItemInventoryAssemblyAdd></ItemInventoryAssemblyAddRq>");
                 string summary = window.Import(ImportType.BuildAssembly, "RefNumber,TxnDate,ItemInventoryAssemblyRef,QuantityToBuild,Memo\nBA-1,2024-03-07,Widget Kit,5,Spring run\n");
                 Assert.StartsWith("1 added, 0 updated, 0 failed", summary);
                 XmlNode build = window.Query("<BuildAssemblyQueryRq><RefNumber>BA-1</RefNumber></BuildAssemblyQueryRq>").SelectSingleNode("//BuildAssemblyRet");
@@ -97,7 +97,7 @@ namespace TransactionImporter.Tests
         {
             using (MainWindow window = new MainWindow())
             {
-                string checkID = window.Add(Bank, "<CheckAddRq><CheckAdd><AccountRef><FullName>Checking</FullName></AccountRef><RefNumber>7</RefNumber><ExpenseLineAdd><AccountRef><FullName>Rent</FullName></AccountRef><Amount>90.00</Amount></ExpenseLineAdd></CheckAdd></CheckAddRq>")[1];
+                string checkID = window.AddRequests(Bank, "<CheckAddRq><CheckAdd><AccountRef><FullName>Checking</FullName></AccountRef><RefNumber>7</RefNumber><ExpenseLineAdd><AccountRef><FullName>Rent</FullName></AccountRef><Amount>90.00</Amount></ExpenseLineAdd></CheckAdd></CheckAddRq>")[1];
                 string summary = window.Import(ImportType.ClearedStatus, "TxnID,ClearedStatus\n" + checkID + ",cleared\n");
                 Assert.StartsWith("0 added, 1 updated, 0 failed", summary);
                 Assert.Equal("Cleared", window.Query("<CheckQueryRq />").SelectSingleNode("//CheckRet/ClearedStatus").InnerText);
@@ -109,7 +109,7 @@ namespace TransactionImporter.Tests
         {
             using (MainWindow window = new MainWindow())
             {
-                window.Add(Bank);
+                window.AddRequests(Bank);
                 string summary = window.Import(ImportType.Deposit, "TxnDate,DepositToAccountRefFullName,Memo,EntityRefFullName,AccountRefFullName,Amount\n2024-03-08,Checking,Takings,Walk-in,Sales,120.00\n");
                 Assert.StartsWith("1 added, 0 updated, 0 failed", summary);
                 XmlNode deposit = window.Query("<DepositQueryRq />").SelectSingleNode("//DepositRet");
@@ -165,7 +165,7 @@ namespace TransactionImporter.Tests
         {
             using (MainWindow window = new MainWindow())
             {
-                string invoiceID = window.Add(Customer, "<InvoiceAddRq><InvoiceAdd><CustomerRef><FullName>Acme</FullName></CustomerRef><RefNumber>INV-1</RefNumber><InvoiceLineAdd><ItemRef><FullName>Consulting</FullName></ItemRef><Amount>300.00</Amount></InvoiceLineAdd></InvoiceAdd></InvoiceAddRq>")[1];
+                string invoiceID = window.AddRequests(Customer, "<InvoiceAddRq><InvoiceAdd><CustomerRef><FullName>Acme</FullName></CustomerRef><RefNumber>INV-1</RefNumber><InvoiceLineAdd><ItemRef><FullName>Consulting</FullName></ItemRef><Amount>300.00</Amount></InvoiceLineAdd></InvoiceAdd></InvoiceAddRq>")[1];
                 string summary = window.Import(ImportType.ReceivePayment, "RefNumber,TxnDate,CustomerRefFullName,TotalAmount,ApplyToInvoiceRef,PaymentAmount\nP-1,2024-03-10,Acme,300.00,INV-1,300.00\n");
                 Assert.StartsWith("1 added, 0 updated, 0 failed", summary);
                 XmlNode payment = window.Query("<ReceivePaymentQueryRq><RefNumber>P-1</RefNumber></ReceivePaymentQueryRq>").SelectSingleNode("//ReceivePaymentRet");
@@ -180,7 +180,7 @@ namespace TransactionImporter.Tests
         {
             using (MainWindow window = new MainWindow())
             {
-                window.Add(Customer);
+                window.AddRequests(Customer);
                 string summary = window.ImportFile(ImportType.ReceivePayment, MainWindow.TempFile(".csv", "RefNumber,TxnDate,CustomerRefFullName,TotalAmount,ApplyToInvoiceRef,PaymentAmount\nP-2,2024-03-10,Acme,50.00,INV-9,50.00\n"));
                 Assert.Contains("INV-9", Assert.Single(window.Dialogs));
                 Assert.StartsWith("0 added, 0 updated, 0 failed", summary);
@@ -247,7 +247,7 @@ namespace TransactionImporter.Tests
         {
             using (MainWindow window = new MainWindow())
             {
-                window.Add("<VehicleAddRq><VehicleAdd><Name>Van</Name></VehicleAdd></VehicleAddRq>");
+                window.AddRequests("<VehicleAddRq><VehicleAdd><Name>Van</Name></VehicleAdd></VehicleAddRq>");
                 string summary = window.Import(ImportType.VehicleMileage, "VehicleFullName,CustomerFullName,TripStartDate,TripEndDate,OdometerStart,OdometerEnd,TotalMiles,Notes\nVan,Acme,2024-03-14,2024-03-14,1000,1042,42,Delivery\n");
                 Assert.StartsWith("1 added, 0 updated, 0 failed", summary);
                 XmlNode trip = window.Query("<VehicleMileageQueryRq />").SelectSingleNode("//VehicleMileageRet");
@@ -261,7 +261,7 @@ namespace TransactionImporter.Tests
         {
             using (MainWindow window = new MainWindow())
             {
-                window.Add(Customer);
+                window.AddRequests(Customer);
                 string request = "<?xml version=\"1.0\"?><?qbxml version=\"13.0\"?><QBXML><QBXMLMsgsRq onError=\"stopOnError\"><InvoiceAddRq><InvoiceAdd><CustomerRef><FullName>Acme</FullName></CustomerRef>"
                     + "<RefNumber>X-1</RefNumber><InvoiceLineAdd><ItemRef><FullName>Consulting</FullName></ItemRef><Amount>AMOUNT</Amount></InvoiceLineAdd></InvoiceAdd></InvoiceAddRq></QBXMLMsgsRq></QBXML>";
                 string summary = window.ImportFile(ImportType.Invoice, MainWindow.TempFile(".xml", request.Replace("AMOUNT", "100.00")));
@@ -282,7 +282,7 @@ namespace TransactionImporter.Tests
         {
             using (MainWindow window = new MainWindow())
             {
-                window.Add(Bank, "<AccountAddRq><AccountAdd><Name>Savings</Name><AccountType>Bank</AccountType></AccountAdd></AccountAddRq>");
+                window.AddRequests(Bank, "<AccountAddRq><AccountAdd><Name>Savings</Name><AccountType>Bank</AccountType></AccountAdd></AccountAddRq>");
                 string workbook = Xlsx.Write(new[] { "TxnDate", "TransferFromAccountRef", "TransferToAccountRef", "Amount" }, new object[] { "2024-03-15", "Checking", "Savings", 75.5 });
                 string summary = window.ImportFile(ImportType.Transfer, workbook);
                 Assert.StartsWith("1 added, 0 updated, 0 failed", summary);
