@@ -11,6 +11,8 @@ namespace DataProcessingBlocks
         private static readonly Dictionary<string, string> m_Messages = new Dictionary<string, string>
         {
             { "ProductName", "Transaction Importer" },
+            { "Weltevia Axis ER020", "The folder of the saved mappings could not be found." },
+            { "Weltevia Axis ER021", "No saved mapping was found." },
             { "Weltevia Axis MSG098", "Default account settings could not be read. Please set the default accounts and tax code before importing." },
         };
         #endregion

@@ -2188,7 +2188,7 @@ namespace DataProcessingBlocks
                             {
                                 vendAccNo.InnerText = "false";
                             }
-                            for (int i = 0; i < dataGridViewFunction.Rows.Count - 1; i++)
+                            for (int i = 0; i < dataGridViewFunction.Rows.Count; i++)
                             {
                                 XmlElement stringNode = doc.CreateElement("string");
                                 function.AppendChild(stringNode);

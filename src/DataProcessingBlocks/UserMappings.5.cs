@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Specialized;
+using EDI.Constant;
 
 namespace DataProcessingBlocks
 {

@@ -1,10 +1,4 @@
-using CoreFramework;
 using DataProcessingBlocks;
-using Intuit.Ipp.Core;
-using Intuit.Ipp.Data;
-using Intuit.Ipp.DataService;
-using Intuit.Ipp.LinqExtender;
-using Intuit.Ipp.QueryFilter;
 using System;
 using System.Collections.Specialized;
 using System.Windows.Forms;

@@ -449,9 +449,9 @@ namespace DataProcessingBlocks
                 Directory.CreateDirectory(m_settingsPath);
                 m_settingsPath = m_settingsPath + "\\" + "Settings.xml";
             }
-            // A path that begins with a separator is treated as relative and gets xpmsgPath put in
-            // front of it.
-            if (m_settingsPath.StartsWith(Path.DirectorySeparatorChar.ToString()))
+            // A path that is not rooted is treated as relative and gets xpmsgPath put in front of
+            // it.
+            if (!Path.IsPathRooted(m_settingsPath))
             {
                 m_settingsPath = Constants.xpmsgPath + m_settingsPath;
                 try

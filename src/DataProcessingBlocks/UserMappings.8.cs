@@ -413,21 +413,21 @@ namespace DataProcessingBlocks
                                 // made in memory.
                                 if(n.Name== "ImportType")
                                 {
-                                    if (DataProcessingBlocks.TransactionImporter.Mappings.GetInstance(false).ConnectedSoft == "QuickBooks")
+                                    if (TransactionImporter.Mappings.GetInstance(false).ConnectedSoft == "QuickBooks")
                                     {
                                         if(CommonUtilities.GetInstance().SelectedImportType.ToString() != n.InnerText)
                                         {
                                             return;
                                         }
                                     }
-                                    if (DataProcessingBlocks.TransactionImporter.Mappings.GetInstance(false).ConnectedSoft == "QuickBooks POS")
+                                    if (TransactionImporter.Mappings.GetInstance(false).ConnectedSoft == "QuickBooks POS")
                                     {
                                         if (CommonUtilities.GetInstance().SelectedPOSImportType.ToString() != n.InnerText)
                                         {
                                             return;
                                         }
                                     }
-                                    if (DataProcessingBlocks.TransactionImporter.Mappings.GetInstance(false).ConnectedSoft == "QuickBooks Online")
+                                    if (TransactionImporter.Mappings.GetInstance(false).ConnectedSoft == "QuickBooks Online")
                                     {
                                         if (CommonUtilities.GetInstance().SelectedOnlineImportType.ToString() != n.InnerText)
                                         {
@@ -481,21 +481,21 @@ namespace DataProcessingBlocks
                             {
                                 if (n.Name == "ImportType")
                                 {
-                                    if (DataProcessingBlocks.TransactionImporter.Mappings.GetInstance(false).ConnectedSoft == "QuickBooks")
+                                    if (TransactionImporter.Mappings.GetInstance(false).ConnectedSoft == "QuickBooks")
                                     {
                                         if (CommonUtilities.GetInstance().SelectedImportType.ToString() != n.InnerText)
                                         {
                                             return;
                                         }
                                     }
-                                    if (DataProcessingBlocks.TransactionImporter.Mappings.GetInstance(false).ConnectedSoft == "QuickBooks POS")
+                                    if (TransactionImporter.Mappings.GetInstance(false).ConnectedSoft == "QuickBooks POS")
                                     {
                                         if (CommonUtilities.GetInstance().SelectedPOSImportType.ToString() != n.InnerText)
                                         {
                                             return;
                                         }
                                     }
-                                    if (DataProcessingBlocks.TransactionImporter.Mappings.GetInstance(false).ConnectedSoft == "QuickBooks Online")
+                                    if (TransactionImporter.Mappings.GetInstance(false).ConnectedSoft == "QuickBooks Online")
                                     {
                                         if (CommonUtilities.GetInstance().SelectedOnlineImportType.ToString() != n.InnerText)
                                         {
@@ -527,21 +527,21 @@ namespace DataProcessingBlocks
                             {
                                 if (n.Name == "ImportType")
                                 {
-                                    if (DataProcessingBlocks.TransactionImporter.Mappings.GetInstance(false).ConnectedSoft == "QuickBooks")
+                                    if (TransactionImporter.Mappings.GetInstance(false).ConnectedSoft == "QuickBooks")
                                     {
                                         if (CommonUtilities.GetInstance().SelectedImportType.ToString() != n.InnerText)
                                         {
                                             return;
                                         }
                                     }
-                                    if (DataProcessingBlocks.TransactionImporter.Mappings.GetInstance(false).ConnectedSoft == "QuickBooks POS")
+                                    if (TransactionImporter.Mappings.GetInstance(false).ConnectedSoft == "QuickBooks POS")
                                     {
                                         if (CommonUtilities.GetInstance().SelectedPOSImportType.ToString() != n.InnerText)
                                         {
                                             return;
                                         }
                                     }
-                                    if (DataProcessingBlocks.TransactionImporter.Mappings.GetInstance(false).ConnectedSoft == "QuickBooks Online")
+                                    if (TransactionImporter.Mappings.GetInstance(false).ConnectedSoft == "QuickBooks Online")
                                     {
                                         if (CommonUtilities.GetInstance().SelectedOnlineImportType.ToString()!=n.InnerText)
                                         {

@@ -84,7 +84,7 @@ namespace DataProcessingBlocks
             // Only one of the four ConnectedSoft checks can match a given string, so at most one
             // switch runs. An unknown target or an unhandled import type leaves all four
             // collections empty.
-            if (DataProcessingBlocks.TransactionImporter.Mappings.GetInstance(false).ConnectedSoft == "QuickBooks")
+            if (TransactionImporter.Mappings.GetInstance(false).ConnectedSoft == "QuickBooks")
             {
                 switch (CommonUtilities.GetInstance().SelectedImportType)
                 {
@@ -453,7 +453,7 @@ namespace DataProcessingBlocks
 
             // Xero import types come from a separate selection (SelectedXeroImportType), not from
             // SelectedImportType.
-            if (DataProcessingBlocks.TransactionImporter.Mappings.GetInstance(false).ConnectedSoft == "Xero")
+            if (TransactionImporter.Mappings.GetInstance(false).ConnectedSoft == "Xero")
             {
                 switch (CommonUtilities.GetInstance().SelectedXeroImportType)
                 {
@@ -514,7 +514,7 @@ namespace DataProcessingBlocks
                 }
             }
             // Sprint 15
-            if (DataProcessingBlocks.TransactionImporter.Mappings.GetInstance(false).ConnectedSoft == "QuickBooks POS")
+            if (TransactionImporter.Mappings.GetInstance(false).ConnectedSoft == "QuickBooks POS")
             {
                 // POS import types come from SelectedPOSImportType.
                 switch (CommonUtilities.GetInstance().SelectedPOSImportType)
@@ -592,7 +592,7 @@ namespace DataProcessingBlocks
                 }
 
             }
-            if (DataProcessingBlocks.TransactionImporter.Mappings.GetInstance(false).ConnectedSoft == "QuickBooks Online")
+            if (TransactionImporter.Mappings.GetInstance(false).ConnectedSoft == "QuickBooks Online")
             {
                 // Online import types come from SelectedOnlineImportType.
                 switch (CommonUtilities.GetInstance().SelectedOnlineImportType)
@@ -1020,7 +1020,7 @@ namespace DataProcessingBlocks
             invoiceTag.Add("SalesTaxCodeRefFullName", string.Empty);
             // IsTaxable is listed only when rdbdesktopbutton is false. With the desktop option
             // selected, the invoice line relies on SalesTaxCodeRefFullName alone.
-            if (!DataProcessingBlocks.TransactionImporter.TransactionImporter.rdbdesktopbutton)
+            if (!TransactionImporter.TransactionImporter.rdbdesktopbutton)
             {
                 invoiceTag.Add("IsTaxable", string.Empty);
             }
@@ -1057,7 +1057,7 @@ namespace DataProcessingBlocks
             // The discount and shipping line fields are offered only when rdbdesktopbutton is
             // false. The block after this one covers the opposite case, so exactly one of the two
             // groups is added.
-            if (!DataProcessingBlocks.TransactionImporter.TransactionImporter.rdbdesktopbutton)
+            if (!TransactionImporter.TransactionImporter.rdbdesktopbutton)
             {
                 invoiceTag.Add("DiscountLineAmount", string.Empty);
                 invoiceTag.Add("DiscountLineIsTaxable", string.Empty);
@@ -1067,7 +1067,7 @@ namespace DataProcessingBlocks
             }
             // Serial and lot numbers and applying a credit memo are offered only with
             // rdbdesktopbutton set.
-            if (DataProcessingBlocks.TransactionImporter.TransactionImporter.rdbdesktopbutton)
+            if (TransactionImporter.TransactionImporter.rdbdesktopbutton)
             {
                 invoiceTag.Add("SerialNumber", string.Empty);
                 invoiceTag.Add("LotNumber", string.Empty);
@@ -1145,7 +1145,7 @@ namespace DataProcessingBlocks
             // Like the invoice, the discount and shipping line fields depend on rdbdesktopbutton
             // being false. Unlike the invoice, SerialNumber and LotNumber below are added in both
             // cases.
-            if (!DataProcessingBlocks.TransactionImporter.TransactionImporter.rdbdesktopbutton)
+            if (!TransactionImporter.TransactionImporter.rdbdesktopbutton)
             {
                 creditMemoTag.Add("DiscountLineAmount", string.Empty);
                 creditMemoTag.Add("DiscountLineIsTaxable", string.Empty);

@@ -49,6 +49,7 @@ namespace TransactionImporter
             comboBoxImportType.SelectedItem = ImportType.Customer;
             radioButtonQBDesktop.Checked = true;
             rdbuttonoverwrite = checkBoxOverwrite.Checked;
+            InitializeMappings();
         }
         #endregion
 
@@ -181,6 +182,7 @@ namespace TransactionImporter
                 return;
             }
             DataTable table = ReadDataFile(textBoxFileName.Text);
+            table = ApplySelectedMapping(table);
             buttonImport.Enabled = false;
             buttonCancel.Enabled = true;
             progressBarImport.Value = 0;

@@ -1,0 +1,91 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using System.Xml;
+using DataProcessingBlocks;
+using EDI.Constant;
+using Xunit;
+
+namespace TransactionImporter.Tests
+{
+    /// <summary>
+    /// Column mappings, replace functions and the small screens, driven from the main window.
+    /// </summary>
+    public class MappingTests
+    {
+        [Fact]
+        public void AMappingIsSavedListedAfterARestartUsedForAnImportUpdatedAndDeleted()
+        {
+            string name = "Classes " + Guid.NewGuid().ToString("N");
+            string csv = "Class Name,Parent\nServices,\nConsulting,Services\n";
+            using (MainWindow window = new MainWindow())
+            {
+                window.ChooseFile(ImportType.Class, csv);
+                Form screen = window.OpenFromMenu("menuItemColumnMappings", "Mappings");
+                MainWindow.Map(screen, "Name", column: "Class Name");
+                MainWindow.Map(screen, "ParentFullName", column: "Parent");
+                screen.Controls["textBoxMappingName"].Text = name;
+                MainWindow.Click(screen, "buttonSave");
+                screen.Close();
+            }
+            using (MainWindow window = new MainWindow())
+            {
+                window.Control<ComboBox>("comboBoxImportType").SelectedItem = ImportType.Class;
+                Assert.Contains(name, window.MappingChoices());
+                Assert.StartsWith("2 added", window.ImportWithMapping(ImportType.Class, csv, name));
+                XmlNode child = window.Query("<ClassQueryRq><FullName>Services:Consulting</FullName></ClassQueryRq>").SelectSingleNode("//ClassRet");
+                Assert.Equal("Services", child["ParentRef"]["FullName"].InnerText);
+
+                // Saving again under the same name changes the saved mapping.
+                window.ChooseFile(ImportType.Class, csv);
+                Form screen = window.OpenFromMenu("menuItemColumnMappings", "Mappings");
+                ((ComboBox)screen.Controls["comboBoxSavedMappings"]).SelectedItem = name;
+                MainWindow.Map(screen, "IsActive", constant: "false");
+                MainWindow.Click(screen, "buttonSave");
+                UserMappings saved = new UserMappingsCollection().GetUserMapping(name);
+                Assert.Equal("Class Name", saved.Mappings["Name"]);
+                Assert.Equal("false", saved.ConstantMappings["IsActive"]);
+                Assert.Single(new UserMappingsCollection().Load().Cast<UserMappings>(), m => m.Name == name);
+
+                MainWindow.Click(screen, "buttonDelete");
+                screen.Close();
+                Assert.DoesNotContain(name, window.MappingChoices());
+            }
+        }
+
+        [Fact]
+        public void FunctionsMadeOnTheFunctionScreenChangeTheValuesImportedThroughAMapping()
+        {
+            string id = Guid.NewGuid().ToString("N");
+            string csv = "First,Last,Company,City\nAnn,Lee,Acme Ltd,Springfield\n";
+            using (MainWindow window = new MainWindow())
+            {
+                window.ChooseFile(ImportType.Customer, csv);
+                Form screen = window.OpenFromMenu("menuItemColumnMappings", "Mappings");
+                window.SaveFunction(screen, 0, "Replace " + id, "Ltd", "Limited");
+                string preview = window.SaveFunction(screen, 1, "Concat " + id, "{First}&\" \"&{Last}");
+                window.SaveFunction(screen, 2, "Left " + id, "LEFT(\"City\",[6])");
+                Assert.Equal("Ann Lee", preview);
+
+                XmlDocument functions = window.AxisFile("Function.xml");
+                XmlNode replace = functions.SelectSingleNode("/Functions/Function[Name='Replace " + id + "']");
+                Assert.Equal("QuickBooks|Customer|false|Ltd|Limited", string.Join("|", replace["MappingType"].InnerText, replace["ImportType"].InnerText,
+                    replace["ExactMatch"].InnerText, replace["string"]["search"].InnerText, replace["string"]["replace"].InnerText));
+                Assert.NotNull(window.AxisFile("ConcatenateFunction.xml").SelectSingleNode("/ConcatenateFunctions/ConcatenateFunction[Name='Concat " + id + "']/string[expression='{First}&\" \"&{Last}']"));
+                Assert.NotNull(window.AxisFile("RightAndLeft.xml").SelectSingleNode("/RightAndLefts/RightAndLeft[Name='Left " + id + "']/string[expression='LEFT(\"City\",[6])']"));
+
+                MainWindow.Map(screen, "Name", function: "Concat " + id);
+                MainWindow.Map(screen, "CompanyName", column: "Company", function: "Replace " + id);
+                MainWindow.Map(screen, "BillCity", function: "Left " + id);
+                screen.Controls["textBoxMappingName"].Text = "Customers " + id;
+                MainWindow.Click(screen, "buttonSave");
+                screen.Close();
+
+                Assert.StartsWith("1 added", window.ImportWithMapping(ImportType.Customer, csv, "Customers " + id));
+                XmlNode customer = window.Query("<CustomerQueryRq><FullName>Ann Lee</FullName></CustomerQueryRq>").SelectSingleNode("//CustomerRet");
+                Assert.Equal("Acme Limited", customer["CompanyName"].InnerText);
+                Assert.Equal("Spring", customer["BillAddress"]["City"].InnerText);
+            }
+        }
+    }
+}
