@@ -1,5 +1,10 @@
 using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
 using System.Linq;
+using System.Reflection;
+using System.Resources;
 using System.Windows.Forms;
 using System.Xml;
 using DataProcessingBlocks;
@@ -85,6 +90,90 @@ namespace TransactionImporter.Tests
                 XmlNode customer = window.Query("<CustomerQueryRq><FullName>Ann Lee</FullName></CustomerQueryRq>").SelectSingleNode("//CustomerRet");
                 Assert.Equal("Acme Limited", customer["CompanyName"].InnerText);
                 Assert.Equal("Spring", customer["BillAddress"]["City"].InnerText);
+            }
+        }
+
+        [Fact]
+        public void DeletingAMappingThatIsNotSavedSaysSo()
+        {
+            using (MainWindow window = new MainWindow())
+            {
+                window.ChooseFile(ImportType.Class, "Name\nServices\n");
+                Form screen = window.OpenFromMenu("menuItemColumnMappings", "Mappings");
+                screen.Controls["textBoxMappingName"].Text = "Never saved " + Guid.NewGuid().ToString("N");
+                List<string> messages = MainWindow.AnswerMessageBoxes(() => MainWindow.Click(screen, "buttonDelete"));
+                Assert.Equal(new[] { MessageCodes.GetValue("Weltevia Axis ER021") }, messages);
+                screen.Close();
+            }
+        }
+
+        [Fact]
+        public void ThePopupGrowsToItsMessageAndSkipAnswersIgnore()
+        {
+            using (MainWindow window = new MainWindow())
+            {
+                string message = string.Concat(Enumerable.Repeat("The invoice to apply this payment to was not found. ", 5));
+                int labelHeight = 0;
+                using (Timer answer = new Timer { Interval = 50 })
+                {
+                    answer.Tick += (sender, e) =>
+                    {
+                        Form popup = Application.OpenForms["MessagesPopup"];
+                        if (popup != null && popup.Visible)
+                        {
+                            labelHeight = popup.Controls["growLabelMessags"].Height;
+                            ((Button)popup.Controls["buttonSkip"]).PerformClick();
+                        }
+                    };
+                    answer.Start();
+                    Assert.Equal(DialogResult.Ignore, CommonUtilities.ShowMessagePopup(message, MessageBoxIcon.Warning));
+                }
+                Assert.True(labelHeight >= 3 * 13, "the label did not grow: " + labelHeight);
+            }
+        }
+
+        [Fact]
+        public void ExportProgressShowsThePercentageAndQuitStopsTheReading()
+        {
+            using (MainWindow window = new MainWindow())
+            {
+                window.Import(ImportType.Class, "Name\nServices\n");
+                BackgroundWorker worker = window.Form.backgroundWorkerQBItemLoader;
+                string companyFile = window.CompanyFile;
+                string percentage = null;
+                worker.DoWork += (sender, e) => e.Result = Streams.QBCommonUtilities.GetListFromQuickBook("ClassQueryRq", companyFile);
+                worker.ProgressChanged += (sender, e) =>
+                {
+                    Form splash = Application.OpenForms["ExportSplashScreen"];
+                    percentage = splash.Controls["labelpercentage"].Text;
+                    ((Button)splash.Controls["buttonQuitSplashScreen"]).PerformClick();
+                };
+                worker.RunWorkerAsync();
+                MainWindow.WaitFor(() => !worker.IsBusy);
+                Assert.Equal("100 %", percentage);
+                Assert.Equal("Quit", Streams.QBCommonUtilities.process);
+                Assert.Null(Application.OpenForms["ExportSplashScreen"]);
+            }
+        }
+
+        [Fact]
+        public void EveryFormLoadsTheIconOfItsResources()
+        {
+            Assembly program = typeof(TransactionImporter).Assembly;
+            foreach (string form in new[] { "DataProcessingBlocks.MessagesPopup", "DataProcessingBlocks.ReplaceFunction", "TransactionImporter.ExportSplashScreen", "DataProcessingBlocks.MYOBAccountSettings", "MessageMonitoringService.SetupMonitoringService" })
+            {
+                Type type = program.GetType(form);
+                if (type == null)
+                {
+                    // Not in the build yet: its resources are there under the name its
+                    // ComponentResourceManager will look for.
+                    Assert.IsType<Icon>(new ResourceManager(form, program).GetObject("$this.Icon"));
+                    continue;
+                }
+                using (Form instance = (Form)Activator.CreateInstance(type))
+                {
+                    Assert.Equal(16, instance.Icon.Width);
+                }
             }
         }
     }
