@@ -300,6 +300,7 @@ namespace TransactionImporter
             if (m_ExportSplash != null && !m_ExportSplash.IsDisposed)
             {
                 m_ExportSplash.SetExportPercentageComplete(Math.Max(0, Math.Min(100, e.ProgressPercentage)));
+                m_ExportSplash.IsEndLessLoop = false;
             }
         }
 

@@ -50,6 +50,7 @@ namespace TransactionImporter
             radioButtonQBDesktop.Checked = true;
             rdbuttonoverwrite = checkBoxOverwrite.Checked;
             InitializeExport();
+            InitializeMappings();
         }
         #endregion
 
@@ -186,7 +187,7 @@ namespace TransactionImporter
                 MessageBox.Show(this, "Open a QuickBooks company file first.", MessageCodes.GetValue("ProductName"));
                 return;
             }
-            object table = IsQbXmlFile(textBoxFileName.Text) ? (object)textBoxFileName.Text : ReadDataFile(textBoxFileName.Text);
+            object table = IsQbXmlFile(textBoxFileName.Text) ? (object)textBoxFileName.Text : ApplySelectedMapping(ReadDataFile(textBoxFileName.Text));
             buttonImport.Enabled = false;
             buttonCancel.Enabled = true;
             progressBarImport.Value = 0;

@@ -149,6 +149,7 @@ namespace TransactionImporter.Tests
                 Assert.Equal(1001, all.Rows.Count);
                 Assert.Equal("C1001", Column(all, "CustomerName").Last());
 
+                string percentage = null;
                 using (Timer quit = new Timer { Interval = 20 })
                 {
                     quit.Tick += (sender, e) =>
@@ -156,6 +157,7 @@ namespace TransactionImporter.Tests
                         Form splash = Application.OpenForms["ExportSplashScreen"];
                         if (splash != null && splash.Visible)
                         {
+                            percentage = splash.Controls["labelpercentage"].Text;
                             ((Button)splash.Controls["buttonQuitSplashScreen"]).PerformClick();
                             quit.Stop();
                         }
@@ -164,6 +166,8 @@ namespace TransactionImporter.Tests
                     DataTable stopped = window.Export(QBExportType.Customer);
                     Assert.True(stopped.Rows.Count < 1001);
                     Assert.Contains("Quit", window.ExportStatus);
+                    Assert.Matches(@"^\d+ ?%$", percentage);
+                    Assert.Equal("Quit", Streams.QBCommonUtilities.process);
                 }
             }
         }
