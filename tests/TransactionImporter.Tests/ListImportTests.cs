@@ -1,3 +1,4 @@
+using System.Windows.Forms;
 using System.Xml;
 using EDI.Constant;
 using Xunit;
@@ -74,6 +75,19 @@ namespace TransactionImporter.Tests
                 Assert.Single(window.Dialogs);
                 Assert.Equal("The import was stopped.", summary.Trim());
                 Assert.Null(window.Query("<CustomerQueryRq />").SelectSingleNode("//CustomerRet"));
+            }
+        }
+
+        [Fact]
+        public void CancelStopsTheImport()
+        {
+            using (MainWindow window = new MainWindow())
+            {
+                Button cancel = window.Control<Button>("buttonCancel");
+                window.Form.backgroundWorkerProcessLoader.ProgressChanged += (sender, e) => cancel.PerformClick();
+                window.Import(ImportType.Class, "Name\n" + string.Join("\n", System.Linq.Enumerable.Range(1, 30)) + "\n");
+                Assert.True(window.Query("<ClassQueryRq />").SelectNodes("//ClassRet").Count < 30);
+                Assert.True(cancel.Enabled == false && window.Control<Button>("buttonImport").Enabled);
             }
         }
     }
