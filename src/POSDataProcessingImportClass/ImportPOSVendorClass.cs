@@ -1,11 +1,6 @@
 using DataProcessingBlocks;
-using DataProcessingBlocks.Common;
-using EDataReceivingBlocks;
 using System.Windows.Forms;
-using POSDataProcessingImportClass.QBPOSLocalHost;
-using POSDataProcessingImportClass.QBPOSInvProxy;
 using System.Xml.XPath;
-using System.Web.Services.Protocols;
 
 
 namespace POSDataProcessingImportClass

@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Linq;
 using EDI.Constant;
-using EDI.ErrorUtilities;
 using DataProcessingBlocks;
 using QuickBookEntities;
 using System.Windows.Forms;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using EDI.Constant;
-using EDI.ErrorUtilities;
 using DataProcessingBlocks;
 using QuickBookEntities;
 using System.Windows.Forms;

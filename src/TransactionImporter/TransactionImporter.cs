@@ -74,7 +74,8 @@ namespace TransactionImporter
             rdbQBOnlinebutton = radioButtonQBOnline.Checked;
             rdbQBPOSbutton = radioButtonQBPOS.Checked;
             xeroflag = radioButtonXero.Checked;
-            buttonOpenCompanyFile.Enabled = rdbdesktopbutton;
+            buttonOpenCompanyFile.Enabled = rdbdesktopbutton || rdbQBPOSbutton;
+            ChooseImportTypesOfHost();
         }
 
         private void buttonOpenCompanyFile_Click(object sender, EventArgs e)
@@ -94,6 +95,11 @@ namespace TransactionImporter
         /// </summary>
         public void OpenCompanyFile(string companyFile)
         {
+            if (rdbQBPOSbutton)
+            {
+                OpenPOSCompanyFile(companyFile);
+                return;
+            }
             CommonUtilities common = CommonUtilities.GetInstance();
             if (common.QBRequestProcessor == null)
             {
@@ -202,7 +208,7 @@ namespace TransactionImporter
         private void backgroundWorkerProcessLoader_DoWork(object sender, DoWorkEventArgs e)
         {
             object[] arguments = (object[])e.Argument;
-            e.Result = arguments[1] is DataTable ? ImportRows((ImportType)arguments[0], (DataTable)arguments[1]) : ImportQbXmlFile((ImportType)arguments[0], (string)arguments[1]);
+            e.Result = arguments[0] is POSImportType ? ImportPOSRows((POSImportType)arguments[0], (DataTable)arguments[1]) : arguments[1] is DataTable ? ImportRows((ImportType)arguments[0], (DataTable)arguments[1]) : ImportQbXmlFile((ImportType)arguments[0], (string)arguments[1]);
         }
 
         private void backgroundWorkerProcessLoader_ProgressChanged(object sender, ProgressChangedEventArgs e)

@@ -55,7 +55,9 @@ namespace Interop.QBXMLRP2Lib
             "Check", "CreditCardCharge", "CreditCardCredit", "CreditMemo", "Deposit", "Estimate",
             "InventoryAdjustment", "Invoice", "ItemReceipt", "JournalEntry", "PurchaseOrder", "ReceivePayment",
             "SalesOrder", "SalesReceipt", "SalesTaxPaymentCheck", "TimeTracking", "Transfer", "TransferInventory",
-            "VehicleMileage", "VendorCredit"
+            "VehicleMileage", "VendorCredit",
+            // Point of Sale transactions
+            "InventoryCostAdjustment", "InventoryQtyAdjustment", "PriceAdjustment", "PriceDiscount", "TransferSlip", "Voucher"
         };
 
         /// <summary>The total element computed from the lines, per transaction type.</summary>

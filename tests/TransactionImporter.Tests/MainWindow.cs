@@ -41,7 +41,7 @@ namespace TransactionImporter.Tests
         /// Imports CSV text as the given type and returns the summary shown at the end. A row
         /// dialog is answered by clicking the named button.
         /// </summary>
-        public string Import(ImportType type, string csv, bool overwrite = false, string dialogButton = "buttonIgnore")
+        public string Import(Enum type, string csv, bool overwrite = false, string dialogButton = "buttonIgnore")
         {
             string file = Path.Combine(Path.GetTempPath(), "ti-" + Guid.NewGuid().ToString("N") + ".csv");
             File.WriteAllText(file, csv);

@@ -1,0 +1,150 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Text;
+using DataProcessingBlocks;
+using EDI.Constant;
+using POSDataProcessingImportClass;
+
+namespace TransactionImporter
+{
+    /// <summary>
+    /// QuickBooks Point of Sale: opening a company file and importing rows into it.
+    /// </summary>
+    public partial class TransactionImporter
+    {
+        #region Delegates
+        private delegate bool SendPOSEntry<T>(T entry, ref string statusMessage, ref string requestText, int rowcount);
+        #endregion
+
+        #region Connect
+        /// <summary>
+        /// Offers the import types of the chosen host: POSImportType with Point of Sale chosen,
+        /// else ImportType.
+        /// </summary>
+        private void ChooseImportTypesOfHost()
+        {
+            Type types = rdbQBPOSbutton ? typeof(POSImportType) : typeof(ImportType);
+            if (comboBoxImportType.DataSource is Array && ((Array)comboBoxImportType.DataSource).GetType().GetElementType() == types)
+            {
+                return;
+            }
+            comboBoxImportType.DataSource = Enum.GetValues(types);
+        }
+
+        /// <summary>
+        /// Opens a QuickBooks Point of Sale company file: a session through the Point of Sale
+        /// request processor whose ticket every POS request uses, written for qbposXML 3.0.
+        /// </summary>
+        public void OpenPOSCompanyFile(string companyFile)
+        {
+            CommonUtilities common = CommonUtilities.GetInstance();
+            if (common.QBPOSRequestProcessor == null)
+            {
+                common.QBPOSRequestProcessor = new Interop.QBPOSXMLRPLib.RequestProcessor();
+            }
+            common.QBPOSRequestProcessor.EndSession(common.QBSessionTicket);
+            common.QBSessionTicket = common.QBPOSRequestProcessor.BeginSession(companyFile);
+            common.ticketvalue = common.QBSessionTicket;
+            common.CompanyFile = companyFile;
+            common.SuportedVersion = "3.0";
+            labelCompanyFile.Text = companyFile;
+        }
+        #endregion
+
+        #region Import
+        /// <summary>
+        /// Turns the rows into Point of Sale records with the import class of the type, then
+        /// adds them. Runs inside backgroundWorkerProcessLoader.
+        /// </summary>
+        private string ImportPOSRows(POSImportType importType, DataTable table)
+        {
+            string logDirectory = CommonUtilities.GetInstance().logDirectoryPath;
+            string companyFile = CommonUtilities.GetInstance().CompanyFile;
+            switch (importType)
+            {
+                case POSImportType.CustomFieldList:
+                    return SendPOSEntries(ImportPOSDataExtClass.GetInstance().ImportPOSDataExt(companyFile, table, ref logDirectory),
+                        entry => entry.DataExtName + " of " + entry.ListDataExtType,
+                        (POSDataExtQBEntry entry, ref string status, ref string request, int row) => rdbuttonoverwrite ? entry.DataExtValueToQuickBooks(ref status, ref request, row) : entry.DataExtAddToQuickBooks(ref status, ref request, row));
+                case POSImportType.Employee:
+                    return SendPOSEntries(ImportPOSEmployeeClass.GetInstance().ImportPOSEmployeeData(companyFile, table, ref logDirectory),
+                        entry => NameOfPerson(entry.FirstName, entry.LastName),
+                        (POSEmployeeQBEntry entry, ref string status, ref string request, int row) => entry.ExportToQuickBooks(ref status, ref request, row));
+                case POSImportType.InventoryCostAdjustment:
+                    return SendPOSEntries(ImportPOSInventoryCostAdjustClass.GetInstance().ImportPOSInventoryCostAdjustmentData(companyFile, table, ref logDirectory),
+                        entry => entry.RefNumber,
+                        (POSInventoryCostAdjustmentQBEntry entry, ref string status, ref string request, int row) => entry.ExportToQuickBooks(ref status, ref request, row));
+                case POSImportType.InventoryQtyAdjustment:
+                    return SendPOSEntries(ImportPOSInventoryQtyAdjustmentClass.GetInstance().ImportPOSInventoryQtyAdjustData(companyFile, table, ref logDirectory),
+                        entry => entry.RefNumber,
+                        (POSInventoryQtyAdjustmentQBEntry entry, ref string status, ref string request, int row) => entry.ExportToQuickBooks(ref status, ref request, row));
+                case POSImportType.ItemInventory:
+                    return SendPOSEntries(ImportPOSItemInventoryClass.GetInstance().ImportPOSItemInventoryData(companyFile, table, ref logDirectory),
+                        entry => entry.Desc1,
+                        (POSItemInventoryQBEntry entry, ref string status, ref string request, int row) => entry.ExportToQuickBooks(ref status, ref request, row));
+                case POSImportType.PriceDiscount:
+                    return SendPOSEntries(ImportPOSPriceDiscount.GetInstance().ImportPOSPriceDiscountData(companyFile, table, ref logDirectory),
+                        entry => entry.PriceDiscountName,
+                        (POSPriceDiscountQBEntry entry, ref string status, ref string request, int row) => entry.ExportToQuickBooks(ref status, ref request, row));
+                case POSImportType.SalesOrder:
+                    return SendPOSEntries(ImportPOSSalesOrderClass.GetInstance().ImportPOSSalesOrderData(companyFile, table, ref logDirectory),
+                        entry => entry.SalesOrderNumber,
+                        (POSSalesOrderQBEntry entry, ref string status, ref string request, int row) => entry.ExportToQuickBooks(ref status, ref request, row));
+                case POSImportType.SalesReceipt:
+                    return SendPOSEntries(ImportPOSSalesReceiptClass.GetInstance().ImportPOSSalesReceiptData(companyFile, table, ref logDirectory),
+                        entry => entry.SalesReceiptNumber,
+                        (POSSalesReceiptQBEntry entry, ref string status, ref string request, int row) => entry.ExportToQuickBooks(ref status, ref request, row));
+                case POSImportType.TimeEntry:
+                    return SendPOSEntries(ImportPOSTimeEntryClass.GetInstance().ImportPOSTimeEntryData(companyFile, table, ref logDirectory),
+                        entry => entry.EmployeeListID + " " + entry.ClockInTime,
+                        (POSTimeQBEntry entry, ref string status, ref string request, int row) => entry.ExportToQuickBooks(ref status, ref request, row));
+                case POSImportType.TransferSlip:
+                    return SendPOSEntries(ImportPOSTransferSlipClass.GetInstance().ImportPOSTransferSlipData(companyFile, table, ref logDirectory),
+                        entry => entry.RefNumber,
+                        (POSTransferSlipQBEntry entry, ref string status, ref string request, int row) => entry.ExportToQuickBooks(ref status, ref request, row));
+                case POSImportType.Voucher:
+                    return SendPOSEntries(ImportPOSVoucherClass.GetInstance().ImportPOSVoucherData(companyFile, table, ref logDirectory),
+                        entry => entry.InvoiceNumber,
+                        (POSVoucherQBEntry entry, ref string status, ref string request, int row) => entry.ExportToQuickBooks(ref status, ref request, row));
+                default:
+                    return "Importing " + importType + " into QuickBooks Point of Sale is not available.";
+            }
+        }
+
+        /// <summary>
+        /// Sends Point of Sale records one by one and sums up what was added and what failed.
+        /// </summary>
+        private string SendPOSEntries<T>(IList<T> entries, Func<T, string> name, SendPOSEntry<T> send)
+        {
+            if (entries == null)
+            {
+                return "The import was stopped.";
+            }
+            int added = 0, failed = 0, row = 0;
+            StringBuilder failures = new StringBuilder();
+            foreach (T entry in entries)
+            {
+                if (backgroundWorkerProcessLoader.CancellationPending)
+                {
+                    break;
+                }
+                row++;
+                backgroundWorkerProcessLoader.ReportProgress(row * 100 / entries.Count);
+                string status = string.Empty;
+                string request = string.Empty;
+                if (send(entry, ref status, ref request, row))
+                {
+                    added++;
+                }
+                else
+                {
+                    failed++;
+                    failures.AppendLine("Record " + row + " (" + name(entry) + "): " + status.Trim());
+                }
+            }
+            return added + " added, 0 updated, " + failed + " failed" + Environment.NewLine + failures;
+        }
+        #endregion
+    }
+}

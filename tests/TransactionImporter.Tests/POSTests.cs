@@ -1,0 +1,56 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using DataProcessingBlocks;
+using EDI.Constant;
+using Xunit;
+
+namespace TransactionImporter.Tests
+{
+    /// <summary>
+    /// QuickBooks Point of Sale jobs from the main window against the POS stand-in.
+    /// </summary>
+    public class POSTests
+    {
+        [Fact]
+        public void OpeningAPOSCompanyFileStartsAPOSSessionAndOffersPOSImportTypes()
+        {
+            using (MainWindow window = new MainWindow(pointOfSale: true))
+            {
+                CommonUtilities common = CommonUtilities.GetInstance();
+                Assert.Equal(window.CompanyFile, common.CompanyFile);
+                Assert.Equal("3.0", common.SuportedVersion);
+                Assert.Equal(common.QBSessionTicket, common.ticketvalue);
+                Assert.NotEqual("Error", window.QueryPOS("<EmployeeQueryRq requestID=\"1\" />").SelectSingleNode("/QBPOSXML/QBPOSXMLMsgsRs/EmployeeQueryRs/@statusSeverity").Value);
+                Assert.IsType<POSImportType>(window.Control<ComboBox>("comboBoxImportType").SelectedItem);
+            }
+        }
+
+        [Fact]
+        public void EmployeeImportAddsPOSEmployees()
+        {
+            using (MainWindow window = new MainWindow(pointOfSale: true))
+            {
+                string summary = window.Import(POSImportType.Employee, "FirstName,LastName,LoginName,City\nAnna,Berg,anna,Oslo\nBo,Ek,bo,Lund\n");
+                Assert.StartsWith("2 added, 0 updated, 0 failed", summary);
+                Assert.Equal(new[] { "Anna Oslo", "Bo Lund" }, window.QueryPOS("<EmployeeQueryRq requestID=\"1\" />").SelectNodes("//EmployeeRet").Cast<System.Xml.XmlNode>()
+                    .Select(e => e["FirstName"].InnerText + " " + e["City"].InnerText));
+            }
+        }
+
+        [Fact]
+        public void SalesReceiptImportJoinsRowsOfOneNumberIntoOneReceipt()
+        {
+            using (MainWindow window = new MainWindow(pointOfSale: true))
+            {
+                string summary = window.Import(POSImportType.SalesReceipt,
+                    "SalesReceiptNumber,TxnDate,ItemName,SalesReceiptQty,SalesReceiptPrice,CashTenderAmount\n101,2026-03-01,Mug,2,4.50,9.00\n101,2026-03-01,Cup,1,3.00,\n");
+                Assert.StartsWith("1 added, 0 updated, 0 failed", summary);
+                System.Xml.XmlNode receipt = window.QueryPOS("<SalesReceiptQueryRq requestID=\"1\" />").SelectSingleNode("//SalesReceiptRet");
+                Assert.Equal("101", receipt["SalesReceiptNumber"].InnerText);
+                Assert.Equal(2, receipt.SelectNodes("*[Qty]").Count);
+                Assert.Equal(9m, decimal.Parse(receipt.SelectSingleNode("*[TenderAmount]/TenderAmount").InnerText, System.Globalization.CultureInfo.InvariantCulture));
+            }
+        }
+    }
+}
