@@ -85,7 +85,7 @@ namespace TransactionImporter
         /// <summary>
         /// The choices of one export, read from the controls before the worker starts.
         /// </summary>
-        private sealed class ExportRequest
+        private sealed partial class ExportRequest
         {
             public QBExportType Type;
             public QBExportFilter Filter;
@@ -203,11 +203,11 @@ namespace TransactionImporter
         /// </summary>
         private void comboBoxExportType_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (!(comboBoxExportType.SelectedItem is QBExportType))
+            if (!(comboBoxExportType.SelectedItem is QBExportType) && !(comboBoxExportType.SelectedItem is POSExportType))
             {
                 return;
             }
-            ExportJob job = CreateExportJob((QBExportType)comboBoxExportType.SelectedItem, new ExportRequest());
+            ExportJob job = comboBoxExportType.SelectedItem is POSExportType ? CreatePOSExportJob((POSExportType)comboBoxExportType.SelectedItem, new ExportRequest()) : CreateExportJob((QBExportType)comboBoxExportType.SelectedItem, new ExportRequest());
             object chosen = comboBoxExportFilter.SelectedItem;
             comboBoxExportFilter.Items.Clear();
             foreach (QBExportFilter filter in Enum.GetValues(typeof(QBExportFilter)))
@@ -246,7 +246,8 @@ namespace TransactionImporter
             }
             ExportRequest request = new ExportRequest
             {
-                Type = (QBExportType)comboBoxExportType.SelectedItem,
+                Type = comboBoxExportType.SelectedItem is QBExportType ? (QBExportType)comboBoxExportType.SelectedItem : default(QBExportType),
+                POSType = comboBoxExportType.SelectedItem as POSExportType?,
                 Filter = comboBoxExportFilter.SelectedItem is QBExportFilter ? (QBExportFilter)comboBoxExportFilter.SelectedItem : QBExportFilter.All,
                 From = dateTimePickerExportFrom.Value.Date,
                 // The last moment of the day, so that a modified-date range takes in the whole day.
@@ -262,11 +263,11 @@ namespace TransactionImporter
             };
             buttonExport.Enabled = false;
             buttonExportSave.Enabled = false;
-            labelExportStatus.Text = "Exporting " + request.Type + "...";
+            labelExportStatus.Text = "Exporting " + comboBoxExportType.SelectedItem + "...";
             CommonUtilities.GetInstance().sb.Clear();
             QBCommonUtilities.process = "Continue";
             m_ExportSplash = ExportSplashScreen.GetInstance();
-            m_ExportSplash.MessageToShow = "Exporting " + request.Type + " from QuickBooks...";
+            m_ExportSplash.MessageToShow = "Exporting " + comboBoxExportType.SelectedItem + " from QuickBooks...";
             m_ExportSplash.CancelSplash = true;
             m_ExportSplash.Show(this);
             backgroundWorkerQBItemLoader.RunWorkerAsync(request);
@@ -279,7 +280,7 @@ namespace TransactionImporter
             {
                 return;
             }
-            ExportJob job = CreateExportJob(request.Type, request);
+            ExportJob job = request.POSType.HasValue ? CreatePOSExportJob(request.POSType.Value, request) : CreateExportJob(request.Type, request);
             Func<object> populate = job.For(request.Filter, request.Entities.Count > 0);
             if (populate == null)
             {

@@ -5,9 +5,18 @@ using System.Text;
 using DataProcessingBlocks;
 using EDI.Constant;
 using POSDataProcessingImportClass;
+using QBPOSStreams;
 
 namespace TransactionImporter
 {
+    /// <summary>
+    /// The QuickBooks Point of Sale data that the main window exports.
+    /// </summary>
+    public enum POSExportType
+    {
+        Customer
+    }
+
     /// <summary>
     /// QuickBooks Point of Sale: opening a company file and importing rows into it.
     /// </summary>
@@ -18,8 +27,18 @@ namespace TransactionImporter
         #endregion
 
         #region Connect
+        #region Export request
         /// <summary>
-        /// Offers the import types of the chosen host: POSImportType with Point of Sale chosen,
+        /// The Point of Sale type of an export, where Point of Sale is chosen.
+        /// </summary>
+        private sealed partial class ExportRequest
+        {
+            public POSExportType? POSType;
+        }
+        #endregion
+
+        /// <summary>
+        /// Offers the import and export types of the chosen host: POSImportType with Point of Sale chosen,
         /// else ImportType.
         /// </summary>
         private void ChooseImportTypesOfHost()
@@ -30,6 +49,10 @@ namespace TransactionImporter
                 return;
             }
             comboBoxImportType.DataSource = Enum.GetValues(types);
+            if (comboBoxExportType != null)
+            {
+                comboBoxExportType.DataSource = Enum.GetValues(rdbQBPOSbutton ? typeof(POSExportType) : typeof(QBExportType));
+            }
         }
 
         /// <summary>
@@ -144,6 +167,34 @@ namespace TransactionImporter
                 }
             }
             return added + " added, 0 updated, " + failed + " failed" + Environment.NewLine + failures;
+        }
+        #endregion
+
+        #region Export
+        /// <summary>
+        /// The Point of Sale collection, its ways of filling per filter and its table builder,
+        /// for the type.
+        /// </summary>
+        private ExportJob CreatePOSExportJob(POSExportType type, ExportRequest r)
+        {
+            string f = CommonUtilities.GetInstance().CompanyFile;
+            List<string> n = r.Entities;
+            GenerateExportData data = GenerateExportData.GetInstance();
+            switch (type)
+            {
+                default:
+                    {
+                        POSCustomerListCollection c = new POSCustomerListCollection();
+                        return new ExportJob
+                        {
+                            All = () => c.PopulateCustomerList(f),
+                            AllEntities = () => c.PopulateCustomerList(f, n),
+                            Modified = () => c.PopulateCustomerList(f, r.From, r.To),
+                            ModifiedEntities = () => c.PopulateCustomerList(f, r.From, r.To, n),
+                            Build = () => data.CreatePOSCustomerDataTable(c)
+                        };
+                    }
+            }
         }
         #endregion
     }

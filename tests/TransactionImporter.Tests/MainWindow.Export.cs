@@ -34,7 +34,7 @@ namespace TransactionImporter.Tests
         /// Exports the type with the filter and returns the table shown in the grid (null when
         /// none is shown).
         /// </summary>
-        public DataTable Export(QBExportType type, QBExportFilter filter = QBExportFilter.All, DateTime? from = null, DateTime? to = null,
+        public DataTable Export(Enum type, QBExportFilter filter = QBExportFilter.All, DateTime? from = null, DateTime? to = null,
             string fromRef = "", string toRef = "", string paid = "All", string entities = "", bool inactive = false, string reportType = null)
         {
             Control<ComboBox>("comboBoxExportType").SelectedItem = type;

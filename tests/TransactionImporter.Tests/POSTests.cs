@@ -52,5 +52,18 @@ namespace TransactionImporter.Tests
                 Assert.Equal(9m, decimal.Parse(receipt.SelectSingleNode("*[TenderAmount]/TenderAmount").InnerText, System.Globalization.CultureInfo.InvariantCulture));
             }
         }
+
+        [Fact]
+        public void CustomerExportShowsThePOSCustomers()
+        {
+            using (MainWindow window = new MainWindow(pointOfSale: true))
+            {
+                window.QueryPOS("<CustomerAddRq requestID=\"1\"><CustomerAdd><FirstName>Eva</FirstName><LastName>Lind</LastName><BillAddress><City>Bergen</City></BillAddress></CustomerAdd></CustomerAddRq>"
+                    + "<CustomerAddRq requestID=\"2\"><CustomerAdd><FirstName>Ola</FirstName><LastName>Dahl</LastName></CustomerAdd></CustomerAddRq>");
+                System.Data.DataTable table = window.Export(global::TransactionImporter.POSExportType.Customer);
+                Assert.Equal(new[] { "Eva Lind", "Ola Dahl" }, table.Rows.Cast<System.Data.DataRow>().Select(r => r["FirstName"] + " " + r["LastName"]));
+                Assert.Equal("Bergen", table.Rows[0]["City"]);
+            }
+        }
     }
 }
