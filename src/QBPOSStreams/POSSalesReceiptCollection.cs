@@ -95,6 +95,9 @@ namespace QBPOSStreams
                         salesreceiptlist.UPC = new string[node.ChildNodes.Count];
                         salesreceiptlist.Manufacturer = new string[node.ChildNodes.Count];
                         salesreceiptlist.Weight = new string[node.ChildNodes.Count];
+                        salesreceiptlist.ListID = new string[node.ChildNodes.Count];
+                        salesreceiptlist.Cost = new decimal?[node.ChildNodes.Count];
+                        salesreceiptlist.WebDesc = new string[node.ChildNodes.Count];
                         
                         #endregion
                         // Child names are compared exactly, case-sensitively, against the enum

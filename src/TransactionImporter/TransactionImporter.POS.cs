@@ -14,7 +14,8 @@ namespace TransactionImporter
     /// </summary>
     public enum POSExportType
     {
-        Customer
+        Customer,
+        SalesReceipt
     }
 
     /// <summary>
@@ -182,6 +183,18 @@ namespace TransactionImporter
             GenerateExportData data = GenerateExportData.GetInstance();
             switch (type)
             {
+                case POSExportType.SalesReceipt:
+                    {
+                        POSSalesReceiptCollection c = new POSSalesReceiptCollection();
+                        return new ExportJob
+                        {
+                            All = () => c.PopulateSalesReceiptList(f),
+                            AllEntities = () => c.PopulateSalesReceiptList(f, n),
+                            TxnDate = () => c.PopulateSalesReceiptList(f, r.From, r.To),
+                            TxnDateEntities = () => c.PopulateSalesReceiptList(f, r.From, r.To, n),
+                            Build = () => data.CreatePOSSalesReceiptDataTable(c)
+                        };
+                    }
                 default:
                     {
                         POSCustomerListCollection c = new POSCustomerListCollection();
