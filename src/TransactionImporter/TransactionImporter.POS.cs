@@ -15,6 +15,8 @@ namespace TransactionImporter
     public enum POSExportType
     {
         Customer,
+        Department,
+        Employee,
         SalesReceipt
     }
 
@@ -183,6 +185,16 @@ namespace TransactionImporter
             GenerateExportData data = GenerateExportData.GetInstance();
             switch (type)
             {
+                case POSExportType.Department:
+                    {
+                        POSDepartmentCollection c = new POSDepartmentCollection();
+                        return new ExportJob { All = () => c.PopulateDepartmentList(f), Modified = () => c.PopulateDepartmentList(f, r.From, r.To), Build = () => data.CreatePOSDepartmentDataTable(c) };
+                    }
+                case POSExportType.Employee:
+                    {
+                        POSEmployeeCollection c = new POSEmployeeCollection();
+                        return new ExportJob { All = () => c.PopulateEmployeeList(f), Modified = () => c.PopulateEmployeeList(f, r.From, r.To), Build = () => data.CreatePOSEmployeeDataTable(c) };
+                    }
                 case POSExportType.SalesReceipt:
                     {
                         POSSalesReceiptCollection c = new POSSalesReceiptCollection();

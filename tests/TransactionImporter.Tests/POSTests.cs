@@ -27,14 +27,14 @@ namespace TransactionImporter.Tests
         }
 
         [Fact]
-        public void EmployeeImportAddsPOSEmployees()
+        public void EmployeeImportAddsPOSEmployeesThatTheEmployeeExportShows()
         {
             using (MainWindow window = new MainWindow(pointOfSale: true))
             {
                 string summary = window.Import(POSImportType.Employee, "FirstName,LastName,LoginName,City\nAnna,Berg,anna,Oslo\nBo,Ek,bo,Lund\n");
                 Assert.StartsWith("2 added, 0 updated, 0 failed", summary);
-                Assert.Equal(new[] { "Anna Oslo", "Bo Lund" }, window.QueryPOS("<EmployeeQueryRq requestID=\"1\" />").SelectNodes("//EmployeeRet").Cast<System.Xml.XmlNode>()
-                    .Select(e => e["FirstName"].InnerText + " " + e["City"].InnerText));
+                System.Data.DataTable table = window.Export(global::TransactionImporter.POSExportType.Employee);
+                Assert.Equal(new[] { "Anna Oslo anna", "Bo Lund bo" }, table.Rows.Cast<System.Data.DataRow>().Select(r => r["FirstName"] + " " + r["City"] + " " + r["LoginName"]));
             }
         }
 
