@@ -79,5 +79,34 @@ namespace TransactionImporter.Tests
                 Assert.Equal(new[] { "7 Mug", "7 Cup" }, table.Rows.Cast<System.Data.DataRow>().Select(r => r["SalesReceiptNumber"] + " " + r["Desc1"]));
             }
         }
+
+        [Theory]
+        [InlineData(POSImportType.InventoryCostAdjustment, "RefNumber,TxnDate,ItemName,NewCost\n11,2026-01-05,Mug,2.5\n", "InventoryCostAdjustment")]
+        [InlineData(POSImportType.InventoryQtyAdjustment, "RefNumber,TxnDate,ItemName,NewQuantity\n12,2026-01-05,Mug,40\n", "InventoryQtyAdjustment")]
+        [InlineData(POSImportType.ItemInventory, "Desc1,Desc2,Price1,Cost\nMug,Blue mug,4.5,2\n", "ItemInventory")]
+        [InlineData(POSImportType.PriceDiscount, "PriceDiscountName,PriceDiscountType,PriceDiscountXValue,ItemName\nSpring,PercentOff,10,Mug\n", "PriceDiscount")]
+        [InlineData(POSImportType.SalesOrder, "SalesOrderNumber,TxnDate,ItemName,SalesQty,SalesPrice\n21,2026-01-05,Mug,3,4.5\n", "SalesOrder")]
+        [InlineData(POSImportType.TimeEntry, "EmployeeLoginName,ClockInTime,ClockOutTime\nanna,2026-01-05 08:00:00,2026-01-05 16:00:00\n", "TimeEntry")]
+        [InlineData(POSImportType.TransferSlip, "RefNumber,TxnDate,FromStoreNumber,ToStoreNumber,ItemName,Qty\n31,2026-01-05,1,2,Mug,5\n", "TransferSlip")]
+        [InlineData(POSImportType.Voucher, "InvoiceNumber,TxnDate,VendorName,ItemName,QtyReceived,Cost\n41,2026-01-05,Acme,Mug,10,2\n", "Voucher")]
+        public void RowsOfEachPOSTypeAreAddedAsTheirRecord(POSImportType type, string csv, string record)
+        {
+            using (MainWindow window = new MainWindow(pointOfSale: true))
+            {
+                Assert.StartsWith("1 added, 0 updated, 0 failed", window.Import(type, csv));
+                Assert.Single(window.QueryPOS("<" + record + "QueryRq requestID=\"1\" />").SelectNodes("//" + record + "Ret"));
+            }
+        }
+
+        [Fact]
+        public void CustomFieldListImportSetsTheValueOnTheListRecord()
+        {
+            using (MainWindow window = new MainWindow(pointOfSale: true))
+            {
+                string id = window.QueryPOS("<EmployeeAddRq requestID=\"1\"><EmployeeAdd><FirstName>Anna</FirstName><LastName>Berg</LastName></EmployeeAdd></EmployeeAddRq>").SelectSingleNode("//ListID").InnerText;
+                Assert.StartsWith("1 added, 0 updated, 0 failed", window.Import(POSImportType.CustomFieldList, "ListDataExtType,List,DataExtName,DataExtValue\nEmployee," + id + ",Shirt,L\n"));
+                Assert.Equal("L", window.QueryPOS("<EmployeeQueryRq requestID=\"1\" />").SelectSingleNode("//EmployeeRet/DataExtRet[DataExtName='Shirt']/DataExtValue").InnerText);
+            }
+        }
     }
 }
