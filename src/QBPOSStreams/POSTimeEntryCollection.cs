@@ -1,3 +1,4 @@
+using System;
 using System.Collections.ObjectModel;
 
 namespace QBPOSStreams
@@ -7,5 +8,20 @@ namespace QBPOSStreams
     /// </summary>
     public class POSTimeEntryCollection : Collection<POSTimeEntryList>
     {
+        /// <summary>
+        /// Loads all time entries.
+        /// </summary>
+        public Collection<POSTimeEntryList> PopulateTimeEntryList(string QBFileName)
+        {
+            return POSListReader.Read(this, Streams.QBCommonUtilities.GetListFromQBPOS("TimeEntryQueryRq", QBFileName), "TimeEntryRet");
+        }
+
+        /// <summary>
+        /// Loads the time entries clocked in during the period.
+        /// </summary>
+        public Collection<POSTimeEntryList> PopulateTimeEntryList(string QBFileName, DateTime FromDate, DateTime ToDate)
+        {
+            return POSListReader.Read(this, Streams.QBCommonUtilities.GetListFromQuickBookPOSByDate("TimeEntryQueryRq", QBFileName, FromDate, ToDate), "TimeEntryRet");
+        }
     }
 }

@@ -17,7 +17,8 @@ namespace TransactionImporter
         Customer,
         Department,
         Employee,
-        SalesReceipt
+        SalesReceipt,
+        TimeEntry
     }
 
     /// <summary>
@@ -69,12 +70,35 @@ namespace TransactionImporter
             {
                 common.QBPOSRequestProcessor = new Interop.QBPOSXMLRPLib.RequestProcessor();
             }
-            common.QBPOSRequestProcessor.EndSession(common.QBSessionTicket);
-            common.QBSessionTicket = common.QBPOSRequestProcessor.BeginSession(companyFile);
-            common.ticketvalue = common.QBSessionTicket;
             common.CompanyFile = companyFile;
+            BeginPOSSession();
             common.SuportedVersion = "3.0";
             labelCompanyFile.Text = companyFile;
+        }
+
+        /// <summary>
+        /// Starts a new session on the open Point of Sale company file for the entries to send
+        /// with; the export helpers end the window's session and keep their own.
+        /// </summary>
+        private static void BeginPOSSession()
+        {
+            CommonUtilities common = CommonUtilities.GetInstance();
+            common.QBPOSRequestProcessor.EndSession(common.QBSessionTicket);
+            common.QBSessionTicket = common.QBPOSRequestProcessor.BeginSession(common.CompanyFile);
+            common.ticketvalue = common.QBSessionTicket;
+        }
+
+        /// <summary>
+        /// Ends the Point of Sale session when the window closes.
+        /// </summary>
+        private void ClosePOSSession()
+        {
+            CommonUtilities common = CommonUtilities.GetInstance();
+            if (common.QBPOSRequestProcessor != null)
+            {
+                common.QBPOSRequestProcessor.EndSession(common.QBSessionTicket);
+                common.QBPOSRequestProcessor = null;
+            }
         }
         #endregion
 
@@ -87,6 +111,7 @@ namespace TransactionImporter
         {
             string logDirectory = CommonUtilities.GetInstance().logDirectoryPath;
             string companyFile = CommonUtilities.GetInstance().CompanyFile;
+            BeginPOSSession();
             switch (importType)
             {
                 case POSImportType.CustomFieldList:
@@ -194,6 +219,11 @@ namespace TransactionImporter
                     {
                         POSEmployeeCollection c = new POSEmployeeCollection();
                         return new ExportJob { All = () => c.PopulateEmployeeList(f), Modified = () => c.PopulateEmployeeList(f, r.From, r.To), Build = () => data.CreatePOSEmployeeDataTable(c) };
+                    }
+                case POSExportType.TimeEntry:
+                    {
+                        POSTimeEntryCollection c = new POSTimeEntryCollection();
+                        return new ExportJob { All = () => c.PopulateTimeEntryList(f), TxnDate = () => c.PopulateTimeEntryList(f, r.From, r.To), Build = () => data.CreatePOSTimeEntryDataTable(c) };
                     }
                 case POSExportType.SalesReceipt:
                     {

@@ -188,7 +188,7 @@ namespace TransactionImporter
             {
                 return;
             }
-            if (rdbdesktopbutton && CommonUtilities.GetInstance().CompanyFile == null)
+            if ((rdbdesktopbutton || rdbQBPOSbutton) && CommonUtilities.GetInstance().CompanyFile == null)
             {
                 MessageBox.Show(this, "Open a QuickBooks company file first.", MessageCodes.GetValue("ProductName"));
                 return;
@@ -431,6 +431,7 @@ namespace TransactionImporter
 
         protected override void OnFormClosed(FormClosedEventArgs e)
         {
+            ClosePOSSession();
             CommonUtilities common = CommonUtilities.GetInstance();
             if (common.QBRequestProcessor != null)
             {

@@ -877,10 +877,18 @@ namespace Interop.QBXMLRP2Lib
                             }
                             break;
                         case "FromModifiedDate":
+                        case "FromTimeModified":
                             AddDateTest("TimeModified", value, true, false);
                             break;
                         case "ToModifiedDate":
+                        case "ToTimeModified":
                             AddDateTest("TimeModified", value, false, false);
+                            break;
+                        case "FromClockInTime":
+                            AddDateTest("ClockInTime", value, true, false);
+                            break;
+                        case "ToClockInTime":
+                            AddDateTest("ClockInTime", value, false, false);
                             break;
                         case "FromTxnDate":
                         case "FromReportDate":

@@ -35,6 +35,8 @@ namespace TransactionImporter.Tests
                 Assert.StartsWith("2 added, 0 updated, 0 failed", summary);
                 System.Data.DataTable table = window.Export(global::TransactionImporter.POSExportType.Employee);
                 Assert.Equal(new[] { "Anna Oslo anna", "Bo Lund bo" }, table.Rows.Cast<System.Data.DataRow>().Select(r => r["FirstName"] + " " + r["City"] + " " + r["LoginName"]));
+                // The export ends the window's session; the next import opens its own.
+                Assert.StartsWith("1 added, 0 updated, 0 failed", window.Import(POSImportType.Employee, "FirstName,LastName\nCai,Wu\n"));
             }
         }
 
@@ -106,6 +108,17 @@ namespace TransactionImporter.Tests
                 string id = window.QueryPOS("<EmployeeAddRq requestID=\"1\"><EmployeeAdd><FirstName>Anna</FirstName><LastName>Berg</LastName></EmployeeAdd></EmployeeAddRq>").SelectSingleNode("//ListID").InnerText;
                 Assert.StartsWith("1 added, 0 updated, 0 failed", window.Import(POSImportType.CustomFieldList, "ListDataExtType,List,DataExtName,DataExtValue\nEmployee," + id + ",Shirt,L\n"));
                 Assert.Equal("L", window.QueryPOS("<EmployeeQueryRq requestID=\"1\" />").SelectSingleNode("//EmployeeRet/DataExtRet[DataExtName='Shirt']/DataExtValue").InnerText);
+            }
+        }
+
+        [Fact]
+        public void TimeEntryExportByPeriodShowsTheEntriesClockedInThen()
+        {
+            using (MainWindow window = new MainWindow(pointOfSale: true))
+            {
+                window.Import(POSImportType.TimeEntry, "EmployeeLoginName,ClockInTime,ClockOutTime\nanna,2026-01-05 08:00:00,2026-01-05 16:00:00\nbo,2026-02-05 08:00:00,2026-02-05 12:00:00\n");
+                System.Data.DataTable table = window.Export(global::TransactionImporter.POSExportType.TimeEntry, QBExportFilter.TransactionDate, new DateTime(2026, 2, 1), new DateTime(2026, 2, 28));
+                Assert.Equal("2026-02-05T08:00:00", Assert.Single(table.Rows.Cast<System.Data.DataRow>())["ClockInTime"]);
             }
         }
     }
