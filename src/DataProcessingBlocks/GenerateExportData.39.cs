@@ -1,22 +1,9 @@
 using System;
 using QBPOSStreams;
-using DataAccessLayer;
 
 using System.Data;
-using Intuit.Ipp.Data;
-using Intuit.Ipp.QueryFilter;
-using Intuit.Ipp.Security;
 using EDI.Constant;
 using System.Windows.Forms;
-using Intuit.Ipp.DataService;
-using OnLineIntegrationsSchema;
-using Intuit.Ipp.Core;
-using Newtonsoft.Json;
-using System.Net.Http;
-using System.Web;
-using Xero.NetStandard.OAuth2.Api;
-using Intuit.Ipp.OAuth2PlatformClient;
-using Intuit.Ipp.Utility;
 
 namespace DataProcessingBlocks
 {

@@ -2,9 +2,6 @@ using System;
 using System.Data;
 using System.Data.OleDb;
 using System.Security.Cryptography;
-using System.Web.UI;
-using Telerik.WinControls.UI;
-using CommonProcessingBlocks;
 using System.Windows.Forms;
 using QBPOSStreams;
 

@@ -1,4 +1,3 @@
-using Telerik.WinControls.Data;
 using System;
 using System.Data;
 using System.Windows.Forms;

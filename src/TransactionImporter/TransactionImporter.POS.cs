@@ -17,8 +17,16 @@ namespace TransactionImporter
         Customer,
         Department,
         Employee,
+        InventoryCostAdjustment,
+        InventoryQtyAdjustment,
+        ItemInventory,
+        PriceAdjustment,
+        PriceDiscount,
+        PurchaseOrder,
+        SalesOrder,
         SalesReceipt,
-        TimeEntry
+        TimeEntry,
+        Voucher
     }
 
     /// <summary>
@@ -224,6 +232,46 @@ namespace TransactionImporter
                     {
                         POSTimeEntryCollection c = new POSTimeEntryCollection();
                         return new ExportJob { All = () => c.PopulateTimeEntryList(f), TxnDate = () => c.PopulateTimeEntryList(f, r.From, r.To), Build = () => data.CreatePOSTimeEntryDataTable(c) };
+                    }
+                case POSExportType.ItemInventory:
+                    {
+                        POSItemInventoryCollection c = new POSItemInventoryCollection();
+                        return new ExportJob { All = () => c.PopulateItemInventoryList(f), Modified = () => c.PopulateItemInventoryList(f, r.From, r.To), Build = () => data.CreatePOSItemInventoryDataTable(c) };
+                    }
+                case POSExportType.PriceAdjustment:
+                    {
+                        POSPriceAdjustmentCollection c = new POSPriceAdjustmentCollection();
+                        return new ExportJob { All = () => c.PopulatePriceAdjustmentList(f), Modified = () => c.PopulatePriceAdjustmentList(f, r.From, r.To), Build = () => data.CreatePOSPriceAdjustmentDataTable(c) };
+                    }
+                case POSExportType.PriceDiscount:
+                    {
+                        POSPriceDiscountCollection c = new POSPriceDiscountCollection();
+                        return new ExportJob { All = () => c.PopulatePriceDiscountList(f), Modified = () => c.PopulatePriceDiscountList(f, r.From, r.To), Build = () => data.CreatePOSPriceDiscountDataTable(c) };
+                    }
+                case POSExportType.SalesOrder:
+                    {
+                        POSSalesOrderCollection c = new POSSalesOrderCollection();
+                        return new ExportJob { All = () => c.PopulateSalesOrderList(f), TxnDate = () => c.PopulateSalesOrderList(f, r.From, r.To), Build = () => data.CreatePOSSalesOrderDataTable(c) };
+                    }
+                case POSExportType.PurchaseOrder:
+                    {
+                        POSPurchaseOrderCollection c = new POSPurchaseOrderCollection();
+                        return new ExportJob { All = () => c.PopulatePurchaseOrderList(f), TxnDate = () => c.PopulatePurchaseOrderList(f, r.From, r.To), Build = () => data.CreatePOSPurchaseOrderDataTable(c) };
+                    }
+                case POSExportType.Voucher:
+                    {
+                        POSVoucherCollection c = new POSVoucherCollection();
+                        return new ExportJob { All = () => c.PopulateVoucherList(f), TxnDate = () => c.PopulateVoucherList(f, r.From, r.To), Build = () => data.CreatePOSVoucherDataTable(c) };
+                    }
+                case POSExportType.InventoryCostAdjustment:
+                    {
+                        POSInventoryCostAdjustmentCollection c = new POSInventoryCostAdjustmentCollection();
+                        return new ExportJob { All = () => c.PopulateInventoryCostAdjustmentList(f), TxnDate = () => c.PopulateInventoryCostAdjustmentList(f, r.From, r.To), Build = () => data.CreatePOSInventoryCostAdjustmentDataTable(c) };
+                    }
+                case POSExportType.InventoryQtyAdjustment:
+                    {
+                        POSInventoryQtyAdjustmentCollection c = new POSInventoryQtyAdjustmentCollection();
+                        return new ExportJob { All = () => c.PopulateInventoryQtyAdjustmentList(f), TxnDate = () => c.PopulateInventoryQtyAdjustmentList(f, r.From, r.To), Build = () => data.CreatePOSInventoryQtyAdjustmentDataTable(c) };
                     }
                 case POSExportType.SalesReceipt:
                     {

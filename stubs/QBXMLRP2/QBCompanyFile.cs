@@ -1329,7 +1329,9 @@ namespace Interop.QBXMLRP2Lib
                     break;
                 }
             }
-            return name.EndsWith("Line", StringComparison.Ordinal) || name.EndsWith("LineGroup", StringComparison.Ordinal) || name == "CashBackInfo";
+            // Point of Sale transaction lines are XxxItemRet (SalesOrderItemRet, VoucherItemRet ...).
+            return name.EndsWith("Line", StringComparison.Ordinal) || name.EndsWith("LineGroup", StringComparison.Ordinal) || name == "CashBackInfo"
+                || (name.Length > 4 && name.EndsWith("Item", StringComparison.Ordinal));
         }
 
         private static bool IsLine(XElement element)
