@@ -36,6 +36,7 @@ namespace TransactionImporter
     {
         #region Delegates
         private delegate bool SendPOSEntry<T>(T entry, ref string statusMessage, ref string requestText, int rowcount);
+        private delegate bool UpdatePOSEntry<T>(T entry, ref string statusMessage, ref string requestText, int rowcount, string txnID);
         #endregion
 
         #region Connect
@@ -145,7 +146,9 @@ namespace TransactionImporter
                 case POSImportType.PriceDiscount:
                     return SendPOSEntries(ImportPOSPriceDiscount.GetInstance().ImportPOSPriceDiscountData(companyFile, table, ref logDirectory),
                         entry => entry.PriceDiscountName,
-                        (POSPriceDiscountQBEntry entry, ref string status, ref string request, int row) => entry.ExportToQuickBooks(ref status, ref request, row));
+                        (POSPriceDiscountQBEntry entry, ref string status, ref string request, int row) => entry.ExportToQuickBooks(ref status, ref request, row),
+                        entry => FindPOSTxnID("PriceDiscount", "PriceDiscountName", entry.PriceDiscountName),
+                        (POSPriceDiscountQBEntry entry, ref string status, ref string request, int row, string txnID) => entry.UpdatePriceDiscountInQuickBooks(ref status, ref request, row, txnID));
                 case POSImportType.SalesOrder:
                     return SendPOSEntries(ImportPOSSalesOrderClass.GetInstance().ImportPOSSalesOrderData(companyFile, table, ref logDirectory),
                         entry => entry.SalesOrderNumber,
@@ -172,15 +175,17 @@ namespace TransactionImporter
         }
 
         /// <summary>
-        /// Sends Point of Sale records one by one and sums up what was added and what failed.
+        /// Sends Point of Sale records one by one and sums up what was added, updated and what
+        /// failed. With overwrite set, a record that find names an existing transaction of goes
+        /// through update instead.
         /// </summary>
-        private string SendPOSEntries<T>(IList<T> entries, Func<T, string> name, SendPOSEntry<T> send)
+        private string SendPOSEntries<T>(IList<T> entries, Func<T, string> name, SendPOSEntry<T> send, Func<T, string> find = null, UpdatePOSEntry<T> update = null)
         {
             if (entries == null)
             {
                 return "The import was stopped.";
             }
-            int added = 0, failed = 0, row = 0;
+            int added = 0, updated = 0, failed = 0, row = 0;
             StringBuilder failures = new StringBuilder();
             foreach (T entry in entries)
             {
@@ -192,7 +197,12 @@ namespace TransactionImporter
                 backgroundWorkerProcessLoader.ReportProgress(row * 100 / entries.Count);
                 string status = string.Empty;
                 string request = string.Empty;
-                if (send(entry, ref status, ref request, row))
+                string txnID = rdbuttonoverwrite && find != null ? find(entry) : null;
+                if (txnID != null && update(entry, ref status, ref request, row, txnID))
+                {
+                    updated++;
+                }
+                else if (txnID == null && send(entry, ref status, ref request, row))
                 {
                     added++;
                 }
@@ -202,7 +212,27 @@ namespace TransactionImporter
                     failures.AppendLine("Record " + row + " (" + name(entry) + "): " + status.Trim());
                 }
             }
-            return added + " added, 0 updated, " + failed + " failed" + Environment.NewLine + failures;
+            return added + " added, " + updated + " updated, " + failed + " failed" + Environment.NewLine + failures;
+        }
+
+        /// <summary>
+        /// The TxnID of the Point of Sale transaction of the type whose nameElement is name, or
+        /// null when there is none; asked in the import's session.
+        /// </summary>
+        private static string FindPOSTxnID(string type, string nameElement, string name)
+        {
+            CommonUtilities common = CommonUtilities.GetInstance();
+            System.Xml.XmlDocument reply = new System.Xml.XmlDocument();
+            reply.LoadXml(common.QBPOSRequestProcessor.ProcessRequest(common.QBSessionTicket,
+                "<?xml version=\"1.0\"?><?qbposxml version=\"" + common.SuportedVersion + "\"?><QBPOSXML><QBPOSXMLMsgsRq onError=\"stopOnError\"><" + type + "QueryRq requestID=\"1\" /></QBPOSXMLMsgsRq></QBPOSXML>"));
+            foreach (System.Xml.XmlNode ret in reply.GetElementsByTagName(type + "Ret"))
+            {
+                if (ret[nameElement] != null && ret[nameElement].InnerText == name)
+                {
+                    return ret["TxnID"].InnerText;
+                }
+            }
+            return null;
         }
         #endregion
 

@@ -101,6 +101,9 @@ namespace Interop.QBXMLRP2Lib
         /// <summary>Gets whether a request changed the records since the file was read.</summary>
         public bool Changed { get; private set; }
 
+        /// <summary>Gets or sets whether the requests are Point of Sale ones (qbposXML).</summary>
+        public bool PointOfSale { get; set; }
+
         private XElement Root
         {
             get { return m_Document.Root; }
@@ -263,7 +266,13 @@ namespace Interop.QBXMLRP2Lib
             string idName = txn ? "TxnID" : "ListID";
             string id = (string)body.Element(idName);
             XElement stored = Records(type).FirstOrDefault(r => (string)r.Element(idName) == id);
-            CheckEditSequence(stored, id, (string)body.Element("EditSequence"));
+            string editSequence = (string)body.Element("EditSequence");
+            if (PointOfSale && editSequence == null && stored != null)
+            {
+                // qbposXML Mod requests carry no EditSequence.
+                editSequence = (string)stored.Element("EditSequence");
+            }
+            CheckEditSequence(stored, id, editSequence);
             XElement record = new XElement(stored);
             Merge(record, body, txn, true);
             record.SetElementValue("EditSequence", NextEditSequence((string)stored.Element("EditSequence")));

@@ -147,6 +147,7 @@ namespace Interop.QBXMLRP2Lib
                 XElement msgsRq = ParseRequest(qbXMLRequest, rootName);
                 bool stopOnError = (string)msgsRq.Attribute("onError") != "continueOnError";
                 QBCompanyFile company = QBCompanyFile.Open(path);
+                company.PointOfSale = rootName == "QBPOSXML";
                 List<XElement> replies = new List<XElement>();
                 foreach (XElement request in msgsRq.Elements())
                 {

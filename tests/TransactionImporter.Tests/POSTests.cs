@@ -101,6 +101,17 @@ namespace TransactionImporter.Tests
         }
 
         [Fact]
+        public void PriceDiscountImportWithOverwriteUpdatesTheDiscountOfTheSameName()
+        {
+            using (MainWindow window = new MainWindow(pointOfSale: true))
+            {
+                window.Import(POSImportType.PriceDiscount, "PriceDiscountName,PriceDiscountType,PriceDiscountXValue\nSpring,PercentOff,10\n");
+                Assert.StartsWith("0 added, 1 updated, 0 failed", window.Import(POSImportType.PriceDiscount, "PriceDiscountName,PriceDiscountType,PriceDiscountXValue\nSpring,PercentOff,15\n", overwrite: true));
+                Assert.Equal("15", Assert.Single(window.QueryPOS("<PriceDiscountQueryRq requestID=\"1\" />").SelectNodes("//PriceDiscountRet/PriceDiscountXValue").Cast<System.Xml.XmlNode>()).InnerText);
+            }
+        }
+
+        [Fact]
         public void CustomFieldListImportSetsTheValueOnTheListRecord()
         {
             using (MainWindow window = new MainWindow(pointOfSale: true))
