@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Data;
 using System.IO;
 using System.Linq;
@@ -149,26 +150,23 @@ namespace TransactionImporter.Tests
                 Assert.Equal(1001, all.Rows.Count);
                 Assert.Equal("C1001", Column(all, "CustomerName").Last());
 
+                // Quit is pressed when the first page has been read; the reading stops before the
+                // next page.
                 string percentage = null;
-                using (Timer quit = new Timer { Interval = 20 })
+                ProgressChangedEventHandler quit = null;
+                quit = (sender, e) =>
                 {
-                    quit.Tick += (sender, e) =>
-                    {
-                        Form splash = Application.OpenForms["ExportSplashScreen"];
-                        if (splash != null && splash.Visible)
-                        {
-                            percentage = splash.Controls["labelpercentage"].Text;
-                            ((Button)splash.Controls["buttonQuitSplashScreen"]).PerformClick();
-                            quit.Stop();
-                        }
-                    };
-                    quit.Start();
-                    DataTable stopped = window.Export(QBExportType.Customer);
-                    Assert.True(stopped.Rows.Count < 1001);
-                    Assert.Contains("Quit", window.ExportStatus);
-                    Assert.Matches(@"^\d+ ?%$", percentage);
-                    Assert.Equal("Quit", Streams.QBCommonUtilities.process);
-                }
+                    window.Form.backgroundWorkerQBItemLoader.ProgressChanged -= quit;
+                    Form splash = Application.OpenForms["ExportSplashScreen"];
+                    percentage = splash.Controls["labelpercentage"].Text;
+                    ((Button)splash.Controls["buttonQuitSplashScreen"]).PerformClick();
+                };
+                window.Form.backgroundWorkerQBItemLoader.ProgressChanged += quit;
+                DataTable stopped = window.Export(QBExportType.Customer);
+                Assert.True(stopped.Rows.Count < 1001);
+                Assert.Contains("Quit", window.ExportStatus);
+                Assert.Matches(@"^\d+ ?%$", percentage);
+                Assert.Equal("Quit", Streams.QBCommonUtilities.process);
             }
         }
 
