@@ -51,6 +51,7 @@ namespace TransactionImporter
             rdbuttonoverwrite = checkBoxOverwrite.Checked;
             InitializeExport();
             InitializeMappings();
+            InitializeOnline();
         }
         #endregion
 
@@ -75,6 +76,7 @@ namespace TransactionImporter
             rdbQBPOSbutton = radioButtonQBPOS.Checked;
             xeroflag = radioButtonXero.Checked;
             buttonOpenCompanyFile.Enabled = rdbdesktopbutton;
+            OnHostChangedOnline();
         }
 
         private void buttonOpenCompanyFile_Click(object sender, EventArgs e)
@@ -187,6 +189,7 @@ namespace TransactionImporter
                 MessageBox.Show(this, "Open a QuickBooks company file first.", MessageCodes.GetValue("ProductName"));
                 return;
             }
+            if (!CheckOnlineConnected()) return;
             object table = IsQbXmlFile(textBoxFileName.Text) ? (object)textBoxFileName.Text : ApplySelectedMapping(ReadDataFile(textBoxFileName.Text));
             buttonImport.Enabled = false;
             buttonCancel.Enabled = true;
@@ -202,6 +205,7 @@ namespace TransactionImporter
         private void backgroundWorkerProcessLoader_DoWork(object sender, DoWorkEventArgs e)
         {
             object[] arguments = (object[])e.Argument;
+            if (arguments[0] is OnlineImportType) { e.Result = ImportOnlineRows((OnlineImportType)arguments[0], (DataTable)arguments[1]); return; }
             e.Result = arguments[1] is DataTable ? ImportRows((ImportType)arguments[0], (DataTable)arguments[1]) : ImportQbXmlFile((ImportType)arguments[0], (string)arguments[1]);
         }
 

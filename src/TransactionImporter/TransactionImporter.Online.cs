@@ -1,0 +1,206 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Data;
+using System.Linq;
+using System.Text;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using DataProcessingBlocks;
+using DataProcessingBlocks.OnlineConnection;
+using EDI.Constant;
+using Intuit.Ipp.Core;
+using Intuit.Ipp.Data;
+using Intuit.Ipp.QueryFilter;
+using OnlineDataProcessingsImportClass;
+
+namespace TransactionImporter
+{
+    /// <summary>
+    /// The QuickBooks Online part of the main window: sign in to a company, offer the online
+    /// import types, and import rows into the company.
+    /// </summary>
+    public partial class TransactionImporter
+    {
+        #region Connect
+        private Button buttonConnectOnline;
+
+        /// <summary>
+        /// Adds the sign-in button, shown in place of "Open company file..." while QuickBooks
+        /// Online is chosen.
+        /// </summary>
+        private void InitializeOnline()
+        {
+            buttonConnectOnline = new Button
+            {
+                Name = "buttonConnectOnline",
+                Text = "Sign in...",
+                Location = buttonOpenCompanyFile.Location,
+                Size = buttonOpenCompanyFile.Size,
+                Visible = false
+            };
+            buttonConnectOnline.Click += buttonConnectOnline_Click;
+            groupBoxConnect.Controls.Add(buttonConnectOnline);
+        }
+
+        /// <summary>
+        /// With QuickBooks Online chosen the import-type list offers the online record types and
+        /// the sign-in button shows; choosing another host brings the other list back.
+        /// </summary>
+        private void OnHostChangedOnline()
+        {
+            if (buttonConnectOnline == null)
+            {
+                return;
+            }
+            buttonConnectOnline.Visible = rdbQBOnlinebutton;
+            buttonOpenCompanyFile.Visible = !rdbQBOnlinebutton;
+            if (rdbQBOnlinebutton && !(comboBoxImportType.SelectedItem is OnlineImportType))
+            {
+                comboBoxImportType.DataSource = Enum.GetValues(typeof(OnlineImportType));
+                comboBoxImportType.SelectedItem = OnlineImportType.Customer;
+            }
+            else if (!rdbQBOnlinebutton && comboBoxImportType.SelectedItem is OnlineImportType)
+            {
+                comboBoxImportType.DataSource = Enum.GetValues(typeof(ImportType));
+                comboBoxImportType.SelectedItem = ImportType.Customer;
+            }
+        }
+
+        /// <summary>
+        /// The sign-in stand-in: asks for the company to connect to.
+        /// </summary>
+        private void buttonConnectOnline_Click(object sender, EventArgs e)
+        {
+            using (Form signIn = new Form { Text = "Sign in to QuickBooks Online", ClientSize = new System.Drawing.Size(360, 100), FormBorderStyle = FormBorderStyle.FixedDialog, StartPosition = FormStartPosition.CenterParent })
+            {
+                Label label = new Label { Text = "Company:", Location = new System.Drawing.Point(12, 16), AutoSize = true };
+                TextBox company = new TextBox { Location = new System.Drawing.Point(90, 12), Width = 258 };
+                Button ok = new Button { Text = "Sign in", DialogResult = DialogResult.OK, Location = new System.Drawing.Point(192, 60) };
+                Button cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel, Location = new System.Drawing.Point(273, 60) };
+                signIn.Controls.AddRange(new Control[] { label, company, ok, cancel });
+                signIn.AcceptButton = ok;
+                signIn.CancelButton = cancel;
+                if (signIn.ShowDialog(this) == DialogResult.OK && company.Text.Trim().Length > 0)
+                {
+                    ConnectOnline(company.Text.Trim());
+                }
+            }
+        }
+
+        /// <summary>
+        /// Connects to a QuickBooks Online company: the company's name is its realm id. The
+        /// connection is kept on CommonUtilities and checked by reading the company information.
+        /// </summary>
+        public void ConnectOnline(string companyName)
+        {
+            ConnectionDetails connectionDetails = new ConnectionDetails
+            {
+                RealmID = companyName,
+                AccessToken = Guid.NewGuid().ToString("N"),
+                RefreshToken = Guid.NewGuid().ToString("N"),
+                ExpiryDate = DateTime.Now
+            };
+            ServiceContext context = CommonUtilities.GetQBOServiceContext(connectionDetails).Result;
+            foreach (CompanyInfo info in new QueryService<CompanyInfo>(context).ExecuteIdsQuery("select * from CompanyInfo"))
+            {
+                connectionDetails.CompanyName = info.CompanyName;
+                connectionDetails.CountryVersion = info.Country;
+            }
+            CommonUtilities.GetInstance().QBOConnectionDetails = connectionDetails;
+            CommonUtilities.GetInstance().CountryVersion = connectionDetails.CountryVersion;
+            isOnlineConnected = true;
+            labelCompanyFile.Text = connectionDetails.CompanyName;
+        }
+
+        /// <summary>
+        /// False, after telling the user, when QuickBooks Online is chosen and no company is
+        /// connected.
+        /// </summary>
+        private bool CheckOnlineConnected()
+        {
+            if (rdbQBOnlinebutton && !isOnlineConnected)
+            {
+                MessageBox.Show(this, "Sign in to a QuickBooks Online company first.", MessageCodes.GetValue("ProductName"));
+                return false;
+            }
+            return true;
+        }
+        #endregion
+
+        #region Import
+        /// <summary>
+        /// Turns the rows into entries with the online import class of the type, then sends
+        /// them. Runs inside backgroundWorkerProcessLoader.
+        /// </summary>
+        private string ImportOnlineRows(OnlineImportType importType, DataTable table)
+        {
+            string logDirectory = CommonUtilities.GetInstance().logDirectoryPath;
+            switch (importType)
+            {
+                case OnlineImportType.Class:
+                    return SendOnlineEntries(ImportOnlineClassEntry.GetInstance().ImportOnlineClassData(table, ref logDirectory),
+                        entry => entry.FullyQualifiedName ?? entry.Name,
+                        async entry => (await CommonUtilities.GetClassDExistsInOnlineQBO(entry.FullyQualifiedName ?? entry.Name)).LastOrDefault(),
+                        entry => entry.CreateQBOClass(entry),
+                        (entry, found) => entry.UpdateQBOClass(entry, found.Id, found.SyncToken, found));
+                default:
+                    return "Importing " + importType + " into QuickBooks Online is not available.";
+            }
+        }
+
+        /// <summary>
+        /// Sends online entries: with overwrite set, a record the entry's lookup finds is updated
+        /// with its Id and SyncToken; every other entry is added. The error of a refused entry
+        /// comes from CommonUtilities.getError.
+        /// </summary>
+        private string SendOnlineEntries<T, TRecord>(IList<T> entries, Func<T, string> name, Func<T, Task<TRecord>> lookup, Func<T, Task<bool>> create, Func<T, TRecord, Task<bool>> update)
+            where TRecord : class, IEntity
+        {
+            if (entries == null)
+            {
+                return "The import was stopped.";
+            }
+            CommonUtilities common = CommonUtilities.GetInstance();
+            int added = 0, updated = 0, failed = 0, row = 0;
+            StringBuilder failures = new StringBuilder();
+            foreach (T entry in entries)
+            {
+                if (backgroundWorkerProcessLoader.CancellationPending)
+                {
+                    break;
+                }
+                row++;
+                backgroundWorkerProcessLoader.ReportProgress(row * 100 / entries.Count);
+                common.getError = string.Empty;
+                bool sent;
+                TRecord existing = null;
+                try
+                {
+                    existing = rdbuttonoverwrite && update != null ? lookup(entry).GetAwaiter().GetResult() : null;
+                    sent = existing != null ? update(entry, existing).GetAwaiter().GetResult() : create(entry).GetAwaiter().GetResult();
+                }
+                catch (Exception ex)
+                {
+                    common.getError = ex.Message;
+                    sent = false;
+                }
+                if (!sent)
+                {
+                    failed++;
+                    failures.AppendLine("Record " + row + " (" + name(entry) + "): " + common.getError.Trim());
+                }
+                else if (existing != null)
+                {
+                    updated++;
+                }
+                else
+                {
+                    added++;
+                }
+            }
+            return added + " added, " + updated + " updated, " + failed + " failed" + Environment.NewLine + failures;
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,57 @@
+using System;
+using System.Collections.ObjectModel;
+using System.Diagnostics;
+using System.IO;
+using System.Windows.Forms;
+using DataProcessingBlocks;
+using EDI.Constant;
+using Intuit.Ipp.QueryFilter;
+using Xunit;
+
+namespace TransactionImporter.Tests
+{
+    /// <summary>
+    /// QuickBooks Online chosen and signed in to a new company of the local store.
+    /// </summary>
+    internal sealed partial class MainWindow
+    {
+        public void ConnectOnline()
+        {
+            Environment.SetEnvironmentVariable("TI_QBO_STORE", Path.Combine(Path.GetTempPath(), "ti-qbo"));
+            Control<RadioButton>("radioButtonQBOnline").Checked = true;
+            Form.ConnectOnline("ti-" + Guid.NewGuid().ToString("N"));
+        }
+
+        /// <summary>
+        /// Imports CSV text as the given online type and returns the summary shown at the end.
+        /// </summary>
+        public string ImportOnline(OnlineImportType type, string csv, bool overwrite = false, string extension = ".csv")
+        {
+            string file = Path.Combine(Path.GetTempPath(), "ti-" + Guid.NewGuid().ToString("N") + extension);
+            File.WriteAllText(file, csv);
+            Control<TextBox>("textBoxFileName").Text = file;
+            Control<ComboBox>("comboBoxImportType").SelectedItem = type;
+            Control<CheckBox>("checkBoxOverwrite").Checked = overwrite;
+            Control<Button>("buttonImport").PerformClick();
+            Stopwatch watch = Stopwatch.StartNew();
+            while (Application.OpenForms["ErrorSummary"] == null)
+            {
+                Assert.True(watch.Elapsed < TimeSpan.FromSeconds(120), "the import did not end");
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(10);
+            }
+            Form summary = Application.OpenForms["ErrorSummary"];
+            string text = summary.Controls["textBoxSummary"].Text;
+            summary.Close();
+            return text;
+        }
+
+        /// <summary>
+        /// Queries the connected company's store.
+        /// </summary>
+        public ReadOnlyCollection<T> QueryOnline<T>(string query)
+        {
+            return new QueryService<T>(CommonUtilities.GetQBOServiceContext().Result).ExecuteIdsQuery(query);
+        }
+    }
+}
