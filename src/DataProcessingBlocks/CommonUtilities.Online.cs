@@ -5,6 +5,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using Intuit.Ipp.Core;
 using Intuit.Ipp.Data;
+using Intuit.Ipp.DataService;
 using Intuit.Ipp.QueryFilter;
 
 namespace DataProcessingBlocks
@@ -71,6 +72,97 @@ namespace DataProcessingBlocks
         public static async Task<List<Class>> GetClassDExistsInOnlineQBO(string fullyQualifiedName)
         {
             return (await QueryOnlineQBO<Class>("FullyQualifiedName", fullyQualifiedName)).ToList();
+        }
+        /// <summary>
+        /// The customers with the given full name (parent:child; a top-level customer's is its
+        /// display name).
+        /// </summary>
+        public static Task<ReadOnlyCollection<Customer>> GetCustomerExistsInOnlineQBO(string name)
+        {
+            return QueryOnlineQBO<Customer>("FullyQualifiedName", name);
+        }
+
+        /// <summary>
+        /// Creates the missing customers of a full name "A:B:C" from the top down, each a job of
+        /// the one before, in the given currency: the parents A and A:B, and with createLast also
+        /// A:B:C itself.
+        /// </summary>
+        public static async Task GetCustomerExists_createInOnlineQBO(string fullyQualifiedName, string currency, bool createLast)
+        {
+            string[] names = fullyQualifiedName.Split(':');
+            DataService dataService = new DataService(await GetQBOServiceContext());
+            string parentName = null;
+            string parentId = null;
+            for (int i = 0; i < (createLast ? names.Length : names.Length - 1); i++)
+            {
+                string fullName = parentName == null ? names[i].Trim() : parentName + ":" + names[i].Trim();
+                Customer existing = (await GetCustomerExistsInOnlineQBO(fullName)).LastOrDefault();
+                if (existing == null)
+                {
+                    Customer customer = new Customer { DisplayName = names[i].Trim() };
+                    if (parentId != null)
+                    {
+                        customer.ParentRef = new ReferenceType { name = parentName, Value = parentId };
+                        customer.Job = true;
+                        customer.JobSpecified = true;
+                    }
+                    if (!string.IsNullOrEmpty(currency))
+                    {
+                        customer.CurrencyRef = new ReferenceType { name = currency, Value = currency };
+                    }
+                    existing = dataService.Add(customer);
+                }
+                parentName = fullName;
+                parentId = existing.Id;
+            }
+        }
+
+        /// <summary>
+        /// The vendors with the given display name.
+        /// </summary>
+        public static Task<ReadOnlyCollection<Vendor>> GetVendorExistsInOnlineQBO(string name)
+        {
+            return QueryOnlineQBO<Vendor>("DisplayName", name);
+        }
+
+        /// <summary>
+        /// The employees with the given display name.
+        /// </summary>
+        public static Task<ReadOnlyCollection<Employee>> GetEmployeeDetailsExistsInOnlineQBO(string name)
+        {
+            return QueryOnlineQBO<Employee>("DisplayName", name);
+        }
+
+        /// <summary>
+        /// The terms with the given name.
+        /// </summary>
+        public static Task<ReadOnlyCollection<Term>> GetTermDetailsExistsInOnlineQBO(string name)
+        {
+            return QueryOnlineQBO<Term>("Name", name);
+        }
+
+        /// <summary>
+        /// The tax codes with the given name.
+        /// </summary>
+        public static Task<ReadOnlyCollection<TaxCode>> GetTaxCodeDetailsExistsInOnlineQBO(string name)
+        {
+            return QueryOnlineQBO<TaxCode>("Name", name);
+        }
+
+        /// <summary>
+        /// The payment methods with the given name.
+        /// </summary>
+        public static Task<ReadOnlyCollection<PaymentMethod>> GetPaymentMethodExistsInQuickBooks(string name)
+        {
+            return QueryOnlineQBO<PaymentMethod>("Name", name);
+        }
+
+        /// <summary>
+        /// A reference to the account given by id, by a leading account number, or by full name.
+        /// </summary>
+        public Task<ReferenceType> QBOGetAccountDetails(string accountName)
+        {
+            return new DataProcessingBlocks.OnlineEntities.QBOReqResOperations().QBOGetAccountDetails(accountName);
         }
         #endregion
     }

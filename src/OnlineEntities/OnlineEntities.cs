@@ -1,11 +1,369 @@
 using System;
+using System.Collections.ObjectModel;
 
 namespace OnlineEntities
 {
     /// <summary>
-    /// The parent of a QuickBooks Online list record, by name.
+    /// The parent of a list record, by name.
     /// </summary>
     public class ParentRef
+    {
+        private string m_Name;
+
+        public string Name
+        {
+            get { return m_Name; }
+            set { m_Name = value; }
+        }
+    }
+
+    /// <summary>
+    /// The phone numbers of a name.
+    /// </summary>
+    public class TelephoneNumber
+    {
+        private string m_PrimaryPhone;
+        private string m_Mobile;
+        private string m_Fax;
+        private string m_AlternatePhone;
+        private string m_OtherContactInfo;
+
+        public string PrimaryPhone
+        {
+            get { return m_PrimaryPhone; }
+            set { m_PrimaryPhone = value; }
+        }
+
+        public string Mobile
+        {
+            get { return m_Mobile; }
+            set { m_Mobile = value; }
+        }
+
+        public string Fax
+        {
+            get { return m_Fax; }
+            set { m_Fax = value; }
+        }
+
+        public string AlternatePhone
+        {
+            get { return m_AlternatePhone; }
+            set { m_AlternatePhone = value; }
+        }
+
+        public string OtherContactInfo
+        {
+            get { return m_OtherContactInfo; }
+            set { m_OtherContactInfo = value; }
+        }
+    }
+
+    /// <summary>
+    /// The mail and web addresses of a name.
+    /// </summary>
+    public class EmailAddressEmployee
+    {
+        private string m_EmailAddress;
+        private string m_WebAddress;
+
+        public string EmailAddress
+        {
+            get { return m_EmailAddress; }
+            set { m_EmailAddress = value; }
+        }
+
+        public string WebAddress
+        {
+            get { return m_WebAddress; }
+            set { m_WebAddress = value; }
+        }
+    }
+
+    /// <summary>
+    /// A customer, by name.
+    /// </summary>
+    public class CustomerRef
+    {
+        private string m_Name;
+
+        public string Name
+        {
+            get { return m_Name; }
+            set { m_Name = value; }
+        }
+    }
+
+    /// <summary>
+    /// A currency, by code.
+    /// </summary>
+    public class CurrencyRef
+    {
+        private string m_Name;
+
+        public string Name
+        {
+            get { return m_Name; }
+            set { m_Name = value; }
+        }
+    }
+
+    /// <summary>
+    /// An accounts payable account, by name.
+    /// </summary>
+    public class APAccountRef
+    {
+        private string m_Name;
+
+        public string Name
+        {
+            get { return m_Name; }
+            set { m_Name = value; }
+        }
+    }
+
+    /// <summary>
+    /// A billing address.
+    /// </summary>
+    public class BillAddr
+    {
+        private string m_BillLine1;
+        private string m_BillLine2;
+        private string m_BillLine3;
+        private string m_BillLine4;
+        private string m_BillLine5;
+        private string m_BillCity;
+        private string m_BillCountry;
+        private string m_BillCountrySubDivisionCode;
+        private string m_BillPostalCode;
+        private string m_BillNote;
+        private string m_BillAddrLat;
+        private string m_BillAddrLong;
+        private string m_ShipLine1;
+        private string m_ShipLine2;
+
+        public string BillLine1
+        {
+            get { return m_BillLine1; }
+            set { m_BillLine1 = value; }
+        }
+
+        public string BillLine2
+        {
+            get { return m_BillLine2; }
+            set { m_BillLine2 = value; }
+        }
+
+        public string BillLine3
+        {
+            get { return m_BillLine3; }
+            set { m_BillLine3 = value; }
+        }
+
+        public string BillLine4
+        {
+            get { return m_BillLine4; }
+            set { m_BillLine4 = value; }
+        }
+
+        public string BillLine5
+        {
+            get { return m_BillLine5; }
+            set { m_BillLine5 = value; }
+        }
+
+        public string BillCity
+        {
+            get { return m_BillCity; }
+            set { m_BillCity = value; }
+        }
+
+        public string BillCountry
+        {
+            get { return m_BillCountry; }
+            set { m_BillCountry = value; }
+        }
+
+        public string BillCountrySubDivisionCode
+        {
+            get { return m_BillCountrySubDivisionCode; }
+            set { m_BillCountrySubDivisionCode = value; }
+        }
+
+        public string BillPostalCode
+        {
+            get { return m_BillPostalCode; }
+            set { m_BillPostalCode = value; }
+        }
+
+        public string BillNote
+        {
+            get { return m_BillNote; }
+            set { m_BillNote = value; }
+        }
+
+        public string BillAddrLat
+        {
+            get { return m_BillAddrLat; }
+            set { m_BillAddrLat = value; }
+        }
+
+        public string BillAddrLong
+        {
+            get { return m_BillAddrLong; }
+            set { m_BillAddrLong = value; }
+        }
+
+        public string ShipLine1
+        {
+            get { return m_ShipLine1; }
+            set { m_ShipLine1 = value; }
+        }
+
+        public string ShipLine2
+        {
+            get { return m_ShipLine2; }
+            set { m_ShipLine2 = value; }
+        }
+    }
+
+    /// <summary>
+    /// A tax code, by name.
+    /// </summary>
+    public class TaxCodeRef
+    {
+        private string m_Name;
+
+        public string Name
+        {
+            get { return m_Name; }
+            set { m_Name = value; }
+        }
+    }
+
+    /// <summary>
+    /// A shipping address.
+    /// </summary>
+    public class ShipAddr
+    {
+        private string m_ShipLine1;
+        private string m_ShipLine2;
+        private string m_ShipLine3;
+        private string m_ShipLine4;
+        private string m_ShipLine5;
+        private string m_ShipCity;
+        private string m_ShipCountry;
+        private string m_ShipCountrySubDivisionCode;
+        private string m_ShipPostalCode;
+        private string m_ShipNote;
+        private string m_ShipAddrLat;
+        private string m_ShipAddrLong;
+        private string m_BillLine1;
+        private string m_BillLine2;
+
+        public string ShipLine1
+        {
+            get { return m_ShipLine1; }
+            set { m_ShipLine1 = value; }
+        }
+
+        public string ShipLine2
+        {
+            get { return m_ShipLine2; }
+            set { m_ShipLine2 = value; }
+        }
+
+        public string ShipLine3
+        {
+            get { return m_ShipLine3; }
+            set { m_ShipLine3 = value; }
+        }
+
+        public string ShipLine4
+        {
+            get { return m_ShipLine4; }
+            set { m_ShipLine4 = value; }
+        }
+
+        public string ShipLine5
+        {
+            get { return m_ShipLine5; }
+            set { m_ShipLine5 = value; }
+        }
+
+        public string ShipCity
+        {
+            get { return m_ShipCity; }
+            set { m_ShipCity = value; }
+        }
+
+        public string ShipCountry
+        {
+            get { return m_ShipCountry; }
+            set { m_ShipCountry = value; }
+        }
+
+        public string ShipCountrySubDivisionCode
+        {
+            get { return m_ShipCountrySubDivisionCode; }
+            set { m_ShipCountrySubDivisionCode = value; }
+        }
+
+        public string ShipPostalCode
+        {
+            get { return m_ShipPostalCode; }
+            set { m_ShipPostalCode = value; }
+        }
+
+        public string ShipNote
+        {
+            get { return m_ShipNote; }
+            set { m_ShipNote = value; }
+        }
+
+        public string ShipAddrLat
+        {
+            get { return m_ShipAddrLat; }
+            set { m_ShipAddrLat = value; }
+        }
+
+        public string ShipAddrLong
+        {
+            get { return m_ShipAddrLong; }
+            set { m_ShipAddrLong = value; }
+        }
+
+        public string BillLine1
+        {
+            get { return m_BillLine1; }
+            set { m_BillLine1 = value; }
+        }
+
+        public string BillLine2
+        {
+            get { return m_BillLine2; }
+            set { m_BillLine2 = value; }
+        }
+    }
+
+    /// <summary>
+    /// A sales term, by name.
+    /// </summary>
+    public class SalesTermRef
+    {
+        private string m_Name;
+
+        public string Name
+        {
+            get { return m_Name; }
+            set { m_Name = value; }
+        }
+    }
+
+    /// <summary>
+    /// A payment method, by name.
+    /// </summary>
+    public class PaymentMethodRef
     {
         private string m_Name;
 

@@ -144,6 +144,24 @@ namespace TransactionImporter
                         async entry => (await CommonUtilities.GetClassDExistsInOnlineQBO(entry.FullyQualifiedName ?? entry.Name)).LastOrDefault(),
                         entry => entry.CreateQBOClass(entry),
                         (entry, found) => entry.UpdateQBOClass(entry, found.Id, found.SyncToken, found));
+                case OnlineImportType.Customer:
+                    return SendOnlineEntries(ImportOnlineCustomerEntry.GetInstance().ImportOnlinecustomerData(table, ref logDirectory),
+                        entry => entry.FullyQualifiedName ?? entry.DisplayName,
+                        async entry => (await CommonUtilities.GetCustomerExistsInOnlineQBO(entry.FullyQualifiedName ?? entry.DisplayName)).LastOrDefault(),
+                        entry => entry.CreateQBOCustomer(entry),
+                        (entry, found) => entry.UpdateQBOCustomer(entry, found.Id, found.SyncToken, found));
+                case OnlineImportType.Vendor:
+                    return SendOnlineEntries(ImportOnlineVendorEntry.GetInstance().ImportOnlineVendorData(table, ref logDirectory),
+                        entry => entry.DisplayName,
+                        async entry => (await CommonUtilities.GetVendorExistsInOnlineQBO(entry.DisplayName)).LastOrDefault(),
+                        entry => entry.CreateQBOVendor(entry),
+                        (entry, found) => entry.UpdateQBOVendor(entry, found.Id, found.SyncToken, found));
+                case OnlineImportType.Employee:
+                    return SendOnlineEntries(ImportOnlineEmployeeEntry.GetInstance().ImportOnlineEmplyeeData(table, ref logDirectory),
+                        entry => entry.DisplayName,
+                        async entry => (await CommonUtilities.GetEmployeeDetailsExistsInOnlineQBO(entry.DisplayName)).LastOrDefault(),
+                        entry => entry.CreateQBOEmployee(entry),
+                        (entry, found) => entry.UpdateQBOEmployee(entry, found.Id, found.SyncToken, found));
                 default:
                     return "Importing " + importType + " into QuickBooks Online is not available.";
             }

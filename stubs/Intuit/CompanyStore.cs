@@ -117,6 +117,7 @@ namespace Intuit.Ipp.Core
         {
             string entityName = typeof(T) == typeof(Intuit.Ipp.Data.IEntity) ? entity.GetType().Name : typeof(T).Name;
             JObject record = JObject.FromObject(entity, Serializer);
+            ComposeDisplayName(entityName, record);
             CheckDuplicateName(entityName, record, null);
             int id = (int)m_Data["NextId"];
             m_Data["NextId"] = id + 1;
@@ -181,6 +182,27 @@ namespace Intuit.Ipp.Core
         {
             JObject stored = Find(entity.GetType().Name, entity.Id);
             return stored == null ? default(T) : (T)stored.ToObject(entity.GetType(), Serializer);
+        }
+
+        /// <summary>
+        /// A name record added without a display name gets one from its title, given, middle and
+        /// family names and suffix, or else its company name, as QuickBooks Online does.
+        /// </summary>
+        private static void ComposeDisplayName(string entityName, JObject record)
+        {
+            if (record["DisplayName"] != null || Type.GetType("Intuit.Ipp.Data." + entityName)?.GetProperty("DisplayName") == null)
+            {
+                return;
+            }
+            string name = string.Join(" ", new[] { "Title", "GivenName", "MiddleName", "FamilyName", "Suffix" }.Select(n => (string)record[n]).Where(n => !string.IsNullOrEmpty(n)));
+            if (name.Length == 0)
+            {
+                name = (string)record["CompanyName"];
+            }
+            if (!string.IsNullOrEmpty(name))
+            {
+                record["DisplayName"] = name;
+            }
         }
 
         /// <summary>

@@ -27,6 +27,7 @@ namespace Intuit.Ipp.Data
         public bool sparseSpecified { get; set; }
     }
 
+
     /// <summary>
     /// A reference to another record: its Id in Value and its name.
     /// </summary>
@@ -61,10 +62,13 @@ namespace Intuit.Ipp.Data
     }
 
     /// <summary>
-    /// A sales receipt of the company.
+    /// An account of the chart of accounts.
     /// </summary>
-    public class SalesReceipt : IntuitEntity
+    public class Account : IntuitEntity
     {
+        public string Name { get; set; }
+        public string FullyQualifiedName { get; set; }
+        public string AcctNum { get; set; }
     }
 
     /// <summary>
@@ -78,12 +82,7 @@ namespace Intuit.Ipp.Data
         public long Size { get; set; }
         public bool SizeSpecified { get; set; }
         public AttachableRef[] AttachableRef { get; set; }
-
-        /// <summary>
-        /// The uploaded file, base64.
-        /// </summary>
-        [JsonProperty]
-        internal string FileContent { get; set; }
+        [JsonProperty] internal string FileContent { get; set; }
     }
 
     /// <summary>
@@ -104,12 +103,235 @@ namespace Intuit.Ipp.Data
     }
 
     /// <summary>
-    /// An account of the chart of accounts.
+    /// A sales receipt.
     /// </summary>
-    public class Account : IntuitEntity
+    public class SalesReceipt : IntuitEntity
+    {
+    }
+
+    /// <summary>
+    /// A vendor.
+    /// </summary>
+    public class Vendor : IntuitEntity
+    {
+        public string Title { get; set; }
+        public string GivenName { get; set; }
+        public string MiddleName { get; set; }
+        public string FamilyName { get; set; }
+        public string Suffix { get; set; }
+        public string DisplayName { get; set; }
+        public string CompanyName { get; set; }
+        public string PrintOnCheckName { get; set; }
+        public bool Active { get; set; }
+        public bool ActiveSpecified { get; set; }
+        public TelephoneNumber PrimaryPhone { get; set; }
+        public TelephoneNumber AlternatePhone { get; set; }
+        public TelephoneNumber Mobile { get; set; }
+        public TelephoneNumber Fax { get; set; }
+        public EmailAddress PrimaryEmailAddr { get; set; }
+        public WebSiteAddress WebAddr { get; set; }
+        public ContactInfo[] OtherContactInfo { get; set; }
+        public PhysicalAddress BillAddr { get; set; }
+        public string TaxIdentifier { get; set; }
+        public ReferenceType TermRef { get; set; }
+        public decimal Balance { get; set; }
+        public bool BalanceSpecified { get; set; }
+        public string AcctNum { get; set; }
+        public bool Vendor1099 { get; set; }
+        public bool Vendor1099Specified { get; set; }
+        public ReferenceType CurrencyRef { get; set; }
+        public ReferenceType APAccountRef { get; set; }
+    }
+
+    /// <summary>
+    /// A customer.
+    /// </summary>
+    public class Customer : IntuitEntity
+    {
+        public string Title { get; set; }
+        public string GivenName { get; set; }
+        public string MiddleName { get; set; }
+        public string FamilyName { get; set; }
+        public string Suffix { get; set; }
+        public string DisplayName { get; set; }
+        public string CompanyName { get; set; }
+        public string PrintOnCheckName { get; set; }
+        public bool Active { get; set; }
+        public bool ActiveSpecified { get; set; }
+        public TelephoneNumber PrimaryPhone { get; set; }
+        public TelephoneNumber AlternatePhone { get; set; }
+        public TelephoneNumber Mobile { get; set; }
+        public TelephoneNumber Fax { get; set; }
+        public EmailAddress PrimaryEmailAddr { get; set; }
+        public WebSiteAddress WebAddr { get; set; }
+        public ContactInfo[] OtherContactInfo { get; set; }
+        public string FullyQualifiedName { get; set; }
+        public ReferenceType DefaultTaxCodeRef { get; set; }
+        public bool Taxable { get; set; }
+        public bool TaxableSpecified { get; set; }
+        public PhysicalAddress BillAddr { get; set; }
+        public PhysicalAddress ShipAddr { get; set; }
+        public string Notes { get; set; }
+        public ReferenceType ParentRef { get; set; }
+        public bool Job { get; set; }
+        public bool JobSpecified { get; set; }
+        public int Level { get; set; }
+        public bool LevelSpecified { get; set; }
+        public ReferenceType SalesTermRef { get; set; }
+        public ReferenceType PaymentMethodRef { get; set; }
+        public ReferenceType CurrencyRef { get; set; }
+        public string PreferredDeliveryMethod { get; set; }
+        public decimal Balance { get; set; }
+        public bool BalanceSpecified { get; set; }
+        public DateTime OpenBalanceDate { get; set; }
+        public bool OpenBalanceDateSpecified { get; set; }
+        public string ResaleNum { get; set; }
+        public string SecondaryTaxIdentifier { get; set; }
+        public string GSTIN { get; set; }
+        public string BusinessNumber { get; set; }
+        public bool BillWithParent { get; set; }
+        public bool BillWithParentSpecified { get; set; }
+        public decimal BalanceWithJobs { get; set; }
+        public bool BalanceWithJobsSpecified { get; set; }
+        public bool IsProject { get; set; }
+        public bool IsProjectSpecified { get; set; }
+        public string PrimaryTaxIdentifier { get; set; }
+        public string GSTRegistrationType { get; set; }
+        public string TaxExemptionReasonId { get; set; }
+    }
+
+    /// <summary>
+    /// An employee.
+    /// </summary>
+    public class Employee : IntuitEntity
+    {
+        public string Title { get; set; }
+        public string GivenName { get; set; }
+        public string MiddleName { get; set; }
+        public string FamilyName { get; set; }
+        public string Suffix { get; set; }
+        public string DisplayName { get; set; }
+        public string CompanyName { get; set; }
+        public string PrintOnCheckName { get; set; }
+        public bool Active { get; set; }
+        public bool ActiveSpecified { get; set; }
+        public TelephoneNumber PrimaryPhone { get; set; }
+        public TelephoneNumber AlternatePhone { get; set; }
+        public TelephoneNumber Mobile { get; set; }
+        public TelephoneNumber Fax { get; set; }
+        public EmailAddress PrimaryEmailAddr { get; set; }
+        public WebSiteAddress WebAddr { get; set; }
+        public ContactInfo[] OtherContactInfo { get; set; }
+        public string EmployeeNumber { get; set; }
+        public string SSN { get; set; }
+        public gender Gender { get; set; }
+        public bool GenderSpecified { get; set; }
+        public DateTime BirthDate { get; set; }
+        public bool BirthDateSpecified { get; set; }
+        public DateTime HiredDate { get; set; }
+        public bool HiredDateSpecified { get; set; }
+        public DateTime ReleasedDate { get; set; }
+        public bool ReleasedDateSpecified { get; set; }
+        public bool Organization { get; set; }
+        public bool OrganizationSpecified { get; set; }
+        public bool BillableTime { get; set; }
+        public bool BillableTimeSpecified { get; set; }
+        public decimal BillRate { get; set; }
+        public bool BillRateSpecified { get; set; }
+        public PhysicalAddress PrimaryAddr { get; set; }
+    }
+
+    /// <summary>
+    /// A phone number.
+    /// </summary>
+    public class TelephoneNumber
+    {
+        public string FreeFormNumber { get; set; }
+    }
+
+    /// <summary>
+    /// A mail address.
+    /// </summary>
+    public class EmailAddress
+    {
+        public string Address { get; set; }
+    }
+
+    /// <summary>
+    /// A web address.
+    /// </summary>
+    public class WebSiteAddress
+    {
+        public string URI { get; set; }
+    }
+
+    /// <summary>
+    /// A postal address.
+    /// </summary>
+    public class PhysicalAddress
+    {
+        public string Line1 { get; set; }
+        public string Line2 { get; set; }
+        public string Line3 { get; set; }
+        public string Line4 { get; set; }
+        public string Line5 { get; set; }
+        public string City { get; set; }
+        public string Country { get; set; }
+        public string CountrySubDivisionCode { get; set; }
+        public string PostalCode { get; set; }
+        public string Note { get; set; }
+        public string Lat { get; set; }
+        public string Long { get; set; }
+    }
+
+    /// <summary>
+    /// Another way to reach a name.
+    /// </summary>
+    public class ContactInfo
+    {
+        public object AnyIntuitObject { get; set; }
+        public ContactTypeEnum Type { get; set; }
+        public bool TypeSpecified { get; set; }
+    }
+
+    /// <summary>
+    /// The kinds of other contact information.
+    /// </summary>
+    public enum ContactTypeEnum
+    {
+        TelephoneNumber
+    }
+
+    /// <summary>
+    /// The gender of an employee.
+    /// </summary>
+    public enum gender
+    {
+        Male,
+        Female
+    }
+
+    /// <summary>
+    /// A sales tax code.
+    /// </summary>
+    public class TaxCode : IntuitEntity
     {
         public string Name { get; set; }
-        public string FullyQualifiedName { get; set; }
-        public string AcctNum { get; set; }
+    }
+
+    /// <summary>
+    /// A payment term.
+    /// </summary>
+    public class Term : IntuitEntity
+    {
+        public string Name { get; set; }
+    }
+
+    /// <summary>
+    /// A payment method.
+    /// </summary>
+    public class PaymentMethod : IntuitEntity
+    {
+        public string Name { get; set; }
     }
 }

@@ -1,9 +1,7 @@
-using MySql.Data.MySqlClient;
 using System;
 using EDI.Constant;
 using System.Collections.ObjectModel;
 using System.Xml.Serialization;
-using DBConnection;
 using Constants = EDI.Constant.Constants;
 using System.Windows.Forms;
 using DataProcessingBlocks;
