@@ -134,6 +134,146 @@ namespace DataProcessingBlocks
         }
 
         /// <summary>
+        /// The departments (locations) with the given name.
+        /// </summary>
+        public static Task<ReadOnlyCollection<Department>> GetDepartmentExistsInOnlineQBO(string name)
+        {
+            return QueryOnlineQBO<Department>("Name", name);
+        }
+
+        /// <summary>
+        /// The accounts with the given full name.
+        /// </summary>
+        public static Task<ReadOnlyCollection<Account>> GetAccountDetailsExistsInOnlineQBO(string name)
+        {
+            return QueryOnlineQBO<Account>("FullyQualifiedName", name);
+        }
+
+        /// <summary>
+        /// The items with the given name.
+        /// </summary>
+        public static Task<ReadOnlyCollection<Item>> GetItemExistsInOnlineQBO(string name)
+        {
+            return QueryOnlineQBO<Item>("Name", name);
+        }
+
+        /// <summary>
+        /// The bills with the given reference number.
+        /// </summary>
+        public static Task<ReadOnlyCollection<Bill>> GetBillExistsInOnlineQBO(string name)
+        {
+            return QueryOnlineQBO<Bill>("DocNumber", name);
+        }
+
+        /// <summary>
+        /// The bills with the given reference number.
+        /// </summary>
+        public static Task<ReadOnlyCollection<Bill>> GetBillDetailsExistsInOnlineQBO(string name)
+        {
+            return QueryOnlineQBO<Bill>("DocNumber", name);
+        }
+
+        /// <summary>
+        /// The invoices with the given number.
+        /// </summary>
+        public static Task<ReadOnlyCollection<Invoice>> GetInvoiceDetailsExistsInOnlineQBO(string name)
+        {
+            return QueryOnlineQBO<Invoice>("DocNumber", name);
+        }
+
+        /// <summary>
+        /// The estimates with the given number.
+        /// </summary>
+        public static Task<ReadOnlyCollection<Estimate>> GetEstimateDetailsExistsInOnlineQBO(string name)
+        {
+            return QueryOnlineQBO<Estimate>("DocNumber", name);
+        }
+
+        /// <summary>
+        /// The sales receipts with the given number.
+        /// </summary>
+        public static Task<ReadOnlyCollection<SalesReceipt>> GetSalesReceiptDetailsExistsInOnlineQBO(string name)
+        {
+            return QueryOnlineQBO<SalesReceipt>("DocNumber", name);
+        }
+
+        /// <summary>
+        /// The credit memos with the given number.
+        /// </summary>
+        public static Task<ReadOnlyCollection<CreditMemo>> GetCreditMemoDetailsExistsInOnlineQBO(string name)
+        {
+            return QueryOnlineQBO<CreditMemo>("DocNumber", name);
+        }
+
+        /// <summary>
+        /// The purchase orders with the given number.
+        /// </summary>
+        public static Task<ReadOnlyCollection<PurchaseOrder>> GetPurchaseOrderDetailsExistsInOnlineQBO(string name)
+        {
+            return QueryOnlineQBO<PurchaseOrder>("DocNumber", name);
+        }
+
+        /// <summary>
+        /// The purchases with the given reference number.
+        /// </summary>
+        public static Task<ReadOnlyCollection<Purchase>> GetPurchaseDetailsExistsInOnlineQBO(string name)
+        {
+            return QueryOnlineQBO<Purchase>("DocNumber", name);
+        }
+
+        /// <summary>
+        /// The vendor credits with the given reference number.
+        /// </summary>
+        public static Task<ReadOnlyCollection<VendorCredit>> GetVendorCreditDetailsExistsInOnlineQBO(string name)
+        {
+            return QueryOnlineQBO<VendorCredit>("DocNumber", name);
+        }
+
+        /// <summary>
+        /// The time activity with the given id (time activities have no number).
+        /// </summary>
+        public static Task<ReadOnlyCollection<TimeActivity>> GetTimeActivityDetailsExistsInOnlineQBO(string name)
+        {
+            return QueryOnlineQBO<TimeActivity>("Id", name);
+        }
+
+        /// <summary>
+        /// The journal entries with the given number.
+        /// </summary>
+        public static Task<ReadOnlyCollection<JournalEntry>> GetJournalDetailsExistsInOnlineQBO(string name)
+        {
+            return QueryOnlineQBO<JournalEntry>("DocNumber", name);
+        }
+
+        /// <summary>
+        /// The content type of a file with the given extension (".pdf" ...), as QuickBooks Online
+        /// takes attachments.
+        /// </summary>
+        public static string GetFileContenttype(string fileExtension)
+        {
+            switch ((fileExtension ?? string.Empty).TrimStart('.').ToLowerInvariant())
+            {
+                case "pdf": return "application/pdf";
+                case "jpg":
+                case "jpeg": return "image/jpeg";
+                case "png": return "image/png";
+                case "gif": return "image/gif";
+                case "tif":
+                case "tiff": return "image/tiff";
+                case "bmp": return "image/bmp";
+                case "txt": return "text/plain";
+                case "csv": return "text/csv";
+                case "xml": return "text/xml";
+                case "rtf": return "text/rtf";
+                case "doc": return "application/msword";
+                case "docx": return "application/vnd.openxmlformats-officedocument.wordprocessingml.document";
+                case "xls": return "application/vnd.ms-excel";
+                case "xlsx": return "application/vnd.openxmlformats-officedocument.spreadsheetml.sheet";
+                default: return "application/octet-stream";
+            }
+        }
+
+        /// <summary>
         /// The terms with the given name.
         /// </summary>
         public static Task<ReadOnlyCollection<Term>> GetTermDetailsExistsInOnlineQBO(string name)

@@ -7,7 +7,6 @@ using Intuit.Ipp.DataService;
 using System.Xml.Serialization;
 using System.Data.OleDb;
 using System.Windows.Forms;
-using CoreObjects;
 using Intuit.Ipp.Security;
 using Intuit.Ipp.Exception;
 using System.Net;

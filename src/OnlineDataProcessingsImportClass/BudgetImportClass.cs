@@ -11,6 +11,7 @@ using Intuit.Ipp.Exception;
 
 using DataProcessingBlocks;
 using OnlineEntities;
+using Line = Intuit.Ipp.Data.Line;
 
 namespace OnlineDataProcessingsImportClass
 {

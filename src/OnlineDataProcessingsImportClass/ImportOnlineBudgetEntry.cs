@@ -1,16 +1,12 @@
 using System;
 using System.Linq;
-using System.ServiceProcess;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Collections.ObjectModel;
 
 using Intuit.Ipp.Data;
 using DataProcessingBlocks;
-using OnlineClassImportSettings;
-using OnlineDataProcessingsImportSettings;
 using Newtonsoft.Json.Linq;
-using OnlineDataProcessingsImportVariables;
 using System.Data.OleDb;
 using System.Data;
 using System.Data.SqlClient;

@@ -13,6 +13,7 @@ using Intuit.Ipp.QueryFilter;
 using System.Data.OleDb;
 using System.Threading.Tasks;
 using OnlineEntities;
+using Line = Intuit.Ipp.Data.Line;
 namespace OnlineDataProcessingsImportClass
 {
     /// <summary>

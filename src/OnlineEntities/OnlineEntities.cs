@@ -373,4 +373,270 @@ namespace OnlineEntities
             set { m_Name = value; }
         }
     }
+
+    /// <summary>
+    /// A vendor, by name.
+    /// </summary>
+    public class VendorRef
+    {
+        private string m_Name;
+
+        public string Name
+        {
+            get { return m_Name; }
+            set { m_Name = value; }
+        }
+    }
+
+    /// <summary>
+    /// A department (location), by name.
+    /// </summary>
+    public class DepartmentRef
+    {
+        private string m_Name;
+
+        public string Name
+        {
+            get { return m_Name; }
+            set { m_Name = value; }
+        }
+    }
+
+    /// <summary>
+    /// A class, by name.
+    /// </summary>
+    public class ClassRef
+    {
+        private string m_Name;
+
+        public string Name
+        {
+            get { return m_Name; }
+            set { m_Name = value; }
+        }
+    }
+
+    /// <summary>
+    /// A transaction a line is applied to.
+    /// </summary>
+    public class Linkedtxn
+    {
+        private string m_ID;
+        private string m_Type;
+        private string m_Applytobillref;
+
+        public string ID
+        {
+            get { return m_ID; }
+            set { m_ID = value; }
+        }
+
+        public string Type
+        {
+            get { return m_Type; }
+            set { m_Type = value; }
+        }
+
+        public string Applytobillref
+        {
+            get { return m_Applytobillref; }
+            set { m_Applytobillref = value; }
+        }
+    }
+
+    /// <summary>
+    /// A line of a QuickBooks Online transaction.
+    /// </summary>
+    public class Line
+    {
+        private string m_LineAmount;
+        private string m_LineDescription;
+        private Collection<OnlineEntities.Linkedtxn> m_LinkedTxn = new Collection<OnlineEntities.Linkedtxn>();
+        private Collection<OnlineEntities.DiscountLineDetail> m_DiscountLineDetail = new Collection<OnlineEntities.DiscountLineDetail>();
+
+        public string LineAmount
+        {
+            get { return m_LineAmount; }
+            set { m_LineAmount = value; }
+        }
+
+        public string LineDescription
+        {
+            get { return m_LineDescription; }
+            set { m_LineDescription = value; }
+        }
+
+        public Collection<OnlineEntities.Linkedtxn> LinkedTxn
+        {
+            get { return m_LinkedTxn; }
+            set { m_LinkedTxn = value; }
+        }
+
+        public Collection<OnlineEntities.DiscountLineDetail> DiscountLineDetail
+        {
+            get { return m_DiscountLineDetail; }
+            set { m_DiscountLineDetail = value; }
+        }
+    }
+
+    /// <summary>
+    /// A bank account, by name.
+    /// </summary>
+    public class BankAccountRef
+    {
+        private string m_Name;
+
+        public string Name
+        {
+            get { return m_Name; }
+            set { m_Name = value; }
+        }
+    }
+
+    /// <summary>
+    /// A credit card account, by name.
+    /// </summary>
+    public class CCAccountRef
+    {
+        private string m_Name;
+
+        public string Name
+        {
+            get { return m_Name; }
+            set { m_Name = value; }
+        }
+    }
+
+    /// <summary>
+    /// How a bill payment by check is made.
+    /// </summary>
+    public class CheckPayment
+    {
+        private string m_Printstatus;
+        private Collection<OnlineEntities.BankAccountRef> m_BankAccountRef = new Collection<OnlineEntities.BankAccountRef>();
+
+        public string Printstatus
+        {
+            get { return m_Printstatus; }
+            set { m_Printstatus = value; }
+        }
+
+        public Collection<OnlineEntities.BankAccountRef> BankAccountRef
+        {
+            get { return m_BankAccountRef; }
+            set { m_BankAccountRef = value; }
+        }
+    }
+
+    /// <summary>
+    /// How a bill payment by credit card is made.
+    /// </summary>
+    public class CreditCardPayment
+    {
+        private Collection<OnlineEntities.CCAccountRef> m_CCAccountRef = new Collection<OnlineEntities.CCAccountRef>();
+
+        public Collection<OnlineEntities.CCAccountRef> CCAccountRef
+        {
+            get { return m_CCAccountRef; }
+            set { m_CCAccountRef = value; }
+        }
+    }
+
+    /// <summary>
+    /// One amount of a budget.
+    /// </summary>
+    public class BudgetDetails
+    {
+        private Intuit.Ipp.Data.ReferenceType m_ClassRef;
+        private Intuit.Ipp.Data.ReferenceType m_DepartmentRef;
+        private Intuit.Ipp.Data.ReferenceType m_AccountRef;
+        private Intuit.Ipp.Data.ReferenceType m_CustomerRef;
+        private string m_Amount;
+        private string m_BudgetDate;
+
+        public Intuit.Ipp.Data.ReferenceType ClassRef
+        {
+            get { return m_ClassRef; }
+            set { m_ClassRef = value; }
+        }
+
+        public Intuit.Ipp.Data.ReferenceType DepartmentRef
+        {
+            get { return m_DepartmentRef; }
+            set { m_DepartmentRef = value; }
+        }
+
+        public Intuit.Ipp.Data.ReferenceType AccountRef
+        {
+            get { return m_AccountRef; }
+            set { m_AccountRef = value; }
+        }
+
+        public Intuit.Ipp.Data.ReferenceType CustomerRef
+        {
+            get { return m_CustomerRef; }
+            set { m_CustomerRef = value; }
+        }
+
+        public string Amount
+        {
+            get { return m_Amount; }
+            set { m_Amount = value; }
+        }
+
+        public string BudgetDate
+        {
+            get { return m_BudgetDate; }
+            set { m_BudgetDate = value; }
+        }
+    }
+
+    /// <summary>
+    /// A discount account, by name.
+    /// </summary>
+    public class DiscountAccountRef
+    {
+        private string m_Name;
+
+        public string Name
+        {
+            get { return m_Name; }
+            set { m_Name = value; }
+        }
+    }
+
+    /// <summary>
+    /// The discount of a line.
+    /// </summary>
+    public class DiscountLineDetail
+    {
+        private string m_PercentBased;
+        private string m_LineDiscountAmount;
+        private string m_DiscountPercent;
+        private Collection<OnlineEntities.DiscountAccountRef> m_DiscountAccountRef = new Collection<OnlineEntities.DiscountAccountRef>();
+
+        public string PercentBased
+        {
+            get { return m_PercentBased; }
+            set { m_PercentBased = value; }
+        }
+
+        public string LineDiscountAmount
+        {
+            get { return m_LineDiscountAmount; }
+            set { m_LineDiscountAmount = value; }
+        }
+
+        public string DiscountPercent
+        {
+            get { return m_DiscountPercent; }
+            set { m_DiscountPercent = value; }
+        }
+
+        public Collection<OnlineEntities.DiscountAccountRef> DiscountAccountRef
+        {
+            get { return m_DiscountAccountRef; }
+            set { m_DiscountAccountRef = value; }
+        }
+    }
 }

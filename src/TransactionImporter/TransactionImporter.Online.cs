@@ -162,9 +162,40 @@ namespace TransactionImporter
                         async entry => (await CommonUtilities.GetEmployeeDetailsExistsInOnlineQBO(entry.DisplayName)).LastOrDefault(),
                         entry => entry.CreateQBOEmployee(entry),
                         (entry, found) => entry.UpdateQBOEmployee(entry, found.Id, found.SyncToken, found));
+                case OnlineImportType.Budget:
+                    return SendOnlineEntries(ImportOnlineBudgetEntry.GetInstance().ImportOnlineBudgetData(table, ref logDirectory),
+                        entry => entry.BudgetName,
+                        entry => FindOnlineRecord<Budget>("Name", entry.BudgetName),
+                        entry => entry.CreateQBOBudget(entry),
+                        (entry, found) => entry.UpdateQBOBudget(entry, found.Id, found.SyncToken, found));
+                case OnlineImportType.BillPayment:
+                    return SendOnlineEntries(ImportOnlineBillPaymenEntry.GetInstance().ImportOnlineBillPaymentData(table, ref logDirectory),
+                        entry => entry.DocNumber,
+                        entry => FindOnlineRecord<Intuit.Ipp.Data.BillPayment>("DocNumber", entry.DocNumber),
+                        entry => entry.CreateQBOBillPayment(entry),
+                        (entry, found) => entry.UpdateQBOBillPayment(entry, found.Id, found.SyncToken, found));
+                case OnlineImportType.Attachment:
+                    return SendOnlineEntries<OnlineAttachmentQBEntry, Attachable>(ImportOnlineAttachmentEntry.GetInstance().ImportOnlineAttachmentData(table, ref logDirectory),
+                        entry => entry.FilePath,
+                        null,
+                        entry => entry.CreateQBOAttachment(entry),
+                        null);
                 default:
                     return "Importing " + importType + " into QuickBooks Online is not available.";
             }
+        }
+
+        /// <summary>
+        /// The last record of type T whose field has the value, or null (also for no value).
+        /// </summary>
+        private static async Task<T> FindOnlineRecord<T>(string field, string value) where T : class
+        {
+            if (string.IsNullOrEmpty(value))
+            {
+                return null;
+            }
+            QueryService<T> queryService = new QueryService<T>(await CommonUtilities.GetQBOServiceContext());
+            return queryService.ExecuteIdsQuery("select * from " + typeof(T).Name + " where " + field + " = '" + value.Trim().Replace("\\", "\\\\").Replace("'", "\\'") + "'").LastOrDefault();
         }
 
         /// <summary>

@@ -100,6 +100,14 @@ namespace Intuit.Ipp.Data
     /// </summary>
     public class Line
     {
+        public string Id { get; set; }
+        public string Description { get; set; }
+        public decimal Amount { get; set; }
+        public bool AmountSpecified { get; set; }
+        public LineDetailTypeEnum DetailType { get; set; }
+        public bool DetailTypeSpecified { get; set; }
+        public object AnyIntuitObject { get; set; }
+        public LinkedTxn[] LinkedTxn { get; set; }
     }
 
     /// <summary>
@@ -107,6 +115,7 @@ namespace Intuit.Ipp.Data
     /// </summary>
     public class SalesReceipt : IntuitEntity
     {
+        public string DocNumber { get; set; }
     }
 
     /// <summary>
@@ -333,5 +342,272 @@ namespace Intuit.Ipp.Data
     public class PaymentMethod : IntuitEntity
     {
         public string Name { get; set; }
+    }
+
+    /// <summary>
+    /// A budget.
+    /// </summary>
+    public class Budget : IntuitEntity
+    {
+        public string Name { get; set; }
+        public DateTime StartDate { get; set; }
+        public bool StartDateSpecified { get; set; }
+        public DateTime EndDate { get; set; }
+        public bool EndDateSpecified { get; set; }
+        public BudgetEntryTypeEnum BudgetEntryType { get; set; }
+        public bool BudgetEntryTypeSpecified { get; set; }
+        public BudgetTypeEnum BudgetType { get; set; }
+        public bool BudgetTypeSpecified { get; set; }
+        public bool Active { get; set; }
+        public bool ActiveSpecified { get; set; }
+        public BudgetDetail[] BudgetDetail { get; set; }
+    }
+
+    /// <summary>
+    /// A bill payment.
+    /// </summary>
+    public class BillPayment : IntuitEntity
+    {
+        public string DocNumber { get; set; }
+        public DateTime TxnDate { get; set; }
+        public bool TxnDateSpecified { get; set; }
+        public string PrivateNote { get; set; }
+        public ReferenceType DepartmentRef { get; set; }
+        public decimal ExchangeRate { get; set; }
+        public bool ExchangeRateSpecified { get; set; }
+        public ReferenceType CurrencyRef { get; set; }
+        public Line[] Line { get; set; }
+        public ReferenceType VendorRef { get; set; }
+        public ReferenceType APAccountRef { get; set; }
+        public BillPaymentTypeEnum PayType { get; set; }
+        public bool PayTypeSpecified { get; set; }
+        public object AnyIntuitObject { get; set; }
+        public decimal TotalAmt { get; set; }
+        public bool TotalAmtSpecified { get; set; }
+    }
+
+    /// <summary>
+    /// One amount of a budget.
+    /// </summary>
+    public class BudgetDetail
+    {
+        public decimal Amount { get; set; }
+        public bool AmountSpecified { get; set; }
+        public ReferenceType AccountRef { get; set; }
+        public ReferenceType CustomerRef { get; set; }
+        public ReferenceType ClassRef { get; set; }
+        public ReferenceType DepartmentRef { get; set; }
+        public DateTime BudgetDate { get; set; }
+        public bool BudgetDateSpecified { get; set; }
+    }
+
+    /// <summary>
+    /// How a budget's amounts are spread.
+    /// </summary>
+    public enum BudgetEntryTypeEnum
+    {
+        Monthly,
+        Quarterly,
+        Yearly
+    }
+
+    /// <summary>
+    /// What a budget plans.
+    /// </summary>
+    public enum BudgetTypeEnum
+    {
+        ProfitAndLoss,
+        BalanceSheet
+    }
+
+    /// <summary>
+    /// The kinds of line detail.
+    /// </summary>
+    public enum LineDetailTypeEnum
+    {
+        PaymentLineDetail,
+        DiscountLineDetail,
+        TaxLineDetail,
+        SalesItemLineDetail,
+        SubTotalLineDetail,
+        DescriptionOnly,
+        ItemBasedExpenseLineDetail,
+        AccountBasedExpenseLineDetail,
+        DepositLineDetail,
+        JournalEntryLineDetail,
+        GroupLineDetail
+    }
+
+    /// <summary>
+    /// A transaction a line is applied to.
+    /// </summary>
+    public class LinkedTxn
+    {
+        public string TxnId { get; set; }
+        public string TxnType { get; set; }
+        public string TxnLineId { get; set; }
+    }
+
+    /// <summary>
+    /// The discount of a line.
+    /// </summary>
+    public class DiscountLineDetail
+    {
+        public ReferenceType DiscountAccountRef { get; set; }
+        public bool PercentBased { get; set; }
+        public bool PercentBasedSpecified { get; set; }
+        public decimal DiscountPercent { get; set; }
+        public bool DiscountPercentSpecified { get; set; }
+    }
+
+    /// <summary>
+    /// The payment of a line.
+    /// </summary>
+    public class PaymentLineDetail
+    {
+        public ReferenceType ItemRef { get; set; }
+        public DiscountOverride Discount { get; set; }
+    }
+
+    /// <summary>
+    /// A discount taken on a payment.
+    /// </summary>
+    public class DiscountOverride
+    {
+        public ReferenceType DiscountAccountRef { get; set; }
+        public bool PercentBased { get; set; }
+        public bool PercentBasedSpecified { get; set; }
+        public decimal DiscountPercent { get; set; }
+        public bool DiscountPercentSpecified { get; set; }
+    }
+
+    /// <summary>
+    /// How a bill is paid.
+    /// </summary>
+    public enum BillPaymentTypeEnum
+    {
+        Check,
+        CreditCard
+    }
+
+    /// <summary>
+    /// Whether a check is to be printed.
+    /// </summary>
+    public enum PrintStatusEnum
+    {
+        NotSet,
+        NeedToPrint,
+        PrintComplete
+    }
+
+    /// <summary>
+    /// The check a bill payment is made by.
+    /// </summary>
+    public class BillPaymentCheck
+    {
+        public ReferenceType BankAccountRef { get; set; }
+        public PrintStatusEnum PrintStatus { get; set; }
+        public bool PrintStatusSpecified { get; set; }
+    }
+
+    /// <summary>
+    /// The credit card a bill payment is made by.
+    /// </summary>
+    public class BillPaymentCreditCard
+    {
+        public ReferenceType CCAccountRef { get; set; }
+    }
+
+    /// <summary>
+    /// A department (location).
+    /// </summary>
+    public class Department : IntuitEntity
+    {
+        public string Name { get; set; }
+        public string FullyQualifiedName { get; set; }
+    }
+
+    /// <summary>
+    /// A bill.
+    /// </summary>
+    public class Bill : IntuitEntity
+    {
+        public string DocNumber { get; set; }
+        public ReferenceType VendorRef { get; set; }
+        public ReferenceType APAccountRef { get; set; }
+    }
+
+    /// <summary>
+    /// An invoice.
+    /// </summary>
+    public class Invoice : IntuitEntity
+    {
+        public string DocNumber { get; set; }
+        public ReferenceType CustomerRef { get; set; }
+    }
+
+    /// <summary>
+    /// An estimate.
+    /// </summary>
+    public class Estimate : IntuitEntity
+    {
+        public string DocNumber { get; set; }
+    }
+
+    /// <summary>
+    /// A credit memo.
+    /// </summary>
+    public class CreditMemo : IntuitEntity
+    {
+        public string DocNumber { get; set; }
+    }
+
+    /// <summary>
+    /// A purchase order.
+    /// </summary>
+    public class PurchaseOrder : IntuitEntity
+    {
+        public string DocNumber { get; set; }
+    }
+
+    /// <summary>
+    /// A purchase (expense, check or credit card charge).
+    /// </summary>
+    public class Purchase : IntuitEntity
+    {
+        public string DocNumber { get; set; }
+    }
+
+    /// <summary>
+    /// A vendor credit.
+    /// </summary>
+    public class VendorCredit : IntuitEntity
+    {
+        public string DocNumber { get; set; }
+    }
+
+    /// <summary>
+    /// A time activity.
+    /// </summary>
+    public class TimeActivity : IntuitEntity
+    {
+    }
+
+    /// <summary>
+    /// A journal entry.
+    /// </summary>
+    public class JournalEntry : IntuitEntity
+    {
+        public string DocNumber { get; set; }
+    }
+
+    /// <summary>
+    /// An item.
+    /// </summary>
+    public class Item : IntuitEntity
+    {
+        public string Name { get; set; }
+        public string FullyQualifiedName { get; set; }
+        public string Sku { get; set; }
     }
 }

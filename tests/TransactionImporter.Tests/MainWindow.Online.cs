@@ -47,6 +47,14 @@ namespace TransactionImporter.Tests
         }
 
         /// <summary>
+        /// Adds a record to the connected company's store.
+        /// </summary>
+        public T AddOnline<T>(T entity) where T : Intuit.Ipp.Data.IEntity
+        {
+            return new Intuit.Ipp.DataService.DataService(CommonUtilities.GetQBOServiceContext().Result).Add(entity);
+        }
+
+        /// <summary>
         /// Queries the connected company's store.
         /// </summary>
         public ReadOnlyCollection<T> QueryOnline<T>(string query)

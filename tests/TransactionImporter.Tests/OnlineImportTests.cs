@@ -67,5 +67,57 @@ namespace TransactionImporter.Tests
                 Assert.Equal("E7", window.QueryOnline<Employee>("select * from Employee where GivenName = 'Jo'").Single().EmployeeNumber);
             }
         }
+    
+
+        [Fact]
+        public void BudgetLandsWithItsAccountAmounts()
+        {
+            using (MainWindow window = new MainWindow())
+            {
+                window.ConnectOnline();
+                Account sales = window.AddOnline(new Account { Name = "Sales" });
+                string summary = window.ImportOnline(OnlineImportType.Budget, "BudgetName,StartDate,EndDate,BudgetType,BudgetEntryType,AccountRef,Amount,BudgetDate\nPlan,2026-01-01,2026-12-31,ProfitAndLoss,Monthly,Sales,100,2026-01-01\nPlan,2026-01-01,2026-12-31,ProfitAndLoss,Monthly,Sales,120,2026-02-01\n");
+                Assert.StartsWith("1 added", summary);
+                Budget plan = window.QueryOnline<Budget>("select * from Budget where Name = 'Plan'").Single();
+                Assert.Equal(new[] { 100m, 120m }, plan.BudgetDetail.Select(d => d.Amount));
+                Assert.All(plan.BudgetDetail, d => Assert.Equal(sales.Id, d.AccountRef.Value));
+            }
+        }
+
+        [Fact]
+        public void BillPaymentIsLinkedToItsBill()
+        {
+            using (MainWindow window = new MainWindow())
+            {
+                window.ConnectOnline();
+                Vendor vendor = window.AddOnline(new Vendor { DisplayName = "Bolt Ltd" });
+                Bill bill = window.AddOnline(new Bill { DocNumber = "B-1", VendorRef = new ReferenceType { Value = vendor.Id } });
+                Account bank = window.AddOnline(new Account { Name = "Checking" });
+                string summary = window.ImportOnline(OnlineImportType.BillPayment, "DocNumber,TxnDate,VendorRef,PayType,BankAccountRef,Totalamt,ApplytoBillRef,LinePaymentAmount\nP-1,2026-03-01,Bolt Ltd,Check,Checking,40,B-1,40\n");
+                Assert.StartsWith("1 added", summary);
+                Intuit.Ipp.Data.BillPayment payment = window.QueryOnline<Intuit.Ipp.Data.BillPayment>("select * from BillPayment where DocNumber = 'P-1'").Single();
+                Assert.Equal(vendor.Id, payment.VendorRef.Value);
+                Assert.Equal(bill.Id, payment.Line.Single().LinkedTxn.Single().TxnId);
+                Assert.Equal(bank.Id, ((BillPaymentCheck)payment.AnyIntuitObject).BankAccountRef.Value);
+            }
+        }
+
+        [Fact]
+        public void AttachmentIsUploadedToItsInvoice()
+        {
+            using (MainWindow window = new MainWindow())
+            {
+                window.ConnectOnline();
+                Invoice invoice = window.AddOnline(new Invoice { DocNumber = "1001" });
+                string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "ti-note-" + System.Guid.NewGuid().ToString("N") + ".txt");
+                System.IO.File.WriteAllText(file, "signed");
+                string summary = window.ImportOnline(OnlineImportType.Attachment, "FilePath,EntityType,DocNumber,AttachmentNote\n" + file + ",Invoice,1001,Signed copy\n");
+                Assert.StartsWith("1 added", summary);
+                Attachable attachment = window.QueryOnline<Attachable>("select * from Attachable where Note = 'Signed copy'").Single();
+                Assert.Equal(invoice.Id, attachment.AttachableRef.Single().EntityRef.Value);
+                Assert.Equal("text/plain", attachment.ContentType);
+                Assert.Equal(6, attachment.Size);
+            }
+        }
     }
 }
