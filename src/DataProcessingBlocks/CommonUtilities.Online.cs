@@ -37,6 +37,16 @@ namespace DataProcessingBlocks
             get { return m_SyncToken; }
             set { m_SyncToken = value; }
         }
+
+        /// <summary>
+        /// Items of lines are looked up by SKU instead of by name.
+        /// </summary>
+        public bool SKULookup { get; set; }
+
+        /// <summary>
+        /// A SKU given for a line's item names a new item.
+        /// </summary>
+        public bool newSKUItem { get; set; }
         #endregion
 
         #region QuickBooks Online lookups
@@ -271,6 +281,48 @@ namespace DataProcessingBlocks
                 case "xlsx": return "application/vnd.openxmlformats-officedocument.spreadsheetml.sheet";
                 default: return "application/octet-stream";
             }
+        }
+
+        /// <summary>
+        /// The classes with the given name.
+        /// </summary>
+        public static Task<ReadOnlyCollection<Class>> GetClassExistsInOnlineQBO(string name)
+        {
+            return QueryOnlineQBO<Class>("Name", name);
+        }
+
+        /// <summary>
+        /// The items with the given SKU.
+        /// </summary>
+        public static Task<ReadOnlyCollection<Item>> GetSKUItemExistsInOnlineQBO(string sku)
+        {
+            return QueryOnlineQBO<Item>("Sku", sku);
+        }
+
+        /// <summary>
+        /// The tax rates with the given name.
+        /// </summary>
+        public static Task<ReadOnlyCollection<TaxRate>> GetTaxRateExistsInOnlineQBO(string name)
+        {
+            return QueryOnlineQBO<TaxRate>("Name", name);
+        }
+
+        /// <summary>
+        /// The value QuickBooks Online takes for a transaction location written as text ("Within
+        /// France", "outside eu" ...); empty when the text names none.
+        /// </summary>
+        public static string GetTransactionLocationValueForQBO(string transactionLocation)
+        {
+            string[] values = { "WithinFrance", "FranceOverseas", "OutsideFranceWithEU", "OutsideEU" };
+            string key = (transactionLocation ?? string.Empty).Replace(" ", string.Empty).Replace("-", string.Empty);
+            foreach (string value in values)
+            {
+                if (string.Equals(value, key, StringComparison.OrdinalIgnoreCase))
+                {
+                    return value;
+                }
+            }
+            return string.Empty;
         }
 
         /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.ObjectModel;
-using Intuit.Ipp.OAuth2PlatformClient;
 using Intuit.Ipp.Data;
 using Intuit.Ipp.QueryFilter;
 using Intuit.Ipp.Core;

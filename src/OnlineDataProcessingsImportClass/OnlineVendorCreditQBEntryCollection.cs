@@ -1,7 +1,6 @@
 using Intuit.Ipp.Core;
 using Intuit.Ipp.DataService;
 using Intuit.Ipp.Exception;
-using Intuit.Ipp.LinqExtender;
 using Intuit.Ipp.QueryFilter;
 using System.Collections.ObjectModel;
 

@@ -453,6 +453,8 @@ namespace OnlineEntities
         private string m_LineDescription;
         private Collection<OnlineEntities.Linkedtxn> m_LinkedTxn = new Collection<OnlineEntities.Linkedtxn>();
         private Collection<OnlineEntities.DiscountLineDetail> m_DiscountLineDetail = new Collection<OnlineEntities.DiscountLineDetail>();
+        private Collection<OnlineEntities.ItemBasedExpenseLineDetail> m_ItemBasedExpenseLineDetail = new Collection<OnlineEntities.ItemBasedExpenseLineDetail>();
+        private Collection<OnlineEntities.AccountBasedExpenseLineDetail> m_AccountBasedExpenseLineDetail = new Collection<OnlineEntities.AccountBasedExpenseLineDetail>();
 
         public string LineAmount
         {
@@ -476,6 +478,18 @@ namespace OnlineEntities
         {
             get { return m_DiscountLineDetail; }
             set { m_DiscountLineDetail = value; }
+        }
+
+        public Collection<OnlineEntities.ItemBasedExpenseLineDetail> ItemBasedExpenseLineDetail
+        {
+            get { return m_ItemBasedExpenseLineDetail; }
+            set { m_ItemBasedExpenseLineDetail = value; }
+        }
+
+        public Collection<OnlineEntities.AccountBasedExpenseLineDetail> AccountBasedExpenseLineDetail
+        {
+            get { return m_AccountBasedExpenseLineDetail; }
+            set { m_AccountBasedExpenseLineDetail = value; }
         }
     }
 
@@ -637,6 +651,279 @@ namespace OnlineEntities
         {
             get { return m_DiscountAccountRef; }
             set { m_DiscountAccountRef = value; }
+        }
+    }
+
+    /// <summary>
+    /// The tax code of a whole transaction, by name.
+    /// </summary>
+    public class TxnTaxCodeRef
+    {
+        private string m_Name;
+
+        public string Name
+        {
+            get { return m_Name; }
+            set { m_Name = value; }
+        }
+    }
+
+    /// <summary>
+    /// An account, by name or number.
+    /// </summary>
+    public class AccountRef
+    {
+        private string m_Name;
+        private string m_AcctNum;
+
+        public string Name
+        {
+            get { return m_Name; }
+            set { m_Name = value; }
+        }
+
+        public string AcctNum
+        {
+            get { return m_AcctNum; }
+            set { m_AcctNum = value; }
+        }
+    }
+
+    /// <summary>
+    /// An item, by name or SKU.
+    /// </summary>
+    public class ItemRef
+    {
+        private string m_Name;
+        private string m_SKU;
+
+        public string Name
+        {
+            get { return m_Name; }
+            set { m_Name = value; }
+        }
+
+        public string SKU
+        {
+            get { return m_SKU; }
+            set { m_SKU = value; }
+        }
+    }
+
+    /// <summary>
+    /// The account of an expense line.
+    /// </summary>
+    public class AccountBasedExpenseLineDetail
+    {
+        private string m_AccountAmount;
+        private string m_BillableStatus;
+        private string m_Description;
+        private Collection<OnlineEntities.TaxCodeRef> m_TaxCodeRef = new Collection<OnlineEntities.TaxCodeRef>();
+        private Collection<OnlineEntities.CustomerRef> m_customerRef = new Collection<OnlineEntities.CustomerRef>();
+        private Collection<OnlineEntities.ClassRef> m_ClassRef = new Collection<OnlineEntities.ClassRef>();
+        private Collection<OnlineEntities.AccountRef> m_AccountRef = new Collection<OnlineEntities.AccountRef>();
+
+        public string AccountAmount
+        {
+            get { return m_AccountAmount; }
+            set { m_AccountAmount = value; }
+        }
+
+        public string BillableStatus
+        {
+            get { return m_BillableStatus; }
+            set { m_BillableStatus = value; }
+        }
+
+        public string Description
+        {
+            get { return m_Description; }
+            set { m_Description = value; }
+        }
+
+        public Collection<OnlineEntities.TaxCodeRef> TaxCodeRef
+        {
+            get { return m_TaxCodeRef; }
+            set { m_TaxCodeRef = value; }
+        }
+
+        public Collection<OnlineEntities.CustomerRef> customerRef
+        {
+            get { return m_customerRef; }
+            set { m_customerRef = value; }
+        }
+
+        public Collection<OnlineEntities.ClassRef> ClassRef
+        {
+            get { return m_ClassRef; }
+            set { m_ClassRef = value; }
+        }
+
+        public Collection<OnlineEntities.AccountRef> AccountRef
+        {
+            get { return m_AccountRef; }
+            set { m_AccountRef = value; }
+        }
+    }
+
+    /// <summary>
+    /// The item of an expense line.
+    /// </summary>
+    public class ItemBasedExpenseLineDetail
+    {
+        private string m_Qty;
+        private string m_LineQty;
+        private string m_UnitPrice;
+        private string m_BillableStatus;
+        private Collection<OnlineEntities.TaxCodeRef> m_TaxCodeRef = new Collection<OnlineEntities.TaxCodeRef>();
+        private Collection<OnlineEntities.ItemRef> m_ItemRef = new Collection<OnlineEntities.ItemRef>();
+        private Collection<OnlineEntities.ClassRef> m_ClassRef = new Collection<OnlineEntities.ClassRef>();
+        private Collection<OnlineEntities.CustomerRef> m_CustomerRef = new Collection<OnlineEntities.CustomerRef>();
+
+        public string Qty
+        {
+            get { return m_Qty; }
+            set { m_Qty = value; }
+        }
+
+        public string LineQty
+        {
+            get { return m_LineQty; }
+            set { m_LineQty = value; }
+        }
+
+        public string UnitPrice
+        {
+            get { return m_UnitPrice; }
+            set { m_UnitPrice = value; }
+        }
+
+        public string BillableStatus
+        {
+            get { return m_BillableStatus; }
+            set { m_BillableStatus = value; }
+        }
+
+        public Collection<OnlineEntities.TaxCodeRef> TaxCodeRef
+        {
+            get { return m_TaxCodeRef; }
+            set { m_TaxCodeRef = value; }
+        }
+
+        public Collection<OnlineEntities.ItemRef> ItemRef
+        {
+            get { return m_ItemRef; }
+            set { m_ItemRef = value; }
+        }
+
+        public Collection<OnlineEntities.ClassRef> ClassRef
+        {
+            get { return m_ClassRef; }
+            set { m_ClassRef = value; }
+        }
+
+        public Collection<OnlineEntities.CustomerRef> CustomerRef
+        {
+            get { return m_CustomerRef; }
+            set { m_CustomerRef = value; }
+        }
+    }
+
+    /// <summary>
+    /// The tax rate of a tax line.
+    /// </summary>
+    public class TaxLineDetail
+    {
+        private string m_PercentBased;
+        private string m_TaxPercent;
+        private string m_NetAmountTaxable;
+        private string m_TaxRateRef;
+
+        public string PercentBased
+        {
+            get { return m_PercentBased; }
+            set { m_PercentBased = value; }
+        }
+
+        public string TaxPercent
+        {
+            get { return m_TaxPercent; }
+            set { m_TaxPercent = value; }
+        }
+
+        public string NetAmountTaxable
+        {
+            get { return m_NetAmountTaxable; }
+            set { m_NetAmountTaxable = value; }
+        }
+
+        public string TaxRateRef
+        {
+            get { return m_TaxRateRef; }
+            set { m_TaxRateRef = value; }
+        }
+    }
+
+    /// <summary>
+    /// A tax line of a transaction.
+    /// </summary>
+    public class TaxLine
+    {
+        private string m_Amount;
+        private Collection<OnlineEntities.TaxLineDetail> m_TaxLineDetail = new Collection<OnlineEntities.TaxLineDetail>();
+
+        public string Amount
+        {
+            get { return m_Amount; }
+            set { m_Amount = value; }
+        }
+
+        public Collection<OnlineEntities.TaxLineDetail> TaxLineDetail
+        {
+            get { return m_TaxLineDetail; }
+            set { m_TaxLineDetail = value; }
+        }
+    }
+
+    /// <summary>
+    /// The tax of a whole transaction.
+    /// </summary>
+    public class TxnTaxDetail
+    {
+        private Collection<OnlineEntities.TxnTaxCodeRef> m_TxnTaxCodeRef = new Collection<OnlineEntities.TxnTaxCodeRef>();
+        private string m_TotalTax;
+        private Collection<OnlineEntities.TaxLine> m_TaxLine = new Collection<OnlineEntities.TaxLine>();
+        private string m_TaxApplicableOn;
+        private string m_TaxAmount;
+
+        public Collection<OnlineEntities.TxnTaxCodeRef> TxnTaxCodeRef
+        {
+            get { return m_TxnTaxCodeRef; }
+            set { m_TxnTaxCodeRef = value; }
+        }
+
+        public string TotalTax
+        {
+            get { return m_TotalTax; }
+            set { m_TotalTax = value; }
+        }
+
+        public Collection<OnlineEntities.TaxLine> TaxLine
+        {
+            get { return m_TaxLine; }
+            set { m_TaxLine = value; }
+        }
+
+        public string TaxApplicableOn
+        {
+            get { return m_TaxApplicableOn; }
+            set { m_TaxApplicableOn = value; }
+        }
+
+        public string TaxAmount
+        {
+            get { return m_TaxAmount; }
+            set { m_TaxAmount = value; }
         }
     }
 }

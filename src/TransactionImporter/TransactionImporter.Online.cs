@@ -180,6 +180,12 @@ namespace TransactionImporter
                         null,
                         entry => entry.CreateQBOAttachment(entry),
                         null);
+                case OnlineImportType.VendorCredit:
+                    return SendOnlineEntries(ImportOnlineVendorCreditEntry.GetInstance().ImportOnlineVendorCreditData(table, ref logDirectory),
+                        entry => entry.DocNumber,
+                        entry => FindOnlineRecord<VendorCredit>("DocNumber", entry.DocNumber),
+                        entry => entry.CreateQBOVendorCredit(entry),
+                        (entry, found) => entry.UpdateQBOVendorCredit(entry, found.Id, found.SyncToken, found));
                 default:
                     return "Importing " + importType + " into QuickBooks Online is not available.";
             }

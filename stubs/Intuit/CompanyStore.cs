@@ -115,7 +115,7 @@ namespace Intuit.Ipp.Core
         /// </summary>
         internal T Add<T>(T entity) where T : Intuit.Ipp.Data.IEntity
         {
-            string entityName = typeof(T) == typeof(Intuit.Ipp.Data.IEntity) ? entity.GetType().Name : typeof(T).Name;
+            string entityName = entity.GetType().Name;
             JObject record = JObject.FromObject(entity, Serializer);
             ComposeDisplayName(entityName, record);
             CheckDuplicateName(entityName, record, null);
@@ -138,7 +138,7 @@ namespace Intuit.Ipp.Core
         /// </summary>
         internal T Update<T>(T entity) where T : Intuit.Ipp.Data.IEntity
         {
-            string entityName = typeof(T) == typeof(Intuit.Ipp.Data.IEntity) ? entity.GetType().Name : typeof(T).Name;
+            string entityName = entity.GetType().Name;
             if (string.IsNullOrEmpty(entity.Id))
             {
                 return Add(entity);

@@ -113,9 +113,8 @@ namespace Intuit.Ipp.Data
     /// <summary>
     /// A sales receipt.
     /// </summary>
-    public class SalesReceipt : IntuitEntity
+    public class SalesReceipt : SalesTransaction
     {
-        public string DocNumber { get; set; }
     }
 
     /// <summary>
@@ -326,6 +325,8 @@ namespace Intuit.Ipp.Data
     public class TaxCode : IntuitEntity
     {
         public string Name { get; set; }
+        public TaxRateList SalesTaxRateList { get; set; }
+        public TaxRateList PurchaseTaxRateList { get; set; }
     }
 
     /// <summary>
@@ -366,16 +367,8 @@ namespace Intuit.Ipp.Data
     /// <summary>
     /// A bill payment.
     /// </summary>
-    public class BillPayment : IntuitEntity
+    public class BillPayment : Transaction
     {
-        public string DocNumber { get; set; }
-        public DateTime TxnDate { get; set; }
-        public bool TxnDateSpecified { get; set; }
-        public string PrivateNote { get; set; }
-        public ReferenceType DepartmentRef { get; set; }
-        public decimal ExchangeRate { get; set; }
-        public bool ExchangeRateSpecified { get; set; }
-        public ReferenceType CurrencyRef { get; set; }
         public Line[] Line { get; set; }
         public ReferenceType VendorRef { get; set; }
         public ReferenceType APAccountRef { get; set; }
@@ -530,60 +523,50 @@ namespace Intuit.Ipp.Data
     /// <summary>
     /// A bill.
     /// </summary>
-    public class Bill : IntuitEntity
+    public class Bill : PurchaseByVendor
     {
-        public string DocNumber { get; set; }
-        public ReferenceType VendorRef { get; set; }
-        public ReferenceType APAccountRef { get; set; }
     }
 
     /// <summary>
     /// An invoice.
     /// </summary>
-    public class Invoice : IntuitEntity
+    public class Invoice : SalesTransaction
     {
-        public string DocNumber { get; set; }
-        public ReferenceType CustomerRef { get; set; }
     }
 
     /// <summary>
     /// An estimate.
     /// </summary>
-    public class Estimate : IntuitEntity
+    public class Estimate : SalesTransaction
     {
-        public string DocNumber { get; set; }
     }
 
     /// <summary>
     /// A credit memo.
     /// </summary>
-    public class CreditMemo : IntuitEntity
+    public class CreditMemo : SalesTransaction
     {
-        public string DocNumber { get; set; }
     }
 
     /// <summary>
     /// A purchase order.
     /// </summary>
-    public class PurchaseOrder : IntuitEntity
+    public class PurchaseOrder : PurchaseByVendor
     {
-        public string DocNumber { get; set; }
     }
 
     /// <summary>
     /// A purchase (expense, check or credit card charge).
     /// </summary>
-    public class Purchase : IntuitEntity
+    public class Purchase : PurchaseByVendor
     {
-        public string DocNumber { get; set; }
     }
 
     /// <summary>
     /// A vendor credit.
     /// </summary>
-    public class VendorCredit : IntuitEntity
+    public class VendorCredit : PurchaseByVendor
     {
-        public string DocNumber { get; set; }
     }
 
     /// <summary>
@@ -596,9 +579,8 @@ namespace Intuit.Ipp.Data
     /// <summary>
     /// A journal entry.
     /// </summary>
-    public class JournalEntry : IntuitEntity
+    public class JournalEntry : Transaction
     {
-        public string DocNumber { get; set; }
     }
 
     /// <summary>
@@ -609,5 +591,157 @@ namespace Intuit.Ipp.Data
         public string Name { get; set; }
         public string FullyQualifiedName { get; set; }
         public string Sku { get; set; }
+    }
+
+    /// <summary>
+    /// The tax rates of a tax code.
+    /// </summary>
+    public class TaxRateList
+    {
+        public TaxRateDetail[] TaxRateDetail { get; set; }
+    }
+
+    /// <summary>
+    /// One tax rate of a tax code.
+    /// </summary>
+    public class TaxRateDetail
+    {
+        public ReferenceType TaxRateRef { get; set; }
+    }
+
+    /// <summary>
+    /// A tax rate.
+    /// </summary>
+    public class TaxRate : IntuitEntity
+    {
+        public string Name { get; set; }
+        public decimal RateValue { get; set; }
+        public bool RateValueSpecified { get; set; }
+    }
+
+    /// <summary>
+    /// Whether amounts include tax.
+    /// </summary>
+    public enum GlobalTaxCalculationEnum
+    {
+        TaxExcluded,
+        TaxInclusive,
+        NotApplicable
+    }
+
+    /// <summary>
+    /// Whether an expense is billed on.
+    /// </summary>
+    public enum BillableStatusEnum
+    {
+        Billable,
+        NotBillable,
+        HasBeenBilled
+    }
+
+    /// <summary>
+    /// What the price member of a line detail holds.
+    /// </summary>
+    public enum ItemChoiceType
+    {
+        UnitPrice,
+        RatePercent,
+        PriceLevelRef,
+        MarkupInfo
+    }
+
+    /// <summary>
+    /// The item of an expense line.
+    /// </summary>
+    public class ItemBasedExpenseLineDetail
+    {
+        public ReferenceType ItemRef { get; set; }
+        public ReferenceType ClassRef { get; set; }
+        public ReferenceType CustomerRef { get; set; }
+        public object AnyIntuitObject { get; set; }
+        public ItemChoiceType ItemElementName { get; set; }
+        public decimal Qty { get; set; }
+        public bool QtySpecified { get; set; }
+        public ReferenceType TaxCodeRef { get; set; }
+        public BillableStatusEnum BillableStatus { get; set; }
+        public bool BillableStatusSpecified { get; set; }
+    }
+
+    /// <summary>
+    /// The account of an expense line.
+    /// </summary>
+    public class AccountBasedExpenseLineDetail
+    {
+        public ReferenceType ClassRef { get; set; }
+        public ReferenceType CustomerRef { get; set; }
+        public ReferenceType AccountRef { get; set; }
+        public ReferenceType TaxCodeRef { get; set; }
+        public BillableStatusEnum BillableStatus { get; set; }
+        public bool BillableStatusSpecified { get; set; }
+    }
+
+    /// <summary>
+    /// The tax of a whole transaction.
+    /// </summary>
+    public class TxnTaxDetail
+    {
+        public ReferenceType TxnTaxCodeRef { get; set; }
+        public decimal TotalTax { get; set; }
+        public bool TotalTaxSpecified { get; set; }
+        public Line[] TaxLine { get; set; }
+    }
+
+    /// <summary>
+    /// The tax rate of a tax line.
+    /// </summary>
+    public class TaxLineDetail
+    {
+        public ReferenceType TaxRateRef { get; set; }
+        public bool PercentBased { get; set; }
+        public bool PercentBasedSpecified { get; set; }
+        public decimal TaxPercent { get; set; }
+        public bool TaxPercentSpecified { get; set; }
+        public decimal NetAmountTaxable { get; set; }
+        public bool NetAmountTaxableSpecified { get; set; }
+    }
+
+    /// <summary>
+    /// The fields every transaction has.
+    /// </summary>
+    public class Transaction : IntuitEntity
+    {
+        public string DocNumber { get; set; }
+        public DateTime TxnDate { get; set; }
+        public bool TxnDateSpecified { get; set; }
+        public string PrivateNote { get; set; }
+        public TxnTaxDetail TxnTaxDetail { get; set; }
+        public ReferenceType CurrencyRef { get; set; }
+        public decimal ExchangeRate { get; set; }
+        public bool ExchangeRateSpecified { get; set; }
+        public ReferenceType DepartmentRef { get; set; }
+        public string TransactionLocationType { get; set; }
+    }
+
+    /// <summary>
+    /// A transaction with a vendor.
+    /// </summary>
+    public class PurchaseByVendor : Transaction
+    {
+        public ReferenceType VendorRef { get; set; }
+        public ReferenceType APAccountRef { get; set; }
+        public decimal TotalAmt { get; set; }
+        public bool TotalAmtSpecified { get; set; }
+        public GlobalTaxCalculationEnum GlobalTaxCalculation { get; set; }
+        public bool GlobalTaxCalculationSpecified { get; set; }
+        public Line[] Line { get; set; }
+    }
+
+    /// <summary>
+    /// A transaction with a customer.
+    /// </summary>
+    public class SalesTransaction : Transaction
+    {
+        public ReferenceType CustomerRef { get; set; }
+        public Line[] Line { get; set; }
     }
 }

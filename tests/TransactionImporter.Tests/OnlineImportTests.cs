@@ -119,5 +119,24 @@ namespace TransactionImporter.Tests
                 Assert.Equal(6, attachment.Size);
             }
         }
+    
+
+        [Fact]
+        public void VendorCreditLandsWithItsExpenseLine()
+        {
+            using (MainWindow window = new MainWindow())
+            {
+                window.ConnectOnline();
+                Vendor vendor = window.AddOnline(new Vendor { DisplayName = "Bolt Ltd" });
+                Account supplies = window.AddOnline(new Account { Name = "Supplies" });
+                string summary = window.ImportOnline(OnlineImportType.VendorCredit, "DocNumber,TxnDate,VendorRef,LineAccountRef,LineAccountAmount,LineAccountDescription\nVC-1,2026-03-01,Bolt Ltd,Supplies,25,Returned screws\n");
+                Assert.StartsWith("1 added", summary);
+                VendorCredit credit = window.QueryOnline<VendorCredit>("select * from VendorCredit where DocNumber = 'VC-1'").Single();
+                Assert.Equal(vendor.Id, credit.VendorRef.Value);
+                Line line = credit.Line.Single();
+                Assert.Equal(25m, line.Amount);
+                Assert.Equal(supplies.Id, ((AccountBasedExpenseLineDetail)line.AnyIntuitObject).AccountRef.Value);
+            }
+        }
     }
 }
