@@ -326,6 +326,16 @@ namespace DataProcessingBlocks
         }
 
         /// <summary>
+        /// Mails the transaction of the given type ("refundreceipt" ..., any case) and id to the address.
+        /// </summary>
+        public static void SendEntityEmail(string entityType, string id, string email)
+        {
+            IEntity entity = (IEntity)Activator.CreateInstance(typeof(IEntity).Assembly.GetType("Intuit.Ipp.Data." + entityType, true, true));
+            entity.Id = id;
+            new DataService(GetQBOServiceContext().Result).SendEmail(entity, email);
+        }
+
+        /// <summary>
         /// The terms with the given name.
         /// </summary>
         public static Task<ReadOnlyCollection<Term>> GetTermDetailsExistsInOnlineQBO(string name)

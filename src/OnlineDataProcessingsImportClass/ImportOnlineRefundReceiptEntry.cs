@@ -1,10 +1,4 @@
 using DataProcessingBlocks;
-using DataProcessingBlocks.Core;
-using EDataReceived.com.bcl.core;
-using EDataReceived.com.bcl.util;
-using OnlineDataProcessingsServices;
-using Telerik.WinControls;
-using Telerik.WinControls.UI;
 
 namespace OnlineDataProcessingsImportClass
 {
@@ -17,7 +11,7 @@ namespace OnlineDataProcessingsImportClass
         /// flags below carry over between imports unless reset.
         /// </summary>
         private static ImportOnlineRefundReceiptEntry m_ImportOnlineRefundReceiptEntry;
-        public bool isIgnoreAll;
+        public static bool isIgnoreAll;
         public bool isQuit;
 
         public ImportOnlineRefundReceiptEntry()

@@ -1,5 +1,4 @@
 using Intuit.Ipp.Data;
-using QuickBookOnlineActivities;
 
 namespace OnlineDataProcessingsImportClass
 {

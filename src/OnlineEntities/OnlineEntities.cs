@@ -455,6 +455,9 @@ namespace OnlineEntities
         private Collection<OnlineEntities.DiscountLineDetail> m_DiscountLineDetail = new Collection<OnlineEntities.DiscountLineDetail>();
         private Collection<OnlineEntities.ItemBasedExpenseLineDetail> m_ItemBasedExpenseLineDetail = new Collection<OnlineEntities.ItemBasedExpenseLineDetail>();
         private Collection<OnlineEntities.AccountBasedExpenseLineDetail> m_AccountBasedExpenseLineDetail = new Collection<OnlineEntities.AccountBasedExpenseLineDetail>();
+        private Collection<OnlineEntities.SalesItemLineDetail> m_SalesItemLineDetail = new Collection<OnlineEntities.SalesItemLineDetail>();
+        private Collection<OnlineEntities.CustomField> m_LineCustomField = new Collection<OnlineEntities.CustomField>();
+        private string m_LineDetailType;
 
         public string LineAmount
         {
@@ -490,6 +493,24 @@ namespace OnlineEntities
         {
             get { return m_AccountBasedExpenseLineDetail; }
             set { m_AccountBasedExpenseLineDetail = value; }
+        }
+
+        public Collection<OnlineEntities.SalesItemLineDetail> SalesItemLineDetail
+        {
+            get { return m_SalesItemLineDetail; }
+            set { m_SalesItemLineDetail = value; }
+        }
+
+        public Collection<OnlineEntities.CustomField> LineCustomField
+        {
+            get { return m_LineCustomField; }
+            set { m_LineCustomField = value; }
+        }
+
+        public string LineDetailType
+        {
+            get { return m_LineDetailType; }
+            set { m_LineDetailType = value; }
         }
     }
 
@@ -830,6 +851,20 @@ namespace OnlineEntities
     }
 
     /// <summary>
+    /// A tax rate, by name.
+    /// </summary>
+    public class TaxRateRef
+    {
+        private string m_Name;
+
+        public string Name
+        {
+            get { return m_Name; }
+            set { m_Name = value; }
+        }
+    }
+
+    /// <summary>
     /// The tax rate of a tax line.
     /// </summary>
     public class TaxLineDetail
@@ -837,7 +872,7 @@ namespace OnlineEntities
         private string m_PercentBased;
         private string m_TaxPercent;
         private string m_NetAmountTaxable;
-        private string m_TaxRateRef;
+        private Collection<OnlineEntities.TaxRateRef> m_TaxRateRef = new Collection<OnlineEntities.TaxRateRef>();
 
         public string PercentBased
         {
@@ -857,7 +892,7 @@ namespace OnlineEntities
             set { m_NetAmountTaxable = value; }
         }
 
-        public string TaxRateRef
+        public Collection<OnlineEntities.TaxRateRef> TaxRateRef
         {
             get { return m_TaxRateRef; }
             set { m_TaxRateRef = value; }
@@ -924,6 +959,118 @@ namespace OnlineEntities
         {
             get { return m_TaxAmount; }
             set { m_TaxAmount = value; }
+        }
+    }
+
+    /// <summary>
+    /// A custom field of a transaction.
+    /// </summary>
+    public class CustomField
+    {
+        private string m_Name;
+        private string m_Value;
+
+        public string Name
+        {
+            get { return m_Name; }
+            set { m_Name = value; }
+        }
+
+        public string Value
+        {
+            get { return m_Value; }
+            set { m_Value = value; }
+        }
+    }
+
+    /// <summary>
+    /// A shipping method, by name.
+    /// </summary>
+    public class ShipMethodRef
+    {
+        private string m_Name;
+
+        public string Name
+        {
+            get { return m_Name; }
+            set { m_Name = value; }
+        }
+    }
+
+    /// <summary>
+    /// The account money is paid from or into, by name.
+    /// </summary>
+    public class DepositToAccountRef
+    {
+        private string m_Name;
+
+        public string Name
+        {
+            get { return m_Name; }
+            set { m_Name = value; }
+        }
+    }
+
+    /// <summary>
+    /// The item of a sales line.
+    /// </summary>
+    public class SalesItemLineDetail
+    {
+        private string m_LineQty;
+        private string m_LineUnitPrice;
+        private string m_ServiceDate;
+        private string m_Qty;
+        private string m_UnitPrice;
+        private Collection<OnlineEntities.ItemRef> m_ItemRef = new Collection<OnlineEntities.ItemRef>();
+        private Collection<OnlineEntities.TaxCodeRef> m_TaxCodeRef = new Collection<OnlineEntities.TaxCodeRef>();
+        private Collection<OnlineEntities.ClassRef> m_ClassRef = new Collection<OnlineEntities.ClassRef>();
+
+        public string LineQty
+        {
+            get { return m_LineQty; }
+            set { m_LineQty = value; }
+        }
+
+        public string LineUnitPrice
+        {
+            get { return m_LineUnitPrice; }
+            set { m_LineUnitPrice = value; }
+        }
+
+        public string ServiceDate
+        {
+            get { return m_ServiceDate; }
+            set { m_ServiceDate = value; }
+        }
+
+        public string Qty
+        {
+            get { return m_Qty; }
+            set { m_Qty = value; }
+        }
+
+        public string UnitPrice
+        {
+            get { return m_UnitPrice; }
+            set { m_UnitPrice = value; }
+        }
+
+        public Collection<OnlineEntities.ItemRef> ItemRef
+        {
+            get { return m_ItemRef; }
+            set { m_ItemRef = value; }
+        }
+
+        public Collection<OnlineEntities.TaxCodeRef> TaxCodeRef
+        {
+            get { return m_TaxCodeRef; }
+            set { m_TaxCodeRef = value; }
+        }
+
+        public Collection<OnlineEntities.ClassRef> ClassRef
+        {
+            get { return m_ClassRef; }
+            set { m_ClassRef = value; }
         }
     }
 }

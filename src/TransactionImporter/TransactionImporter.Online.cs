@@ -186,6 +186,12 @@ namespace TransactionImporter
                         entry => FindOnlineRecord<VendorCredit>("DocNumber", entry.DocNumber),
                         entry => entry.CreateQBOVendorCredit(entry),
                         (entry, found) => entry.UpdateQBOVendorCredit(entry, found.Id, found.SyncToken, found));
+                case OnlineImportType.RefundReceipt:
+                    return SendOnlineEntries(ImportOnlineRefundReceiptEntry.GetInstance().ImportOnlineRefundReceiptData(table, ref logDirectory),
+                        entry => entry.DocNumber,
+                        entry => FindOnlineRecord<Intuit.Ipp.Data.RefundReceipt>("DocNumber", entry.DocNumber),
+                        entry => entry.CreateQBORefundReceipt(entry),
+                        (entry, found) => entry.UpdateQBORefundReceipt(entry, found.Id, found.SyncToken, found));
                 default:
                     return "Importing " + importType + " into QuickBooks Online is not available.";
             }

@@ -23,7 +23,8 @@ namespace Intuit.Ipp.Core
         {
             NullValueHandling = NullValueHandling.Ignore,
             TypeNameHandling = TypeNameHandling.Auto,
-            DefaultValueHandling = DefaultValueHandling.Include
+            DefaultValueHandling = DefaultValueHandling.Include,
+            Converters = { new Newtonsoft.Json.Converters.StringEnumConverter() }
         };
 
         private readonly string m_FilePath;
@@ -203,6 +204,25 @@ namespace Intuit.Ipp.Core
             {
                 record["DisplayName"] = name;
             }
+        }
+
+        /// <summary>
+        /// Marks a transaction as mailed to the address.
+        /// </summary>
+        internal T MarkSent<T>(T entity, string sendTo) where T : Intuit.Ipp.Data.IEntity
+        {
+            JObject stored = Find(entity.GetType().Name, entity.Id);
+            if (stored == null)
+            {
+                throw Intuit.Ipp.Exception.IdsException.Validation("Object Not Found", "Object Not Found : " + entity.GetType().Name + " " + entity.Id);
+            }
+            if (string.IsNullOrEmpty(sendTo))
+            {
+                throw Intuit.Ipp.Exception.IdsException.Validation("Invalid Email Address", "Invalid Email Address : no address to send " + entity.GetType().Name + " " + entity.Id + " to.");
+            }
+            stored["EmailStatus"] = "EmailSent";
+            stored["BillEmail"] = new JObject { ["Address"] = sendTo };
+            return (T)stored.ToObject(entity.GetType(), Serializer);
         }
 
         /// <summary>

@@ -743,5 +743,98 @@ namespace Intuit.Ipp.Data
     {
         public ReferenceType CustomerRef { get; set; }
         public Line[] Line { get; set; }
+        public bool AutoDocNumber { get; set; }
+        public bool AutoDocNumberSpecified { get; set; }
+        public CustomField[] CustomField { get; set; }
+        public string TxnStatus { get; set; }
+        public MemoRef CustomerMemo { get; set; }
+        public PhysicalAddress BillAddr { get; set; }
+        public PhysicalAddress ShipAddr { get; set; }
+        public ReferenceType ClassRef { get; set; }
+        public ReferenceType ShipMethodRef { get; set; }
+        public DateTime ShipDate { get; set; }
+        public bool ShipDateSpecified { get; set; }
+        public string TrackingNum { get; set; }
+        public PrintStatusEnum PrintStatus { get; set; }
+        public bool PrintStatusSpecified { get; set; }
+        public EmailStatusEnum EmailStatus { get; set; }
+        public bool EmailStatusSpecified { get; set; }
+        public EmailAddress BillEmail { get; set; }
+        public string PaymentRefNum { get; set; }
+        public ReferenceType PaymentMethodRef { get; set; }
+        public ReferenceType DepositToAccountRef { get; set; }
+        public bool ApplyTaxAfterDiscount { get; set; }
+        public bool ApplyTaxAfterDiscountSpecified { get; set; }
+        public GlobalTaxCalculationEnum GlobalTaxCalculation { get; set; }
+        public bool GlobalTaxCalculationSpecified { get; set; }
+        public decimal TotalAmt { get; set; }
+        public bool TotalAmtSpecified { get; set; }
+    }
+
+    /// <summary>
+    /// A refund receipt.
+    /// </summary>
+    public class RefundReceipt : SalesTransaction
+    {
+    }
+
+    /// <summary>
+    /// A custom field of a record.
+    /// </summary>
+    public class CustomField
+    {
+        public string DefinitionId { get; set; }
+        public string Name { get; set; }
+        public CustomFieldTypeEnum Type { get; set; }
+        public bool TypeSpecified { get; set; }
+        public object AnyIntuitObject { get; set; }
+    }
+
+    /// <summary>
+    /// The kinds of custom field value.
+    /// </summary>
+    public enum CustomFieldTypeEnum
+    {
+        StringType,
+        BooleanType,
+        NumberType,
+        DateType
+    }
+
+    /// <summary>
+    /// The item of a sales line.
+    /// </summary>
+    public class SalesItemLineDetail
+    {
+        public ReferenceType ItemRef { get; set; }
+        public ReferenceType ClassRef { get; set; }
+        public ReferenceType TaxCodeRef { get; set; }
+        public ReferenceType PriceLevelRef { get; set; }
+        public decimal Qty { get; set; }
+        public bool QtySpecified { get; set; }
+        public object AnyIntuitObject { get; set; }
+        public ItemChoiceType ItemElementName { get; set; }
+        public DateTime ServiceDate { get; set; }
+        public bool ServiceDateSpecified { get; set; }
+        public decimal TaxInclusiveAmt { get; set; }
+        public bool TaxInclusiveAmtSpecified { get; set; }
+    }
+
+    /// <summary>
+    /// A message to the customer.
+    /// </summary>
+    public class MemoRef
+    {
+        public string Value { get; set; }
+    }
+
+    /// <summary>
+    /// Whether a transaction is to be mailed.
+    /// </summary>
+    public enum EmailStatusEnum
+    {
+        NotSet,
+        NeedToSend,
+        EmailSent
     }
 }

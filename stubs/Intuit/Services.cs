@@ -43,6 +43,15 @@ namespace Intuit.Ipp.DataService
         }
 
         /// <summary>
+        /// Sends the transaction to the mail address: the record is marked as sent to it
+        /// (EmailStatus EmailSent, BillEmail). No mail leaves this machine.
+        /// </summary>
+        public T SendEmail<T>(T entity, string sendTo) where T : IEntity
+        {
+            return CompanyStore.Use(ServiceContext, store => store.MarkSent(entity, sendTo));
+        }
+
+        /// <summary>
         /// Stores an attachment with its file: the bytes are kept beside the record (as base64)
         /// with their size.
         /// </summary>

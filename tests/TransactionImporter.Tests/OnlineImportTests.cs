@@ -138,5 +138,26 @@ namespace TransactionImporter.Tests
                 Assert.Equal(supplies.Id, ((AccountBasedExpenseLineDetail)line.AnyIntuitObject).AccountRef.Value);
             }
         }
+    
+
+        [Fact]
+        public void RefundReceiptLandsWithItsItemLinesAndIsMailed()
+        {
+            using (MainWindow window = new MainWindow())
+            {
+                window.ConnectOnline();
+                Customer customer = window.AddOnline(new Customer { DisplayName = "Ann Lee" });
+                Item widget = window.AddOnline(new Item { Name = "Widget" });
+                Account bank = window.AddOnline(new Account { Name = "Checking" });
+                string summary = window.ImportOnline(OnlineImportType.RefundReceipt, "DocNumber,TxnDate,CustomerFullyQualifiedName,DepositToAccountRef,LineSalesItemRefName,LineSalesItemQty,LineSalesItemUnitPrice,LineAmount,EmailStatus,BillEmail\nR-1,2026-03-01,Ann Lee,Checking,Widget,2,5,10,SendNow,ann@example.com\nR-1,2026-03-01,Ann Lee,Checking,Widget,1,5,5,SendNow,ann@example.com\n");
+                Assert.StartsWith("1 added", summary);
+                RefundReceipt receipt = window.QueryOnline<RefundReceipt>("select * from RefundReceipt where DocNumber = 'R-1'").Single();
+                Assert.Equal(customer.Id, receipt.CustomerRef.Value);
+                Assert.Equal(bank.Id, receipt.DepositToAccountRef.Value);
+                Assert.Equal(new[] { 10m, 5m }, receipt.Line.Select(l => l.Amount));
+                Assert.All(receipt.Line, l => Assert.Equal(widget.Id, ((SalesItemLineDetail)l.AnyIntuitObject).ItemRef.Value));
+                Assert.Equal(EmailStatusEnum.EmailSent, receipt.EmailStatus);
+            }
+        }
     }
 }
