@@ -47,6 +47,16 @@ namespace DataProcessingBlocks
         /// A SKU given for a line's item names a new item.
         /// </summary>
         public bool newSKUItem { get; set; }
+
+        /// <summary>
+        /// Customers already known, Id to name.
+        /// </summary>
+        public System.Collections.Hashtable existingCustomerId { get; set; } = new System.Collections.Hashtable();
+
+        /// <summary>
+        /// Items already known, Id to name.
+        /// </summary>
+        public System.Collections.Hashtable existingItemId { get; set; } = new System.Collections.Hashtable();
         #endregion
 
         #region QuickBooks Online lookups
@@ -333,6 +343,36 @@ namespace DataProcessingBlocks
             IEntity entity = (IEntity)Activator.CreateInstance(typeof(IEntity).Assembly.GetType("Intuit.Ipp.Data." + entityType, true, true));
             entity.Id = id;
             new DataService(GetQBOServiceContext().Result).SendEmail(entity, email);
+        }
+
+        /// <summary>
+        /// The items with the given name.
+        /// </summary>
+        public static Task<ReadOnlyCollection<Item>> GetItemExistsInQBOnline(string name)
+        {
+            return QueryOnlineQBO<Item>("Name", name);
+        }
+
+        /// <summary>
+        /// The departments (locations) with the given full name.
+        /// </summary>
+        public static Task<ReadOnlyCollection<Department>> GetDepartmentFullyQualifyNameInOnlineQBO(string fullyQualifiedName)
+        {
+            return QueryOnlineQBO<Department>("FullyQualifiedName", fullyQualifiedName);
+        }
+
+        /// <summary>
+        /// The invoices with the given number, of the customer with the given id when one is given.
+        /// </summary>
+        public static async Task<ReadOnlyCollection<Invoice>> GetInvoiceExistsInOnlineQBO(string docNumber, string customerId)
+        {
+            QueryService<Invoice> queryService = new QueryService<Invoice>(await GetQBOServiceContext());
+            string query = "select * from Invoice where DocNumber = " + QueryValue(docNumber);
+            if (!string.IsNullOrEmpty(customerId))
+            {
+                query += " and CustomerRef = " + QueryValue(customerId);
+            }
+            return queryService.ExecuteIdsQuery(query);
         }
 
         /// <summary>

@@ -8,8 +8,6 @@ using Intuit.Ipp.Data;
 using Intuit.Ipp.DataService;
 using Intuit.Ipp.Exception;
 using Intuit.Ipp.QueryFilter;
-using Intuit.Ipp.ReportService;
-using Intuit.Ipp.OAuth2PlatformClient;
 namespace OnlineDataProcessingsImportClass
 {
     /// <summary>

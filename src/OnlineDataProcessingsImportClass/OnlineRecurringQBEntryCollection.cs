@@ -1,6 +1,5 @@
 using System.Collections.ObjectModel;
 
-using EDI.Message;
 using DataProcessingBlocks;
 
 namespace OnlineDataProcessingsImportClass

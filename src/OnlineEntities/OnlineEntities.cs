@@ -233,11 +233,18 @@ namespace OnlineEntities
     public class TaxCodeRef
     {
         private string m_Name;
+        private string m_Value;
 
         public string Name
         {
             get { return m_Name; }
             set { m_Name = value; }
+        }
+
+        public string Value
+        {
+            get { return m_Value; }
+            set { m_Value = value; }
         }
     }
 
@@ -458,6 +465,7 @@ namespace OnlineEntities
         private Collection<OnlineEntities.SalesItemLineDetail> m_SalesItemLineDetail = new Collection<OnlineEntities.SalesItemLineDetail>();
         private Collection<OnlineEntities.CustomField> m_LineCustomField = new Collection<OnlineEntities.CustomField>();
         private string m_LineDetailType;
+        private Collection<OnlineEntities.JournalEntryLineDetail> m_JournalEntryLineDetail = new Collection<OnlineEntities.JournalEntryLineDetail>();
 
         public string LineAmount
         {
@@ -511,6 +519,12 @@ namespace OnlineEntities
         {
             get { return m_LineDetailType; }
             set { m_LineDetailType = value; }
+        }
+
+        public Collection<OnlineEntities.JournalEntryLineDetail> JournalEntryLineDetail
+        {
+            get { return m_JournalEntryLineDetail; }
+            set { m_JournalEntryLineDetail = value; }
         }
     }
 
@@ -696,6 +710,7 @@ namespace OnlineEntities
     {
         private string m_Name;
         private string m_AcctNum;
+        private string m_Value;
 
         public string Name
         {
@@ -707,6 +722,12 @@ namespace OnlineEntities
         {
             get { return m_AcctNum; }
             set { m_AcctNum = value; }
+        }
+
+        public string Value
+        {
+            get { return m_Value; }
+            set { m_Value = value; }
         }
     }
 
@@ -1071,6 +1092,237 @@ namespace OnlineEntities
         {
             get { return m_ClassRef; }
             set { m_ClassRef = value; }
+        }
+    }
+
+    /// <summary>
+    /// When a recurring transaction repeats.
+    /// </summary>
+    public class ScheduleInfo
+    {
+        private string m_NumInterval;
+        private string m_NextDate;
+        private string m_StartDate;
+        private string m_DayOfMonth;
+        private string m_PreviousDate;
+        private string m_IntervalType;
+        private string m_MaxOccuranmace;
+        private string m_MonthOfYear;
+        private string m_DayOfWeek;
+        private string m_WeekOfMonth;
+        private string m_DaysBefore;
+        private string m_RemindDays;
+        private string m_EndDate;
+
+        public string NumInterval
+        {
+            get { return m_NumInterval; }
+            set { m_NumInterval = value; }
+        }
+
+        public string NextDate
+        {
+            get { return m_NextDate; }
+            set { m_NextDate = value; }
+        }
+
+        public string StartDate
+        {
+            get { return m_StartDate; }
+            set { m_StartDate = value; }
+        }
+
+        public string DayOfMonth
+        {
+            get { return m_DayOfMonth; }
+            set { m_DayOfMonth = value; }
+        }
+
+        public string PreviousDate
+        {
+            get { return m_PreviousDate; }
+            set { m_PreviousDate = value; }
+        }
+
+        public string IntervalType
+        {
+            get { return m_IntervalType; }
+            set { m_IntervalType = value; }
+        }
+
+        public string MaxOccuranmace
+        {
+            get { return m_MaxOccuranmace; }
+            set { m_MaxOccuranmace = value; }
+        }
+
+        public string MonthOfYear
+        {
+            get { return m_MonthOfYear; }
+            set { m_MonthOfYear = value; }
+        }
+
+        public string DayOfWeek
+        {
+            get { return m_DayOfWeek; }
+            set { m_DayOfWeek = value; }
+        }
+
+        public string WeekOfMonth
+        {
+            get { return m_WeekOfMonth; }
+            set { m_WeekOfMonth = value; }
+        }
+
+        public string DaysBefore
+        {
+            get { return m_DaysBefore; }
+            set { m_DaysBefore = value; }
+        }
+
+        public string RemindDays
+        {
+            get { return m_RemindDays; }
+            set { m_RemindDays = value; }
+        }
+
+        public string EndDate
+        {
+            get { return m_EndDate; }
+            set { m_EndDate = value; }
+        }
+    }
+
+    /// <summary>
+    /// The recurrence of a transaction.
+    /// </summary>
+    public class RecurringInfo
+    {
+        private string m_RecurringName;
+        private string m_RecurType;
+        private string m_Active;
+        private ScheduleInfo m_ScheduleInfo;
+
+        public string RecurringName
+        {
+            get { return m_RecurringName; }
+            set { m_RecurringName = value; }
+        }
+
+        public string RecurType
+        {
+            get { return m_RecurType; }
+            set { m_RecurType = value; }
+        }
+
+        public string Active
+        {
+            get { return m_Active; }
+            set { m_Active = value; }
+        }
+
+        public ScheduleInfo ScheduleInfo
+        {
+            get { return m_ScheduleInfo; }
+            set { m_ScheduleInfo = value; }
+        }
+    }
+
+    /// <summary>
+    /// The name a journal line is for.
+    /// </summary>
+    public class Entity
+    {
+        private string m_Name;
+        private string m_Type;
+        private string m_Value;
+
+        public string Name
+        {
+            get { return m_Name; }
+            set { m_Name = value; }
+        }
+
+        public string Type
+        {
+            get { return m_Type; }
+            set { m_Type = value; }
+        }
+
+        public string Value
+        {
+            get { return m_Value; }
+            set { m_Value = value; }
+        }
+    }
+
+    /// <summary>
+    /// The account of a journal line.
+    /// </summary>
+    public class JournalEntryLineDetail
+    {
+        private string m_BillableStatus;
+        private string m_PostingType;
+        private string m_TotalAmount;
+        private Collection<OnlineEntities.AccountRef> m_AccountRef = new Collection<OnlineEntities.AccountRef>();
+        private Collection<OnlineEntities.Entity> m_Entity = new Collection<OnlineEntities.Entity>();
+        private Collection<OnlineEntities.TaxCodeRef> m_TaxCodeRef = new Collection<OnlineEntities.TaxCodeRef>();
+        private Collection<OnlineEntities.ClassRef> m_ClassRef = new Collection<OnlineEntities.ClassRef>();
+        private Collection<OnlineEntities.DepartmentRef> m_DepartmentRef = new Collection<OnlineEntities.DepartmentRef>();
+        private Collection<OnlineEntities.TxnTaxDetail> m_TxnTaxDetail = new Collection<OnlineEntities.TxnTaxDetail>();
+
+        public string BillableStatus
+        {
+            get { return m_BillableStatus; }
+            set { m_BillableStatus = value; }
+        }
+
+        public string PostingType
+        {
+            get { return m_PostingType; }
+            set { m_PostingType = value; }
+        }
+
+        public string TotalAmount
+        {
+            get { return m_TotalAmount; }
+            set { m_TotalAmount = value; }
+        }
+
+        public Collection<OnlineEntities.AccountRef> AccountRef
+        {
+            get { return m_AccountRef; }
+            set { m_AccountRef = value; }
+        }
+
+        public Collection<OnlineEntities.Entity> Entity
+        {
+            get { return m_Entity; }
+            set { m_Entity = value; }
+        }
+
+        public Collection<OnlineEntities.TaxCodeRef> TaxCodeRef
+        {
+            get { return m_TaxCodeRef; }
+            set { m_TaxCodeRef = value; }
+        }
+
+        public Collection<OnlineEntities.ClassRef> ClassRef
+        {
+            get { return m_ClassRef; }
+            set { m_ClassRef = value; }
+        }
+
+        public Collection<OnlineEntities.DepartmentRef> DepartmentRef
+        {
+            get { return m_DepartmentRef; }
+            set { m_DepartmentRef = value; }
+        }
+
+        public Collection<OnlineEntities.TxnTaxDetail> TxnTaxDetail
+        {
+            get { return m_TxnTaxDetail; }
+            set { m_TxnTaxDetail = value; }
         }
     }
 }

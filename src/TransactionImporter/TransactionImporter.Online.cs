@@ -192,6 +192,12 @@ namespace TransactionImporter
                         entry => FindOnlineRecord<Intuit.Ipp.Data.RefundReceipt>("DocNumber", entry.DocNumber),
                         entry => entry.CreateQBORefundReceipt(entry),
                         (entry, found) => entry.UpdateQBORefundReceipt(entry, found.Id, found.SyncToken, found));
+                case OnlineImportType.RecurringTransaction:
+                    return SendOnlineEntries<OnlineRecurringQBEntry, RecurringTransaction>(ImportOnlineRecurringEntry.GetInstance().ImportOnlineRecurringData(table, ref logDirectory),
+                        entry => entry.RecurringInfoRef.RecurringName,
+                        null,
+                        entry => entry.CreateQBORecurring(entry),
+                        null);
                 default:
                     return "Importing " + importType + " into QuickBooks Online is not available.";
             }

@@ -128,6 +128,14 @@ namespace Intuit.Ipp.Core
             record.Remove("sparse");
             record.Remove("sparseSpecified");
             SetFullyQualifiedName(entityName, record);
+            JObject repeated = record["AnyIntuitObject"] as JObject;
+            if (entityName == "RecurringTransaction" && repeated != null)
+            {
+                // A template answers with the transaction it repeats, under the template's Id.
+                repeated["Id"] = id.ToString();
+                repeated["SyncToken"] = "0";
+                repeated["domain"] = "QBO";
+            }
             Records(entityName).Add(record);
             return (T)record.ToObject(entity.GetType(), Serializer);
         }

@@ -101,6 +101,7 @@ namespace Intuit.Ipp.Data
     public class Line
     {
         public string Id { get; set; }
+        public string LineNum { get; set; }
         public string Description { get; set; }
         public decimal Amount { get; set; }
         public bool AmountSpecified { get; set; }
@@ -581,6 +582,7 @@ namespace Intuit.Ipp.Data
     /// </summary>
     public class JournalEntry : Transaction
     {
+        public Line[] Line { get; set; }
     }
 
     /// <summary>
@@ -710,6 +712,8 @@ namespace Intuit.Ipp.Data
     /// </summary>
     public class Transaction : IntuitEntity
     {
+        public RecurringInfo RecurringInfo { get; set; }
+        public ReferenceType RecurDataRef { get; set; }
         public string DocNumber { get; set; }
         public DateTime TxnDate { get; set; }
         public bool TxnDateSpecified { get; set; }
@@ -836,5 +840,147 @@ namespace Intuit.Ipp.Data
         NotSet,
         NeedToSend,
         EmailSent
+    }
+
+    /// <summary>
+    /// The recurrence of a transaction template.
+    /// </summary>
+    public class RecurringInfo
+    {
+        public string Name { get; set; }
+        public string RecurType { get; set; }
+        public bool Active { get; set; }
+        public bool ActiveSpecified { get; set; }
+        public RecurringScheduleInfo ScheduleInfo { get; set; }
+    }
+
+    /// <summary>
+    /// The account of a journal line.
+    /// </summary>
+    public class JournalEntryLineDetail
+    {
+        public PostingTypeEnum PostingType { get; set; }
+        public bool PostingTypeSpecified { get; set; }
+        public decimal TaxAmount { get; set; }
+        public bool TaxAmountSpecified { get; set; }
+        public ReferenceType AccountRef { get; set; }
+        public EntityTypeRef Entity { get; set; }
+        public ReferenceType TaxCodeRef { get; set; }
+        public BillableStatusEnum BillableStatus { get; set; }
+        public bool BillableStatusSpecified { get; set; }
+        public TaxApplicableOnEnum TaxApplicableOn { get; set; }
+        public bool TaxApplicableOnSpecified { get; set; }
+        public ReferenceType ClassRef { get; set; }
+        public ReferenceType DepartmentRef { get; set; }
+    }
+
+    /// <summary>
+    /// The name a journal line is for, with its kind.
+    /// </summary>
+    public class EntityTypeRef
+    {
+        public EntityTypeEnum Type { get; set; }
+        public bool TypeSpecified { get; set; }
+        public ReferenceType EntityRef { get; set; }
+    }
+
+    /// <summary>
+    /// The kinds of name.
+    /// </summary>
+    public enum EntityTypeEnum
+    {
+        Customer,
+        Vendor,
+        Employee,
+        Other
+    }
+
+    /// <summary>
+    /// The side of a journal line.
+    /// </summary>
+    public enum PostingTypeEnum
+    {
+        Debit,
+        Credit
+    }
+
+    /// <summary>
+    /// Whether tax is on sales or purchases.
+    /// </summary>
+    public enum TaxApplicableOnEnum
+    {
+        Sales,
+        Purchase
+    }
+
+    /// <summary>
+    /// The week of a month.
+    /// </summary>
+    public enum WeekEnum
+    {
+        First,
+        Second,
+        Third,
+        Fourth,
+        Last
+    }
+
+    /// <summary>
+    /// A month.
+    /// </summary>
+    public enum MonthEnum
+    {
+        January,
+        February,
+        March,
+        April,
+        May,
+        June,
+        July,
+        August,
+        September,
+        October,
+        November,
+        December
+    }
+
+    /// <summary>
+    /// When a template repeats.
+    /// </summary>
+    public class RecurringScheduleInfo
+    {
+        public string IntervalType { get; set; }
+        public DateTime PreviousDate { get; set; }
+        public bool PreviousDateSpecified { get; set; }
+        public int MaxOccurrences { get; set; }
+        public bool MaxOccurrencesSpecified { get; set; }
+        public DateTime StartDate { get; set; }
+        public bool StartDateSpecified { get; set; }
+        public DateTime EndDate { get; set; }
+        public bool EndDateSpecified { get; set; }
+        public DateTime NextDate { get; set; }
+        public bool NextDateSpecified { get; set; }
+        public int NumInterval { get; set; }
+        public bool NumIntervalSpecified { get; set; }
+        public int DayOfMonth { get; set; }
+        public bool DayOfMonthSpecified { get; set; }
+        public WeekEnum DayOfWeek { get; set; }
+        public bool DayOfWeekSpecified { get; set; }
+        public int RemindDays { get; set; }
+        public bool RemindDaysSpecified { get; set; }
+        public int WeekOfMonth { get; set; }
+        public bool WeekOfMonthSpecified { get; set; }
+        public int DaysBefore { get; set; }
+        public bool DaysBeforeSpecified { get; set; }
+        public MonthEnum MonthOfYear { get; set; }
+        public bool MonthOfYearSpecified { get; set; }
+    }
+
+    /// <summary>
+    /// A recurring transaction template: the transaction it repeats.
+    /// </summary>
+    public class RecurringTransaction : IntuitEntity
+    {
+        public IntuitEntity AnyIntuitObject { get; set; }
     }
 }

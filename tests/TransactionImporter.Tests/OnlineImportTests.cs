@@ -159,5 +159,30 @@ namespace TransactionImporter.Tests
                 Assert.Equal(EmailStatusEnum.EmailSent, receipt.EmailStatus);
             }
         }
+    
+
+        [Fact]
+        public void RecurringTemplateRepeatsAnInvoice()
+        {
+            using (MainWindow window = new MainWindow())
+            {
+                window.ConnectOnline();
+                Customer customer = window.AddOnline(new Customer { DisplayName = "Ann Lee" });
+                Item widget = window.AddOnline(new Item { Name = "Widget" });
+                window.AddOnline(new Invoice
+                {
+                    DocNumber = "1001",
+                    CustomerRef = new ReferenceType { name = "Ann Lee", Value = customer.Id },
+                    Line = new[] { new Line { Id = "1", Amount = 30m, AmountSpecified = true, DetailType = LineDetailTypeEnum.SalesItemLineDetail, AnyIntuitObject = new SalesItemLineDetail { ItemRef = new ReferenceType { name = "Widget", Value = widget.Id }, Qty = 3m, QtySpecified = true } } }
+                });
+                string summary = window.ImportOnline(OnlineImportType.RecurringTransaction, "TemplateName,TxnType,RecurType,Active,EntityName,DocNumber,IntervalType,NumInterval,StartDate\nMonthly rent,Invoice,Automated,true,Ann Lee,1001,Monthly,1,2026-04-01\n");
+                Assert.StartsWith("1 added", summary);
+                Invoice template = (Invoice)window.QueryOnline<RecurringTransaction>("select * from RecurringTransaction").Single().AnyIntuitObject;
+                Assert.Equal("Monthly rent", template.RecurringInfo.Name);
+                Assert.Equal(1, template.RecurringInfo.ScheduleInfo.NumInterval);
+                Assert.Equal(customer.Id, template.CustomerRef.Value);
+                Assert.Equal(widget.Id, ((SalesItemLineDetail)template.Line.Single(l => l.AnyIntuitObject is SalesItemLineDetail).AnyIntuitObject).ItemRef.Value);
+            }
+        }
     }
 }
