@@ -57,6 +57,11 @@ namespace DataProcessingBlocks
         /// Items already known, Id to name.
         /// </summary>
         public System.Collections.Hashtable existingItemId { get; set; } = new System.Collections.Hashtable();
+
+        /// <summary>
+        /// The currency of the exchange rate the last request changed.
+        /// </summary>
+        public string SourceCurrencyCode { get; set; }
         #endregion
 
         #region QuickBooks Online lookups

@@ -195,7 +195,7 @@ namespace OnlineDataProcessingsImportClass
                                     }
                                     if (Convert.ToString(result) == "Ignore")
                                     {
-                                        ClassEntry.FullyQualifiedName = dr["FullyQualifiedName"].ToString().Substring(0, 15);
+                                        ClassEntry.FullyQualifiedName = dr["FullyQualifiedName"].ToString().Substring(0, 100);
                                     }
                                     if (Convert.ToString(result) == "Abort")
                                     {
@@ -295,7 +295,7 @@ namespace OnlineDataProcessingsImportClass
                                         {
                                             continue;
                                         }
-                                        if (Convert.ToString(result) == "No")
+                                        if (Convert.ToString(dlgrResult) == "No")
                                         {
                                             return null;
                                         }
@@ -360,7 +360,7 @@ namespace OnlineDataProcessingsImportClass
                                         {
                                             continue;
                                         }
-                                        if (Convert.ToString(result) == "No")
+                                        if (Convert.ToString(dlgrResult) == "No")
                                         {
                                             return null;
                                         }

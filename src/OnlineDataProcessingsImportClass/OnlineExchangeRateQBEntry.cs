@@ -117,12 +117,16 @@ namespace OnlineDataProcessingsImportClass
 
 
                 ExchangeRateToAdd.AsOfDate = ExchangeRateEntry.AsOfDate;
+                ExchangeRateToAdd.AsOfDateSpecified = true;
 
                 if (ExchangeRateEntry.SourceCurrencyCode != null)
                     ExchangeRateToAdd.SourceCurrencyCode = ExchangeRateEntry.SourceCurrencyCode;
 
                 if (ExchangeRateEntry.Rate != null)
+                {
                     ExchangeRateToAdd.Rate = ExchangeRateEntry.Rate;
+                    ExchangeRateToAdd.RateSpecified = true;
+                }
 
                 if (ExchangeRateEntry.TargetCurrencyCode != null)
                     ExchangeRateToAdd.TargetCurrencyCode = ExchangeRateEntry.TargetCurrencyCode;

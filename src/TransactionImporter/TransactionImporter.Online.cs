@@ -198,6 +198,12 @@ namespace TransactionImporter
                         null,
                         entry => entry.CreateQBORecurring(entry),
                         null);
+                case OnlineImportType.ExchangeRate:
+                    return SendOnlineEntries(ImportOnlineExchangeRateEntry.GetInstance().ImportOnlineExchangeRateData(table, ref logDirectory),
+                        entry => entry.SourceCurrencyCode,
+                        entry => FindOnlineRecord<ExchangeRate>("SourceCurrencyCode", entry.SourceCurrencyCode),
+                        entry => entry.CreateQBOExchangeRate(entry),
+                        (entry, found) => entry.UpdateQBOExchangeRate(entry));
                 default:
                     return "Importing " + importType + " into QuickBooks Online is not available.";
             }

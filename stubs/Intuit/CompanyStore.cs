@@ -148,11 +148,24 @@ namespace Intuit.Ipp.Core
         internal T Update<T>(T entity) where T : Intuit.Ipp.Data.IEntity
         {
             string entityName = entity.GetType().Name;
+            JObject stored;
+            if (string.IsNullOrEmpty(entity.Id) && entityName == "ExchangeRate")
+            {
+                // Exchange rates are known by their currencies and date: the rate of a day is
+                // replaced, whatever SyncToken comes with it.
+                JObject rate = JObject.FromObject(entity, Serializer);
+                stored = Records(entityName).OfType<JObject>().FirstOrDefault(r => (string)r["SourceCurrencyCode"] == (string)rate["SourceCurrencyCode"] && (string)r["TargetCurrencyCode"] == (string)rate["TargetCurrencyCode"] && JToken.DeepEquals(r["AsOfDate"], rate["AsOfDate"]));
+                if (stored != null)
+                {
+                    entity.Id = (string)stored["Id"];
+                    entity.SyncToken = (string)stored["SyncToken"];
+                }
+            }
             if (string.IsNullOrEmpty(entity.Id))
             {
                 return Add(entity);
             }
-            JObject stored = Find(entityName, entity.Id);
+            stored = Find(entityName, entity.Id);
             if (stored == null)
             {
                 throw Intuit.Ipp.Exception.IdsException.Validation("Object Not Found", "Object Not Found : Something you're trying to use has been made inactive or is not found. " + entityName + " " + entity.Id);

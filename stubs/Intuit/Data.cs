@@ -983,4 +983,17 @@ namespace Intuit.Ipp.Data
     {
         public IntuitEntity AnyIntuitObject { get; set; }
     }
+
+    /// <summary>
+    /// The rate of a currency against the home currency on a date.
+    /// </summary>
+    public class ExchangeRate : IntuitEntity
+    {
+        public string SourceCurrencyCode { get; set; }
+        public string TargetCurrencyCode { get; set; }
+        public decimal Rate { get; set; }
+        public bool RateSpecified { get; set; }
+        public DateTime AsOfDate { get; set; }
+        public bool AsOfDateSpecified { get; set; }
+    }
 }

@@ -184,5 +184,18 @@ namespace TransactionImporter.Tests
                 Assert.Equal(widget.Id, ((SalesItemLineDetail)template.Line.Single(l => l.AnyIntuitObject is SalesItemLineDetail).AnyIntuitObject).ItemRef.Value);
             }
         }
+    
+
+        [Fact]
+        public void ExchangeRateOfADayIsReplaced()
+        {
+            using (MainWindow window = new MainWindow())
+            {
+                window.ConnectOnline();
+                Assert.StartsWith("1 added", window.ImportOnline(OnlineImportType.ExchangeRate, "SourceCurrencyCode,TargetCurrencyCode,Rate,AsOfDate\nEUR,USD,1.08,2026-03-01\n"));
+                Assert.StartsWith("0 added, 1 updated", window.ImportOnline(OnlineImportType.ExchangeRate, "SourceCurrencyCode,TargetCurrencyCode,Rate,AsOfDate\nEUR,USD,1.1,2026-03-01\n", true));
+                Assert.Equal(1.1m, window.QueryOnline<ExchangeRate>("select * from ExchangeRate where SourceCurrencyCode = 'EUR'").Single().Rate);
+            }
+        }
     }
 }
