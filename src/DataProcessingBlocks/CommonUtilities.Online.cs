@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
+using DataProcessingBlocks.OnlineConnection;
 using Intuit.Ipp.Core;
 using Intuit.Ipp.Data;
 using Intuit.Ipp.DataService;
@@ -410,6 +411,37 @@ namespace DataProcessingBlocks
         public Task<ReferenceType> QBOGetAccountDetails(string accountName)
         {
             return new DataProcessingBlocks.OnlineEntities.QBOReqResOperations().QBOGetAccountDetails(accountName);
+        }
+        #endregion
+
+        #region QuickBooks Online sign-in
+        /// <summary>
+        /// Gets new tokens for the connection from the token endpoint that the settings name
+        /// (QBOTokenEndpoint, with QBOClientId and QBOClientSecret). Without an endpoint there is
+        /// no sign-in server to ask, and the connection is returned as it is.
+        /// </summary>
+        public static async Task<ConnectionDetails> refreshAccessToken(ConnectionDetails connectionDetails)
+        {
+            string endpoint = TransactionImporter.TransactionImporter.GetConnectionValueFromReg("QBOTokenEndpoint");
+            if (string.IsNullOrEmpty(endpoint) || string.IsNullOrEmpty(connectionDetails.RefreshToken))
+            {
+                return connectionDetails;
+            }
+            using (System.Net.WebClient client = new System.Net.WebClient())
+            {
+                string credentials = TransactionImporter.TransactionImporter.GetConnectionValueFromReg("QBOClientId") + ":" + TransactionImporter.TransactionImporter.GetConnectionValueFromReg("QBOClientSecret");
+                client.Headers[System.Net.HttpRequestHeader.Authorization] = "Basic " + Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(credentials));
+                System.Collections.Specialized.NameValueCollection form = new System.Collections.Specialized.NameValueCollection
+                {
+                    { "grant_type", "refresh_token" },
+                    { "refresh_token", connectionDetails.RefreshToken }
+                };
+                byte[] reply = await client.UploadValuesTaskAsync(endpoint, form);
+                Newtonsoft.Json.Linq.JObject tokens = Newtonsoft.Json.Linq.JObject.Parse(System.Text.Encoding.UTF8.GetString(reply));
+                connectionDetails.AccessToken = (string)tokens["access_token"] ?? connectionDetails.AccessToken;
+                connectionDetails.RefreshToken = (string)tokens["refresh_token"] ?? connectionDetails.RefreshToken;
+            }
+            return connectionDetails;
         }
         #endregion
     }

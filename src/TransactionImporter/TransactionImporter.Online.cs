@@ -90,10 +90,12 @@ namespace TransactionImporter
 
         /// <summary>
         /// Connects to a QuickBooks Online company: the company's name is its realm id. The
-        /// connection is kept on CommonUtilities and checked by reading the company information.
+        /// connection is checked by reading the company information, then saved as the active
+        /// connection (Ipp.xml, Connections.xml) and kept on CommonUtilities.
         /// </summary>
         public void ConnectOnline(string companyName)
         {
+            QBOConnection connection = new QBOConnection();
             ConnectionDetails connectionDetails = new ConnectionDetails
             {
                 RealmID = companyName,
@@ -101,13 +103,15 @@ namespace TransactionImporter
                 RefreshToken = Guid.NewGuid().ToString("N"),
                 ExpiryDate = DateTime.Now
             };
-            ServiceContext context = CommonUtilities.GetQBOServiceContext(connectionDetails).Result;
-            foreach (CompanyInfo info in new QueryService<CompanyInfo>(context).ExecuteIdsQuery("select * from CompanyInfo"))
+            // The check decrypts what it is given, as it does for a saved connection.
+            connectionDetails = connection.validateConnectionDetails(connection.GetEncryptedConnectionDetails(connectionDetails)).Result;
+            if (connectionDetails == null)
             {
-                connectionDetails.CompanyName = info.CompanyName;
-                connectionDetails.CountryVersion = info.Country;
+                isOnlineConnected = false;
+                MessageBox.Show(this, "Could not connect to the QuickBooks Online company " + companyName + ".", MessageCodes.GetValue("ProductName"));
+                return;
             }
-            CommonUtilities.GetInstance().QBOConnectionDetails = connectionDetails;
+            connectionDetails = connection.SaveConnectionDetailsToXml(connectionDetails, false).Result;
             CommonUtilities.GetInstance().CountryVersion = connectionDetails.CountryVersion;
             isOnlineConnected = true;
             labelCompanyFile.Text = connectionDetails.CompanyName;

@@ -9,16 +9,12 @@ using System.Xml;
 using System.IO;
 using Intuit.Ipp.Security;
 using System.Threading.Tasks;
-using System.Net.Http;
 using Newtonsoft.Json;
-using Intuit.Ipp.OAuth2PlatformClient;
 using EDI.Constant;
 using System.Reflection;
 using Intuit.Ipp.Data;
-using static DataProcessingBlocks.QBWCProxy;
 using Intuit.Ipp.QueryFilter;
 using static System.Net.Mime.MediaTypeNames;
-using static DataProcessingBlocks.CountryVersionSettings.GridEvent.GridEventDispatcher;
 
 namespace DataProcessingBlocks.OnlineConnection
 {
