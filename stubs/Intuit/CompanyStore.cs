@@ -119,6 +119,12 @@ namespace Intuit.Ipp.Core
             string entityName = entity.GetType().Name;
             JObject record = JObject.FromObject(entity, Serializer);
             ComposeDisplayName(entityName, record);
+            if (record["Active"] == null && entity.GetType().GetProperty("Active") != null)
+            {
+                // A new list record is active unless it is sent inactive.
+                record["Active"] = true;
+                record["ActiveSpecified"] = true;
+            }
             CheckDuplicateName(entityName, record, null);
             int id = (int)m_Data["NextId"];
             m_Data["NextId"] = id + 1;

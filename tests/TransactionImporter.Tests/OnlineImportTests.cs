@@ -197,5 +197,23 @@ namespace TransactionImporter.Tests
                 Assert.Equal(1.1m, window.QueryOnline<ExchangeRate>("select * from ExchangeRate where SourceCurrencyCode = 'EUR'").Single().Rate);
             }
         }
+    
+
+        [Fact]
+        public void ExistingNameFailsWithoutOverwriteAndQueriesFilter()
+        {
+            using (MainWindow window = new MainWindow())
+            {
+                window.ConnectOnline();
+                window.AddOnline(new Vendor { DisplayName = "Bolt Ltd" });
+                window.AddOnline(new Vendor { DisplayName = "Nut O'Hara", Active = true, ActiveSpecified = true });
+                string summary = window.ImportOnline(OnlineImportType.Vendor, "DisplayName\nbolt ltd\n");
+                Assert.StartsWith("0 added, 0 updated, 1 failed", summary);
+                Assert.Contains("Duplicate Name Exists", summary);
+                Assert.Equal("Nut O'Hara", window.QueryOnline<Vendor>("select * from Vendor where DisplayName like 'nut o\\'%' and Active = true").Single().DisplayName);
+                Assert.Equal(2, window.QueryOnline<Vendor>("select * from Vendor where DisplayName in ('Bolt Ltd', 'Nut O\\'Hara') orderby DisplayName desc").Count);
+                Assert.Single(window.QueryOnline<Vendor>("select * from Vendor where Active = true and DisplayName = 'Bolt Ltd'"));
+            }
+        }
     }
 }
