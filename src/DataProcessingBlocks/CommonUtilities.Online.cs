@@ -176,11 +176,28 @@ namespace DataProcessingBlocks
         }
 
         /// <summary>
-        /// The items with the given name.
+        /// The items with the given full name (parent:child).
         /// </summary>
         public static Task<ReadOnlyCollection<Item>> GetItemExistsInOnlineQBO(string name)
         {
+            return QueryOnlineQBO<Item>("FullyQualifiedName", name);
+        }
+
+        /// <summary>
+        /// The items with the given name.
+        /// </summary>
+        public static Task<ReadOnlyCollection<Item>> GetItemNameExistsInOnlineQBO(string name)
+        {
             return QueryOnlineQBO<Item>("Name", name);
+        }
+
+        /// <summary>
+        /// The Id of the tax classification with the given name; empty when there is none.
+        /// </summary>
+        public async Task<string> GetTaxClassificationExistsInQBOAPI(string name)
+        {
+            TaxClassification found = (await QueryOnlineQBO<TaxClassification>("Name", name)).LastOrDefault();
+            return found == null ? string.Empty : found.Id;
         }
 
         /// <summary>

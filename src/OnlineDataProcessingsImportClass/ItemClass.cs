@@ -3,11 +3,11 @@ using System.Collections.Generic;
 using System.Text;
 using System.Collections.ObjectModel;
 using Intuit.Ipp.Data;
-using Intuit.Ipp.LinqExtender;
 using Intuit.Ipp.QueryFilter;
 using Intuit.Ipp.Core;
 using Intuit.Ipp.DataService;
 using OnlineEntities;
+using Line = Intuit.Ipp.Data.Line;
 using DataProcessingBlocks;
 using System.ComponentModel;
 using System.Threading.Tasks;
@@ -590,9 +590,9 @@ namespace OnlineDataProcessingsImportClass
 
                     // If the parent item is not found, ParentRef is still sent, with the path as
                     // its name and an empty Value.
-                    foreach (Intuit.Ipp.Data.Item item in await CommonUtilities.GetItemExistsInOnlineQBO(Itemvalue.Trim()))
+                    foreach (Intuit.Ipp.Data.Item parentItem in await CommonUtilities.GetItemExistsInOnlineQBO(Itemvalue.Trim()))
                     {
-                        itemValue = item.Id;
+                        itemValue = parentItem.Id;
                     }
                     addedItem.ParentRef = new ReferenceType()
                     {

@@ -1325,4 +1325,102 @@ namespace OnlineEntities
             set { m_TxnTaxDetail = value; }
         }
     }
+
+    /// <summary>
+    /// An income account, by name.
+    /// </summary>
+    public class IncomeAccountRef
+    {
+        private string m_Name;
+
+        public string Name
+        {
+            get { return m_Name; }
+            set { m_Name = value; }
+        }
+    }
+
+    /// <summary>
+    /// An expense account, by name.
+    /// </summary>
+    public class ExpenseAccountRef
+    {
+        private string m_Name;
+
+        public string Name
+        {
+            get { return m_Name; }
+            set { m_Name = value; }
+        }
+    }
+
+    /// <summary>
+    /// An asset account, by name.
+    /// </summary>
+    public class AssetAccountRef
+    {
+        private string m_Name;
+
+        public string Name
+        {
+            get { return m_Name; }
+            set { m_Name = value; }
+        }
+    }
+
+    /// <summary>
+    /// A preferred vendor, by name.
+    /// </summary>
+    public class PrefVendorRef
+    {
+        private string m_Name;
+
+        public string Name
+        {
+            get { return m_Name; }
+            set { m_Name = value; }
+        }
+    }
+
+    /// <summary>
+    /// A sales tax code, by name.
+    /// </summary>
+    public class SalesTaxCodeRef
+    {
+        private string m_Name;
+
+        public string Name
+        {
+            get { return m_Name; }
+            set { m_Name = value; }
+        }
+    }
+
+    /// <summary>
+    /// A purchase tax code, by name.
+    /// </summary>
+    public class PurchaseTaxCodeRef
+    {
+        private string m_Name;
+
+        public string Name
+        {
+            get { return m_Name; }
+            set { m_Name = value; }
+        }
+    }
+
+    /// <summary>
+    /// A tax classification, by name.
+    /// </summary>
+    public class TaxClassificationRef
+    {
+        private string m_Name;
+
+        public string Name
+        {
+            get { return m_Name; }
+            set { m_Name = value; }
+        }
+    }
 }

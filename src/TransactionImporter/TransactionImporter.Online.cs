@@ -208,6 +208,12 @@ namespace TransactionImporter
                         entry => FindOnlineRecord<ExchangeRate>("SourceCurrencyCode", entry.SourceCurrencyCode),
                         entry => entry.CreateQBOExchangeRate(entry),
                         (entry, found) => entry.UpdateQBOExchangeRate(entry));
+                case OnlineImportType.Items:
+                    return SendOnlineEntries(ImportOnlineItemEntry.GetInstance().ImportOnlineItemData(table, ref logDirectory),
+                        entry => entry.FullyQualifiedName ?? entry.Name,
+                        async entry => (await CommonUtilities.GetItemExistsInOnlineQBO(entry.FullyQualifiedName ?? entry.Name)).LastOrDefault(),
+                        entry => entry.CreateQBOItem(entry),
+                        (entry, found) => entry.UpdateQBOItem(entry, found.Id, found.SyncToken, found));
                 default:
                     return "Importing " + importType + " into QuickBooks Online is not available.";
             }

@@ -593,6 +593,44 @@ namespace Intuit.Ipp.Data
         public string Name { get; set; }
         public string FullyQualifiedName { get; set; }
         public string Sku { get; set; }
+        public string Description { get; set; }
+        public bool Active { get; set; }
+        public bool ActiveSpecified { get; set; }
+        public bool Taxable { get; set; }
+        public bool TaxableSpecified { get; set; }
+        public bool SalesTaxIncluded { get; set; }
+        public bool SalesTaxIncludedSpecified { get; set; }
+        public decimal UnitPrice { get; set; }
+        public bool UnitPriceSpecified { get; set; }
+        public ItemTypeEnum Type { get; set; }
+        public bool TypeSpecified { get; set; }
+        public decimal RatePercent { get; set; }
+        public bool RatePercentSpecified { get; set; }
+        public decimal ReorderPoint { get; set; }
+        public bool ReorderPointSpecified { get; set; }
+        public string PurchaseDesc { get; set; }
+        public bool PurchaseTaxIncluded { get; set; }
+        public bool PurchaseTaxIncludedSpecified { get; set; }
+        public decimal PurchaseCost { get; set; }
+        public bool PurchaseCostSpecified { get; set; }
+        public bool TrackQtyOnHand { get; set; }
+        public bool TrackQtyOnHandSpecified { get; set; }
+        public decimal QtyOnHand { get; set; }
+        public bool QtyOnHandSpecified { get; set; }
+        public DateTime InvStartDate { get; set; }
+        public bool InvStartDateSpecified { get; set; }
+        public ReferenceType IncomeAccountRef { get; set; }
+        public ReferenceType ExpenseAccountRef { get; set; }
+        public ReferenceType AssetAccountRef { get; set; }
+        public ReferenceType SalesTaxCodeRef { get; set; }
+        public ReferenceType PurchaseTaxCodeRef { get; set; }
+        public bool SubItem { get; set; }
+        public bool SubItemSpecified { get; set; }
+        public ReferenceType ParentRef { get; set; }
+        public int Level { get; set; }
+        public bool LevelSpecified { get; set; }
+        public ReferenceType PrefVendorRef { get; set; }
+        public ReferenceType TaxClassificationRef { get; set; }
     }
 
     /// <summary>
@@ -995,5 +1033,25 @@ namespace Intuit.Ipp.Data
         public bool RateSpecified { get; set; }
         public DateTime AsOfDate { get; set; }
         public bool AsOfDateSpecified { get; set; }
+    }
+
+    /// <summary>
+    /// The kinds of item.
+    /// </summary>
+    public enum ItemTypeEnum
+    {
+        Inventory,
+        NonInventory,
+        Service,
+        Group,
+        Category
+    }
+
+    /// <summary>
+    /// A tax classification of items.
+    /// </summary>
+    public class TaxClassification : IntuitEntity
+    {
+        public string Name { get; set; }
     }
 }

@@ -215,5 +215,23 @@ namespace TransactionImporter.Tests
                 Assert.Single(window.QueryOnline<Vendor>("select * from Vendor where Active = true and DisplayName = 'Bolt Ltd'"));
             }
         }
+    
+
+        [Fact]
+        public void ServiceItemLandsUnderItsParentWithItsAccount()
+        {
+            using (MainWindow window = new MainWindow())
+            {
+                window.ConnectOnline();
+                Account sales = window.AddOnline(new Account { Name = "Sales", FullyQualifiedName = "Sales" });
+                Item parent = window.AddOnline(new Item { Name = "Labour", Type = ItemTypeEnum.Service, TypeSpecified = true });
+                string summary = window.ImportOnline(OnlineImportType.Items, "FullyQualifiedName,Type,UnitPrice,IncomeAccountRef\nLabour:Fitting,Service,40,Sales\n");
+                Assert.StartsWith("1 added", summary);
+                Item fitting = window.QueryOnline<Item>("select * from Item where FullyQualifiedName = 'Labour:Fitting'").Single();
+                Assert.Equal(parent.Id, fitting.ParentRef.Value);
+                Assert.Equal(40m, fitting.UnitPrice);
+                Assert.Equal(sales.Id, fitting.IncomeAccountRef.Value);
+            }
+        }
     }
 }
