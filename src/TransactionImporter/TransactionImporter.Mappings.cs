@@ -160,7 +160,7 @@ namespace TransactionImporter
                 return table;
             }
             common.ConnectedSoftware = ConnectedSoftName();
-            common.SelectedImportType = (ImportType)comboBoxImportType.SelectedItem;
+            if (comboBoxImportType.SelectedItem is OnlineImportType) common.SelectedOnlineImportType = (OnlineImportType)comboBoxImportType.SelectedItem; else common.SelectedImportType = (ImportType)comboBoxImportType.SelectedItem;
             common.SelectedMappingName = Convert.ToString(comboBoxMapping.SelectedItem);
             UserMappings mapping = new UserMappingsCollection().GetUserMapping(common.SelectedMappingName);
             if (mapping == null)
