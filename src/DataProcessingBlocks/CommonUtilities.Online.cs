@@ -399,6 +399,22 @@ namespace DataProcessingBlocks
         }
 
         /// <summary>
+        /// The customers with the given display name.
+        /// </summary>
+        public static Task<ReadOnlyCollection<Customer>> GetCustomerExistsInQBOnline(string name)
+        {
+            return QueryOnlineQBO<Customer>("DisplayName", name);
+        }
+
+        /// <summary>
+        /// The items with the given name, for the lines of a group (bundle) item.
+        /// </summary>
+        public static Task<ReadOnlyCollection<Item>> GetItemExistsInOnlineQBOForBundling(string name)
+        {
+            return QueryOnlineQBO<Item>("Name", name);
+        }
+
+        /// <summary>
         /// The terms with the given name.
         /// </summary>
         public static Task<ReadOnlyCollection<Term>> GetTermDetailsExistsInOnlineQBO(string name)

@@ -8,19 +8,14 @@ using DataProcessingBlocks;
 
 using System.Collections;
 using System.Drawing.Drawing2D;
-using Telerik.WinControls.UI;
 using System.Windows.Forms;
 using Intuit.Ipp.Core;
 using Intuit.Ipp.Exception;
 using System.Threading.Tasks;
 using System.Security.Cryptography;
 using OnlineEntities;
-using DataClasses.ImportClasses;
-using Intuit.Ipp.ReportService;
 using TransactionImporter;
-using System.Web.Security;
 using OnlineDataProcessingsImportClass;
-using Telerik.Data.Expressions;
 
 
 namespace OnlineDataProcessingsImportClass

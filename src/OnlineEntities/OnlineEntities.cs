@@ -1423,4 +1423,95 @@ namespace OnlineEntities
             set { m_Name = value; }
         }
     }
+
+    /// <summary>
+    /// The address goods are shipped from.
+    /// </summary>
+    public class ShipFromAddr
+    {
+        private string m_ShipLine1;
+        private string m_ShipLine2;
+        private string m_ShipLine3;
+        private string m_ShipLine4;
+        private string m_ShipLine5;
+        private string m_ShipCity;
+        private string m_ShipCountry;
+        private string m_ShipCountrySubDivisionCode;
+        private string m_ShipPostalCode;
+        private string m_ShipNote;
+        private string m_ShipAddrLat;
+        private string m_ShipAddrLong;
+
+        public string ShipLine1
+        {
+            get { return m_ShipLine1; }
+            set { m_ShipLine1 = value; }
+        }
+
+        public string ShipLine2
+        {
+            get { return m_ShipLine2; }
+            set { m_ShipLine2 = value; }
+        }
+
+        public string ShipLine3
+        {
+            get { return m_ShipLine3; }
+            set { m_ShipLine3 = value; }
+        }
+
+        public string ShipLine4
+        {
+            get { return m_ShipLine4; }
+            set { m_ShipLine4 = value; }
+        }
+
+        public string ShipLine5
+        {
+            get { return m_ShipLine5; }
+            set { m_ShipLine5 = value; }
+        }
+
+        public string ShipCity
+        {
+            get { return m_ShipCity; }
+            set { m_ShipCity = value; }
+        }
+
+        public string ShipCountry
+        {
+            get { return m_ShipCountry; }
+            set { m_ShipCountry = value; }
+        }
+
+        public string ShipCountrySubDivisionCode
+        {
+            get { return m_ShipCountrySubDivisionCode; }
+            set { m_ShipCountrySubDivisionCode = value; }
+        }
+
+        public string ShipPostalCode
+        {
+            get { return m_ShipPostalCode; }
+            set { m_ShipPostalCode = value; }
+        }
+
+        public string ShipNote
+        {
+            get { return m_ShipNote; }
+            set { m_ShipNote = value; }
+        }
+
+        public string ShipAddrLat
+        {
+            get { return m_ShipAddrLat; }
+            set { m_ShipAddrLat = value; }
+        }
+
+        public string ShipAddrLong
+        {
+            get { return m_ShipAddrLong; }
+            set { m_ShipAddrLong = value; }
+        }
+    }
 }

@@ -214,6 +214,12 @@ namespace TransactionImporter
                         async entry => (await CommonUtilities.GetItemExistsInOnlineQBO(entry.FullyQualifiedName ?? entry.Name)).LastOrDefault(),
                         entry => entry.CreateQBOItem(entry),
                         (entry, found) => entry.UpdateQBOItem(entry, found.Id, found.SyncToken, found));
+                case OnlineImportType.Estimate:
+                    return SendOnlineEntries(ImportOnlineEstimateEntry.GetInstance().ImportOnlineEstimateData(table, ref logDirectory),
+                        entry => entry.DocNumber,
+                        entry => FindOnlineRecord<Estimate>("DocNumber", entry.DocNumber),
+                        entry => entry.CreateQBOEstimate(entry),
+                        (entry, found) => entry.UpdateQBOEstimate(entry, found.Id, found.SyncToken, found));
                 default:
                     return "Importing " + importType + " into QuickBooks Online is not available.";
             }

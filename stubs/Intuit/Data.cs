@@ -485,13 +485,14 @@ namespace Intuit.Ipp.Data
     }
 
     /// <summary>
-    /// Whether a check is to be printed.
+    /// Whether a check or form is to be printed.
     /// </summary>
     public enum PrintStatusEnum
     {
         NotSet,
         NeedToPrint,
-        PrintComplete
+        PrintComplete,
+        HasAllInfo
     }
 
     /// <summary>
@@ -540,6 +541,13 @@ namespace Intuit.Ipp.Data
     /// </summary>
     public class Estimate : SalesTransaction
     {
+        public PhysicalAddress ShipFromAddr { get; set; }
+        public ReferenceType SalesTermRef { get; set; }
+        public DateTime ExpirationDate { get; set; }
+        public bool ExpirationDateSpecified { get; set; }
+        public string AcceptedBy { get; set; }
+        public DateTime AcceptedDate { get; set; }
+        public bool AcceptedDateSpecified { get; set; }
     }
 
     /// <summary>
@@ -631,6 +639,7 @@ namespace Intuit.Ipp.Data
         public bool LevelSpecified { get; set; }
         public ReferenceType PrefVendorRef { get; set; }
         public ReferenceType TaxClassificationRef { get; set; }
+        public ItemComponentLine[] ItemGroupDetail { get; set; }
     }
 
     /// <summary>
@@ -849,6 +858,7 @@ namespace Intuit.Ipp.Data
     public class SalesItemLineDetail
     {
         public ReferenceType ItemRef { get; set; }
+        public ReferenceType ItemAccountRef { get; set; }
         public ReferenceType ClassRef { get; set; }
         public ReferenceType TaxCodeRef { get; set; }
         public ReferenceType PriceLevelRef { get; set; }
@@ -1053,5 +1063,28 @@ namespace Intuit.Ipp.Data
     public class TaxClassification : IntuitEntity
     {
         public string Name { get; set; }
+    }
+
+    /// <summary>
+    /// An item of a group (bundle) item.
+    /// </summary>
+    public class ItemComponentLine
+    {
+        public ReferenceType ItemRef { get; set; }
+        public decimal Qty { get; set; }
+        public bool QtySpecified { get; set; }
+    }
+
+    /// <summary>
+    /// The group (bundle) item of a line and its lines.
+    /// </summary>
+    public class GroupLineDetail
+    {
+        public ReferenceType GroupItemRef { get; set; }
+        public decimal Quantity { get; set; }
+        public bool QuantitySpecified { get; set; }
+        public Line[] Line { get; set; }
+        public DateTime ServiceDate { get; set; }
+        public bool ServiceDateSpecified { get; set; }
     }
 }

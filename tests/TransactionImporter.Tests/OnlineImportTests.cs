@@ -233,5 +233,23 @@ namespace TransactionImporter.Tests
                 Assert.Equal(sales.Id, fitting.IncomeAccountRef.Value);
             }
         }
+    
+
+        [Fact]
+        public void EstimateLandsWithOneLinePerRow()
+        {
+            using (MainWindow window = new MainWindow())
+            {
+                window.ConnectOnline();
+                Customer customer = window.AddOnline(new Customer { DisplayName = "Ann Lee" });
+                Item widget = window.AddOnline(new Item { Name = "Widget" });
+                string summary = window.ImportOnline(OnlineImportType.Estimate, "DocNumber,TxnDate,CustomerFullyQualifiedName,LineSalesItemRefName,LineSalesItemQty,LineSalesItemUnitPrice,LineAmount\nE-1,2026-03-01,Ann Lee,Widget,2,5,10\nE-1,2026-03-01,Ann Lee,Widget,1,5,5\n");
+                Assert.StartsWith("1 added", summary);
+                Estimate estimate = window.QueryOnline<Estimate>("select * from Estimate where DocNumber = 'E-1'").Single();
+                Assert.Equal(customer.Id, estimate.CustomerRef.Value);
+                Assert.Equal(new[] { 10m, 5m }, estimate.Line.Select(l => l.Amount));
+                Assert.All(estimate.Line, l => Assert.Equal(widget.Id, ((SalesItemLineDetail)l.AnyIntuitObject).ItemRef.Value));
+            }
+        }
     }
 }
