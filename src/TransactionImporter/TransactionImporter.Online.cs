@@ -220,6 +220,12 @@ namespace TransactionImporter
                         entry => FindOnlineRecord<Estimate>("DocNumber", entry.DocNumber),
                         entry => entry.CreateQBOEstimate(entry),
                         (entry, found) => entry.UpdateQBOEstimate(entry, found.Id, found.SyncToken, found));
+                case OnlineImportType.Transfer:
+                    return SendOnlineEntries(DataProcessingBlocks.OnlineDataProcessingsImportClass.ImportOnlineTransferEntry.GetInstance().ImportOnlineTransferData(table, ref logDirectory),
+                        entry => entry.TxnDate + " " + entry.Amount,
+                        entry => FindOnlineRecord<Transfer>("Id", entry.Id),
+                        entry => entry.CreateQBOTransfer(entry),
+                        (entry, found) => entry.UpdateQBOTransfer(entry, found.Id, found.SyncToken));
                 default:
                     return "Importing " + importType + " into QuickBooks Online is not available.";
             }

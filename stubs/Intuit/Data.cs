@@ -1087,4 +1087,15 @@ namespace Intuit.Ipp.Data
         public DateTime ServiceDate { get; set; }
         public bool ServiceDateSpecified { get; set; }
     }
+
+    /// <summary>
+    /// A transfer between two accounts.
+    /// </summary>
+    public class Transfer : Transaction
+    {
+        public ReferenceType FromAccountRef { get; set; }
+        public ReferenceType ToAccountRef { get; set; }
+        public decimal Amount { get; set; }
+        public bool AmountSpecified { get; set; }
+    }
 }

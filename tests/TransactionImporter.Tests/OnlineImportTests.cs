@@ -251,5 +251,24 @@ namespace TransactionImporter.Tests
                 Assert.All(estimate.Line, l => Assert.Equal(widget.Id, ((SalesItemLineDetail)l.AnyIntuitObject).ItemRef.Value));
             }
         }
+    
+
+        [Fact]
+        public void TransferMovesBetweenItsAccounts()
+        {
+            using (MainWindow window = new MainWindow())
+            {
+                window.ConnectOnline();
+                Account checking = window.AddOnline(new Account { Name = "Checking", FullyQualifiedName = "Checking" });
+                Account savings = window.AddOnline(new Account { Name = "Savings", FullyQualifiedName = "Savings" });
+                string summary = window.ImportOnline(OnlineImportType.Transfer, "TxnDate,FromAccountRef,ToAccountRef,Amount,PrivateNote\n2026-03-01,Checking,Savings,250,Monthly saving\n");
+                Assert.StartsWith("1 added", summary);
+                Transfer transfer = window.QueryOnline<Transfer>("select * from Transfer where PrivateNote = 'Monthly saving'").Single();
+                Assert.Equal(checking.Id, transfer.FromAccountRef.Value);
+                Assert.Equal(savings.Id, transfer.ToAccountRef.Value);
+                Assert.Equal(250m, transfer.Amount);
+                Assert.Equal(new System.DateTime(2026, 3, 1), transfer.TxnDate);
+            }
+        }
     }
 }
