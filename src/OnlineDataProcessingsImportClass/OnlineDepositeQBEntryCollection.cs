@@ -1,6 +1,4 @@
 using System.Collections.ObjectModel;
-using System.Web;
-using System.Web.Services.Protocols;
 using System.Security.Cryptography;
 using System.Xml.Serialization;
 using Intuit.Ipp.Data;

@@ -466,6 +466,7 @@ namespace OnlineEntities
         private Collection<OnlineEntities.CustomField> m_LineCustomField = new Collection<OnlineEntities.CustomField>();
         private string m_LineDetailType;
         private Collection<OnlineEntities.JournalEntryLineDetail> m_JournalEntryLineDetail = new Collection<OnlineEntities.JournalEntryLineDetail>();
+        private Collection<OnlineEntities.DepositLineDetails> m_DepositLineDetail = new Collection<OnlineEntities.DepositLineDetails>();
 
         public string LineAmount
         {
@@ -525,6 +526,12 @@ namespace OnlineEntities
         {
             get { return m_JournalEntryLineDetail; }
             set { m_JournalEntryLineDetail = value; }
+        }
+
+        public Collection<OnlineEntities.DepositLineDetails> DepositLineDetail
+        {
+            get { return m_DepositLineDetail; }
+            set { m_DepositLineDetail = value; }
         }
     }
 
@@ -1512,6 +1519,97 @@ namespace OnlineEntities
         {
             get { return m_ShipAddrLong; }
             set { m_ShipAddrLong = value; }
+        }
+    }
+
+    /// <summary>
+    /// The account and name of a deposit line.
+    /// </summary>
+    public class DepositLineDetails
+    {
+        private string m_CheckNum;
+        private string m_TxnType;
+        private string m_TaxApplicableOn;
+        private string m_TaxCodeRef;
+        private Collection<OnlineEntities.AccountRef> m_AccountRef = new Collection<OnlineEntities.AccountRef>();
+        private Collection<OnlineEntities.Entity> m_EntityRef = new Collection<OnlineEntities.Entity>();
+        private Collection<OnlineEntities.ClassRef> m_ClassRef = new Collection<OnlineEntities.ClassRef>();
+        private Collection<OnlineEntities.PaymentMethodRef> m_PaymentMethodRef = new Collection<OnlineEntities.PaymentMethodRef>();
+
+        public string CheckNum
+        {
+            get { return m_CheckNum; }
+            set { m_CheckNum = value; }
+        }
+
+        public string TxnType
+        {
+            get { return m_TxnType; }
+            set { m_TxnType = value; }
+        }
+
+        public string TaxApplicableOn
+        {
+            get { return m_TaxApplicableOn; }
+            set { m_TaxApplicableOn = value; }
+        }
+
+        public string TaxCodeRef
+        {
+            get { return m_TaxCodeRef; }
+            set { m_TaxCodeRef = value; }
+        }
+
+        public Collection<OnlineEntities.AccountRef> AccountRef
+        {
+            get { return m_AccountRef; }
+            set { m_AccountRef = value; }
+        }
+
+        public Collection<OnlineEntities.Entity> EntityRef
+        {
+            get { return m_EntityRef; }
+            set { m_EntityRef = value; }
+        }
+
+        public Collection<OnlineEntities.ClassRef> ClassRef
+        {
+            get { return m_ClassRef; }
+            set { m_ClassRef = value; }
+        }
+
+        public Collection<OnlineEntities.PaymentMethodRef> PaymentMethodRef
+        {
+            get { return m_PaymentMethodRef; }
+            set { m_PaymentMethodRef = value; }
+        }
+    }
+
+    /// <summary>
+    /// Cash taken back from a deposit.
+    /// </summary>
+    public class CashBack
+    {
+        private string m_Amount;
+        private string m_Memo;
+        private Collection<OnlineEntities.AccountRef> m_AccountRef = new Collection<OnlineEntities.AccountRef>();
+
+        public string Amount
+        {
+            get { return m_Amount; }
+            set { m_Amount = value; }
+        }
+
+        public string Memo
+        {
+            get { return m_Memo; }
+            set { m_Memo = value; }
+        }
+
+        public Collection<OnlineEntities.AccountRef> AccountRef
+        {
+            get { return m_AccountRef; }
+            set { m_AccountRef = value; }
         }
     }
 }

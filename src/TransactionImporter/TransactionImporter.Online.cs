@@ -226,6 +226,12 @@ namespace TransactionImporter
                         entry => FindOnlineRecord<Transfer>("Id", entry.Id),
                         entry => entry.CreateQBOTransfer(entry),
                         (entry, found) => entry.UpdateQBOTransfer(entry, found.Id, found.SyncToken));
+                case OnlineImportType.Deposit:
+                    return SendOnlineEntries(ImportOnlineDepositEntry.GetInstance().ImportOnlineDepositData(table, ref logDirectory),
+                        entry => entry.DocNumber,
+                        entry => FindOnlineRecord<Deposit>("DocNumber", entry.DocNumber),
+                        entry => entry.CreateQBODeposit(entry),
+                        (entry, found) => entry.UpdateQBODeposit(entry, found.Id, found.SyncToken));
                 default:
                     return "Importing " + importType + " into QuickBooks Online is not available.";
             }

@@ -1098,4 +1098,48 @@ namespace Intuit.Ipp.Data
         public decimal Amount { get; set; }
         public bool AmountSpecified { get; set; }
     }
+
+    /// <summary>
+    /// A deposit.
+    /// </summary>
+    public class Deposit : Transaction
+    {
+        public ReferenceType DepositToAccountRef { get; set; }
+        public decimal TotalAmt { get; set; }
+        public bool TotalAmtSpecified { get; set; }
+        public string TxnStatus { get; set; }
+        public string TxnSource { get; set; }
+        public GlobalTaxCalculationEnum GlobalTaxCalculation { get; set; }
+        public bool GlobalTaxCalculationSpecified { get; set; }
+        public CashBackInfo CashBack { get; set; }
+        public CustomField[] CustomField { get; set; }
+        public Line[] Line { get; set; }
+    }
+
+    /// <summary>
+    /// Cash taken back from a deposit.
+    /// </summary>
+    public class CashBackInfo
+    {
+        public ReferenceType AccountRef { get; set; }
+        public decimal Amount { get; set; }
+        public bool AmountSpecified { get; set; }
+        public string Memo { get; set; }
+    }
+
+    /// <summary>
+    /// The account and name of a deposit line.
+    /// </summary>
+    public class DepositLineDetail
+    {
+        public ReferenceType AccountRef { get; set; }
+        public ReferenceType Entity { get; set; }
+        public ReferenceType ClassRef { get; set; }
+        public ReferenceType PaymentMethodRef { get; set; }
+        public string CheckNum { get; set; }
+        public string TxnType { get; set; }
+        public ReferenceType TaxCodeRef { get; set; }
+        public TaxApplicableOnEnum TaxApplicableOn { get; set; }
+        public bool TaxApplicableOnSpecified { get; set; }
+    }
 }

@@ -270,5 +270,27 @@ namespace TransactionImporter.Tests
                 Assert.Equal(new System.DateTime(2026, 3, 1), transfer.TxnDate);
             }
         }
+    
+
+        [Fact]
+        public void DepositLandsInItsAccountWithItsLines()
+        {
+            using (MainWindow window = new MainWindow())
+            {
+                window.ConnectOnline();
+                Account checking = window.AddOnline(new Account { Name = "Checking", FullyQualifiedName = "Checking" });
+                Account sales = window.AddOnline(new Account { Name = "Sales", FullyQualifiedName = "Sales" });
+                Customer customer = window.AddOnline(new Customer { DisplayName = "Ann Lee" });
+                string summary = window.ImportOnline(OnlineImportType.Deposit, "DocNumber,TxnDate,DepositToAccountRefName,LineAmount,DepositLineAccountRefName,DepositLineEntityName,DepositLineEntityType,DepositLineCheckNum\nD-1,2026-03-01,Checking,70,Sales,Ann Lee,Customer,1042\nD-1,2026-03-01,Checking,30,Sales,Ann Lee,Customer,1043\n");
+                Assert.StartsWith("1 added", summary);
+                Deposit deposit = window.QueryOnline<Deposit>("select * from Deposit where DocNumber = 'D-1'").Single();
+                Assert.Equal(checking.Id, deposit.DepositToAccountRef.Value);
+                Assert.Equal(new[] { 70m, 30m }, deposit.Line.Select(l => l.Amount));
+                DepositLineDetail first = (DepositLineDetail)deposit.Line[0].AnyIntuitObject;
+                Assert.Equal(sales.Id, first.AccountRef.Value);
+                Assert.Equal(customer.Id, first.Entity.Value);
+                Assert.Equal("1042", first.CheckNum);
+            }
+        }
     }
 }
