@@ -8,33 +8,9 @@ using System.Windows.Forms;
 using System.Data;
 
 using System.ComponentModel;
-using Telerik.WinControls.UI;
-using Telerik.WinControls.Data;
 using DataProcessingBlocks;
-using DataAccessLayer;
 
-using CustomerImportClass;
-using ItemImportClass;
-using InvoiceImportClass;
-using EstimateImportClass;
-using VendorImportClass;
-using AccountImportClass;
-using OnlineBillPaymentImportClass;
-using PurchaseOrderImportClass;
-using BillImportClass;
-using LibertyIntegrationImportClass;
-using CreditMemoImportClass;
-using ReceivePaymentImportClass;
-using SalesRepresentativeImportClass;
-using TermImportClass;
-using ClassListImportClass;
-using SalesReceiptImportClass;
-using CustomerTypeImportClass;
-using VendorTypeImportClass;
-using AccountTypeImportClass;
 using OnlineEntities;
-using IMDataObject;
-using Telerik.WinControls.Primitives;
 #endregion
 
 namespace OnlineDataProcessingsImportClass

@@ -1612,4 +1612,18 @@ namespace OnlineEntities
             set { m_AccountRef = value; }
         }
     }
+
+    /// <summary>
+    /// An accounts receivable account, by name.
+    /// </summary>
+    public class ARAccountRef
+    {
+        private string m_Name;
+
+        public string Name
+        {
+            get { return m_Name; }
+            set { m_Name = value; }
+        }
+    }
 }

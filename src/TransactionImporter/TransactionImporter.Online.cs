@@ -232,6 +232,12 @@ namespace TransactionImporter
                         entry => FindOnlineRecord<Deposit>("DocNumber", entry.DocNumber),
                         entry => entry.CreateQBODeposit(entry),
                         (entry, found) => entry.UpdateQBODeposit(entry, found.Id, found.SyncToken));
+                case OnlineImportType.Payment:
+                    return SendOnlineEntries(ImportOnlinePaymenEntry.GetInstance().ImportOnlinePaymentData(table, ref logDirectory),
+                        entry => entry.DocNumber,
+                        entry => FindOnlineRecord<Intuit.Ipp.Data.Payment>("DocNumber", entry.DocNumber),
+                        entry => entry.CreateQBOPayment(entry),
+                        (entry, found) => entry.UpdateQBOPayment(entry, found.Id, found.SyncToken));
                 default:
                     return "Importing " + importType + " into QuickBooks Online is not available.";
             }

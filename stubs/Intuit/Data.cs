@@ -1142,4 +1142,24 @@ namespace Intuit.Ipp.Data
         public TaxApplicableOnEnum TaxApplicableOn { get; set; }
         public bool TaxApplicableOnSpecified { get; set; }
     }
+
+    /// <summary>
+    /// A customer payment.
+    /// </summary>
+    public class Payment : Transaction
+    {
+        public ReferenceType CustomerRef { get; set; }
+        public ReferenceType ARAccountRef { get; set; }
+        public ReferenceType DepositToAccountRef { get; set; }
+        public ReferenceType PaymentMethodRef { get; set; }
+        public string PaymentRefNum { get; set; }
+        public decimal TotalAmt { get; set; }
+        public bool TotalAmtSpecified { get; set; }
+        public decimal UnappliedAmt { get; set; }
+        public bool UnappliedAmtSpecified { get; set; }
+        public bool ProcessPayment { get; set; }
+        public bool ProcessPaymentSpecified { get; set; }
+        public string TxnStatus { get; set; }
+        public Line[] Line { get; set; }
+    }
 }

@@ -292,5 +292,26 @@ namespace TransactionImporter.Tests
                 Assert.Equal("1042", first.CheckNum);
             }
         }
+    
+
+        [Fact]
+        public void PaymentIsAppliedToTheCustomersInvoices()
+        {
+            using (MainWindow window = new MainWindow())
+            {
+                window.ConnectOnline();
+                Customer customer = window.AddOnline(new Customer { DisplayName = "Ann Lee" });
+                Invoice first = window.AddOnline(new Invoice { DocNumber = "1001", CustomerRef = new ReferenceType { Value = customer.Id } });
+                Invoice second = window.AddOnline(new Invoice { DocNumber = "1002", CustomerRef = new ReferenceType { Value = customer.Id } });
+                Account bank = window.AddOnline(new Account { Name = "Checking", FullyQualifiedName = "Checking" });
+                string summary = window.ImportOnline(OnlineImportType.Payment, "DocNumber,TxnDate,CustomerRef,DepositeToAccountRef,TotalAmount,ApplytoInvoiceRef,LinePaymentAmount\nP-1,2026-03-01,Ann Lee,Checking,50,1001,20\nP-1,2026-03-01,Ann Lee,Checking,50,1002,30\n");
+                Assert.StartsWith("1 added", summary);
+                Intuit.Ipp.Data.Payment payment = window.QueryOnline<Intuit.Ipp.Data.Payment>("select * from Payment where DocNumber = 'P-1'").Single();
+                Assert.Equal(customer.Id, payment.CustomerRef.Value);
+                Assert.Equal(bank.Id, payment.DepositToAccountRef.Value);
+                Assert.Equal(new[] { first.Id, second.Id }, payment.Line.Select(l => l.LinkedTxn.Single().TxnId));
+                Assert.Equal(new[] { 20m, 30m }, payment.Line.Select(l => l.Amount));
+            }
+        }
     }
 }
