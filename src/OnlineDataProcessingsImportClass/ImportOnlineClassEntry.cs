@@ -1,16 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.ServiceProcess;
 using System.ComponentModel;
 using System.Windows.Forms;
 
 using Intuit.Ipp.Data;
 using DataProcessingBlocks;
-using OnlineClassImportSettings;
-using OnlineDataProcessingsImportSettings;
 using Newtonsoft.Json.Linq;
-using OnlineDataProcessingsImportVariables;
 using System.Data.OleDb;
 using System.Data;
 using System.Data.SqlClient;
@@ -199,7 +195,7 @@ namespace OnlineDataProcessingsImportClass
                                     }
                                     if (Convert.ToString(result) == "Ignore")
                                     {
-                                        ClassEntry.FullyQualifiedName = dr["FullyQualifiedName"].ToString().Substring(0, 15);
+                                        ClassEntry.FullyQualifiedName = dr["FullyQualifiedName"].ToString().Substring(0, 100);
                                     }
                                     if (Convert.ToString(result) == "Abort")
                                     {
@@ -299,7 +295,7 @@ namespace OnlineDataProcessingsImportClass
                                         {
                                             continue;
                                         }
-                                        if (Convert.ToString(result) == "No")
+                                        if (Convert.ToString(dlgrResult) == "No")
                                         {
                                             return null;
                                         }
@@ -364,7 +360,7 @@ namespace OnlineDataProcessingsImportClass
                                         {
                                             continue;
                                         }
-                                        if (Convert.ToString(result) == "No")
+                                        if (Convert.ToString(dlgrResult) == "No")
                                         {
                                             return null;
                                         }
