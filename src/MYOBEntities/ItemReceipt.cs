@@ -1,13 +1,8 @@
 using System;
 using System.Windows.Forms;
-using MySql.Data.MySqlClient;
-using DataProcessingBlocks.ReaderWriters.Xero;
-using System.Web.Mail;
 using MYOBEntities;
 using System.Data;
 using DataProcessingBlocks;
-using System.Data.OleDb;
-using System.Windows.Forms.Design;
 
 namespace MYOBEntities
 {

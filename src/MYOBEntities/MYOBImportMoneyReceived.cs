@@ -3,7 +3,6 @@ using System.Globalization;
 using System.Data;
 using System.Windows.Forms;
 using MYOBEntities;
-using DataAccessLayer;
 using DataProcessingBlocks;
 
 namespace MYOBEntities

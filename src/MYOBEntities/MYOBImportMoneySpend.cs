@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Data;
-using MYOBCommon;
 using System.ComponentModel;
 using System.Threading;
 using System.Windows.Forms;

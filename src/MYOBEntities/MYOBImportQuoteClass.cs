@@ -1,20 +1,7 @@
 using System;
 using System.Linq;
 using System.Globalization;
-using Intuit.Ipp.Data;
-using Intuit.Ipp.DataService;
-using Intuit.Ipp.Core;
-using Intuit.Ipp.Exception;
-using Intuit.Ipp.QueryFilter;
-using Intuit.Ipp.Security;
-using DevDefined.OAuth.Consumer;
-using DevDefined.OAuth.Framework;
-using System.Web;
 using System.Data;
-using RaptorEntities;
-using DataAccessLayer;
-using System.Data.OleDb;
-using System.Data.SqlClient;
 
 namespace MYOBEntities
 {

@@ -1,4 +1,3 @@
-using DataProcessingBlocks.ReaderWriters.MYOB;
 
 namespace MYOBEntities
 {

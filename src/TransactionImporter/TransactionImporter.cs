@@ -45,6 +45,7 @@ namespace TransactionImporter
         public TransactionImporter()
         {
             InitializeComponent();
+            InitializeMYOB();
             comboBoxImportType.DataSource = Enum.GetValues(typeof(ImportType));
             comboBoxImportType.SelectedItem = ImportType.Customer;
             radioButtonQBDesktop.Checked = true;
@@ -76,6 +77,7 @@ namespace TransactionImporter
             xeroflag = radioButtonXero.Checked;
             buttonOpenCompanyFile.Enabled = rdbdesktopbutton || rdbQBPOSbutton;
             ChooseImportTypesOfHost();
+            ChooseMYOBHost();
         }
 
         private void buttonOpenCompanyFile_Click(object sender, EventArgs e)
@@ -98,6 +100,11 @@ namespace TransactionImporter
             if (rdbQBPOSbutton)
             {
                 OpenPOSCompanyFile(companyFile);
+                return;
+            }
+            if (radioButtonMYOB.Checked)
+            {
+                OpenMYOBCompanyFile(companyFile);
                 return;
             }
             CommonUtilities common = CommonUtilities.GetInstance();
@@ -208,7 +215,7 @@ namespace TransactionImporter
         private void backgroundWorkerProcessLoader_DoWork(object sender, DoWorkEventArgs e)
         {
             object[] arguments = (object[])e.Argument;
-            e.Result = arguments[0] is POSImportType ? ImportPOSRows((POSImportType)arguments[0], (DataTable)arguments[1]) : arguments[1] is DataTable ? ImportRows((ImportType)arguments[0], (DataTable)arguments[1]) : ImportQbXmlFile((ImportType)arguments[0], (string)arguments[1]);
+            e.Result = arguments[0] is MYOBTransactionImportType ? ImportMYOBRows((MYOBTransactionImportType)arguments[0], (DataTable)arguments[1]) : arguments[0] is POSImportType ? ImportPOSRows((POSImportType)arguments[0], (DataTable)arguments[1]) : arguments[1] is DataTable ? ImportRows((ImportType)arguments[0], (DataTable)arguments[1]) : ImportQbXmlFile((ImportType)arguments[0], (string)arguments[1]);
         }
 
         private void backgroundWorkerProcessLoader_ProgressChanged(object sender, ProgressChangedEventArgs e)

@@ -1,0 +1,48 @@
+using System.Windows.Forms;
+using DataProcessingBlocks;
+using Xunit;
+
+namespace TransactionImporter.Tests
+{
+    /// <summary>
+    /// MYOB jobs from the main window against the MYOB stand-in company database.
+    /// </summary>
+    public class MYOBTests
+    {
+        private const string Seed = "INSERT INTO TAXCODES (TAXCODE, TAXCODETYPEID, TAXPERCENTAGERATE) VALUES ('GST', 'G', 10);"
+            + "INSERT INTO ACCOUNTCLASSIFICATION VALUES ('A', 'Asset'), ('I', 'Income');"
+            + "INSERT INTO ACCOUNTS (ACCOUNTNUMBER, ACCOUNTNAME, ACCOUNTCLASSIFICATIONID, SUBACCOUNTCLASSIFICATIONID) VALUES ('11110', 'Cheque Account', 'A', 'B'), ('41000', 'Sales', 'I', 'I');"
+            + "INSERT INTO CARDS (CARDIDENTIFICATION, CARDTYPEID, NAME, LASTNAME, FIRSTNAME) VALUES ('CUS000007', 'C', 'Berg, Anna', 'Berg', 'Anna');"
+            + "INSERT INTO CUSTOMERS (CARDRECORDID, CARDIDENTIFICATION, NAME, LASTNAME, FIRSTNAME) VALUES (1, 'CUS000007', 'Berg, Anna', 'Berg', 'Anna');";
+
+        [Fact]
+        public void ReceiveMoneyImportAddsReceiptsAndCardsOfNewCustomers()
+        {
+            using (MYOBCompany company = new MYOBCompany(Seed))
+            using (MainWindow window = new MainWindow(company))
+            {
+                Assert.True(window.Control<Button>("buttonMYOBAccountSettings").Visible);
+                string summary = window.Import(global::TransactionImporter.MYOBTransactionImportType.ReceiveMoney,
+                    "DepositAccount,TransactionID,CoLastName,FirstName,AllocationAccount,ExTaxAmount,IncTaxAmount,TaxCode,Memo\n11110,R1,Berg,Anna,41000,,110,GST,First\n11110,R2,Ek,Bo,41000,,55,GST,Second\n");
+                Assert.StartsWith("2 added, 0 updated, 0 failed", summary);
+                Assert.Equal("R1\tBerg\tCUS000007\t000100.00\t000110.00\nR2\tEk\tEkBo\t000050.00\t000055.00",
+                    company.Sql("SELECT TransactionID, CoLastName, CardID, ExTaxAmount, IncTaxAmount FROM IMPORT_RECEIVE_MONEY ORDER BY TransactionID"));
+                Assert.Equal("EkBo\tEk\tBo", company.Sql("SELECT CARDIDENTIFICATION, LASTNAME, FIRSTNAME FROM CUSTOMERS WHERE CUSTOMERID > 1"));
+            }
+        }
+
+        [Fact]
+        public void SpendMoneyImportAddsPayments()
+        {
+            using (MYOBCompany company = new MYOBCompany(Seed))
+            using (MainWindow window = new MainWindow(company))
+            {
+                string summary = window.Import(global::TransactionImporter.MYOBTransactionImportType.SpendMoney,
+                    "ChequeAccount,ChequeNumber,CoLastName,FirstName,AllocationAccount,IncTaxAmount,TaxCode,Memo\n11110,900,Berg,Anna,41000,22,GST,Stamps\n");
+                Assert.StartsWith("1 added, 0 updated, 0 failed", summary);
+                Assert.Equal("900\tBerg\tCUS000007\t000022.00\tStamps",
+                    company.Sql("SELECT ChequeNumber, CoLastName, CardID, IncTaxAmount, Memo FROM IMPORT_SPEND_MONEY"));
+            }
+        }
+    }
+}

@@ -1,0 +1,70 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Windows.Forms;
+using Xunit;
+
+namespace TransactionImporter.Tests
+{
+    /// <summary>
+    /// The main window with MYOB chosen and a company file open: a new database made from the
+    /// stand-in schema in the local MariaDB, named after the file.
+    /// </summary>
+    internal sealed partial class MainWindow
+    {
+        public MainWindow(MYOBCompany company)
+        {
+            Form.Show();
+            Control<RadioButton>("radioButtonMYOB").Checked = true;
+            Form.OpenCompanyFile(Path.Combine(Path.GetTempPath(), company.Name + ".myo"));
+        }
+    }
+
+    /// <summary>
+    /// A new MYOB stand-in company database, dropped at the end.
+    /// </summary>
+    internal sealed class MYOBCompany : IDisposable
+    {
+        public readonly string Name = "myob_" + Guid.NewGuid().ToString("N");
+
+        public MYOBCompany(string seedSql)
+        {
+            string schema = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(schema, "stubs", "MYOB", "myob-schema.sql")))
+            {
+                schema = Path.GetDirectoryName(schema.TrimEnd('/'));
+            }
+            Sql("CREATE DATABASE " + Name, null);
+            Sql(File.ReadAllText(Path.Combine(schema, "stubs", "MYOB", "myob-schema.sql")) + seedSql, Name);
+        }
+
+        /// <summary>
+        /// Runs SQL in the database through the mysql client; returns the rows, tab-separated.
+        /// </summary>
+        public string Sql(string sql, string database = "")
+        {
+            ProcessStartInfo start = new ProcessStartInfo("mysql", "-N -B " + (database ?? string.Empty) + (database == string.Empty ? Name : string.Empty))
+            {
+                UseShellExecute = false,
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true
+            };
+            using (Process mysql = Process.Start(start))
+            {
+                mysql.StandardInput.Write(sql);
+                mysql.StandardInput.Close();
+                string output = mysql.StandardOutput.ReadToEnd();
+                string error = mysql.StandardError.ReadToEnd();
+                mysql.WaitForExit();
+                Assert.True(mysql.ExitCode == 0, error);
+                return output.Trim();
+            }
+        }
+
+        public void Dispose()
+        {
+            Sql("DROP DATABASE " + Name, null);
+        }
+    }
+}
