@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using DataProcessingBlocks;
 using Xunit;
 
 namespace TransactionImporter.Tests
