@@ -31,6 +31,20 @@ namespace TransactionImporter.Tests
         }
 
         [Fact]
+        public void AFieldLongerThanMYOBTakesAsksAndCancelLeavesTheRecordOut()
+        {
+            using (MYOBCompany company = new MYOBCompany(Seed))
+            using (MainWindow window = new MainWindow(company))
+            {
+                string summary = window.Import(global::TransactionImporter.MYOBTransactionImportType.ReceiveMoney,
+                    "DepositAccount,TransactionID,CoLastName,FirstName,IncTaxAmount\n1111000,R1,Berg,Anna,10\n11110,R2,Berg,Anna,20\n", dialogButton: "buttonCancel");
+                Assert.StartsWith("1 added, 0 updated, 0 failed", summary);
+                Assert.Contains("DepositAccount is exceeded maximum length", Assert.Single(window.Dialogs));
+                Assert.Equal("R2", company.Sql("SELECT TransactionID FROM IMPORT_RECEIVE_MONEY"));
+            }
+        }
+
+        [Fact]
         public void SpendMoneyImportAddsPayments()
         {
             using (MYOBCompany company = new MYOBCompany(Seed))
