@@ -45,6 +45,7 @@ namespace TransactionImporter
         public TransactionImporter()
         {
             InitializeComponent();
+            InitializeMYOB();
             comboBoxImportType.DataSource = Enum.GetValues(typeof(ImportType));
             comboBoxImportType.SelectedItem = ImportType.Customer;
             radioButtonQBDesktop.Checked = true;
@@ -78,6 +79,7 @@ namespace TransactionImporter
             buttonOpenCompanyFile.Enabled = rdbdesktopbutton || rdbQBPOSbutton;
             ChooseImportTypesOfHost();
             OnHostChangedOnline();
+            ChooseMYOBHost();
         }
 
         private void buttonOpenCompanyFile_Click(object sender, EventArgs e)
@@ -100,6 +102,11 @@ namespace TransactionImporter
             if (rdbQBPOSbutton)
             {
                 OpenPOSCompanyFile(companyFile);
+                return;
+            }
+            if (radioButtonMYOB.Checked)
+            {
+                OpenMYOBCompanyFile(companyFile);
                 return;
             }
             CommonUtilities common = CommonUtilities.GetInstance();
@@ -212,7 +219,7 @@ namespace TransactionImporter
         {
             object[] arguments = (object[])e.Argument;
             if (arguments[0] is OnlineImportType) { e.Result = ImportOnlineRows((OnlineImportType)arguments[0], (DataTable)arguments[1]); return; }
-            e.Result = arguments[0] is POSImportType ? ImportPOSRows((POSImportType)arguments[0], (DataTable)arguments[1]) : arguments[1] is DataTable ? ImportRows((ImportType)arguments[0], (DataTable)arguments[1]) : ImportQbXmlFile((ImportType)arguments[0], (string)arguments[1]);
+            e.Result = arguments[0] is MYOBTransactionImportType ? ImportMYOBRows((MYOBTransactionImportType)arguments[0], (DataTable)arguments[1]) : arguments[0] is POSImportType ? ImportPOSRows((POSImportType)arguments[0], (DataTable)arguments[1]) : arguments[1] is DataTable ? ImportRows((ImportType)arguments[0], (DataTable)arguments[1]) : ImportQbXmlFile((ImportType)arguments[0], (string)arguments[1]);
         }
 
         private void backgroundWorkerProcessLoader_ProgressChanged(object sender, ProgressChangedEventArgs e)
