@@ -82,7 +82,7 @@ namespace DataProcessingBlocks
                         else
                             EmployeeDataRow["SyncToken"] = objOnlineEmployee.SyncToken;
 
-                        string org = objOnlineEmployee.Organization;
+                        string org = objOnlineEmployee.Organization.ToString();
                         EmployeeDataRow["Organization"] = objOnlineEmployee.Organization;
 
                         if (objOnlineEmployee.Title == null)
@@ -221,13 +221,13 @@ namespace DataProcessingBlocks
                         bool billableTime = objOnlineEmployee.BillableTime;
                         EmployeeDataRow["BillableTime"] = objOnlineEmployee.BillableTime;
 
-                        double billRate = objOnlineEmployee.BillRate;
+                        double billRate = (double)objOnlineEmployee.BillRate;
                         EmployeeDataRow["BillRate"] = objOnlineEmployee.BillRate;
 
                         object birthDate = objOnlineEmployee.BirthDate;
                         EmployeeDataRow["BirthDate"] = objOnlineEmployee.BirthDate;
 
-                        string gender = objOnlineEmployee.Gender;
+                        string gender = objOnlineEmployee.Gender.ToString();
                         EmployeeDataRow["Gender"] = objOnlineEmployee.Gender;
 
                         object hiredDate = objOnlineEmployee.HiredDate;
@@ -724,7 +724,7 @@ namespace DataProcessingBlocks
                             else
                                 OnlineBudgetDataRow["domain"] = objOnlineBudget.domain;
 
-                            BudgetEntryType budgetEntryType = objOnlineBudget.BudgetEntryType;
+                            BudgetEntryTypeEnum budgetEntryType = objOnlineBudget.BudgetEntryType;
                             OnlineBudgetDataRow["BudgetEntryType"] = objOnlineBudget.BudgetEntryType;
 
                             if (objOnlineBudget.Name == null)
@@ -828,7 +828,7 @@ namespace DataProcessingBlocks
                         else
                             OnlineBudgetDataRow["domain"] = objOnlineBudget.domain;
 
-                        BudgetEntryType budgetEntryType = objOnlineBudget.BudgetEntryType;
+                        BudgetEntryTypeEnum budgetEntryType = objOnlineBudget.BudgetEntryType;
                         OnlineBudgetDataRow["BudgetEntryType"] = objOnlineBudget.BudgetEntryType;
 
                         if (objOnlineBudget.Name == null)

@@ -1,18 +1,9 @@
 using System.Collections.ObjectModel;
-using Intuit.Ipp.OAuth2PlatformClient;
 using Intuit.Ipp.Data;
 using Intuit.Ipp.Security;
 using Intuit.Ipp.QueryFilter;
-using Intuit.Ipp.Utility;
-using DataAccessLayer;
 using System.Data;
-using Telerik.WinControls.Primitives;
 
-using Xero.NetStandard.OAuth2.Api;
-using Xero.NetStandard.OAuth2.Client;
-using Xero.NetStandard.OAuth2.Config;
-using Xero.NetStandard.OAuth2.Model.Accounting;
-using Xero.NetStandard.OAuth2.Token;
 
 namespace DataProcessingBlocks
 {

@@ -10,7 +10,6 @@ using Intuit.Ipp.Core;
 using Intuit.Ipp.Data;
 using Intuit.Ipp.QueryFilter;
 
-using DataAccessLayer;
 
 namespace DataProcessingBlocks
 {

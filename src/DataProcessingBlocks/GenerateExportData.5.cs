@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Collections.ObjectModel;
 using Intuit.Ipp.Data;
-using DataAccessLayer;
 using System.Windows.Forms;
 
 namespace DataProcessingBlocks

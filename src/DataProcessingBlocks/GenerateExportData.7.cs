@@ -1,4 +1,3 @@
-using DataAccessLayer;
 using Intuit.Ipp.Core;
 using Intuit.Ipp.Data;
 using Intuit.Ipp.DataService;

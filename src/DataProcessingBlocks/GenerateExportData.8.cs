@@ -1,9 +1,7 @@
-using DataAccessLayer;
 using Intuit.Ipp.Data;
 using System.Collections.ObjectModel;
 using System.Data;
 using System.Windows.Forms;
-using Telerik.WinControls.UI;
 
 namespace DataProcessingBlocks
 {

@@ -3,7 +3,6 @@ using System.Data;
 using System.Collections.ObjectModel;
 
 using Intuit.Ipp.Data;
-using Intuit.Ipp.LinqExtender;
 using Intuit.Ipp.QueryFilter;
 
 namespace DataProcessingBlocks

@@ -1,6 +1,4 @@
 using System.Xml.Serialization;
-using DataProcessingBlocks.Inventory_Grid_View;
-using BaseUtilities;
 
 namespace DataProcessingBlocks
 {

@@ -203,11 +203,11 @@ namespace TransactionImporter
         /// </summary>
         private void comboBoxExportType_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (!(comboBoxExportType.SelectedItem is QBExportType) && !(comboBoxExportType.SelectedItem is POSExportType))
+            if (!(comboBoxExportType.SelectedItem is QBExportType) && !(comboBoxExportType.SelectedItem is POSExportType) && !(comboBoxExportType.SelectedItem is OnlineExportType))
             {
                 return;
             }
-            ExportJob job = comboBoxExportType.SelectedItem is POSExportType ? CreatePOSExportJob((POSExportType)comboBoxExportType.SelectedItem, new ExportRequest()) : CreateExportJob((QBExportType)comboBoxExportType.SelectedItem, new ExportRequest());
+            ExportJob job = comboBoxExportType.SelectedItem is OnlineExportType ? CreateOnlineExportJob((OnlineExportType)comboBoxExportType.SelectedItem, new ExportRequest()) : comboBoxExportType.SelectedItem is POSExportType ? CreatePOSExportJob((POSExportType)comboBoxExportType.SelectedItem, new ExportRequest()) : CreateExportJob((QBExportType)comboBoxExportType.SelectedItem, new ExportRequest());
             object chosen = comboBoxExportFilter.SelectedItem;
             comboBoxExportFilter.Items.Clear();
             foreach (QBExportFilter filter in Enum.GetValues(typeof(QBExportFilter)))
@@ -224,7 +224,7 @@ namespace TransactionImporter
             comboBoxExportReportType.Items.Clear();
             if (job.IsReport)
             {
-                comboBoxExportReportType.Items.AddRange((QBExportType)comboBoxExportType.SelectedItem == QBExportType.GeneralSummaryReport
+                comboBoxExportReportType.Items.AddRange(comboBoxExportType.SelectedItem is OnlineExportType ? m_OnlineReportNames : (QBExportType)comboBoxExportType.SelectedItem == QBExportType.GeneralSummaryReport
                     ? new object[] { "ProfitAndLossStandard", "BalanceSheetStandard", "SalesByCustomerSummary", "SalesByItemSummary", "SalesByRepSummary", "PurchaseByVendorSummary", "PurchaseByItemSummary" }
                     : new object[] { "TxnListByDate", "AuditTrail", "Journal", "SalesByRepDetail", "CheckDetail", "DepositDetail", "IncomeTaxDetail", "OpenPOs", "PendingSales" });
                 comboBoxExportReportType.SelectedIndex = 0;
@@ -239,7 +239,7 @@ namespace TransactionImporter
             {
                 return;
             }
-            if (CommonUtilities.GetInstance().CompanyFile == null)
+            if (rdbQBOnlinebutton ? !isOnlineConnected : CommonUtilities.GetInstance().CompanyFile == null)
             {
                 MessageBox.Show(this, "Open a QuickBooks company file first.", MessageCodes.GetValue("ProductName"));
                 return;
@@ -248,6 +248,7 @@ namespace TransactionImporter
             {
                 Type = comboBoxExportType.SelectedItem is QBExportType ? (QBExportType)comboBoxExportType.SelectedItem : default(QBExportType),
                 POSType = comboBoxExportType.SelectedItem as POSExportType?,
+                OnlineType = comboBoxExportType.SelectedItem as OnlineExportType?,
                 Filter = comboBoxExportFilter.SelectedItem is QBExportFilter ? (QBExportFilter)comboBoxExportFilter.SelectedItem : QBExportFilter.All,
                 From = dateTimePickerExportFrom.Value.Date,
                 // The last moment of the day, so that a modified-date range takes in the whole day.
@@ -280,7 +281,7 @@ namespace TransactionImporter
             {
                 return;
             }
-            ExportJob job = request.POSType.HasValue ? CreatePOSExportJob(request.POSType.Value, request) : CreateExportJob(request.Type, request);
+            ExportJob job = request.OnlineType.HasValue ? CreateOnlineExportJob(request.OnlineType.Value, request) : request.POSType.HasValue ? CreatePOSExportJob(request.POSType.Value, request) : CreateExportJob(request.Type, request);
             Func<object> populate = job.For(request.Filter, request.Entities.Count > 0);
             if (populate == null)
             {

@@ -64,7 +64,7 @@ namespace TransactionImporter
             comboBoxImportType.DataSource = Enum.GetValues(types);
             if (comboBoxExportType != null)
             {
-                comboBoxExportType.DataSource = Enum.GetValues(rdbQBPOSbutton ? typeof(POSExportType) : typeof(QBExportType));
+                comboBoxExportType.DataSource = Enum.GetValues(rdbQBPOSbutton ? typeof(POSExportType) : rdbQBOnlinebutton ? typeof(OnlineExportType) : typeof(QBExportType));
             }
         }
 

@@ -131,6 +131,7 @@ namespace Intuit.Ipp.Core
             record["Id"] = id.ToString();
             record["SyncToken"] = "0";
             record["domain"] = "QBO";
+            record["MetaData"] = JObject.FromObject(new Intuit.Ipp.Data.ModificationMetaData { CreateTime = DateTime.Now, LastUpdatedTime = DateTime.Now }, Serializer);
             record.Remove("sparse");
             record.Remove("sparseSpecified");
             SetFullyQualifiedName(entityName, record);
@@ -198,6 +199,7 @@ namespace Intuit.Ipp.Core
             record["Id"] = entity.Id;
             record["SyncToken"] = (Convert.ToInt32((string)stored["SyncToken"]) + 1).ToString();
             record["domain"] = "QBO";
+            record["MetaData"] = JObject.FromObject(new Intuit.Ipp.Data.ModificationMetaData { CreateTime = stored["MetaData"] != null ? (DateTime)stored["MetaData"]["CreateTime"] : DateTime.Now, LastUpdatedTime = DateTime.Now }, Serializer);
             SetFullyQualifiedName(entityName, record);
             stored.Replace(record);
             return (T)record.ToObject(entity.GetType(), Serializer);

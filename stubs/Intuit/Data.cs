@@ -23,6 +23,7 @@ namespace Intuit.Ipp.Data
         public string Id { get; set; }
         public string SyncToken { get; set; }
         public string domain { get; set; }
+        public ModificationMetaData MetaData { get; set; }
         public bool sparse { get; set; }
         public bool sparseSpecified { get; set; }
     }
@@ -69,6 +70,15 @@ namespace Intuit.Ipp.Data
         public string Name { get; set; }
         public string FullyQualifiedName { get; set; }
         public string AcctNum { get; set; }
+        public string Description { get; set; }
+        public bool Active { get; set; }
+        public AccountClassificationEnum Classification { get; set; }
+        public AccountTypeEnum AccountType { get; set; }
+        public string AccountSubType { get; set; }
+        public decimal CurrentBalance { get; set; }
+        public decimal CurrentBalanceWithSubAccounts { get; set; }
+        public ReferenceType CurrencyRef { get; set; }
+        public ReferenceType TaxCodeRef { get; set; }
     }
 
     /// <summary>
@@ -82,6 +92,10 @@ namespace Intuit.Ipp.Data
         public long Size { get; set; }
         public bool SizeSpecified { get; set; }
         public AttachableRef[] AttachableRef { get; set; }
+        public string FileAccessUri { get; set; }
+        public string TempDownloadUri { get; set; }
+        public string ThumbnailFileAccessUri { get; set; }
+        public string ThumbnailTempDownloadUri { get; set; }
         [JsonProperty] internal string FileContent { get; set; }
     }
 
@@ -128,6 +142,7 @@ namespace Intuit.Ipp.Data
         public string MiddleName { get; set; }
         public string FamilyName { get; set; }
         public string Suffix { get; set; }
+        public string TaxReportingBasis { get; set; }
         public string DisplayName { get; set; }
         public string CompanyName { get; set; }
         public string PrintOnCheckName { get; set; }
@@ -326,6 +341,7 @@ namespace Intuit.Ipp.Data
     public class TaxCode : IntuitEntity
     {
         public string Name { get; set; }
+        public bool Active { get; set; }
         public TaxRateList SalesTaxRateList { get; set; }
         public TaxRateList PurchaseTaxRateList { get; set; }
     }
@@ -1114,6 +1130,8 @@ namespace Intuit.Ipp.Data
         public CashBackInfo CashBack { get; set; }
         public CustomField[] CustomField { get; set; }
         public Line[] Line { get; set; }
+        public decimal HomeTotalAmt { get; set; }
+        public bool HomeTotalAmtSpecified { get; set; }
     }
 
     /// <summary>

@@ -20,7 +20,10 @@ namespace Intuit.Ipp.Core
             RealmId = realmId;
             ServiceType = serviceType;
             RequestValidator = requestValidator;
+            IppConfiguration = new Intuit.Ipp.Core.Configuration.IppConfiguration();
         }
+
+        public Intuit.Ipp.Core.Configuration.IppConfiguration IppConfiguration { get; private set; }
 
         public string RealmId { get; private set; }
         public IntuitServicesType ServiceType { get; private set; }

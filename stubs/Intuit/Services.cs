@@ -72,6 +72,14 @@ namespace Intuit.Ipp.DataService
 namespace Intuit.Ipp.QueryFilter
 {
     /// <summary>
+    /// The kind of a query request.
+    /// </summary>
+    public enum QueryOperationType
+    {
+        query
+    }
+
+    /// <summary>
     /// Runs queries for entities of type T in the context's company. Understands the query
     /// language as the program writes it: select * | count(*) from Entity [where Field op value
     /// [and ...]] [orderby Field [asc|desc]] [startposition n] [maxresults n], with the operators
@@ -87,6 +95,14 @@ namespace Intuit.Ipp.QueryFilter
         }
 
         public ServiceContext ServiceContext { get; private set; }
+
+        /// <summary>
+        /// Runs a query; the operation type (query) changes nothing here.
+        /// </summary>
+        public ReadOnlyCollection<T> ExecuteIdsQuery(string idsQuery, QueryOperationType operationType)
+        {
+            return ExecuteIdsQuery(idsQuery);
+        }
 
         public ReadOnlyCollection<T> ExecuteIdsQuery(string idsQuery)
         {
