@@ -72,6 +72,7 @@ namespace Intuit.Ipp.Data
         public string AcctNum { get; set; }
         public string Description { get; set; }
         public bool Active { get; set; }
+        public bool ActiveSpecified { get; set; }
         public AccountClassificationEnum Classification { get; set; }
         public AccountTypeEnum AccountType { get; set; }
         public string AccountSubType { get; set; }
