@@ -18,8 +18,23 @@ namespace TransactionImporter
         Employee,
         Item,
         Account,
+        Class,
         Budget,
         Attachment,
+        Invoice,
+        SalesReceipt,
+        CreditMemo,
+        RefundReceipt,
+        Payment,
+        Bill,
+        BillPayment,
+        Purchase,
+        PurchaseOrder,
+        VendorCredit,
+        JournalEntry,
+        TimeActivity,
+        ReimburseCharge,
+        ExchangeRate,
         Transfer,
         Deposit,
         RecurringTransaction,
@@ -68,6 +83,36 @@ namespace TransactionImporter
                     return OnlineListJob<Item>(r, c => data.CreateOnlineItemsDatatable(c));
                 case OnlineExportType.Account:
                     return OnlineListJob<Account>(r, c => data.CreateOnlineAccountsDatatable(c));
+                case OnlineExportType.Class:
+                    return OnlineListJob<Class>(r, c => data.CreateOnlineClassDatatable(c));
+                case OnlineExportType.ExchangeRate:
+                    return OnlineListJob<ExchangeRate>(r, c => data.CreateOnlineExhangeRateDatatable(c));
+                case OnlineExportType.Invoice:
+                    return OnlineTransactionJob<Invoice>(r, c => data.CreateOnlineInvoiceDataTable(c));
+                case OnlineExportType.SalesReceipt:
+                    return OnlineTransactionJob<SalesReceipt>(r, c => data.CreateOnlineSalesReceiptDataTable(c));
+                case OnlineExportType.CreditMemo:
+                    return OnlineTransactionJob<CreditMemo>(r, c => data.CreateOnlineCreditMemoDatatable(c));
+                case OnlineExportType.RefundReceipt:
+                    return OnlineTransactionJob<RefundReceipt>(r, c => data.CreateOnlineRefundReceiptDatatable(c));
+                case OnlineExportType.Payment:
+                    return OnlineTransactionJob<Payment>(r, c => data.CreateOnlinePaymentDatatable(c, CommonUtilities.GetQBOServiceContext().Result));
+                case OnlineExportType.Bill:
+                    return OnlineTransactionJob<Bill>(r, c => data.CreateOnlineBillDataTable(c).Result);
+                case OnlineExportType.BillPayment:
+                    return OnlineTransactionJob<BillPayment>(r, c => data.CreateOnlineBillPaymentDatatable(c));
+                case OnlineExportType.Purchase:
+                    return OnlineTransactionJob<Purchase>(r, c => data.CreateOnlinePurchaseDatatable(c));
+                case OnlineExportType.PurchaseOrder:
+                    return OnlineTransactionJob<PurchaseOrder>(r, c => data.CreateOnlinePurchaseOrderDatatable(c));
+                case OnlineExportType.VendorCredit:
+                    return OnlineTransactionJob<VendorCredit>(r, c => data.CreateOnlineVendorCreditDatatable(c));
+                case OnlineExportType.JournalEntry:
+                    return OnlineTransactionJob<JournalEntry>(r, c => data.CreateOnlineJournalEntriesDatatable(c));
+                case OnlineExportType.TimeActivity:
+                    return OnlineTransactionJob<TimeActivity>(r, c => data.CreateOnlineTimeEntriesDataTable(c));
+                case OnlineExportType.ReimburseCharge:
+                    return OnlineTransactionJob<ReimburseCharge>(r, c => data.CreateOnlinReimburseChargeDatatable(c));
                 case OnlineExportType.Budget:
                     return OnlineListJob<Budget>(r, c => data.CreateOnlineBudgetDatatable(c));
                 case OnlineExportType.Attachment:

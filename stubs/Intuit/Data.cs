@@ -464,6 +464,7 @@ namespace Intuit.Ipp.Data
     /// </summary>
     public class DiscountLineDetail
     {
+        public ReferenceType DiscountRef { get; set; }
         public ReferenceType DiscountAccountRef { get; set; }
         public bool PercentBased { get; set; }
         public bool PercentBasedSpecified { get; set; }
@@ -544,6 +545,11 @@ namespace Intuit.Ipp.Data
     /// </summary>
     public class Bill : PurchaseByVendor
     {
+        public ReferenceType SalesTermRef { get; set; }
+        public DateTime DueDate { get; set; }
+        public bool DueDateSpecified { get; set; }
+        public decimal Balance { get; set; }
+        public bool BalanceSpecified { get; set; }
     }
 
     /// <summary>
@@ -551,6 +557,8 @@ namespace Intuit.Ipp.Data
     /// </summary>
     public class Invoice : SalesTransaction
     {
+        public decimal Deposit { get; set; }
+        public bool DepositSpecified { get; set; }
     }
 
     /// <summary>
@@ -572,6 +580,8 @@ namespace Intuit.Ipp.Data
     /// </summary>
     public class CreditMemo : SalesTransaction
     {
+        public decimal RemainingCredit { get; set; }
+        public bool RemainingCreditSpecified { get; set; }
     }
 
     /// <summary>
@@ -579,6 +589,11 @@ namespace Intuit.Ipp.Data
     /// </summary>
     public class PurchaseOrder : PurchaseByVendor
     {
+        public PurchaseOrderStatusEnum POStatus { get; set; }
+        public bool POStatusSpecified { get; set; }
+        public PhysicalAddress VendorAddr { get; set; }
+        public PhysicalAddress ShipAddr { get; set; }
+        public ReferenceType ShipMethodRef { get; set; }
     }
 
     /// <summary>
@@ -586,6 +601,14 @@ namespace Intuit.Ipp.Data
     /// </summary>
     public class Purchase : PurchaseByVendor
     {
+        public ReferenceType AccountRef { get; set; }
+        public PaymentTypeEnum PaymentType { get; set; }
+        public bool PaymentTypeSpecified { get; set; }
+        public ReferenceType EntityRef { get; set; }
+        public bool Credit { get; set; }
+        public bool CreditSpecified { get; set; }
+        public PrintStatusEnum PrintStatus { get; set; }
+        public bool PrintStatusSpecified { get; set; }
     }
 
     /// <summary>
@@ -600,6 +623,29 @@ namespace Intuit.Ipp.Data
     /// </summary>
     public class TimeActivity : IntuitEntity
     {
+        public DateTime TxnDate { get; set; }
+        public bool TxnDateSpecified { get; set; }
+        public TimeActivityTypeEnum NameOf { get; set; }
+        public bool NameOfSpecified { get; set; }
+        public ReferenceType AnyIntuitObject { get; set; }
+        public ReferenceType CustomerRef { get; set; }
+        public ReferenceType ItemRef { get; set; }
+        public ReferenceType ClassRef { get; set; }
+        public BillableStatusEnum BillableStatus { get; set; }
+        public bool BillableStatusSpecified { get; set; }
+        public bool Taxable { get; set; }
+        public bool TaxableSpecified { get; set; }
+        public decimal HourlyRate { get; set; }
+        public bool HourlyRateSpecified { get; set; }
+        public int Hours { get; set; }
+        public bool HoursSpecified { get; set; }
+        public int Minutes { get; set; }
+        public bool MinutesSpecified { get; set; }
+        public DateTime StartTime { get; set; }
+        public bool StartTimeSpecified { get; set; }
+        public DateTime EndTime { get; set; }
+        public bool EndTimeSpecified { get; set; }
+        public string Description { get; set; }
     }
 
     /// <summary>
@@ -607,6 +653,10 @@ namespace Intuit.Ipp.Data
     /// </summary>
     public class JournalEntry : Transaction
     {
+        public bool Adjustment { get; set; }
+        public bool AdjustmentSpecified { get; set; }
+        public decimal TotalAmt { get; set; }
+        public bool TotalAmtSpecified { get; set; }
         public Line[] Line { get; set; }
     }
 
@@ -738,6 +788,8 @@ namespace Intuit.Ipp.Data
     /// </summary>
     public class AccountBasedExpenseLineDetail
     {
+        public decimal TaxAmount { get; set; }
+        public bool TaxAmountSpecified { get; set; }
         public ReferenceType ClassRef { get; set; }
         public ReferenceType CustomerRef { get; set; }
         public ReferenceType AccountRef { get; set; }
@@ -837,6 +889,11 @@ namespace Intuit.Ipp.Data
         public bool GlobalTaxCalculationSpecified { get; set; }
         public decimal TotalAmt { get; set; }
         public bool TotalAmtSpecified { get; set; }
+        public decimal Balance { get; set; }
+        public bool BalanceSpecified { get; set; }
+        public ReferenceType SalesTermRef { get; set; }
+        public DateTime DueDate { get; set; }
+        public bool DueDateSpecified { get; set; }
     }
 
     /// <summary>
@@ -874,6 +931,12 @@ namespace Intuit.Ipp.Data
     /// </summary>
     public class SalesItemLineDetail
     {
+        public MarkupInfo MarkupInfo { get; set; }
+        public decimal DiscountRate { get; set; }
+        public bool DiscountRateSpecified { get; set; }
+        public decimal DiscountAmt { get; set; }
+        public bool DiscountAmtSpecified { get; set; }
+        public ReferenceType TaxClassificationRef { get; set; }
         public ReferenceType ItemRef { get; set; }
         public ReferenceType ItemAccountRef { get; set; }
         public ReferenceType ClassRef { get; set; }
@@ -1054,6 +1117,7 @@ namespace Intuit.Ipp.Data
     /// </summary>
     public class ExchangeRate : IntuitEntity
     {
+        public CustomField[] CustomField { get; set; }
         public string SourceCurrencyCode { get; set; }
         public string TargetCurrencyCode { get; set; }
         public decimal Rate { get; set; }
@@ -1167,6 +1231,7 @@ namespace Intuit.Ipp.Data
     /// </summary>
     public class Payment : Transaction
     {
+        public LinkedTxn[] LinkedTxn { get; set; }
         public ReferenceType CustomerRef { get; set; }
         public ReferenceType ARAccountRef { get; set; }
         public ReferenceType DepositToAccountRef { get; set; }

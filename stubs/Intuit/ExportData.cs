@@ -80,5 +80,88 @@ namespace Intuit.Ipp.Data
     /// </summary>
     public class ReimburseCharge : IntuitEntity
     {
+        public DateTime TxnDate { get; set; }
+        public bool TxnDateSpecified { get; set; }
+        public ReferenceType CurrencyRef { get; set; }
+        public ReferenceType CustomerRef { get; set; }
+        public bool HasBeenInvoiced { get; set; }
+        public decimal Amount { get; set; }
+        public bool AmountSpecified { get; set; }
+        public LinkedTxn[] LinkedTxn { get; set; }
+        public Line[] Line { get; set; }
+    }
+
+    /// <summary>
+    /// The item, account and markup of a reimbursable charge line.
+    /// </summary>
+    public class ReimburseLineDetail
+    {
+        public ReferenceType ItemRef { get; set; }
+        public ReferenceType ItemAccountRef { get; set; }
+        public ReferenceType ClassRef { get; set; }
+        public ReferenceType TaxCodeRef { get; set; }
+        public decimal Qty { get; set; }
+        public bool QtySpecified { get; set; }
+        public MarkupInfo MarkupInfo { get; set; }
+    }
+
+    /// <summary>
+    /// The markup of a line.
+    /// </summary>
+    public class MarkupInfo
+    {
+        public decimal Percent { get; set; }
+        public bool PercentSpecified { get; set; }
+        public ReferenceType PriceLevelRef { get; set; }
+        public ReferenceType MarkUpIncomeAccountRef { get; set; }
+    }
+
+    /// <summary>
+    /// A line of text only.
+    /// </summary>
+    public class DescriptionLineDetail
+    {
+        public DateTime ServiceDate { get; set; }
+        public bool ServiceDateSpecified { get; set; }
+        public ReferenceType TaxCodeRef { get; set; }
+    }
+
+    /// <summary>
+    /// Whom time is recorded for.
+    /// </summary>
+    public enum TimeActivityTypeEnum
+    {
+        Employee,
+        Vendor,
+        Other
+    }
+
+    /// <summary>
+    /// How a purchase is paid.
+    /// </summary>
+    public enum PaymentTypeEnum
+    {
+        Cash,
+        Check,
+        CreditCard
+    }
+
+    /// <summary>
+    /// Whether a purchase order is still open.
+    /// </summary>
+    public enum PurchaseOrderStatusEnum
+    {
+        Open,
+        Closed
+    }
+
+    /// <summary>
+    /// A subtotal line: the sum of the lines above it.
+    /// </summary>
+    public class SubTotalLineDetail
+    {
+        public ReferenceType ItemRef { get; set; }
+        public DateTime ServiceDate { get; set; }
+        public bool ServiceDateSpecified { get; set; }
     }
 }

@@ -48,6 +48,54 @@ namespace TransactionImporter.Tests
                 case OnlineExportType.RecurringTransaction:
                     window.AddOnline(new RecurringTransaction { AnyIntuitObject = new Invoice { CustomerRef = new ReferenceType { name = "Ada Shop", Value = "9" }, RecurDataRef = new ReferenceType { Value = "1" }, RecurringInfo = new RecurringInfo { Name = "Rent", RecurType = "Automated", Active = true, ActiveSpecified = true, ScheduleInfo = new RecurringScheduleInfo { IntervalType = "Monthly" } } } });
                     break;
+                case OnlineExportType.Class:
+                    window.AddOnline(new Class { Name = "North" });
+                    break;
+                case OnlineExportType.ExchangeRate:
+                    window.AddOnline(new ExchangeRate { SourceCurrencyCode = "EUR", TargetCurrencyCode = "USD", Rate = 1.1m, RateSpecified = true, AsOfDate = DateTime.Today, AsOfDateSpecified = true });
+                    break;
+                case OnlineExportType.Invoice:
+                case OnlineExportType.SalesReceipt:
+                case OnlineExportType.CreditMemo:
+                case OnlineExportType.RefundReceipt:
+                    SalesTransaction sale = type == OnlineExportType.Invoice ? new Invoice() : type == OnlineExportType.SalesReceipt ? new SalesReceipt() : type == OnlineExportType.CreditMemo ? (SalesTransaction)new CreditMemo() : new RefundReceipt();
+                    sale.DocNumber = "S1";
+                    sale.TxnDate = DateTime.Today;
+                    sale.TxnDateSpecified = true;
+                    sale.CustomerRef = new ReferenceType { name = "Ada Shop", Value = "9" };
+                    sale.TotalAmt = 12m;
+                    sale.TotalAmtSpecified = true;
+                    sale.Line = new[] { new Line { Amount = 12m, AmountSpecified = true, Description = "Mugs", DetailType = LineDetailTypeEnum.SalesItemLineDetail, DetailTypeSpecified = true, AnyIntuitObject = new SalesItemLineDetail { ItemRef = new ReferenceType { name = "Mug", Value = "5" }, Qty = 4m, QtySpecified = true } } };
+                    window.AddOnline(sale);
+                    break;
+                case OnlineExportType.Payment:
+                    window.AddOnline(new Payment { TxnDate = DateTime.Today, TxnDateSpecified = true, CustomerRef = new ReferenceType { name = "Ada Shop", Value = "9" }, TotalAmt = 12m, TotalAmtSpecified = true, DepositToAccountRef = bankRef });
+                    break;
+                case OnlineExportType.Bill:
+                case OnlineExportType.Purchase:
+                case OnlineExportType.PurchaseOrder:
+                case OnlineExportType.VendorCredit:
+                    PurchaseByVendor buy = type == OnlineExportType.Bill ? new Bill() : type == OnlineExportType.Purchase ? new Purchase { AccountRef = bankRef } : type == OnlineExportType.PurchaseOrder ? (PurchaseByVendor)new PurchaseOrder() : new VendorCredit();
+                    buy.DocNumber = "P1";
+                    buy.TxnDate = DateTime.Today;
+                    buy.TxnDateSpecified = true;
+                    buy.VendorRef = new ReferenceType { name = "Paper Mill", Value = "8" };
+                    buy.TotalAmt = 9m;
+                    buy.TotalAmtSpecified = true;
+                    buy.Line = new[] { new Line { Amount = 9m, AmountSpecified = true, Description = "Paper", DetailType = LineDetailTypeEnum.AccountBasedExpenseLineDetail, DetailTypeSpecified = true, AnyIntuitObject = new AccountBasedExpenseLineDetail { AccountRef = salesRef } } };
+                    window.AddOnline(buy);
+                    break;
+                case OnlineExportType.BillPayment:
+                    Bill paid = window.AddOnline(new Bill { DocNumber = "P7", TxnDate = DateTime.Today, TxnDateSpecified = true, VendorRef = new ReferenceType { name = "Paper Mill", Value = "8" }, TotalAmt = 9m, TotalAmtSpecified = true });
+                    window.AddOnline(new BillPayment { Line = new[] { new Line { Amount = 9m, AmountSpecified = true, LinkedTxn = new[] { new LinkedTxn { TxnId = paid.Id, TxnType = "Bill" } } } }, DocNumber = "B1", TxnDate = DateTime.Today, TxnDateSpecified = true, VendorRef = new ReferenceType { name = "Paper Mill", Value = "8" }, TotalAmt = 9m, TotalAmtSpecified = true, PayType = BillPaymentTypeEnum.Check, PayTypeSpecified = true, AnyIntuitObject = new BillPaymentCheck { BankAccountRef = bankRef } });
+                    break;
+                case OnlineExportType.TimeActivity:
+                    window.AddOnline(new TimeActivity { TxnDate = DateTime.Today, TxnDateSpecified = true, NameOf = TimeActivityTypeEnum.Employee, NameOfSpecified = true, AnyIntuitObject = new ReferenceType { name = "Eve Lund", Value = "7" }, Hours = 3, HoursSpecified = true, Description = "Packing" });
+                    break;
+                case OnlineExportType.ReimburseCharge:
+                    window.AddOnline(new ReimburseCharge { TxnDate = DateTime.Today, TxnDateSpecified = true, CustomerRef = new ReferenceType { name = "Ada Shop", Value = "9" }, Amount = 6m, AmountSpecified = true });
+                    break;
+                case OnlineExportType.JournalEntry:
                 default:
                     window.AddOnline(new JournalEntry
                     {
@@ -70,6 +118,21 @@ namespace TransactionImporter.Tests
         [InlineData(OnlineExportType.Account, null, "Name AcctNum Classification AccountType", "Bank 1000 Asset Bank|Sales 4000 Revenue Income")]
         [InlineData(OnlineExportType.Budget, null, "BudgetName BudgetType", "Plan ProfitAndLoss")]
         [InlineData(OnlineExportType.Attachment, null, "FileName AttachmentNote", "note.txt Receipt")]
+        [InlineData(OnlineExportType.Class, null, "Name FullyQualifiedName", "North North")]
+        [InlineData(OnlineExportType.ExchangeRate, null, "SourceCurrencyCode TargetCurrencyCode Rate", "EUR USD 1.1")]
+        [InlineData(OnlineExportType.Invoice, null, "DocNumber CustomerName LineSalesItemName LineSalesItemQty LineAmount", "S1 Ada Shop Mug 4 12")]
+        [InlineData(OnlineExportType.SalesReceipt, null, "DocNumber CustomerRefName LineSalesItemName LineAmount TotalAmt", "S1 Ada Shop Mug 12 12")]
+        [InlineData(OnlineExportType.CreditMemo, null, "DocNumber CustomerRefName LineSalesItemName LineAmount", "S1 Ada Shop Mug 12")]
+        [InlineData(OnlineExportType.RefundReceipt, null, "DocNumber CustomerRefName LineSalesItemName TotalAmt", "S1 Ada Shop Mug 12")]
+        [InlineData(OnlineExportType.Payment, null, "CustomerRef DepositeToAccRef TotalAmt", "Ada Shop Bank 12")]
+        [InlineData(OnlineExportType.Bill, null, "DocNumber;VendorRef Name;LineAccountName;LineAccountAmount;TotalAmt", "P1 Paper Mill Sales 9 9")]
+        [InlineData(OnlineExportType.BillPayment, null, "DocNumber VendorRef PayType LineTxnType LineTxnDocNumber LineTxnAmount", "B1 Paper Mill Check Bill P7 9")]
+        [InlineData(OnlineExportType.Purchase, null, "DocNumber AccountRef PaymentType LineAccountName LineAccountAmount", "P1 Bank Cash Sales 9")]
+        [InlineData(OnlineExportType.PurchaseOrder, null, "DocNumber VendorRefName POStatus LineAccountName LineAccountAmount", "P1 Paper Mill Open Sales 9")]
+        [InlineData(OnlineExportType.VendorCredit, null, "DocNumber VendorRefName LineAccountRef LineAccountAmount", "P1 Paper Mill Sales 9")]
+        [InlineData(OnlineExportType.JournalEntry, null, "DocNumber PostingType EntityAccountName Amount", "J1 Debit Bank 30|J1 Credit Sales 30")]
+        [InlineData(OnlineExportType.TimeActivity, null, "NameOf EmployeeRefName Hours Description", "Employee Eve Lund 3 Packing")]
+        [InlineData(OnlineExportType.ReimburseCharge, null, "CustomerRefName Amount HasBeenInvoiced", "Ada Shop 6 False")]
         [InlineData(OnlineExportType.Transfer, null, "FromAccountRef Name;ToAccountRef Name;Amount", "Bank Sales 25")]
         [InlineData(OnlineExportType.Deposit, null, "DepositToAccountRef PrivateNote LineAmount LineDepositDetailAccountRef TotalAmt", "Bank Takings 40 Sales 40")]
         [InlineData(OnlineExportType.RecurringTransaction, null, "RecurTemplateName TxnType EntityName Active IntervalType", "Rent Invoice Ada Shop True Monthly")]
