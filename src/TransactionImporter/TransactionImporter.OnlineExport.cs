@@ -22,6 +22,7 @@ namespace TransactionImporter
         Budget,
         Attachment,
         Invoice,
+        Estimate,
         SalesReceipt,
         CreditMemo,
         RefundReceipt,
@@ -89,6 +90,8 @@ namespace TransactionImporter
                     return OnlineListJob<ExchangeRate>(r, c => data.CreateOnlineExhangeRateDatatable(c));
                 case OnlineExportType.Invoice:
                     return OnlineTransactionJob<Invoice>(r, c => data.CreateOnlineInvoiceDataTable(c));
+                case OnlineExportType.Estimate:
+                    return OnlineTransactionJob<Estimate>(r, c => data.CreateOnlineEstimateDatatable(c));
                 case OnlineExportType.SalesReceipt:
                     return OnlineTransactionJob<SalesReceipt>(r, c => data.CreateOnlineSalesReceiptDataTable(c));
                 case OnlineExportType.CreditMemo:

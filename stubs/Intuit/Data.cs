@@ -18,7 +18,7 @@ namespace Intuit.Ipp.Data
     /// <summary>
     /// The fields every QuickBooks Online record has.
     /// </summary>
-    public abstract class IntuitEntity : IEntity
+    public abstract class IntuitEntity : IntuitAnyType, IEntity
     {
         public string Id { get; set; }
         public string SyncToken { get; set; }
@@ -122,7 +122,7 @@ namespace Intuit.Ipp.Data
         public bool AmountSpecified { get; set; }
         public LineDetailTypeEnum DetailType { get; set; }
         public bool DetailTypeSpecified { get; set; }
-        public object AnyIntuitObject { get; set; }
+        public IntuitAnyType AnyIntuitObject { get; set; }
         public LinkedTxn[] LinkedTxn { get; set; }
     }
 
@@ -387,7 +387,6 @@ namespace Intuit.Ipp.Data
     /// </summary>
     public class BillPayment : Transaction
     {
-        public Line[] Line { get; set; }
         public ReferenceType VendorRef { get; set; }
         public ReferenceType APAccountRef { get; set; }
         public BillPaymentTypeEnum PayType { get; set; }
@@ -462,7 +461,7 @@ namespace Intuit.Ipp.Data
     /// <summary>
     /// The discount of a line.
     /// </summary>
-    public class DiscountLineDetail
+    public class DiscountLineDetail : IntuitAnyType
     {
         public ReferenceType DiscountRef { get; set; }
         public ReferenceType DiscountAccountRef { get; set; }
@@ -475,7 +474,7 @@ namespace Intuit.Ipp.Data
     /// <summary>
     /// The payment of a line.
     /// </summary>
-    public class PaymentLineDetail
+    public class PaymentLineDetail : IntuitAnyType
     {
         public ReferenceType ItemRef { get; set; }
         public DiscountOverride Discount { get; set; }
@@ -657,7 +656,6 @@ namespace Intuit.Ipp.Data
         public bool AdjustmentSpecified { get; set; }
         public decimal TotalAmt { get; set; }
         public bool TotalAmtSpecified { get; set; }
-        public Line[] Line { get; set; }
     }
 
     /// <summary>
@@ -769,7 +767,7 @@ namespace Intuit.Ipp.Data
     /// <summary>
     /// The item of an expense line.
     /// </summary>
-    public class ItemBasedExpenseLineDetail
+    public class ItemBasedExpenseLineDetail : IntuitAnyType
     {
         public ReferenceType ItemRef { get; set; }
         public ReferenceType ClassRef { get; set; }
@@ -786,7 +784,7 @@ namespace Intuit.Ipp.Data
     /// <summary>
     /// The account of an expense line.
     /// </summary>
-    public class AccountBasedExpenseLineDetail
+    public class AccountBasedExpenseLineDetail : IntuitAnyType
     {
         public decimal TaxAmount { get; set; }
         public bool TaxAmountSpecified { get; set; }
@@ -812,7 +810,7 @@ namespace Intuit.Ipp.Data
     /// <summary>
     /// The tax rate of a tax line.
     /// </summary>
-    public class TaxLineDetail
+    public class TaxLineDetail : IntuitAnyType
     {
         public ReferenceType TaxRateRef { get; set; }
         public bool PercentBased { get; set; }
@@ -828,6 +826,8 @@ namespace Intuit.Ipp.Data
     /// </summary>
     public class Transaction : IntuitEntity
     {
+        public Line[] Line { get; set; }
+        public string TxnStatus { get; set; }
         public RecurringInfo RecurringInfo { get; set; }
         public ReferenceType RecurDataRef { get; set; }
         public string DocNumber { get; set; }
@@ -853,7 +853,6 @@ namespace Intuit.Ipp.Data
         public bool TotalAmtSpecified { get; set; }
         public GlobalTaxCalculationEnum GlobalTaxCalculation { get; set; }
         public bool GlobalTaxCalculationSpecified { get; set; }
-        public Line[] Line { get; set; }
     }
 
     /// <summary>
@@ -862,11 +861,9 @@ namespace Intuit.Ipp.Data
     public class SalesTransaction : Transaction
     {
         public ReferenceType CustomerRef { get; set; }
-        public Line[] Line { get; set; }
         public bool AutoDocNumber { get; set; }
         public bool AutoDocNumberSpecified { get; set; }
         public CustomField[] CustomField { get; set; }
-        public string TxnStatus { get; set; }
         public MemoRef CustomerMemo { get; set; }
         public PhysicalAddress BillAddr { get; set; }
         public PhysicalAddress ShipAddr { get; set; }
@@ -929,7 +926,14 @@ namespace Intuit.Ipp.Data
     /// <summary>
     /// The item of a sales line.
     /// </summary>
-    public class SalesItemLineDetail
+    public class SalesItemLineDetail : ItemLineDetail
+    {
+    }
+
+    /// <summary>
+    /// The item of a line and its price, quantity, discount and tax.
+    /// </summary>
+    public class ItemLineDetail : IntuitAnyType
     {
         public MarkupInfo MarkupInfo { get; set; }
         public decimal DiscountRate { get; set; }
@@ -985,7 +989,7 @@ namespace Intuit.Ipp.Data
     /// <summary>
     /// The account of a journal line.
     /// </summary>
-    public class JournalEntryLineDetail
+    public class JournalEntryLineDetail : IntuitAnyType
     {
         public PostingTypeEnum PostingType { get; set; }
         public bool PostingTypeSpecified { get; set; }
@@ -1159,7 +1163,7 @@ namespace Intuit.Ipp.Data
     /// <summary>
     /// The group (bundle) item of a line and its lines.
     /// </summary>
-    public class GroupLineDetail
+    public class GroupLineDetail : IntuitAnyType
     {
         public ReferenceType GroupItemRef { get; set; }
         public decimal Quantity { get; set; }
@@ -1188,13 +1192,11 @@ namespace Intuit.Ipp.Data
         public ReferenceType DepositToAccountRef { get; set; }
         public decimal TotalAmt { get; set; }
         public bool TotalAmtSpecified { get; set; }
-        public string TxnStatus { get; set; }
         public string TxnSource { get; set; }
         public GlobalTaxCalculationEnum GlobalTaxCalculation { get; set; }
         public bool GlobalTaxCalculationSpecified { get; set; }
         public CashBackInfo CashBack { get; set; }
         public CustomField[] CustomField { get; set; }
-        public Line[] Line { get; set; }
         public decimal HomeTotalAmt { get; set; }
         public bool HomeTotalAmtSpecified { get; set; }
     }
@@ -1213,7 +1215,7 @@ namespace Intuit.Ipp.Data
     /// <summary>
     /// The account and name of a deposit line.
     /// </summary>
-    public class DepositLineDetail
+    public class DepositLineDetail : IntuitAnyType
     {
         public ReferenceType AccountRef { get; set; }
         public ReferenceType Entity { get; set; }
@@ -1243,7 +1245,5 @@ namespace Intuit.Ipp.Data
         public bool UnappliedAmtSpecified { get; set; }
         public bool ProcessPayment { get; set; }
         public bool ProcessPaymentSpecified { get; set; }
-        public string TxnStatus { get; set; }
-        public Line[] Line { get; set; }
     }
 }

@@ -39,6 +39,13 @@ namespace Intuit.Ipp.Data
     }
 
     /// <summary>
+    /// What a line's detail can be.
+    /// </summary>
+    public class IntuitAnyType
+    {
+    }
+
+    /// <summary>
     /// When a record was created and last changed.
     /// </summary>
     public class ModificationMetaData
@@ -94,7 +101,7 @@ namespace Intuit.Ipp.Data
     /// <summary>
     /// The item, account and markup of a reimbursable charge line.
     /// </summary>
-    public class ReimburseLineDetail
+    public class ReimburseLineDetail : IntuitAnyType
     {
         public ReferenceType ItemRef { get; set; }
         public ReferenceType ItemAccountRef { get; set; }
@@ -119,7 +126,7 @@ namespace Intuit.Ipp.Data
     /// <summary>
     /// A line of text only.
     /// </summary>
-    public class DescriptionLineDetail
+    public class DescriptionLineDetail : IntuitAnyType
     {
         public DateTime ServiceDate { get; set; }
         public bool ServiceDateSpecified { get; set; }
@@ -158,7 +165,7 @@ namespace Intuit.Ipp.Data
     /// <summary>
     /// A subtotal line: the sum of the lines above it.
     /// </summary>
-    public class SubTotalLineDetail
+    public class SubTotalLineDetail : IntuitAnyType
     {
         public ReferenceType ItemRef { get; set; }
         public DateTime ServiceDate { get; set; }

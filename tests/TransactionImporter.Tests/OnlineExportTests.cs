@@ -55,10 +55,11 @@ namespace TransactionImporter.Tests
                     window.AddOnline(new ExchangeRate { SourceCurrencyCode = "EUR", TargetCurrencyCode = "USD", Rate = 1.1m, RateSpecified = true, AsOfDate = DateTime.Today, AsOfDateSpecified = true });
                     break;
                 case OnlineExportType.Invoice:
+                case OnlineExportType.Estimate:
                 case OnlineExportType.SalesReceipt:
                 case OnlineExportType.CreditMemo:
                 case OnlineExportType.RefundReceipt:
-                    SalesTransaction sale = type == OnlineExportType.Invoice ? new Invoice() : type == OnlineExportType.SalesReceipt ? new SalesReceipt() : type == OnlineExportType.CreditMemo ? (SalesTransaction)new CreditMemo() : new RefundReceipt();
+                    SalesTransaction sale = type == OnlineExportType.Invoice ? new Invoice() : type == OnlineExportType.Estimate ? new Estimate() : type == OnlineExportType.SalesReceipt ? new SalesReceipt() : type == OnlineExportType.CreditMemo ? (SalesTransaction)new CreditMemo() : new RefundReceipt();
                     sale.DocNumber = "S1";
                     sale.TxnDate = DateTime.Today;
                     sale.TxnDateSpecified = true;
@@ -121,6 +122,7 @@ namespace TransactionImporter.Tests
         [InlineData(OnlineExportType.Class, null, "Name FullyQualifiedName", "North North")]
         [InlineData(OnlineExportType.ExchangeRate, null, "SourceCurrencyCode TargetCurrencyCode Rate", "EUR USD 1.1")]
         [InlineData(OnlineExportType.Invoice, null, "DocNumber CustomerName LineSalesItemName LineSalesItemQty LineAmount", "S1 Ada Shop Mug 4 12")]
+        [InlineData(OnlineExportType.Estimate, null, "DocNumber CustomerName LineSalesItemName LineSalesItemQty LineAmount", "S1 Ada Shop Mug 4 12")]
         [InlineData(OnlineExportType.SalesReceipt, null, "DocNumber CustomerRefName LineSalesItemName LineAmount TotalAmt", "S1 Ada Shop Mug 12 12")]
         [InlineData(OnlineExportType.CreditMemo, null, "DocNumber CustomerRefName LineSalesItemName LineAmount", "S1 Ada Shop Mug 12")]
         [InlineData(OnlineExportType.RefundReceipt, null, "DocNumber CustomerRefName LineSalesItemName TotalAmt", "S1 Ada Shop Mug 12")]
