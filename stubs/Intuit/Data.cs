@@ -343,6 +343,7 @@ namespace Intuit.Ipp.Data
     {
         public string Name { get; set; }
         public bool Active { get; set; }
+        public bool ActiveSpecified { get; set; }
         public TaxRateList SalesTaxRateList { get; set; }
         public TaxRateList PurchaseTaxRateList { get; set; }
     }

@@ -169,5 +169,21 @@ namespace TransactionImporter.Tests
                 Assert.Contains(",7,", File.ReadAllText(file));
             }
         }
+
+        [Fact]
+        public void ReportOfAPeriodSumsOnlyTheJournalEntriesDatedInIt()
+        {
+            using (MainWindow window = new MainWindow())
+            {
+                window.ConnectOnline();
+                Seed(window, OnlineExportType.Report);
+                JournalEntry old = window.QueryOnline<JournalEntry>("select * from JournalEntry")[0];
+                old.Id = null;
+                old.TxnDate = DateTime.Today.AddYears(-1);
+                window.AddOnline(old);
+                DataTable table = window.Export(OnlineExportType.Report, QBExportFilter.TransactionDate, DateTime.Today.AddDays(-7), DateTime.Today, reportType: "TrailBalance");
+                Assert.Equal("TOTAL 30.00 30.00", string.Join(" ", table.Rows[table.Rows.Count - 1].ItemArray));
+            }
+        }
     }
 }
