@@ -18,11 +18,12 @@ namespace Intuit.Ipp.Data
     /// <summary>
     /// The fields every QuickBooks Online record has.
     /// </summary>
-    public abstract class IntuitEntity : IEntity
+    public abstract class IntuitEntity : IntuitAnyType, IEntity
     {
         public string Id { get; set; }
         public string SyncToken { get; set; }
         public string domain { get; set; }
+        public ModificationMetaData MetaData { get; set; }
         public bool sparse { get; set; }
         public bool sparseSpecified { get; set; }
     }
@@ -69,6 +70,16 @@ namespace Intuit.Ipp.Data
         public string Name { get; set; }
         public string FullyQualifiedName { get; set; }
         public string AcctNum { get; set; }
+        public string Description { get; set; }
+        public bool Active { get; set; }
+        public bool ActiveSpecified { get; set; }
+        public AccountClassificationEnum Classification { get; set; }
+        public AccountTypeEnum AccountType { get; set; }
+        public string AccountSubType { get; set; }
+        public decimal CurrentBalance { get; set; }
+        public decimal CurrentBalanceWithSubAccounts { get; set; }
+        public ReferenceType CurrencyRef { get; set; }
+        public ReferenceType TaxCodeRef { get; set; }
     }
 
     /// <summary>
@@ -82,6 +93,10 @@ namespace Intuit.Ipp.Data
         public long Size { get; set; }
         public bool SizeSpecified { get; set; }
         public AttachableRef[] AttachableRef { get; set; }
+        public string FileAccessUri { get; set; }
+        public string TempDownloadUri { get; set; }
+        public string ThumbnailFileAccessUri { get; set; }
+        public string ThumbnailTempDownloadUri { get; set; }
         [JsonProperty] internal string FileContent { get; set; }
     }
 
@@ -107,7 +122,7 @@ namespace Intuit.Ipp.Data
         public bool AmountSpecified { get; set; }
         public LineDetailTypeEnum DetailType { get; set; }
         public bool DetailTypeSpecified { get; set; }
-        public object AnyIntuitObject { get; set; }
+        public IntuitAnyType AnyIntuitObject { get; set; }
         public LinkedTxn[] LinkedTxn { get; set; }
     }
 
@@ -128,6 +143,7 @@ namespace Intuit.Ipp.Data
         public string MiddleName { get; set; }
         public string FamilyName { get; set; }
         public string Suffix { get; set; }
+        public string TaxReportingBasis { get; set; }
         public string DisplayName { get; set; }
         public string CompanyName { get; set; }
         public string PrintOnCheckName { get; set; }
@@ -326,6 +342,8 @@ namespace Intuit.Ipp.Data
     public class TaxCode : IntuitEntity
     {
         public string Name { get; set; }
+        public bool Active { get; set; }
+        public bool ActiveSpecified { get; set; }
         public TaxRateList SalesTaxRateList { get; set; }
         public TaxRateList PurchaseTaxRateList { get; set; }
     }
@@ -370,7 +388,6 @@ namespace Intuit.Ipp.Data
     /// </summary>
     public class BillPayment : Transaction
     {
-        public Line[] Line { get; set; }
         public ReferenceType VendorRef { get; set; }
         public ReferenceType APAccountRef { get; set; }
         public BillPaymentTypeEnum PayType { get; set; }
@@ -445,8 +462,9 @@ namespace Intuit.Ipp.Data
     /// <summary>
     /// The discount of a line.
     /// </summary>
-    public class DiscountLineDetail
+    public class DiscountLineDetail : IntuitAnyType
     {
+        public ReferenceType DiscountRef { get; set; }
         public ReferenceType DiscountAccountRef { get; set; }
         public bool PercentBased { get; set; }
         public bool PercentBasedSpecified { get; set; }
@@ -457,7 +475,7 @@ namespace Intuit.Ipp.Data
     /// <summary>
     /// The payment of a line.
     /// </summary>
-    public class PaymentLineDetail
+    public class PaymentLineDetail : IntuitAnyType
     {
         public ReferenceType ItemRef { get; set; }
         public DiscountOverride Discount { get; set; }
@@ -527,6 +545,11 @@ namespace Intuit.Ipp.Data
     /// </summary>
     public class Bill : PurchaseByVendor
     {
+        public ReferenceType SalesTermRef { get; set; }
+        public DateTime DueDate { get; set; }
+        public bool DueDateSpecified { get; set; }
+        public decimal Balance { get; set; }
+        public bool BalanceSpecified { get; set; }
     }
 
     /// <summary>
@@ -534,6 +557,8 @@ namespace Intuit.Ipp.Data
     /// </summary>
     public class Invoice : SalesTransaction
     {
+        public decimal Deposit { get; set; }
+        public bool DepositSpecified { get; set; }
     }
 
     /// <summary>
@@ -555,6 +580,8 @@ namespace Intuit.Ipp.Data
     /// </summary>
     public class CreditMemo : SalesTransaction
     {
+        public decimal RemainingCredit { get; set; }
+        public bool RemainingCreditSpecified { get; set; }
     }
 
     /// <summary>
@@ -562,6 +589,11 @@ namespace Intuit.Ipp.Data
     /// </summary>
     public class PurchaseOrder : PurchaseByVendor
     {
+        public PurchaseOrderStatusEnum POStatus { get; set; }
+        public bool POStatusSpecified { get; set; }
+        public PhysicalAddress VendorAddr { get; set; }
+        public PhysicalAddress ShipAddr { get; set; }
+        public ReferenceType ShipMethodRef { get; set; }
     }
 
     /// <summary>
@@ -569,6 +601,14 @@ namespace Intuit.Ipp.Data
     /// </summary>
     public class Purchase : PurchaseByVendor
     {
+        public ReferenceType AccountRef { get; set; }
+        public PaymentTypeEnum PaymentType { get; set; }
+        public bool PaymentTypeSpecified { get; set; }
+        public ReferenceType EntityRef { get; set; }
+        public bool Credit { get; set; }
+        public bool CreditSpecified { get; set; }
+        public PrintStatusEnum PrintStatus { get; set; }
+        public bool PrintStatusSpecified { get; set; }
     }
 
     /// <summary>
@@ -583,6 +623,29 @@ namespace Intuit.Ipp.Data
     /// </summary>
     public class TimeActivity : IntuitEntity
     {
+        public DateTime TxnDate { get; set; }
+        public bool TxnDateSpecified { get; set; }
+        public TimeActivityTypeEnum NameOf { get; set; }
+        public bool NameOfSpecified { get; set; }
+        public ReferenceType AnyIntuitObject { get; set; }
+        public ReferenceType CustomerRef { get; set; }
+        public ReferenceType ItemRef { get; set; }
+        public ReferenceType ClassRef { get; set; }
+        public BillableStatusEnum BillableStatus { get; set; }
+        public bool BillableStatusSpecified { get; set; }
+        public bool Taxable { get; set; }
+        public bool TaxableSpecified { get; set; }
+        public decimal HourlyRate { get; set; }
+        public bool HourlyRateSpecified { get; set; }
+        public int Hours { get; set; }
+        public bool HoursSpecified { get; set; }
+        public int Minutes { get; set; }
+        public bool MinutesSpecified { get; set; }
+        public DateTime StartTime { get; set; }
+        public bool StartTimeSpecified { get; set; }
+        public DateTime EndTime { get; set; }
+        public bool EndTimeSpecified { get; set; }
+        public string Description { get; set; }
     }
 
     /// <summary>
@@ -590,7 +653,10 @@ namespace Intuit.Ipp.Data
     /// </summary>
     public class JournalEntry : Transaction
     {
-        public Line[] Line { get; set; }
+        public bool Adjustment { get; set; }
+        public bool AdjustmentSpecified { get; set; }
+        public decimal TotalAmt { get; set; }
+        public bool TotalAmtSpecified { get; set; }
     }
 
     /// <summary>
@@ -702,7 +768,7 @@ namespace Intuit.Ipp.Data
     /// <summary>
     /// The item of an expense line.
     /// </summary>
-    public class ItemBasedExpenseLineDetail
+    public class ItemBasedExpenseLineDetail : IntuitAnyType
     {
         public ReferenceType ItemRef { get; set; }
         public ReferenceType ClassRef { get; set; }
@@ -719,8 +785,10 @@ namespace Intuit.Ipp.Data
     /// <summary>
     /// The account of an expense line.
     /// </summary>
-    public class AccountBasedExpenseLineDetail
+    public class AccountBasedExpenseLineDetail : IntuitAnyType
     {
+        public decimal TaxAmount { get; set; }
+        public bool TaxAmountSpecified { get; set; }
         public ReferenceType ClassRef { get; set; }
         public ReferenceType CustomerRef { get; set; }
         public ReferenceType AccountRef { get; set; }
@@ -743,7 +811,7 @@ namespace Intuit.Ipp.Data
     /// <summary>
     /// The tax rate of a tax line.
     /// </summary>
-    public class TaxLineDetail
+    public class TaxLineDetail : IntuitAnyType
     {
         public ReferenceType TaxRateRef { get; set; }
         public bool PercentBased { get; set; }
@@ -759,6 +827,8 @@ namespace Intuit.Ipp.Data
     /// </summary>
     public class Transaction : IntuitEntity
     {
+        public Line[] Line { get; set; }
+        public string TxnStatus { get; set; }
         public RecurringInfo RecurringInfo { get; set; }
         public ReferenceType RecurDataRef { get; set; }
         public string DocNumber { get; set; }
@@ -784,7 +854,6 @@ namespace Intuit.Ipp.Data
         public bool TotalAmtSpecified { get; set; }
         public GlobalTaxCalculationEnum GlobalTaxCalculation { get; set; }
         public bool GlobalTaxCalculationSpecified { get; set; }
-        public Line[] Line { get; set; }
     }
 
     /// <summary>
@@ -793,11 +862,9 @@ namespace Intuit.Ipp.Data
     public class SalesTransaction : Transaction
     {
         public ReferenceType CustomerRef { get; set; }
-        public Line[] Line { get; set; }
         public bool AutoDocNumber { get; set; }
         public bool AutoDocNumberSpecified { get; set; }
         public CustomField[] CustomField { get; set; }
-        public string TxnStatus { get; set; }
         public MemoRef CustomerMemo { get; set; }
         public PhysicalAddress BillAddr { get; set; }
         public PhysicalAddress ShipAddr { get; set; }
@@ -820,6 +887,11 @@ namespace Intuit.Ipp.Data
         public bool GlobalTaxCalculationSpecified { get; set; }
         public decimal TotalAmt { get; set; }
         public bool TotalAmtSpecified { get; set; }
+        public decimal Balance { get; set; }
+        public bool BalanceSpecified { get; set; }
+        public ReferenceType SalesTermRef { get; set; }
+        public DateTime DueDate { get; set; }
+        public bool DueDateSpecified { get; set; }
     }
 
     /// <summary>
@@ -855,8 +927,21 @@ namespace Intuit.Ipp.Data
     /// <summary>
     /// The item of a sales line.
     /// </summary>
-    public class SalesItemLineDetail
+    public class SalesItemLineDetail : ItemLineDetail
     {
+    }
+
+    /// <summary>
+    /// The item of a line and its price, quantity, discount and tax.
+    /// </summary>
+    public class ItemLineDetail : IntuitAnyType
+    {
+        public MarkupInfo MarkupInfo { get; set; }
+        public decimal DiscountRate { get; set; }
+        public bool DiscountRateSpecified { get; set; }
+        public decimal DiscountAmt { get; set; }
+        public bool DiscountAmtSpecified { get; set; }
+        public ReferenceType TaxClassificationRef { get; set; }
         public ReferenceType ItemRef { get; set; }
         public ReferenceType ItemAccountRef { get; set; }
         public ReferenceType ClassRef { get; set; }
@@ -905,7 +990,7 @@ namespace Intuit.Ipp.Data
     /// <summary>
     /// The account of a journal line.
     /// </summary>
-    public class JournalEntryLineDetail
+    public class JournalEntryLineDetail : IntuitAnyType
     {
         public PostingTypeEnum PostingType { get; set; }
         public bool PostingTypeSpecified { get; set; }
@@ -1037,6 +1122,7 @@ namespace Intuit.Ipp.Data
     /// </summary>
     public class ExchangeRate : IntuitEntity
     {
+        public CustomField[] CustomField { get; set; }
         public string SourceCurrencyCode { get; set; }
         public string TargetCurrencyCode { get; set; }
         public decimal Rate { get; set; }
@@ -1078,7 +1164,7 @@ namespace Intuit.Ipp.Data
     /// <summary>
     /// The group (bundle) item of a line and its lines.
     /// </summary>
-    public class GroupLineDetail
+    public class GroupLineDetail : IntuitAnyType
     {
         public ReferenceType GroupItemRef { get; set; }
         public decimal Quantity { get; set; }
@@ -1107,13 +1193,13 @@ namespace Intuit.Ipp.Data
         public ReferenceType DepositToAccountRef { get; set; }
         public decimal TotalAmt { get; set; }
         public bool TotalAmtSpecified { get; set; }
-        public string TxnStatus { get; set; }
         public string TxnSource { get; set; }
         public GlobalTaxCalculationEnum GlobalTaxCalculation { get; set; }
         public bool GlobalTaxCalculationSpecified { get; set; }
         public CashBackInfo CashBack { get; set; }
         public CustomField[] CustomField { get; set; }
-        public Line[] Line { get; set; }
+        public decimal HomeTotalAmt { get; set; }
+        public bool HomeTotalAmtSpecified { get; set; }
     }
 
     /// <summary>
@@ -1130,7 +1216,7 @@ namespace Intuit.Ipp.Data
     /// <summary>
     /// The account and name of a deposit line.
     /// </summary>
-    public class DepositLineDetail
+    public class DepositLineDetail : IntuitAnyType
     {
         public ReferenceType AccountRef { get; set; }
         public ReferenceType Entity { get; set; }
@@ -1148,6 +1234,7 @@ namespace Intuit.Ipp.Data
     /// </summary>
     public class Payment : Transaction
     {
+        public LinkedTxn[] LinkedTxn { get; set; }
         public ReferenceType CustomerRef { get; set; }
         public ReferenceType ARAccountRef { get; set; }
         public ReferenceType DepositToAccountRef { get; set; }
@@ -1159,7 +1246,5 @@ namespace Intuit.Ipp.Data
         public bool UnappliedAmtSpecified { get; set; }
         public bool ProcessPayment { get; set; }
         public bool ProcessPaymentSpecified { get; set; }
-        public string TxnStatus { get; set; }
-        public Line[] Line { get; set; }
     }
 }
