@@ -7,7 +7,6 @@ namespace DataProcessingBlocks
     using System.Windows.Forms;
     using System.IO;
     using DataProcessingBlocks.XeroConnection;
-    using TransactionImporter;
     using System.Collections.Generic;
     using Xero.NetStandard.OAuth2.Model.Accounting;
     using System;

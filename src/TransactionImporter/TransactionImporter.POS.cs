@@ -56,7 +56,7 @@ namespace TransactionImporter
         /// </summary>
         private void ChooseImportTypesOfHost()
         {
-            Type types = rdbQBPOSbutton ? typeof(POSImportType) : rdbQBOnlinebutton ? typeof(OnlineImportType) : typeof(ImportType);
+            Type types = xeroflag ? typeof(XeroImportType) : rdbQBPOSbutton ? typeof(POSImportType) : rdbQBOnlinebutton ? typeof(OnlineImportType) : typeof(ImportType);
             if (comboBoxImportType.DataSource is Array && ((Array)comboBoxImportType.DataSource).GetType().GetElementType() == types)
             {
                 return;

@@ -52,6 +52,7 @@ namespace TransactionImporter
             InitializeExport();
             InitializeMappings();
             InitializeOnline();
+            InitializeXero();
         }
         #endregion
 
@@ -78,6 +79,7 @@ namespace TransactionImporter
             buttonOpenCompanyFile.Enabled = rdbdesktopbutton || rdbQBPOSbutton;
             ChooseImportTypesOfHost();
             OnHostChangedOnline();
+            OnHostChangedXero();
         }
 
         private void buttonOpenCompanyFile_Click(object sender, EventArgs e)
@@ -196,6 +198,7 @@ namespace TransactionImporter
                 return;
             }
             if (!CheckOnlineConnected()) return;
+            if (!CheckXeroConnected()) return;
             object table = IsQbXmlFile(textBoxFileName.Text) ? (object)textBoxFileName.Text : ApplySelectedMapping(ReadDataFile(textBoxFileName.Text));
             buttonImport.Enabled = false;
             buttonCancel.Enabled = true;
@@ -211,6 +214,7 @@ namespace TransactionImporter
         private void backgroundWorkerProcessLoader_DoWork(object sender, DoWorkEventArgs e)
         {
             object[] arguments = (object[])e.Argument;
+            if (arguments[0] is XeroImportType) { e.Result = ImportXeroRows((XeroImportType)arguments[0], (DataTable)arguments[1]); return; }
             if (arguments[0] is OnlineImportType) { e.Result = ImportOnlineRows((OnlineImportType)arguments[0], (DataTable)arguments[1]); return; }
             e.Result = arguments[0] is POSImportType ? ImportPOSRows((POSImportType)arguments[0], (DataTable)arguments[1]) : arguments[1] is DataTable ? ImportRows((ImportType)arguments[0], (DataTable)arguments[1]) : ImportQbXmlFile((ImportType)arguments[0], (string)arguments[1]);
         }

@@ -12,15 +12,12 @@ using Intuit.Ipp.Core;
 using Intuit.Ipp.Exception;
 using Intuit.Ipp.DataService;
 using Intuit.Ipp.QueryFilter;
-using Intuit.Ipp.Utility;
 using System.Net.Security;
 using DataProcessingBlocks.OnlineConnection;
 using Xero.NetStandard.OAuth2;
 using Xero.NetStandard.OAuth2.Api;
 using Xero.NetStandard.OAuth2.Config;
 using Xero.NetStandard.OAuth2.Model.Accounting;
-using Xero.NetStandard.OAuth2.Model.Account;
-using Account = Xero.NetStandard.OAuth2.Model.Accounting.Account;
 using static Xero.NetStandard.OAuth2.Model.Accounting.Organisations;
 using System.Runtime.CompilerServices;
 

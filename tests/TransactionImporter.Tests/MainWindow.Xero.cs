@@ -1,0 +1,64 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Windows.Forms;
+using Xero.NetStandard.OAuth2.Api;
+using Xero.NetStandard.OAuth2.Client;
+using Xero.NetStandard.OAuth2.Config;
+using Xero.NetStandard.OAuth2.Model.Accounting;
+using Xero.NetStandard.OAuth2.Token;
+using EDI.Constant;
+using Xunit;
+
+namespace TransactionImporter.Tests
+{
+    /// <summary>
+    /// Xero chosen and connected to a new organisation of the local store.
+    /// </summary>
+    internal sealed partial class MainWindow
+    {
+        public void ConnectXero()
+        {
+            Environment.SetEnvironmentVariable("TI_XERO_STORE", Path.Combine(Path.GetTempPath(), "ti-xero"));
+            Control<RadioButton>("radioButtonXero").Checked = true;
+            m_XeroOrganisation = "ti-" + Guid.NewGuid().ToString("N");
+            Form.ConnectXero(m_XeroOrganisation);
+        }
+
+        /// <summary>
+        /// Imports CSV text as the given Xero type and returns the summary shown at the end.
+        /// </summary>
+        public string ImportXero(XeroImportType type, string csv, bool overwrite = false)
+        {
+            string file = Path.Combine(Path.GetTempPath(), "ti-" + Guid.NewGuid().ToString("N") + ".csv");
+            File.WriteAllText(file, csv);
+            Control<TextBox>("textBoxFileName").Text = file;
+            Control<ComboBox>("comboBoxImportType").SelectedItem = type;
+            Control<CheckBox>("checkBoxOverwrite").Checked = overwrite;
+            Control<Button>("buttonImport").PerformClick();
+            Stopwatch watch = Stopwatch.StartNew();
+            while (Application.OpenForms["ErrorSummary"] == null)
+            {
+                Assert.True(watch.Elapsed < TimeSpan.FromSeconds(120), "the import did not end");
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(10);
+            }
+            Form summary = Application.OpenForms["ErrorSummary"];
+            string text = summary.Controls["textBoxSummary"].Text;
+            summary.Close();
+            return text;
+        }
+
+        private string m_XeroOrganisation;
+
+        /// <summary>
+        /// The items of the connected organisation that meet the where filter.
+        /// </summary>
+        public System.Collections.Generic.List<Item> XeroItems(string where)
+        {
+            Guid tenant;
+            XeroToken token = new XeroClient(new XeroConfiguration()).ConnectAsync(m_XeroOrganisation, out tenant).Result;
+            return new AccountingApi().GetItemsAsync(token.AccessToken, tenant.ToString(), null, where).Result._Items;
+        }
+    }
+}
