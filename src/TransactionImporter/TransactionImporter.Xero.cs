@@ -136,6 +136,11 @@ namespace TransactionImporter
                         entry => entry.Code,
                         entry => entry.CheckAndGetNameExistsInXeroAsync(entry.Code).GetAwaiter().GetResult(),
                         (entry, row) => entry.ExportToXeroAsync(string.Empty, string.Empty, row, string.Empty).GetAwaiter().GetResult());
+                case XeroImportType.Contacts:
+                    return SendXeroEntries(ImportContactClass.GetInstance().ImportContactData(table, ref logDirectory),
+                        entry => entry.Name,
+                        entry => entry.CheckAndGetNameExistsInXeroAsync(entry.Name).GetAwaiter().GetResult(),
+                        (entry, row) => entry.ExportToXeroAsync(string.Empty, string.Empty, row, string.Empty).GetAwaiter().GetResult());
                 default:
                     return "Importing " + importType + " into Xero is not available.";
             }

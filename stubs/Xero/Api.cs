@@ -142,6 +142,59 @@ namespace Xero.NetStandard.OAuth2.Api
             }));
         }
 
+        public Task<Contacts> GetContactsAsync(string accessToken, string xeroTenantId, DateTime? ifModifiedSince = null, string where = null, string order = null, List<Guid> iDs = null, int? page = null, bool? includeArchived = null)
+        {
+            return Task.FromResult(TenantStore.Use(accessToken, xeroTenantId, store => new Contacts { _Contacts = store.Query<Contact>(where).Where(c => includeArchived == true || c.ContactStatus != Contact.ContactStatusEnum.ARCHIVED).ToList() }));
+        }
+
+        /// <summary>
+        /// Adds the contacts; a name another contact has already is refused.
+        /// </summary>
+        public Task<Contacts> CreateContactsAsync(string accessToken, string xeroTenantId, Contacts contacts, bool? summarizeErrors = null)
+        {
+            return Task.FromResult(TenantStore.Use(accessToken, xeroTenantId, store => new Contacts
+            {
+                _Contacts = contacts._Contacts.Select(contact =>
+                {
+                    CheckName(store, contact, null);
+                    contact.ContactID = Guid.NewGuid();
+                    contact.ContactStatus = contact.ContactStatus ?? Contact.ContactStatusEnum.ACTIVE;
+                    return store.Save(contact, "ContactID");
+                }).ToList()
+            }));
+        }
+
+        /// <summary>
+        /// Changes the contact with the id by the values the given contact sets.
+        /// </summary>
+        public Task<Contacts> UpdateContactAsync(string accessToken, string xeroTenantId, Guid contactID, Contacts contacts)
+        {
+            return Task.FromResult(TenantStore.Use(accessToken, xeroTenantId, store =>
+            {
+                Contact stored = store.Query<Contact>("ContactID == \"" + contactID + "\"").FirstOrDefault();
+                if (stored == null)
+                {
+                    throw new ApiException(404, "The contact " + contactID + " was not found.");
+                }
+                Contact contact = contacts._Contacts.Single();
+                contact.ContactID = contactID;
+                CheckName(store, contact, contactID);
+                return new Contacts { _Contacts = new List<Contact> { store.Save(store.Merge(stored, contact), "ContactID") } };
+            }));
+        }
+
+        private static void CheckName(TenantStore store, Contact contact, Guid? contactID)
+        {
+            if (string.IsNullOrEmpty(contact.Name) && contactID == null)
+            {
+                throw new ApiException(400, "A validation exception occurred: The contact name must be specified.");
+            }
+            if (!string.IsNullOrEmpty(contact.Name) && store.Query<Contact>("Name == \"" + contact.Name + "\"").Any(c => c.ContactID != contactID))
+            {
+                throw new ApiException(400, "A validation exception occurred: The contact name " + contact.Name + " is already assigned to another contact. The contact name must be unique across all active contacts.");
+            }
+        }
+
         private static void CheckCode(TenantStore store, Item item, Guid? itemID)
         {
             if (string.IsNullOrEmpty(item.Code))

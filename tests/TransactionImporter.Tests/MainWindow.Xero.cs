@@ -52,6 +52,16 @@ namespace TransactionImporter.Tests
         private string m_XeroOrganisation;
 
         /// <summary>
+        /// The contacts of the connected organisation that meet the where filter.
+        /// </summary>
+        public System.Collections.Generic.List<Contact> XeroContacts(string where)
+        {
+            Guid tenant;
+            XeroToken token = new XeroClient(new XeroConfiguration()).ConnectAsync(m_XeroOrganisation, out tenant).Result;
+            return new AccountingApi().GetContactsAsync(token.AccessToken, tenant.ToString(), null, where).Result._Contacts;
+        }
+
+        /// <summary>
         /// The items of the connected organisation that meet the where filter.
         /// </summary>
         public System.Collections.Generic.List<Item> XeroItems(string where)
