@@ -51,8 +51,8 @@ namespace TransactionImporter
         #endregion
 
         /// <summary>
-        /// Offers the import and export types of the chosen host: POSImportType with Point of Sale chosen,
-        /// else ImportType.
+        /// Offers the import and export types of the chosen host: XeroImportType with Xero chosen,
+        /// POSImportType with Point of Sale, OnlineImportType with QuickBooks Online, else ImportType.
         /// </summary>
         private void ChooseImportTypesOfHost()
         {
