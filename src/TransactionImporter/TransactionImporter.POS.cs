@@ -51,12 +51,12 @@ namespace TransactionImporter
         #endregion
 
         /// <summary>
-        /// Offers the import and export types of the chosen host: POSImportType with Point of Sale chosen,
-        /// else ImportType.
+        /// Offers the import and export types of the chosen host: XeroImportType with Xero chosen,
+        /// POSImportType with Point of Sale, OnlineImportType with QuickBooks Online, else ImportType.
         /// </summary>
         private void ChooseImportTypesOfHost()
         {
-            Type types = rdbQBPOSbutton ? typeof(POSImportType) : rdbQBOnlinebutton ? typeof(OnlineImportType) : typeof(ImportType);
+            Type types = xeroflag ? typeof(XeroImportType) : rdbQBPOSbutton ? typeof(POSImportType) : rdbQBOnlinebutton ? typeof(OnlineImportType) : typeof(ImportType);
             if (comboBoxImportType.DataSource is Array && ((Array)comboBoxImportType.DataSource).GetType().GetElementType() == types)
             {
                 return;

@@ -53,6 +53,7 @@ namespace TransactionImporter
             InitializeExport();
             InitializeMappings();
             InitializeOnline();
+            InitializeXero();
         }
         #endregion
 
@@ -80,6 +81,7 @@ namespace TransactionImporter
             ChooseImportTypesOfHost();
             OnHostChangedOnline();
             ChooseMYOBHost();
+            OnHostChangedXero();
         }
 
         private void buttonOpenCompanyFile_Click(object sender, EventArgs e)
@@ -203,6 +205,7 @@ namespace TransactionImporter
                 return;
             }
             if (!CheckOnlineConnected()) return;
+            if (!CheckXeroConnected()) return;
             object table = IsQbXmlFile(textBoxFileName.Text) ? (object)textBoxFileName.Text : ApplySelectedMapping(ReadDataFile(textBoxFileName.Text));
             buttonImport.Enabled = false;
             buttonCancel.Enabled = true;
@@ -218,6 +221,7 @@ namespace TransactionImporter
         private void backgroundWorkerProcessLoader_DoWork(object sender, DoWorkEventArgs e)
         {
             object[] arguments = (object[])e.Argument;
+            if (arguments[0] is XeroImportType) { e.Result = ImportXeroRows((XeroImportType)arguments[0], (DataTable)arguments[1]); return; }
             if (arguments[0] is OnlineImportType) { e.Result = ImportOnlineRows((OnlineImportType)arguments[0], (DataTable)arguments[1]); return; }
             e.Result = arguments[0] is MYOBTransactionImportType ? ImportMYOBRows((MYOBTransactionImportType)arguments[0], (DataTable)arguments[1]) : arguments[0] is POSImportType ? ImportPOSRows((POSImportType)arguments[0], (DataTable)arguments[1]) : arguments[1] is DataTable ? ImportRows((ImportType)arguments[0], (DataTable)arguments[1]) : ImportQbXmlFile((ImportType)arguments[0], (string)arguments[1]);
         }
