@@ -10,7 +10,6 @@ using Xero.NetStandard.OAuth2.Model.Accounting;
 using Invoice = Xero.NetStandard.OAuth2.Model.Accounting.Invoice;
 using Contact = Xero.NetStandard.OAuth2.Model.Accounting.Contact;
 using LineItem = Xero.NetStandard.OAuth2.Model.Accounting.LineItem;
-using Account = Xero.NetStandard.OAuth2.Model.Accounting.Account;
 
 namespace DataProcessingBlocks
 {

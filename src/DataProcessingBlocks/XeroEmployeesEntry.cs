@@ -1038,4 +1038,17 @@ namespace DataProcessingBlocks
 			return status;
 		}
 	}
+
+    public class XeroEmployeesEntryCollection : System.Collections.ObjectModel.Collection<XeroEmployeesEntry>
+    {
+        public XeroEmployeesEntry FindEmployeeEntry(string firstName, string lastTime)
+        {
+            foreach (XeroEmployeesEntry obj in this)
+            {
+                if (firstName == obj.FirstName && lastTime == obj.LastName)
+                    return obj;
+            }
+            return null;
+        }
+    }
 }

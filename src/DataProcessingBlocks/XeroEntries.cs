@@ -15,22 +15,10 @@ using System.Xml.Schema;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using DataProcessingBlocks.XeroConnection;
+using EDI.Constant;
 
 namespace DataProcessingBlocks
 {
-    public class XeroEmployeesEntryCollection : System.Collections.ObjectModel.Collection<XeroEmployeesEntry>
-    {
-        public XeroEmployeesEntry FindEmployeeEntry(string firstName, string lastTime)
-        {
-            foreach (XeroEmployeesEntry obj in this)
-            {
-                if (firstName == obj.FirstName && lastTime == obj.LastName)
-                    return obj;
-            }
-            return null;
-        }
-    }
-
     [System.Xml.Serialization.XmlRootAttribute("XeroInvoiceEntry", Namespace = "", IsNullable = false)]
     public class XeroInvoiceEntry
     {

@@ -129,6 +129,8 @@ namespace TransactionImporter
         private string ImportXeroRows(XeroImportType importType, DataTable table)
         {
             string logDirectory = CommonUtilities.GetInstance().logDirectoryPath;
+            // The invoice export reads the chosen type (receivable or payable) from here.
+            CommonUtilities.GetInstance().SelectedXeroImportType = importType;
             switch (importType)
             {
                 case XeroImportType.Items:
@@ -141,6 +143,19 @@ namespace TransactionImporter
                         entry => entry.Name,
                         entry => entry.CheckAndGetNameExistsInXeroAsync(entry.Name).GetAwaiter().GetResult(),
                         (entry, row) => entry.ExportToXeroAsync(string.Empty, string.Empty, row, string.Empty).GetAwaiter().GetResult());
+                case XeroImportType.InvoiceCustomer:
+                case XeroImportType.InvoiceSupplier:
+                    Xero.NetStandard.OAuth2.Model.Accounting.Invoices invoices = ImportXeroInvoiceClass.GetInstance().ImportInvoiceXeroData(table, ref logDirectory);
+                    return SendXeroEntries(invoices == null ? null : (invoices._Invoices ?? new List<Xero.NetStandard.OAuth2.Model.Accounting.Invoice>()).ConvertAll(invoice => new XeroInvoiceEntry { invoice = invoice }),
+                        entry => entry.invoice.InvoiceNumber,
+                        entry => entry.CheckAndGetRefNoExistsInXeroAsync(entry.invoice.InvoiceNumber).GetAwaiter().GetResult(),
+                        (entry, row) => entry.ExportToXeroAsync(string.Empty, string.Empty, row, string.Empty).GetAwaiter().GetResult());
+                case XeroImportType.Journal:
+                    Xero.NetStandard.OAuth2.Model.Accounting.ManualJournals journals = ImportXeroJournalClass.GetInstance().ImportXeroData(table, ref logDirectory);
+                    return SendXeroEntries(journals == null ? null : (journals._ManualJournals ?? new List<Xero.NetStandard.OAuth2.Model.Accounting.ManualJournal>()).ConvertAll(journal => new XeroJournalEntry { journal = journal }),
+                        entry => entry.journal.Narration,
+                        entry => entry.CheckAndGetNameExistsInXeroAsync(entry.journal.Narration).GetAwaiter().GetResult(),
+                        (entry, row) => entry.ExportToXeroAsync(string.Empty, string.Empty, string.Empty, row).GetAwaiter().GetResult());
                 default:
                     return "Importing " + importType + " into Xero is not available.";
             }

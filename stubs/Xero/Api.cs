@@ -95,7 +95,7 @@ namespace Xero.NetStandard.OAuth2.Api
     /// <summary>
     /// The accounting API of an organisation.
     /// </summary>
-    public class AccountingApi
+    public partial class AccountingApi
     {
         public Task<Organisations> GetOrganisationsAsync(string accessToken, string xeroTenantId)
         {

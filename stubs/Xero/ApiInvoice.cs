@@ -1,0 +1,148 @@
+// Replacement for the invoice and manual-journal calls of Xero.NetStandard.OAuth2's AccountingApi
+// (the Xero SDK is not served here), answering from the local organisation store (Store.cs).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using Xero.NetStandard.OAuth2.Client;
+using Xero.NetStandard.OAuth2.Model.Accounting;
+
+namespace Xero.NetStandard.OAuth2.Api
+{
+    public partial class AccountingApi
+    {
+        public Task<Invoices> GetInvoicesAsync(string accessToken, string xeroTenantId, DateTime? ifModifiedSince = null, string where = null, string order = null, List<Guid> iDs = null, List<string> invoiceNumbers = null, List<Guid> contactIDs = null, List<string> statuses = null, int? page = null, bool? includeArchived = null, bool? createdByMyApp = null, int? unitdp = null)
+        {
+            return Task.FromResult(TenantStore.Use(accessToken, xeroTenantId, store => new Invoices { _Invoices = store.Query<Invoice>(where) }));
+        }
+
+        /// <summary>
+        /// Adds the invoices; each needs a type, a contact (an unknown contact name is added as a
+        /// new contact) and line items whose item codes exist.
+        /// </summary>
+        public Task<Invoices> CreateInvoicesAsync(string accessToken, string xeroTenantId, Invoices invoices, bool? summarizeErrors = null, int? unitdp = null)
+        {
+            return Task.FromResult(TenantStore.Use(accessToken, xeroTenantId, store => new Invoices
+            {
+                _Invoices = invoices._Invoices.Select(invoice =>
+                {
+                    CheckInvoice(store, invoice);
+                    invoice.InvoiceID = Guid.NewGuid();
+                    invoice.Status = invoice.Status ?? Invoice.StatusEnum.DRAFT;
+                    return store.Save(invoice, "InvoiceID");
+                }).ToList()
+            }));
+        }
+
+        /// <summary>
+        /// Changes the invoice with the id by the values the given invoice sets.
+        /// </summary>
+        public Task<Invoices> UpdateInvoiceAsync(string accessToken, string xeroTenantId, Guid invoiceID, Invoices invoices, int? unitdp = null)
+        {
+            return Task.FromResult(TenantStore.Use(accessToken, xeroTenantId, store =>
+            {
+                Invoice stored = store.Query<Invoice>("InvoiceID == \"" + invoiceID + "\"").FirstOrDefault();
+                if (stored == null)
+                {
+                    throw new ApiException(404, "The invoice " + invoiceID + " was not found.");
+                }
+                Invoice invoice = invoices._Invoices.Single();
+                invoice.InvoiceID = invoiceID;
+                invoice = store.Merge(stored, invoice);
+                CheckInvoice(store, invoice);
+                return new Invoices { _Invoices = new List<Invoice> { store.Save(invoice, "InvoiceID") } };
+            }));
+        }
+
+        public Task<ManualJournals> GetManualJournalsAsync(string accessToken, string xeroTenantId, DateTime? ifModifiedSince = null, string where = null, string order = null, int? page = null)
+        {
+            return Task.FromResult(TenantStore.Use(accessToken, xeroTenantId, store => new ManualJournals { _ManualJournals = store.Query<ManualJournal>(where) }));
+        }
+
+        /// <summary>
+        /// Adds the journals; each needs a narration and at least two lines that balance.
+        /// </summary>
+        public Task<ManualJournals> CreateManualJournalsAsync(string accessToken, string xeroTenantId, ManualJournals manualJournals, bool? summarizeErrors = null)
+        {
+            return Task.FromResult(TenantStore.Use(accessToken, xeroTenantId, store => new ManualJournals
+            {
+                _ManualJournals = manualJournals._ManualJournals.Select(journal =>
+                {
+                    CheckJournal(journal);
+                    journal.ManualJournalID = Guid.NewGuid();
+                    journal.Status = journal.Status ?? ManualJournal.StatusEnum.DRAFT;
+                    return store.Save(journal, "ManualJournalID");
+                }).ToList()
+            }));
+        }
+
+        /// <summary>
+        /// Changes the journal with the id by the values the given journal sets.
+        /// </summary>
+        public Task<ManualJournals> UpdateManualJournalAsync(string accessToken, string xeroTenantId, Guid manualJournalID, ManualJournals manualJournals)
+        {
+            return Task.FromResult(TenantStore.Use(accessToken, xeroTenantId, store =>
+            {
+                ManualJournal stored = store.Query<ManualJournal>("ManualJournalID == \"" + manualJournalID + "\"").FirstOrDefault();
+                if (stored == null)
+                {
+                    throw new ApiException(404, "The manual journal " + manualJournalID + " was not found.");
+                }
+                ManualJournal journal = manualJournals._ManualJournals.Single();
+                journal.ManualJournalID = manualJournalID;
+                journal = store.Merge(stored, journal);
+                CheckJournal(journal);
+                return new ManualJournals { _ManualJournals = new List<ManualJournal> { store.Save(journal, "ManualJournalID") } };
+            }));
+        }
+
+        private static void CheckInvoice(TenantStore store, Invoice invoice)
+        {
+            if (invoice.Type == null)
+            {
+                throw new ApiException(400, "A validation exception occurred: Invoice Type must be specified.");
+            }
+            if (invoice.Contact == null || (invoice.Contact.ContactID == null && string.IsNullOrEmpty(invoice.Contact.Name)))
+            {
+                throw new ApiException(400, "A validation exception occurred: A Contact must be specified for this type of transaction.");
+            }
+            Contact contact = invoice.Contact.ContactID != null
+                ? store.Query<Contact>("ContactID == \"" + invoice.Contact.ContactID + "\"").FirstOrDefault()
+                : store.Query<Contact>("Name == \"" + invoice.Contact.Name + "\"").FirstOrDefault();
+            if (contact == null)
+            {
+                if (invoice.Contact.ContactID != null)
+                {
+                    throw new ApiException(400, "A validation exception occurred: The contact " + invoice.Contact.ContactID + " was not found.");
+                }
+                contact = new Contact { ContactID = Guid.NewGuid(), Name = invoice.Contact.Name, ContactStatus = Contact.ContactStatusEnum.ACTIVE };
+                store.Save(contact, "ContactID");
+            }
+            invoice.Contact = new Contact { ContactID = contact.ContactID, Name = contact.Name };
+            foreach (LineItem line in invoice.LineItems ?? new List<LineItem>())
+            {
+                if (!string.IsNullOrEmpty(line.ItemCode) && !store.Query<Item>("Code == \"" + line.ItemCode + "\"").Any())
+                {
+                    throw new ApiException(400, "A validation exception occurred: Item code '" + line.ItemCode + "' is not valid.");
+                }
+                line.LineAmount = line.LineAmount ?? (line.Quantity ?? 1) * (line.UnitAmount ?? 0);
+            }
+        }
+
+        private static void CheckJournal(ManualJournal journal)
+        {
+            if (string.IsNullOrEmpty(journal.Narration))
+            {
+                throw new ApiException(400, "A validation exception occurred: Description should be specified.");
+            }
+            if (journal.JournalLines == null || journal.JournalLines.Count < 2)
+            {
+                throw new ApiException(400, "A validation exception occurred: Journal must have at least two lines.");
+            }
+            if (journal.JournalLines.Sum(l => l.LineAmount ?? 0) != 0)
+            {
+                throw new ApiException(400, "A validation exception occurred: The total debits (" + journal.JournalLines.Where(l => l.LineAmount > 0).Sum(l => l.LineAmount) + ") must equal total credits (" + -journal.JournalLines.Where(l => l.LineAmount < 0).Sum(l => l.LineAmount) + ")");
+            }
+        }
+    }
+}
