@@ -8,7 +8,7 @@ using DataProcessingBlocks;
 using EDI.Constant;
 using Xunit;
 
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
+[assembly: CollectionBehavior(DisableTestParallelization = true, MaxParallelThreads = 1)]
 
 namespace TransactionImporter.Tests
 {
