@@ -142,9 +142,9 @@ namespace QBPOSEntities
     }
 
     /// <summary>
-    /// The qbposXML SalesOrderItemAdd element of a Point of Sale record.
+    /// The item line of a Point of Sale sales order or sales receipt.
     /// </summary>
-    public class SalesOrderItemAdd
+    public class POSSalesItemLine
     {
         #region Private Members
         private string m_ALU;
@@ -279,140 +279,17 @@ namespace QBPOSEntities
     }
 
     /// <summary>
+    /// The qbposXML SalesOrderItemAdd element of a Point of Sale record.
+    /// </summary>
+    public class SalesOrderItemAdd : POSSalesItemLine
+    {
+    }
+
+    /// <summary>
     /// The qbposXML SalesReceiptItemAdd element of a Point of Sale record.
     /// </summary>
-    public class SalesReceiptItemAdd
+    public class SalesReceiptItemAdd : POSSalesItemLine
     {
-        #region Private Members
-        private string m_ALU;
-        private string m_Associate;
-        private string m_Attribute;
-        private string m_Commission;
-        private string m_Desc1;
-        private string m_Desc2;
-        private string m_Discount;
-        private string m_DiscountPercent;
-        private string m_DiscountType;
-        private string m_ExtendedPrice;
-        private string m_ListID;
-        private string m_Price;
-        private string m_Qty;
-        private string m_SerialNumber;
-        private string m_Size;
-        private string m_TaxCode;
-        private string m_UPC;
-        private string m_UnitOfMeasure;
-        #endregion
-
-        #region Public Properties
-        public string ALU
-        {
-            get { return m_ALU; }
-            set { m_ALU = value; }
-        }
-
-        public string Associate
-        {
-            get { return m_Associate; }
-            set { m_Associate = value; }
-        }
-
-        public string Attribute
-        {
-            get { return m_Attribute; }
-            set { m_Attribute = value; }
-        }
-
-        public string Commission
-        {
-            get { return m_Commission; }
-            set { m_Commission = value; }
-        }
-
-        public string Desc1
-        {
-            get { return m_Desc1; }
-            set { m_Desc1 = value; }
-        }
-
-        public string Desc2
-        {
-            get { return m_Desc2; }
-            set { m_Desc2 = value; }
-        }
-
-        public string Discount
-        {
-            get { return m_Discount; }
-            set { m_Discount = value; }
-        }
-
-        public string DiscountPercent
-        {
-            get { return m_DiscountPercent; }
-            set { m_DiscountPercent = value; }
-        }
-
-        public string DiscountType
-        {
-            get { return m_DiscountType; }
-            set { m_DiscountType = value; }
-        }
-
-        public string ExtendedPrice
-        {
-            get { return m_ExtendedPrice; }
-            set { m_ExtendedPrice = value; }
-        }
-
-        public string ListID
-        {
-            get { return m_ListID; }
-            set { m_ListID = value; }
-        }
-
-        public string Price
-        {
-            get { return m_Price; }
-            set { m_Price = value; }
-        }
-
-        public string Qty
-        {
-            get { return m_Qty; }
-            set { m_Qty = value; }
-        }
-
-        public string SerialNumber
-        {
-            get { return m_SerialNumber; }
-            set { m_SerialNumber = value; }
-        }
-
-        public string Size
-        {
-            get { return m_Size; }
-            set { m_Size = value; }
-        }
-
-        public string TaxCode
-        {
-            get { return m_TaxCode; }
-            set { m_TaxCode = value; }
-        }
-
-        public string UPC
-        {
-            get { return m_UPC; }
-            set { m_UPC = value; }
-        }
-
-        public string UnitOfMeasure
-        {
-            get { return m_UnitOfMeasure; }
-            set { m_UnitOfMeasure = value; }
-        }
-        #endregion
     }
 
     /// <summary>
@@ -771,9 +648,9 @@ namespace QBPOSEntities
     }
 
     /// <summary>
-    /// The qbposXML UnitOfMeasure1 element of a Point of Sale record.
+    /// An extra unit of measure of a Point of Sale inventory item.
     /// </summary>
-    public class UnitOfMeasure1
+    public class POSUnitOfMeasure
     {
         #region Private Members
         private string m_ALU;
@@ -849,105 +726,39 @@ namespace QBPOSEntities
             set { m_UnitOfMeasure = value; }
         }
         #endregion
+    }
+
+    /// <summary>
+    /// The qbposXML UnitOfMeasure1 element of a Point of Sale record.
+    /// </summary>
+    public class UnitOfMeasure1 : POSUnitOfMeasure
+    {
     }
 
     /// <summary>
     /// The qbposXML UnitOfMeasure2 element of a Point of Sale record.
     /// </summary>
-    public class UnitOfMeasure2
+    public class UnitOfMeasure2 : POSUnitOfMeasure
     {
-        #region Private Members
-        private string m_ALU;
-        private string m_MSRP;
-        private string m_NumberOfBaseUnits;
-        private string m_Price1;
-        private string m_Price2;
-        private string m_Price3;
-        private string m_Price4;
-        private string m_Price5;
-        private string m_UPC;
-        private string m_UnitOfMeasure;
-        #endregion
-
-        #region Public Properties
-        public string ALU
-        {
-            get { return m_ALU; }
-            set { m_ALU = value; }
-        }
-
-        public string MSRP
-        {
-            get { return m_MSRP; }
-            set { m_MSRP = value; }
-        }
-
-        public string NumberOfBaseUnits
-        {
-            get { return m_NumberOfBaseUnits; }
-            set { m_NumberOfBaseUnits = value; }
-        }
-
-        public string Price1
-        {
-            get { return m_Price1; }
-            set { m_Price1 = value; }
-        }
-
-        public string Price2
-        {
-            get { return m_Price2; }
-            set { m_Price2 = value; }
-        }
-
-        public string Price3
-        {
-            get { return m_Price3; }
-            set { m_Price3 = value; }
-        }
-
-        public string Price4
-        {
-            get { return m_Price4; }
-            set { m_Price4 = value; }
-        }
-
-        public string Price5
-        {
-            get { return m_Price5; }
-            set { m_Price5 = value; }
-        }
-
-        public string UPC
-        {
-            get { return m_UPC; }
-            set { m_UPC = value; }
-        }
-
-        public string UnitOfMeasure
-        {
-            get { return m_UnitOfMeasure; }
-            set { m_UnitOfMeasure = value; }
-        }
-        #endregion
     }
 
     /// <summary>
     /// The qbposXML UnitOfMeasure3 element of a Point of Sale record.
     /// </summary>
-    public class UnitOfMeasure3
+    public class UnitOfMeasure3 : POSUnitOfMeasure
+    {
+    }
+
+    /// <summary>
+    /// An extra vendor of a Point of Sale inventory item.
+    /// </summary>
+    public class POSVendorInfo
     {
         #region Private Members
         private string m_ALU;
-        private string m_MSRP;
-        private string m_NumberOfBaseUnits;
-        private string m_Price1;
-        private string m_Price2;
-        private string m_Price3;
-        private string m_Price4;
-        private string m_Price5;
+        private string m_OrderCost;
         private string m_UPC;
-        private string m_UnitOfMeasure;
+        private string m_VendorListID;
         #endregion
 
         #region Public Properties
@@ -957,46 +768,10 @@ namespace QBPOSEntities
             set { m_ALU = value; }
         }
 
-        public string MSRP
+        public string OrderCost
         {
-            get { return m_MSRP; }
-            set { m_MSRP = value; }
-        }
-
-        public string NumberOfBaseUnits
-        {
-            get { return m_NumberOfBaseUnits; }
-            set { m_NumberOfBaseUnits = value; }
-        }
-
-        public string Price1
-        {
-            get { return m_Price1; }
-            set { m_Price1 = value; }
-        }
-
-        public string Price2
-        {
-            get { return m_Price2; }
-            set { m_Price2 = value; }
-        }
-
-        public string Price3
-        {
-            get { return m_Price3; }
-            set { m_Price3 = value; }
-        }
-
-        public string Price4
-        {
-            get { return m_Price4; }
-            set { m_Price4 = value; }
-        }
-
-        public string Price5
-        {
-            get { return m_Price5; }
-            set { m_Price5 = value; }
+            get { return m_OrderCost; }
+            set { m_OrderCost = value; }
         }
 
         public string UPC
@@ -1005,10 +780,10 @@ namespace QBPOSEntities
             set { m_UPC = value; }
         }
 
-        public string UnitOfMeasure
+        public string VendorListID
         {
-            get { return m_UnitOfMeasure; }
-            set { m_UnitOfMeasure = value; }
+            get { return m_VendorListID; }
+            set { m_VendorListID = value; }
         }
         #endregion
     }
@@ -1016,157 +791,29 @@ namespace QBPOSEntities
     /// <summary>
     /// The qbposXML VendorInfo2 element of a Point of Sale record.
     /// </summary>
-    public class VendorInfo2
+    public class VendorInfo2 : POSVendorInfo
     {
-        #region Private Members
-        private string m_ALU;
-        private string m_OrderCost;
-        private string m_UPC;
-        private string m_VendorListID;
-        #endregion
-
-        #region Public Properties
-        public string ALU
-        {
-            get { return m_ALU; }
-            set { m_ALU = value; }
-        }
-
-        public string OrderCost
-        {
-            get { return m_OrderCost; }
-            set { m_OrderCost = value; }
-        }
-
-        public string UPC
-        {
-            get { return m_UPC; }
-            set { m_UPC = value; }
-        }
-
-        public string VendorListID
-        {
-            get { return m_VendorListID; }
-            set { m_VendorListID = value; }
-        }
-        #endregion
     }
 
     /// <summary>
     /// The qbposXML VendorInfo3 element of a Point of Sale record.
     /// </summary>
-    public class VendorInfo3
+    public class VendorInfo3 : POSVendorInfo
     {
-        #region Private Members
-        private string m_ALU;
-        private string m_OrderCost;
-        private string m_UPC;
-        private string m_VendorListID;
-        #endregion
-
-        #region Public Properties
-        public string ALU
-        {
-            get { return m_ALU; }
-            set { m_ALU = value; }
-        }
-
-        public string OrderCost
-        {
-            get { return m_OrderCost; }
-            set { m_OrderCost = value; }
-        }
-
-        public string UPC
-        {
-            get { return m_UPC; }
-            set { m_UPC = value; }
-        }
-
-        public string VendorListID
-        {
-            get { return m_VendorListID; }
-            set { m_VendorListID = value; }
-        }
-        #endregion
     }
 
     /// <summary>
     /// The qbposXML VendorInfo4 element of a Point of Sale record.
     /// </summary>
-    public class VendorInfo4
+    public class VendorInfo4 : POSVendorInfo
     {
-        #region Private Members
-        private string m_ALU;
-        private string m_OrderCost;
-        private string m_UPC;
-        private string m_VendorListID;
-        #endregion
-
-        #region Public Properties
-        public string ALU
-        {
-            get { return m_ALU; }
-            set { m_ALU = value; }
-        }
-
-        public string OrderCost
-        {
-            get { return m_OrderCost; }
-            set { m_OrderCost = value; }
-        }
-
-        public string UPC
-        {
-            get { return m_UPC; }
-            set { m_UPC = value; }
-        }
-
-        public string VendorListID
-        {
-            get { return m_VendorListID; }
-            set { m_VendorListID = value; }
-        }
-        #endregion
     }
 
     /// <summary>
     /// The qbposXML VendorInfo5 element of a Point of Sale record.
     /// </summary>
-    public class VendorInfo5
+    public class VendorInfo5 : POSVendorInfo
     {
-        #region Private Members
-        private string m_ALU;
-        private string m_OrderCost;
-        private string m_UPC;
-        private string m_VendorListID;
-        #endregion
-
-        #region Public Properties
-        public string ALU
-        {
-            get { return m_ALU; }
-            set { m_ALU = value; }
-        }
-
-        public string OrderCost
-        {
-            get { return m_OrderCost; }
-            set { m_OrderCost = value; }
-        }
-
-        public string UPC
-        {
-            get { return m_UPC; }
-            set { m_UPC = value; }
-        }
-
-        public string VendorListID
-        {
-            get { return m_VendorListID; }
-            set { m_VendorListID = value; }
-        }
-        #endregion
     }
 
     /// <summary>
