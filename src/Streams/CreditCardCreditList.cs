@@ -3,10 +3,11 @@ using System.Collections.Generic;
 namespace Streams
 {
     /// <summary>
-    /// One CreditCardCreditRet of a QuickBooks reply: header values are single fields; line values are lists
-    /// with one entry per line, so that one index describes one line across the lists.
+    /// The values a CreditCardCreditRet and a CreditCardChargeRet have in common: header values are single
+    /// fields; line values are lists with one entry per line, so that one index describes one line across
+    /// the lists.
     /// </summary>
-    public class CreditCardCreditList
+    public class CreditCardTxnList
     {
         #region Private Members
         protected string m_AccountFullName;
@@ -355,5 +356,12 @@ namespace Streams
             set { m_UOM = value; }
         }
         #endregion
+    }
+
+    /// <summary>
+    /// One CreditCardCreditRet of a QuickBooks reply.
+    /// </summary>
+    public class CreditCardCreditList : CreditCardTxnList
+    {
     }
 }
