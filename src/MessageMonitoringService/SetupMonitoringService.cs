@@ -995,7 +995,7 @@ namespace MessageMonitoringService
             e.Handled = blockedData.Contains(e.KeyChar.ToString());
         }
 
-        protected string RemoveMonitoringServices(string commandName)
+        protected internal string RemoveMonitoringServices(string commandName)
         {
             try
             {
