@@ -414,8 +414,10 @@ namespace MessageMonitoringService
                 ListDictionary state = new ListDictionary();
                 try
                 {
-                    serviceInstaller.Install(state);
-                    MessageBox.Show(DataProcessingBlocks.MessageCodes.GetValue("Weltevia Axis MSG119"), "Weltevia Axis", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    if (InstallService(serviceInstaller, state))
+                    {
+                        MessageBox.Show(DataProcessingBlocks.MessageCodes.GetValue("Weltevia Axis MSG119"), "Weltevia Axis", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    }
 
                     ServiceController service = new ServiceController(textBoxServiceName.Text, System.Environment.MachineName);
 
@@ -825,8 +827,10 @@ namespace MessageMonitoringService
                     ListDictionary state = new ListDictionary();
                     try
                     {
-                        serviceInstaller.Install(state);
-                        MessageBox.Show(DataProcessingBlocks.MessageCodes.GetValue("Weltevia Axis MSG116"), "Weltevia Axis", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                        if (InstallService(serviceInstaller, state))
+                        {
+                            MessageBox.Show(DataProcessingBlocks.MessageCodes.GetValue("Weltevia Axis MSG116"), "Weltevia Axis", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                        }
 
                         ServiceController service = new ServiceController(textBoxServiceName.Text, System.Environment.MachineName);
 
@@ -993,6 +997,27 @@ namespace MessageMonitoringService
         {
             string blockedData = " ";
             e.Handled = blockedData.Contains(e.KeyChar.ToString());
+        }
+
+        /// <summary>
+        /// Installs the built service through Windows' service manager. Where that fails (as where
+        /// there is none) the failure is reported and false returned; the service is saved all the
+        /// same, so that it can be run another way, edited or deleted.
+        /// </summary>
+        private bool InstallService(ServiceInstaller serviceInstaller, ListDictionary state)
+        {
+            try
+            {
+                serviceInstaller.Install(state);
+                return true;
+            }
+            catch (Exception ex)
+            {
+                DataProcessingBlocks.CommonUtilities.WriteErrorLog(ex.Message);
+                DataProcessingBlocks.CommonUtilities.WriteErrorLog(ex.Source);
+                MessageBox.Show(DataProcessingBlocks.MessageCodes.GetValue("Weltevia Axis MSG117"), "Weltevia Axis", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return false;
+            }
         }
 
         protected internal string RemoveMonitoringServices(string commandName)

@@ -52,6 +52,7 @@ namespace TransactionImporter
             rdbuttonoverwrite = checkBoxOverwrite.Checked;
             InitializeExport();
             InitializeMappings();
+            InitializeMonitoring();
             InitializeOnline();
             InitializeXero();
         }
