@@ -23,6 +23,12 @@ namespace SQLQueries
         /// <summary>{0} message id: its attachments.</summary>
         public const string SQ049 = "SELECT AttachID, MessageID, AttachName, AttachFile, Status FROM mail_attachment WHERE MessageID = {0}";
 
+        /// <summary>{0} status, {1} message id: the message's status.</summary>
+        public const string SQ059 = "UPDATE message_schema SET Status = {0} WHERE MessageID = {1}";
+
+        /// <summary>{0} status, {1} message id: the status of the message's attachments.</summary>
+        public const string SQ060 = "UPDATE mail_attachment SET Status = {0} WHERE MessageID = {1}";
+
         /// <summary>Messages not read yet.</summary>
         public const string SQLGetMsg = "SELECT MessageID, MessageDate, Status, FromAddress, Subject, ReadFlag, TradingPartnerID, MailProtocolID FROM message_schema WHERE ReadFlag = 0 ORDER BY MessageID";
         #endregion
