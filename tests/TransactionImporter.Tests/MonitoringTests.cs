@@ -47,6 +47,7 @@ namespace TransactionImporter.Tests
                     database.Sql("SELECT m.FromAddress, m.Subject, m.Status, a.AttachName, CONVERT(a.AttachFile USING utf8) FROM message_schema m JOIN mail_attachment a ON a.MessageID = m.MessageID ORDER BY m.Subject"));
                 Assert.Empty(Directory.GetFiles(database.Folder));
                 Assert.Equal("hello", File.ReadAllText(Path.Combine(Application.StartupPath, "LOG", "b.txt")));
+                File.Delete("ServiceClass_Dropcs.exe");
             }
         }
 
