@@ -18,6 +18,7 @@ namespace DataProcessingBlocks
         private string m_Type;
         private string m_xeroMessage;
         private string m_xeroTxnId;
+        private string m_xeroBankAccountTxnId;
 
         /// <summary>
         /// The id of the existing Xero record the last lookup found (Guid.Empty when none).
@@ -53,6 +54,15 @@ namespace DataProcessingBlocks
         {
             get { return m_xeroTxnId; }
             set { m_xeroTxnId = value; }
+        }
+
+        /// <summary>
+        /// The AccountID of the bank account of the bank transaction the last Xero export sent.
+        /// </summary>
+        public string xeroBankAccountTxnId
+        {
+            get { return m_xeroBankAccountTxnId; }
+            set { m_xeroBankAccountTxnId = value; }
         }
         #endregion
 

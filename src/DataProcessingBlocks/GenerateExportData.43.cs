@@ -1,13 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using Intuit.Ipp.Data;
-using GemBox.Spreadsheet;
-using Intuit.Ipp.ReportService;
-using System.ComponentModel;
-using EDI.Constant;
-using System.Xml.Serialization;
-using DataProcessingBlocks.ExportManager;
 namespace DataProcessingBlocks
 {
     public partial class GenerateExportData

@@ -189,7 +189,7 @@ namespace DataProcessingBlocks
                         else
                         {
                             statusMessage += "\n ";
-                            statusMessage += xeroResult._Items[0].ValidationErrors;
+                            statusMessage += "Xero returned no item.";
                             statusMessage += "\n ";
                             TransactionImporter.TransactionImporter.testFlag = false;
                         }
@@ -224,7 +224,7 @@ namespace DataProcessingBlocks
                     else
                     {
                         statusMessage += "\n ";
-                        statusMessage += xeroResult._Items[0].ValidationErrors;
+                        statusMessage += "Xero returned no item.";
                         statusMessage += "\n ";
                         TransactionImporter.TransactionImporter.testFlag = false;
                     }

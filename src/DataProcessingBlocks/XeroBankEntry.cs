@@ -1,13 +1,9 @@
-using QuickBookEntities;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Xml.Serialization;
-using Xero.NetStandard.OAuth2.Client;
 using Xero.NetStandard.OAuth2.Api;
-using Xero.NetStandard.OAuth2.Config;
 using Xero.NetStandard.OAuth2.Model.Accounting;
-using Xero.NetStandard.OAuth2.Extension;
 using DataProcessingBlocks.XeroConnection;
 using System.Threading.Tasks;
 
@@ -127,7 +123,7 @@ namespace DataProcessingBlocks
                     else
                     {
                         statusMessage = statusMessage + "\n ";
-                        statusMessage = statusMessage + response._BankTransactions[0].ValidationErrors;
+                        statusMessage = statusMessage + "Xero returned no bank transaction.";
                         statusMessage = statusMessage + "\n ";
                         reponseFlag = false;
                     }
@@ -153,7 +149,7 @@ namespace DataProcessingBlocks
                         reponseFlag = true;
                     }
 
-                    if (response._BankTransactions != null)
+                    if (response._BankTransactions != null && response._BankTransactions.Count > 0)
                     {
                         txnid = response._BankTransactions[0].BankTransactionID.ToString();
                         accountid = response._BankTransactions[0].BankAccount.AccountID.ToString();
@@ -163,7 +159,7 @@ namespace DataProcessingBlocks
                     else
                     {
                         statusMessage = statusMessage + "\n ";
-                        statusMessage = statusMessage + response._BankTransactions[0].ValidationErrors;
+                        statusMessage = statusMessage + "Xero returned no bank transaction.";
                         statusMessage = statusMessage + "\n ";
                         reponseFlag = false;
                     }

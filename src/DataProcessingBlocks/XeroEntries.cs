@@ -158,10 +158,9 @@ namespace DataProcessingBlocks
                     }
                     else
                     {
-                        // This branch runs only when the returned list is empty, so the index
-                        // below throws and the message comes from the catch.
+                        // This branch runs only when the returned list is empty.
                         statusMessage += "\n ";
-                        statusMessage += resultAdd._Invoices[0].ValidationErrors;
+                        statusMessage += "Xero returned no invoice.";
                         statusMessage += "\n ";
                         reponseFlag = false;
                     }
@@ -193,7 +192,7 @@ namespace DataProcessingBlocks
                     else
                     {
                         statusMessage += "\n ";
-                        statusMessage += resultAdd._Invoices[0].ValidationErrors;
+                        statusMessage += "Xero returned no invoice.";
                         statusMessage += "\n ";
                         reponseFlag = false;
                     }
@@ -308,7 +307,7 @@ namespace DataProcessingBlocks
                     else
                     {
                         statusMessage += "\n ";
-                        statusMessage += resultAdd._ManualJournals[0].ValidationErrors;
+                        statusMessage += "Xero returned no manual journal.";
                         statusMessage += "\n ";
                         reponseFlag = false;
                     }
@@ -336,7 +335,7 @@ namespace DataProcessingBlocks
                     else
                     {
                         statusMessage += "\n ";
-                        statusMessage += resultAdd._ManualJournals[0].ValidationErrors;
+                        statusMessage += "Xero returned no manual journal.";
                         statusMessage += "\n ";
                         reponseFlag = false;
                     }

@@ -102,31 +102,65 @@ namespace Xero.NetStandard.OAuth2.Api
             {
                 throw new ApiException(400, "A validation exception occurred: Invoice Type must be specified.");
             }
-            if (invoice.Contact == null || (invoice.Contact.ContactID == null && string.IsNullOrEmpty(invoice.Contact.Name)))
-            {
-                throw new ApiException(400, "A validation exception occurred: A Contact must be specified for this type of transaction.");
-            }
-            Contact contact = invoice.Contact.ContactID != null
-                ? store.Query<Contact>("ContactID == \"" + invoice.Contact.ContactID + "\"").FirstOrDefault()
-                : store.Query<Contact>("Name == \"" + invoice.Contact.Name + "\"").FirstOrDefault();
-            if (contact == null)
-            {
-                if (invoice.Contact.ContactID != null)
-                {
-                    throw new ApiException(400, "A validation exception occurred: The contact " + invoice.Contact.ContactID + " was not found.");
-                }
-                contact = new Contact { ContactID = Guid.NewGuid(), Name = invoice.Contact.Name, ContactStatus = Contact.ContactStatusEnum.ACTIVE };
-                store.Save(contact, "ContactID");
-            }
-            invoice.Contact = new Contact { ContactID = contact.ContactID, Name = contact.Name };
-            foreach (LineItem line in invoice.LineItems ?? new List<LineItem>())
+            invoice.Contact = ContactOf(store, invoice.Contact);
+            invoice.LineItems = invoice.LineItems ?? new List<LineItem>();
+            foreach (LineItem line in invoice.LineItems)
             {
                 if (!string.IsNullOrEmpty(line.ItemCode) && !store.Query<Item>("Code == \"" + line.ItemCode + "\"").Any())
                 {
                     throw new ApiException(400, "A validation exception occurred: Item code '" + line.ItemCode + "' is not valid.");
                 }
+            }
+            decimal subTotal, totalTax, total;
+            Totals(invoice.LineItems, invoice.LineAmountTypes, out subTotal, out totalTax, out total);
+            invoice.Payments = invoice.Payments ?? new List<Payment>();
+            invoice.SubTotal = subTotal;
+            invoice.TotalTax = totalTax;
+            invoice.Total = total;
+            invoice.AmountPaid = invoice.Payments.Sum(p => p.Amount ?? 0);
+            invoice.AmountDue = total - invoice.AmountPaid - (invoice.AmountCredited ?? 0);
+            invoice.UpdatedDateUTC = DateTime.UtcNow;
+        }
+
+        /// <summary>
+        /// The contact a transaction names, by ContactID or by name (an unknown name is added as a
+        /// new contact), as the reference the transaction keeps.
+        /// </summary>
+        private static Contact ContactOf(TenantStore store, Contact named)
+        {
+            if (named == null || (named.ContactID == null && string.IsNullOrEmpty(named.Name)))
+            {
+                throw new ApiException(400, "A validation exception occurred: A Contact must be specified for this type of transaction.");
+            }
+            Contact contact = named.ContactID != null
+                ? store.Query<Contact>("ContactID == \"" + named.ContactID + "\"").FirstOrDefault()
+                : store.Query<Contact>("Name == \"" + named.Name + "\"").FirstOrDefault();
+            if (contact == null)
+            {
+                if (named.ContactID != null)
+                {
+                    throw new ApiException(400, "A validation exception occurred: The contact " + named.ContactID + " was not found.");
+                }
+                contact = new Contact { ContactID = Guid.NewGuid(), Name = named.Name, ContactStatus = Contact.ContactStatusEnum.ACTIVE };
+                store.Save(contact, "ContactID");
+            }
+            return new Contact { ContactID = contact.ContactID, Name = contact.Name };
+        }
+
+        /// <summary>
+        /// Fills each line's amount (quantity times unit amount where it has none) and sums the
+        /// lines: with tax-inclusive amounts the tax is part of the lines, else it is added to them.
+        /// </summary>
+        private static void Totals(List<LineItem> lines, LineAmountTypes? amountTypes, out decimal subTotal, out decimal totalTax, out decimal total)
+        {
+            foreach (LineItem line in lines)
+            {
                 line.LineAmount = line.LineAmount ?? (line.Quantity ?? 1) * (line.UnitAmount ?? 0);
             }
+            decimal lineSum = lines.Sum(l => l.LineAmount.Value);
+            totalTax = amountTypes == LineAmountTypes.NoTax ? 0 : lines.Sum(l => l.TaxAmount ?? 0);
+            subTotal = amountTypes == LineAmountTypes.Inclusive ? lineSum - totalTax : lineSum;
+            total = subTotal + totalTax;
         }
 
         private static void CheckJournal(ManualJournal journal)

@@ -76,8 +76,18 @@ namespace Xero.NetStandard.OAuth2.Model.Accounting
         public StatusEnum? Status { get; set; }
         public LineAmountTypes? LineAmountTypes { get; set; }
         public CurrencyCode? CurrencyCode { get; set; }
+        public decimal? CurrencyRate { get; set; }
         public string Url { get; set; }
         public List<LineItem> LineItems { get; set; }
+        public decimal? SubTotal { get; set; }
+        public decimal? TotalTax { get; set; }
+        public decimal? Total { get; set; }
+        public decimal? AmountDue { get; set; }
+        public decimal? AmountPaid { get; set; }
+        public decimal? AmountCredited { get; set; }
+        public bool? SentToContact { get; set; }
+        public DateTime? UpdatedDateUTC { get; set; }
+        public List<Payment> Payments { get; set; }
         public List<ValidationError> ValidationErrors { get; set; }
     }
 
