@@ -91,6 +91,18 @@ namespace Xero.NetStandard.OAuth2.Model.Accounting
         public Guid? TrackingCategoryID { get; set; }
         public string Name { get; set; }
         public string Option { get; set; }
+        public List<TrackingOption> Options { get; set; }
+    }
+
+    public class TrackingOption
+    {
+        public Guid? TrackingOptionID { get; set; }
+        public string Name { get; set; }
+    }
+
+    public class TrackingCategories
+    {
+        public List<TrackingCategory> _TrackingCategories { get; set; }
     }
 
     public class ManualJournalLine

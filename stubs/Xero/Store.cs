@@ -108,8 +108,17 @@ namespace Xero.NetStandard.OAuth2.Api
         }
 
         /// <summary>
+        /// The organisation's single record stored under the key (its payroll settings), or null.
+        /// </summary>
+        internal T Record<T>(string key) where T : class
+        {
+            return m_Data[key]?.ToObject<T>(m_Serializer);
+        }
+
+        /// <summary>
         /// The records of the type that meet the where filter: conditions "Field == value"
-        /// (a quoted text, a number, true/false or null) joined by AND or &amp;&amp;.
+        /// (a quoted text, Guid("..."), a number, true/false or null) joined by AND or &amp;&amp;;
+        /// field names are matched in any case.
         /// </summary>
         internal List<T> Query<T>(string where)
         {
@@ -126,6 +135,7 @@ namespace Xero.NetStandard.OAuth2.Api
                     throw new ApiException(400, "The where filter '" + condition + "' is not valid.");
                 }
                 string value = match.Groups[3].Value.Trim();
+                value = Regex.Replace(value, @"^Guid\((.*)\)$", "$1");
                 value = value == "null" ? null : value.StartsWith("\"") && value.EndsWith("\"") && value.Length > 1 ? value.Substring(1, value.Length - 2) : value;
                 bool equal = match.Groups[2].Value == "==";
                 records = records.Where(r => string.Equals(Field(r, match.Groups[1].Value), value, StringComparison.OrdinalIgnoreCase) == equal).ToList();
@@ -138,7 +148,7 @@ namespace Xero.NetStandard.OAuth2.Api
             object value = record;
             foreach (string name in path.Split('.'))
             {
-                PropertyInfo property = value?.GetType().GetProperty(name);
+                PropertyInfo property = value?.GetType().GetProperty(name, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
                 if (property == null)
                 {
                     throw new ApiException(400, "The field " + path + " can not be filtered on.");
