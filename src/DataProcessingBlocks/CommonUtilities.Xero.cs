@@ -18,6 +18,8 @@ namespace DataProcessingBlocks
         private string m_Type;
         private string m_xeroMessage;
         private string m_xeroTxnId;
+        private DateTime? m_StartDate;
+        private DateTime? m_EndDate;
 
         /// <summary>
         /// The id of the existing Xero record the last lookup found (Guid.Empty when none).
@@ -53,6 +55,24 @@ namespace DataProcessingBlocks
         {
             get { return m_xeroTxnId; }
             set { m_xeroTxnId = value; }
+        }
+
+        /// <summary>
+        /// The first day of the pay period the last timesheet lookup found.
+        /// </summary>
+        public DateTime? StartDate
+        {
+            get { return m_StartDate; }
+            set { m_StartDate = value; }
+        }
+
+        /// <summary>
+        /// The last day of the pay period the last timesheet lookup found.
+        /// </summary>
+        public DateTime? EndDate
+        {
+            get { return m_EndDate; }
+            set { m_EndDate = value; }
         }
         #endregion
 

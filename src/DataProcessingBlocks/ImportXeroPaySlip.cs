@@ -4,7 +4,6 @@ using DataProcessingBlocks;
 using System.Data;
 using EDI.Constant;
 using QuickBookEntities;
-using DataAccessLayer;
 using TransactionImporter;
 
 namespace DataProcessingBlocks

@@ -3,15 +3,12 @@ using System.Data;
 using EDI.Constant;
 using QuickBookEntities;
 using System.Windows.Forms;
-using DataAccessLayer;
 using Xero.NetStandard.OAuth2.Api;
 using Xero.NetStandard.OAuth2.Client;
 using Xero.NetStandard.OAuth2.Model.Accounting;
 using Xero.NetStandard.OAuth2.Model.PayrollAu;
 using Accounting = Xero.NetStandard.OAuth2.Model.Accounting;
-using Xero.NetStandard.OAuth2.Model.Payroll;
 using Xero.NetStandard.OAuth2.Model.PayrollUk;
-using xero_net_payroll_oauth2;
 using Xero.NetStandard.OAuth2.Config;
 using TransactionImporter;
 

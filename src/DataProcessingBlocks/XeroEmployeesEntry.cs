@@ -1,5 +1,4 @@
 using Newtonsoft.Json;
-using QBCodeGenerator;
 using QuickBookEntities;
 using System;
 using System.Collections.Generic;
