@@ -4,11 +4,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Runtime.CompilerServices;
 
-using Xero.NetStandard.OAuth2.Model.Accounting;
-using Xero.NetStandard.OAuth2.Model.PayrollAu;
-using Xero.NetStandard.OAuth2.Model.PayrollNz;
-using Xero.NetStandard.OAuth2.Model.PayrollUk;
-
 namespace DataProcessingBlocks
 {
     /// <summary>
@@ -110,9 +105,9 @@ namespace DataProcessingBlocks
                     {
                         foreach (var LeaveEarning in Payslip.LeaveEarningsLines)
                         {
-                            dr["LeaveEarningsRateID"] = Payslip.EmployeeID;
-                            dr["LeaveRatePerUnit"] = Payslip.PayslipID;
-                            dr["LeaveNumberOfUnits"] = Payslip.FirstName;
+                            dr["LeaveEarningsRateID"] = LeaveEarning.EarningsRateID;
+                            dr["LeaveRatePerUnit"] = LeaveEarning.RatePerUnit;
+                            dr["LeaveNumberOfUnits"] = LeaveEarning.NumberOfUnits;
                         }
                     }
 
@@ -329,12 +324,12 @@ namespace DataProcessingBlocks
                     {
                         foreach (var TimesheetEarningsLin in Payslip.TimesheetEarningsLines)
                         {
-                            dr["TimesheetEarningsLineID"] = TimesheetEarningsLin.EarningsRateID;
-                            dr["TimesheetEarningsRateID"] = TimesheetEarningsLin.RatePerUnit;
-                            dr["TimesheetEarningdisplayName"] = TimesheetEarningsLin.NumberOfUnits;
-                            dr["TimesheetEarningratePerUnit"] = TimesheetEarningsLin.EarningsRateID;
-                            dr["TimesheetEarningnumberOfUnits"] = TimesheetEarningsLin.RatePerUnit;
-                            dr["TimesheetEarningamount"] = TimesheetEarningsLin.NumberOfUnits;
+                            dr["TimesheetEarningsLineID"] = TimesheetEarningsLin.EarningsLineID;
+                            dr["TimesheetEarningsRateID"] = TimesheetEarningsLin.EarningsRateID;
+                            dr["TimesheetEarningdisplayName"] = TimesheetEarningsLin.DisplayName;
+                            dr["TimesheetEarningratePerUnit"] = TimesheetEarningsLin.RatePerUnit;
+                            dr["TimesheetEarningnumberOfUnits"] = TimesheetEarningsLin.NumberOfUnits;
+                            dr["TimesheetEarningamount"] = TimesheetEarningsLin.Amount;
                         }
                     }
                     if (Payslip.DeductionLines != null)
@@ -515,12 +510,12 @@ namespace DataProcessingBlocks
                     {
                         foreach (var TimesheetEarningsLin in Payslip.TimesheetEarningsLines)
                         {
-                            dr["TimesheetEarningsLineID"] = TimesheetEarningsLin.EarningsRateID;
-                            dr["TimesheetEarningsRateID"] = TimesheetEarningsLin.RatePerUnit;
-                            dr["TimesheetEarningdisplayName"] = TimesheetEarningsLin.NumberOfUnits;
-                            dr["TimesheetEarningratePerUnit"] = TimesheetEarningsLin.EarningsRateID;
-                            dr["TimesheetEarningnumberOfUnits"] = TimesheetEarningsLin.RatePerUnit;
-                            dr["TimesheetEarningamount"] = TimesheetEarningsLin.NumberOfUnits;
+                            dr["TimesheetEarningsLineID"] = TimesheetEarningsLin.EarningsLineID;
+                            dr["TimesheetEarningsRateID"] = TimesheetEarningsLin.EarningsRateID;
+                            dr["TimesheetEarningdisplayName"] = TimesheetEarningsLin.DisplayName;
+                            dr["TimesheetEarningratePerUnit"] = TimesheetEarningsLin.RatePerUnit;
+                            dr["TimesheetEarningnumberOfUnits"] = TimesheetEarningsLin.NumberOfUnits;
+                            dr["TimesheetEarningamount"] = TimesheetEarningsLin.Amount;
                         }
                     }
                     if (Payslip.DeductionLines != null)

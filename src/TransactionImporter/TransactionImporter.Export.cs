@@ -203,11 +203,11 @@ namespace TransactionImporter
         /// </summary>
         private void comboBoxExportType_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (!(comboBoxExportType.SelectedItem is QBExportType) && !(comboBoxExportType.SelectedItem is POSExportType) && !(comboBoxExportType.SelectedItem is OnlineExportType))
+            if (!(comboBoxExportType.SelectedItem is QBExportType) && !(comboBoxExportType.SelectedItem is POSExportType) && !(comboBoxExportType.SelectedItem is OnlineExportType) && !(comboBoxExportType.SelectedItem is XeroExportType))
             {
                 return;
             }
-            ExportJob job = comboBoxExportType.SelectedItem is OnlineExportType ? CreateOnlineExportJob((OnlineExportType)comboBoxExportType.SelectedItem, new ExportRequest()) : comboBoxExportType.SelectedItem is POSExportType ? CreatePOSExportJob((POSExportType)comboBoxExportType.SelectedItem, new ExportRequest()) : CreateExportJob((QBExportType)comboBoxExportType.SelectedItem, new ExportRequest());
+            ExportJob job = comboBoxExportType.SelectedItem is XeroExportType ? CreateXeroExportJob((XeroExportType)comboBoxExportType.SelectedItem) : comboBoxExportType.SelectedItem is OnlineExportType ? CreateOnlineExportJob((OnlineExportType)comboBoxExportType.SelectedItem, new ExportRequest()) : comboBoxExportType.SelectedItem is POSExportType ? CreatePOSExportJob((POSExportType)comboBoxExportType.SelectedItem, new ExportRequest()) : CreateExportJob((QBExportType)comboBoxExportType.SelectedItem, new ExportRequest());
             object chosen = comboBoxExportFilter.SelectedItem;
             comboBoxExportFilter.Items.Clear();
             foreach (QBExportFilter filter in Enum.GetValues(typeof(QBExportFilter)))
@@ -235,11 +235,11 @@ namespace TransactionImporter
         #region Export
         private void buttonExport_Click(object sender, EventArgs e)
         {
-            if (backgroundWorkerQBItemLoader.IsBusy)
+            if (backgroundWorkerQBItemLoader.IsBusy || comboBoxExportType.SelectedItem == null || !CheckXeroConnected())
             {
                 return;
             }
-            if (rdbQBOnlinebutton ? !isOnlineConnected : CommonUtilities.GetInstance().CompanyFile == null)
+            if (!xeroflag && (rdbQBOnlinebutton ? !isOnlineConnected : CommonUtilities.GetInstance().CompanyFile == null))
             {
                 MessageBox.Show(this, "Open a QuickBooks company file first.", MessageCodes.GetValue("ProductName"));
                 return;
@@ -249,6 +249,7 @@ namespace TransactionImporter
                 Type = comboBoxExportType.SelectedItem is QBExportType ? (QBExportType)comboBoxExportType.SelectedItem : default(QBExportType),
                 POSType = comboBoxExportType.SelectedItem as POSExportType?,
                 OnlineType = comboBoxExportType.SelectedItem as OnlineExportType?,
+                XeroType = comboBoxExportType.SelectedItem as XeroExportType?,
                 Filter = comboBoxExportFilter.SelectedItem is QBExportFilter ? (QBExportFilter)comboBoxExportFilter.SelectedItem : QBExportFilter.All,
                 From = dateTimePickerExportFrom.Value.Date,
                 // The last moment of the day, so that a modified-date range takes in the whole day.
@@ -268,7 +269,7 @@ namespace TransactionImporter
             CommonUtilities.GetInstance().sb.Clear();
             QBCommonUtilities.process = "Continue";
             m_ExportSplash = ExportSplashScreen.GetInstance();
-            m_ExportSplash.MessageToShow = "Exporting " + comboBoxExportType.SelectedItem + " from QuickBooks...";
+            m_ExportSplash.MessageToShow = "Exporting " + comboBoxExportType.SelectedItem + (xeroflag ? " from Xero..." : " from QuickBooks...");
             m_ExportSplash.CancelSplash = true;
             m_ExportSplash.Show(this);
             backgroundWorkerQBItemLoader.RunWorkerAsync(request);
@@ -281,11 +282,11 @@ namespace TransactionImporter
             {
                 return;
             }
-            ExportJob job = request.OnlineType.HasValue ? CreateOnlineExportJob(request.OnlineType.Value, request) : request.POSType.HasValue ? CreatePOSExportJob(request.POSType.Value, request) : CreateExportJob(request.Type, request);
+            ExportJob job = request.XeroType.HasValue ? CreateXeroExportJob(request.XeroType.Value) : request.OnlineType.HasValue ? CreateOnlineExportJob(request.OnlineType.Value, request) : request.POSType.HasValue ? CreatePOSExportJob(request.POSType.Value, request) : CreateExportJob(request.Type, request);
             Func<object> populate = job.For(request.Filter, request.Entities.Count > 0);
             if (populate == null)
             {
-                throw new InvalidOperationException("Exporting " + request.Type + " by " + request.Filter + (request.Entities.Count > 0 ? " with chosen names" : string.Empty) + " is not available.");
+                throw new InvalidOperationException("Exporting " + ((object)request.XeroType ?? (object)request.OnlineType ?? (object)request.POSType ?? request.Type) + " by " + request.Filter + (request.Entities.Count > 0 ? " with chosen names" : string.Empty) + " is not available.");
             }
             if (job.IsReport)
             {

@@ -41,7 +41,8 @@ namespace TransactionImporter
         }
 
         /// <summary>
-        /// With MYOB chosen: a company file is opened and the MYOB import types are offered.
+        /// With MYOB chosen: a company file is opened and the MYOB import types are offered; no
+        /// export types are, as nothing exports from MYOB.
         /// </summary>
         private void ChooseMYOBHost()
         {
@@ -49,6 +50,7 @@ namespace TransactionImporter
             {
                 buttonOpenCompanyFile.Enabled = true;
                 comboBoxImportType.DataSource = Enum.GetValues(typeof(MYOBTransactionImportType));
+                comboBoxExportType.DataSource = new object[0];
             }
             buttonMYOBAccountSettings.Visible = radioButtonMYOB.Checked && CommonUtilities.GetInstance().MyobCompanyFile != null;
         }

@@ -51,8 +51,9 @@ namespace TransactionImporter
         #endregion
 
         /// <summary>
-        /// Offers the import and export types of the chosen host: XeroImportType with Xero chosen,
-        /// POSImportType with Point of Sale, OnlineImportType with QuickBooks Online, else ImportType.
+        /// Offers the import and export types of the chosen host: XeroImportType (XeroExportType) with
+        /// Xero chosen, POSImportType with Point of Sale, OnlineImportType with QuickBooks Online, else
+        /// ImportType.
         /// </summary>
         private void ChooseImportTypesOfHost()
         {
@@ -64,7 +65,7 @@ namespace TransactionImporter
             comboBoxImportType.DataSource = Enum.GetValues(types);
             if (comboBoxExportType != null)
             {
-                comboBoxExportType.DataSource = Enum.GetValues(rdbQBPOSbutton ? typeof(POSExportType) : rdbQBOnlinebutton ? typeof(OnlineExportType) : typeof(QBExportType));
+                comboBoxExportType.DataSource = Enum.GetValues(xeroflag ? typeof(XeroExportType) : rdbQBPOSbutton ? typeof(POSExportType) : rdbQBOnlinebutton ? typeof(OnlineExportType) : typeof(QBExportType));
             }
         }
 

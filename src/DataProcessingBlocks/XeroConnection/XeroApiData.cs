@@ -1,23 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Intuit.Ipp.Data;
-using Intuit.Ipp.DataService;
-using Intuit.Ipp.QueryFilter;
-using Intuit.Ipp.Security;
-
-
-using Newtonsoft.Json;
-
-using System.Json;
 using Xero.NetStandard.OAuth2.Model.Accounting;
 using System.Threading.Tasks;
 using Xero.NetStandard.OAuth2.Api;
 using System.Windows.Forms;
-using Xero.NetStandard.OAuth2.Model.PayrollAu;
-using DataAccessLayer;
-using Xero.NetStandard.OAuth2.Model.PayrollNz;
-using Xero.NetStandard.OAuth2.Model.PayrollUk;
 
 namespace DataProcessingBlocks.XeroConnection
 {
