@@ -270,12 +270,12 @@ namespace DataProcessingBlocks
                             string lastnamewhere = null;
                             if (name.Length > 1)
                             {
-                                firstnamewhere = "FirstName == \"" + name[0] + "\"";
-                                lastnamewhere = "LastName == \"" + name[1] + "\"";
+                                firstnamewhere = name[0];
+                                lastnamewhere = name[1];
                             }
                             else
                             {
-                                firstnamewhere = "FirstName == \"" + employeeName + "\"";
+                                firstnamewhere = employeeName;
                             }
                             var task = payrollApiInstance.GetEmployeesAsync(connectionDetails.AccessToken, connectionDetails.TenantID, firstnamewhere, lastnamewhere);
                             task.Wait();
@@ -371,12 +371,12 @@ namespace DataProcessingBlocks
                             string lastnamewhere = null;
                             if (name.Length > 1)
                             {
-                                firstnamewhere = "FirstName == \"" + name[0] + "\"";
-                                lastnamewhere = "LastName == \"" + name[1] + "\"";
+                                firstnamewhere = name[0];
+                                lastnamewhere = name[1];
                             }
                             else
                             {
-                                firstnamewhere = "FirstName == \"" + employeeName + "\"";
+                                firstnamewhere = employeeName;
                             }
                             var task = payrollApiInstance.GetEmployeesAsync(connectionDetails.AccessToken, connectionDetails.TenantID, firstnamewhere, lastnamewhere);
                             task.Wait();
@@ -963,7 +963,7 @@ namespace DataProcessingBlocks
                             if (additem.EarningsRateID != null)
                             {
                             var EarningRateID = await CheckAndGetEarningRateExistsInXeroAsync(additem.EarningsRateID);
-                            if (EarningRateID != string.Empty || EarningRateID != "")
+                            if (EarningRateID != string.Empty && EarningRateID != "")
                             {
                                 timesheetLine.EarningsRateID = Guid.Parse(EarningRateID);
                             }
@@ -971,7 +971,7 @@ namespace DataProcessingBlocks
                         if (additem.TrackingItemID != null)
                             {
                             var TrackingRateID = await CheckAndGetTrackingRateExistsInXeroAsync(additem.TrackingItemID.ToString());
-                            if (TrackingRateID != string.Empty || TrackingRateID != "")
+                            if (TrackingRateID != string.Empty && TrackingRateID != "")
                             {
                                 timesheetLine.TrackingItemID = Guid.Parse(TrackingRateID);
                             }
@@ -1114,7 +1114,7 @@ namespace DataProcessingBlocks
                                 else
                                 {
                                     statusMessage += "\n ";
-                                    statusMessage += response._Timesheets[0].ValidationErrors;
+                                    statusMessage += response._Timesheets?[0].ValidationErrors;
                                     statusMessage += "\n ";
                                     reponseFlag = false;
                                 }
@@ -1152,7 +1152,7 @@ namespace DataProcessingBlocks
                                     else
                                     {
                                         statusMessage += "\n ";
-                                        statusMessage += response._Timesheets[0].ValidationErrors;
+                                        statusMessage += response._Timesheets?[0].ValidationErrors;
                                         statusMessage += "\n ";
                                         reponseFlag = false;
                                     }
@@ -1216,7 +1216,7 @@ namespace DataProcessingBlocks
                         if (additem.EarningsRateID != null)
                         {
                             var EarningRateID = await CheckAndGetEarningRateExistsInXeroAsync(additem.EarningsRateID);
-                            if (EarningRateID != string.Empty || EarningRateID != "")
+                            if (EarningRateID != string.Empty && EarningRateID != "")
                             {
                                 timesheetLine.EarningsRateID = Guid.Parse(EarningRateID);
                             }
@@ -1224,7 +1224,7 @@ namespace DataProcessingBlocks
                         if (additem.TrackingItemID != null)
                         {
                             var TrackingRateID = await CheckAndGetTrackingRateExistsInXeroAsync(additem.TrackingItemID.ToString());
-                            if (TrackingRateID != string.Empty || TrackingRateID != "")
+                            if (TrackingRateID != string.Empty && TrackingRateID != "")
                             {
                                 timesheetLine.TrackingItemID = Guid.Parse(TrackingRateID);
                             }
@@ -1422,7 +1422,7 @@ namespace DataProcessingBlocks
                         if (additem.EarningsRateID != null)
                         {
                             var EarningRateID = await CheckAndGetEarningRateExistsInXeroAsync(additem.EarningsRateID);
-                            if (EarningRateID != string.Empty || EarningRateID != "")
+                            if (EarningRateID != string.Empty && EarningRateID != "")
                             {
                                 timesheetLine.EarningsRateID = Guid.Parse(EarningRateID);
                             }
@@ -1430,7 +1430,7 @@ namespace DataProcessingBlocks
                         if (additem.TrackingItemID != null)
                         {
                             var TrackingRateID = await CheckAndGetTrackingRateExistsInXeroAsync(additem.TrackingItemID.ToString());
-                            if (TrackingRateID != string.Empty || TrackingRateID != "")
+                            if (TrackingRateID != string.Empty && TrackingRateID != "")
                             {
                                 timesheetLine.TrackingItemID = Guid.Parse(TrackingRateID);
                             }

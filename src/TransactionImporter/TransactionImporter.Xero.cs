@@ -156,6 +156,25 @@ namespace TransactionImporter
                         entry => entry.journal.Narration,
                         entry => entry.CheckAndGetNameExistsInXeroAsync(entry.journal.Narration).GetAwaiter().GetResult(),
                         (entry, row) => entry.ExportToXeroAsync(string.Empty, string.Empty, string.Empty, row).GetAwaiter().GetResult());
+                case XeroImportType.Employees:
+                    return SendXeroEntries(ImportXeroEmployeesClass.GetInstance().ImportEmployeesData(table, ref logDirectory),
+                        entry => entry.FirstName + " " + entry.LastName,
+                        entry => entry.CheckAndGetEmployeeExistsInXeroAsync(entry.FirstName, entry.LastName).GetAwaiter().GetResult(),
+                        (entry, row) => entry.ExportToXeroAsync(string.Empty, string.Empty, row, string.Empty).GetAwaiter().GetResult());
+                case XeroImportType.Timesheets:
+                    // The employee lookup sets the employee, its calendar and the pay period of the
+                    // row's date; the timesheet of that period, when there is one, is then changed.
+                    return SendXeroEntries(ImportXeroTimesheetsClass.GetInstance().ImportTimesheetsData(table, ref logDirectory),
+                        entry => entry.EmployeeID,
+                        entry => entry.CheckAndGetEmployeeExistsInXeroAsync(entry.EmployeeID).GetAwaiter().GetResult()
+                            && entry.CheckAndGetActiveTimesheetsExistsInXeroAsync(CommonUtilities.GetInstance().existTxnId.ToString()).GetAwaiter().GetResult(),
+                        (entry, row) => entry.ExportToQuickBooksAsync(string.Empty, string.Empty, row, string.Empty).GetAwaiter().GetResult());
+                case XeroImportType.PaySlips:
+                    // A payslip row names the payslip of a pay run (PayslipId) whose lines it replaces.
+                    return SendXeroEntries(ImportXeroPaySlip.GetInstance().ImportPaySlipData(table, ref logDirectory),
+                        entry => entry.PayslipId,
+                        entry => entry.EmployeeName != null && entry.CheckAndGetEmployeeExistsInXeroUsingIdAsync(entry.EmployeeName).GetAwaiter().GetResult(),
+                        (entry, row) => entry.ExportToQuickBooksAsync(string.Empty, string.Empty, row, string.Empty).GetAwaiter().GetResult());
                 default:
                     return "Importing " + importType + " into Xero is not available.";
             }

@@ -1,0 +1,72 @@
+using System;
+using System.Linq;
+using EDI.Constant;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace TransactionImporter.Tests
+{
+    /// <summary>
+    /// Xero payroll imports (employees, timesheets, payslips) through the main window into
+    /// Australian, New Zealand and United Kingdom organisations of the local store.
+    /// </summary>
+    public class XeroPayrollTests
+    {
+        private const string Calendar = "11111111-1111-1111-1111-111111111111";
+        private const string Rate = "22222222-2222-2222-2222-222222222222";
+        private const string Employee = "33333333-3333-3333-3333-333333333333";
+        private const string Payslip = "44444444-4444-4444-4444-444444444444";
+
+        /// <summary>
+        /// A weekly calendar from Monday 1 January 2024, the earnings rate "Ordinary Hours" and,
+        /// when asked, the employee Ann Lee on that calendar, in the country's record names.
+        /// </summary>
+        private static string Payroll(string country, bool employee)
+        {
+            string calendar = country == "AU"
+                ? "\"PayrollCalendar\": [ { \"PayrollCalendarID\": \"" + Calendar + "\", \"Name\": \"Weekly\", \"CalendarType\": \"WEEKLY\", \"StartDate\": \"2024-01-01T00:00:00\" } ]"
+                : "\"PayRunCalendar\": [ { \"PayrollCalendarID\": \"" + Calendar + "\", \"Name\": \"Weekly\", \"CalendarType\": \"Weekly\", \"PeriodStartDate\": \"2024-01-01T00:00:00\", \"PeriodEndDate\": \"2024-01-07T00:00:00\" } ]";
+            string employees = employee ? ", \"Employee\": [ { \"EmployeeID\": \"" + Employee + "\", \"FirstName\": \"Ann\", \"LastName\": \"Lee\", \"PayrollCalendarID\": \"" + Calendar + "\" } ]" : "";
+            return "{ " + calendar + ", \"EarningsRate\": [ { \"EarningsRateID\": \"" + Rate + "\", \"Name\": \"Ordinary Hours\" } ]" + employees + " }";
+        }
+
+        [Theory]
+        [InlineData("AU")]
+        [InlineData("NZ")]
+        [InlineData("UK")]
+        public void EmployeeIsAddedThenOverwriteUpdatesIt(string country)
+        {
+            using (MainWindow window = new MainWindow())
+            {
+                window.ConnectXeroPayroll(country, Payroll(country, false));
+                string summary = window.ImportXero(XeroImportType.Employees, "FirstName,LastName,Email,Gender,PayrollCalendar\nAnn,Lee,ann@lee.test,Female,Weekly\n");
+                Assert.True(summary.StartsWith("1 added"), summary);
+                summary = window.ImportXero(XeroImportType.Employees, "FirstName,LastName,Email,PayrollCalendar\nAnn,Lee,ann@new.test,Weekly\n", true);
+                Assert.True(summary.StartsWith("0 added, 1 updated"), summary);
+                JToken employee = window.XeroRecords("Employee").Single();
+                Assert.Equal("ann@new.test", (string)employee["Email"]);
+                Assert.Equal("F", (string)employee["Gender"]);
+                Assert.Equal(Calendar, (string)employee["PayrollCalendarID"]);
+            }
+        }
+
+        [Theory]
+        [InlineData("AU", "Hours")]
+        [InlineData("NZ", "TotalHours")]
+        [InlineData("UK", "TotalHours")]
+        public void TimesheetOfThePeriodIsAddedThenUpdated(string country, string hours)
+        {
+            using (MainWindow window = new MainWindow())
+            {
+                window.ConnectXeroPayroll(country, Payroll(country, true));
+                string summary = window.ImportXero(XeroImportType.Timesheets, "EmployeeName,Date,TotalHours,EmployeeRate\nAnn Lee,2024-03-05,08:00,Ordinary Hours\nAnn Lee,2024-03-06,07:30,Ordinary Hours\n", true);
+                Assert.True(summary.StartsWith("1 added, 1 updated"), summary);
+                JToken timesheet = window.XeroRecords("Timesheet").Single();
+                Assert.Equal(Employee, (string)timesheet["EmployeeID"]);
+                Assert.Equal(new DateTime(2024, 3, 4), (DateTime)timesheet["StartDate"]);
+                Assert.Equal(new DateTime(2024, 3, 10), (DateTime)timesheet["EndDate"]);
+                Assert.Equal(15.5m, (decimal)timesheet[hours]);
+            }
+        }
+    }
+}
