@@ -68,5 +68,23 @@ namespace TransactionImporter.Tests
                 Assert.Equal(15.5m, (decimal)timesheet[hours]);
             }
         }
+
+        [Theory]
+        [InlineData("AU", "Payslip", "PayslipID")]
+        [InlineData("NZ", "PaySlip", "PaySlipID")]
+        public void PayslipLinesAreUpdated(string country, string payslipType, string payslipId)
+        {
+            using (MainWindow window = new MainWindow())
+            {
+                string payroll = Payroll(country, true);
+                window.ConnectXeroPayroll(country, payroll.Substring(0, payroll.Length - 1) + ", \"" + payslipType + "\": [ { \"" + payslipId + "\": \"" + Payslip + "\", \"EmployeeID\": \"" + Employee + "\" } ] }");
+                string summary = window.ImportXero(XeroImportType.PaySlips, "PayslipId,EmployeeName,EarningsRate,EarningsRatePerUnit,EarningsNummberOfUnits\n" + Payslip + ",Ann Lee,Ordinary Hours,25,8\n");
+                Assert.True(summary.StartsWith("1 added"), summary);
+                JToken line = window.XeroRecords(payslipType).Single()["EarningsLines"].Single();
+                Assert.Equal(Rate, (string)line["EarningsRateID"]);
+                Assert.Equal(25m, (decimal)line["RatePerUnit"]);
+                Assert.Equal(8m, (decimal)line["NumberOfUnits"]);
+            }
+        }
     }
 }
