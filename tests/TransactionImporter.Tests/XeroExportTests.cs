@@ -49,10 +49,12 @@ namespace TransactionImporter.Tests
         {
             using (MainWindow window = new MainWindow())
             {
-                window.ConnectXeroWithPayRun(version, record, list, idName, "{ \"FirstName\": \"Ann\", \"LastName\": \"Lee\", \"Tax\": 200, \"NetPay\": 800, \"TotalPay\": 800, "
+                string payslip = Guid.NewGuid().ToString();
+                window.ConnectXeroPayroll(version, "{ \"PayRun\": [ { \"PayRunID\": \"" + Guid.NewGuid() + "\", \"" + list + "\": [ { \"" + idName + "\": \"" + payslip + "\" } ] } ], "
+                    + "\"" + record + "\": [ { \"" + idName + "\": \"" + payslip + "\", \"FirstName\": \"Ann\", \"LastName\": \"Lee\", \"Tax\": 200, \"NetPay\": 800, \"TotalPay\": 800, "
                     + "\"EarningsLines\": [ { \"DisplayName\": \"Ordinary\", \"RatePerUnit\": 25, \"NumberOfUnits\": 40, \"Amount\": 1000 } ], "
                     + "\"LeaveEarningsLines\": [ { \"RatePerUnit\": 30, \"NumberOfUnits\": 8 } ], "
-                    + "\"TimesheetEarningsLines\": [ { \"DisplayName\": \"Overtime\", \"RatePerUnit\": 37.5, \"NumberOfUnits\": 4, \"Amount\": 150 } ] }");
+                    + "\"TimesheetEarningsLines\": [ { \"DisplayName\": \"Overtime\", \"RatePerUnit\": 37.5, \"NumberOfUnits\": 4, \"Amount\": 150 } ] } ] }");
                 DataTable table = window.Export(XeroExportType.PaySlips);
                 Assert.True(table != null, window.ExportStatus);
                 Assert.Equal(expected, string.Join("|", table.Rows.Cast<DataRow>().Select(r => string.Join(" ", columns.Split(';').Select(c => r[c])))));

@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
-using System.Windows.Forms;
 using DataProcessingBlocks;
-using Newtonsoft.Json.Linq;
 using Xero.NetStandard.OAuth2.Api;
 using Xero.NetStandard.OAuth2.Client;
 using Xero.NetStandard.OAuth2.Config;
@@ -14,32 +11,10 @@ namespace TransactionImporter.Tests
 {
     /// <summary>
     /// Bank transactions of the connected Xero organisation, sent through XeroBankEntry (no import
-    /// type sends them) and read back; an organisation of a payroll country with a pay run.
+    /// type sends them) and read back.
     /// </summary>
     internal sealed partial class MainWindow
     {
-        /// <summary>
-        /// Connects to a new organisation of the country version whose store holds a pay run with
-        /// the payslip (pay runs are made in Xero itself; nothing in the program makes one).
-        /// </summary>
-        public void ConnectXeroWithPayRun(string version, string payslipRecord, string payslipList, string payslipIDName, string payslipJson)
-        {
-            Environment.SetEnvironmentVariable("TI_XERO_STORE", Path.Combine(Path.GetTempPath(), "ti-xero"));
-            m_XeroOrganisation = "ti-" + Guid.NewGuid().ToString("N");
-            Guid tenant;
-            new XeroClient(new XeroConfiguration()).ConnectAsync(m_XeroOrganisation, out tenant).Wait();
-            string file = Path.Combine(Path.GetTempPath(), "ti-xero", tenant + ".json");
-            JObject data = JObject.Parse(File.ReadAllText(file));
-            JObject payslip = JObject.Parse(payslipJson);
-            payslip[payslipIDName] = Guid.NewGuid();
-            data["Organisation"]["Version"] = version;
-            data["PayRun"] = new JArray(new JObject { ["PayRunID"] = Guid.NewGuid(), [payslipList] = new JArray(new JObject { [payslipIDName] = payslip[payslipIDName] }) });
-            data[payslipRecord] = new JArray(payslip);
-            File.WriteAllText(file, data.ToString());
-            Control<RadioButton>("radioButtonXero").Checked = true;
-            Form.ConnectXero(m_XeroOrganisation);
-        }
-
         /// <summary>
         /// Sends money received into the bank account as XeroBankEntry does it: its lookup by the
         /// account's code first, then its send (an update of the transaction found when overwrite
