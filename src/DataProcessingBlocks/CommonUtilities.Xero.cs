@@ -18,6 +18,9 @@ namespace DataProcessingBlocks
         private string m_Type;
         private string m_xeroMessage;
         private string m_xeroTxnId;
+        private string m_xeroBankAccountTxnId;
+        private DateTime? m_StartDate;
+        private DateTime? m_EndDate;
 
         /// <summary>
         /// The id of the existing Xero record the last lookup found (Guid.Empty when none).
@@ -53,6 +56,33 @@ namespace DataProcessingBlocks
         {
             get { return m_xeroTxnId; }
             set { m_xeroTxnId = value; }
+        }
+
+        /// <summary>
+        /// The AccountID of the bank account of the bank transaction the last Xero export sent.
+        /// </summary>
+        public string xeroBankAccountTxnId
+        {
+            get { return m_xeroBankAccountTxnId; }
+            set { m_xeroBankAccountTxnId = value; }
+        }
+
+        /// <summary>
+        /// The first day of the pay period the last timesheet lookup found.
+        /// </summary>
+        public DateTime? StartDate
+        {
+            get { return m_StartDate; }
+            set { m_StartDate = value; }
+        }
+
+        /// <summary>
+        /// The last day of the pay period the last timesheet lookup found.
+        /// </summary>
+        public DateTime? EndDate
+        {
+            get { return m_EndDate; }
+            set { m_EndDate = value; }
         }
         #endregion
 

@@ -2,10 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Web;
-using DataAccessLayer;
 using DataProcessingBlocks;
 using EDI.Constant;
-using System.ServiceProcess;
 using System.Threading.Tasks;
 using System.Xml.Serialization;
 using System.Diagnostics;
@@ -272,12 +270,12 @@ namespace DataProcessingBlocks
                             string lastnamewhere = null;
                             if (name.Length > 1)
                             {
-                                firstnamewhere = "FirstName == \"" + name[0] + "\"";
-                                lastnamewhere = "LastName == \"" + name[1] + "\"";
+                                firstnamewhere = name[0];
+                                lastnamewhere = name[1];
                             }
                             else
                             {
-                                firstnamewhere = "FirstName == \"" + employeeName + "\"";
+                                firstnamewhere = employeeName;
                             }
                             var task = payrollApiInstance.GetEmployeesAsync(connectionDetails.AccessToken, connectionDetails.TenantID, firstnamewhere, lastnamewhere);
                             task.Wait();
@@ -373,12 +371,12 @@ namespace DataProcessingBlocks
                             string lastnamewhere = null;
                             if (name.Length > 1)
                             {
-                                firstnamewhere = "FirstName == \"" + name[0] + "\"";
-                                lastnamewhere = "LastName == \"" + name[1] + "\"";
+                                firstnamewhere = name[0];
+                                lastnamewhere = name[1];
                             }
                             else
                             {
-                                firstnamewhere = "FirstName == \"" + employeeName + "\"";
+                                firstnamewhere = employeeName;
                             }
                             var task = payrollApiInstance.GetEmployeesAsync(connectionDetails.AccessToken, connectionDetails.TenantID, firstnamewhere, lastnamewhere);
                             task.Wait();
@@ -965,7 +963,7 @@ namespace DataProcessingBlocks
                             if (additem.EarningsRateID != null)
                             {
                             var EarningRateID = await CheckAndGetEarningRateExistsInXeroAsync(additem.EarningsRateID);
-                            if (EarningRateID != string.Empty || EarningRateID != "")
+                            if (EarningRateID != string.Empty && EarningRateID != "")
                             {
                                 timesheetLine.EarningsRateID = Guid.Parse(EarningRateID);
                             }
@@ -973,7 +971,7 @@ namespace DataProcessingBlocks
                         if (additem.TrackingItemID != null)
                             {
                             var TrackingRateID = await CheckAndGetTrackingRateExistsInXeroAsync(additem.TrackingItemID.ToString());
-                            if (TrackingRateID != string.Empty || TrackingRateID != "")
+                            if (TrackingRateID != string.Empty && TrackingRateID != "")
                             {
                                 timesheetLine.TrackingItemID = Guid.Parse(TrackingRateID);
                             }
@@ -1116,7 +1114,7 @@ namespace DataProcessingBlocks
                                 else
                                 {
                                     statusMessage += "\n ";
-                                    statusMessage += response._Timesheets[0].ValidationErrors;
+                                    statusMessage += response._Timesheets?[0].ValidationErrors;
                                     statusMessage += "\n ";
                                     reponseFlag = false;
                                 }
@@ -1154,7 +1152,7 @@ namespace DataProcessingBlocks
                                     else
                                     {
                                         statusMessage += "\n ";
-                                        statusMessage += response._Timesheets[0].ValidationErrors;
+                                        statusMessage += response._Timesheets?[0].ValidationErrors;
                                         statusMessage += "\n ";
                                         reponseFlag = false;
                                     }
@@ -1218,7 +1216,7 @@ namespace DataProcessingBlocks
                         if (additem.EarningsRateID != null)
                         {
                             var EarningRateID = await CheckAndGetEarningRateExistsInXeroAsync(additem.EarningsRateID);
-                            if (EarningRateID != string.Empty || EarningRateID != "")
+                            if (EarningRateID != string.Empty && EarningRateID != "")
                             {
                                 timesheetLine.EarningsRateID = Guid.Parse(EarningRateID);
                             }
@@ -1226,7 +1224,7 @@ namespace DataProcessingBlocks
                         if (additem.TrackingItemID != null)
                         {
                             var TrackingRateID = await CheckAndGetTrackingRateExistsInXeroAsync(additem.TrackingItemID.ToString());
-                            if (TrackingRateID != string.Empty || TrackingRateID != "")
+                            if (TrackingRateID != string.Empty && TrackingRateID != "")
                             {
                                 timesheetLine.TrackingItemID = Guid.Parse(TrackingRateID);
                             }
@@ -1424,7 +1422,7 @@ namespace DataProcessingBlocks
                         if (additem.EarningsRateID != null)
                         {
                             var EarningRateID = await CheckAndGetEarningRateExistsInXeroAsync(additem.EarningsRateID);
-                            if (EarningRateID != string.Empty || EarningRateID != "")
+                            if (EarningRateID != string.Empty && EarningRateID != "")
                             {
                                 timesheetLine.EarningsRateID = Guid.Parse(EarningRateID);
                             }
@@ -1432,7 +1430,7 @@ namespace DataProcessingBlocks
                         if (additem.TrackingItemID != null)
                         {
                             var TrackingRateID = await CheckAndGetTrackingRateExistsInXeroAsync(additem.TrackingItemID.ToString());
-                            if (TrackingRateID != string.Empty || TrackingRateID != "")
+                            if (TrackingRateID != string.Empty && TrackingRateID != "")
                             {
                                 timesheetLine.TrackingItemID = Guid.Parse(TrackingRateID);
                             }
