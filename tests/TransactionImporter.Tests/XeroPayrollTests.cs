@@ -39,7 +39,7 @@ namespace TransactionImporter.Tests
             using (MainWindow window = new MainWindow())
             {
                 window.ConnectXeroPayroll(country, Payroll(country, false));
-                string summary = window.ImportXero(XeroImportType.Employees, "FirstName,LastName,Email,Gender,PayrollCalendar\nAnn,Lee,ann@lee.test,Female,Weekly\n");
+                string summary = window.ImportXero(XeroImportType.Employees, "FirstName,LastName,Email,Gender,PayrollCalendar,EarningsRate,EarningsCalculationType,EarningsRatePerUnit\nAnn,Lee,ann@lee.test,Female,Weekly,ordinary hours,USEEARNINGSRATE,30\n");
                 Assert.True(summary.StartsWith("1 added"), summary);
                 summary = window.ImportXero(XeroImportType.Employees, "FirstName,LastName,Email,PayrollCalendar\nAnn,Lee,ann@new.test,Weekly\n", true);
                 Assert.True(summary.StartsWith("0 added, 1 updated"), summary);
@@ -47,6 +47,11 @@ namespace TransactionImporter.Tests
                 Assert.Equal("ann@new.test", (string)employee["Email"]);
                 Assert.Equal("F", (string)employee["Gender"]);
                 Assert.Equal(Calendar, (string)employee["PayrollCalendarID"]);
+                if (country == "AU")
+                {
+                    // The pay template's earnings line names its rate in any case; the update keeps it.
+                    Assert.Equal(Rate, (string)employee["PayTemplate"]["EarningsLines"].Single()["EarningsRateID"]);
+                }
             }
         }
 
