@@ -114,7 +114,6 @@ namespace Xero.NetStandard.OAuth2.Model.PayrollAu
         public string EmployeeGroupName { get; set; }
         public List<BankAccount> BankAccounts { get; set; }
         public PayTemplate PayTemplate { get; set; }
-        public List<ValidationError> ValidationErrors { get; set; }
     }
 
     public class Employees
@@ -210,7 +209,6 @@ namespace Xero.NetStandard.OAuth2.Model.PayrollAu
     public class SettingsTrackingCategory
     {
         public Guid? TrackingCategoryID { get; set; }
-        public string TrackingCategoryName { get; set; }
     }
 
     public class SettingsTrackingCategories
@@ -304,7 +302,6 @@ namespace Xero.NetStandard.OAuth2.Model.PayrollAu
         public decimal? Tax { get; set; }
         public decimal? NetPay { get; set; }
         public DateTime? UpdatedDateUTC { get; set; }
-        public List<ValidationError> ValidationErrors { get; set; }
     }
 
     public class Payslips
@@ -344,7 +341,6 @@ namespace Xero.NetStandard.OAuth2.Model.PayrollNz
     /// </summary>
     public class Problem
     {
-        public string Title { get; set; }
         public string Detail { get; set; }
 
         public override string ToString()
@@ -389,7 +385,6 @@ namespace Xero.NetStandard.OAuth2.Model.PayrollNz
     public class EmployeeObject
     {
         public Employee Employee { get; set; }
-        public Problem Problem { get; set; }
     }
 
     /// <summary>
@@ -452,7 +447,6 @@ namespace Xero.NetStandard.OAuth2.Model.PayrollNz
     /// </summary>
     public class TrackingCategory
     {
-        public Guid? EmployeeGroupsTrackingCategoryID { get; set; }
         public Guid? TimesheetTrackingCategoryID { get; set; }
     }
 
@@ -476,7 +470,6 @@ namespace Xero.NetStandard.OAuth2.Model.PayrollNz
     public class TimesheetLineObject
     {
         public TimesheetLine TimesheetLine { get; set; }
-        public Problem Problem { get; set; }
     }
 
     public class Timesheet
@@ -561,7 +554,6 @@ namespace Xero.NetStandard.OAuth2.Model.PayrollNz
         public enum PaymentMethodEnum { Cheque, Electronically, Manual }
 
         public Guid? PaySlipID { get; set; }
-        public Guid? EmployeeID { get; set; }
         public string FirstName { get; set; }
         public string LastName { get; set; }
         public decimal? TotalEarnings { get; set; }
@@ -594,7 +586,6 @@ namespace Xero.NetStandard.OAuth2.Model.PayrollNz
     public class PaySlipObject
     {
         public PaySlip PaySlip { get; set; }
-        public Problem Problem { get; set; }
     }
 
     public class PayRun
@@ -623,7 +614,6 @@ namespace Xero.NetStandard.OAuth2.Model.PayrollUk
 
     public class Problem
     {
-        public string Title { get; set; }
         public string Detail { get; set; }
 
         public override string ToString()
@@ -668,7 +658,6 @@ namespace Xero.NetStandard.OAuth2.Model.PayrollUk
     public class EmployeeObject
     {
         public Employee Employee { get; set; }
-        public Problem Problem { get; set; }
     }
 
     public class PayRunCalendar
@@ -703,7 +692,6 @@ namespace Xero.NetStandard.OAuth2.Model.PayrollUk
 
     public class TrackingCategory
     {
-        public Guid? EmployeeGroupsTrackingCategoryID { get; set; }
         public Guid? TimesheetTrackingCategoryID { get; set; }
     }
 
@@ -724,7 +712,6 @@ namespace Xero.NetStandard.OAuth2.Model.PayrollUk
     public class TimesheetLineObject
     {
         public TimesheetLine TimesheetLine { get; set; }
-        public Problem Problem { get; set; }
     }
 
     public class Timesheet
@@ -805,7 +792,6 @@ namespace Xero.NetStandard.OAuth2.Model.PayrollUk
         public enum PaymentMethodEnum { Cheque, Electronically, Manual }
 
         public Guid? PaySlipID { get; set; }
-        public Guid? EmployeeID { get; set; }
         public string FirstName { get; set; }
         public string LastName { get; set; }
         public double? TotalEarnings { get; set; }
