@@ -16,10 +16,13 @@ namespace TransactionImporter.Tests
         private const string Rate = "22222222-2222-2222-2222-222222222222";
         private const string Employee = "33333333-3333-3333-3333-333333333333";
         private const string Payslip = "44444444-4444-4444-4444-444444444444";
+        private const string Category = "55555555-5555-5555-5555-555555555555";
+        private const string Option = "66666666-6666-6666-6666-666666666666";
 
         /// <summary>
-        /// A weekly calendar from Monday 1 January 2024, the earnings rate "Ordinary Hours" and,
-        /// when asked, the employee Ann Lee on that calendar, in the country's record names.
+        /// A weekly calendar from Monday 1 January 2024, the earnings rate "Ordinary Hours", the
+        /// timesheet tracking category with the option "North" and, when asked, the employee Ann
+        /// Lee on that calendar, in the country's record names.
         /// </summary>
         private static string Payroll(string country, bool employee)
         {
@@ -27,7 +30,11 @@ namespace TransactionImporter.Tests
                 ? "\"PayrollCalendar\": [ { \"PayrollCalendarID\": \"" + Calendar + "\", \"Name\": \"Weekly\", \"CalendarType\": \"WEEKLY\", \"StartDate\": \"2024-01-01T00:00:00\" } ]"
                 : "\"PayRunCalendar\": [ { \"PayrollCalendarID\": \"" + Calendar + "\", \"Name\": \"Weekly\", \"CalendarType\": \"Weekly\", \"PeriodStartDate\": \"2024-01-01T00:00:00\", \"PeriodEndDate\": \"2024-01-07T00:00:00\" } ]";
             string employees = employee ? ", \"Employee\": [ { \"EmployeeID\": \"" + Employee + "\", \"FirstName\": \"Ann\", \"LastName\": \"Lee\", \"PayrollCalendarID\": \"" + Calendar + "\" } ]" : "";
-            return "{ " + calendar + ", \"EarningsRate\": [ { \"EarningsRateID\": \"" + Rate + "\", \"Name\": \"Ordinary Hours\" } ]" + employees + " }";
+            string tracking = country == "AU"
+                ? "\"Settings\": { \"TrackingCategories\": { \"TimesheetCategories\": { \"TrackingCategoryID\": \"" + Category + "\" } } }"
+                : "\"TrackingCategories\": { \"TimesheetTrackingCategoryID\": \"" + Category + "\" }";
+            return "{ " + calendar + ", " + tracking + ", \"TrackingCategory\": [ { \"TrackingCategoryID\": \"" + Category + "\", \"Name\": \"Region\", \"Options\": [ { \"TrackingOptionID\": \"" + Option + "\", \"Name\": \"North\" } ] } ]"
+                + ", \"EarningsRate\": [ { \"EarningsRateID\": \"" + Rate + "\", \"Name\": \"Ordinary Hours\" } ]" + employees + " }";
         }
 
         [Theory]
@@ -64,13 +71,14 @@ namespace TransactionImporter.Tests
             using (MainWindow window = new MainWindow())
             {
                 window.ConnectXeroPayroll(country, Payroll(country, true));
-                string summary = window.ImportXero(XeroImportType.Timesheets, "EmployeeName,Date,TotalHours,EmployeeRate\nAnn Lee,2024-03-05,08:00,Ordinary Hours\nAnn Lee,2024-03-06,07:30,Ordinary Hours\n", true);
+                string summary = window.ImportXero(XeroImportType.Timesheets, "EmployeeName,Date,TotalHours,EmployeeRate,TrackingItem\nAnn Lee,2024-03-05,08:00,Ordinary Hours,North\nAnn Lee,2024-03-06,07:30,Ordinary Hours,North\n", true);
                 Assert.True(summary.StartsWith("1 added, 1 updated"), summary);
                 JToken timesheet = window.XeroRecords("Timesheet").Single();
                 Assert.Equal(Employee, (string)timesheet["EmployeeID"]);
                 Assert.Equal(new DateTime(2024, 3, 4), (DateTime)timesheet["StartDate"]);
                 Assert.Equal(new DateTime(2024, 3, 10), (DateTime)timesheet["EndDate"]);
                 Assert.Equal(15.5m, (decimal)timesheet[hours]);
+                Assert.All(timesheet["TimesheetLines"], line => Assert.Equal(Option, (string)line["TrackingItemID"]));
             }
         }
 
