@@ -571,7 +571,7 @@ namespace DataProcessingBlocks
                     i++;
                 }
             }
-            dtInventoryAdjustment.TableName = "CreditCardCredit";
+            dtInventoryAdjustment.TableName = "InventoryAdjustment";
             return dtInventoryAdjustment;
         }
     }

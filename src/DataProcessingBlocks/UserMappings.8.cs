@@ -43,7 +43,7 @@ namespace DataProcessingBlocks
                             }
                         }
                     }
-                    if (rootNode.ChildNodes.Item(i).Name == "ConstantMappings")
+                    if (rootNode.ChildNodes.Item(i).Name == "ConstantMappings" || rootNode.ChildNodes.Item(i).Name == "FunctionMappings")
                     {
                         XmlNodeList constantMappinglist = rootNode.ChildNodes.Item(i).ChildNodes;
 
@@ -56,9 +56,6 @@ namespace DataProcessingBlocks
                                 break;
                             }
                         }
-                        // The scan ends once the ConstantMappings section has been handled, so any
-                        // sections after it are never visited.
-                        break;
                     }
                 }
                 // The file is saved even when nothing matched, which rewrites it unchanged.

@@ -243,12 +243,14 @@ namespace TransactionImporter
 
         /// <summary>
         /// Sends a qbXML file of the import type's add requests. With overwrite set, a
-        /// transaction with the file's RefNumber is changed instead. Runs inside
-        /// backgroundWorkerProcessLoader.
+        /// transaction with the file's RefNumber is changed instead, in a new session on the
+        /// company file as the entries send in theirs. Runs inside backgroundWorkerProcessLoader.
         /// </summary>
         private string ImportQbXmlFile(ImportType importType, string fileName)
         {
             string companyFile = CommonUtilities.GetInstance().CompanyFile;
+            CommonUtilities.GetInstance().QBRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
+            CommonUtilities.GetInstance().QBSessionTicket = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(companyFile, Interop.QBXMLRP2Lib.QBFileMode.qbFileOpenDoNotCare);
             string type = importType.ToString();
             XmlDocument requestXmlDoc = new XmlDocument();
             requestXmlDoc.Load(fileName);

@@ -223,7 +223,7 @@ namespace TransactionImporter
             object[] arguments = (object[])e.Argument;
             if (arguments[0] is XeroImportType) { e.Result = ImportXeroRows((XeroImportType)arguments[0], (DataTable)arguments[1]); return; }
             if (arguments[0] is OnlineImportType) { e.Result = ImportOnlineRows((OnlineImportType)arguments[0], (DataTable)arguments[1]); return; }
-            e.Result = arguments[0] is MYOBTransactionImportType ? ImportMYOBRows((MYOBTransactionImportType)arguments[0], (DataTable)arguments[1]) : arguments[0] is POSImportType ? ImportPOSRows((POSImportType)arguments[0], (DataTable)arguments[1]) : arguments[1] is DataTable ? ImportRows((ImportType)arguments[0], (DataTable)arguments[1]) : ImportQbXmlFile((ImportType)arguments[0], (string)arguments[1]);
+            e.Result = arguments[0] is MYOBTransactionImportType ? ImportMYOBRows((MYOBTransactionImportType)arguments[0], (DataTable)arguments[1]) : arguments[0] is POSImportType ? ImportPOSRows((POSImportType)arguments[0], arguments[1] as DataTable) : arguments[1] is DataTable ? ImportRows((ImportType)arguments[0], (DataTable)arguments[1]) : ImportQbXmlFile((ImportType)arguments[0], (string)arguments[1]);
         }
 
         private void backgroundWorkerProcessLoader_ProgressChanged(object sender, ProgressChangedEventArgs e)

@@ -70,6 +70,13 @@ namespace Interop.QBXMLRP2Lib
             { "VendorCredit", "CreditAmount" }
         };
 
+        /// <summary>Ends of reference names (XxxAccountRef, PayeeEntityRef ...) whose records must exist; see ResolveRefs.</summary>
+        private static readonly string[] s_CheckedRefs =
+        {
+            "Account", "Entity", "Customer", "Vendor", "Employee", "OtherName", "Class", "InventorySite", "Vehicle",
+            "UnitOfMeasureSet", "PriceLevel", "BillingRate", "PayrollItemWage", "SalesRep", "Parent", "ParentSite"
+        };
+
         /// <summary>List types sharing one name space for entity references (EntityRef, PayeeEntityRef, EntityFilter).</summary>
         private static readonly string[] s_EntityTypes = { "Customer", "Vendor", "Employee", "OtherName" };
 
@@ -223,6 +230,7 @@ namespace Interop.QBXMLRP2Lib
             }
             ComputeAmounts(record, type);
             Root.Add(record);
+            ReturnShape(record, null);
             Changed = true;
             return Reply(record);
         }
@@ -257,6 +265,83 @@ namespace Interop.QBXMLRP2Lib
         }
 
         /// <summary>
+        /// Gives a stored transaction the shape QuickBooks returns where the request's differs:
+        /// inventory adjustment lines hold QuantityDifference and ValueDifference (from the new
+        /// quantity or value and the item's QuantityOnHand and AverageCost where those are given),
+        /// inventory transfer lines QuantityTransferred, Point of Sale sales lines the ListID of
+        /// the item their Desc1, ALU or UPC names; then the payments are applied (ApplyPayments).
+        /// </summary>
+        private void ReturnShape(XElement record, XElement stored)
+        {
+            foreach (XElement adjustment in record.Elements("InventoryAdjustmentLineRet").Elements().Where(e => e.Name.LocalName.EndsWith("Adjustment", StringComparison.Ordinal)).ToList())
+            {
+                XElement itemRef = adjustment.Parent.Element("ItemRef");
+                XElement item = ByID("ListID", itemRef == null ? null : (string)itemRef.Element("ListID"));
+                decimal onHand = ParseAmount(item == null ? null : (string)item.Element("QuantityOnHand"));
+                decimal cost = ParseAmount(item == null ? null : (string)item.Element("AverageCost"));
+                decimal quantity = adjustment.Element("NewQuantity") != null ? ParseAmount((string)adjustment.Element("NewQuantity")) - onHand : ParseAmount((string)adjustment.Element("QuantityDifference"));
+                decimal value = adjustment.Element("NewValue") != null ? ParseAmount((string)adjustment.Element("NewValue")) - onHand * cost
+                    : adjustment.Element("ValueDifference") != null ? ParseAmount((string)adjustment.Element("ValueDifference")) : quantity * cost;
+                adjustment.ReplaceWith(adjustment.Elements().Where(e => !new[] { "NewQuantity", "QuantityDifference", "NewValue", "ValueDifference" }.Contains(e.Name.LocalName)),
+                    new XElement("QuantityDifference", quantity), new XElement("ValueDifference", FormatAmount(value)));
+            }
+            foreach (XElement toTransfer in record.Elements("TransferInventoryLineRet").Elements("QuantityToTransfer").ToList())
+            {
+                toTransfer.Parent.Elements("QuantityTransferred").Remove();
+                toTransfer.ReplaceWith(new XElement("QuantityTransferred", toTransfer.Value));
+            }
+            foreach (XElement line in record.Elements(TypeOf(record) + "ItemRet").Where(l => PointOfSale && l.Element("ListID") == null && (TypeOf(record) == "SalesReceipt" || TypeOf(record) == "SalesOrder")))
+            {
+                XElement item = Records("ItemInventory").FirstOrDefault(r => new[] { "Desc1", "ALU", "UPC" }.Any(n => line.Element(n) != null && (string)r.Element(n) == (string)line.Element(n)));
+                if (item != null)
+                {
+                    line.Element("TxnLineID").AddAfterSelf(new XElement("ListID", (string)item.Element("ListID")));
+                }
+            }
+            ApplyPayments(record, stored);
+        }
+
+        /// <summary>
+        /// A payment's AppliedToTxnRet holds the paid transaction's TxnType, TxnDate, RefNumber
+        /// and BalanceRemaining and the paid Amount (PaymentAmount in the request); a bill
+        /// payment's Amount is their sum. Every invoice or bill that the record is, or that it
+        /// (or its version before a Mod) applies to, gets its BalanceRemaining (bill: OpenAmount)
+        /// and IsPaid from all payments applied to it.
+        /// </summary>
+        private void ApplyPayments(XElement record, XElement stored)
+        {
+            List<XElement> applied = record.Elements("AppliedToTxnRet").ToList();
+            foreach (XElement paymentAmount in applied.Elements("PaymentAmount").ToList())
+            {
+                paymentAmount.Parent.Elements("Amount").Remove();
+                paymentAmount.ReplaceWith(new XElement("Amount", paymentAmount.Value));
+            }
+            if (applied.Count > 0 && TypeOf(record).StartsWith("BillPayment", StringComparison.Ordinal))
+            {
+                record.SetElementValue("Amount", FormatAmount(applied.Sum(l => ParseAmount((string)l.Element("Amount")))));
+            }
+            IEnumerable<XElement> paid = new[] { record, stored }.Where(r => r != null).SelectMany(r => r.Elements("AppliedToTxnRet")).Select(l => ByID("TxnID", (string)l.Element("TxnID")));
+            foreach (XElement txn in paid.Concat(new[] { record }).Where(t => t != null && (TypeOf(t) == "Invoice" || TypeOf(t) == "Bill")).Distinct().ToList())
+            {
+                string txnID = (string)txn.Element("TxnID");
+                decimal balance = TxnAmount(txn) - Root.Elements().SelectMany(r => r.Elements("AppliedToTxnRet")).Where(l => (string)l.Element("TxnID") == txnID)
+                    .Sum(l => ParseAmount((string)l.Element("Amount")) + ParseAmount((string)l.Element("DiscountAmount")));
+                txn.SetElementValue(TypeOf(txn) == "Bill" ? "OpenAmount" : "BalanceRemaining", FormatAmount(balance));
+                txn.SetElementValue("IsPaid", balance <= 0 ? "true" : "false");
+            }
+            foreach (XElement line in applied)
+            {
+                XElement txn = ByID("TxnID", (string)line.Element("TxnID"));
+                if (txn != null)
+                {
+                    line.Elements().Where(e => new[] { "TxnType", "TxnDate", "RefNumber", "BalanceRemaining" }.Contains(e.Name.LocalName)).Remove();
+                    line.Element("TxnID").AddAfterSelf(new XElement("TxnType", TypeOf(txn)), txn.Element("TxnDate"), txn.Element("RefNumber"),
+                        new XElement("BalanceRemaining", (string)(txn.Element("BalanceRemaining") ?? txn.Element("OpenAmount"))));
+                }
+            }
+        }
+
+        /// <summary>
         /// Changes the record named by ListID/TxnID when EditSequence is current: merges the given
         /// elements, replaces line lists, bumps EditSequence and TimeModified, recomputes FullName.
         /// </summary>
@@ -285,6 +370,7 @@ namespace Interop.QBXMLRP2Lib
             }
             ComputeAmounts(record, type);
             stored.ReplaceWith(record);
+            ReturnShape(record, stored);
             string fullName = (string)record.Element("FullName");
             if (!txn && fullName != (string)stored.Element("FullName"))
             {
@@ -429,7 +515,8 @@ namespace Interop.QBXMLRP2Lib
 
         /// <summary>
         /// Sets Name (Employee: from first, middle and last name when not given), FullName
-        /// ("Parent:Child") and Sublevel of a list record.
+        /// ("Parent:Child") and Sublevel of a list record. A QuickBooks Desktop list record
+        /// without any name is refused; Point of Sale records have no Name.
         /// </summary>
         private void SetListNames(XElement record, string type)
         {
@@ -440,7 +527,11 @@ namespace Interop.QBXMLRP2Lib
                     .Select(n => ((string)record.Element(n) ?? string.Empty).Trim()).Where(n => n.Length > 0));
                 if (joined.Length == 0)
                 {
-                    return;
+                    if (PointOfSale)
+                    {
+                        return;
+                    }
+                    throw new QBStatusException("3000", "The " + type + " has no Name; a list element needs one.");
                 }
                 name = new XElement("Name", joined);
                 record.Element("EditSequence").AddAfterSelf(name);
@@ -521,8 +612,10 @@ namespace Interop.QBXMLRP2Lib
 
         /// <summary>
         /// Completes the references of a record: a reference given by FullName or ListID of a
-        /// stored record gets both, with the record's own FullName ("A:" -> "A"). References to
-        /// unknown records are kept as given.
+        /// stored record gets both, with the record's own FullName ("A:" -> "A"). A reference to
+        /// a record of a list the stand-in keeps (s_CheckedRefs, items, parents) that does not
+        /// exist is refused (3140), as is a TxnID of another transaction that does not exist
+        /// (3120); references to other lists (tax codes, terms ...) are kept as given.
         /// </summary>
         private void ResolveRefs(XElement record, string type)
         {
@@ -530,13 +623,18 @@ namespace Interop.QBXMLRP2Lib
             {
                 string listID = (string)reference.Element("ListID");
                 string fullName = (string)reference.Element("FullName");
-                if ((listID == null) == (fullName == null))
+                if (listID == null && fullName == null)
                 {
                     continue;
                 }
+                string stem = reference.Name.LocalName.Substring(0, reference.Name.LocalName.Length - 3);
                 XElement target = RefTargets(reference.Name.LocalName, type).FirstOrDefault(r => listID != null
                     ? (string)r.Element("ListID") == listID
                     : SameName((string)r.Element("FullName"), fullName));
+                if (target == null && (stem.StartsWith("Item", StringComparison.Ordinal) || s_CheckedRefs.Any(n => stem.EndsWith(n, StringComparison.Ordinal))))
+                {
+                    throw new QBStatusException("3140", "There is an invalid reference to QuickBooks " + stem + " \"" + (fullName ?? listID) + "\" in the " + type + ": the record does not exist.");
+                }
                 if (target == null)
                 {
                     continue;
@@ -546,6 +644,13 @@ namespace Interop.QBXMLRP2Lib
                     reference.AddFirst(new XElement("ListID", (string)target.Element("ListID")));
                 }
                 reference.SetElementValue("FullName", (string)target.Element("FullName"));
+            }
+            foreach (XElement txnID in record.Descendants().Where(e => e.Name.LocalName.EndsWith("TxnID", StringComparison.Ordinal) && e != record.Element("TxnID")).ToList())
+            {
+                if (ByID("TxnID", txnID.Value.Trim()) == null)
+                {
+                    throw NotFound(txnID.Value);
+                }
             }
         }
 
@@ -995,7 +1100,9 @@ namespace Interop.QBXMLRP2Lib
 
             /// <summary>
             /// A from/to test on a date element. A To value without time includes that whole day;
-            /// dateOnly compares calendar days (TxnDate).
+            /// dateOnly compares calendar days (TxnDate). A vehicle mileage record has trip dates
+            /// instead of TxnDate: it is in the range when its trip (TripStartDate to TripEndDate)
+            /// overlaps it.
             /// </summary>
             private void AddDateTest(string field, string value, bool from, bool dateOnly)
             {
@@ -1007,7 +1114,7 @@ namespace Interop.QBXMLRP2Lib
                 bool wholeDay = dateOnly || !value.Contains("T");
                 m_Tests.Add(r =>
                 {
-                    DateTime? date = ParseDate((string)r.Element(field));
+                    DateTime? date = ParseDate((string)(r.Element(field) ?? (field == "TxnDate" ? r.Element(from ? "TripEndDate" : "TripStartDate") : null)));
                     if (!date.HasValue)
                     {
                         return false;
@@ -1290,6 +1397,12 @@ namespace Interop.QBXMLRP2Lib
             return Root.Elements(type + "Ret");
         }
 
+        /// <summary>The stored record whose idName (ListID, TxnID) is id; null when there is none.</summary>
+        private XElement ByID(string idName, string id)
+        {
+            return Root.Elements().FirstOrDefault(r => id != null && (string)r.Element(idName) == id);
+        }
+
         /// <summary>The records sharing a name space with the type: all items for an item type, else the type.</summary>
         private IEnumerable<XElement> Family(string type)
         {
@@ -1366,7 +1479,9 @@ namespace Interop.QBXMLRP2Lib
 
         private static decimal LineAmount(XElement line)
         {
-            decimal amount = ParseAmount((string)line.Element("Amount") ?? (string)line.Element("TotalAmount"));
+            // Point of Sale lines have Qty and Price (or ExtendedPrice) instead of Amount.
+            string text = (string)line.Element("Amount") ?? (string)line.Element("TotalAmount") ?? (string)line.Element("ExtendedPrice");
+            decimal amount = text == null && line.Element("Qty") != null ? ParseAmount((string)line.Element("Qty")) * ParseAmount((string)line.Element("Price")) : ParseAmount(text);
             return line.Name.LocalName.StartsWith("CashBackInfo", StringComparison.Ordinal) ? -amount : amount;
         }
 

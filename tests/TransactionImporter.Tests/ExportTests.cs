@@ -30,14 +30,14 @@ namespace TransactionImporter.Tests
         [InlineData(QBExportType.Check, 1, "ExpMemo", "Check line")]
         [InlineData(QBExportType.CreditCardCharge, 1, "ExpMemo", "Charge line")]
         [InlineData(QBExportType.CreditCardCredit, 1, "ExpMemo", "Credit card credit line")]
-        [InlineData(QBExportType.BillPaymentCheck, 1, "Memo", "Pay by check")]
-        [InlineData(QBExportType.BillPaymentCreditCard, 1, "Memo", "Pay by card")]
+        [InlineData(QBExportType.BillPaymentCheck, 1, "ATRTxnAmount", "30.00")]
+        [InlineData(QBExportType.BillPaymentCreditCard, 1, "Amount", "20.00")]
         [InlineData(QBExportType.ReceivePayment, 1, "TotalAmount", "100.00")]
         [InlineData(QBExportType.Transfer, 1, "Memo", "Move")]
         [InlineData(QBExportType.Deposit, 1, "DepositLineMemo", "Deposit line")]
         [InlineData(QBExportType.ItemReceipt, 1, "ItemLineAmount", "40.00")]
-        [InlineData(QBExportType.InventoryAdjustment, 1, "ItemFullName", "Widget")]
-        [InlineData(QBExportType.TransferInventory, 1, "ItemRef", "Widget")]
+        [InlineData(QBExportType.InventoryAdjustment, 1, "QuantityDifference", "-2")]
+        [InlineData(QBExportType.TransferInventory, 1, "Quantity To Transfer", "3")]
         [InlineData(QBExportType.BuildAssembly, 1, "ItemRefQuantityNeeded", "8")]
         [InlineData(QBExportType.TimeTracking, 1, "Notes", "Site visit")]
         [InlineData(QBExportType.VehicleMileage, 1, "Notes", "Delivery")]
@@ -67,17 +67,17 @@ namespace TransactionImporter.Tests
         {
             using (MainWindow window = new MainWindow())
             {
-                window.Add(Seed.All);
+                window.Add(Seed.BillPayments(window.Add(Seed.All).Single(r => r.Name == "BillRet")["TxnID"].InnerText));
                 DataTable table = window.Export(type, reportType: type == QBExportType.GeneralSummaryReport ? "SalesByCustomerSummary" : "TxnListByDate");
                 Assert.Equal(rows, table.Rows.Count);
                 Assert.Contains(value, Column(table, column));
             }
         }
 
-        private static string Invoice(string customer, string date, string refNumber, string paid = "false")
+        private static string Invoice(string customer, string date, string refNumber)
         {
             return "<InvoiceAdd><CustomerRef><FullName>" + customer + "</FullName></CustomerRef><TxnDate>" + date + "</TxnDate><RefNumber>" + refNumber
-                + "</RefNumber><IsPaid>" + paid + "</IsPaid><InvoiceLineAdd><Desc>Line of " + refNumber + "</Desc><Amount>10.00</Amount></InvoiceLineAdd></InvoiceAdd>";
+                + "</RefNumber><InvoiceLineAdd><Desc>Line of " + refNumber + "</Desc><Amount>10.00</Amount></InvoiceLineAdd></InvoiceAdd>";
         }
 
         [Fact]
@@ -105,11 +105,12 @@ namespace TransactionImporter.Tests
         }
 
         [Fact]
-        public void PaidStatusSplitsTheInvoices()
+        public void PaidStatusSplitsTheInvoicesThatPaymentsPaid()
         {
             using (MainWindow window = new MainWindow())
             {
-                window.Add("<CustomerAdd><Name>Acme</Name></CustomerAdd>", Invoice("Acme", "2024-01-10", "1001", "true"), Invoice("Acme", "2024-01-11", "1002"));
+                string paid = window.Add("<CustomerAdd><Name>Acme</Name></CustomerAdd>", Invoice("Acme", "2024-01-10", "1001"), Invoice("Acme", "2024-01-11", "1002"))[1]["TxnID"].InnerText;
+                window.Add("<ReceivePaymentAdd><CustomerRef><FullName>Acme</FullName></CustomerRef><TotalAmount>10.00</TotalAmount><AppliedToTxnAdd><TxnID>" + paid + "</TxnID><PaymentAmount>10.00</PaymentAmount></AppliedToTxnAdd></ReceivePaymentAdd>");
                 Assert.Equal(new[] { "1001" }, Column(window.Export(QBExportType.Invoice, QBExportFilter.PaidStatus, paid: "PaidOnly"), "RefNumber"));
                 Assert.Equal(new[] { "1002" }, Column(window.Export(QBExportType.Invoice, QBExportFilter.PaidStatus, paid: "NotPaidOnly"), "RefNumber"));
             }

@@ -77,6 +77,7 @@ namespace TransactionImporter.Tests
         {
             using (MainWindow window = new MainWindow())
             {
+                window.Have("Account", "Sales");
                 string summary = window.Import(ImportType.ItemService, "Name,ParentFullName,SalesOrPurchaseDesc,SalesOrPurchasePrice,SalesOrPurchaseAccountFullName\nDesign,Services,Design work,80,Sales\n");
                 Assert.StartsWith("1 added, 0 updated, 0 failed", summary);
                 XmlNode item = One(window, "<ItemQueryRq><FullName>Services:Design</FullName></ItemQueryRq>", "ItemServiceRet");
@@ -97,6 +98,7 @@ namespace TransactionImporter.Tests
         {
             using (MainWindow window = new MainWindow())
             {
+                window.Have("Account", "Sales", "Cost of Goods Sold", "Inventory Asset");
                 string summary = window.Import(ImportType.ItemInventory, "Name,SalesDesc,SalesPrice,PurchaseCost,IncomeAccountFullName,COGSAccountFullName,AssetAccountFullName\nWidget,Blue widget,9.5,4,Sales,Cost of Goods Sold,Inventory Asset\n");
                 Assert.StartsWith("1 added, 0 updated, 0 failed", summary);
                 XmlNode item = One(window, "<ItemInventoryQueryRq><FullName>Widget</FullName></ItemInventoryQueryRq>", "ItemInventoryRet");
@@ -109,6 +111,7 @@ namespace TransactionImporter.Tests
         {
             using (MainWindow window = new MainWindow())
             {
+                window.Have("Account", "Sales");
                 string summary = window.Import(ImportType.ItemNonInventory, "Name,SalesOrPurchaseDesc,SalesOrPurchasePrice,SalesOrPurchaseAccountFullName\nGift card,Card,25,Sales\n");
                 Assert.StartsWith("1 added, 0 updated, 0 failed", summary);
                 Assert.NotNull(One(window, "<ItemNonInventoryQueryRq><FullName>Gift card</FullName></ItemNonInventoryQueryRq>", "ItemNonInventoryRet"));
@@ -120,6 +123,7 @@ namespace TransactionImporter.Tests
         {
             using (MainWindow window = new MainWindow())
             {
+                window.Have("Account", "Sales");
                 string summary = window.Import(ImportType.ItemOtherCharge, "Name,SalesOrPurchaseDesc,SalesOrPurchasePrice,SalesOrPurchaseAccountFullName\nFreight,Shipping,12,Sales\n");
                 Assert.StartsWith("1 added, 0 updated, 0 failed", summary);
                 Assert.NotNull(One(window, "<ItemOtherChargeQueryRq><FullName>Freight</FullName></ItemOtherChargeQueryRq>", "ItemOtherChargeRet"));
@@ -131,6 +135,7 @@ namespace TransactionImporter.Tests
         {
             using (MainWindow window = new MainWindow())
             {
+                window.Have("Account", "Discounts");
                 string summary = window.Import(ImportType.ItemDiscount, "Name,ItemDesc,DiscountRate,AccountFullName\nLoyalty,Loyal customers,5,Discounts\n");
                 Assert.StartsWith("1 added, 0 updated, 0 failed", summary);
                 XmlNode item = One(window, "<ItemDiscountQueryRq><FullName>Loyalty</FullName></ItemDiscountQueryRq>", "ItemDiscountRet");
@@ -143,6 +148,7 @@ namespace TransactionImporter.Tests
         {
             using (MainWindow window = new MainWindow())
             {
+                window.Have("Account", "Undeposited Funds");
                 string summary = window.Import(ImportType.ItemPayment, "Name,ItemDesc,DepositToAccountFullName\nCash payment,Paid in cash,Undeposited Funds\n");
                 Assert.StartsWith("1 added, 0 updated, 0 failed", summary);
                 Assert.NotNull(One(window, "<ItemPaymentQueryRq><FullName>Cash payment</FullName></ItemPaymentQueryRq>", "ItemPaymentRet"));
@@ -167,6 +173,7 @@ namespace TransactionImporter.Tests
         {
             using (MainWindow window = new MainWindow())
             {
+                window.Have("Vendor", "State Board", "City Hall");
                 string summary = window.Import(ImportType.ItemSalesTax, "Name,TaxRate,TaxVendorFullName\nState tax,6.25,State Board\nCity tax,1,City Hall\n");
                 Assert.StartsWith("2 added, 0 updated, 0 failed", summary);
                 Assert.Equal("6.25", One(window, "<ItemSalesTaxQueryRq><FullName>State tax</FullName></ItemSalesTaxQueryRq>", "ItemSalesTaxRet")["TaxRate"].InnerText);
@@ -213,6 +220,7 @@ namespace TransactionImporter.Tests
         {
             using (MainWindow window = new MainWindow())
             {
+                window.Have("Account", "Payroll Expenses");
                 string summary = window.Import(ImportType.PayrollItemWage, "Name,WageType,ExpenseAccountFullName\nHourly,HourlyRegular,Payroll Expenses\n");
                 Assert.StartsWith("1 added, 0 updated, 0 failed", summary);
                 XmlNode wage = One(window, "<PayrollItemWageQueryRq><FullName>Hourly</FullName></PayrollItemWageQueryRq>", "PayrollItemWageRet");

@@ -71,6 +71,17 @@ namespace TransactionImporter.Tests
         }
 
         /// <summary>
+        /// Adds list records of the type by their names (accounts, vendors ...) for the rows to refer to.
+        /// </summary>
+        public void Have(string listType, params string[] names)
+        {
+            foreach (string name in names)
+            {
+                AddRequests("<" + listType + "AddRq><" + listType + "Add><Name>" + name + "</Name></" + listType + "Add></" + listType + "AddRq>");
+            }
+        }
+
+        /// <summary>
         /// Writes text to a new file of the extension in the temporary folder.
         /// </summary>
         public static string TempFile(string extension, string text)

@@ -47,9 +47,19 @@ namespace TransactionImporter.Tests
             "<VehicleMileageAdd><VehicleRef><FullName>Van</FullName></VehicleRef><CustomerRef><FullName>Acme</FullName></CustomerRef><TripStartDate>2024-03-22</TripStartDate><TripEndDate>2024-03-22</TripEndDate><TotalMiles>42</TotalMiles><Notes>Delivery</Notes></VehicleMileageAdd>",
             "<PurchaseOrderAdd><VendorRef><FullName>Supplies Co</FullName></VendorRef><TxnDate>2024-03-23</TxnDate><RefNumber>PO-1</RefNumber><PurchaseOrderLineAdd><ItemRef><FullName>Widget</FullName></ItemRef><Desc>Ordered widgets</Desc><Quantity>20</Quantity><Rate>4</Rate></PurchaseOrderLineAdd></PurchaseOrderAdd>",
             "<VendorCreditAdd><VendorRef><FullName>Supplies Co</FullName></VendorRef><TxnDate>2024-03-24</TxnDate><RefNumber>VC-1</RefNumber><ExpenseLineAdd><AccountRef><FullName>Office</FullName></AccountRef><Amount>9.00</Amount><Memo>Refund line</Memo></ExpenseLineAdd></VendorCreditAdd>",
-            "<BillPaymentCheckAdd><PayeeEntityRef><FullName>Supplies Co</FullName></PayeeEntityRef><TxnDate>2024-03-26</TxnDate><BankAccountRef><FullName>Checking</FullName></BankAccountRef><RefNumber>BP-1</RefNumber><Memo>Pay by check</Memo><AppliedToTxnAdd><TxnID>1</TxnID><PaymentAmount>30.00</PaymentAmount></AppliedToTxnAdd></BillPaymentCheckAdd>",
-            "<BillPaymentCreditCardAdd><PayeeEntityRef><FullName>Supplies Co</FullName></PayeeEntityRef><TxnDate>2024-03-27</TxnDate><CreditCardAccountRef><FullName>Visa</FullName></CreditCardAccountRef><RefNumber>BPC-1</RefNumber><Memo>Pay by card</Memo><AppliedToTxnAdd><TxnID>1</TxnID><PaymentAmount>20.00</PaymentAmount></AppliedToTxnAdd></BillPaymentCreditCardAdd>",
             "<JournalEntryAdd><TxnDate>2024-03-25</TxnDate><RefNumber>J-1</RefNumber><JournalDebitLine><AccountRef><FullName>Office</FullName></AccountRef><Amount>15.00</Amount><Memo>Debit side</Memo></JournalDebitLine><JournalCreditLine><AccountRef><FullName>Checking</FullName></AccountRef><Amount>15.00</Amount><Memo>Credit side</Memo></JournalCreditLine></JournalEntryAdd>"
         };
+
+        /// <summary>
+        /// A payment of the bill by check and one by credit card.
+        /// </summary>
+        public static string[] BillPayments(string billTxnID)
+        {
+            return new[]
+            {
+                "<BillPaymentCheckAdd><PayeeEntityRef><FullName>Supplies Co</FullName></PayeeEntityRef><TxnDate>2024-03-26</TxnDate><BankAccountRef><FullName>Checking</FullName></BankAccountRef><RefNumber>BP-1</RefNumber><Memo>Pay by check</Memo><AppliedToTxnAdd><TxnID>" + billTxnID + "</TxnID><PaymentAmount>30.00</PaymentAmount></AppliedToTxnAdd></BillPaymentCheckAdd>",
+                "<BillPaymentCreditCardAdd><PayeeEntityRef><FullName>Supplies Co</FullName></PayeeEntityRef><TxnDate>2024-03-27</TxnDate><CreditCardAccountRef><FullName>Visa</FullName></CreditCardAccountRef><RefNumber>BPC-1</RefNumber><Memo>Pay by card</Memo><AppliedToTxnAdd><TxnID>" + billTxnID + "</TxnID><PaymentAmount>20.00</PaymentAmount></AppliedToTxnAdd></BillPaymentCreditCardAdd>"
+            };
+        }
     }
 }

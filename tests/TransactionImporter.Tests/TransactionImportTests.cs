@@ -11,8 +11,8 @@ namespace TransactionImporter.Tests
     public class TransactionImportTests
     {
         private const string Bank = "<AccountAddRq><AccountAdd><Name>Checking</Name><AccountType>Bank</AccountType></AccountAdd></AccountAddRq>";
-        private const string Vendor = "<VendorAddRq><VendorAdd><Name>Acme Supplies</Name></VendorAdd></VendorAddRq>";
-        private const string Customer = "<CustomerAddRq><CustomerAdd><Name>Acme</Name></CustomerAdd></CustomerAddRq>";
+        private const string Vendor = "<VendorAddRq><VendorAdd><Name>Acme Supplies</Name></VendorAdd></VendorAddRq><AccountAddRq><AccountAdd><Name>Supplies</Name></AccountAdd></AccountAddRq>";
+        private const string Customer = "<CustomerAddRq><CustomerAdd><Name>Acme</Name></CustomerAdd></CustomerAddRq><ItemServiceAddRq><ItemServiceAdd><Name>Consulting</Name></ItemServiceAdd></ItemServiceAddRq>";
 
         private static decimal Amount(XmlNode node)
         {
@@ -55,12 +55,13 @@ namespace TransactionImporter.Tests
                 Assert.StartsWith("1 added, 0 updated, 0 failed", summary);
                 XmlNode payment = window.Query("<BillPaymentCheckQueryRq><RefNumber>101</RefNumber></BillPaymentCheckQueryRq>").SelectSingleNode("//BillPaymentCheckRet");
                 Assert.Equal(billID, payment["AppliedToTxnRet"]["TxnID"].InnerText);
-                Assert.Equal(200m, Amount(payment["AppliedToTxnRet"]["PaymentAmount"]));
+                Assert.Equal(200m, Amount(payment["AppliedToTxnRet"]["Amount"]));
 
                 summary = window.Import(ImportType.BillPaymentCheck, header + "101,2024-03-05,Acme Supplies,Checking,B-100,250.00\n", overwrite: true);
                 Assert.StartsWith("0 added, 1 updated, 0 failed", summary);
                 XmlNode updated = Assert.Single(window.Query("<BillPaymentCheckQueryRq />").SelectNodes("//BillPaymentCheckRet").Cast());
-                Assert.Equal(250m, Amount(updated["AppliedToTxnRet"]["PaymentAmount"]));
+                Assert.Equal(250m, Amount(updated["AppliedToTxnRet"]["Amount"]));
+                Assert.Equal(250m, Amount(window.Query("<BillQueryRq />").SelectSingleNode("//BillRet/OpenAmount")));
             }
         }
 
@@ -97,6 +98,7 @@ namespace TransactionImporter.Tests
         {
             using (MainWindow window = new MainWindow())
             {
+                window.Have("Account", "Rent");
                 string checkID = window.AddRequests(Bank, "<CheckAddRq><CheckAdd><AccountRef><FullName>Checking</FullName></AccountRef><RefNumber>7</RefNumber><ExpenseLineAdd><AccountRef><FullName>Rent</FullName></AccountRef><Amount>90.00</Amount></ExpenseLineAdd></CheckAdd></CheckAddRq>")[1];
                 string summary = window.Import(ImportType.ClearedStatus, "TxnID,ClearedStatus\n" + checkID + ",cleared\n");
                 Assert.StartsWith("0 added, 1 updated, 0 failed", summary);
@@ -110,6 +112,7 @@ namespace TransactionImporter.Tests
             using (MainWindow window = new MainWindow())
             {
                 window.AddRequests(Bank);
+                window.Have("Account", "Sales");
                 string summary = window.Import(ImportType.Deposit, "TxnDate,DepositToAccountRefFullName,Memo,EntityRefFullName,AccountRefFullName,Amount\n2024-03-08,Checking,Takings,Walk-in,Sales,120.00\n");
                 Assert.StartsWith("1 added, 0 updated, 0 failed", summary);
                 XmlNode deposit = window.Query("<DepositQueryRq />").SelectSingleNode("//DepositRet");
@@ -133,6 +136,7 @@ namespace TransactionImporter.Tests
             using (MainWindow window = new MainWindow())
             {
                 const string header = "RefNumber,TxnDate,AccountFullName,Debit,Credit,Memo\n";
+                window.Have("Account", "Savings", "Checking");
                 string summary = window.Import(ImportType.JournalEntry, header + "J-1,2024-03-09,Savings,,100.00,Move\nJ-1,2024-03-09,Checking,100.00,,Move\n");
                 Assert.StartsWith("1 added, 0 updated, 0 failed", summary);
                 XmlNode journal = window.Query("<JournalEntryQueryRq><RefNumber>J-1</RefNumber></JournalEntryQueryRq>").SelectSingleNode("//JournalEntryRet");
@@ -171,7 +175,7 @@ namespace TransactionImporter.Tests
                 XmlNode payment = window.Query("<ReceivePaymentQueryRq><RefNumber>P-1</RefNumber></ReceivePaymentQueryRq>").SelectSingleNode("//ReceivePaymentRet");
                 Assert.Equal("Acme", payment["CustomerRef"]["FullName"].InnerText);
                 Assert.Equal(invoiceID, payment["AppliedToTxnRet"]["TxnID"].InnerText);
-                Assert.Equal(300m, Amount(payment["AppliedToTxnRet"]["PaymentAmount"]));
+                Assert.Equal(300m, Amount(payment["AppliedToTxnRet"]["Amount"]));
             }
         }
 
@@ -195,6 +199,7 @@ namespace TransactionImporter.Tests
             using (MainWindow window = new MainWindow())
             {
                 const string header = "RefNumber,TxnDate,CustomerFullName,ItemFullName,Quantity,Rate,Desc\n";
+                window.Have("Account", "Sales");
                 string summary = window.Import(ImportType.StatementCharges, header + "SC-1,2024-03-11,Acme,Late fee,1,15.00,March\n");
                 Assert.StartsWith("1 added, 0 updated, 0 failed", summary);
                 XmlNode charge = window.Query("<ChargeQueryRq><RefNumber>SC-1</RefNumber></ChargeQueryRq>").SelectSingleNode("//ChargeRet");
@@ -213,6 +218,7 @@ namespace TransactionImporter.Tests
         {
             using (MainWindow window = new MainWindow())
             {
+                window.Have("Account", "Sales");
                 string summary = window.Import(ImportType.TimeTracking, "TxnDate,EntityFullName,CustomerFullName,ItemServiceFullName,Duration,Notes\n2024-03-12,Jane Doe,Acme,Consulting,PT2H30M,Site visit\n");
                 Assert.StartsWith("1 added, 0 updated, 0 failed", summary);
                 XmlNode time = window.Query("<TimeTrackingQueryRq />").SelectSingleNode("//TimeTrackingRet");
@@ -228,6 +234,8 @@ namespace TransactionImporter.Tests
             using (MainWindow window = new MainWindow())
             {
                 const string header = "RefNumber,TxnDate,FromInventorySiteRefFullName,ToInventorySiteRefFullName,ItemRefFullName,QuantityToTransfer\n";
+                window.Have("InventorySite", "Main", "Annex");
+                window.Have("Account", "Sales", "Cost of Goods Sold", "Inventory Asset");
                 string summary = window.Import(ImportType.TransferInventory, header + "TI-1,2024-03-13,Main,Annex,Bolt,40\n");
                 Assert.StartsWith("1 added, 0 updated, 0 failed", summary);
                 XmlNode transfer = window.Query("<TransferInventoryQueryRq><RefNumber>TI-1</RefNumber></TransferInventoryQueryRq>").SelectSingleNode("//TransferInventoryRet");
