@@ -71,6 +71,7 @@ namespace TransactionImporter.Tests
                 DataTable table = window.Export(type, reportType: type == QBExportType.GeneralSummaryReport ? "SalesByCustomerSummary" : "TxnListByDate");
                 Assert.Equal(rows, table.Rows.Count);
                 Assert.Contains(value, Column(table, column));
+                Assert.DoesNotContain(table.TableName, Enum.GetNames(typeof(QBExportType)).Where(n => n != type.ToString()));
             }
         }
 
@@ -88,6 +89,17 @@ namespace TransactionImporter.Tests
                 window.Add("<CustomerAdd><Name>Acme</Name></CustomerAdd>", Invoice("Acme", "2024-01-10", "1001"), Invoice("Acme", "2024-02-10", "1002"), Invoice("Acme", "2024-03-10", "1003"));
                 DataTable table = window.Export(QBExportType.Invoice, QBExportFilter.TransactionDate, new DateTime(2024, 2, 1), new DateTime(2024, 2, 29));
                 Assert.Equal(new[] { "1002" }, Column(table, "RefNumber"));
+            }
+        }
+
+        [Fact]
+        public void TransactionDateRangeKeepsTheTripsInIt()
+        {
+            using (MainWindow window = new MainWindow())
+            {
+                window.Add("<VehicleAdd><Name>Van</Name></VehicleAdd>", "<VehicleMileageAdd><VehicleRef><FullName>Van</FullName></VehicleRef><TripStartDate>2024-01-30</TripStartDate><TripEndDate>2024-02-01</TripEndDate><Notes>Across</Notes></VehicleMileageAdd>",
+                    "<VehicleMileageAdd><VehicleRef><FullName>Van</FullName></VehicleRef><TripStartDate>2024-03-05</TripStartDate><TripEndDate>2024-03-05</TripEndDate><Notes>Later</Notes></VehicleMileageAdd>");
+                Assert.Equal(new[] { "Across" }, Column(window.Export(QBExportType.VehicleMileage, QBExportFilter.TransactionDate, new DateTime(2024, 2, 1), new DateTime(2024, 2, 29)), "Notes"));
             }
         }
 

@@ -17,7 +17,7 @@ namespace TransactionImporter.Tests
         /// Imports the file as the given type and returns the summary shown at the end. A row
         /// dialog is answered by clicking the named button, a skip-or-cancel dialog by popupButton.
         /// </summary>
-        public string ImportFile(ImportType type, string file, bool overwrite = false, string dialogButton = "buttonIgnore", string popupButton = "buttonSkip")
+        public string ImportFile(Enum type, string file, bool overwrite = false, string dialogButton = "buttonIgnore", string popupButton = "buttonSkip")
         {
             Control<TextBox>("textBoxFileName").Text = file;
             Control<ComboBox>("comboBoxImportType").SelectedItem = type;

@@ -90,6 +90,13 @@ namespace TransactionImporter.Tests
                 XmlNode customer = window.Query("<CustomerQueryRq><FullName>Ann Lee</FullName></CustomerQueryRq>").SelectSingleNode("//CustomerRet");
                 Assert.Equal("Acme Limited", customer["CompanyName"].InnerText);
                 Assert.Equal("Spring", customer["BillAddress"]["City"].InnerText);
+
+                // Delete removes the functions of the mapping too.
+                screen = window.OpenFromMenu("menuItemColumnMappings", "Mappings");
+                ((ComboBox)screen.Controls["comboBoxSavedMappings"]).SelectedItem = "Customers " + id;
+                MainWindow.Click(screen, "buttonDelete");
+                screen.Close();
+                Assert.Null(window.AxisFile("Settings.xml").SelectSingleNode("//FunctionMappings/mapping[MappingName='Customers " + id + "']"));
             }
         }
 

@@ -56,6 +56,28 @@ namespace TransactionImporter.Tests
         }
 
         [Fact]
+        public void ImportedSalesLinesNameTheirItemByListIDAndTheOrderGetsItsSubtotal()
+        {
+            using (MainWindow window = new MainWindow(pointOfSale: true))
+            {
+                string mug = window.QueryPOS("<ItemInventoryAddRq><ItemInventoryAdd><Desc1>Mug</Desc1></ItemInventoryAdd></ItemInventoryAddRq>").SelectSingleNode("//ListID").InnerText;
+                window.Import(POSImportType.SalesReceipt, "SalesReceiptNumber,TxnDate,ItemName,SalesReceiptQty,SalesReceiptPrice\n101,2026-03-01,Mug,2,4.50\n");
+                Assert.Equal(mug, Assert.Single(window.Export(global::TransactionImporter.POSExportType.SalesReceipt).Rows.Cast<System.Data.DataRow>())["ListID"]);
+                window.Import(POSImportType.SalesOrder, "SalesOrderNumber,TxnDate,ItemName,SalesQty,SalesPrice\n21,2026-01-05,Mug,3,4.5\n");
+                Assert.Equal("13.50", window.QueryPOS("<SalesOrderQueryRq />").SelectSingleNode("//SalesOrderRet/Subtotal").InnerText);
+            }
+        }
+
+        [Fact]
+        public void AQbXmlFileIsNotSentToPointOfSale()
+        {
+            using (MainWindow window = new MainWindow(pointOfSale: true))
+            {
+                Assert.StartsWith("Importing a .xml file into QuickBooks Point of Sale is not available.", window.ImportFile(POSImportType.SalesReceipt, MainWindow.TempFile(".xml", "<QBPOSXML />")));
+            }
+        }
+
+        [Fact]
         public void CustomerExportShowsThePOSCustomers()
         {
             using (MainWindow window = new MainWindow(pointOfSale: true))

@@ -80,6 +80,19 @@ namespace TransactionImporter.Tests
         }
 
         [Fact]
+        public void AnUnnamedCustomerAndAPaymentOfABillNotInQuickBooksAreRefused()
+        {
+            using (MainWindow window = new MainWindow())
+            {
+                Assert.StartsWith("0 added, 0 updated, 1 failed", window.Import(ImportType.Customer, "Name,CompanyName\n,Acme Ltd\n"));
+                window.AddRequests(Vendor, "<AccountAddRq><AccountAdd><Name>Visa</Name><AccountType>CreditCard</AccountType></AccountAdd></AccountAddRq>");
+                string summary = window.Import(ImportType.BillPaymentCreditCard, "RefNumber,TxnDate,PayeeEntityRefFullName,CreditCardAccountRefFullName,ApplyToBillRef,PaymentAmount\nCC-2,2024-03-06,Acme Supplies,Visa,VB-203,50.00\n");
+                Assert.StartsWith("0 added, 0 updated, 1 failed", summary);
+                Assert.Contains("VB-203", summary);
+            }
+        }
+
+        [Fact]
         public void AssembliesAreBuilt()
         {
             using (MainWindow window = new MainWindow())
@@ -270,6 +283,7 @@ namespace TransactionImporter.Tests
             using (MainWindow window = new MainWindow())
             {
                 window.AddRequests(Customer);
+                window.Export(QBExportType.Customer);
                 string request = "<?xml version=\"1.0\"?><?qbxml version=\"13.0\"?><QBXML><QBXMLMsgsRq onError=\"stopOnError\"><InvoiceAddRq><InvoiceAdd><CustomerRef><FullName>Acme</FullName></CustomerRef>"
                     + "<RefNumber>X-1</RefNumber><InvoiceLineAdd><ItemRef><FullName>Consulting</FullName></ItemRef><Amount>AMOUNT</Amount></InvoiceLineAdd></InvoiceAdd></InvoiceAddRq></QBXMLMsgsRq></QBXML>";
                 string summary = window.ImportFile(ImportType.Invoice, MainWindow.TempFile(".xml", request.Replace("AMOUNT", "100.00")));
