@@ -283,7 +283,7 @@ namespace TransactionImporter.Tests
             using (MainWindow window = new MainWindow())
             {
                 window.AddRequests(Customer);
-                window.Export(QBExportType.Customer);
+                window.Export(QBExportType.Invoice, QBExportFilter.TransactionDate);
                 string request = "<?xml version=\"1.0\"?><?qbxml version=\"13.0\"?><QBXML><QBXMLMsgsRq onError=\"stopOnError\"><InvoiceAddRq><InvoiceAdd><CustomerRef><FullName>Acme</FullName></CustomerRef>"
                     + "<RefNumber>X-1</RefNumber><InvoiceLineAdd><ItemRef><FullName>Consulting</FullName></ItemRef><Amount>AMOUNT</Amount></InvoiceLineAdd></InvoiceAdd></InvoiceAddRq></QBXMLMsgsRq></QBXML>";
                 string summary = window.ImportFile(ImportType.Invoice, MainWindow.TempFile(".xml", request.Replace("AMOUNT", "100.00")));
