@@ -78,6 +78,15 @@ namespace DataProcessingBlocks
         /// The company file's country edition: "US", "CA", "UK", "AU" ...
         /// </summary>
         public string CountryVersion { get; set; } = "US";
+
+        /// <summary>
+        /// The value of the named app setting of the program's configuration file (QBFILE: the
+        /// company file), or null when it has none.
+        /// </summary>
+        public static string GetAppSettingValue(string name)
+        {
+            return System.Configuration.ConfigurationManager.AppSettings[name];
+        }
         #endregion
 
         #region QuickBooks Online

@@ -2,8 +2,6 @@ using EDI.Constant;
 using Intuit.Ipp.Core;
 using Intuit.Ipp.Data;
 using Intuit.Ipp.DataService;
-using Utilities;
-using static DataProcessingBlocks.ImportInventorySiteClass;
 
 namespace DataProcessingBlocks
 {

@@ -1,18 +1,13 @@
 using System.Web;
-using System.Web.Services.Protocols;
 using System.Windows.Forms;
 
 using Intuit.Ipp.Core;
 using Intuit.Ipp.Data;
 using Intuit.Ipp.QueryFilter;
-using Intuit.Ipp.Utility;
 using Intuit.Ipp.Security;
 using Intuit.Ipp.Exception;
 
-using DevDefined.OAuth.Utility;
-using System.Web.UI;
 using Newtonsoft.Json;
-using System.Net.Http;
 
 namespace OnlineDataProcessingsImportClass
 {

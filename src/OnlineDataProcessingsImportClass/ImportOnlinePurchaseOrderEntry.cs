@@ -1,10 +1,6 @@
 using System.Windows.Forms;
 using DataProcessingBlocks;
 using EDI.Constant;
-using DataProcessingBlocks.CSVPath;
-using CSVImportCommonObjects;
-using Excel = Microsoft.Office.Interop.Excel;
-using COMMON;
 
 
 namespace OnlineDataProcessingsImportClass
