@@ -13,6 +13,7 @@ namespace DataProcessingBlocks
             { "ProductName", "Transaction Importer" },
             { "Weltevia Axis ER020", "The folder of the saved mappings could not be found." },
             { "Weltevia Axis ER021", "No saved mapping was found." },
+            { "Weltevia Axis MSG094", "The MYOB account settings of the company file are saved, unless an error stopped the save." },
             { "Weltevia Axis MSG098", "Default account settings could not be read. Please set the default accounts and tax code before importing." },
             { "Weltevia Axis MSG126", "The bill that the payment applies to (ApplyToBillRef) is not in QuickBooks. The import is stopped." },
             { "Zed Axis MSG125", "The credit memo to set against the invoice (SetCreditMemoRef) is not in QuickBooks for this customer. The import is stopped." },

@@ -361,20 +361,15 @@ namespace MYOBEntities
                     }
                     else
                     {
-                        // Outside XP, an install that is not under "Program Files (x86)" does not
-                        // keep its folder name. Its path is pinned to
-                        // c:\Users\Public\Documents\Weltevia\Axis\Settings.xml. The other methods
-                        // map the same install by substitution, so both paths must resolve to the
-                        // same file for reads and writes to agree.
+                        // The other methods map the same install by substitution, so both paths
+                        // must resolve to the same file for reads and writes to agree.
                         if (basePath.Contains("Program Files (x86)"))
                         {
                             basePath = basePath.Replace("Program Files (x86)", @"Users\Public\Documents");
                         }
                         else
                         {
-                            basePath = @"c:\Users\Public\Documents\Weltevia";
-                            basePath = System.IO.Path.Combine(basePath, "Axis");
-                            basePath += @"\Settings.xml";
+                            basePath = basePath.Replace("Program Files", @"Users\Public\Documents");
                         }
                     }
                 }

@@ -243,8 +243,8 @@ namespace OnlineDataProcessingsImportClass
         }
 
         /// <summary>
-        /// Plain update of name, path and active flag; parents are not resolved here, so ParentRef
-        /// is only what PreviousData carries in append mode.
+        /// Plain update of name, path and active flag; parents are not resolved here: a sub-class
+        /// keeps the ParentRef of PreviousData, the class found under the same full name.
         /// </summary>
         public async Task<bool> UpdateQBOClass(ClassList coll, string itemId, string syncToken, Class PreviousData = null)
         {
@@ -273,6 +273,8 @@ namespace OnlineDataProcessingsImportClass
                 // applied.
                 addClass.Id = itemId;
                 addClass.SyncToken = syncToken;
+                if (PreviousData != null)
+                { addClass.ParentRef = PreviousData.ParentRef; }
 
                 if (Class.Name != null)
                 { addClass.Name = Class.Name; }

@@ -202,7 +202,9 @@ namespace OnlineDataProcessingsImportClass
             {
                 deposit.DepositToAccountRef = await AccountOf(account.Name);
             }
-            foreach (OnlineEntities.CashBack cashBack in CashBack)
+            // The import gives every deposit a cash back; one without an account is not sent, as
+            // QuickBooks Online keeps none without its account.
+            foreach (OnlineEntities.CashBack cashBack in CashBack.Where(c => c.AccountRef.Count > 0))
             {
                 deposit.CashBack = new Intuit.Ipp.Data.CashBackInfo { Memo = cashBack.Memo };
                 if (cashBack.Amount != null)

@@ -36,6 +36,8 @@ namespace TransactionImporter
         {
             buttonMYOBAccountSettings = new Button { Name = "buttonMYOBAccountSettings", Text = "MYOB settings...", Location = new System.Drawing.Point(438, 60), Size = new System.Drawing.Size(150, 28), Visible = false };
             buttonMYOBAccountSettings.Click += delegate { MYOBAccountSettings.GetInstance().ShowDialog(this); };
+            // The company file's label stops short of the button while it shows.
+            buttonMYOBAccountSettings.VisibleChanged += delegate { labelCompanyFile.Width = (buttonMYOBAccountSettings.Visible ? buttonMYOBAccountSettings.Left - 6 : buttonMYOBAccountSettings.Right) - labelCompanyFile.Left; };
             groupBoxConnect.Controls.Add(buttonMYOBAccountSettings);
             buttonMYOBAccountSettings.BringToFront();
         }

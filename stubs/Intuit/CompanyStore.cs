@@ -125,6 +125,13 @@ namespace Intuit.Ipp.Core
                 record["Active"] = true;
                 record["ActiveSpecified"] = true;
             }
+            JObject recurringInfo = record.SelectToken("AnyIntuitObject.RecurringInfo") as JObject;
+            if (recurringInfo != null && recurringInfo["Active"] == null)
+            {
+                // So is a new recurring template.
+                recurringInfo["Active"] = true;
+                recurringInfo["ActiveSpecified"] = true;
+            }
             CheckDuplicateName(entityName, record, null);
             int id = (int)m_Data["NextId"];
             m_Data["NextId"] = id + 1;

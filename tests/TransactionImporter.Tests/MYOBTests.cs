@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Windows.Forms;
 using Xunit;
 
@@ -21,12 +22,37 @@ namespace TransactionImporter.Tests
             using (MainWindow window = new MainWindow(company))
             {
                 Assert.True(window.Control<Button>("buttonMYOBAccountSettings").Visible);
+                Assert.True(window.Control<Label>("labelCompanyFile").Right < window.Control<Button>("buttonMYOBAccountSettings").Left);
                 string summary = window.Import(global::TransactionImporter.MYOBTransactionImportType.ReceiveMoney,
                     "DepositAccount,TransactionID,CoLastName,FirstName,AllocationAccount,ExTaxAmount,IncTaxAmount,TaxCode,Memo\n11110,R1,Berg,Anna,41000,,110,GST,First\n11110,R2,Ek,Bo,41000,,55,GST,Second\n");
                 Assert.StartsWith("2 added, 0 updated, 0 failed", summary);
                 Assert.Equal("R1\tBerg\tCUS000007\t000100.00\t000110.00\nR2\tEk\tEkBo\t000050.00\t000055.00",
                     company.Sql("SELECT TransactionID, CoLastName, CardID, ExTaxAmount, IncTaxAmount FROM IMPORT_RECEIVE_MONEY ORDER BY TransactionID"));
                 Assert.Equal("EkBo\tEk\tBo", company.Sql("SELECT CARDIDENTIFICATION, LASTNAME, FIRSTNAME FROM CUSTOMERS WHERE CUSTOMERID > 1"));
+            }
+        }
+
+        [Fact]
+        public void MYOBSettingsAreSavedAndShownWhenOpenedAgain()
+        {
+            // The settings file beside the program, which is the test host here.
+            string settingsFile = System.IO.Path.Combine(Application.StartupPath, "Settings.xml");
+            bool made = !System.IO.File.Exists(settingsFile);
+            if (made)
+            {
+                System.IO.File.Copy(System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "Settings.xml"), settingsFile);
+            }
+            using (MYOBCompany company = new MYOBCompany(Seed))
+            using (MainWindow window = new MainWindow(company))
+            {
+                string income = null;
+                Assert.DoesNotContain("MSG094", Assert.Single(window.MYOBSettings(settings => ((ComboBox)settings.Controls.Find("comboBoxIncomeAccount", true).Single()).SelectedItem = "Sales", "buttonOK")));
+                window.MYOBSettings(settings => income = (string)((ComboBox)settings.Controls.Find("comboBoxIncomeAccount", true).Single()).SelectedItem, "buttonCancel");
+                Assert.Equal("Sales", income);
+            }
+            if (made)
+            {
+                System.IO.File.Delete(settingsFile);
             }
         }
 

@@ -18,6 +18,29 @@ namespace TransactionImporter.Tests
             Control<RadioButton>("radioButtonMYOB").Checked = true;
             Form.OpenCompanyFile(Path.Combine(Path.GetTempPath(), company.Name + ".myo"));
         }
+
+        /// <summary>
+        /// Opens "MYOB settings...", hands the dialog to the action, presses the named button and
+        /// answers the message boxes that follow; returns their texts.
+        /// </summary>
+        public System.Collections.Generic.List<string> MYOBSettings(Action<Form> action, string button)
+        {
+            using (Timer timer = new Timer { Interval = 50 })
+            {
+                timer.Tick += (sender, e) =>
+                {
+                    Form settings = Application.OpenForms["MYOBAccountSettings"];
+                    if (settings != null && settings.Visible)
+                    {
+                        timer.Stop();
+                        action(settings);
+                        ((Button)settings.Controls.Find(button, true)[0]).PerformClick();
+                    }
+                };
+                timer.Start();
+                return AnswerMessageBoxes(() => Control<Button>("buttonMYOBAccountSettings").PerformClick());
+            }
+        }
     }
 
     /// <summary>

@@ -24,7 +24,9 @@ namespace TransactionImporter.Tests
 
                 summary = window.ImportOnline(OnlineImportType.Class, "Name,FullyQualifiedName,Active\nEast,Region:East,false\n", true);
                 Assert.StartsWith("0 added, 1 updated", summary);
-                Assert.False(window.QueryOnline<Class>("select * from Class where Id = '" + east.Id + "'").Single().Active);
+                Class updated = window.QueryOnline<Class>("select * from Class where Id = '" + east.Id + "'").Single();
+                Assert.False(updated.Active);
+                Assert.Equal("Region:East", updated.FullyQualifiedName);
             }
         }
     
@@ -175,10 +177,11 @@ namespace TransactionImporter.Tests
                     CustomerRef = new ReferenceType { name = "Ann Lee", Value = customer.Id },
                     Line = new[] { new Line { Id = "1", Amount = 30m, AmountSpecified = true, DetailType = LineDetailTypeEnum.SalesItemLineDetail, AnyIntuitObject = new SalesItemLineDetail { ItemRef = new ReferenceType { name = "Widget", Value = widget.Id }, Qty = 3m, QtySpecified = true } } }
                 });
-                string summary = window.ImportOnline(OnlineImportType.RecurringTransaction, "TemplateName,TxnType,RecurType,Active,EntityName,DocNumber,IntervalType,NumInterval,StartDate\nMonthly rent,Invoice,Automated,true,Ann Lee,1001,Monthly,1,2026-04-01\n");
+                string summary = window.ImportOnline(OnlineImportType.RecurringTransaction, "TemplateName,TxnType,RecurType,EntityName,DocNumber,IntervalType,NumInterval,StartDate\nMonthly rent,Invoice,Automated,Ann Lee,1001,Monthly,1,2026-04-01\n");
                 Assert.StartsWith("1 added", summary);
                 Invoice template = (Invoice)window.QueryOnline<RecurringTransaction>("select * from RecurringTransaction").Single().AnyIntuitObject;
                 Assert.Equal("Monthly rent", template.RecurringInfo.Name);
+                Assert.True(template.RecurringInfo.Active);
                 Assert.Equal(1, template.RecurringInfo.ScheduleInfo.NumInterval);
                 Assert.Equal(customer.Id, template.CustomerRef.Value);
                 Assert.Equal(widget.Id, ((SalesItemLineDetail)template.Line.Single(l => l.AnyIntuitObject is SalesItemLineDetail).AnyIntuitObject).ItemRef.Value);
@@ -290,6 +293,7 @@ namespace TransactionImporter.Tests
                 Assert.Equal(sales.Id, first.AccountRef.Value);
                 Assert.Equal(customer.Id, first.Entity.Value);
                 Assert.Equal("1042", first.CheckNum);
+                Assert.Equal(2, window.Export(OnlineExportType.Deposit).Rows.Count);
             }
         }
     
