@@ -42,17 +42,23 @@ namespace TransactionImporter.Tests
             {
                 System.IO.File.Copy(System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "Settings.xml"), settingsFile);
             }
-            using (MYOBCompany company = new MYOBCompany(Seed))
-            using (MainWindow window = new MainWindow(company))
+            try
             {
-                string income = null;
-                Assert.DoesNotContain("MSG094", Assert.Single(window.MYOBSettings(settings => ((ComboBox)settings.Controls.Find("comboBoxIncomeAccount", true).Single()).SelectedItem = "Sales", "buttonOK")));
-                window.MYOBSettings(settings => income = (string)((ComboBox)settings.Controls.Find("comboBoxIncomeAccount", true).Single()).SelectedItem, "buttonCancel");
-                Assert.Equal("Sales", income);
+                using (MYOBCompany company = new MYOBCompany(Seed))
+                using (MainWindow window = new MainWindow(company))
+                {
+                    string income = null;
+                    Assert.DoesNotContain("MSG094", Assert.Single(window.MYOBSettings(settings => ((ComboBox)settings.Controls.Find("comboBoxIncomeAccount", true).Single()).SelectedItem = "Sales", "buttonOK")));
+                    window.MYOBSettings(settings => income = (string)((ComboBox)settings.Controls.Find("comboBoxIncomeAccount", true).Single()).SelectedItem, "buttonCancel");
+                    Assert.Equal("Sales", income);
+                }
             }
-            if (made)
+            finally
             {
-                System.IO.File.Delete(settingsFile);
+                if (made)
+                {
+                    System.IO.File.Delete(settingsFile);
+                }
             }
         }
 
