@@ -254,7 +254,7 @@ namespace Interop.QBXMLRP2Lib
             {
                 XElement itemRef = line.Element("ItemInventoryRef");
                 string itemID = itemRef == null ? null : (string)itemRef.Element("ListID");
-                XElement item = Root.Elements().FirstOrDefault(r => itemID != null && (string)r.Element("ListID") == itemID);
+                XElement item = ByID("ListID", itemID);
                 build.Add(new XElement("ComponentItemLineRet",
                     new XElement("TxnLineID", NewTxnID()),
                     new XElement("ItemRef", new XElement("ListID", itemID), new XElement("FullName", item == null ? (string)itemRef.Element("FullName") : (string)item.Element("FullName"))),
@@ -734,7 +734,7 @@ namespace Interop.QBXMLRP2Lib
             string txnID = (string)body.Element("TxnID");
             string lineID = (string)body.Element("TxnLineID");
             string status = (string)body.Element("ClearedStatus");
-            XElement record = Root.Elements().FirstOrDefault(r => txnID != null && (string)r.Element("TxnID") == txnID);
+            XElement record = ByID("TxnID", txnID);
             if (record == null)
             {
                 throw NotFound(txnID);
@@ -793,7 +793,7 @@ namespace Interop.QBXMLRP2Lib
                 : (string)body.Element("TxnID");
             XElement record = listType != null
                 ? Family(listType).FirstOrDefault(r => (string)r.Element("ListID") == key || SameName((string)r.Element("FullName"), key))
-                : Root.Elements().FirstOrDefault(r => key != null && (string)r.Element("TxnID") == key);
+                : ByID("TxnID", key);
             if (record == null)
             {
                 throw NotFound(key);
