@@ -29,6 +29,8 @@ namespace DataProcessingBlocks
             { "Weltevia Axis MSG119", "The monitoring service has been updated." },
             { "Weltevia Axis ER020", "The folder of the saved mappings could not be found." },
             { "Weltevia Axis ER021", "No saved mapping was found." },
+            { "Weltevia Axis MSG090", "The accounts and tax codes of the MYOB company file could not be loaded." },
+            { "Weltevia Axis MSG091", "Please select an income account." },
             { "Weltevia Axis MSG094", "The MYOB account settings of the company file are saved, unless an error stopped the save." },
             { "Weltevia Axis MSG098", "Default account settings could not be read. Please set the default accounts and tax code before importing." },
             { "Weltevia Axis MSG126", "The bill that the payment applies to (ApplyToBillRef) is not in QuickBooks. The import is stopped." },

@@ -125,10 +125,15 @@ namespace TransactionImporter
         #region Import
         /// <summary>
         /// Turns the rows into entries with the online import class of the type, then sends
-        /// them. Runs inside backgroundWorkerProcessLoader.
+        /// them. A qbXML file (no table) is not sent to QuickBooks Online. Runs inside
+        /// backgroundWorkerProcessLoader.
         /// </summary>
         private string ImportOnlineRows(OnlineImportType importType, DataTable table)
         {
+            if (table == null)
+            {
+                return "Importing a .xml file into QuickBooks Online is not available.";
+            }
             string logDirectory = CommonUtilities.GetInstance().logDirectoryPath;
             switch (importType)
             {

@@ -124,10 +124,14 @@ namespace TransactionImporter
         #region Import
         /// <summary>
         /// Turns the rows into entries with the Xero import class of the type, then sends them.
-        /// Runs inside backgroundWorkerProcessLoader.
+        /// A qbXML file (no table) is not sent to Xero. Runs inside backgroundWorkerProcessLoader.
         /// </summary>
         private string ImportXeroRows(XeroImportType importType, DataTable table)
         {
+            if (table == null)
+            {
+                return "Importing a .xml file into Xero is not available.";
+            }
             string logDirectory = CommonUtilities.GetInstance().logDirectoryPath;
             // The invoice export reads the chosen type (receivable or payable) from here.
             CommonUtilities.GetInstance().SelectedXeroImportType = importType;

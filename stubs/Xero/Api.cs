@@ -78,7 +78,7 @@ namespace Xero.NetStandard.OAuth2.Client
         {
             if (token == null || string.IsNullOrEmpty(token.RefreshToken))
             {
-                throw new ApiException(400, "invalid_grant");
+                return Task.FromException<Token.XeroToken>(new ApiException(400, "invalid_grant"));
             }
             return Task.FromResult(NewToken());
         }
@@ -99,12 +99,12 @@ namespace Xero.NetStandard.OAuth2.Api
     {
         public Task<Organisations> GetOrganisationsAsync(string accessToken, string xeroTenantId)
         {
-            return Task.FromResult(TenantStore.Use(accessToken, xeroTenantId, store => new Organisations { _Organisations = new List<Organisation> { store.Organisation<Organisation>() } }));
+            return TenantStore.UseAsync(accessToken, xeroTenantId, store => new Organisations { _Organisations = new List<Organisation> { store.Organisation<Organisation>() } });
         }
 
         public Task<Items> GetItemsAsync(string accessToken, string xeroTenantId, DateTime? ifModifiedSince = null, string where = null, string order = null, int? unitdp = null)
         {
-            return Task.FromResult(TenantStore.Use(accessToken, xeroTenantId, store => new Items { _Items = store.Query<Item>(where) }));
+            return TenantStore.UseAsync(accessToken, xeroTenantId, store => new Items { _Items = store.Query<Item>(where) });
         }
 
         /// <summary>
@@ -112,7 +112,7 @@ namespace Xero.NetStandard.OAuth2.Api
         /// </summary>
         public Task<Items> CreateItemsAsync(string accessToken, string xeroTenantId, Items items, bool? summarizeErrors = null, int? unitdp = null)
         {
-            return Task.FromResult(TenantStore.Use(accessToken, xeroTenantId, store => new Items
+            return TenantStore.UseAsync(accessToken, xeroTenantId, store => new Items
             {
                 _Items = items._Items.Select(item =>
                 {
@@ -120,7 +120,7 @@ namespace Xero.NetStandard.OAuth2.Api
                     item.ItemID = Guid.NewGuid();
                     return store.Save(item, "ItemID");
                 }).ToList()
-            }));
+            });
         }
 
         /// <summary>
@@ -128,7 +128,7 @@ namespace Xero.NetStandard.OAuth2.Api
         /// </summary>
         public Task<Items> UpdateItemAsync(string accessToken, string xeroTenantId, Guid itemID, Items items, int? unitdp = null)
         {
-            return Task.FromResult(TenantStore.Use(accessToken, xeroTenantId, store =>
+            return TenantStore.UseAsync(accessToken, xeroTenantId, store =>
             {
                 Item stored = store.Query<Item>("ItemID == \"" + itemID + "\"").FirstOrDefault();
                 if (stored == null)
@@ -139,12 +139,12 @@ namespace Xero.NetStandard.OAuth2.Api
                 item.ItemID = itemID;
                 CheckCode(store, item, itemID);
                 return new Items { _Items = new List<Item> { store.Save(store.Merge(stored, item), "ItemID") } };
-            }));
+            });
         }
 
         public Task<Contacts> GetContactsAsync(string accessToken, string xeroTenantId, DateTime? ifModifiedSince = null, string where = null, string order = null, List<Guid> iDs = null, int? page = null, bool? includeArchived = null)
         {
-            return Task.FromResult(TenantStore.Use(accessToken, xeroTenantId, store => new Contacts { _Contacts = store.Query<Contact>(where).Where(c => includeArchived == true || c.ContactStatus != Contact.ContactStatusEnum.ARCHIVED).ToList() }));
+            return TenantStore.UseAsync(accessToken, xeroTenantId, store => new Contacts { _Contacts = store.Query<Contact>(where).Where(c => includeArchived == true || c.ContactStatus != Contact.ContactStatusEnum.ARCHIVED).ToList() });
         }
 
         /// <summary>
@@ -152,7 +152,7 @@ namespace Xero.NetStandard.OAuth2.Api
         /// </summary>
         public Task<Contacts> CreateContactsAsync(string accessToken, string xeroTenantId, Contacts contacts, bool? summarizeErrors = null)
         {
-            return Task.FromResult(TenantStore.Use(accessToken, xeroTenantId, store => new Contacts
+            return TenantStore.UseAsync(accessToken, xeroTenantId, store => new Contacts
             {
                 _Contacts = contacts._Contacts.Select(contact =>
                 {
@@ -161,7 +161,7 @@ namespace Xero.NetStandard.OAuth2.Api
                     contact.ContactStatus = contact.ContactStatus ?? Contact.ContactStatusEnum.ACTIVE;
                     return store.Save(contact, "ContactID");
                 }).ToList()
-            }));
+            });
         }
 
         /// <summary>
@@ -169,7 +169,7 @@ namespace Xero.NetStandard.OAuth2.Api
         /// </summary>
         public Task<Contacts> UpdateContactAsync(string accessToken, string xeroTenantId, Guid contactID, Contacts contacts)
         {
-            return Task.FromResult(TenantStore.Use(accessToken, xeroTenantId, store =>
+            return TenantStore.UseAsync(accessToken, xeroTenantId, store =>
             {
                 Contact stored = store.Query<Contact>("ContactID == \"" + contactID + "\"").FirstOrDefault();
                 if (stored == null)
@@ -180,7 +180,7 @@ namespace Xero.NetStandard.OAuth2.Api
                 contact.ContactID = contactID;
                 CheckName(store, contact, contactID);
                 return new Contacts { _Contacts = new List<Contact> { store.Save(store.Merge(stored, contact), "ContactID") } };
-            }));
+            });
         }
 
         private static void CheckName(TenantStore store, Contact contact, Guid? contactID)

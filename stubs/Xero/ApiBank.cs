@@ -13,7 +13,7 @@ namespace Xero.NetStandard.OAuth2.Api
     {
         public Task<BankTransactions> GetBankTransactionsAsync(string accessToken, string xeroTenantId, DateTime? ifModifiedSince = null, string where = null, string order = null, int? page = null, int? unitdp = null)
         {
-            return Task.FromResult(TenantStore.Use(accessToken, xeroTenantId, store => new BankTransactions { _BankTransactions = store.Query<BankTransaction>(where) }));
+            return TenantStore.UseAsync(accessToken, xeroTenantId, store => new BankTransactions { _BankTransactions = store.Query<BankTransaction>(where) });
         }
 
         /// <summary>
@@ -22,7 +22,7 @@ namespace Xero.NetStandard.OAuth2.Api
         /// </summary>
         public Task<BankTransactions> CreateBankTransactionsAsync(string accessToken, string xeroTenantId, BankTransactions bankTransactions, bool? summarizeErrors = null, int? unitdp = null)
         {
-            return Task.FromResult(TenantStore.Use(accessToken, xeroTenantId, store => new BankTransactions
+            return TenantStore.UseAsync(accessToken, xeroTenantId, store => new BankTransactions
             {
                 _BankTransactions = bankTransactions._BankTransactions.Select(bank =>
                 {
@@ -31,7 +31,7 @@ namespace Xero.NetStandard.OAuth2.Api
                     bank.Status = bank.Status ?? BankTransaction.StatusEnum.AUTHORISED;
                     return store.Save(bank, "BankTransactionID");
                 }).ToList()
-            }));
+            });
         }
 
         /// <summary>
@@ -39,7 +39,7 @@ namespace Xero.NetStandard.OAuth2.Api
         /// </summary>
         public Task<BankTransactions> UpdateBankTransactionAsync(string accessToken, string xeroTenantId, Guid bankTransactionID, BankTransactions bankTransactions, int? unitdp = null)
         {
-            return Task.FromResult(TenantStore.Use(accessToken, xeroTenantId, store =>
+            return TenantStore.UseAsync(accessToken, xeroTenantId, store =>
             {
                 BankTransaction stored = store.Query<BankTransaction>("BankTransactionID == \"" + bankTransactionID + "\"").FirstOrDefault();
                 if (stored == null)
@@ -51,7 +51,7 @@ namespace Xero.NetStandard.OAuth2.Api
                 bank = store.Merge(stored, bank);
                 CheckBankTransaction(store, bank);
                 return new BankTransactions { _BankTransactions = new List<BankTransaction> { store.Save(bank, "BankTransactionID") } };
-            }));
+            });
         }
 
         private static void CheckBankTransaction(TenantStore store, BankTransaction bank)

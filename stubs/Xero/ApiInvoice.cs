@@ -13,7 +13,7 @@ namespace Xero.NetStandard.OAuth2.Api
     {
         public Task<Invoices> GetInvoicesAsync(string accessToken, string xeroTenantId, DateTime? ifModifiedSince = null, string where = null, string order = null, List<Guid> iDs = null, List<string> invoiceNumbers = null, List<Guid> contactIDs = null, List<string> statuses = null, int? page = null, bool? includeArchived = null, bool? createdByMyApp = null, int? unitdp = null)
         {
-            return Task.FromResult(TenantStore.Use(accessToken, xeroTenantId, store => new Invoices { _Invoices = store.Query<Invoice>(where) }));
+            return TenantStore.UseAsync(accessToken, xeroTenantId, store => new Invoices { _Invoices = store.Query<Invoice>(where) });
         }
 
         /// <summary>
@@ -22,7 +22,7 @@ namespace Xero.NetStandard.OAuth2.Api
         /// </summary>
         public Task<Invoices> CreateInvoicesAsync(string accessToken, string xeroTenantId, Invoices invoices, bool? summarizeErrors = null, int? unitdp = null)
         {
-            return Task.FromResult(TenantStore.Use(accessToken, xeroTenantId, store => new Invoices
+            return TenantStore.UseAsync(accessToken, xeroTenantId, store => new Invoices
             {
                 _Invoices = invoices._Invoices.Select(invoice =>
                 {
@@ -31,7 +31,7 @@ namespace Xero.NetStandard.OAuth2.Api
                     invoice.Status = invoice.Status ?? Invoice.StatusEnum.DRAFT;
                     return store.Save(invoice, "InvoiceID");
                 }).ToList()
-            }));
+            });
         }
 
         /// <summary>
@@ -39,7 +39,7 @@ namespace Xero.NetStandard.OAuth2.Api
         /// </summary>
         public Task<Invoices> UpdateInvoiceAsync(string accessToken, string xeroTenantId, Guid invoiceID, Invoices invoices, int? unitdp = null)
         {
-            return Task.FromResult(TenantStore.Use(accessToken, xeroTenantId, store =>
+            return TenantStore.UseAsync(accessToken, xeroTenantId, store =>
             {
                 Invoice stored = store.Query<Invoice>("InvoiceID == \"" + invoiceID + "\"").FirstOrDefault();
                 if (stored == null)
@@ -51,12 +51,12 @@ namespace Xero.NetStandard.OAuth2.Api
                 invoice = store.Merge(stored, invoice);
                 CheckInvoice(store, invoice);
                 return new Invoices { _Invoices = new List<Invoice> { store.Save(invoice, "InvoiceID") } };
-            }));
+            });
         }
 
         public Task<ManualJournals> GetManualJournalsAsync(string accessToken, string xeroTenantId, DateTime? ifModifiedSince = null, string where = null, string order = null, int? page = null)
         {
-            return Task.FromResult(TenantStore.Use(accessToken, xeroTenantId, store => new ManualJournals { _ManualJournals = store.Query<ManualJournal>(where) }));
+            return TenantStore.UseAsync(accessToken, xeroTenantId, store => new ManualJournals { _ManualJournals = store.Query<ManualJournal>(where) });
         }
 
         /// <summary>
@@ -64,7 +64,7 @@ namespace Xero.NetStandard.OAuth2.Api
         /// </summary>
         public Task<ManualJournals> CreateManualJournalsAsync(string accessToken, string xeroTenantId, ManualJournals manualJournals, bool? summarizeErrors = null)
         {
-            return Task.FromResult(TenantStore.Use(accessToken, xeroTenantId, store => new ManualJournals
+            return TenantStore.UseAsync(accessToken, xeroTenantId, store => new ManualJournals
             {
                 _ManualJournals = manualJournals._ManualJournals.Select(journal =>
                 {
@@ -73,7 +73,7 @@ namespace Xero.NetStandard.OAuth2.Api
                     journal.Status = journal.Status ?? ManualJournal.StatusEnum.DRAFT;
                     return store.Save(journal, "ManualJournalID");
                 }).ToList()
-            }));
+            });
         }
 
         /// <summary>
@@ -81,7 +81,7 @@ namespace Xero.NetStandard.OAuth2.Api
         /// </summary>
         public Task<ManualJournals> UpdateManualJournalAsync(string accessToken, string xeroTenantId, Guid manualJournalID, ManualJournals manualJournals)
         {
-            return Task.FromResult(TenantStore.Use(accessToken, xeroTenantId, store =>
+            return TenantStore.UseAsync(accessToken, xeroTenantId, store =>
             {
                 ManualJournal stored = store.Query<ManualJournal>("ManualJournalID == \"" + manualJournalID + "\"").FirstOrDefault();
                 if (stored == null)
@@ -93,7 +93,7 @@ namespace Xero.NetStandard.OAuth2.Api
                 journal = store.Merge(stored, journal);
                 CheckJournal(journal);
                 return new ManualJournals { _ManualJournals = new List<ManualJournal> { store.Save(journal, "ManualJournalID") } };
-            }));
+            });
         }
 
         private static void CheckInvoice(TenantStore store, Invoice invoice)

@@ -123,10 +123,10 @@ namespace Xero.NetStandard.OAuth2.Api
     {
         public Task<Model.Accounting.TrackingCategories> GetTrackingCategoryAsync(string accessToken, string xeroTenantId, Guid trackingCategoryID)
         {
-            return Task.FromResult(TenantStore.Use(accessToken, xeroTenantId, store => new Model.Accounting.TrackingCategories
+            return TenantStore.UseAsync(accessToken, xeroTenantId, store => new Model.Accounting.TrackingCategories
             {
                 _TrackingCategories = new List<Model.Accounting.TrackingCategory> { PayrollRecords.Find<Model.Accounting.TrackingCategory>(store, "TrackingCategoryID", trackingCategoryID) }
-            }));
+            });
         }
     }
 
@@ -137,12 +137,12 @@ namespace Xero.NetStandard.OAuth2.Api
     {
         public Task<Au.Employees> GetEmployeesAsync(string accessToken, string xeroTenantId, DateTime? ifModifiedSince = null, string where = null, string order = null, int? page = null)
         {
-            return Task.FromResult(TenantStore.Use(accessToken, xeroTenantId, store => new Au.Employees { _Employees = store.Query<Au.Employee>(where) }));
+            return TenantStore.UseAsync(accessToken, xeroTenantId, store => new Au.Employees { _Employees = store.Query<Au.Employee>(where) });
         }
 
         public Task<Au.Employees> GetEmployeeAsync(string accessToken, string xeroTenantId, Guid employeeId)
         {
-            return Task.FromResult(TenantStore.Use(accessToken, xeroTenantId, store => new Au.Employees { _Employees = new List<Au.Employee> { PayrollRecords.Find<Au.Employee>(store, "EmployeeID", employeeId) } }));
+            return TenantStore.UseAsync(accessToken, xeroTenantId, store => new Au.Employees { _Employees = new List<Au.Employee> { PayrollRecords.Find<Au.Employee>(store, "EmployeeID", employeeId) } });
         }
 
         /// <summary>
@@ -150,7 +150,7 @@ namespace Xero.NetStandard.OAuth2.Api
         /// </summary>
         public Task<Au.Employees> CreateEmployeeAsync(string accessToken, string xeroTenantId, List<Au.Employee> employee)
         {
-            return Task.FromResult(TenantStore.Use(accessToken, xeroTenantId, store => new Au.Employees
+            return TenantStore.UseAsync(accessToken, xeroTenantId, store => new Au.Employees
             {
                 _Employees = employee.Select(e =>
                 {
@@ -158,7 +158,7 @@ namespace Xero.NetStandard.OAuth2.Api
                     e.Status = e.Status ?? Au.EmployeeStatus.ACTIVE;
                     return PayrollRecords.Add(store, e, "EmployeeID");
                 }).ToList()
-            }));
+            });
         }
 
         /// <summary>
@@ -166,22 +166,22 @@ namespace Xero.NetStandard.OAuth2.Api
         /// </summary>
         public Task<Au.Employees> UpdateEmployeeAsync(string accessToken, string xeroTenantId, Guid employeeId, List<Au.Employee> employee)
         {
-            return Task.FromResult(TenantStore.Use(accessToken, xeroTenantId, store =>
+            return TenantStore.UseAsync(accessToken, xeroTenantId, store =>
             {
                 Au.Employee changed = PayrollRecords.Merge(store, employee.Single(), "EmployeeID", employeeId);
                 PayrollRecords.CheckNames(changed.FirstName, changed.LastName);
                 return new Au.Employees { _Employees = new List<Au.Employee> { store.Save(changed, "EmployeeID") } };
-            }));
+            });
         }
 
         public Task<Au.PayrollCalendars> GetPayrollCalendarsAsync(string accessToken, string xeroTenantId, DateTime? ifModifiedSince = null, string where = null, string order = null, int? page = null)
         {
-            return Task.FromResult(TenantStore.Use(accessToken, xeroTenantId, store => new Au.PayrollCalendars { _PayrollCalendars = store.Query<Au.PayrollCalendar>(where) }));
+            return TenantStore.UseAsync(accessToken, xeroTenantId, store => new Au.PayrollCalendars { _PayrollCalendars = store.Query<Au.PayrollCalendar>(where) });
         }
 
         public Task<Au.PayrollCalendars> GetPayrollCalendarAsync(string accessToken, string xeroTenantId, Guid payrollCalendarID)
         {
-            return Task.FromResult(TenantStore.Use(accessToken, xeroTenantId, store => new Au.PayrollCalendars { _PayrollCalendars = new List<Au.PayrollCalendar> { PayrollRecords.Find<Au.PayrollCalendar>(store, "PayrollCalendarID", payrollCalendarID) } }));
+            return TenantStore.UseAsync(accessToken, xeroTenantId, store => new Au.PayrollCalendars { _PayrollCalendars = new List<Au.PayrollCalendar> { PayrollRecords.Find<Au.PayrollCalendar>(store, "PayrollCalendarID", payrollCalendarID) } });
         }
 
         /// <summary>
@@ -189,20 +189,20 @@ namespace Xero.NetStandard.OAuth2.Api
         /// </summary>
         public Task<Au.PayItems> GetPayItemsAsync(string accessToken, string xeroTenantId, DateTime? ifModifiedSince = null, string where = null, string order = null, int? page = null)
         {
-            return Task.FromResult(TenantStore.Use(accessToken, xeroTenantId, store => new Au.PayItems
+            return TenantStore.UseAsync(accessToken, xeroTenantId, store => new Au.PayItems
             {
                 _PayItems = new Au.PayItem { EarningsRates = store.Query<Au.EarningsRate>(where), DeductionTypes = store.Query<Au.DeductionType>(where), LeaveTypes = store.Query<Au.LeaveType>(where), ReimbursementTypes = store.Query<Au.ReimbursementType>(where) }
-            }));
+            });
         }
 
         public Task<Au.Timesheets> GetTimesheetsAsync(string accessToken, string xeroTenantId, DateTime? ifModifiedSince = null, string where = null, string order = null, int? page = null)
         {
-            return Task.FromResult(TenantStore.Use(accessToken, xeroTenantId, store => new Au.Timesheets { _Timesheets = store.Query<Au.Timesheet>(where) }));
+            return TenantStore.UseAsync(accessToken, xeroTenantId, store => new Au.Timesheets { _Timesheets = store.Query<Au.Timesheet>(where) });
         }
 
         public Task<Au.TimesheetObject> GetTimesheetAsync(string accessToken, string xeroTenantId, Guid timesheetID)
         {
-            return Task.FromResult(TenantStore.Use(accessToken, xeroTenantId, store => new Au.TimesheetObject { Timesheet = PayrollRecords.Find<Au.Timesheet>(store, "TimesheetID", timesheetID) }));
+            return TenantStore.UseAsync(accessToken, xeroTenantId, store => new Au.TimesheetObject { Timesheet = PayrollRecords.Find<Au.Timesheet>(store, "TimesheetID", timesheetID) });
         }
 
         /// <summary>
@@ -210,7 +210,7 @@ namespace Xero.NetStandard.OAuth2.Api
         /// </summary>
         public Task<Au.Timesheets> CreateTimesheetAsync(string accessToken, string xeroTenantId, List<Au.Timesheet> timesheet)
         {
-            return Task.FromResult(TenantStore.Use(accessToken, xeroTenantId, store => new Au.Timesheets
+            return TenantStore.UseAsync(accessToken, xeroTenantId, store => new Au.Timesheets
             {
                 _Timesheets = timesheet.Select(t =>
                 {
@@ -218,7 +218,7 @@ namespace Xero.NetStandard.OAuth2.Api
                     CheckTimesheet(store, t);
                     return PayrollRecords.Add(store, t, "TimesheetID");
                 }).ToList()
-            }));
+            });
         }
 
         /// <summary>
@@ -227,12 +227,12 @@ namespace Xero.NetStandard.OAuth2.Api
         /// </summary>
         public Task<Au.Timesheets> UpdateTimesheetAsync(string accessToken, string xeroTenantId, Guid timesheetID, List<Au.Timesheet> timesheet)
         {
-            return Task.FromResult(TenantStore.Use(accessToken, xeroTenantId, store =>
+            return TenantStore.UseAsync(accessToken, xeroTenantId, store =>
             {
                 Au.Timesheet changed = PayrollRecords.Merge(store, timesheet.Single(), "TimesheetID", timesheetID);
                 CheckTimesheet(store, changed);
                 return new Au.Timesheets { _Timesheets = new List<Au.Timesheet> { store.Save(changed, "TimesheetID") } };
-            }));
+            });
         }
 
         /// <summary>
@@ -256,22 +256,22 @@ namespace Xero.NetStandard.OAuth2.Api
 
         public Task<Au.SettingsObject> GetSettingsAsync(string accessToken, string xeroTenantId)
         {
-            return Task.FromResult(TenantStore.Use(accessToken, xeroTenantId, store => new Au.SettingsObject { Settings = store.Record<Au.Settings>("Settings") }));
+            return TenantStore.UseAsync(accessToken, xeroTenantId, store => new Au.SettingsObject { Settings = store.Record<Au.Settings>("Settings") });
         }
 
         public Task<Au.PayRuns> GetPayRunsAsync(string accessToken, string xeroTenantId, DateTime? ifModifiedSince = null, string where = null, string order = null, int? page = null)
         {
-            return Task.FromResult(TenantStore.Use(accessToken, xeroTenantId, store => new Au.PayRuns { _PayRuns = store.Query<Au.PayRun>(where) }));
+            return TenantStore.UseAsync(accessToken, xeroTenantId, store => new Au.PayRuns { _PayRuns = store.Query<Au.PayRun>(where) });
         }
 
         public Task<Au.PayRuns> GetPayRunAsync(string accessToken, string xeroTenantId, Guid payRunID)
         {
-            return Task.FromResult(TenantStore.Use(accessToken, xeroTenantId, store => new Au.PayRuns { _PayRuns = new List<Au.PayRun> { PayrollRecords.Find<Au.PayRun>(store, "PayRunID", payRunID) } }));
+            return TenantStore.UseAsync(accessToken, xeroTenantId, store => new Au.PayRuns { _PayRuns = new List<Au.PayRun> { PayrollRecords.Find<Au.PayRun>(store, "PayRunID", payRunID) } });
         }
 
         public Task<Au.PayslipObject> GetPayslipAsync(string accessToken, string xeroTenantId, Guid payslipID)
         {
-            return Task.FromResult(TenantStore.Use(accessToken, xeroTenantId, store => new Au.PayslipObject { Payslip = PayrollRecords.Find<Au.Payslip>(store, "PayslipID", payslipID) }));
+            return TenantStore.UseAsync(accessToken, xeroTenantId, store => new Au.PayslipObject { Payslip = PayrollRecords.Find<Au.Payslip>(store, "PayslipID", payslipID) });
         }
 
         /// <summary>
@@ -280,13 +280,13 @@ namespace Xero.NetStandard.OAuth2.Api
         /// </summary>
         public Task<Au.Payslips> UpdatePayslipAsync(string accessToken, string xeroTenantId, Guid payslipID, List<Au.PayslipLines> payslipLines)
         {
-            return Task.FromResult(TenantStore.Use(accessToken, xeroTenantId, store =>
+            return TenantStore.UseAsync(accessToken, xeroTenantId, store =>
             {
                 Au.PayslipLines lines = payslipLines.Single();
                 (lines.EarningsLines ?? new List<Au.EarningsLine>()).ForEach(l => PayrollRecords.CheckRate<Au.EarningsRate>(store, l.EarningsRateID));
                 (lines.LeaveEarningsLines ?? new List<Au.LeaveEarningsLine>()).ForEach(l => PayrollRecords.CheckRate<Au.EarningsRate>(store, l.EarningsRateID));
                 return new Au.Payslips { _Payslips = new List<Au.Payslip> { PayrollRecords.UpdateLines<Au.Payslip>(store, "PayslipID", payslipID, lines) } };
-            }));
+            });
         }
     }
 
@@ -297,61 +297,61 @@ namespace Xero.NetStandard.OAuth2.Api
     {
         public Task<Nz.Employees> GetEmployeesAsync(string accessToken, string xeroTenantId, string firstName = null, string lastName = null, int? page = null)
         {
-            return Task.FromResult(TenantStore.Use(accessToken, xeroTenantId, store => new Nz.Employees { _Employees = PayrollRecords.ByName<Nz.Employee>(store, firstName, lastName, e => e.FirstName, e => e.LastName) }));
+            return TenantStore.UseAsync(accessToken, xeroTenantId, store => new Nz.Employees { _Employees = PayrollRecords.ByName<Nz.Employee>(store, firstName, lastName, e => e.FirstName, e => e.LastName) });
         }
 
         public Task<Nz.EmployeeObject> GetEmployeeAsync(string accessToken, string xeroTenantId, Guid employeeId)
         {
-            return Task.FromResult(TenantStore.Use(accessToken, xeroTenantId, store => new Nz.EmployeeObject { Employee = PayrollRecords.Find<Nz.Employee>(store, "EmployeeID", employeeId) }));
+            return TenantStore.UseAsync(accessToken, xeroTenantId, store => new Nz.EmployeeObject { Employee = PayrollRecords.Find<Nz.Employee>(store, "EmployeeID", employeeId) });
         }
 
         public Task<Nz.EmployeeObject> CreateEmployeeAsync(string accessToken, string xeroTenantId, Nz.Employee employee)
         {
-            return Task.FromResult(TenantStore.Use(accessToken, xeroTenantId, store =>
+            return TenantStore.UseAsync(accessToken, xeroTenantId, store =>
             {
                 PayrollRecords.CheckNames(employee.FirstName, employee.LastName);
                 return new Nz.EmployeeObject { Employee = PayrollRecords.Add(store, employee, "EmployeeID") };
-            }));
+            });
         }
 
         public Task<Nz.EmployeeObject> UpdateEmployeeAsync(string accessToken, string xeroTenantId, Guid employeeId, Nz.Employee employee)
         {
-            return Task.FromResult(TenantStore.Use(accessToken, xeroTenantId, store =>
+            return TenantStore.UseAsync(accessToken, xeroTenantId, store =>
             {
                 Nz.Employee changed = PayrollRecords.Merge(store, employee, "EmployeeID", employeeId);
                 PayrollRecords.CheckNames(changed.FirstName, changed.LastName);
                 return new Nz.EmployeeObject { Employee = store.Save(changed, "EmployeeID") };
-            }));
+            });
         }
 
         public Task<Nz.PayRunCalendars> GetPayRunCalendarsAsync(string accessToken, string xeroTenantId, int? page = null)
         {
-            return Task.FromResult(TenantStore.Use(accessToken, xeroTenantId, store => new Nz.PayRunCalendars { _PayRunCalendars = store.Query<Nz.PayRunCalendar>(null) }));
+            return TenantStore.UseAsync(accessToken, xeroTenantId, store => new Nz.PayRunCalendars { _PayRunCalendars = store.Query<Nz.PayRunCalendar>(null) });
         }
 
         public Task<Nz.PayRunCalendarObject> GetPayRunCalendarAsync(string accessToken, string xeroTenantId, Guid payrollCalendarID)
         {
-            return Task.FromResult(TenantStore.Use(accessToken, xeroTenantId, store => new Nz.PayRunCalendarObject { PayRunCalendar = PayrollRecords.Find<Nz.PayRunCalendar>(store, "PayrollCalendarID", payrollCalendarID) }));
+            return TenantStore.UseAsync(accessToken, xeroTenantId, store => new Nz.PayRunCalendarObject { PayRunCalendar = PayrollRecords.Find<Nz.PayRunCalendar>(store, "PayrollCalendarID", payrollCalendarID) });
         }
 
         public Task<Nz.EarningsRates> GetEarningsRatesAsync(string accessToken, string xeroTenantId, int? page = null)
         {
-            return Task.FromResult(TenantStore.Use(accessToken, xeroTenantId, store => new Nz.EarningsRates { _EarningsRates = store.Query<Nz.EarningsRate>(null) }));
+            return TenantStore.UseAsync(accessToken, xeroTenantId, store => new Nz.EarningsRates { _EarningsRates = store.Query<Nz.EarningsRate>(null) });
         }
 
         public Task<Nz.Deductions> GetDeductionsAsync(string accessToken, string xeroTenantId, int? page = null)
         {
-            return Task.FromResult(TenantStore.Use(accessToken, xeroTenantId, store => new Nz.Deductions { _Deductions = store.Query<Nz.Deduction>(null) }));
+            return TenantStore.UseAsync(accessToken, xeroTenantId, store => new Nz.Deductions { _Deductions = store.Query<Nz.Deduction>(null) });
         }
 
         public Task<Nz.Reimbursements> GetReimbursementsAsync(string accessToken, string xeroTenantId, int? page = null)
         {
-            return Task.FromResult(TenantStore.Use(accessToken, xeroTenantId, store => new Nz.Reimbursements { _Reimbursements = store.Query<Nz.Reimbursement>(null) }));
+            return TenantStore.UseAsync(accessToken, xeroTenantId, store => new Nz.Reimbursements { _Reimbursements = store.Query<Nz.Reimbursement>(null) });
         }
 
         public Task<Nz.TrackingCategories> GetTrackingCategoriesAsync(string accessToken, string xeroTenantId)
         {
-            return Task.FromResult(TenantStore.Use(accessToken, xeroTenantId, store => new Nz.TrackingCategories { _TrackingCategories = store.Record<Nz.TrackingCategory>("TrackingCategories") }));
+            return TenantStore.UseAsync(accessToken, xeroTenantId, store => new Nz.TrackingCategories { _TrackingCategories = store.Record<Nz.TrackingCategory>("TrackingCategories") });
         }
 
         /// <summary>
@@ -359,42 +359,42 @@ namespace Xero.NetStandard.OAuth2.Api
         /// </summary>
         public Task<Nz.Timesheets> GetTimesheetsAsync(string accessToken, string xeroTenantId, int? page = null, Guid? employeeId = null, Guid? payrollCalendarId = null)
         {
-            return Task.FromResult(TenantStore.Use(accessToken, xeroTenantId, store => new Nz.Timesheets
+            return TenantStore.UseAsync(accessToken, xeroTenantId, store => new Nz.Timesheets
             {
                 _Timesheets = store.Query<Nz.Timesheet>(null).Where(t => (employeeId == null || t.EmployeeID == employeeId) && (payrollCalendarId == null || t.PayrollCalendarID == payrollCalendarId)).ToList()
-            }));
+            });
         }
 
         public Task<Nz.TimesheetObject> GetTimesheetAsync(string accessToken, string xeroTenantId, Guid timesheetID)
         {
-            return Task.FromResult(TenantStore.Use(accessToken, xeroTenantId, store => new Nz.TimesheetObject { Timesheet = PayrollRecords.Find<Nz.Timesheet>(store, "TimesheetID", timesheetID) }));
+            return TenantStore.UseAsync(accessToken, xeroTenantId, store => new Nz.TimesheetObject { Timesheet = PayrollRecords.Find<Nz.Timesheet>(store, "TimesheetID", timesheetID) });
         }
 
         public Task<Nz.TimesheetObject> CreateTimesheetAsync(string accessToken, string xeroTenantId, Nz.Timesheet timesheet)
         {
-            return Task.FromResult(TenantStore.Use(accessToken, xeroTenantId, store =>
+            return TenantStore.UseAsync(accessToken, xeroTenantId, store =>
             {
                 timesheet.Status = timesheet.Status ?? Nz.Timesheet.StatusEnum.Draft;
                 (timesheet.TimesheetLines ?? new List<Nz.TimesheetLine>()).ForEach(l => l.TimesheetLineID = Guid.NewGuid());
                 return new Nz.TimesheetObject { Timesheet = Save(store, timesheet, true) };
-            }));
+            });
         }
 
         public Task<Nz.TimesheetLineObject> CreateTimesheetLineAsync(string accessToken, string xeroTenantId, Guid timesheetID, Nz.TimesheetLine timesheetLine)
         {
-            return Task.FromResult(TenantStore.Use(accessToken, xeroTenantId, store =>
+            return TenantStore.UseAsync(accessToken, xeroTenantId, store =>
             {
                 Nz.Timesheet timesheet = PayrollRecords.Find<Nz.Timesheet>(store, "TimesheetID", timesheetID);
                 timesheetLine.TimesheetLineID = Guid.NewGuid();
                 timesheet.TimesheetLines = (timesheet.TimesheetLines ?? new List<Nz.TimesheetLine>()).Concat(new[] { timesheetLine }).ToList();
                 Save(store, timesheet, false);
                 return new Nz.TimesheetLineObject { TimesheetLine = timesheetLine };
-            }));
+            });
         }
 
         public Task<Nz.TimesheetLineObject> UpdateTimesheetLineAsync(string accessToken, string xeroTenantId, Guid timesheetID, Guid timesheetLineID, Nz.TimesheetLine timesheetLine)
         {
-            return Task.FromResult(TenantStore.Use(accessToken, xeroTenantId, store =>
+            return TenantStore.UseAsync(accessToken, xeroTenantId, store =>
             {
                 Nz.Timesheet timesheet = PayrollRecords.Find<Nz.Timesheet>(store, "TimesheetID", timesheetID);
                 int index = (timesheet.TimesheetLines ?? new List<Nz.TimesheetLine>()).FindIndex(l => l.TimesheetLineID == timesheetLineID);
@@ -406,7 +406,7 @@ namespace Xero.NetStandard.OAuth2.Api
                 timesheet.TimesheetLines[index] = timesheetLine;
                 Save(store, timesheet, false);
                 return new Nz.TimesheetLineObject { TimesheetLine = timesheetLine };
-            }));
+            });
         }
 
         /// <summary>
@@ -428,17 +428,17 @@ namespace Xero.NetStandard.OAuth2.Api
 
         public Task<Nz.PayRuns> GetPayRunsAsync(string accessToken, string xeroTenantId, int? page = null, string status = null)
         {
-            return Task.FromResult(TenantStore.Use(accessToken, xeroTenantId, store => new Nz.PayRuns { _PayRuns = store.Query<Nz.PayRun>(null) }));
+            return TenantStore.UseAsync(accessToken, xeroTenantId, store => new Nz.PayRuns { _PayRuns = store.Query<Nz.PayRun>(null) });
         }
 
         public Task<Nz.PayRunObject> GetPayRunAsync(string accessToken, string xeroTenantId, Guid payRunID)
         {
-            return Task.FromResult(TenantStore.Use(accessToken, xeroTenantId, store => new Nz.PayRunObject { PayRun = PayrollRecords.Find<Nz.PayRun>(store, "PayRunID", payRunID) }));
+            return TenantStore.UseAsync(accessToken, xeroTenantId, store => new Nz.PayRunObject { PayRun = PayrollRecords.Find<Nz.PayRun>(store, "PayRunID", payRunID) });
         }
 
         public Task<Nz.PaySlipObject> GetPaySlipAsync(string accessToken, string xeroTenantId, Guid paySlipID)
         {
-            return Task.FromResult(TenantStore.Use(accessToken, xeroTenantId, store => new Nz.PaySlipObject { PaySlip = PayrollRecords.Find<Nz.PaySlip>(store, "PaySlipID", paySlipID) }));
+            return TenantStore.UseAsync(accessToken, xeroTenantId, store => new Nz.PaySlipObject { PaySlip = PayrollRecords.Find<Nz.PaySlip>(store, "PaySlipID", paySlipID) });
         }
 
         /// <summary>
@@ -447,12 +447,12 @@ namespace Xero.NetStandard.OAuth2.Api
         /// </summary>
         public Task<Nz.PaySlips> UpdatePaySlipLineItemsAsync(string accessToken, string xeroTenantId, Guid paySlipID, Nz.PaySlip paySlip)
         {
-            return Task.FromResult(TenantStore.Use(accessToken, xeroTenantId, store =>
+            return TenantStore.UseAsync(accessToken, xeroTenantId, store =>
             {
                 (paySlip.EarningsLines ?? new List<Nz.EarningsLine>()).ForEach(l => PayrollRecords.CheckRate<Nz.EarningsRate>(store, l.EarningsRateID));
                 (paySlip.LeaveEarningsLines ?? new List<Nz.LeaveEarningsLine>()).ForEach(l => PayrollRecords.CheckRate<Nz.EarningsRate>(store, l.EarningsRateID));
                 return new Nz.PaySlips { _PaySlips = new List<Nz.PaySlip> { PayrollRecords.UpdateLines<Nz.PaySlip>(store, "PaySlipID", paySlipID, paySlip) } };
-            }));
+            });
         }
     }
 
@@ -463,51 +463,51 @@ namespace Xero.NetStandard.OAuth2.Api
     {
         public Task<Uk.Employees> GetEmployeesAsync(string accessToken, string xeroTenantId, string firstName = null, string lastName = null, int? page = null)
         {
-            return Task.FromResult(TenantStore.Use(accessToken, xeroTenantId, store => new Uk.Employees { _Employees = PayrollRecords.ByName<Uk.Employee>(store, firstName, lastName, e => e.FirstName, e => e.LastName) }));
+            return TenantStore.UseAsync(accessToken, xeroTenantId, store => new Uk.Employees { _Employees = PayrollRecords.ByName<Uk.Employee>(store, firstName, lastName, e => e.FirstName, e => e.LastName) });
         }
 
         public Task<Uk.EmployeeObject> GetEmployeeAsync(string accessToken, string xeroTenantId, Guid employeeId)
         {
-            return Task.FromResult(TenantStore.Use(accessToken, xeroTenantId, store => new Uk.EmployeeObject { Employee = PayrollRecords.Find<Uk.Employee>(store, "EmployeeID", employeeId) }));
+            return TenantStore.UseAsync(accessToken, xeroTenantId, store => new Uk.EmployeeObject { Employee = PayrollRecords.Find<Uk.Employee>(store, "EmployeeID", employeeId) });
         }
 
         public Task<Uk.EmployeeObject> CreateEmployeeAsync(string accessToken, string xeroTenantId, Uk.Employee employee)
         {
-            return Task.FromResult(TenantStore.Use(accessToken, xeroTenantId, store =>
+            return TenantStore.UseAsync(accessToken, xeroTenantId, store =>
             {
                 PayrollRecords.CheckNames(employee.FirstName, employee.LastName);
                 return new Uk.EmployeeObject { Employee = PayrollRecords.Add(store, employee, "EmployeeID") };
-            }));
+            });
         }
 
         public Task<Uk.EmployeeObject> UpdateEmployeeAsync(string accessToken, string xeroTenantId, Guid employeeId, Uk.Employee employee)
         {
-            return Task.FromResult(TenantStore.Use(accessToken, xeroTenantId, store =>
+            return TenantStore.UseAsync(accessToken, xeroTenantId, store =>
             {
                 Uk.Employee changed = PayrollRecords.Merge(store, employee, "EmployeeID", employeeId);
                 PayrollRecords.CheckNames(changed.FirstName, changed.LastName);
                 return new Uk.EmployeeObject { Employee = store.Save(changed, "EmployeeID") };
-            }));
+            });
         }
 
         public Task<Uk.PayRunCalendars> GetPayRunCalendarsAsync(string accessToken, string xeroTenantId, int? page = null)
         {
-            return Task.FromResult(TenantStore.Use(accessToken, xeroTenantId, store => new Uk.PayRunCalendars { _PayRunCalendars = store.Query<Uk.PayRunCalendar>(null) }));
+            return TenantStore.UseAsync(accessToken, xeroTenantId, store => new Uk.PayRunCalendars { _PayRunCalendars = store.Query<Uk.PayRunCalendar>(null) });
         }
 
         public Task<Uk.PayRunCalendarObject> GetPayRunCalendarAsync(string accessToken, string xeroTenantId, Guid payrollCalendarID)
         {
-            return Task.FromResult(TenantStore.Use(accessToken, xeroTenantId, store => new Uk.PayRunCalendarObject { PayRunCalendar = PayrollRecords.Find<Uk.PayRunCalendar>(store, "PayrollCalendarID", payrollCalendarID) }));
+            return TenantStore.UseAsync(accessToken, xeroTenantId, store => new Uk.PayRunCalendarObject { PayRunCalendar = PayrollRecords.Find<Uk.PayRunCalendar>(store, "PayrollCalendarID", payrollCalendarID) });
         }
 
         public Task<Uk.EarningsRates> GetEarningsRatesAsync(string accessToken, string xeroTenantId, int? page = null)
         {
-            return Task.FromResult(TenantStore.Use(accessToken, xeroTenantId, store => new Uk.EarningsRates { _EarningsRates = store.Query<Uk.EarningsRate>(null) }));
+            return TenantStore.UseAsync(accessToken, xeroTenantId, store => new Uk.EarningsRates { _EarningsRates = store.Query<Uk.EarningsRate>(null) });
         }
 
         public Task<Uk.TrackingCategories> GetTrackingCategoriesAsync(string accessToken, string xeroTenantId)
         {
-            return Task.FromResult(TenantStore.Use(accessToken, xeroTenantId, store => new Uk.TrackingCategories { _TrackingCategories = store.Record<Uk.TrackingCategory>("TrackingCategories") }));
+            return TenantStore.UseAsync(accessToken, xeroTenantId, store => new Uk.TrackingCategories { _TrackingCategories = store.Record<Uk.TrackingCategory>("TrackingCategories") });
         }
 
         /// <summary>
@@ -515,42 +515,42 @@ namespace Xero.NetStandard.OAuth2.Api
         /// </summary>
         public Task<Uk.Timesheets> GetTimesheetsAsync(string accessToken, string xeroTenantId, int? page = null, Guid? employeeId = null, Guid? payrollCalendarId = null)
         {
-            return Task.FromResult(TenantStore.Use(accessToken, xeroTenantId, store => new Uk.Timesheets
+            return TenantStore.UseAsync(accessToken, xeroTenantId, store => new Uk.Timesheets
             {
                 _Timesheets = store.Query<Uk.Timesheet>(null).Where(t => (employeeId == null || t.EmployeeID == employeeId) && (payrollCalendarId == null || t.PayrollCalendarID == payrollCalendarId)).ToList()
-            }));
+            });
         }
 
         public Task<Uk.TimesheetObject> GetTimesheetAsync(string accessToken, string xeroTenantId, Guid timesheetID)
         {
-            return Task.FromResult(TenantStore.Use(accessToken, xeroTenantId, store => new Uk.TimesheetObject { Timesheet = PayrollRecords.Find<Uk.Timesheet>(store, "TimesheetID", timesheetID) }));
+            return TenantStore.UseAsync(accessToken, xeroTenantId, store => new Uk.TimesheetObject { Timesheet = PayrollRecords.Find<Uk.Timesheet>(store, "TimesheetID", timesheetID) });
         }
 
         public Task<Uk.TimesheetObject> CreateTimesheetAsync(string accessToken, string xeroTenantId, Uk.Timesheet timesheet)
         {
-            return Task.FromResult(TenantStore.Use(accessToken, xeroTenantId, store =>
+            return TenantStore.UseAsync(accessToken, xeroTenantId, store =>
             {
                 timesheet.Status = timesheet.Status ?? Uk.Timesheet.StatusEnum.Draft;
                 (timesheet.TimesheetLines ?? new List<Uk.TimesheetLine>()).ForEach(l => l.TimesheetLineID = Guid.NewGuid());
                 return new Uk.TimesheetObject { Timesheet = Save(store, timesheet, true) };
-            }));
+            });
         }
 
         public Task<Uk.TimesheetLineObject> CreateTimesheetLineAsync(string accessToken, string xeroTenantId, Guid timesheetID, Uk.TimesheetLine timesheetLine)
         {
-            return Task.FromResult(TenantStore.Use(accessToken, xeroTenantId, store =>
+            return TenantStore.UseAsync(accessToken, xeroTenantId, store =>
             {
                 Uk.Timesheet timesheet = PayrollRecords.Find<Uk.Timesheet>(store, "TimesheetID", timesheetID);
                 timesheetLine.TimesheetLineID = Guid.NewGuid();
                 timesheet.TimesheetLines = (timesheet.TimesheetLines ?? new List<Uk.TimesheetLine>()).Concat(new[] { timesheetLine }).ToList();
                 Save(store, timesheet, false);
                 return new Uk.TimesheetLineObject { TimesheetLine = timesheetLine };
-            }));
+            });
         }
 
         public Task<Uk.TimesheetLineObject> UpdateTimesheetLineAsync(string accessToken, string xeroTenantId, Guid timesheetID, Guid timesheetLineID, Uk.TimesheetLine timesheetLine)
         {
-            return Task.FromResult(TenantStore.Use(accessToken, xeroTenantId, store =>
+            return TenantStore.UseAsync(accessToken, xeroTenantId, store =>
             {
                 Uk.Timesheet timesheet = PayrollRecords.Find<Uk.Timesheet>(store, "TimesheetID", timesheetID);
                 int index = (timesheet.TimesheetLines ?? new List<Uk.TimesheetLine>()).FindIndex(l => l.TimesheetLineID == timesheetLineID);
@@ -562,7 +562,7 @@ namespace Xero.NetStandard.OAuth2.Api
                 timesheet.TimesheetLines[index] = timesheetLine;
                 Save(store, timesheet, false);
                 return new Uk.TimesheetLineObject { TimesheetLine = timesheetLine };
-            }));
+            });
         }
 
         private static Uk.Timesheet Save(TenantStore store, Uk.Timesheet timesheet, bool add)
@@ -580,17 +580,17 @@ namespace Xero.NetStandard.OAuth2.Api
 
         public Task<Uk.PayRuns> GetPayRunsAsync(string accessToken, string xeroTenantId, int? page = null, string status = null)
         {
-            return Task.FromResult(TenantStore.Use(accessToken, xeroTenantId, store => new Uk.PayRuns { _PayRuns = store.Query<Uk.PayRun>(null) }));
+            return TenantStore.UseAsync(accessToken, xeroTenantId, store => new Uk.PayRuns { _PayRuns = store.Query<Uk.PayRun>(null) });
         }
 
         public Task<Uk.PayRunObject> GetPayRunAsync(string accessToken, string xeroTenantId, Guid payRunID)
         {
-            return Task.FromResult(TenantStore.Use(accessToken, xeroTenantId, store => new Uk.PayRunObject { PayRun = PayrollRecords.Find<Uk.PayRun>(store, "PayRunID", payRunID) }));
+            return TenantStore.UseAsync(accessToken, xeroTenantId, store => new Uk.PayRunObject { PayRun = PayrollRecords.Find<Uk.PayRun>(store, "PayRunID", payRunID) });
         }
 
         public Task<Uk.PayslipObject> GetPaySlipAsync(string accessToken, string xeroTenantId, Guid paySlipID)
         {
-            return Task.FromResult(TenantStore.Use(accessToken, xeroTenantId, store => new Uk.PayslipObject { PaySlip = PayrollRecords.Find<Uk.Payslip>(store, "PaySlipID", paySlipID) }));
+            return TenantStore.UseAsync(accessToken, xeroTenantId, store => new Uk.PayslipObject { PaySlip = PayrollRecords.Find<Uk.Payslip>(store, "PaySlipID", paySlipID) });
         }
     }
 }

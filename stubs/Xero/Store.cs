@@ -8,6 +8,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
+using System.Threading.Tasks;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Xero.NetStandard.OAuth2.Client;
@@ -78,6 +79,22 @@ namespace Xero.NetStandard.OAuth2.Api
         }
 
         /// <summary>
+        /// Use as the API's async methods answer: a failure travels in the returned task, so
+        /// Wait() and Result throw an AggregateException whose inner exception is the ApiException.
+        /// </summary>
+        internal static Task<TResult> UseAsync<TResult>(string accessToken, string xeroTenantId, Func<TenantStore, TResult> action)
+        {
+            try
+            {
+                return Task.FromResult(Use(accessToken, xeroTenantId, action));
+            }
+            catch (Exception ex)
+            {
+                return Task.FromException<TResult>(ex);
+            }
+        }
+
+        /// <summary>
         /// The tenant id of the organisation with the name, made new when none has it yet.
         /// </summary>
         internal static Guid Connect(string organisationName)
@@ -117,7 +134,8 @@ namespace Xero.NetStandard.OAuth2.Api
 
         /// <summary>
         /// The records of the type that meet the where filter: conditions "Field == value"
-        /// (a quoted text, Guid("..."), a number, true/false or null) joined by AND or &amp;&amp;;
+        /// (a quoted text, Guid("..."), a number, true/false or null) joined by AND or &amp;&amp;
+        /// outside quotes;
         /// field names are matched in any case.
         /// </summary>
         internal List<T> Query<T>(string where)
@@ -127,7 +145,7 @@ namespace Xero.NetStandard.OAuth2.Api
             {
                 return records;
             }
-            foreach (string condition in Regex.Split(where, @"\s+(?:AND|&&)\s+", RegexOptions.IgnoreCase))
+            foreach (string condition in Regex.Split(where, @"\s+(?:AND|&&)\s+(?=(?:[^""]*""[^""]*"")*[^""]*$)", RegexOptions.IgnoreCase))
             {
                 Match match = Regex.Match(condition.Trim(), @"^([\w.]+)\s*(==|!=)\s*(.+)$");
                 if (!match.Success)

@@ -34,6 +34,18 @@ namespace TransactionImporter.Tests
             return (JArray)JObject.Parse(File.ReadAllText(XeroStoreFile()))[type] ?? new JArray();
         }
 
+        /// <summary>
+        /// The program's error log as it stands.
+        /// </summary>
+        public string ErrorLog
+        {
+            get
+            {
+                string file = Path.Combine(DataProcessingBlocks.CommonUtilities.GetInstance().logDirectoryPath, "ErrorLog.txt");
+                return File.Exists(file) ? File.ReadAllText(file) : string.Empty;
+            }
+        }
+
         private string XeroStoreFile()
         {
             Guid tenant;

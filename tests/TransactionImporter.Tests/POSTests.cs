@@ -69,11 +69,21 @@ namespace TransactionImporter.Tests
         }
 
         [Fact]
-        public void AQbXmlFileIsNotSentToPointOfSale()
+        public void AQbXmlFileIsNotSentToPointOfSaleXeroQuickBooksOnlineOrMYOB()
         {
             using (MainWindow window = new MainWindow(pointOfSale: true))
             {
                 Assert.StartsWith("Importing a .xml file into QuickBooks Point of Sale is not available.", window.ImportFile(POSImportType.SalesReceipt, MainWindow.TempFile(".xml", "<QBPOSXML />")));
+            }
+            string file = MainWindow.TempFile(".xml", "<QBXML />");
+            using (MainWindow window = new MainWindow())
+            {
+                window.ConnectXero();
+                Assert.StartsWith("Importing a .xml file into Xero is not available.", window.ImportFile(XeroImportType.Items, file));
+                window.ConnectOnline();
+                Assert.StartsWith("Importing a .xml file into QuickBooks Online is not available.", window.ImportFile(OnlineImportType.Class, file));
+                window.Control<RadioButton>("radioButtonMYOB").Checked = true;
+                Assert.StartsWith("Importing a .xml file into MYOB is not available.", window.ImportFile(MYOBTransactionImportType.ReceiveMoney, file));
             }
         }
 

@@ -20,7 +20,7 @@ namespace TransactionImporter.Tests
         private const string Option = "66666666-6666-6666-6666-666666666666";
 
         /// <summary>
-        /// A weekly calendar from Monday 1 January 2024, the earnings rate "Ordinary Hours", the
+        /// A weekly calendar from Monday 1 January 2024, the earnings rate "Time and a Half", the
         /// timesheet tracking category with the option "North" and, when asked, the employee Ann
         /// Lee on that calendar, in the country's record names.
         /// </summary>
@@ -34,7 +34,7 @@ namespace TransactionImporter.Tests
                 ? "\"Settings\": { \"TrackingCategories\": { \"TimesheetCategories\": { \"TrackingCategoryID\": \"" + Category + "\" } } }"
                 : "\"TrackingCategories\": { \"TimesheetTrackingCategoryID\": \"" + Category + "\" }";
             return "{ " + calendar + ", " + tracking + ", \"TrackingCategory\": [ { \"TrackingCategoryID\": \"" + Category + "\", \"Name\": \"Region\", \"Options\": [ { \"TrackingOptionID\": \"" + Option + "\", \"Name\": \"North\" } ] } ]"
-                + ", \"EarningsRate\": [ { \"EarningsRateID\": \"" + Rate + "\", \"Name\": \"Ordinary Hours\" } ]" + employees + " }";
+                + ", \"EarningsRate\": [ { \"EarningsRateID\": \"" + Rate + "\", \"Name\": \"Time and a Half\" } ]" + employees + " }";
         }
 
         [Theory]
@@ -46,8 +46,11 @@ namespace TransactionImporter.Tests
             using (MainWindow window = new MainWindow())
             {
                 window.ConnectXeroPayroll(country, Payroll(country, false));
-                string summary = window.ImportXero(XeroImportType.Employees, "FirstName,LastName,Email,Gender,PayrollCalendar,EarningsRate,EarningsCalculationType,EarningsRatePerUnit\nAnn,Lee,ann@lee.test,Female,Weekly,ordinary hours,USEEARNINGSRATE,30\n");
-                Assert.True(summary.StartsWith("1 added"), summary);
+                int logged = window.ErrorLog.Length;
+                string summary = window.ImportXero(XeroImportType.Employees, "FirstName,LastName,Email,Gender,PayrollCalendar,EarningsRate,EarningsCalculationType,EarningsRatePerUnit\nAnn,Lee,ann@lee.test,Female,Weekly,time and a half,USEEARNINGSRATE,30\nBob,,bob@ray.test,Male,Weekly,time and a half,USEEARNINGSRATE,30\n");
+                // The row without a last name is refused, and the reason is logged (AU, NZ and UK).
+                Assert.True(summary.StartsWith("1 added, 0 updated, 1 failed"), summary);
+                Assert.Contains("last name must be given", window.ErrorLog.Substring(logged));
                 summary = window.ImportXero(XeroImportType.Employees, "FirstName,LastName,Email,PayrollCalendar\nAnn,Lee,ann@new.test,Weekly\n", true);
                 Assert.True(summary.StartsWith("0 added, 1 updated"), summary);
                 JToken employee = window.XeroRecords("Employee").Single();
@@ -71,8 +74,8 @@ namespace TransactionImporter.Tests
             using (MainWindow window = new MainWindow())
             {
                 window.ConnectXeroPayroll(country, Payroll(country, true));
-                string summary = window.ImportXero(XeroImportType.Timesheets, "EmployeeName,Date,TotalHours,EmployeeRate,TrackingItem\nAnn Lee,2024-03-05,08:00,Ordinary Hours,North\nAnn Lee,2024-03-06,07:30,Ordinary Hours,North\n", true);
-                Assert.True(summary.StartsWith("1 added, 1 updated"), summary);
+                string summary = window.ImportXero(XeroImportType.Timesheets, "EmployeeName,Date,TotalHours,EmployeeRate,TrackingItem\nAnn Lee,2024-03-05,08:00,Time and a Half,North\nAnn Lee,2024-03-06,07:30,Time and a Half,North\nBob Ray,2024-03-05,08:00,Time and a Half,North\n", true);
+                Assert.True(summary.StartsWith("1 added, 1 updated, 1 failed"), summary);
                 JToken timesheet = window.XeroRecords("Timesheet").Single();
                 Assert.Equal(Employee, (string)timesheet["EmployeeID"]);
                 Assert.Equal(new DateTime(2024, 3, 4), (DateTime)timesheet["StartDate"]);
@@ -91,8 +94,8 @@ namespace TransactionImporter.Tests
             {
                 string payroll = Payroll(country, true);
                 window.ConnectXeroPayroll(country, payroll.Substring(0, payroll.Length - 1) + ", \"" + payslipType + "\": [ { \"" + payslipId + "\": \"" + Payslip + "\", \"EmployeeID\": \"" + Employee + "\" } ] }");
-                string summary = window.ImportXero(XeroImportType.PaySlips, "PayslipId,EmployeeName,EarningsRate,EarningsRatePerUnit,EarningsNummberOfUnits\n" + Payslip + ",Ann Lee,Ordinary Hours,25,8\n");
-                Assert.True(summary.StartsWith("1 added"), summary);
+                string summary = window.ImportXero(XeroImportType.PaySlips, "PayslipId,EmployeeName,EarningsRate,EarningsRatePerUnit,EarningsNummberOfUnits\n" + Payslip + ",Ann Lee,Time and a Half,25,8\n" + Guid.NewGuid() + ",Ann Lee,Time and a Half,25,8\n");
+                Assert.True(summary.StartsWith("1 added, 0 updated, 1 failed"), summary);
                 JToken line = window.XeroRecords(payslipType).Single()["EarningsLines"].Single();
                 Assert.Equal(Rate, (string)line["EarningsRateID"]);
                 Assert.Equal(25m, (decimal)line["RatePerUnit"]);
