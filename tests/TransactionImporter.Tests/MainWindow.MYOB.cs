@@ -41,32 +41,14 @@ namespace TransactionImporter.Tests
                 return AnswerMessageBoxes(() => Control<Button>("buttonMYOBAccountSettings").PerformClick());
             }
         }
-    }
-
-    /// <summary>
-    /// A new MYOB stand-in company database, dropped at the end.
-    /// </summary>
-    internal sealed class MYOBCompany : IDisposable
-    {
-        public readonly string Name = "myob_" + Guid.NewGuid().ToString("N");
-
-        public MYOBCompany(string seedSql)
-        {
-            string schema = AppDomain.CurrentDomain.BaseDirectory;
-            while (!File.Exists(Path.Combine(schema, "stubs", "MYOB", "myob-schema.sql")))
-            {
-                schema = Path.GetDirectoryName(schema.TrimEnd('/'));
-            }
-            Sql("CREATE DATABASE " + Name, null);
-            Sql(File.ReadAllText(Path.Combine(schema, "stubs", "MYOB", "myob-schema.sql")) + seedSql, Name);
-        }
 
         /// <summary>
-        /// Runs SQL in the database through the mysql client; returns the rows, tab-separated.
+        /// Runs SQL through the mysql client, in the database where one is named; returns the
+        /// rows, tab-separated.
         /// </summary>
-        public string Sql(string sql, string database = "")
+        public static string Mysql(string sql, string database)
         {
-            ProcessStartInfo start = new ProcessStartInfo("mysql", "-N -B " + (database ?? string.Empty) + (database == string.Empty ? Name : string.Empty))
+            ProcessStartInfo start = new ProcessStartInfo("mysql", "-N -B " + database)
             {
                 UseShellExecute = false,
                 RedirectStandardInput = true,
@@ -83,6 +65,41 @@ namespace TransactionImporter.Tests
                 Assert.True(mysql.ExitCode == 0, error);
                 return output.Trim();
             }
+        }
+
+        /// <summary>
+        /// The file of the repository, found from the test host's folder upwards.
+        /// </summary>
+        public static string RepositoryFile(params string[] path)
+        {
+            string folder = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(folder, Path.Combine(path))))
+            {
+                folder = Path.GetDirectoryName(folder.TrimEnd('/'));
+            }
+            return Path.Combine(folder, Path.Combine(path));
+        }
+    }
+
+    /// <summary>
+    /// A new MYOB stand-in company database, dropped at the end.
+    /// </summary>
+    internal sealed class MYOBCompany : IDisposable
+    {
+        public readonly string Name = "myob_" + Guid.NewGuid().ToString("N");
+
+        public MYOBCompany(string seedSql)
+        {
+            Sql("CREATE DATABASE " + Name, null);
+            Sql(File.ReadAllText(MainWindow.RepositoryFile("stubs", "MYOB", "myob-schema.sql")) + seedSql, Name);
+        }
+
+        /// <summary>
+        /// Runs SQL in the database through the mysql client; returns the rows, tab-separated.
+        /// </summary>
+        public string Sql(string sql, string database = "")
+        {
+            return MainWindow.Mysql(sql, database == string.Empty ? Name : database);
         }
 
         public void Dispose()

@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Microsoft.Win32;
-using Xunit;
 
 namespace TransactionImporter.Tests
 {
@@ -100,13 +98,8 @@ namespace TransactionImporter.Tests
         public SettingsDatabase(string seedSql = "")
         {
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ServiceClass.cs"), Path.Combine(Application.StartupPath, "ServiceClass.cs"), true);
-            string schema = AppDomain.CurrentDomain.BaseDirectory;
-            while (!File.Exists(Path.Combine(schema, "src", "DBConnection", "settings-schema.sql")))
-            {
-                schema = Path.GetDirectoryName(schema.TrimEnd('/'));
-            }
             Sql("CREATE DATABASE " + Name, string.Empty);
-            Sql(File.ReadAllText(Path.Combine(schema, "src", "DBConnection", "settings-schema.sql")) + seedSql);
+            Sql(File.ReadAllText(MainWindow.RepositoryFile("src", "DBConnection", "settings-schema.sql")) + seedSql);
             Directory.CreateDirectory(Folder);
             string connection = "Driver={MariaDB Unicode};Server=localhost;Socket=/run/mysqld/mysqld.sock;Database=" + Name + ";User=" + Environment.UserName;
             using (RegistryKey key = Registry.CurrentUser.CreateSubKey(@"Software\TransactionImporter"))
@@ -122,23 +115,7 @@ namespace TransactionImporter.Tests
         /// </summary>
         public string Sql(string sql, string database = null)
         {
-            ProcessStartInfo start = new ProcessStartInfo("mysql", "-N -B " + (database ?? Name))
-            {
-                UseShellExecute = false,
-                RedirectStandardInput = true,
-                RedirectStandardOutput = true,
-                RedirectStandardError = true
-            };
-            using (Process mysql = Process.Start(start))
-            {
-                mysql.StandardInput.Write(sql);
-                mysql.StandardInput.Close();
-                string output = mysql.StandardOutput.ReadToEnd();
-                string error = mysql.StandardError.ReadToEnd();
-                mysql.WaitForExit();
-                Assert.True(mysql.ExitCode == 0, error);
-                return output.Trim();
-            }
+            return MainWindow.Mysql(sql, database ?? Name);
         }
 
         public void Dispose()

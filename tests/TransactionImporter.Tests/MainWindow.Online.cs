@@ -1,12 +1,10 @@
 using System;
 using System.Collections.ObjectModel;
-using System.Diagnostics;
 using System.IO;
 using System.Windows.Forms;
 using DataProcessingBlocks;
 using EDI.Constant;
 using Intuit.Ipp.QueryFilter;
-using Xunit;
 
 namespace TransactionImporter.Tests
 {
@@ -27,23 +25,7 @@ namespace TransactionImporter.Tests
         /// </summary>
         public string ImportOnline(OnlineImportType type, string csv, bool overwrite = false, string extension = ".csv")
         {
-            string file = Path.Combine(Path.GetTempPath(), "ti-" + Guid.NewGuid().ToString("N") + extension);
-            File.WriteAllText(file, csv);
-            Control<TextBox>("textBoxFileName").Text = file;
-            Control<ComboBox>("comboBoxImportType").SelectedItem = type;
-            Control<CheckBox>("checkBoxOverwrite").Checked = overwrite;
-            Control<Button>("buttonImport").PerformClick();
-            Stopwatch watch = Stopwatch.StartNew();
-            while (Application.OpenForms["ErrorSummary"] == null)
-            {
-                Assert.True(watch.Elapsed < TimeSpan.FromSeconds(120), "the import did not end");
-                Application.DoEvents();
-                System.Threading.Thread.Sleep(10);
-            }
-            Form summary = Application.OpenForms["ErrorSummary"];
-            string text = summary.Controls["textBoxSummary"].Text;
-            summary.Close();
-            return text;
+            return PressImport(type, TempFile(extension, csv), overwrite);
         }
 
         /// <summary>

@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Windows.Forms;
 using EDI.Constant;
@@ -19,9 +18,6 @@ namespace TransactionImporter.Tests
         /// </summary>
         public string ImportFile(Enum type, string file, bool overwrite = false, string dialogButton = "buttonIgnore", string popupButton = "buttonSkip")
         {
-            Control<TextBox>("textBoxFileName").Text = file;
-            Control<ComboBox>("comboBoxImportType").SelectedItem = type;
-            Control<CheckBox>("checkBoxOverwrite").Checked = overwrite;
             using (Timer answer = new Timer { Interval = 50 })
             {
                 answer.Tick += (sender, e) =>
@@ -40,19 +36,8 @@ namespace TransactionImporter.Tests
                     }
                 };
                 answer.Start();
-                Control<Button>("buttonImport").PerformClick();
-                Stopwatch watch = Stopwatch.StartNew();
-                while (Application.OpenForms["ErrorSummary"] == null)
-                {
-                    Assert.True(watch.Elapsed < TimeSpan.FromSeconds(120), "the import did not end");
-                    Application.DoEvents();
-                    System.Threading.Thread.Sleep(10);
-                }
+                return PressImport(type, file, overwrite);
             }
-            Form summary = Application.OpenForms["ErrorSummary"];
-            string text = summary.Controls["textBoxSummary"].Text;
-            summary.Close();
-            return text;
         }
 
         /// <summary>

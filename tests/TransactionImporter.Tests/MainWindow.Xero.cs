@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Windows.Forms;
 using Xero.NetStandard.OAuth2.Api;
@@ -8,7 +7,6 @@ using Xero.NetStandard.OAuth2.Config;
 using Xero.NetStandard.OAuth2.Model.Accounting;
 using Xero.NetStandard.OAuth2.Token;
 using EDI.Constant;
-using Xunit;
 
 namespace TransactionImporter.Tests
 {
@@ -30,23 +28,7 @@ namespace TransactionImporter.Tests
         /// </summary>
         public string ImportXero(XeroImportType type, string csv, bool overwrite = false)
         {
-            string file = Path.Combine(Path.GetTempPath(), "ti-" + Guid.NewGuid().ToString("N") + ".csv");
-            File.WriteAllText(file, csv);
-            Control<TextBox>("textBoxFileName").Text = file;
-            Control<ComboBox>("comboBoxImportType").SelectedItem = type;
-            Control<CheckBox>("checkBoxOverwrite").Checked = overwrite;
-            Control<Button>("buttonImport").PerformClick();
-            Stopwatch watch = Stopwatch.StartNew();
-            while (Application.OpenForms["ErrorSummary"] == null)
-            {
-                Assert.True(watch.Elapsed < TimeSpan.FromSeconds(120), "the import did not end");
-                Application.DoEvents();
-                System.Threading.Thread.Sleep(10);
-            }
-            Form summary = Application.OpenForms["ErrorSummary"];
-            string text = summary.Controls["textBoxSummary"].Text;
-            summary.Close();
-            return text;
+            return PressImport(type, TempFile(".csv", csv), overwrite);
         }
 
         private string m_XeroOrganisation;

@@ -43,11 +43,6 @@ namespace TransactionImporter.Tests
         /// </summary>
         public string Import(Enum type, string csv, bool overwrite = false, string dialogButton = "buttonIgnore")
         {
-            string file = Path.Combine(Path.GetTempPath(), "ti-" + Guid.NewGuid().ToString("N") + ".csv");
-            File.WriteAllText(file, csv);
-            Control<TextBox>("textBoxFileName").Text = file;
-            Control<ComboBox>("comboBoxImportType").SelectedItem = type;
-            Control<CheckBox>("checkBoxOverwrite").Checked = overwrite;
             using (Timer answer = new Timer { Interval = 50 })
             {
                 answer.Tick += (sender, e) =>
@@ -60,14 +55,26 @@ namespace TransactionImporter.Tests
                     }
                 };
                 answer.Start();
-                Control<Button>("buttonImport").PerformClick();
-                Stopwatch watch = Stopwatch.StartNew();
-                while (Application.OpenForms["ErrorSummary"] == null)
-                {
-                    Assert.True(watch.Elapsed < TimeSpan.FromSeconds(120), "the import did not end");
-                    Application.DoEvents();
-                    System.Threading.Thread.Sleep(10);
-                }
+                return PressImport(type, TempFile(".csv", csv), overwrite);
+            }
+        }
+
+        /// <summary>
+        /// Chooses the file, the import type and the overwrite tick, presses Import, waits for the
+        /// summary shown at the end, closes it and returns its text.
+        /// </summary>
+        public string PressImport(Enum type, string file, bool overwrite)
+        {
+            Control<TextBox>("textBoxFileName").Text = file;
+            Control<ComboBox>("comboBoxImportType").SelectedItem = type;
+            Control<CheckBox>("checkBoxOverwrite").Checked = overwrite;
+            Control<Button>("buttonImport").PerformClick();
+            Stopwatch watch = Stopwatch.StartNew();
+            while (Application.OpenForms["ErrorSummary"] == null)
+            {
+                Assert.True(watch.Elapsed < TimeSpan.FromSeconds(120), "the import did not end");
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(10);
             }
             Form summary = Application.OpenForms["ErrorSummary"];
             string text = summary.Controls["textBoxSummary"].Text;
