@@ -130,11 +130,7 @@ namespace Xero.NetStandard.OAuth2.Api
         {
             return TenantStore.UseAsync(accessToken, xeroTenantId, store =>
             {
-                Item stored = store.Query<Item>("ItemID == \"" + itemID + "\"").FirstOrDefault();
-                if (stored == null)
-                {
-                    throw new ApiException(404, "The item " + itemID + " was not found.");
-                }
+                Item stored = store.Find<Item>("ItemID", itemID);
                 Item item = items._Items.Single();
                 item.ItemID = itemID;
                 CheckCode(store, item, itemID);
@@ -171,11 +167,7 @@ namespace Xero.NetStandard.OAuth2.Api
         {
             return TenantStore.UseAsync(accessToken, xeroTenantId, store =>
             {
-                Contact stored = store.Query<Contact>("ContactID == \"" + contactID + "\"").FirstOrDefault();
-                if (stored == null)
-                {
-                    throw new ApiException(404, "The contact " + contactID + " was not found.");
-                }
+                Contact stored = store.Find<Contact>("ContactID", contactID);
                 Contact contact = contacts._Contacts.Single();
                 contact.ContactID = contactID;
                 CheckName(store, contact, contactID);

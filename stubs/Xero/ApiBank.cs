@@ -41,11 +41,7 @@ namespace Xero.NetStandard.OAuth2.Api
         {
             return TenantStore.UseAsync(accessToken, xeroTenantId, store =>
             {
-                BankTransaction stored = store.Query<BankTransaction>("BankTransactionID == \"" + bankTransactionID + "\"").FirstOrDefault();
-                if (stored == null)
-                {
-                    throw new ApiException(404, "The bank transaction " + bankTransactionID + " was not found.");
-                }
+                BankTransaction stored = store.Find<BankTransaction>("BankTransactionID", bankTransactionID);
                 BankTransaction bank = bankTransactions._BankTransactions.Single();
                 bank.BankTransactionID = bankTransactionID;
                 bank = store.Merge(stored, bank);

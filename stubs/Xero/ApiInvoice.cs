@@ -41,11 +41,7 @@ namespace Xero.NetStandard.OAuth2.Api
         {
             return TenantStore.UseAsync(accessToken, xeroTenantId, store =>
             {
-                Invoice stored = store.Query<Invoice>("InvoiceID == \"" + invoiceID + "\"").FirstOrDefault();
-                if (stored == null)
-                {
-                    throw new ApiException(404, "The invoice " + invoiceID + " was not found.");
-                }
+                Invoice stored = store.Find<Invoice>("InvoiceID", invoiceID);
                 Invoice invoice = invoices._Invoices.Single();
                 invoice.InvoiceID = invoiceID;
                 invoice = store.Merge(stored, invoice);
@@ -83,11 +79,7 @@ namespace Xero.NetStandard.OAuth2.Api
         {
             return TenantStore.UseAsync(accessToken, xeroTenantId, store =>
             {
-                ManualJournal stored = store.Query<ManualJournal>("ManualJournalID == \"" + manualJournalID + "\"").FirstOrDefault();
-                if (stored == null)
-                {
-                    throw new ApiException(404, "The manual journal " + manualJournalID + " was not found.");
-                }
+                ManualJournal stored = store.Find<ManualJournal>("ManualJournalID", manualJournalID);
                 ManualJournal journal = manualJournals._ManualJournals.Single();
                 journal.ManualJournalID = manualJournalID;
                 journal = store.Merge(stored, journal);

@@ -22,19 +22,6 @@ namespace Xero.NetStandard.OAuth2.Api
     internal static class PayrollRecords
     {
         /// <summary>
-        /// The stored record whose id (the property idName) is the id; refused when none is.
-        /// </summary>
-        internal static T Find<T>(TenantStore store, string idName, Guid? id)
-        {
-            T record = store.Query<T>(idName + " == \"" + id + "\"").FirstOrDefault();
-            if (id == null || record == null)
-            {
-                throw new ApiException(404, "The " + typeof(T).Name + " " + id + " was not found.");
-            }
-            return record;
-        }
-
-        /// <summary>
         /// Stores the record under a new id.
         /// </summary>
         internal static T Add<T>(TenantStore store, T record, string idName)
@@ -48,7 +35,7 @@ namespace Xero.NetStandard.OAuth2.Api
         /// </summary>
         internal static T Merge<T>(TenantStore store, T change, string idName, Guid id)
         {
-            T stored = Find<T>(store, idName, id);
+            T stored = store.Find<T>(idName, id);
             typeof(T).GetProperty(idName).SetValue(change, id);
             return store.Merge(stored, change);
         }
@@ -66,7 +53,7 @@ namespace Xero.NetStandard.OAuth2.Api
         /// </summary>
         internal static void CheckPeriod<TEmployee>(TenantStore store, Guid? employeeID, DateTime? startDate, DateTime? endDate)
         {
-            Find<TEmployee>(store, "EmployeeID", employeeID);
+            store.Find<TEmployee>("EmployeeID", employeeID);
             if (startDate == null || endDate == null || endDate < startDate)
             {
                 throw new ApiException(400, "A validation exception occurred: The timesheet needs a start date and an end date not before it.");
@@ -109,7 +96,7 @@ namespace Xero.NetStandard.OAuth2.Api
         /// </summary>
         internal static T UpdateLines<T>(TenantStore store, string idName, Guid id, object lines)
         {
-            JObject json = JObject.FromObject(Find<T>(store, idName, id));
+            JObject json = JObject.FromObject(store.Find<T>(idName, id));
             foreach (JProperty list in JObject.FromObject(lines).Properties().Where(p => p.Value is JArray))
             {
                 json[list.Name] = list.Value;
@@ -125,7 +112,7 @@ namespace Xero.NetStandard.OAuth2.Api
         {
             return TenantStore.UseAsync(accessToken, xeroTenantId, store => new Model.Accounting.TrackingCategories
             {
-                _TrackingCategories = new List<Model.Accounting.TrackingCategory> { PayrollRecords.Find<Model.Accounting.TrackingCategory>(store, "TrackingCategoryID", trackingCategoryID) }
+                _TrackingCategories = new List<Model.Accounting.TrackingCategory> { store.Find<Model.Accounting.TrackingCategory>("TrackingCategoryID", trackingCategoryID) }
             });
         }
     }
@@ -142,7 +129,7 @@ namespace Xero.NetStandard.OAuth2.Api
 
         public Task<Au.Employees> GetEmployeeAsync(string accessToken, string xeroTenantId, Guid employeeId)
         {
-            return TenantStore.UseAsync(accessToken, xeroTenantId, store => new Au.Employees { _Employees = new List<Au.Employee> { PayrollRecords.Find<Au.Employee>(store, "EmployeeID", employeeId) } });
+            return TenantStore.UseAsync(accessToken, xeroTenantId, store => new Au.Employees { _Employees = new List<Au.Employee> { store.Find<Au.Employee>("EmployeeID", employeeId) } });
         }
 
         /// <summary>
@@ -181,7 +168,7 @@ namespace Xero.NetStandard.OAuth2.Api
 
         public Task<Au.PayrollCalendars> GetPayrollCalendarAsync(string accessToken, string xeroTenantId, Guid payrollCalendarID)
         {
-            return TenantStore.UseAsync(accessToken, xeroTenantId, store => new Au.PayrollCalendars { _PayrollCalendars = new List<Au.PayrollCalendar> { PayrollRecords.Find<Au.PayrollCalendar>(store, "PayrollCalendarID", payrollCalendarID) } });
+            return TenantStore.UseAsync(accessToken, xeroTenantId, store => new Au.PayrollCalendars { _PayrollCalendars = new List<Au.PayrollCalendar> { store.Find<Au.PayrollCalendar>("PayrollCalendarID", payrollCalendarID) } });
         }
 
         /// <summary>
@@ -202,7 +189,7 @@ namespace Xero.NetStandard.OAuth2.Api
 
         public Task<Au.TimesheetObject> GetTimesheetAsync(string accessToken, string xeroTenantId, Guid timesheetID)
         {
-            return TenantStore.UseAsync(accessToken, xeroTenantId, store => new Au.TimesheetObject { Timesheet = PayrollRecords.Find<Au.Timesheet>(store, "TimesheetID", timesheetID) });
+            return TenantStore.UseAsync(accessToken, xeroTenantId, store => new Au.TimesheetObject { Timesheet = store.Find<Au.Timesheet>("TimesheetID", timesheetID) });
         }
 
         /// <summary>
@@ -266,12 +253,12 @@ namespace Xero.NetStandard.OAuth2.Api
 
         public Task<Au.PayRuns> GetPayRunAsync(string accessToken, string xeroTenantId, Guid payRunID)
         {
-            return TenantStore.UseAsync(accessToken, xeroTenantId, store => new Au.PayRuns { _PayRuns = new List<Au.PayRun> { PayrollRecords.Find<Au.PayRun>(store, "PayRunID", payRunID) } });
+            return TenantStore.UseAsync(accessToken, xeroTenantId, store => new Au.PayRuns { _PayRuns = new List<Au.PayRun> { store.Find<Au.PayRun>("PayRunID", payRunID) } });
         }
 
         public Task<Au.PayslipObject> GetPayslipAsync(string accessToken, string xeroTenantId, Guid payslipID)
         {
-            return TenantStore.UseAsync(accessToken, xeroTenantId, store => new Au.PayslipObject { Payslip = PayrollRecords.Find<Au.Payslip>(store, "PayslipID", payslipID) });
+            return TenantStore.UseAsync(accessToken, xeroTenantId, store => new Au.PayslipObject { Payslip = store.Find<Au.Payslip>("PayslipID", payslipID) });
         }
 
         /// <summary>
@@ -302,7 +289,7 @@ namespace Xero.NetStandard.OAuth2.Api
 
         public Task<Nz.EmployeeObject> GetEmployeeAsync(string accessToken, string xeroTenantId, Guid employeeId)
         {
-            return TenantStore.UseAsync(accessToken, xeroTenantId, store => new Nz.EmployeeObject { Employee = PayrollRecords.Find<Nz.Employee>(store, "EmployeeID", employeeId) });
+            return TenantStore.UseAsync(accessToken, xeroTenantId, store => new Nz.EmployeeObject { Employee = store.Find<Nz.Employee>("EmployeeID", employeeId) });
         }
 
         public Task<Nz.EmployeeObject> CreateEmployeeAsync(string accessToken, string xeroTenantId, Nz.Employee employee)
@@ -331,7 +318,7 @@ namespace Xero.NetStandard.OAuth2.Api
 
         public Task<Nz.PayRunCalendarObject> GetPayRunCalendarAsync(string accessToken, string xeroTenantId, Guid payrollCalendarID)
         {
-            return TenantStore.UseAsync(accessToken, xeroTenantId, store => new Nz.PayRunCalendarObject { PayRunCalendar = PayrollRecords.Find<Nz.PayRunCalendar>(store, "PayrollCalendarID", payrollCalendarID) });
+            return TenantStore.UseAsync(accessToken, xeroTenantId, store => new Nz.PayRunCalendarObject { PayRunCalendar = store.Find<Nz.PayRunCalendar>("PayrollCalendarID", payrollCalendarID) });
         }
 
         public Task<Nz.EarningsRates> GetEarningsRatesAsync(string accessToken, string xeroTenantId, int? page = null)
@@ -367,7 +354,7 @@ namespace Xero.NetStandard.OAuth2.Api
 
         public Task<Nz.TimesheetObject> GetTimesheetAsync(string accessToken, string xeroTenantId, Guid timesheetID)
         {
-            return TenantStore.UseAsync(accessToken, xeroTenantId, store => new Nz.TimesheetObject { Timesheet = PayrollRecords.Find<Nz.Timesheet>(store, "TimesheetID", timesheetID) });
+            return TenantStore.UseAsync(accessToken, xeroTenantId, store => new Nz.TimesheetObject { Timesheet = store.Find<Nz.Timesheet>("TimesheetID", timesheetID) });
         }
 
         public Task<Nz.TimesheetObject> CreateTimesheetAsync(string accessToken, string xeroTenantId, Nz.Timesheet timesheet)
@@ -384,7 +371,7 @@ namespace Xero.NetStandard.OAuth2.Api
         {
             return TenantStore.UseAsync(accessToken, xeroTenantId, store =>
             {
-                Nz.Timesheet timesheet = PayrollRecords.Find<Nz.Timesheet>(store, "TimesheetID", timesheetID);
+                Nz.Timesheet timesheet = store.Find<Nz.Timesheet>("TimesheetID", timesheetID);
                 timesheetLine.TimesheetLineID = Guid.NewGuid();
                 timesheet.TimesheetLines = (timesheet.TimesheetLines ?? new List<Nz.TimesheetLine>()).Concat(new[] { timesheetLine }).ToList();
                 Save(store, timesheet, false);
@@ -396,7 +383,7 @@ namespace Xero.NetStandard.OAuth2.Api
         {
             return TenantStore.UseAsync(accessToken, xeroTenantId, store =>
             {
-                Nz.Timesheet timesheet = PayrollRecords.Find<Nz.Timesheet>(store, "TimesheetID", timesheetID);
+                Nz.Timesheet timesheet = store.Find<Nz.Timesheet>("TimesheetID", timesheetID);
                 int index = (timesheet.TimesheetLines ?? new List<Nz.TimesheetLine>()).FindIndex(l => l.TimesheetLineID == timesheetLineID);
                 if (index < 0)
                 {
@@ -416,7 +403,7 @@ namespace Xero.NetStandard.OAuth2.Api
         private static Nz.Timesheet Save(TenantStore store, Nz.Timesheet timesheet, bool add)
         {
             PayrollRecords.CheckPeriod<Nz.Employee>(store, timesheet.EmployeeID, timesheet.StartDate, timesheet.EndDate);
-            PayrollRecords.Find<Nz.PayRunCalendar>(store, "PayrollCalendarID", timesheet.PayrollCalendarID);
+            store.Find<Nz.PayRunCalendar>("PayrollCalendarID", timesheet.PayrollCalendarID);
             foreach (Nz.TimesheetLine line in timesheet.TimesheetLines ?? new List<Nz.TimesheetLine>())
             {
                 PayrollRecords.CheckRate<Nz.EarningsRate>(store, line.EarningsRateID);
@@ -433,12 +420,12 @@ namespace Xero.NetStandard.OAuth2.Api
 
         public Task<Nz.PayRunObject> GetPayRunAsync(string accessToken, string xeroTenantId, Guid payRunID)
         {
-            return TenantStore.UseAsync(accessToken, xeroTenantId, store => new Nz.PayRunObject { PayRun = PayrollRecords.Find<Nz.PayRun>(store, "PayRunID", payRunID) });
+            return TenantStore.UseAsync(accessToken, xeroTenantId, store => new Nz.PayRunObject { PayRun = store.Find<Nz.PayRun>("PayRunID", payRunID) });
         }
 
         public Task<Nz.PaySlipObject> GetPaySlipAsync(string accessToken, string xeroTenantId, Guid paySlipID)
         {
-            return TenantStore.UseAsync(accessToken, xeroTenantId, store => new Nz.PaySlipObject { PaySlip = PayrollRecords.Find<Nz.PaySlip>(store, "PaySlipID", paySlipID) });
+            return TenantStore.UseAsync(accessToken, xeroTenantId, store => new Nz.PaySlipObject { PaySlip = store.Find<Nz.PaySlip>("PaySlipID", paySlipID) });
         }
 
         /// <summary>
@@ -468,7 +455,7 @@ namespace Xero.NetStandard.OAuth2.Api
 
         public Task<Uk.EmployeeObject> GetEmployeeAsync(string accessToken, string xeroTenantId, Guid employeeId)
         {
-            return TenantStore.UseAsync(accessToken, xeroTenantId, store => new Uk.EmployeeObject { Employee = PayrollRecords.Find<Uk.Employee>(store, "EmployeeID", employeeId) });
+            return TenantStore.UseAsync(accessToken, xeroTenantId, store => new Uk.EmployeeObject { Employee = store.Find<Uk.Employee>("EmployeeID", employeeId) });
         }
 
         public Task<Uk.EmployeeObject> CreateEmployeeAsync(string accessToken, string xeroTenantId, Uk.Employee employee)
@@ -497,7 +484,7 @@ namespace Xero.NetStandard.OAuth2.Api
 
         public Task<Uk.PayRunCalendarObject> GetPayRunCalendarAsync(string accessToken, string xeroTenantId, Guid payrollCalendarID)
         {
-            return TenantStore.UseAsync(accessToken, xeroTenantId, store => new Uk.PayRunCalendarObject { PayRunCalendar = PayrollRecords.Find<Uk.PayRunCalendar>(store, "PayrollCalendarID", payrollCalendarID) });
+            return TenantStore.UseAsync(accessToken, xeroTenantId, store => new Uk.PayRunCalendarObject { PayRunCalendar = store.Find<Uk.PayRunCalendar>("PayrollCalendarID", payrollCalendarID) });
         }
 
         public Task<Uk.EarningsRates> GetEarningsRatesAsync(string accessToken, string xeroTenantId, int? page = null)
@@ -523,7 +510,7 @@ namespace Xero.NetStandard.OAuth2.Api
 
         public Task<Uk.TimesheetObject> GetTimesheetAsync(string accessToken, string xeroTenantId, Guid timesheetID)
         {
-            return TenantStore.UseAsync(accessToken, xeroTenantId, store => new Uk.TimesheetObject { Timesheet = PayrollRecords.Find<Uk.Timesheet>(store, "TimesheetID", timesheetID) });
+            return TenantStore.UseAsync(accessToken, xeroTenantId, store => new Uk.TimesheetObject { Timesheet = store.Find<Uk.Timesheet>("TimesheetID", timesheetID) });
         }
 
         public Task<Uk.TimesheetObject> CreateTimesheetAsync(string accessToken, string xeroTenantId, Uk.Timesheet timesheet)
@@ -540,7 +527,7 @@ namespace Xero.NetStandard.OAuth2.Api
         {
             return TenantStore.UseAsync(accessToken, xeroTenantId, store =>
             {
-                Uk.Timesheet timesheet = PayrollRecords.Find<Uk.Timesheet>(store, "TimesheetID", timesheetID);
+                Uk.Timesheet timesheet = store.Find<Uk.Timesheet>("TimesheetID", timesheetID);
                 timesheetLine.TimesheetLineID = Guid.NewGuid();
                 timesheet.TimesheetLines = (timesheet.TimesheetLines ?? new List<Uk.TimesheetLine>()).Concat(new[] { timesheetLine }).ToList();
                 Save(store, timesheet, false);
@@ -552,7 +539,7 @@ namespace Xero.NetStandard.OAuth2.Api
         {
             return TenantStore.UseAsync(accessToken, xeroTenantId, store =>
             {
-                Uk.Timesheet timesheet = PayrollRecords.Find<Uk.Timesheet>(store, "TimesheetID", timesheetID);
+                Uk.Timesheet timesheet = store.Find<Uk.Timesheet>("TimesheetID", timesheetID);
                 int index = (timesheet.TimesheetLines ?? new List<Uk.TimesheetLine>()).FindIndex(l => l.TimesheetLineID == timesheetLineID);
                 if (index < 0)
                 {
@@ -568,7 +555,7 @@ namespace Xero.NetStandard.OAuth2.Api
         private static Uk.Timesheet Save(TenantStore store, Uk.Timesheet timesheet, bool add)
         {
             PayrollRecords.CheckPeriod<Uk.Employee>(store, timesheet.EmployeeID, timesheet.StartDate, timesheet.EndDate);
-            PayrollRecords.Find<Uk.PayRunCalendar>(store, "PayrollCalendarID", timesheet.PayrollCalendarID);
+            store.Find<Uk.PayRunCalendar>("PayrollCalendarID", timesheet.PayrollCalendarID);
             foreach (Uk.TimesheetLine line in timesheet.TimesheetLines ?? new List<Uk.TimesheetLine>())
             {
                 PayrollRecords.CheckRate<Uk.EarningsRate>(store, line.EarningsRateID);
@@ -585,12 +572,12 @@ namespace Xero.NetStandard.OAuth2.Api
 
         public Task<Uk.PayRunObject> GetPayRunAsync(string accessToken, string xeroTenantId, Guid payRunID)
         {
-            return TenantStore.UseAsync(accessToken, xeroTenantId, store => new Uk.PayRunObject { PayRun = PayrollRecords.Find<Uk.PayRun>(store, "PayRunID", payRunID) });
+            return TenantStore.UseAsync(accessToken, xeroTenantId, store => new Uk.PayRunObject { PayRun = store.Find<Uk.PayRun>("PayRunID", payRunID) });
         }
 
         public Task<Uk.PayslipObject> GetPaySlipAsync(string accessToken, string xeroTenantId, Guid paySlipID)
         {
-            return TenantStore.UseAsync(accessToken, xeroTenantId, store => new Uk.PayslipObject { PaySlip = PayrollRecords.Find<Uk.Payslip>(store, "PaySlipID", paySlipID) });
+            return TenantStore.UseAsync(accessToken, xeroTenantId, store => new Uk.PayslipObject { PaySlip = store.Find<Uk.Payslip>("PaySlipID", paySlipID) });
         }
     }
 }

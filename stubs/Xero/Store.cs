@@ -177,6 +177,19 @@ namespace Xero.NetStandard.OAuth2.Api
         }
 
         /// <summary>
+        /// The stored record whose id (the property idName) is the id; refused when none is.
+        /// </summary>
+        internal T Find<T>(string idName, Guid? id)
+        {
+            T record = Query<T>(idName + " == \"" + id + "\"").FirstOrDefault();
+            if (id == null || record == null)
+            {
+                throw new ApiException(404, "The " + typeof(T).Name + " " + id + " was not found.");
+            }
+            return record;
+        }
+
+        /// <summary>
         /// Stores a record, replacing the stored one whose id (the property idName) it has.
         /// </summary>
         internal T Save<T>(T record, string idName)
