@@ -84,15 +84,10 @@ namespace TransactionImporter
         #region Import
         /// <summary>
         /// Turns the rows into MYOB records with the import class of the type, then adds them
-        /// to MYOB's import table of the type. A qbXML file (no table) is not sent to MYOB. Runs
-        /// inside backgroundWorkerProcessLoader.
+        /// to MYOB's import table of the type. Runs inside backgroundWorkerProcessLoader.
         /// </summary>
         private string ImportMYOBRows(MYOBTransactionImportType importType, DataTable table)
         {
-            if (table == null)
-            {
-                return "Importing a .xml file into MYOB is not available.";
-            }
             if (CommonUtilities.GetInstance().MyobCompanyFile == null)
             {
                 return "Open a MYOB company file first.";

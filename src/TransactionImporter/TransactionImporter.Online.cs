@@ -62,19 +62,29 @@ namespace TransactionImporter
         /// </summary>
         private void buttonConnectOnline_Click(object sender, EventArgs e)
         {
-            using (Form signIn = new Form { Text = "Sign in to QuickBooks Online", ClientSize = new System.Drawing.Size(360, 100), FormBorderStyle = FormBorderStyle.FixedDialog, StartPosition = FormStartPosition.CenterParent })
+            string company = AskSignInName("Sign in to QuickBooks Online", "Company:", "Sign in");
+            if (company != null)
             {
-                Label label = new Label { Text = "Company:", Location = new System.Drawing.Point(12, 16), AutoSize = true };
-                TextBox company = new TextBox { Location = new System.Drawing.Point(90, 12), Width = 258 };
-                Button ok = new Button { Text = "Sign in", DialogResult = DialogResult.OK, Location = new System.Drawing.Point(192, 60) };
+                ConnectOnline(company);
+            }
+        }
+
+        /// <summary>
+        /// The sign-in stand-ins' dialog: asks for the name of what to connect to; null when it is
+        /// cancelled or left empty.
+        /// </summary>
+        private string AskSignInName(string title, string prompt, string accept)
+        {
+            using (Form signIn = new Form { Text = title, ClientSize = new System.Drawing.Size(360, 100), FormBorderStyle = FormBorderStyle.FixedDialog, StartPosition = FormStartPosition.CenterParent })
+            {
+                Label label = new Label { Text = prompt, Location = new System.Drawing.Point(12, 16), AutoSize = true };
+                TextBox name = new TextBox { Location = new System.Drawing.Point(100, 12), Width = 248 };
+                Button ok = new Button { Text = accept, DialogResult = DialogResult.OK, Location = new System.Drawing.Point(192, 60) };
                 Button cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel, Location = new System.Drawing.Point(273, 60) };
-                signIn.Controls.AddRange(new Control[] { label, company, ok, cancel });
+                signIn.Controls.AddRange(new Control[] { label, name, ok, cancel });
                 signIn.AcceptButton = ok;
                 signIn.CancelButton = cancel;
-                if (signIn.ShowDialog(this) == DialogResult.OK && company.Text.Trim().Length > 0)
-                {
-                    ConnectOnline(company.Text.Trim());
-                }
+                return signIn.ShowDialog(this) == DialogResult.OK && name.Text.Trim().Length > 0 ? name.Text.Trim() : null;
             }
         }
 
@@ -125,15 +135,10 @@ namespace TransactionImporter
         #region Import
         /// <summary>
         /// Turns the rows into entries with the online import class of the type, then sends
-        /// them. A qbXML file (no table) is not sent to QuickBooks Online. Runs inside
-        /// backgroundWorkerProcessLoader.
+        /// them. Runs inside backgroundWorkerProcessLoader.
         /// </summary>
         private string ImportOnlineRows(OnlineImportType importType, DataTable table)
         {
-            if (table == null)
-            {
-                return "Importing a .xml file into QuickBooks Online is not available.";
-            }
             string logDirectory = CommonUtilities.GetInstance().logDirectoryPath;
             switch (importType)
             {

@@ -115,15 +115,10 @@ namespace TransactionImporter
         #region Import
         /// <summary>
         /// Turns the rows into Point of Sale records with the import class of the type, then
-        /// adds them. A qbXML file (no table) is not sent to Point of Sale. Runs inside
-        /// backgroundWorkerProcessLoader.
+        /// adds them. Runs inside backgroundWorkerProcessLoader.
         /// </summary>
         private string ImportPOSRows(POSImportType importType, DataTable table)
         {
-            if (table == null)
-            {
-                return "Importing a .xml file into QuickBooks Point of Sale is not available.";
-            }
             string logDirectory = CommonUtilities.GetInstance().logDirectoryPath;
             string companyFile = CommonUtilities.GetInstance().CompanyFile;
             BeginPOSSession();

@@ -60,19 +60,10 @@ namespace TransactionImporter
         /// </summary>
         private void buttonConnectXero_Click(object sender, EventArgs e)
         {
-            using (Form signIn = new Form { Text = "Connect to Xero", ClientSize = new System.Drawing.Size(360, 100), FormBorderStyle = FormBorderStyle.FixedDialog, StartPosition = FormStartPosition.CenterParent })
+            string organisation = AskSignInName("Connect to Xero", "Organisation:", "Connect");
+            if (organisation != null)
             {
-                Label label = new Label { Text = "Organisation:", Location = new System.Drawing.Point(12, 16), AutoSize = true };
-                TextBox organisation = new TextBox { Location = new System.Drawing.Point(100, 12), Width = 248 };
-                Button ok = new Button { Text = "Connect", DialogResult = DialogResult.OK, Location = new System.Drawing.Point(192, 60) };
-                Button cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel, Location = new System.Drawing.Point(273, 60) };
-                signIn.Controls.AddRange(new Control[] { label, organisation, ok, cancel });
-                signIn.AcceptButton = ok;
-                signIn.CancelButton = cancel;
-                if (signIn.ShowDialog(this) == DialogResult.OK && organisation.Text.Trim().Length > 0)
-                {
-                    ConnectXero(organisation.Text.Trim());
-                }
+                ConnectXero(organisation);
             }
         }
 
@@ -124,14 +115,10 @@ namespace TransactionImporter
         #region Import
         /// <summary>
         /// Turns the rows into entries with the Xero import class of the type, then sends them.
-        /// A qbXML file (no table) is not sent to Xero. Runs inside backgroundWorkerProcessLoader.
+        /// Runs inside backgroundWorkerProcessLoader.
         /// </summary>
         private string ImportXeroRows(XeroImportType importType, DataTable table)
         {
-            if (table == null)
-            {
-                return "Importing a .xml file into Xero is not available.";
-            }
             string logDirectory = CommonUtilities.GetInstance().logDirectoryPath;
             // The invoice export reads the chosen type (receivable or payable) from here.
             CommonUtilities.GetInstance().SelectedXeroImportType = importType;

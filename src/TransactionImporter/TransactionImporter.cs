@@ -222,9 +222,12 @@ namespace TransactionImporter
         private void backgroundWorkerProcessLoader_DoWork(object sender, DoWorkEventArgs e)
         {
             object[] arguments = (object[])e.Argument;
-            if (arguments[0] is XeroImportType) { e.Result = ImportXeroRows((XeroImportType)arguments[0], arguments[1] as DataTable); return; }
-            if (arguments[0] is OnlineImportType) { e.Result = ImportOnlineRows((OnlineImportType)arguments[0], arguments[1] as DataTable); return; }
-            e.Result = arguments[0] is MYOBTransactionImportType ? ImportMYOBRows((MYOBTransactionImportType)arguments[0], arguments[1] as DataTable) : arguments[0] is POSImportType ? ImportPOSRows((POSImportType)arguments[0], arguments[1] as DataTable) : arguments[1] is DataTable ? ImportRows((ImportType)arguments[0], (DataTable)arguments[1]) : ImportQbXmlFile((ImportType)arguments[0], (string)arguments[1]);
+            // A qbXML file (a path, no table) is sent to QuickBooks Desktop alone.
+            string host = arguments[0] is XeroImportType ? "Xero" : arguments[0] is OnlineImportType ? "QuickBooks Online" : arguments[0] is MYOBTransactionImportType ? "MYOB" : arguments[0] is POSImportType ? "QuickBooks Point of Sale" : null;
+            if (host != null && !(arguments[1] is DataTable)) { e.Result = "Importing a .xml file into " + host + " is not available."; return; }
+            if (arguments[0] is XeroImportType) { e.Result = ImportXeroRows((XeroImportType)arguments[0], (DataTable)arguments[1]); return; }
+            if (arguments[0] is OnlineImportType) { e.Result = ImportOnlineRows((OnlineImportType)arguments[0], (DataTable)arguments[1]); return; }
+            e.Result = arguments[0] is MYOBTransactionImportType ? ImportMYOBRows((MYOBTransactionImportType)arguments[0], (DataTable)arguments[1]) : arguments[0] is POSImportType ? ImportPOSRows((POSImportType)arguments[0], (DataTable)arguments[1]) : arguments[1] is DataTable ? ImportRows((ImportType)arguments[0], (DataTable)arguments[1]) : ImportQbXmlFile((ImportType)arguments[0], (string)arguments[1]);
         }
 
         private void backgroundWorkerProcessLoader_ProgressChanged(object sender, ProgressChangedEventArgs e)
