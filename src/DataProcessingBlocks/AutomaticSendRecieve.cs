@@ -255,7 +255,7 @@ namespace DataProcessingBlocks
 
             XmlNode parent = xmlResponse["GetSellerTransactionsResponse"];
             string errorId = string.Empty;
-            if (parent["Errors"] != null)
+            if (parent["Errors"] != null && (parent["Errors"]["SeverityCode"] == null || parent["Errors"]["SeverityCode"].InnerText != "Warning"))
             {
                 string errorCode = parent["Errors"]["ErrorCode"].InnerText;
                 string shortMsg = parent["Errors"]["ShortMessage"].InnerText;
@@ -644,7 +644,7 @@ namespace DataProcessingBlocks
                 myConnection.Open();
 
                 string str = sb.ToString();
-                memoryStream = new MemoryStream(System.Text.Encoding.ASCII.GetBytes(str));
+                memoryStream = new MemoryStream(System.Text.Encoding.UTF8.GetBytes(str));
                 BinaryReader br = new BinaryReader(memoryStream);
                 string curDate = System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
 
@@ -710,7 +710,8 @@ namespace DataProcessingBlocks
             }
             catch (Exception ex)
             {
-
+                CommonUtilities.WriteErrorLog(ex.Message);
+                myConnection.Close();
             }
         }
         private void GetMultipleSku(DataTable dataTable, string tradingPartnerName)
@@ -1547,7 +1548,7 @@ namespace DataProcessingBlocks
                 myConnection.Open();
 
                 string str = respData.ToString();
-                memoryStream = new MemoryStream(System.Text.Encoding.ASCII.GetBytes(str));
+                memoryStream = new MemoryStream(System.Text.Encoding.UTF8.GetBytes(str));
                 BinaryReader br = new BinaryReader(memoryStream);
                 string curDate = System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
 
@@ -1865,6 +1866,10 @@ namespace DataProcessingBlocks
                                             module += string.Empty + "|" + string.Empty + "|" + dataSetCustomer.Tables[0].Rows[j][11].ToString() + "|";
                                         else
                                             module += (ship_info == null ? string.Empty : ship_info[1].ToString()) + "|" + (ship_info == null ? string.Empty : ship_info[0].ToString()) + "|" + dataSetCustomer.Tables[0].Rows[j][11].ToString() + "|";
+                                    }
+                                    else
+                                    {
+                                        module += string.Empty + "|" + string.Empty + "|" + dataSetCustomer.Tables[0].Rows[j][11].ToString() + "|";
                                     }
 
                                     module += dataSetCustomer.Tables[0].Rows[j][12].ToString() + "|" + dataSetCustomer.Tables[0].Rows[j][13].ToString() + "\n";
