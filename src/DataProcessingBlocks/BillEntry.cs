@@ -370,8 +370,11 @@ namespace DataProcessingBlocks
                 if (xmlnode.SelectSingleNode("LinkToTxn") != null)
                 {
                     XmlNode chElm = xmlnode.SelectSingleNode("ItemRef");
-                    chElm.ParentNode.RemoveChild(chElm);
-                    chElm.RemoveAll();
+                    if (chElm != null)
+                    {
+                        chElm.ParentNode.RemoveChild(chElm);
+                        chElm.RemoveAll();
+                    }
 
                    
                 }
@@ -660,18 +663,18 @@ namespace DataProcessingBlocks
             innerElementQ.InnerXml = inputXMLQ;
             
             string rrr = string.Empty;
-            foreach (XmlNode xmlnode in inputXmlDocQ.SelectNodes("/QBXML/QBXMLMsgsRq/BillAddRq/BillAdd"))
+            foreach (XmlNode xmlnode in inputXmlDocQ.SelectNodes("/QBXML/QBXMLMsgsRq/BillModRq/BillMod"))
             {
                 if (xmlnode.SelectSingleNode("RefNumber") != null)
                 {
                     rrr = xmlnode.SelectSingleNode("RefNumber").InnerText.ToString();
                 }
             }
-            foreach (XmlNode xmlnode in inputXmlDocQ.SelectNodes("/QBXML/QBXMLMsgsRq/BillAddRq/BillAdd"))
+            foreach (XmlNode xmlnode in inputXmlDocQ.SelectNodes("/QBXML/QBXMLMsgsRq/BillModRq/BillMod"))
             {
                 if (xmlnode.SelectSingleNode("CurrencyRef") != null)
                 {
-                    XmlNode chElm = inputXmlDocQ.SelectSingleNode("/QBXML/QBXMLMsgsRq/BillAddRq/BillAdd/CurrencyRef");
+                    XmlNode chElm = inputXmlDocQ.SelectSingleNode("/QBXML/QBXMLMsgsRq/BillModRq/BillMod/CurrencyRef");
                     chElm.ParentNode.RemoveChild(chElm);
                     chElm.RemoveAll();
                 }
@@ -1017,7 +1020,7 @@ namespace DataProcessingBlocks
 
 
             string rrr = string.Empty;
-            foreach (XmlNode xmlnode in inputXmlDocQ.SelectNodes("/QBXML/QBXMLMsgsRq/BillAddRq/BillAdd"))
+            foreach (XmlNode xmlnode in inputXmlDocQ.SelectNodes("/QBXML/QBXMLMsgsRq/BillModRq/BillMod"))
             {
                 if (xmlnode.SelectSingleNode("RefNumber") != null)
                 {
@@ -1041,11 +1044,11 @@ namespace DataProcessingBlocks
             //After Serialization need to check for -1 row
             //need to remove ItemRef/LinkToTxn
 
-            foreach (XmlNode xmlnode in inputXmlDocQ.SelectNodes("/QBXML/QBXMLMsgsRq/BillAddRq/BillAdd"))
+            foreach (XmlNode xmlnode in inputXmlDocQ.SelectNodes("/QBXML/QBXMLMsgsRq/BillModRq/BillMod"))
             {
                 if (xmlnode.SelectSingleNode("CurrencyRef") != null)
                 {
-                    XmlNode chElm = inputXmlDocQ.SelectSingleNode("/QBXML/QBXMLMsgsRq/BillAddRq/BillAdd/CurrencyRef");
+                    XmlNode chElm = inputXmlDocQ.SelectSingleNode("/QBXML/QBXMLMsgsRq/BillModRq/BillMod/CurrencyRef");
                     chElm.ParentNode.RemoveChild(chElm);
                     chElm.RemoveAll();
                 }
