@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using System.IO;
 using System.Xml;
 using System.Data.OleDb;
+using System.Text.RegularExpressions;
 
 namespace DataProcessingBlocks.CheckModule
 {
@@ -357,11 +358,11 @@ namespace DataProcessingBlocks.CheckModule
             innerXml = innerXml.Replace("<ItemLineAdd />", string.Empty);
             innerXml = innerXml.Replace("<ExpenseLineAdd />", string.Empty);
 
-            // For the US country version, only the IsTaxIncluded tags are removed. The value text
-            // stays in place between the neighbouring elements.
+            // For the US country version, the IsTaxIncluded element is removed together with its
+            // value text.
             if (CommonUtilities.GetInstance().CountryVersion == "US")
             {
-                innerXml = innerXml.Replace("<IsTaxIncluded>", string.Empty);
+                innerXml = Regex.Replace(innerXml, "<IsTaxIncluded>.*?</IsTaxIncluded>", string.Empty, RegexOptions.Singleline);
                 innerXml = innerXml.Replace("</IsTaxIncluded>", string.Empty);
                 innerXml = innerXml.Replace("<IsTaxIncluded/>", string.Empty);
                 innerXml = innerXml.Replace("<IsTaxIncluded />", string.Empty);
