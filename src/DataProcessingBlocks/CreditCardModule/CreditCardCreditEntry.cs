@@ -336,6 +336,7 @@ namespace DataProcessingBlocks.CreditCardModule
             // For the US country version, the IsTaxIncluded tags are removed from the request.
             if (CommonUtilities.GetInstance().CountryVersion == "US")
             {
+                inputXML = System.Text.RegularExpressions.Regex.Replace(inputXML, "<IsTaxIncluded>[^<]*</IsTaxIncluded>", string.Empty);
                 inputXML = inputXML.Replace("<IsTaxIncluded>", string.Empty);
                 inputXML = inputXML.Replace("</IsTaxIncluded>", string.Empty);
 
@@ -684,6 +685,7 @@ namespace DataProcessingBlocks.CreditCardModule
             inputXML = inputXML.Replace("<ExpenseLineMod>", "<ExpenseLineMod><TxnLineID>-1</TxnLineID>");
             if (CommonUtilities.GetInstance().CountryVersion == "US")
             {
+                inputXML = System.Text.RegularExpressions.Regex.Replace(inputXML, "<IsTaxIncluded>[^<]*</IsTaxIncluded>", string.Empty);
                 inputXML = inputXML.Replace("<IsTaxIncluded>", string.Empty);
                 inputXML = inputXML.Replace("</IsTaxIncluded>", string.Empty);
 
@@ -702,7 +704,7 @@ namespace DataProcessingBlocks.CreditCardModule
 
             Customer.InnerXml = inputXML;
 
-            // These lookups use Add request paths. This document contains only a Mod request, so
+            // The RefNumber lookup uses Add request paths. This document contains only a Mod request, so
             // refNumber stays empty and requestID falls back to the row number.
             string refNumber = string.Empty;
             foreach (XmlNode n in inputXmlDoc.SelectNodes("/QBXML/QBXMLMsgsRq/CreditCardCreditAddRq/CreditCardCreditAdd"))
@@ -714,11 +716,11 @@ namespace DataProcessingBlocks.CreditCardModule
 
                 }
             }
-            foreach (XmlNode n in inputXmlDoc.SelectNodes("/QBXML/QBXMLMsgsRq/CreditCardCreditAddRq/CreditCardCreditAdd"))
+            foreach (XmlNode n in inputXmlDoc.SelectNodes("/QBXML/QBXMLMsgsRq/CreditCardCreditModRq/CreditCardCreditMod"))
             {
                 if (n.SelectSingleNode("CurrencyRef") != null)
                 {
-                    XmlNode nd = inputXmlDoc.SelectSingleNode("/QBXML/QBXMLMsgsRq/CreditCardCreditAddRq/CreditCardCreditAdd/CurrencyRef");
+                    XmlNode nd = inputXmlDoc.SelectSingleNode("/QBXML/QBXMLMsgsRq/CreditCardCreditModRq/CreditCardCreditMod/CurrencyRef");
                     nd.ParentNode.RemoveChild(nd);
                     nd.RemoveAll();
 
@@ -936,13 +938,13 @@ namespace DataProcessingBlocks.CreditCardModule
             int ids = 1;
             string TxnLineIDADD = "";
             // The existing line ids are chained into one prefix. Each id gets its own TxnLineID
-            // element, then the text closes the current CreditCardCreditLineMod and opens a new
+            // element, then the text closes the current item line and opens a new
             // one. For ids A and B, the prefix is the TxnLineID for A, a close and reopen, then
             // the TxnLineID for B, then another close and reopen. The new line with TxnLineID -1
             // follows after that.
             for (int j = 0; j < txnLineIDList.Count; j++)
             {
-                TxnLineIDADD = TxnLineIDADD + "<TxnLineID>" + txnLineIDList[j] + "</TxnLineID></CreditCardCreditLineMod><CreditCardCreditLineMod>";
+                TxnLineIDADD = TxnLineIDADD + "<TxnLineID>" + txnLineIDList[j] + "</TxnLineID></ItemLineAdd><ItemLineAdd>";
             }
             for (int i = 0; i < parts.Length; i++)
             {
@@ -1050,11 +1052,11 @@ namespace DataProcessingBlocks.CreditCardModule
 
                 }
             }
-            foreach (XmlNode n in inputXmlDoc.SelectNodes("/QBXML/QBXMLMsgsRq/CreditCardCreditAddRq/CreditCardCreditAdd"))
+            foreach (XmlNode n in inputXmlDoc.SelectNodes("/QBXML/QBXMLMsgsRq/CreditCardCreditModRq/CreditCardCreditMod"))
             {
                 if (n.SelectSingleNode("CurrencyRef") != null)
                 {
-                    XmlNode nd = inputXmlDoc.SelectSingleNode("/QBXML/QBXMLMsgsRq/CreditCardCreditAddRq/CreditCardCreditAdd/CurrencyRef");
+                    XmlNode nd = inputXmlDoc.SelectSingleNode("/QBXML/QBXMLMsgsRq/CreditCardCreditModRq/CreditCardCreditMod/CurrencyRef");
                     nd.ParentNode.RemoveChild(nd);
                     nd.RemoveAll();
 
