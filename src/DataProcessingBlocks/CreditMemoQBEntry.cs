@@ -1252,6 +1252,15 @@ namespace DataProcessingBlocks
             docFrag1.InnerXml = strRequestXML;
             XMLDocument.SelectSingleNode("/QBXML/QBXMLMsgsRq/CreditMemoModRq/CreditMemoMod").InsertAfter(docFrag1, desNode.LastChild);
 
+            foreach (XmlNode node in XMLDocument.SelectNodes("/QBXML/QBXMLMsgsRq/CreditMemoModRq/CreditMemoMod"))
+            {
+                if (node.SelectSingleNode("CurrencyRef") != null)
+                {
+                    XmlNode CurrencyRefNode = XMLDocument.SelectSingleNode("/QBXML/QBXMLMsgsRq/CreditMemoModRq/CreditMemoMod/CurrencyRef");
+                    ItemNonInventoryAdd.RemoveChild(CurrencyRefNode);
+                }
+            }
+
 
             ///required by QuickBooks in this particular oder.
 
