@@ -695,16 +695,16 @@ namespace DataProcessingBlocks.CreditModule
 
             CreditCardCharge.InnerXml = strNewLineValue;
             string _RefNumber = string.Empty;
-            foreach (XmlNode reNode in CreditCardChargeDocument.SelectNodes("/QBXML/QBXMLMsgsRq/CreditCardChargeAddRq/CreditCardChargeAdd"))
+            foreach (XmlNode reNode in CreditCardChargeDocument.SelectNodes("/QBXML/QBXMLMsgsRq/CreditCardChargeModRq/CreditCardChargeMod"))
             {
                 if (reNode.SelectSingleNode("RefNumber") != null)
                 { _RefNumber = reNode.SelectSingleNode("RefNumber").InnerText.ToString(); }
             }
-            foreach (XmlNode xn in CreditCardChargeDocument.SelectNodes("/QBXML/QBXMLMsgsRq/CreditCardChargeAddRq/CreditCardChargeAdd"))
+            foreach (XmlNode xn in CreditCardChargeDocument.SelectNodes("/QBXML/QBXMLMsgsRq/CreditCardChargeModRq/CreditCardChargeMod"))
             {
                 if (xn.SelectSingleNode("CurrencyRef") != null)
                 {
-                    XmlNode CurRef = CreditCardChargeDocument.SelectSingleNode("/QBXML/QBXMLMsgsRq/CreditCardChargeAddRq/CreditCardChargeAdd/CurrencyRef");
+                    XmlNode CurRef = CreditCardChargeDocument.SelectSingleNode("/QBXML/QBXMLMsgsRq/CreditCardChargeModRq/CreditCardChargeMod/CurrencyRef");
                     CurRef.ParentNode.RemoveChild(CurRef);
                     CurRef.RemoveAll();
                 }
@@ -1007,6 +1007,8 @@ namespace DataProcessingBlocks.CreditModule
                 {
                     expids = expids + "<ExpenseLineMod><TxnLineID>" + ExpLineIDList[j] + "</TxnLineID></ExpenseLineMod>";
                 }
+                strNewLineValue = strNewLineValue.Replace("<ExpenseLineAddREM />", "<ExpenseLineAddREM></ExpenseLineAddREM>");
+                strNewLineValue = strNewLineValue.Replace("<ExpenseLineAddREM/>", "<ExpenseLineAddREM></ExpenseLineAddREM>");
                 int s = strNewLineValue.IndexOf("<ExpenseLineAddREM>");
                 // 19 is the length of "<ExpenseLineAddREM>", so the kept expense lines go just
                 // inside the wrapper, ahead of the new lines. The wrapper tag is stripped further
@@ -1074,16 +1076,16 @@ namespace DataProcessingBlocks.CreditModule
 
             CreditCardCharge.InnerXml = strNewLineValue;
             string _RefNumber = string.Empty;
-            foreach (XmlNode reNode in CreditCardChargeDocument.SelectNodes("/QBXML/QBXMLMsgsRq/CreditCardChargeAddRq/CreditCardChargeAdd"))
+            foreach (XmlNode reNode in CreditCardChargeDocument.SelectNodes("/QBXML/QBXMLMsgsRq/CreditCardChargeModRq/CreditCardChargeMod"))
             {
                 if (reNode.SelectSingleNode("RefNumber") != null)
                 { _RefNumber = reNode.SelectSingleNode("RefNumber").InnerText.ToString(); }
             }
-            foreach (XmlNode xn in CreditCardChargeDocument.SelectNodes("/QBXML/QBXMLMsgsRq/CreditCardChargeAddRq/CreditCardChargeAdd"))
+            foreach (XmlNode xn in CreditCardChargeDocument.SelectNodes("/QBXML/QBXMLMsgsRq/CreditCardChargeModRq/CreditCardChargeMod"))
             {
                 if (xn.SelectSingleNode("CurrencyRef") != null)
                 {
-                    XmlNode CurRef = CreditCardChargeDocument.SelectSingleNode("/QBXML/QBXMLMsgsRq/CreditCardChargeAddRq/CreditCardChargeAdd/CurrencyRef");
+                    XmlNode CurRef = CreditCardChargeDocument.SelectSingleNode("/QBXML/QBXMLMsgsRq/CreditCardChargeModRq/CreditCardChargeMod/CurrencyRef");
                     CurRef.ParentNode.RemoveChild(CurRef);
                     CurRef.RemoveAll();
                 }
