@@ -235,11 +235,11 @@ namespace DataProcessingBlocks
             strInnerxml = strInnerxml.Replace("<TxnID />", string.Empty);
             // An add request may not carry a TxnID, so any populated TxnID element is cut out
             // before sending.
-            if (strInnerxml.Contains("TxnID"))
+            if (strInnerxml.Contains("<TxnID>"))
             {
                 findtxnid = strInnerxml.IndexOf("<TxnID>");
-                removetxnid = strInnerxml.IndexOf("</TxnID>");
-                strInnerxml = strInnerxml.Remove(findtxnid, removetxnid);
+                removetxnid = strInnerxml.IndexOf("</TxnID>", findtxnid);
+                strInnerxml = strInnerxml.Remove(findtxnid, removetxnid - findtxnid);
                 strInnerxml = strInnerxml.Replace("</TxnID>", string.Empty);
             }
 
