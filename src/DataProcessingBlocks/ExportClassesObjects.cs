@@ -159,6 +159,7 @@ namespace DataProcessingBlocks
             // it.
             innerXml = innerXml.Replace("<PriceLevelPerItemREM>", string.Empty);
             innerXml = innerXml.Replace("</PriceLevelPerItemREM>", string.Empty);
+            innerXml = innerXml.Replace("<PriceLevelPerItemREM />", string.Empty);
             priceLevelAdd.InnerXml = innerXml;
             string PriceLevel = string.Empty;
             // If there are several Name nodes, the last one found sets the request id.
@@ -428,6 +429,7 @@ namespace DataProcessingBlocks
             priceLevelModRq.AppendChild(priceLevelMod);
             innerXml = innerXml.Replace("<PriceLevelPerItemREM>", string.Empty);
             innerXml = innerXml.Replace("</PriceLevelPerItemREM>", string.Empty);
+            innerXml = innerXml.Replace("<PriceLevelPerItemREM />", string.Empty);
             priceLevelMod.InnerXml = innerXml;
             string PriceLevel = string.Empty;
             foreach (System.Xml.XmlNode node in xmldoc.SelectNodes("/QBXML/QBXMLMsgsRq/PriceLevelModRq/PriceLevelMod"))
