@@ -139,7 +139,7 @@ namespace DataProcessingBlocks
                                         dr["CustomField1"] = string.Empty;
                                     else
                                         dr["CustomField1"] = deposit.CustomField[k3].AnyIntuitObject;
-                                    k2++;
+                                    k3++;
                                 }
                                 catch { }
                                 try
@@ -148,7 +148,7 @@ namespace DataProcessingBlocks
                                         dr["CustomField2"] = string.Empty;
                                     else
                                         dr["CustomField2"] = deposit.CustomField[k3].AnyIntuitObject;
-                                    k2++;
+                                    k3++;
                                 }
                                 catch { }
                                 try
@@ -228,9 +228,9 @@ namespace DataProcessingBlocks
                             {
                                 // Lines are matched by comparing the ToString() text of their
                                 // detail object with that of a new DepositLineDetail. Lines with
-                                // other detail text are passed over without a row, and a null
-                                // AnyIntuitObject throws, which drops the row for this pass.
-                                if (deposit.Line[k4].AnyIntuitObject.ToString() == detail2.ToString())
+                                // other detail text or a null AnyIntuitObject are passed over
+                                // without a row.
+                                if (deposit.Line[k4].AnyIntuitObject != null && deposit.Line[k4].AnyIntuitObject.ToString() == detail2.ToString())
                                 {
                                     // A zero line amount is written as an empty string, the same
                                     // as a zero cash-back amount.
@@ -278,7 +278,7 @@ namespace DataProcessingBlocks
                                     if (detail.TaxCodeRef == null)
                                         dr["LineDepositDetailTaxCodeRef"] = string.Empty;
                                     else
-                                        dr["LineDepositDetailTaxCodeRef"] = detail.TaxCodeRef;
+                                        dr["LineDepositDetailTaxCodeRef"] = detail.TaxCodeRef.Value;
                                     var temp_TaxApplicableOn = detail.TaxApplicableOn;
                                     dr["LineDepositDetailTaxApplicableOn"] = detail.TaxApplicableOn;
                                     if (deposit.Line[k4].LinkedTxn != null)
