@@ -207,9 +207,7 @@ namespace DataProcessingBlocks
             }
             if (is_multicurrency.ToLower().CompareTo("true") == 0)
             {
-                // Any failure while fetching or flattening is swallowed. The caller then gets dt
-                // as it stood, which may have no columns or only the rows added before the
-                // failure.
+                // Any failure while fetching or flattening is passed on to the caller.
                 try
                 {
                     Intuit.Ipp.Data.Report reportdata;
@@ -250,7 +248,7 @@ namespace DataProcessingBlocks
                 }
                 catch (Exception)
                 {
-
+                    throw;
                 }
             }
             else
@@ -288,11 +286,10 @@ namespace DataProcessingBlocks
                 }
                 catch (Exception)
                 {
-
+                    throw;
                 }
             }
-            // The table is named after ReportName as passed in, whether or not the fetch
-            // succeeded.
+            // The table is named after ReportName as passed in.
             dt.TableName = ReportName;
             return dt;
 
@@ -409,7 +406,8 @@ namespace DataProcessingBlocks
                 if (recrow != null)
                 {
                     // PrintRows adds the nested data rows itself. Its return value replaces dr and
-                    // is added at the end of this iteration unless a summary replaces it.
+                    // is added at the end of this iteration unless a summary replaces it or it is
+                    // already in dt.
                     dr = PrintRows(ReportName, recrow.Row, dt);
                 }
                 var summary = GetRowProperty<Intuit.Ipp.Data.Summary>(row, Intuit.Ipp.Data.ItemsChoiceType1.Summary);
@@ -441,10 +439,14 @@ namespace DataProcessingBlocks
                         }
                     }
                 }
-                // Each top-level report row adds one row here. That row is the summary row when
-                // one exists, and otherwise the data row or the row returned by PrintRows. A
-                // top-level row with no ColData, Rows or Summary still adds an empty row.
-                dt.Rows.Add(dr);
+                // Each top-level report row adds one row here unless that row is already in dt.
+                // That row is the summary row when one exists, and otherwise the data row or the
+                // row returned by PrintRows. A top-level row with no ColData, Rows or Summary
+                // still adds an empty row.
+                if (dr.RowState == DataRowState.Detached)
+                {
+                    dt.Rows.Add(dr);
+                }
             }
             return dr;
         }
