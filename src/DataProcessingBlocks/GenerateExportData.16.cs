@@ -3,6 +3,7 @@ using System.Data;
 using Intuit.Ipp.Data;
 using Intuit.Ipp.ReportService;
 using System.Threading.Tasks;
+using System.Globalization;
 
 namespace DataProcessingBlocks
 {
@@ -38,7 +39,7 @@ namespace DataProcessingBlocks
             }
             catch (Exception ex)
             {
-
+                throw;
             }
             return dt1;
         }
@@ -69,8 +70,9 @@ namespace DataProcessingBlocks
 
                         if (colArray[0].value != null)
                         {
-                            DateTime newdate = Convert.ToDateTime(colArray[0].value);
-                            dr["Date"] = newdate.ToString("dd-MM-yyyy");
+                            DateTime newdate;
+                            if (DateTime.TryParse(colArray[0].value, CultureInfo.InvariantCulture, DateTimeStyles.None, out newdate))
+                                dr["Date"] = newdate.ToString("dd-MM-yyyy");
                         }
 
                         dr["TransactionType"] = "J";
@@ -88,10 +90,11 @@ namespace DataProcessingBlocks
 
                         if (colArray[6].value != null)
                         {
-                            decimal val = (decimal.Parse(colArray[6].value));
+                            decimal val;
                             // The ".00" format gives 1234.5 as "1234.50" and 0.5 as ".50", with no
                             // leading zero.
-                            dr["Amount"] = val.ToString(".00");
+                            if (decimal.TryParse(colArray[6].value, NumberStyles.Number, CultureInfo.InvariantCulture, out val))
+                                dr["Amount"] = val.ToString(".00", CultureInfo.InvariantCulture);
                         }
 
                         dt.Rows.Add(dr);
