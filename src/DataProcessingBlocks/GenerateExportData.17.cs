@@ -283,9 +283,9 @@ namespace DataProcessingBlocks
                         {
                             dr["InventorySiteRefFullName"] = (string.Empty);
                         }
-                        if (qbInvoiceListRet.InventorySiteLocationRef.Count != 0 && qbInvoiceListRet.InventorySiteLocationRef.ElementAtOrDefault(id) != null)
+                        if (qbInvoiceListRet.InventorySiteLocationRef.Count != 0 && qbInvoiceListRet.InventorySiteLocationRef.ElementAtOrDefault(c) != null)
                         {
-                            dr["InventorySiteLocationRefFullName"] = qbInvoiceListRet.InventorySiteLocationRef[id];
+                            dr["InventorySiteLocationRefFullName"] = qbInvoiceListRet.InventorySiteLocationRef[c];
                         }
                         else
                         {
