@@ -615,10 +615,10 @@ namespace DataProcessingBlocks
                                         else
                                             dr["LineDescription"] = Transaction.Line[i].Description;
 
-                                        if (Transaction.Line[lineIndex].Amount == decimal.Zero)
+                                        if (Transaction.Line[i].Amount == decimal.Zero)
                                             dr["LineAmount"] = string.Empty;
                                         else
-                                            dr["LineAmount"] = Transaction.Line[lineIndex].Amount;
+                                            dr["LineAmount"] = Transaction.Line[i].Amount;
 
                                         Intuit.Ipp.Data.Line line2 = new Intuit.Ipp.Data.Line();
                                         line2.AnyIntuitObject = Transaction.Line[i].AnyIntuitObject;
@@ -705,10 +705,10 @@ namespace DataProcessingBlocks
 
                                             if (SalesItemLineDetail.TaxCodeRef != null)
                                             {
-                                                if (SalesItemLineDetail.TaxCodeRef.name == null)
+                                                if (SalesItemLineDetail.TaxCodeRef.Value == null)
                                                     dr["LineSalesItemTaxCodeRef"] = string.Empty;
                                                 else
-                                                    dr["LineSalesItemTaxCodeRef"] = SalesItemLineDetail.TaxCodeRef.name;
+                                                    dr["LineSalesItemTaxCodeRef"] = SalesItemLineDetail.TaxCodeRef.Value;
                                             }
 
                                             if (SalesItemLineDetail.TaxClassificationRef != null)
@@ -856,7 +856,7 @@ namespace DataProcessingBlocks
                                     }
 
                                     // this is the situation where there are subtotal lines
-                                    if (Transaction.Line[lineIndex].AnyIntuitObject.ToString() == SubTotalLineDetail1.ToString())
+                                    if (Transaction.Line[i].AnyIntuitObject.ToString() == SubTotalLineDetail1.ToString())
                                     {
                                         if (Transaction.Line[i].DetailType.ToString() == null)
                                             dr["LineDetailType"] = string.Empty;
@@ -877,7 +877,7 @@ namespace DataProcessingBlocks
                                         // The subtotal detail only contributes its item name; its
                                         // other fields are not exported.
                                         Intuit.Ipp.Data.Line line5 = new Intuit.Ipp.Data.Line();
-                                        line5.AnyIntuitObject = Transaction.Line[lineIndex].AnyIntuitObject;
+                                        line5.AnyIntuitObject = Transaction.Line[i].AnyIntuitObject;
                                         SubTotalLineDetail subTotalDetail = new SubTotalLineDetail();
                                         subTotalDetail = (SubTotalLineDetail)line5.AnyIntuitObject;
 
