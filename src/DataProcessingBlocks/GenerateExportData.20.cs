@@ -343,12 +343,17 @@ namespace DataProcessingBlocks
                         dRow["RefNumber"] = SalesReceiptListobj.RefNumber = (string.IsNullOrEmpty(SalesReceiptListobj.RefNumber)) ? string.Empty : SalesReceiptListobj.RefNumber;
                         dRow["Addr1"] = SalesReceiptListobj.Addr1 = (string.IsNullOrEmpty(SalesReceiptListobj.Addr1)) ? string.Empty : SalesReceiptListobj.Addr1;
                         dRow["Addr2"] = SalesReceiptListobj.Addr2 = (string.IsNullOrEmpty(SalesReceiptListobj.Addr2)) ? string.Empty : SalesReceiptListobj.Addr2;
+                        dRow["Addr3"] = SalesReceiptListobj.Addr3 = (string.IsNullOrEmpty(SalesReceiptListobj.Addr3)) ? string.Empty : SalesReceiptListobj.Addr3;
+                        dRow["Addr4"] = SalesReceiptListobj.Addr4 = (string.IsNullOrEmpty(SalesReceiptListobj.Addr4)) ? string.Empty : SalesReceiptListobj.Addr4;
+                        dRow["Addr5"] = SalesReceiptListobj.Addr5 = (string.IsNullOrEmpty(SalesReceiptListobj.Addr5)) ? string.Empty : SalesReceiptListobj.Addr5;
                         dRow["City"] = SalesReceiptListobj.City = (string.IsNullOrEmpty(SalesReceiptListobj.City)) ? string.Empty : SalesReceiptListobj.City;
                         dRow["State"] = SalesReceiptListobj.State = (string.IsNullOrEmpty(SalesReceiptListobj.State)) ? string.Empty : SalesReceiptListobj.State;
                         dRow["PostalCode"] = SalesReceiptListobj.PostalCode = (string.IsNullOrEmpty(SalesReceiptListobj.PostalCode)) ? string.Empty : SalesReceiptListobj.PostalCode;
                         dRow["Country"] = SalesReceiptListobj.Country = (string.IsNullOrEmpty(SalesReceiptListobj.Country)) ? string.Empty : SalesReceiptListobj.Country;
                         dRow["ShipAddr1"] = SalesReceiptListobj.ShipAddr1 = (string.IsNullOrEmpty(SalesReceiptListobj.ShipAddr1)) ? string.Empty : SalesReceiptListobj.ShipAddr1;
                         dRow["ShipAddr2"] = SalesReceiptListobj.ShipAddr2 = (string.IsNullOrEmpty(SalesReceiptListobj.ShipAddr2)) ? string.Empty : SalesReceiptListobj.ShipAddr2;
+                        dRow["ShipAddr3"] = SalesReceiptListobj.ShipAddr3 = (string.IsNullOrEmpty(SalesReceiptListobj.ShipAddr3)) ? string.Empty : SalesReceiptListobj.ShipAddr3;
+                        dRow["ShipAddr4"] = SalesReceiptListobj.ShipAddr4 = (string.IsNullOrEmpty(SalesReceiptListobj.ShipAddr4)) ? string.Empty : SalesReceiptListobj.ShipAddr4;
                         dRow["ShipCity"] = SalesReceiptListobj.ShipCity = (string.IsNullOrEmpty(SalesReceiptListobj.ShipCity)) ? string.Empty : SalesReceiptListobj.ShipCity;
                         dRow["ShipState"] = SalesReceiptListobj.ShipState = (string.IsNullOrEmpty(SalesReceiptListobj.ShipState)) ? string.Empty : SalesReceiptListobj.ShipState;
                         dRow["ShipPostalCode"] = SalesReceiptListobj.ShipPostalCode = (string.IsNullOrEmpty(SalesReceiptListobj.ShipPostalCode)) ? string.Empty : SalesReceiptListobj.ShipPostalCode;
