@@ -285,7 +285,7 @@ namespace DataProcessingBlocks
                                     string[] dataextTName = item.DataExtName[k].Split('|');
                                     string[] dataextTValue = item.DataExtValue[k].Split('|');
 
-                                    if (item.TxnLineID[0] == dataextTName[1] && item.TxnLineID[0] == dataextTValue[1])
+                                    if (item.TxnLineID[i] == dataextTName[1] && item.TxnLineID[i] == dataextTValue[1])
                                     {
                                         // Custom columns are added the first time a name appears,
                                         // so the final column set depends on the data. Rows added
