@@ -454,8 +454,8 @@ namespace DataProcessingBlocks
                 }
 
                 // Group rows are produced only for positions where GroupTxnLineID is non-null.
-                // ItemGroupFullName and the group-line columns are read at that group position,
-                // GroupCnt.
+                // ItemGroupFullName is read at that group position, GroupCnt, and the group-line
+                // columns at the group-line position, GroupLindCnt.
                 for (int k = 0; k < Qbbill.GroupTxnLineID.Count; k++)
                 {
                     // This counter restarts at 0 for every group, so within each group it walks
@@ -496,103 +496,103 @@ namespace DataProcessingBlocks
                                     dr["ItemGroupFullName"] = Qbbill.ItemGroupRefFullName[GroupCnt];
                                 }
 
-                                if ((Qbbill.GroupLineItemRefFullName.Count == 0) || (Qbbill.GroupLineItemRefFullName.ElementAtOrDefault(GroupCnt) == null))
+                                if ((Qbbill.GroupLineItemRefFullName.Count == 0) || (Qbbill.GroupLineItemRefFullName.ElementAtOrDefault(GroupLindCnt) == null))
                                 {
                                     dr["GroupLineItemFullName"] = string.Empty;
                                 }
                                 else
                                 {
-                                    dr["GroupLineItemFullName"] = Qbbill.GroupLineItemRefFullName[GroupCnt];
+                                    dr["GroupLineItemFullName"] = Qbbill.GroupLineItemRefFullName[GroupLindCnt];
                                 }
 
-                                if ((Qbbill.GroupLineDesc.Count == 0) || (Qbbill.GroupLineDesc.ElementAtOrDefault(GroupCnt) == null))
+                                if ((Qbbill.GroupLineDesc.Count == 0) || (Qbbill.GroupLineDesc.ElementAtOrDefault(GroupLindCnt) == null))
                                 {
                                     dr["GroupLineDesc"] = string.Empty;
                                 }
                                 else
                                 {
-                                    dr["GroupLineDesc"] = Qbbill.GroupLineDesc[GroupCnt];
+                                    dr["GroupLineDesc"] = Qbbill.GroupLineDesc[GroupLindCnt];
                                 }
 
-                                if ((Qbbill.GroupLineQuantity.Count == 0) || (Qbbill.GroupLineQuantity.ElementAtOrDefault(GroupCnt) == null))
+                                if ((Qbbill.GroupLineQuantity.Count == 0) || (Qbbill.GroupLineQuantity.ElementAtOrDefault(GroupLindCnt) == null))
                                 {
                                     dr["GroupLineQuantity"] = string.Empty;
                                 }
                                 else
                                 {
-                                    dr["GroupLineQuantity"] = Qbbill.GroupLineQuantity[GroupCnt];
+                                    dr["GroupLineQuantity"] = Qbbill.GroupLineQuantity[GroupLindCnt];
                                 }
 
-                                if ((Qbbill.GroupLineUOM.Count == 0) || (Qbbill.GroupLineUOM.ElementAtOrDefault(GroupCnt) == null))
+                                if ((Qbbill.GroupLineUOM.Count == 0) || (Qbbill.GroupLineUOM.ElementAtOrDefault(GroupLindCnt) == null))
                                 {
                                     dr["GroupLineUOM"] = string.Empty;
                                 }
                                 else
                                 {
-                                    dr["GroupLineUOM"] = Qbbill.GroupLineUOM[GroupCnt];
+                                    dr["GroupLineUOM"] = Qbbill.GroupLineUOM[GroupLindCnt];
                                 }
 
-                                if ((Qbbill.GroupLineCost.Count == 0) || (Qbbill.GroupLineCost.ElementAtOrDefault(GroupCnt) == null))
+                                if ((Qbbill.GroupLineCost.Count == 0) || (Qbbill.GroupLineCost.ElementAtOrDefault(GroupLindCnt) == null))
                                 {
                                     dr["GroupLineCost"] = string.Empty;
                                 }
                                 else
                                 {
-                                    dr["GroupLineCost"] = Qbbill.GroupLineCost[GroupCnt];
+                                    dr["GroupLineCost"] = Qbbill.GroupLineCost[GroupLindCnt];
                                 }
 
-                                if ((Qbbill.GroupLineAmount.Count == 0) || (Qbbill.GroupLineAmount.ElementAtOrDefault(GroupCnt) == null))
+                                if ((Qbbill.GroupLineAmount.Count == 0) || (Qbbill.GroupLineAmount.ElementAtOrDefault(GroupLindCnt) == null))
                                 {
                                     dr["GroupLineAmount"] = string.Empty;
                                 }
                                 else
                                 {
-                                    dr["GroupLineAmount"] = Qbbill.GroupLineAmount[GroupCnt];
+                                    dr["GroupLineAmount"] = Qbbill.GroupLineAmount[GroupLindCnt];
                                 }
 
-                                if ((Qbbill.GroupLineCustomerRefFullName.Count == 0) || (Qbbill.GroupLineCustomerRefFullName.ElementAtOrDefault(GroupCnt) == null))
+                                if ((Qbbill.GroupLineCustomerRefFullName.Count == 0) || (Qbbill.GroupLineCustomerRefFullName.ElementAtOrDefault(GroupLindCnt) == null))
                                 {
                                     dr["GroupLineCustomerFullName"] = string.Empty;
                                 }
                                 else
                                 {
-                                    dr["GroupLineCustomerFullName"] = Qbbill.GroupLineCustomerRefFullName[GroupCnt];
+                                    dr["GroupLineCustomerFullName"] = Qbbill.GroupLineCustomerRefFullName[GroupLindCnt];
                                 }
 
-                                if ((Qbbill.GroupLineClassRefFullName.Count == 0) || (Qbbill.GroupLineClassRefFullName.ElementAtOrDefault(GroupCnt) == null))
+                                if ((Qbbill.GroupLineClassRefFullName.Count == 0) || (Qbbill.GroupLineClassRefFullName.ElementAtOrDefault(GroupLindCnt) == null))
                                 {
                                     dr["GroupLineClassFullName"] = string.Empty;
                                 }
                                 else
                                 {
-                                    dr["GroupLineClassFullName"] = Qbbill.GroupLineClassRefFullName[GroupCnt];
+                                    dr["GroupLineClassFullName"] = Qbbill.GroupLineClassRefFullName[GroupLindCnt];
                                 }
 
-                                if ((Qbbill.GroupLineSalesTaxFullName.Count == 0) || (Qbbill.GroupLineSalesTaxFullName.ElementAtOrDefault(GroupCnt) == null))
+                                if ((Qbbill.GroupLineSalesTaxFullName.Count == 0) || (Qbbill.GroupLineSalesTaxFullName.ElementAtOrDefault(GroupLindCnt) == null))
                                 {
                                     dr["GroupLineSalesTaxFullName"] = string.Empty;
                                 }
                                 else
                                 {
-                                    dr["GroupLineSalesTaxFullName"] = Qbbill.GroupLineSalesTaxFullName[GroupCnt];
+                                    dr["GroupLineSalesTaxFullName"] = Qbbill.GroupLineSalesTaxFullName[GroupLindCnt];
                                 }
 
-                                if ((Qbbill.GroupLineBillableStatus.Count == 0) || (Qbbill.GroupLineBillableStatus.ElementAtOrDefault(GroupCnt) == null))
+                                if ((Qbbill.GroupLineBillableStatus.Count == 0) || (Qbbill.GroupLineBillableStatus.ElementAtOrDefault(GroupLindCnt) == null))
                                 {
                                     dr["GroupLineBillableStatus"] = string.Empty;
                                 }
                                 else
                                 {
-                                    dr["GroupLineBillableStatus"] = Qbbill.GroupLineBillableStatus[GroupCnt];
+                                    dr["GroupLineBillableStatus"] = Qbbill.GroupLineBillableStatus[GroupLindCnt];
                                 }
 
-                                if ((Qbbill.GroupLineSalesRepRef.Count == 0) || (Qbbill.GroupLineSalesRepRef.ElementAtOrDefault(GroupCnt) == null))
+                                if ((Qbbill.GroupLineSalesRepRef.Count == 0) || (Qbbill.GroupLineSalesRepRef.ElementAtOrDefault(GroupLindCnt) == null))
                                 {
                                     dr["GroupLineSalesRepRefFullName"] = string.Empty;
                                 }
                                 else
                                 {
-                                    dr["GroupLineSalesRepRefFullName"] = Qbbill.GroupLineSalesRepRef[GroupCnt];
+                                    dr["GroupLineSalesRepRefFullName"] = Qbbill.GroupLineSalesRepRef[GroupLindCnt];
                                 }
 
 
