@@ -960,13 +960,13 @@ namespace DataProcessingBlocks
                                             toSave["LineDescription"] = item.Line[lineIndx].Description;
                                         }
 
-                                        if (item.Line[qty].Amount == 0)
+                                        if (item.Line[lineIndx].Amount == 0)
                                         {
                                             toSave["LineAmount"] = string.Empty;
                                         }
                                         else
                                         {
-                                            toSave["LineAmount"] = item.Line[qty].Amount;
+                                            toSave["LineAmount"] = item.Line[lineIndx].Amount;
                                         }
 
                                         var ItemLine = new Line();
