@@ -213,9 +213,9 @@ namespace DataProcessingBlocks
                         { dr1["InventorySiteRefFullName"] = string.Empty; }
                         else { dr1["InventorySiteRefFullName"] = SalesOrderRet.InventorySiteRefFullName[row]; }
 
-                        if (SalesOrderRet.InventorySiteLocationRef.Count == 0 || SalesOrderRet.InventorySiteLocationRef.ElementAtOrDefault(line) == null)
+                        if (SalesOrderRet.InventorySiteLocationRef.Count == 0 || SalesOrderRet.InventorySiteLocationRef.ElementAtOrDefault(row) == null)
                         { dr1["InventorySiteLocationRefFullName"] = string.Empty; }
-                        else { dr1["InventorySiteLocationRefFullName"] = SalesOrderRet.InventorySiteLocationRef[line]; }
+                        else { dr1["InventorySiteLocationRefFullName"] = SalesOrderRet.InventorySiteLocationRef[row]; }
 
                         if (SalesOrderRet.SerialNumber.Count == 0 || SalesOrderRet.SerialNumber.ElementAtOrDefault(row) == null)
                         { dr1["SerialNumber"] = string.Empty; }
@@ -369,11 +369,10 @@ namespace DataProcessingBlocks
                         dr1["SalesTaxPercentage"] = SalesOrderRet.SalesTaxPercentage = (SalesOrderRet.SalesTaxPercentage == null ? string.Empty : SalesOrderRet.SalesTaxPercentage);
                         dr1["SalesTaxTotal"] = SalesOrderRet.SalesTaxTotal = (SalesOrderRet.SalesTaxTotal == null ? string.Empty : SalesOrderRet.SalesTaxTotal);
                         dr1["CurrencyRefFullName"] = SalesOrderRet.CurrencyRefFullName = (SalesOrderRet.CurrencyRefFullName == null ? string.Empty : SalesOrderRet.CurrencyRefFullName);
-                        // These two take the order's values as they stand. When the line loop has
-                        // written at least one row, any null here was already replaced by empty
+                        // These two, like the other header fields, replace a null with empty
                         // string on the order object.
-                        dr1["TotalAmount"] = SalesOrderRet.TotalAmount;
-                        dr1["ExchangeRate"] = SalesOrderRet.ExchangeRate;
+                        dr1["TotalAmount"] = SalesOrderRet.TotalAmount = (SalesOrderRet.TotalAmount == null ? string.Empty : SalesOrderRet.TotalAmount);
+                        dr1["ExchangeRate"] = SalesOrderRet.ExchangeRate = (SalesOrderRet.ExchangeRate == null ? string.Empty : SalesOrderRet.ExchangeRate);
                         dr1["TotalAmountInHomeCurrency"] = SalesOrderRet.TotalAmountInHomeCurrency = (SalesOrderRet.TotalAmountInHomeCurrency == null ? string.Empty : SalesOrderRet.TotalAmountInHomeCurrency);
                         dr1["CustomerMsgRefFullName"] = SalesOrderRet.CustomerMsgRefFullName = (SalesOrderRet.CustomerMsgRefFullName == null ? string.Empty : SalesOrderRet.CustomerMsgRefFullName);
                         dr1["IsToBePrinted"] = SalesOrderRet.IsToBePrinted = (SalesOrderRet.IsToBePrinted == null ? string.Empty : SalesOrderRet.IsToBePrinted);
