@@ -303,13 +303,13 @@ namespace DataProcessingBlocks
                             dr["EstimateInventorySiteFullName"] = estimate.EstLineInventorySiteRefFullName[j];
                         }
 
-                        if (estimate.InventorySiteLocationRef.Count == 0 || estimate.InventorySiteLocationRef.ElementAtOrDefault(k) == null)
+                        if (estimate.InventorySiteLocationRef.Count == 0 || estimate.InventorySiteLocationRef.ElementAtOrDefault(j) == null)
                         {
                             dr["InventorySiteLocationRefFullName"] = string.Empty;
                         }
                         else
                         {
-                            dr["InventorySiteLocationRefFullName"] = estimate.InventorySiteLocationRef[k];
+                            dr["InventorySiteLocationRefFullName"] = estimate.InventorySiteLocationRef[j];
                         }
 
                         if (estimate.EstLineSalesTaxCodeRefFullName.Count == 0 || estimate.EstLineSalesTaxCodeRefFullName.ElementAtOrDefault(j) == null)
