@@ -219,11 +219,11 @@ namespace DataProcessingBlocks
                                 }
                             }
 
-                            // row moves on only after a row is added, so component name and
+                            // row moves on for every slot, so component name and
                             // quantity stay paired by index.
                             InventoryAssemblyItemTable.Rows.Add(dRow);
-                            row++;
                         }
+                        row++;
                     }
                     rowIndex++;
                 }
@@ -460,15 +460,15 @@ namespace DataProcessingBlocks
                         // titles at other positions add no column. Column ids below address
                         // columns by position, so they line up only when every later title is
                         // present.
-                        if (QBGeneralDetailList.ColDescColTitle.GetValue(j) == null && j == 0)
+                        if (QBGeneralDetailList.ColDescColTitle.GetValue(j) == null && j == 0 && !generalDetailTable.Columns.Contains(" "))
                         {
                             generalDetailTable.Columns.Add(" ");
                         }
-                        else if (QBGeneralDetailList.ColDescColTitle.GetValue(j) != null)
+                        else if (QBGeneralDetailList.ColDescColTitle.GetValue(j) != null && !generalDetailTable.Columns.Contains(QBGeneralDetailList.ColDescColTitle.GetValue(j).ToString()))
                         {
                             // Column names must be unique. Columns build up on the one table
-                            // across all reports in the collection, so a repeated title throws
-                            // DuplicateNameException.
+                            // across all reports in the collection, so a title already present
+                            // is reused.
                             generalDetailTable.Columns.Add(QBGeneralDetailList.ColDescColTitle.GetValue(j).ToString());
                         }
                     }
