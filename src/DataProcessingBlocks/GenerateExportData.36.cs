@@ -18,12 +18,13 @@ namespace DataProcessingBlocks
             //data table creation
             DataTable WorkTable = new DataTable();
             System.Data.DataRow row = WorkTable.NewRow();
-            // m, d and u are declared outside the report loop. Row and cell positions therefore
-            // continue from one report into the next instead of restarting at zero.
+            // m, d and u are declared outside the report loop. Row and cell positions are
+            // restarted at zero at the start of each report.
             int m = 0;
             int d = 0, u = 0;
             foreach (GeneralSummaryReport prop in QBGeneralSummaryColl)
             {
+                m = 0; d = 0; u = 0;
                 // A report without column titles adds neither columns nor rows.
                 if (prop.ColDescColTitle != null)
                 {
