@@ -416,7 +416,7 @@ namespace DataProcessingBlocks
                     intItemLineTxnLineIDCounter++;
                 }
 
-                for (int j = 0; j < str.ItemLineTxnLineID.Count; j++)
+                for (int j = 0; j < 1; j++)
                 {
                     // The group counter is reset to 0 on every pass, so each pass reads the group
                     // lists from their first position.
