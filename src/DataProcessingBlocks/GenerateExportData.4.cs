@@ -876,7 +876,7 @@ namespace DataProcessingBlocks
                                     }
                                 }
 
-                                if (journalEntry.TxnTaxDetail.TaxLine != null)
+                                if (journalEntry.TxnTaxDetail != null && journalEntry.TxnTaxDetail.TaxLine != null)
                                 {
                                     if (journalEntry.TxnTaxDetail.TaxLine[j].Amount == 0)
                                     {
