@@ -33,7 +33,7 @@ namespace DataProcessingBlocks
             {
                 int i = 0;
 
-                if (QTimeEntryListColl[i] != null)
+                if (QTimeEntryList != null)
                 {
                     System.Data.DataRow dr = dt.NewRow();
                     dr["ListID"] = QTimeEntryList.ListID;
