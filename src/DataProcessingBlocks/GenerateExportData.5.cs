@@ -110,9 +110,9 @@ namespace DataProcessingBlocks
                 // line's AnyIntuitObject. That comparison is how this method recognises a subtotal
                 // line.
                 SubTotalLineDetail skuSubTotalLineDetal = new SubTotalLineDetail();
-                // Per estimate, nextLineIndex marks where the next inner scan starts. It only
-                // advances after a branch has finished. If an exception happens before that, the
-                // next outer line rescans from the same position.
+                // Per estimate, nextLineIndex marks where the next inner scan starts. A sales line
+                // advances it on entry, other branches after they finish. If an exception happens
+                // before that, the next outer line rescans from the same position.
                 int nextLineIndex = 0;
                 int taxLineIndex = 0;
                 // Estimate derives from Transaction and SalesTransaction, so these casts only
@@ -132,7 +132,7 @@ namespace DataProcessingBlocks
                         // Any exception while building this line's row is swallowed here. Rows
                         // already added stay in the table, but this line's row is lost with no
                         // trace. This covers a null AnyIntuitObject, a failed cast, a missing
-                        // GroupItemRef or MarkUpIncomeAccountRef, and an empty TaxLine array.
+                        // GroupItemRef or a group child's missing MarkUpIncomeAccountRef.
                         try
                         {
                             // Subtotal lines never start a row of their own. The whole
@@ -273,9 +273,9 @@ namespace DataProcessingBlocks
 
                                     // taxLineIndex never changes from 0. Only the first tax line
                                     // is exported, and it is repeated on every row of the
-                                    // estimate. An empty TaxLine array throws at this point and
-                                    // loses the row.
-                                    if ((SKUEstimateInfo as Intuit.Ipp.Data.Transaction).TxnTaxDetail.TaxLine != null)
+                                    // estimate. An empty TaxLine array leaves the tax line
+                                    // columns unset.
+                                    if ((SKUEstimateInfo as Intuit.Ipp.Data.Transaction).TxnTaxDetail.TaxLine != null && (SKUEstimateInfo as Intuit.Ipp.Data.Transaction).TxnTaxDetail.TaxLine.Length > 0)
                                     {
                                         if ((SKUEstimateInfo as Intuit.Ipp.Data.Transaction).TxnTaxDetail.TaxLine[taxLineIndex].Amount == 0)
                                             dr["TaxLineAmount"] = 0;
@@ -531,6 +531,7 @@ namespace DataProcessingBlocks
                                     // row.
                                     if ((SKUEstimateInfo as Intuit.Ipp.Data.Transaction).Line[lineIndex].AnyIntuitObject.ToString() == skuSalesItemLineDetail.ToString())
                                     {
+                                        nextLineIndex = lineIndex + 1;
                                         if ((SKUEstimateInfo as Intuit.Ipp.Data.Transaction).Line[lineIndex].Description == null)
                                             dr["LineDescription"] = string.Empty;
                                         else
@@ -597,10 +598,10 @@ namespace DataProcessingBlocks
                                                 dr["LineSalesMarkupInfoPriceLvlRef"] = string.Empty;
                                             else
                                                 dr["LineSalesMarkupInfoPriceLvlRef"] = (skuLineInfo as Intuit.Ipp.Data.ItemLineDetail).MarkupInfo.PriceLevelRef;
-                                            // MarkUpIncomeAccountRef is dereferenced without a
-                                            // null check. When MarkupInfo is present without it,
-                                            // this throws and the outer catch drops the row.
-                                            if ((skuLineInfo as Intuit.Ipp.Data.ItemLineDetail).MarkupInfo.MarkUpIncomeAccountRef.name == null)
+                                            // When MarkupInfo is present without
+                                            // MarkUpIncomeAccountRef, the column is written as an
+                                            // empty string.
+                                            if ((skuLineInfo as Intuit.Ipp.Data.ItemLineDetail).MarkupInfo.MarkUpIncomeAccountRef == null || (skuLineInfo as Intuit.Ipp.Data.ItemLineDetail).MarkupInfo.MarkUpIncomeAccountRef.name == null)
                                                 dr["LineSalesMarkupAccRefName"] = string.Empty;
                                             else
                                                 dr["LineSalesMarkupAccRefName"] = (skuLineInfo as Intuit.Ipp.Data.ItemLineDetail).MarkupInfo.MarkUpIncomeAccountRef.name;
@@ -673,8 +674,8 @@ namespace DataProcessingBlocks
                                     else if ((SKUEstimateInfo as Intuit.Ipp.Data.Transaction).Line[intDatacount1].AnyIntuitObject.ToString() == skuGroupLineDetail.ToString())
                                     {
                                         // Group line: the detail type, description and group
-                                        // details come from Line[intDatacount1], and the amount
-                                        // from Line[lineIndex]. The group's name and quantity are
+                                        // details come from Line[intDatacount1], and so does the
+                                        // amount. The group's name and quantity are
                                         // shared by all child rows.
                                         if ((SKUEstimateInfo as Intuit.Ipp.Data.Transaction).Line[intDatacount1].DetailType.ToString() == null)
                                             dr["LineDetailType"] = string.Empty;
@@ -686,10 +687,10 @@ namespace DataProcessingBlocks
                                         else
                                             dr["LineDescription"] = (SKUEstimateInfo as Intuit.Ipp.Data.Transaction).Line[intDatacount1].Description;
 
-                                        if ((SKUEstimateInfo as Intuit.Ipp.Data.Transaction).Line[lineIndex].Amount == 0)
+                                        if ((SKUEstimateInfo as Intuit.Ipp.Data.Transaction).Line[intDatacount1].Amount == 0)
                                             dr["LineAmount"] = string.Empty;
                                         else
-                                            dr["LineAmount"] = (SKUEstimateInfo as Intuit.Ipp.Data.Transaction).Line[lineIndex].Amount;
+                                            dr["LineAmount"] = (SKUEstimateInfo as Intuit.Ipp.Data.Transaction).Line[intDatacount1].Amount;
 
                                         IntuitAnyType intuitAnyTypeGroup = new IntuitAnyType();
                                         intuitAnyTypeGroup = (SKUEstimateInfo as Intuit.Ipp.Data.Transaction).Line[intDatacount1].AnyIntuitObject;
@@ -722,10 +723,11 @@ namespace DataProcessingBlocks
                                             // children before it keep their rows and those after
                                             // it are lost.
                                             skuSalesgroupLineDetail = (SalesItemLineDetail)skuGroupLineInfo.Line[Index].AnyIntuitObject;
-                                            // The same dr is refilled for every child. When a
-                                            // child has no ItemRef, ClassRef, MarkupInfo or
-                                            // similar reference, the column keeps the previous
-                                            // child's value instead of being cleared.
+                                            // The same dr is refilled for every child. Columns a
+                                            // child may leave unset are cleared first, so they do
+                                            // not keep the previous child's value.
+                                            foreach (string col in new string[] { "LineSalesItemName", "LineSalesItemClass", "LineSalesItemUnitPrice", "LineSalesMarkupInfoPerc", "LineSalesMarkupInfoPriceLvlRef", "LineSalesMarkupAccRefName", "LineSalesItemAccountRef", "LineSalesItemTaxCodeRef", "LineSalesItemTaxClassificationRef" })
+                                                dr[col] = DBNull.Value;
                                             if ((skuSalesgroupLineDetail as Intuit.Ipp.Data.ItemLineDetail).ItemRef != null)
                                             {
                                                 if ((skuSalesgroupLineDetail as Intuit.Ipp.Data.ItemLineDetail).ItemRef.name == null)
