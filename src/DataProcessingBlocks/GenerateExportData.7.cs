@@ -387,9 +387,8 @@ namespace DataProcessingBlocks
             foreach (Payment paymentEntity in PaymentData)
             {
                 // c indexes Line for the row's line fields and advances only when those fields
-                // finish without throwing. i indexes Line for the linked transaction. The two
-                // agree until a pass throws before c++. After that, c lags i by one for the rest
-                // of this payment.
+                // finish without throwing. i indexes Line for the linked transaction. c is set to
+                // i at the start of each pass's line fields, so the two always agree.
                 int j = 0;
                 int c = 0;
                 if (paymentEntity.Line != null)
@@ -448,8 +447,8 @@ namespace DataProcessingBlocks
                             {
                                 drRow["PrivateNote"] = paymentEntity.PrivateNote;
                             }
-                            // Line fields are read by c, which matches i until an earlier pass of
-                            // this payment throws before c++.
+                            // Line fields are read by c, which is set to i before they are read.
+                            c = i;
                             if (paymentEntity.Line[c].Id == null)
                             {
                                 drRow["LineID"] = string.Empty;
@@ -645,13 +644,13 @@ namespace DataProcessingBlocks
                             }
                             if (paymentEntity.LinkedTxn != null)
                             {
-                                if (paymentEntity.LinkedTxn[c].TxnId == null)
+                                if (paymentEntity.LinkedTxn[i].TxnId == null)
                                 {
                                     drRow["TxnId"] = string.Empty;
                                 }
                                 else
                                 {
-                                    drRow["TxnId"] = paymentEntity.LinkedTxn[c].TxnId;
+                                    drRow["TxnId"] = paymentEntity.LinkedTxn[i].TxnId;
                                 }
                             }
 
