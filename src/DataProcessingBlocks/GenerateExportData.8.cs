@@ -406,24 +406,24 @@ namespace DataProcessingBlocks
 
                                     if (item.Line[i].AnyIntuitObject.ToString() == salesItem.ToString())
                                     {
-                                        if(item.Line[count1].DetailType.ToString()==null)
+                                        if(item.Line[i].DetailType.ToString()==null)
                                         { dr["LineDetailType"] = string.Empty; }
-                                        else { dr["LineDetailType"] = item.Line[count1].DetailType; }
-                                        if (item.Line[count1].Description == null)
+                                        else { dr["LineDetailType"] = item.Line[i].DetailType; }
+                                        if (item.Line[i].Description == null)
                                         { dr["LineDescription"] = string.Empty; }
-                                        else { dr["LineDescription"] = item.Line[count1].Description; }
+                                        else { dr["LineDescription"] = item.Line[i].Description; }
                                         // A zero amount is written as an empty string, so in the
                                         // export a real zero cannot be told from an unset value.
                                         // The same rule applies to most zero checks on rates,
                                         // quantities and amounts below. TotalTax and TaxLineAmount
                                         // are the exception and keep 0.
-                                        if (item.Line[count1].Amount == 0)
+                                        if (item.Line[i].Amount == 0)
                                         { dr["LineAmount"] = string.Empty; }
-                                        else { dr["LineAmount"] = item.Line[count1].Amount; }
+                                        else { dr["LineAmount"] = item.Line[i].Amount; }
                                         Line templine1 = new Line();
-                                        templine1.AnyIntuitObject = item.Line[count1].AnyIntuitObject;
+                                        templine1.AnyIntuitObject = item.Line[i].AnyIntuitObject;
                                         SalesItemLineDetail tempsalesItem = new SalesItemLineDetail();
-                                        // This cast throws InvalidCastException when Line[count1]
+                                        // This cast throws InvalidCastException when Line[i]
                                         // does not hold a SalesItemLineDetail; the outer catch
                                         // then drops the line.
                                         tempsalesItem = (SalesItemLineDetail)templine1.AnyIntuitObject;
@@ -525,11 +525,11 @@ namespace DataProcessingBlocks
                                         if (item.Line[i].Description == null)
                                         { dr["LineDescription"] = string.Empty; }
                                         else { dr["LineDescription"] = item.Line[i].Description; }
-                                        // LineAmount comes from Line[count1], while the other line
-                                        // fields in this branch come from Line[i].
-                                        if (item.Line[count1].Amount == 0)
+                                        // LineAmount, like the other line fields in this branch,
+                                        // comes from Line[i].
+                                        if (item.Line[i].Amount == 0)
                                         { dr["LineAmount"] = string.Empty; }
-                                        else { dr["LineAmount"] = item.Line[count1].Amount; }
+                                        else { dr["LineAmount"] = item.Line[i].Amount; }
                                         Line templine1 = new Line();
                                         templine1.AnyIntuitObject = item.Line[i].AnyIntuitObject;
                                         GroupLineDetail tempgroupItem = new GroupLineDetail();
