@@ -170,7 +170,7 @@ namespace DataProcessingBlocks
                                 {
                                     dr1["TotalTax"] = data.TxnTaxDetail.TotalTax;
                                 }
-                                if (data.TxnTaxDetail.TaxLine != null)
+                                if (data.TxnTaxDetail.TaxLine != null && data.TxnTaxDetail.TaxLine.Length > l)
                                 {
                                     // Only TaxLine[l] is read and l stays 0, so every row of the
                                     // purchase carries the first tax line's amount, not an amount
@@ -532,6 +532,7 @@ namespace DataProcessingBlocks
                         }
                         catch
                         {
+                            k = Math.Max(k, i + 1);
                         }
                     }
                 }
@@ -1006,6 +1007,7 @@ namespace DataProcessingBlocks
                         }
                         catch
                         {
+                            k = Math.Max(k, i + 1);
                         }
                     }
                 }
