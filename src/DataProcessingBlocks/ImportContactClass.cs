@@ -176,11 +176,11 @@ namespace DataProcessingBlocks
                                 }
                                 else
                                 {
-                                    // With "ignore all" set, the value is parsed again without a
-                                    // catch. A ContactID that is not a valid Guid throws here, out
-                                    // of the row loop.
+                                    // With "ignore all" set, the value is parsed again. A
+                                    // ContactID that is not a valid Guid is left unset.
                                     strBankAccID = dr["ContactID"].ToString();
-                                    entity.ContactID = Guid.Parse(strBankAccID);
+                                    if (Guid.TryParse(strBankAccID, out resultData))
+                                        entity.ContactID = resultData;
                                 }
                             }
                             else
@@ -948,20 +948,21 @@ namespace DataProcessingBlocks
                                             return null;
                                         else if (Convert.ToString(Msg) == "Ignore")
                                         {
-                                            // Convert.ToBoolean throws on text that is not a
-                                            // boolean, so this branch raises an exception for the
-                                            // invalid values that reach it.
-                                            entity.IsSupplier =  Convert.ToBoolean(dr["IsSupplier"].ToString().ToLower());
+                                            // Text that is not a boolean leaves IsSupplier unset.
+                                            if (bool.TryParse(dr["IsSupplier"].ToString(), out val))
+                                                entity.IsSupplier = val;
                                         }
                                         else if (Convert.ToString(Msg) == "Abort")
                                         {
                                             isIgnoreAll = true;
-                                            entity.IsSupplier =  Convert.ToBoolean(dr["IsSupplier"].ToString().ToLower());
+                                            if (bool.TryParse(dr["IsSupplier"].ToString(), out val))
+                                                entity.IsSupplier = val;
                                         }
                                     }
                                     else
                                     {
-                                        entity.IsSupplier = Convert.ToBoolean(dr["IsSupplier"].ToString().ToLower());
+                                        if (bool.TryParse(dr["IsSupplier"].ToString(), out val))
+                                            entity.IsSupplier = val;
                                     }
                                 }
                             }
@@ -1008,17 +1009,20 @@ namespace DataProcessingBlocks
                                             return null;
                                         else if (Convert.ToString(Msg) == "Ignore")
                                         {
-                                            entity.IsCustomer = Convert.ToBoolean(dr["IsCustomer"].ToString());
+                                            if (bool.TryParse(dr["IsCustomer"].ToString(), out val))
+                                                entity.IsCustomer = val;
                                         }
                                         else if (Convert.ToString(Msg) == "Abort")
                                         {
                                             isIgnoreAll = true;
-                                            entity.IsCustomer = Convert.ToBoolean(dr["IsCustomer"].ToString());
+                                            if (bool.TryParse(dr["IsCustomer"].ToString(), out val))
+                                                entity.IsCustomer = val;
                                         }
                                     }
                                     else
                                     {
-                                        entity.IsCustomer = Convert.ToBoolean(dr["IsCustomer"].ToString());
+                                        if (bool.TryParse(dr["IsCustomer"].ToString(), out val))
+                                            entity.IsCustomer = val;
                                     }
                                 }
                             }
