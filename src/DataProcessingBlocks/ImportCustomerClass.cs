@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
 using System.Globalization;
@@ -47,6 +48,7 @@ namespace DataProcessingBlocks
         public CustomerQBEntryCollection ImportCustomerData(string QBFileName,DataTable dt, ref string logDirectory, DefaultAccountSettings defaultSettings)
         {
             CustomerQBEntryCollection Coll = new CustomerQBEntryCollection();
+            Dictionary<DataRow, string> acceptedParentNames = new Dictionary<DataRow, string>();
             // Both flags are reset here so that an "Abort" answer from a previous import does not
             // silence prompts in this one.
             isIgnoreAll=false;
@@ -3540,6 +3542,8 @@ namespace DataProcessingBlocks
                         // Only rows that got through every prompt without "Cancel" reach the
                         // collection.
                         Coll.Add(Entity);
+                        if (Entity.ParentRef != null && Entity.ParentRef.FullName != null)
+                            acceptedParentNames[drow] = Entity.ParentRef.FullName;
 
                     }
                     else
@@ -3573,9 +3577,9 @@ namespace DataProcessingBlocks
                         if (dt.Columns.Contains("ParentFullName"))
                         {
 
-                            if (drow["ParentFullName"].ToString() != string.Empty)
+                            if (acceptedParentNames.ContainsKey(drow) && acceptedParentNames[drow] != string.Empty)
                             {
-                                string ParentFullName = drow["ParentFullName"].ToString();
+                                string ParentFullName = acceptedParentNames[drow];
                                 // Without a colon, only index 0 is set, and the remaining null
                                 // slots are skipped by the check below. With a colon, the array is
                                 // the split result. For example, "A:B:C" gives three levels.
@@ -3583,7 +3587,7 @@ namespace DataProcessingBlocks
                                 if (ParentFullName.Contains(":"))
                                     ArrayParentFullName = ParentFullName.Split(':');
                                 else
-                                    ArrayParentFullName[0] = drow["ParentFullName"].ToString();
+                                    ArrayParentFullName[0] = ParentFullName;
 
                                 // Levels are handled from top to bottom, so each parent exists
                                 // before its child is added beneath it.
