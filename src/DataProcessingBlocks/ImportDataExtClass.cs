@@ -114,8 +114,9 @@ namespace DataProcessingBlocks
 
                             // Names over 31 characters prompt the user. The answer is matched by
                             // its enum name: Cancel skips the row, No abandons the import and
-                            // returns null, and Abort sets isIgnoreAll and keeps the value. Any
-                            // other answer leaves DataExtName unset while the row is still added.
+                            // returns null, Abort sets isIgnoreAll and keeps the value, and Ignore
+                            // keeps the first 31 characters. Any other answer leaves DataExtName
+                            // unset while the row is still added.
                             if (dr["DataExtName"].ToString().Length > 31)
                             {
                                 if (!isIgnoreAll)
@@ -134,6 +135,10 @@ namespace DataProcessingBlocks
                                     {
                                         isIgnoreAll = true;
                                         dataEntry.DataExtName = dr["DataExtName"].ToString().Trim();
+                                    }
+                                    else if (printresult == "Ignore")
+                                    {
+                                        dataEntry.DataExtName = dr["DataExtName"].ToString().Substring(0, 31).Trim();
                                     }
                                 }
                                 else
@@ -178,6 +183,10 @@ namespace DataProcessingBlocks
                                     {
                                         isIgnoreAll = true;
                                         dataEntry.ListDataExtType = dr["ListDataExtType"].ToString().Trim();
+                                    }
+                                    else if (printresult == "Ignore")
+                                    {
+                                        dataEntry.ListDataExtType = dr["ListDataExtType"].ToString().Substring(0, 31).Trim();
                                     }
                                 }
                                 else
@@ -233,6 +242,10 @@ namespace DataProcessingBlocks
                                     {
                                         isIgnoreAll = true;
                                         dataEntry.DataExtValue = dr["DataExtValue"].ToString().Trim();
+                                    }
+                                    else if (printresult == "Ignore")
+                                    {
+                                        dataEntry.DataExtValue = dr["DataExtValue"].ToString().Substring(0, 31).Trim();
                                     }
                                 }
                                 else
