@@ -720,7 +720,7 @@ namespace DataProcessingBlocks
                                     {
                                         if (!decimal.TryParse(dr1["DiscountRate"].ToString(), out value))
                                         {
-                                            prsttax = Convert.ToString(Math.Round(Convert.ToDecimal(dr1["DiscountRate"]), 5));
+                                            prsttax = dr1["DiscountRate"].ToString();
                                         }
                                         else
                                         {
@@ -740,11 +740,11 @@ namespace DataProcessingBlocks
                                     }
                                 }
                                 // A fallback when no net rate was produced: the row's rate is
-                                // rounded to 5 decimal places. Convert.ToDecimal throws if the
-                                // cell is not a number.
-                                if (prsttax == string.Empty)
+                                // rounded to 5 decimal places. A cell that is not a number
+                                // leaves it empty.
+                                if (prsttax == string.Empty && decimal.TryParse(dr1["DiscountRate"].ToString(), out value))
                                 {
-                                    prsttax = Convert.ToString(Math.Round(Convert.ToDecimal(dr1["DiscountRate"]), 5));
+                                    prsttax = Convert.ToString(Math.Round(value, 5));
                                 }
                             }
                         }
@@ -754,9 +754,10 @@ namespace DataProcessingBlocks
                     {
                         if (dt.Columns.Contains("DiscountRate"))
                         {
-                            if (dr1["DiscountRate"].ToString() != string.Empty)
+                            decimal rate;
+                            if (dr1["DiscountRate"].ToString() != string.Empty && decimal.TryParse(dr1["DiscountRate"].ToString(), out rate))
                             {
-                                prsttax = Convert.ToString(Math.Round(Convert.ToDecimal(dr1["DiscountRate"]), 5));
+                                prsttax = Convert.ToString(Math.Round(rate, 5));
                             }
                         }
                     }
