@@ -234,12 +234,12 @@ namespace DataProcessingBlocks
                             ItemOtherChargeAdd.BarCode = new BarCode(dr["BarCodeValue"].ToString());
                         }
                     }
-                    // A present IsActive column always reaches parsing, whether the cell is empty,
-                    // "<None>" or anything else.
+                    // A present IsActive column reaches parsing unless the cell is empty or
+                    // "<None>".
                     if (dt.Columns.Contains("IsActive"))
                     {
                        
-                        if (dr["IsActive"].ToString() != "<None>" || dr["IsActive"].ToString() != string.Empty)
+                        if (dr["IsActive"].ToString() != "<None>" && dr["IsActive"].ToString() != string.Empty)
                         {
                             int Type;
                             if (int.TryParse(dr["IsActive"].ToString(), out Type))
@@ -254,7 +254,7 @@ namespace DataProcessingBlocks
                             {
                                 string isStringOk = string.Empty;
                                 // Text values are matched case-insensitively and stored
-                                // lower-cased. Any other text, including an empty cell, raises the
+                                // lower-cased. Any other text raises the
                                 // invalid prompt.
                                 if (dr["IsActive"].ToString().ToLower() == "true")
                                 {
@@ -436,7 +436,7 @@ namespace DataProcessingBlocks
                     if (dt.Columns.Contains("IsTaxInclude"))
                     {
                        
-                        if (dr["IsTaxInclude"].ToString() != "<None>" || dr["IsTaxInclude"].ToString() != string.Empty)
+                        if (dr["IsTaxInclude"].ToString() != "<None>" && dr["IsTaxInclude"].ToString() != string.Empty)
                         {
                             int Type;
                             if (int.TryParse(dr["IsTaxInclude"].ToString(), out Type))
