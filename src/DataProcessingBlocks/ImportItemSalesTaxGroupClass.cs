@@ -127,10 +127,13 @@ namespace DataProcessingBlocks
                     itemsalestaxgroupEntry = new ItemSalesTaxGroupQBEntry();
                     if (dt.Columns.Contains("Name"))
                     {
-                        // The lookup uses the raw Name text before any truncation. A long name
-                        // truncated by Ignore is stored shortened, so a later row with the same
-                        // long name will not find it and becomes a separate group.
+                        // The lookup uses the raw Name text first. A long name truncated by
+                        // Ignore is stored shortened, so the first 31 characters are tried next.
                         itemsalestaxgroupEntry = itemsalestaxgroupCollection.FindItemSalesTaxGroupEntry(dr["Name"].ToString());
+                        if (itemsalestaxgroupEntry == null && dr["Name"].ToString().Length > 31)
+                        {
+                            itemsalestaxgroupEntry = itemsalestaxgroupCollection.FindItemSalesTaxGroupEntry(dr["Name"].ToString().Substring(0, 31));
+                        }
                         if (itemsalestaxgroupEntry == null)
                         {
                             // The first row for this name creates a new group. Its fields are set
