@@ -205,7 +205,7 @@ namespace DataProcessingBlocks
                             {
                                 debitLine.AccountRef = new AccountRef(string.Empty, dr["AccountFullName"].ToString().Substring(0, 1000));
                             }
-                            if (System.Convert.ToString(result) == "Ignore")
+                            if (System.Convert.ToString(result) == "Abort")
                             {
                                 isIgnoreAll = true;
                                 debitLine.AccountRef = new AccountRef(string.Empty, dr["AccountFullName"].ToString().Substring(0, 1000));
@@ -348,7 +348,7 @@ namespace DataProcessingBlocks
                                 debitLine.ClassRef = new ClassRef(string.Empty, dr["ClassRefFullName"].ToString().Substring(0, 1000));
                             }
                         }
-                        if (System.Convert.ToString(result) == "Ignore")
+                        if (System.Convert.ToString(result) == "Abort")
                         {
                             isIgnoreAll = true;
                             debitLine.ClassRef = new ClassRef(string.Empty, dr["ClassRefFullName"].ToString());
@@ -634,7 +634,7 @@ namespace DataProcessingBlocks
                                 CreditLine.EntityRef = new EntityRef(string.Empty, dr["EntityRefFullName"].ToString().Substring(0, 1000));
                             }
                         }
-                        if (System.Convert.ToString(result) == "Ignore")
+                        if (System.Convert.ToString(result) == "Abort")
                         {
                             isIgnoreAll = true;
                             CreditLine.EntityRef = new EntityRef(string.Empty, dr["EntityRefFullName"].ToString());
@@ -672,9 +672,9 @@ namespace DataProcessingBlocks
                 }
             }
 
-            // Unlike the debit side, a "<None>" value is not filtered out here, so it is copied as
-            // the line ID.
-            if (dr.Table.Columns.Contains("TxnLineID") && dr["TxnLineID"].ToString() != string.Empty)
+            // As on the debit side, a "<None>" value is filtered out here.
+            if (dr.Table.Columns.Contains("TxnLineID") && dr["TxnLineID"].ToString() != string.Empty &&
+                dr["TxnLineID"].ToString() != "<None>")
             {
                 CreditLine.TxnLineID = dr["TxnLineID"].ToString();
             }
@@ -720,7 +720,7 @@ namespace DataProcessingBlocks
                                 CreditLine.ClassRef = new ClassRef(string.Empty, dr["ClassRefFullName"].ToString().Substring(0, 1000));
                             }
                         }
-                        if (System.Convert.ToString(result) == "Ignore")
+                        if (System.Convert.ToString(result) == "Abort")
                         {
                             isIgnoreAll = true;
                             CreditLine.ClassRef = new ClassRef(string.Empty, dr["ClassRefFullName"].ToString());
@@ -1016,10 +1016,9 @@ namespace DataProcessingBlocks
                                             else
                                             {
                                                 // A date parsed only by the dd/MM/yyyy pattern is
-                                                // stored in the current culture's default
-                                                // date-and-time text, not in the yyyy-MM-dd form
-                                                // used below.
-                                                journalEntry.TxnDate = date2.ToString();
+                                                // also stored in the yyyy-MM-dd form used below.
+                                                txnDate = date2;
+                                                journalEntry.TxnDate = date2.ToString("yyyy-MM-dd");
                                             }
                                         }
                                         else
@@ -1030,10 +1029,9 @@ namespace DataProcessingBlocks
                                         }
                                     }
                                 }
-                                // JournalDate takes the value from the culture parse. When only
-                                // the dd/MM/yyyy pattern matched, or the value was kept after a
-                                // warning, this is the default DateTime rather than the row's
-                                // date.
+                                // JournalDate takes the value from either parser. When the value
+                                // was kept after a warning, this is the default DateTime rather
+                                // than the row's date.
                                 if (TxnDate != string.Empty)
                                     journalEntry.JournalDate = txnDate;
                             }
@@ -1483,6 +1481,8 @@ namespace DataProcessingBlocks
                                 if (dr["Debit"].ToString() != string.Empty && dr["Credit"].ToString() == string.Empty)
                                 {
                                     JournalDebitLine DebitLine = GetDebitLine(dr);
+                                    if (isQuit == true)
+                                        return null;
                                     if (DebitLine == null)
                                         continue;
                                     // The line's Sequence is overwritten here from the shared
@@ -1514,6 +1514,8 @@ namespace DataProcessingBlocks
                                 else if (dr["Debit"].ToString() == string.Empty && dr["Credit"].ToString() != string.Empty)
                                 {
                                     JournalCreditLine Credit = GetCreditLine(dr);
+                                    if (isQuit == true)
+                                        return null;
                                     if (Credit == null)
                                         continue;
                                     Credit.Sequence = rowSequence.ToString();
@@ -1581,7 +1583,7 @@ namespace DataProcessingBlocks
                                         }
                                     }
                                     JournalCollection.Add(journalEntry);
-                                    if (DebitLine == null && DebitLine == null)
+                                    if (isQuit == true)
                                         return null;
                                 }
                             }
