@@ -488,20 +488,17 @@ namespace DataProcessingBlocks
                                         }
                                         else if (result.ToString() == System.Windows.Forms.DialogResult.Ignore.ToString())
                                         {
-                                            decimal StrRate = Convert.ToDecimal(tblRow["Rate"].ToString());
-                                            StatementChargeEntry.Rate = Convert.ToString(Math.Round(StrRate, 5)); 
+                                            StatementChargeEntry.Rate = tblRow["Rate"].ToString();
                                         }
                                         else if (result.ToString() == System.Windows.Forms.DialogResult.Abort.ToString())
                                         {
                                             isIgnoreAll = true;
-                                            decimal StrRate = Convert.ToDecimal(tblRow["Rate"].ToString());
-                                            StatementChargeEntry.Rate = Convert.ToString(Math.Round(StrRate, 5)); 
+                                            StatementChargeEntry.Rate = tblRow["Rate"].ToString();
                                         }
                                     }
                                     else
                                     {
-                                        decimal StrRate = Convert.ToDecimal(tblRow["Rate"].ToString());
-                                        StatementChargeEntry.Rate = Convert.ToString(Math.Round(StrRate, 5));
+                                        StatementChargeEntry.Rate = tblRow["Rate"].ToString();
                                     }
                                 }
                                 else
@@ -560,7 +557,7 @@ namespace DataProcessingBlocks
                                     // Amount is formatted with at least six integer digits and two
                                     // decimals, so 12.5 becomes "000012.50". Larger values keep
                                     // all their digits, so 1234567.891 becomes "1234567.89".
-                                    if (defaultSettings.GrossToNet == "1")
+                                    if (defaultSettings != null && defaultSettings.GrossToNet == "1")
                                     {
                                         // With GrossToNet set to "1", an Amount is written only if
                                         // none is set yet on this entry.
@@ -1235,20 +1232,17 @@ namespace DataProcessingBlocks
                                     }
                                     else if (result.ToString() == System.Windows.Forms.DialogResult.Ignore.ToString())
                                     {
-                                        decimal StrRate = Convert.ToDecimal(tblRow["Rate"].ToString());
-                                        StatementChargeEntry.Rate = Convert.ToString(Math.Round(StrRate, 5));
+                                        StatementChargeEntry.Rate = tblRow["Rate"].ToString();
                                     }
                                     else if (result.ToString() == System.Windows.Forms.DialogResult.Abort.ToString())
                                     {
                                         isIgnoreAll = true;
-                                        decimal StrRate = Convert.ToDecimal(tblRow["Rate"].ToString());
-                                        StatementChargeEntry.Rate = Convert.ToString(Math.Round(StrRate, 5));  
+                                        StatementChargeEntry.Rate = tblRow["Rate"].ToString();
                                     }
                                 }
                                 else
                                 {
-                                    decimal StrRate = Convert.ToDecimal(tblRow["Rate"].ToString());
-                                    StatementChargeEntry.Rate = Convert.ToString(Math.Round(StrRate, 5));
+                                    StatementChargeEntry.Rate = tblRow["Rate"].ToString();
                                 }
                             }
                             else
@@ -1303,7 +1297,7 @@ namespace DataProcessingBlocks
                             }
                             else
                             {
-                                if (defaultSettings.GrossToNet == "1")
+                                if (defaultSettings != null && defaultSettings.GrossToNet == "1")
                                 {
                                     if (StatementChargeEntry.Amount == null)
                                     {
@@ -2146,7 +2140,7 @@ namespace DataProcessingBlocks
                                     {
                                         if (!decimal.TryParse(tblRow["Rate"].ToString(), out strrateAmount))
                                         {
-                                            strRate = Convert.ToString(Math.Round(Convert.ToDecimal(tblRow["Rate"]), 5));
+                                            strRate = tblRow["Rate"].ToString();
                                         }
                                         else
                                         {
@@ -2171,7 +2165,7 @@ namespace DataProcessingBlocks
                                 // used as given, rounded to 5 places.
                                 if (strRate == string.Empty)
                                 {
-                                    strRate = Convert.ToString(Math.Round(Convert.ToDecimal(tblRow["Rate"]), 5));
+                                    strRate = decimal.TryParse(tblRow["Rate"].ToString(), out strrateAmount) ? Convert.ToString(Math.Round(strrateAmount, 5)) : tblRow["Rate"].ToString();
                                 }
                             }
                         }
@@ -2180,7 +2174,8 @@ namespace DataProcessingBlocks
 
                             if (dt.Columns.Contains("Rate") && tblRow["Rate"].ToString() != string.Empty)
                             {
-                                strRate = Convert.ToString(Math.Round(Convert.ToDecimal(tblRow["Rate"]), 5));
+                                decimal strrateAmount;
+                                strRate = decimal.TryParse(tblRow["Rate"].ToString(), out strrateAmount) ? Convert.ToString(Math.Round(strrateAmount, 5)) : tblRow["Rate"].ToString();
                             }
                         }
                         // The item hierarchy is walked level by level, the same way as customers,
