@@ -948,10 +948,9 @@ namespace DataProcessingBlocks
                                     qbXMLMsgsRq1.AppendChild(CustomerQueryRq1);
                                     CustomerQueryRq1.SetAttribute("requestID", "1");
                                     XmlElement FromTxnDate = requestXmlDoc1.CreateElement("FullName");
-                                    // The query sends the row's whole CustomerFullName, not the
-                                    // current level, so every level is checked against the same
-                                    // full name.
-                                    FromTxnDate.InnerText = dr["CustomerFullName"].ToString();
+                                    // The query sends the full name of the current level, made
+                                    // of the levels up to and including it.
+                                    FromTxnDate.InnerText = string.Join(":", arrCustomer, 0, j + 1);
                                     CustomerQueryRq1.AppendChild(FromTxnDate);
                                     string output1 = requestXmlDoc1.OuterXml;
                                     string responseStr1 = string.Empty;
