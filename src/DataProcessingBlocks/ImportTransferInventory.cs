@@ -1301,8 +1301,8 @@ namespace DataProcessingBlocks
                                 }
                             }
                         }
-                        // Unlike the grouped branch, this branch does not read the site-location
-                        // columns for the line.
+                        // Like the grouped branch, this branch reads the site-location columns
+                        // for the line.
                         TransferInventoryLineAdd InventoryLineAdd = new TransferInventoryLineAdd();
 
                         if (dt.Columns.Contains("ItemRefFullName") && dt.Rows[j]["ItemRefFullName"].ToString() != string.Empty)
@@ -1361,6 +1361,80 @@ namespace DataProcessingBlocks
                                     InventoryLineAdd.ItemRef.FullName = null;
                                 }
                             } 
+                        }
+                        if (dt.Columns.Contains("FromInventorySiteLocationRef") && dt.Rows[j]["FromInventorySiteLocationRef"].ToString() != string.Empty)
+                        {
+                            if (dt.Rows[j]["FromInventorySiteLocationRef"].ToString().Length > 31)
+                            {
+                                if (!isIgnoreAll)
+                                {
+                                    DialogResult result1 = CommonUtilities.ShowMessage("This Inventory Site Ref Full Name (" + dt.Rows[j]["FromInventorySiteLocationRef"].ToString() + ") is exceeded maximum length of quickbooks ." +
+                                                 "If you press cancel this record will not be added to QuickBooks." +
+                                                 "If Ignore it will proceed.", MessageBoxIcon.Exclamation);
+                                    if (Convert.ToString(result1) == "Cancel")
+                                    {
+                                        continue;
+                                    }
+                                    else if (Convert.ToString(result1) == "No")
+                                    {
+                                        return null;
+                                    }
+                                    else if (Convert.ToString(result1) == "Ignore")
+                                    {
+                                        InventoryLineAdd.FromInventorySiteLocationRef = new FromInventorySiteLocationRef(dt.Rows[j]["FromInventorySiteLocationRef"].ToString());
+                                    }
+                                    if (Convert.ToString(result1) == "Abort")
+                                    {
+                                        isIgnoreAll = true;
+                                        InventoryLineAdd.FromInventorySiteLocationRef = new FromInventorySiteLocationRef(dt.Rows[j]["FromInventorySiteLocationRef"].ToString());
+                                    }
+                                }
+                                else
+                                {
+                                    InventoryLineAdd.FromInventorySiteLocationRef = new FromInventorySiteLocationRef(dt.Rows[j]["FromInventorySiteLocationRef"].ToString());
+                                }
+                            }
+                            else
+                            {
+                                InventoryLineAdd.FromInventorySiteLocationRef = new FromInventorySiteLocationRef(dt.Rows[j]["FromInventorySiteLocationRef"].ToString());
+                            }
+                        }
+                        if (dt.Columns.Contains("ToInventorySiteLocationRef") && dt.Rows[j]["ToInventorySiteLocationRef"].ToString() != string.Empty)
+                        {
+                            if (dt.Rows[j]["ToInventorySiteLocationRef"].ToString().Length > 31)
+                            {
+                                if (!isIgnoreAll)
+                                {
+                                    DialogResult result1 = CommonUtilities.ShowMessage("This Inventory Site Ref Full Name (" + dt.Rows[j]["ToInventorySiteLocationRef"].ToString() + ") is exceeded maximum length of quickbooks ." +
+                                                 "If you press cancel this record will not be added to QuickBooks." +
+                                                 "If Ignore it will proceed.", MessageBoxIcon.Exclamation);
+                                    if (Convert.ToString(result1) == "Cancel")
+                                    {
+                                        continue;
+                                    }
+                                    else if (Convert.ToString(result1) == "No")
+                                    {
+                                        return null;
+                                    }
+                                    else if (Convert.ToString(result1) == "Ignore")
+                                    {
+                                        InventoryLineAdd.ToInventorySiteLocationRef = new ToInventorySiteLocationRef(dt.Rows[j]["ToInventorySiteLocationRef"].ToString());
+                                    }
+                                    if (Convert.ToString(result1) == "Abort")
+                                    {
+                                        isIgnoreAll = true;
+                                        InventoryLineAdd.ToInventorySiteLocationRef = new ToInventorySiteLocationRef(dt.Rows[j]["ToInventorySiteLocationRef"].ToString());
+                                    }
+                                }
+                                else
+                                {
+                                    InventoryLineAdd.ToInventorySiteLocationRef = new ToInventorySiteLocationRef(dt.Rows[j]["ToInventorySiteLocationRef"].ToString());
+                                }
+                            }
+                            else
+                            {
+                                InventoryLineAdd.ToInventorySiteLocationRef = new ToInventorySiteLocationRef(dt.Rows[j]["ToInventorySiteLocationRef"].ToString());
+                            }
                         }
                         if (dt.Columns.Contains("QuantityToTransfer") && dt.Rows[j]["QuantityToTransfer"].ToString() != string.Empty)
                         {
