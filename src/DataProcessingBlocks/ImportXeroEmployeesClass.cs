@@ -1166,18 +1166,18 @@ namespace DataProcessingBlocks
                                             }
                                             else if (Convert.ToString(result) == "Ignore")
                                             {
-                                                XeroEmployeesEntry.IsAuthorisedToApproveLeave = (Convert.ToBoolean(drow["IsAuthorisedToApproveLeave"].ToString().ToLower()));
+                                                XeroEmployeesEntry.IsAuthorisedToApproveLeave = isboolean;
 
                                             }
                                             else if (Convert.ToString(result) == "Abort")
                                             {
                                                 isIgnoreAll = true;
-                                                XeroEmployeesEntry.IsAuthorisedToApproveLeave = (Convert.ToBoolean(drow["IsAuthorisedToApproveLeave"].ToString().ToLower()));
+                                                XeroEmployeesEntry.IsAuthorisedToApproveLeave = isboolean;
                                             }
                                         }
                                         else
                                         {
-                                            XeroEmployeesEntry.IsAuthorisedToApproveLeave = (Convert.ToBoolean(drow["IsAuthorisedToApproveLeave"].ToString().ToLower()));
+                                            XeroEmployeesEntry.IsAuthorisedToApproveLeave = isboolean;
                                         }
                                     }
                                 }
@@ -1231,18 +1231,18 @@ namespace DataProcessingBlocks
                                             }
                                             else if (Convert.ToString(result) == "Ignore")
                                             {
-                                                XeroEmployeesEntry.IsAuthorisedToApproveTimesheets = (Convert.ToBoolean(drow["IsAuthorisedToApproveTimesheets"].ToString().ToLower()));
+                                                XeroEmployeesEntry.IsAuthorisedToApproveTimesheets = isboolean;
 
                                             }
                                             else if (Convert.ToString(result) == "Abort")
                                             {
                                                 isIgnoreAll = true;
-                                                XeroEmployeesEntry.IsAuthorisedToApproveTimesheets = (Convert.ToBoolean(drow["IsAuthorisedToApproveTimesheets"].ToString().ToLower()));
+                                                XeroEmployeesEntry.IsAuthorisedToApproveTimesheets = isboolean;
                                             }
                                         }
                                         else
                                         {
-                                            XeroEmployeesEntry.IsAuthorisedToApproveTimesheets = (Convert.ToBoolean(drow["IsAuthorisedToApproveTimesheets"].ToString().ToLower()));
+                                            XeroEmployeesEntry.IsAuthorisedToApproveTimesheets = isboolean;
                                         }
                                     }
                                 }
