@@ -54,8 +54,8 @@ namespace DataProcessingBlocks
         /// </summary>
         public Invoices ImportInvoiceXeroData(DataTable dt, ref string logDirectory)
         {
-            // This is the result. Its _Invoices list is only created when the first invoice is
-            // started, so if every row is skipped the list stays null.
+            // This is the result. Its _Invoices list is only created when the first invoice gets
+            // its first line item, so if every row is skipped the list stays null.
             Invoices invoices = new Invoices();
 
             // This holds the invoice currently being filled. Rows are merged into it while their
@@ -215,23 +215,15 @@ namespace DataProcessingBlocks
                     }
                     else
                     {
-                        // A new invoice is added to the result as soon as it is created, before
-                        // its line item or header fields are read. A row skipped later by Cancel
-                        // still leaves this invoice in the list.
+                        // A new invoice is added to the result once its first line item is
+                        // added, so a row skipped earlier by Cancel leaves no empty invoice in
+                        // the list.
                         xeroInvoice = new Invoice();
 
                         xeroInvoice.InvoiceNumber = strInvoiceNumber;
 
                         //Add LineItems to Xero's Invoice
                         xeroInvoice.LineItems = new List<LineItem>();
-
-                        //Add Invoice to Xero's Invoices
-                        if (invoices._Invoices == null)
-                        {
-                            invoices._Invoices = new List<Invoice>();
-                        }
-
-                        invoices._Invoices.Add(xeroInvoice);
                     }
 
                     // A fresh Contact is built for every row. The last row of an invoice that has
@@ -565,10 +557,9 @@ namespace DataProcessingBlocks
 
                     if (dt.Columns.Contains("LineItemsTaxAmount"))
                     {
-                        // Tax amount is checked with double.TryParse but stored using
-                        // Convert.ToDecimal. A value that passes as a double but is outside the
-                        // decimal range, such as "1e30", makes Convert.ToDecimal throw and ends
-                        // the import with an exception.
+                        // A short tax amount is parsed directly as a decimal, and a value that
+                        // does not fit, such as "1e30", is dropped silently. Over-long values
+                        // still use Convert.ToDecimal.
                         decimal TaxAmount = 0;
                         if (dr["LineItemsTaxAmount"].ToString() != string.Empty)
                         {
@@ -605,18 +596,15 @@ namespace DataProcessingBlocks
                             }
                             else
                             {
-                                double dbTaxAmount = 0;
-                                if (double.TryParse(dr["LineItemsTaxAmount"].ToString(), out dbTaxAmount))
+                                if (decimal.TryParse(dr["LineItemsTaxAmount"].ToString(), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.CurrentCulture, out TaxAmount))
                                 {
-                                    TaxAmount = Convert.ToDecimal(dr["LineItemsTaxAmount"].ToString());
                                     xeroLineItem.TaxAmount = TaxAmount;
                                 }
 
                             }
                         }
                     }
-                    // Line amount uses the same double-check and decimal-convert pattern as tax
-                    // amount, with the same range limit.
+                    // Line amount is read the same way as tax amount.
                     if (dt.Columns.Contains("LineItemsLineAmount"))
                     {
                         decimal LineAmount = 0;
@@ -655,10 +643,8 @@ namespace DataProcessingBlocks
                             }
                             else
                             {
-                                double dbLineAmount = 0;
-                                if (double.TryParse(dr["LineItemsLineAmount"].ToString(), out dbLineAmount))
+                                if (decimal.TryParse(dr["LineItemsLineAmount"].ToString(), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.CurrentCulture, out LineAmount))
                                 {
-                                    LineAmount = Convert.ToDecimal(dr["LineItemsLineAmount"].ToString());
                                     xeroLineItem.LineAmount = LineAmount;
                                 }
 
@@ -821,6 +807,17 @@ namespace DataProcessingBlocks
                     }
                     //Add LineItem to Xero's Invoice
                     xeroInvoice.LineItems.Add(xeroLineItem);
+
+                    //Add Invoice to Xero's Invoices
+                    if (invoices._Invoices == null)
+                    {
+                        invoices._Invoices = new List<Invoice>();
+                    }
+
+                    if (invoices._Invoices.Count == 0 || !ReferenceEquals(invoices._Invoices[invoices._Invoices.Count - 1], xeroInvoice))
+                    {
+                        invoices._Invoices.Add(xeroInvoice);
+                    }
                     //------------------------------------------------------End Add LineItems------------------------------
 
                     if (dt.Columns.Contains("Date"))
