@@ -186,10 +186,9 @@ namespace DataProcessingBlocks
                             }
                             else
                             {
-                                // JournalLines is created only here, when a new journal is opened,
-                                // so every journal in the result has a line list. The journal
-                                // created at the top of the method is never added to the result
-                                // and has no line list.
+                                // JournalLines is created here when a new journal is opened, so
+                                // every journal in the result has a line list. The journal
+                                // created at the top of the method is never added to the result.
                                 journal = new ManualJournal();
                                 journal.Narration = narration;
                                 journal.JournalLines = new List<ManualJournalLine>();
@@ -610,10 +609,8 @@ namespace DataProcessingBlocks
                                 }
                             }
                         }                      
-                        // The line is attached to the journal before the date, status, link and
-                        // tax-mode checks run. A Cancel in any of those later prompts skips the
-                        // rest of the row, but this line has already been added.
-                        journal.JournalLines.Add(line);                 
+                        // The line is attached to the journal once the date, status, link and
+                        // tax-mode checks have run, so a Cancel in those prompts leaves it out.
                         //code for Date  
                         if (dt.Columns.Contains("Date"))
                         {
@@ -849,6 +846,11 @@ namespace DataProcessingBlocks
                                 }
                             }
                         }                      
+                        if (journal.JournalLines == null)
+                        {
+                            journal.JournalLines = new List<ManualJournalLine>();
+                        }
+                        journal.JournalLines.Add(line);
                     }
                     else
                     {
