@@ -565,6 +565,8 @@ namespace DataProcessingBlocks
 				// The original lines are held aside while the collection is rebuilt in send order.
 				var InventoryAdjustmentLineTemp = this.InventoryAdjustmentLineAdd;
 				this.InventoryAdjustmentLineAdd = new Collection<InventoryAdjustmentLineAdd>();
+				if (lineTxnIdList == null)
+					lineTxnIdList = new List<Tuple<string, string>>();
 				// Each pair is (item full name, existing TxnLineID). A matching line takes that ID
 				// and the scan stops. Lines passed before the match that have no ID yet get "-1".
 				// A later pair can still overwrite that "-1", because the name test runs before
