@@ -677,6 +677,7 @@ namespace DataProcessingBlocks
 			// Every line in an update gets TxnLineID -1, so each line in the request is sent as a
 			// new line, and the existing lines are identified only by the receipt's TxnID.
 			Input_Xml_Content = Input_Xml_Content.Replace("<ItemLineMod>", "<ItemLineMod><TxnLineID>-1</TxnLineID>");
+			Input_Xml_Content = Input_Xml_Content.Replace("<ItemGroupLineMod>", "<ItemGroupLineMod><TxnLineID>-1</TxnLineID>");
 			Input_Xml_Content = Input_Xml_Content.Replace("<ExpenseLineMod>", "<ExpenseLineMod><TxnLineID>-1</TxnLineID>");
 
 			Input_Xml_Content = Input_Xml_Content.Replace("<ItemLineAdd />", string.Empty);
