@@ -157,9 +157,9 @@ namespace DataProcessingBlocks
                         oTermsList = null;
                         if (oMYOBAcocunt.TaxCode != null && oMYOBAcocunt.TaxCode != string.Empty)
                         {
-                            // If the saved value is no longer in the list, iIndex stays 0 and the
-                            // first item is selected instead of leaving the field blank.
-                            int iIndex = 0;
+                            // If the saved value is no longer in the list, iIndex stays -1 and the
+                            // field is left blank.
+                            int iIndex = -1;
                             for (int i = 0; i < comboBoxTaxCode.Items.Count; i++)
                             {
                                 if (oMYOBAcocunt.TaxCode.ToString() == comboBoxTaxCode.Items[i].ToString())
@@ -179,7 +179,7 @@ namespace DataProcessingBlocks
                         oAssetAccList = null;
                         if (oMYOBAcocunt.AssetAccount != null && oMYOBAcocunt.AssetAccount != string.Empty)
                         {
-                            int iIndex = 0;
+                            int iIndex = -1;
                             for (int i = 0; i < comboBoxAssetAccount.Items.Count; i++)
                             {
                                 if (oMYOBAcocunt.AssetAccount.ToString() == comboBoxAssetAccount.Items[i].ToString())
@@ -199,7 +199,7 @@ namespace DataProcessingBlocks
                         oIncomeAccList = null;
                         if (oMYOBAcocunt.IncomeAccount != null && oMYOBAcocunt.IncomeAccount != string.Empty)
                         {
-                            int iIndex = 0;
+                            int iIndex = -1;
                             for (int i = 0; i < comboBoxIncomeAccount.Items.Count; i++)
                             {
                                 if (oMYOBAcocunt.IncomeAccount.ToString() == comboBoxIncomeAccount.Items[i].ToString())
@@ -219,7 +219,7 @@ namespace DataProcessingBlocks
                         oExpenseAccList = null;
                         if (oMYOBAcocunt.ExpenseAccount != null && oMYOBAcocunt.ExpenseAccount != string.Empty)
                         {
-                            int iIndex = 0;
+                            int iIndex = -1;
                             for (int i = 0; i < comboBoxExpenseAccount.Items.Count; i++)
                             {
                                 if (oMYOBAcocunt.ExpenseAccount.ToString() == comboBoxExpenseAccount.Items[i].ToString())
