@@ -112,7 +112,7 @@ namespace DataProcessingBlocks.OnlineConnection
             List<ConnectionDetails> connectionList = new List<ConnectionDetails>();
             // GetFiles sits outside the try, so a missing Axis folder throws to the caller instead
             // of returning null.
-            DirectoryInfo DirInfo = new DirectoryInfo(Path.Combine(Constants.xpmsgPath, @"Axis"));
+            DirectoryInfo DirInfo = new DirectoryInfo(Path.Combine(Constants.xpmsgPath, @"Axis").Replace("Program Files (x86)", "ProgramData").Replace("Program Files", "ProgramData"));
             FileInfo[] fileInfo = DirInfo.GetFiles();
             int count = 0;
 
@@ -232,8 +232,8 @@ namespace DataProcessingBlocks.OnlineConnection
             string activeConnection = GetIPPFilePath();
             // ExpiryDate records the save time, not the token lifetime.
             connectionDetails.ExpiryDate = DateTime.Now;
-            // Connections.xml only gains an entry for a new company name. An existing entry for
-            // the same name keeps its old tokens.
+            // Connections.xml gains an entry for a new company name. An existing entry for the
+            // same name is updated with the new tokens.
             CreateCompanyConnectionXML(connectionDetails);
 
 
@@ -435,9 +435,9 @@ namespace DataProcessingBlocks.OnlineConnection
                 string xmlFile = path.EndsWith(Path.DirectorySeparatorChar.ToString()) ? activeConnection : activeConnection;
                 try
                 {
-                    // Only "Program Files" is replaced here. A path under "Program Files (x86)"
-                    // therefore maps to "ProgramData (x86)".
-                    xmlFile = xmlFile.Replace("Program Files", "ProgramData");
+                    // The x86 form is replaced first and as a whole, so it never becomes
+                    // "ProgramData (x86)".
+                    xmlFile = xmlFile.Replace("Program Files (x86)", "ProgramData").Replace("Program Files", "ProgramData");
                 }
                 catch { }
 
@@ -503,6 +503,11 @@ namespace DataProcessingBlocks.OnlineConnection
                                 if (node.SelectSingleNode("CompanyName").InnerText.ToString() == ConnectionInfo.CompanyName)
                                 {
                                     IsAdd = false;
+                                    node.SelectSingleNode("AccessToken").InnerText = ConnectionInfo.AccessToken;
+                                    node.SelectSingleNode("RefreshToken").InnerText = ConnectionInfo.RefreshToken;
+                                    node.SelectSingleNode("RealmId").InnerText = ConnectionInfo.RealmID;
+                                    node.SelectSingleNode("CountryVersion").InnerText = ConnectionInfo.CountryVersion;
+                                    node.SelectSingleNode("ExpiryDate").InnerText = ConnectionInfo.ExpiryDate.ToString();
                                 }
 
                             }
@@ -545,7 +550,8 @@ namespace DataProcessingBlocks.OnlineConnection
                         }
                         else
                         {
-                            // A duplicate leaves the file untouched.
+                            // An existing entry is saved with the new values.
+                            xmlDoc.Save(xmlFile);
                             return;
                         }
                     }
