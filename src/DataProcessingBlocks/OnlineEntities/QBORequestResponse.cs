@@ -25,8 +25,8 @@ namespace DataProcessingBlocks.OnlineEntities {
 	internal class QBOReqResOperations {
 		/// <summary>
 		/// Resolves an account reference. A purely numeric value is taken as an account id.
-		/// Otherwise a leading number before the first space, as in "120 Checking", is also tried
-		/// as an id, and anything else is looked up by fully qualified name.
+		/// Otherwise the value is looked up by fully qualified name, and when no account has that
+		/// name, a leading number before the first space, as in "120 Checking", is tried as an id.
 		/// </summary>
 		public async Task<ReferenceType> QBOGetAccountDetails(string AccName) {
 			//** Create a QueryService object. **
@@ -55,19 +55,18 @@ namespace DataProcessingBlocks.OnlineEntities {
 					AccName = AccName.Replace("'", "\\'");
 				}
 
-				// When the leading number is an id, it is used alone, and the rest of the name is
-				// ignored.
-				if(int.TryParse(AccountName, out onlineId)) {
+				// The full name is looked up first; when no account has that name, the leading
+				// number is tried as an id.
+				ReadOnlyCollection<Intuit.Ipp.Data.Account> entities = new ReadOnlyCollection<Intuit.Ipp.Data.Account>(querySvc.ExecuteIdsQuery("select * from Account where FullyQualifiedName='" + AccName + "'")); {
+					foreach (Account account in entities) {
+						accountref.Value = account.Id;
+						accountref.name = account.Name;
+					}
+				}
+				if(accountref.Value == null && int.TryParse(AccountName, out onlineId)) {
 					ReadOnlyCollection<Intuit.Ipp.Data.Account> entitiess = new ReadOnlyCollection<Intuit.Ipp.Data.Account>(querySvc.ExecuteIdsQuery("select * from Account where ID='" + onlineId + "'")); {
 						foreach (Account account in entitiess) {
 
-							accountref.Value = account.Id;
-							accountref.name = account.Name;
-						}
-					}
-				} else {
-					ReadOnlyCollection<Intuit.Ipp.Data.Account> entities = new ReadOnlyCollection<Intuit.Ipp.Data.Account>(querySvc.ExecuteIdsQuery("select * from Account where FullyQualifiedName='" + AccName + "'")); {
-						foreach (Account account in entities) {
 							accountref.Value = account.Id;
 							accountref.name = account.Name;
 						}
