@@ -4,6 +4,7 @@ using System.Linq;
 using System.Xml;
 using System.Xml.Serialization;
 using System.Collections.ObjectModel;
+using System.Text.RegularExpressions;
 using QuickBookEntities;
 
 
@@ -728,8 +729,9 @@ namespace DataProcessingBlocks
             xmlstring = xmlstring.Replace("<PurchaseOrderLineAddREM>", string.Empty);
             xmlstring = xmlstring.Replace("</PurchaseOrderLineAddREM>", string.Empty);
             xmlstring = xmlstring.Replace("<PurchaseOrderLineAdd />", string.Empty);
-            // The DataExt, OwnerID and DataExtName/Value tags are removed but their text is kept,
-            // so their values remain as loose text inside the parent element.
+            // DataExt elements and their wrappers are removed whole, values included, so no loose
+            // text remains inside the parent element.
+            xmlstring = Regex.Replace(xmlstring, "<DataExtREM>.*?</DataExtREM>|<DataExtREM />|<DataExt>.*?</DataExt>", string.Empty, RegexOptions.Singleline);
             xmlstring = xmlstring.Replace("<OwnerID>", string.Empty);
             xmlstring = xmlstring.Replace("</OwnerID>", string.Empty);
             xmlstring = xmlstring.Replace("<DataExtName>", string.Empty);
