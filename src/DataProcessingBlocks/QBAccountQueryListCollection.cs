@@ -65,8 +65,7 @@ namespace DataProcessingBlocks
 
             string responseQBAccountXML = string.Empty, Ticket = string.Empty;
             // Desktop mode ends the shared session and opens a new one on QBFileName before
-            // querying. The new ticket is not stored back, so the shared session ticket still
-            // names the ended session afterwards.
+            // querying. The new ticket is stored back as the shared session ticket.
             if (TransactionImporter.TransactionImporter.rdbdesktopbutton == true)
             {
                 // Any failure here, from ending the old session through to processing, leaves the
@@ -76,8 +75,9 @@ namespace DataProcessingBlocks
                 {
                     CommonUtilities.GetInstance().QBRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
                     Ticket = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, QBFileMode.qbFileOpenDoNotCare);
-                    // The response is requested on the freshly begun session, because the ticket
-                    // held in CommonUtilities was ended two lines above.
+                    CommonUtilities.GetInstance().QBSessionTicket = Ticket;
+                    // The response is requested on the freshly begun session, which is now also
+                    // the ticket held in CommonUtilities.
                     responseQBAccountXML = CommonUtilities.GetInstance().QBRequestProcessor.ProcessRequest(Ticket, inputxmldoc.OuterXml);
                 }
                 catch
@@ -552,6 +552,7 @@ namespace DataProcessingBlocks
                 {
                     CommonUtilities.GetInstance().QBRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
                     Ticket = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, QBFileMode.qbFileOpenDoNotCare);
+                    CommonUtilities.GetInstance().QBSessionTicket = Ticket;
                     responseQBAccountXML = CommonUtilities.GetInstance().QBRequestProcessor.ProcessRequest(Ticket, inputxmldoc.OuterXml);
                 }
                 catch
