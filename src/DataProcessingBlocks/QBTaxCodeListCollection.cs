@@ -68,6 +68,7 @@ namespace DataProcessingBlocks
                     // QBFileName, so a single session is open at a time.
                     CommonUtilities.GetInstance().QBRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
                     ticket = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, QBFileMode.qbFileOpenDoNotCare);
+                    CommonUtilities.GetInstance().QBSessionTicket = ticket;
                      resp = CommonUtilities.GetInstance().QBRequestProcessor.ProcessRequest(ticket, inputTaxXMLDoc.OuterXml);
                 }
                 catch (Exception ex)
