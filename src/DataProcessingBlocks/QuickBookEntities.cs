@@ -971,6 +971,7 @@ namespace DataProcessingBlocks
             // QuickBooks echoes this requestID on the response, and it is shown to the user as the
             // error location.
             transferAddRq.SetAttribute("requestID", "Row Number : " + rowcount.ToString());
+            requestText = inputXMLDoc.OuterXml;
             string strRequestXML = string.Empty;
             string strResponseXML = string.Empty;
 
