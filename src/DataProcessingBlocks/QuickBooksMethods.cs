@@ -44,8 +44,8 @@ namespace DataProcessingBlocks
             string sessionTicket = string.Empty;
             string responseXML = string.Empty;
             // The previous shared session is ended first, and any failure is ignored because there
-            // may be no open session. The ticket opened below is kept only in a local variable and
-            // is not stored in the shared QBSessionTicket.
+            // may be no open session. The ticket opened below is also stored in the shared
+            // QBSessionTicket, so the next call ends it.
             try
             {
                 CommonUtilities.GetInstance().QBRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
@@ -57,7 +57,7 @@ namespace DataProcessingBlocks
             {
                // This opens the file named by the caller. The other methods open the file named by
                // the QBFILE app setting.
-               sessionTicket = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, QBFileMode.qbFileOpenDoNotCare);
+               sessionTicket = CommonUtilities.GetInstance().QBSessionTicket = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, QBFileMode.qbFileOpenDoNotCare);
                 responseXML = CommonUtilities.GetInstance().QBRequestProcessor.ProcessRequest(sessionTicket, inputXMLDocsAsString);                
             }
             catch (Exception ex)
@@ -160,8 +160,8 @@ namespace DataProcessingBlocks
             try
             {
                 // As in GetItemCustomFields, this uses the file passed in, and the new ticket
-                // stays local.
-                sessionTicket = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, QBFileMode.qbFileOpenDoNotCare);
+                // is also stored in the shared QBSessionTicket.
+                sessionTicket = CommonUtilities.GetInstance().QBSessionTicket = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, QBFileMode.qbFileOpenDoNotCare);
 
                 responseXML = CommonUtilities.GetInstance().QBRequestProcessor.ProcessRequest(sessionTicket, inputXMLDocsAsString);
                 if (responseXML != string.Empty)
@@ -950,7 +950,8 @@ namespace DataProcessingBlocks
             listFullName.InnerText = ItemName;
             listObjectRef.AppendChild(listFullName);
             // DataExtMod is sent even when the item has no value yet for this field. In that case
-            // the response is "Error" or "Warn", which is logged, and no value is added.
+            // the response is "Error" or "Warn", which is logged, and the value is then added
+            // with DataExtAdd.
             XmlElement dataValue = inputXmlDoc.CreateElement("DataExtValue");
             dataValue.InnerText = DataExtValue;
             fullName.AppendChild(dataValue);
@@ -972,6 +973,7 @@ namespace DataProcessingBlocks
                         if (statusCode == "Error" || statusCode == "Warn")
                         {
                             CommonUtilities.WriteErrorLog(statusMessage);
+                            CreateItemDataExtFields(ItemName, DataExtName, DataExtValue);
                         }
                     }
                 }
