@@ -1329,14 +1329,16 @@ namespace DataProcessingBlocks
             strInnerXml = strInnerXml.Replace("<SalesOrderLineAddREM />", string.Empty);
             strInnerXml = strInnerXml.Replace("<SalesOrderLineAddREM>", string.Empty);
             strInnerXml = strInnerXml.Replace("</SalesOrderLineAddREM>", string.Empty);
-            // Add element names are renamed to Mod element names. Unlike the update path,
-            // SalesOrderLineGroupAdd is not renamed here, only its empty form is dropped.
+            // Add element names are renamed to Mod element names, as in the update path,
+            // and the empty SalesOrderLineGroupAdd form is dropped.
             strInnerXml = strInnerXml.Replace("<ItemLineAdd>", "<ItemLineMod>");
             strInnerXml = strInnerXml.Replace("</ItemLineAdd>", "</ItemLineMod>");
             strInnerXml = strInnerXml.Replace("<SalesOrderLineAdd>", "<SalesOrderLineMod>");
             strInnerXml = strInnerXml.Replace("</SalesOrderLineAdd>", "</SalesOrderLineMod>");
             strInnerXml = strInnerXml.Replace("<SalesOrderLineAdd />", string.Empty);
 
+            strInnerXml = strInnerXml.Replace("<SalesOrderLineGroupAdd>", "<SalesOrderLineGroupMod>");
+            strInnerXml = strInnerXml.Replace("</SalesOrderLineGroupAdd>", "</SalesOrderLineGroupMod>");
             strInnerXml = strInnerXml.Replace("<SalesOrderLineGroupAdd />", string.Empty);
 
             strInnerXml = strInnerXml.Replace("<SalesOrderLineGroupAddREM />", string.Empty);
@@ -1404,6 +1406,14 @@ namespace DataProcessingBlocks
 
             #endregion
 
+            foreach (XmlNode node in sdkXmlDocument.SelectNodes("/QBXML/QBXMLMsgsRq/SalesOrderModRq/SalesOrderMod"))
+            {
+                if (node.SelectSingleNode("CurrencyRef") != null)
+                {
+                    XmlNode child = sdkXmlDocument.SelectSingleNode("/QBXML/QBXMLMsgsRq/SalesOrderModRq/SalesOrderMod/CurrencyRef");
+                    elementMap.RemoveChild(child);
+                }
+            }
             string refNumber = string.Empty;
             foreach (XmlNode node in sdkXmlDocument.SelectNodes("/QBXML/QBXMLMsgsRq/SalesOrderModRq/SalesOrderMod"))
             {
