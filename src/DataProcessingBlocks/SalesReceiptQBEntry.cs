@@ -803,7 +803,11 @@ namespace DataProcessingBlocks
             x = x.Replace("<ShipAddressREM>", string.Empty);
             x = x.Replace("</ShipAddressREM>", string.Empty);
             x = x.Replace("<DiscountLineAddREM />", string.Empty);
+            x = x.Replace("<DiscountLineAddREM>", string.Empty);
+            x = x.Replace("</DiscountLineAddREM>", string.Empty);
             x = x.Replace("<ShippingLineAddREM />", string.Empty);
+            x = x.Replace("<ShippingLineAddREM>", string.Empty);
+            x = x.Replace("</ShippingLineAddREM>", string.Empty);
             // Every ItemRef and ItemGroupRef, including those inside groups, gets TxnLineID -1 so
             // the mod treats that line as new. Existing lines that are not in the request are not
             // kept by this path.
@@ -1093,7 +1097,6 @@ namespace DataProcessingBlocks
             // TxnLineID -1 ahead of any group reference. ItemRef is prefixed only here, so each
             // serialized line carries -1 as its TxnLineID and is read as a new line.
             x = x.Replace("<ItemRef>", "<TxnLineID>-1</TxnLineID><ItemRef>");
-            x = x.Replace("<ItemGroupRef>", "<TxnLineID>-1</TxnLineID><ItemGroupRef>");
 
             int indx = x.IndexOf("<SalesReceiptLineMod>");
             int indxGroupmod = x.IndexOf("<SalesReceiptLineGroupMod>");
