@@ -349,8 +349,8 @@ namespace DataProcessingBlocks
             writer.WriteLine("<xsl:stylesheet version=\"1.0\" xmlns:xsl=\"http://www.w3.org/1999/XSL/Transform\">");
             writer.WriteLine("<xsl:output method=\"xml\" />");
             // Everything below is emitted literally, so mapping keys become element names and
-            // values become text. A key must therefore be a valid XML name, and values are written
-            // without escaping.
+            // values become text. A key must therefore be a valid XML name, and user mapping values
+            // are escaped before writing.
             writer.WriteLine("<xsl:template match=\" / \">");
             writer.WriteLine("<xsl:element name=\"Configuration\">");
             writer.WriteLine("<xsl:element name=\"UserMappings\">");
@@ -372,7 +372,7 @@ namespace DataProcessingBlocks
             // Entries are written in the order they sit in the collection.
             for (int ctr = 0; ctr < m_Mappings.Count; ctr++)
             {
-                writer.WriteLine("<xsl:element name=\"" + m_Mappings.GetKey(ctr) + "\">" + m_Mappings.Get(ctr) + "</xsl:element>");
+                writer.WriteLine("<xsl:element name=\"" + m_Mappings.GetKey(ctr) + "\">" + System.Security.SecurityElement.Escape(m_Mappings.Get(ctr)) + "</xsl:element>");
             }
             writer.WriteLine("</xsl:element>");
             writer.WriteLine("<xsl:element name=\"ConstantMappings\">");
@@ -473,7 +473,7 @@ namespace DataProcessingBlocks
                 XmlDocument xMainDoc = new XmlDocument();
                 // A new file gets the declaration and the four empty sections: UserMappings,
                 // ConstantMappings, ItemSettings and FunctionMappings. The file is saved and
-                // nothing more is written on this call.
+                // the mapping is then added to it below.
                 if (!File.Exists(k))
                 {
                     XmlDeclaration xmldecl = xMainDoc.CreateXmlDeclaration("1.0", "ISO-8859-1", null);
@@ -496,7 +496,7 @@ namespace DataProcessingBlocks
                     xMainDoc.Save(k);
 
                 }
-                else
+                if (File.Exists(k))
                 {
                     xMainDoc.Load(m_settingsPath);
                     XmlNode root = xMainDoc.DocumentElement;
