@@ -247,27 +247,33 @@ namespace DataProcessingBlocks
 
             for (int i = 0; i < rootNode.ChildNodes.Count; i++)
             {
-                // The loop stops at the first UserMappings or ConstantMappings section it finds,
-                // so only one of the two is cleared per call.
+                // Every UserMappings, ConstantMappings and FunctionMappings section is cleared.
                 if (rootNode.ChildNodes.Item(i).Name == "UserMappings")
                 {
                     XmlNodeList userMappinglist = rootNode.ChildNodes.Item(i).ChildNodes;
 
-                    for (int j = 0; j < userMappinglist.Count; j++)
+                    for (int j = userMappinglist.Count - 1; j >= 0; j--)
                     {
                         rootNode.ChildNodes.Item(i).RemoveChild(userMappinglist.Item(j));
                     }
-                    break;
                 }
                 else if (rootNode.ChildNodes.Item(i).Name == "ConstantMappings")
                 {
                     XmlNodeList constantMappinglist = rootNode.ChildNodes.Item(i).ChildNodes;
 
-                    for (int j = 0; j < constantMappinglist.Count; j++)
+                    for (int j = constantMappinglist.Count - 1; j >= 0; j--)
                     {
                         rootNode.ChildNodes.Item(i).RemoveChild(constantMappinglist.Item(j));
                     }
-                    break;
+                }
+                else if (rootNode.ChildNodes.Item(i).Name == "FunctionMappings")
+                {
+                    XmlNodeList functionMappinglist = rootNode.ChildNodes.Item(i).ChildNodes;
+
+                    for (int j = functionMappinglist.Count - 1; j >= 0; j--)
+                    {
+                        rootNode.ChildNodes.Item(i).RemoveChild(functionMappinglist.Item(j));
+                    }
                 }
             }
             xmlDoc.Save(m_settingsPath);
@@ -504,10 +510,10 @@ namespace DataProcessingBlocks
                                 {
                                     n.InnerText = this.m_Name;
                                 }
-                                else if (n.Name != "ImportType" && n.Name != "ImportOption")
+                                else if (n.Name != "ImportType" && n.Name != "MappingType" && n.Name != "ImportOption")
                                 {
-                                    // MappingType is not excluded here, so it is overwritten from
-                                    // m_ConstantMappings like any other field.
+                                    // MappingType keeps its stored text; other fields are
+                                    // overwritten from m_ConstantMappings.
                                     n.InnerText = m_ConstantMappings.Get(n.Name);
                                 }
                             }
