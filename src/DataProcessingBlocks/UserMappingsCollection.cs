@@ -942,12 +942,21 @@ namespace DataProcessingBlocks
         {
             UserMappingsCollection collection = new UserMappingsCollection();
 
-            // Here settingXmlFilePath is treated as a folder to list. The same value is also
-            // passed as the transform input below.
+            // The stylesheets are listed from the ProgramData folder that matches the startup
+            // path. settingXmlFilePath is passed as the transform input below.
             string uri = CommonUtilities.GetInstance().settingXmlFilePath;
-            if (Directory.Exists(uri))
+            string xslFolder = Application.StartupPath;
+            if (xslFolder.Contains("Program Files (x86)"))
             {
-                string[] fileSet = Directory.GetFiles(uri);
+                xslFolder = xslFolder.Replace("Program Files (x86)", "ProgramData");
+            }
+            else
+            {
+                xslFolder = xslFolder.Replace("Program Files", "ProgramData");
+            }
+            if (Directory.Exists(xslFolder))
+            {
+                string[] fileSet = Directory.GetFiles(xslFolder);
                 if (fileSet.Length == 0)
                 {
                     // An empty folder only shows a warning, and an empty collection is returned.
