@@ -246,7 +246,7 @@ namespace DataProcessingBlocks
                 if (node.SelectSingleNode("Phone") != null)
                 {
                     XmlNode nonPhone = XMLDoc.SelectSingleNode("/QBXML/QBXMLMsgsRq/" + importType + "ModRq/" + importType + "Mod/Phone");
-                    InnerElement.RemoveChild(nonPhone);
+                    nonPhone.ParentNode.RemoveChild(nonPhone);
                 }
             }
 
@@ -255,7 +255,7 @@ namespace DataProcessingBlocks
                 if (node.SelectSingleNode("Fax") != null)
                 {
                     XmlNode nonFax = XMLDoc.SelectSingleNode("/QBXML/QBXMLMsgsRq/" + importType + "ModRq/" + importType + "Mod/Fax");
-                    InnerElement.RemoveChild(nonFax);
+                    nonFax.ParentNode.RemoveChild(nonFax);
                 }
             }
 
@@ -264,7 +264,7 @@ namespace DataProcessingBlocks
                 if (node.SelectSingleNode("Email") != null)
                 {
                     XmlNode nonEmail = XMLDoc.SelectSingleNode("/QBXML/QBXMLMsgsRq/" + importType + "ModRq/" + importType + "Mod/Email");
-                    InnerElement.RemoveChild(nonEmail);
+                    nonEmail.ParentNode.RemoveChild(nonEmail);
                 }
             }
             // The RefNumber is kept only to label the request. With several Mods, the last one
