@@ -58,6 +58,10 @@ namespace DataProcessingBlocks
             }
             catch (Exception ex)
             {
+                CommonUtilities.WriteErrorLog(ex.Message);
+                CommonUtilities.WriteErrorLog(ex.StackTrace);
+                CommonUtilities.GetInstance().existTxnId = new Guid();
+                TransactionImporter.TransactionImporter.refnoflag = false;
             }
             return TransactionImporter.TransactionImporter.refnoflag;
         }
