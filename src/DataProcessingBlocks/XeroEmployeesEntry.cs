@@ -196,8 +196,8 @@ namespace DataProcessingBlocks
 		/// <summary>
 		/// Looks up an employee by first and last name in the payroll API for the current country
 		/// version. The first match's ID goes into existTxnId and refnoflag is set; with no match,
-		/// existTxnId is Guid.Empty and refnoflag is false. If an exception occurs it is swallowed
-		/// and the previous refnoflag is returned.
+		/// existTxnId is Guid.Empty and refnoflag is false. If an exception occurs it is logged,
+		/// existTxnId is Guid.Empty and refnoflag is false.
 		/// </summary>
 		public async Task<bool> CheckAndGetEmployeeExistsInXeroAsync(string firstName, string lastName)
 		{
@@ -276,7 +276,9 @@ namespace DataProcessingBlocks
 			}
 			catch (Exception ex)
 			{
-
+				CommonUtilities.WriteErrorLog(ex.Message);
+				CommonUtilities.GetInstance().existTxnId = Guid.Empty;
+				TransactionImporter.TransactionImporter.refnoflag = false;
 			}
 			return TransactionImporter.TransactionImporter.refnoflag;
 		}
@@ -831,8 +833,8 @@ namespace DataProcessingBlocks
 
 					}
 				}
-				// EndDate is not nullable, so DateTime.MinValue is sent when no value was set.
-				xeroEmployee.EndDate = EndDate;
+				// EndDate is not nullable, so an unset DateTime.MinValue is sent as no end date.
+				xeroEmployee.EndDate = EndDate == DateTime.MinValue ? (DateTime?)null : EndDate;
 
 				try
 				{
@@ -971,8 +973,8 @@ namespace DataProcessingBlocks
 
 					}
 				}
-				// As in NZ, an EndDate that was never set is sent as DateTime.MinValue.
-				QBEmployee.EndDate = EndDate;
+				// As in NZ, an EndDate that was never set is sent as no end date.
+				QBEmployee.EndDate = EndDate == DateTime.MinValue ? (DateTime?)null : EndDate;
 
 				if (InsuranceNumber != null)
 				{
