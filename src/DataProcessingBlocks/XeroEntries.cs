@@ -57,10 +57,12 @@ namespace DataProcessingBlocks
             }
             catch (Exception ex)
             {
+                CommonUtilities.GetInstance().existTxnId = Guid.Empty;
+                TransactionImporter.TransactionImporter.refnoflag = false;
                 CommonUtilities.WriteErrorLog(ex.Message);
                 CommonUtilities.WriteErrorLog(ex.StackTrace);
             }
-            // On an exception the flag is not reset, so the value left by the previous row is
+            // On an exception the flag and id are reset, so no value from the previous row is
             // returned.
             return TransactionImporter.TransactionImporter.refnoflag;
         }
@@ -112,9 +114,9 @@ namespace DataProcessingBlocks
                 Task<Items> itemscall = accounting.GetItemsAsync(details.AccessToken, details.TenantID, null);
                 itemscall.Wait();
                 Items obj = itemscall.Result;
-                // Item codes are checked only when the organisation already has at least one item;
-                // with none, no codes are created and the invoice is sent as is.
-                if (obj._Items.Count > 0)
+                // Each line's item code is checked against the organisation's items; missing codes
+                // are created before the invoice is sent.
+                if (invoice.LineItems != null)
                 {
                     foreach (LineItem lnitem in invoice.LineItems)
                     {
@@ -135,6 +137,8 @@ namespace DataProcessingBlocks
                                 // Each missing code is created with its own blocking call before
                                 // the invoice is sent, so the invoice can refer to it.
                                 accounting.CreateItemsAsync(details.AccessToken, details.TenantID, addItem).Wait();
+                                obj._Items = obj._Items ?? new List<Item>();
+                                obj._Items.Add(new Item { Code = lineitemcode });
                             }
                         }
                     }
@@ -246,8 +250,12 @@ namespace DataProcessingBlocks
                     TransactionImporter.TransactionImporter.refnoflag = false;
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                CommonUtilities.GetInstance().existTxnId = Guid.Empty;
+                TransactionImporter.TransactionImporter.refnoflag = false;
+                CommonUtilities.WriteErrorLog(ex.Message);
+                CommonUtilities.WriteErrorLog(ex.StackTrace);
             }
             return TransactionImporter.TransactionImporter.refnoflag;
         }
