@@ -336,8 +336,8 @@ namespace DataProcessingBlocks
                     payItems = result.Result;
                     if (payItems != null)
                     {
-                        // A missing pay item list throws here, and the empty catch turns that into
-                        // an empty result.
+                        // A missing pay item list throws here, and the error is passed on to the
+                        // caller.
                         if (payItems._PayItems.EarningsRates.Count > 0)
                         {
                             Guid parsedRateId;
@@ -391,9 +391,10 @@ namespace DataProcessingBlocks
             }
             catch (Exception)
             {
+                throw;
             }
-            // An empty string means one of three things: not found, an unsupported country, or a
-            // failed call. All errors are swallowed here.
+            // An empty string means the rate was not found or the country is not supported. Errors
+            // are passed on to the caller.
             return EarningRateId;
         }
 
@@ -471,6 +472,7 @@ namespace DataProcessingBlocks
             }
             catch (Exception)
             {
+                throw;
             }
             return DeductionLineId;
         }
@@ -624,6 +626,7 @@ namespace DataProcessingBlocks
                     var earningsLine = new Xero.NetStandard.OAuth2.Model.PayrollAu.EarningsLine();
                     foreach (var xeroEarningsLine in EarningsLines)
                     {
+                        earningsLine = new Xero.NetStandard.OAuth2.Model.PayrollAu.EarningsLine();
                         additem = (XeroEarningsLine)xeroEarningsLine;
 
                         if (additem.EarningsRateID != null)
@@ -651,26 +654,21 @@ namespace DataProcessingBlocks
                         {
                             earningsLine.Amount = Convert.ToDecimal(additem.Amount);
                         }
-                        // A line is attached only once a rate ID has been resolved on this object
-                        // or carried over from an earlier item. Items whose rate is never found
-                        // are dropped.
+                        // A line is attached only once a rate ID has been resolved for this item.
+                        // Items whose rate is never found are dropped.
                         if (earningsLine.EarningsRateID != null)
                         {
-                            // Only one earnings line ever reaches the payslip. The same
-                            // earningsLine object is reused on every pass, and the list is rebuilt
-                            // with just that object. Each item therefore overwrites the fields set
-                            // by earlier items, and a field that is null on a later item keeps the
-                            // earlier item's value. Every other line type below follows the same
-                            // pattern.
-                            xeroPaySlip.EarningsLines = new List<Xero.NetStandard.OAuth2.Model.PayrollAu.EarningsLine> { earningsLine };
+                            // Each item gets its own earningsLine object, which is appended to the
+                            // list. Every other line type below follows the same pattern.
+                            xeroPaySlip.EarningsLines = xeroPaySlip.EarningsLines ?? new List<Xero.NetStandard.OAuth2.Model.PayrollAu.EarningsLine>();
+                            xeroPaySlip.EarningsLines.Add(earningsLine);
                         }
                     }
-                    // This object is shared across all leave items, just like earningsLine above.
-                    // Only the last item's values, merged with whatever earlier items set, are
-                    // sent.
+                    // Each leave item gets its own object, just like earningsLine above.
                     var leaveType = new Xero.NetStandard.OAuth2.Model.PayrollAu.LeaveEarningsLine();
                     foreach (var earningsline in Leave)
                     {
+                        leaveType = new Xero.NetStandard.OAuth2.Model.PayrollAu.LeaveEarningsLine();
                         itemType = (XeroLeaveEarningsLine)earningsline;
                         if (itemType.EarningsRateID != null)
                         {
@@ -690,21 +688,24 @@ namespace DataProcessingBlocks
                         }
                         if (leaveType.EarningsRateID != null)
                         {
-                            xeroPaySlip.LeaveEarningsLines = new List<Xero.NetStandard.OAuth2.Model.PayrollAu.LeaveEarningsLine> { leaveType };
+                            xeroPaySlip.LeaveEarningsLines = xeroPaySlip.LeaveEarningsLines ?? new List<Xero.NetStandard.OAuth2.Model.PayrollAu.LeaveEarningsLine>();
+                            xeroPaySlip.LeaveEarningsLines.Add(leaveType);
                         }
                     }
                     var timesheetEarningsLines = new Xero.NetStandard.OAuth2.Model.PayrollAu.EarningsLine();
                     foreach (var dr in TimesheetEarningsLine)
                     {
+                        timesheetEarningsLines = new Xero.NetStandard.OAuth2.Model.PayrollAu.EarningsLine();
                         timesheetEarningsLine = (TimesheetEarningsLine)dr;
                         if (timesheetEarningsLine.EarningsRateID != null)
                         {
                             // The timesheet lookup runs again for every timesheet item, each time
                             // calling the service and overwriting TimesheetID.
                             await CheckAndGetTimesheetsExistsInXeroAsync();
-                            if (TimesheetID != null)
+                            string EarningRateId = await CheckAndGetEarningRateExistsInXeroAsync(timesheetEarningsLine.EarningsRateID);
+                            if (EarningRateId != string.Empty && EarningRateId != "")
                             {
-                                timesheetEarningsLines.EarningsRateID = TimesheetID;
+                                timesheetEarningsLines.EarningsRateID = Guid.Parse(EarningRateId);
                             }
 
                         }
@@ -718,12 +719,14 @@ namespace DataProcessingBlocks
                         }
                         if (timesheetEarningsLines.EarningsRateID != null)
                         {
-                            xeroPaySlip.TimesheetEarningsLines = new List<Xero.NetStandard.OAuth2.Model.PayrollAu.EarningsLine> { timesheetEarningsLines };
+                            xeroPaySlip.TimesheetEarningsLines = xeroPaySlip.TimesheetEarningsLines ?? new List<Xero.NetStandard.OAuth2.Model.PayrollAu.EarningsLine>();
+                            xeroPaySlip.TimesheetEarningsLines.Add(timesheetEarningsLines);
                         }
                     }
                     var deductLine = new Xero.NetStandard.OAuth2.Model.PayrollAu.DeductionLine();
                     foreach (var dr in DeductionLine)
                     {
+                        deductLine = new Xero.NetStandard.OAuth2.Model.PayrollAu.DeductionLine();
                         deductionLine = (DeductionLine)dr;
                         if (deductionLine.DeductionTypeID != null)
                         {
@@ -754,12 +757,14 @@ namespace DataProcessingBlocks
                         }
                         if (deductLine.DeductionTypeID != null)
                         {
-                            xeroPaySlip.DeductionLines = new List<Xero.NetStandard.OAuth2.Model.PayrollAu.DeductionLine> { deductLine };
+                            xeroPaySlip.DeductionLines = xeroPaySlip.DeductionLines ?? new List<Xero.NetStandard.OAuth2.Model.PayrollAu.DeductionLine>();
+                            xeroPaySlip.DeductionLines.Add(deductLine);
                         }
                     }
                     var XeroLeaveAccLine = new Xero.NetStandard.OAuth2.Model.PayrollAu.LeaveAccrualLine();
                     foreach (var xeroLeaveAccTp in LeaveAccrualLine)
                     {
+                        XeroLeaveAccLine = new Xero.NetStandard.OAuth2.Model.PayrollAu.LeaveAccrualLine();
                         xeroLeaveAccrualLine = (XeroLeaveAccrualLine)xeroLeaveAccTp;
                         if (xeroLeaveAccrualLine.LeaveTypeID != null)
                         {
@@ -781,12 +786,14 @@ namespace DataProcessingBlocks
                         }
                         if (XeroLeaveAccLine.LeaveTypeID != null)
                         {
-                            xeroPaySlip.LeaveAccrualLines = new List<Xero.NetStandard.OAuth2.Model.PayrollAu.LeaveAccrualLine> { XeroLeaveAccLine };
+                            xeroPaySlip.LeaveAccrualLines = xeroPaySlip.LeaveAccrualLines ?? new List<Xero.NetStandard.OAuth2.Model.PayrollAu.LeaveAccrualLine>();
+                            xeroPaySlip.LeaveAccrualLines.Add(XeroLeaveAccLine);
                         }
                     }
                     var reimbursement = new Xero.NetStandard.OAuth2.Model.PayrollAu.ReimbursementLine();
                     foreach (var dr in ReimbursementLine)
                     {
+                        reimbursement = new Xero.NetStandard.OAuth2.Model.PayrollAu.ReimbursementLine();
                         xeroReimbursementLine = (XeroReimbursementLine)dr;
                         if (xeroReimbursementLine.ReimbursementTypeID != null)
                         {
@@ -810,12 +817,14 @@ namespace DataProcessingBlocks
                         }
                         if (reimbursement.ReimbursementTypeID != null)
                         {
-                            xeroPaySlip.ReimbursementLines = new List<Xero.NetStandard.OAuth2.Model.PayrollAu.ReimbursementLine> { reimbursement };
+                            xeroPaySlip.ReimbursementLines = xeroPaySlip.ReimbursementLines ?? new List<Xero.NetStandard.OAuth2.Model.PayrollAu.ReimbursementLine>();
+                            xeroPaySlip.ReimbursementLines.Add(reimbursement);
                         }
                     }
                     var xeroSuperLine = new Xero.NetStandard.OAuth2.Model.PayrollAu.SuperannuationLine();
                     foreach (XeroSuperannuationLines xeroSuperannuationLines in SuperannuationLines)
                     {
+                        xeroSuperLine = new Xero.NetStandard.OAuth2.Model.PayrollAu.SuperannuationLine();
                         if (xeroSuperannuationLines.SuperannuationMembership != null)
                         {
                             // The membership is used directly as a GUID, with no lookup. A
@@ -854,15 +863,17 @@ namespace DataProcessingBlocks
                             xeroSuperLine.Percentage = Convert.ToDecimal(xeroSuperannuationLines.Percentage);
                         }
                         // A superannuation line is attached only when a membership GUID was given
-                        // on this item or an earlier one.
+                        // on this item.
                         if (xeroSuperLine.SuperMembershipID != null)
                         {
-                            xeroPaySlip.SuperannuationLines = new List<Xero.NetStandard.OAuth2.Model.PayrollAu.SuperannuationLine> { xeroSuperLine };
+                            xeroPaySlip.SuperannuationLines = xeroPaySlip.SuperannuationLines ?? new List<Xero.NetStandard.OAuth2.Model.PayrollAu.SuperannuationLine>();
+                            xeroPaySlip.SuperannuationLines.Add(xeroSuperLine);
                         }
                     }
                     var xeroTaxLine = new Xero.NetStandard.OAuth2.Model.PayrollAu.TaxLine();
                     foreach (XeroTaxLine xeroTaxLines in TaxLine)
                     {
+                        xeroTaxLine = new Xero.NetStandard.OAuth2.Model.PayrollAu.TaxLine();
                         if (xeroTaxLines.TaxTypeName != null)
                         {
                             xeroTaxLine.TaxTypeName = xeroTaxLines.TaxTypeName;
@@ -883,7 +894,8 @@ namespace DataProcessingBlocks
                         // for tax types.
                         if (xeroTaxLine.TaxTypeName != null)
                         {
-                            xeroPaySlip.TaxLines = new List<Xero.NetStandard.OAuth2.Model.PayrollAu.TaxLine> { xeroTaxLine };
+                            xeroPaySlip.TaxLines = xeroPaySlip.TaxLines ?? new List<Xero.NetStandard.OAuth2.Model.PayrollAu.TaxLine>();
+                            xeroPaySlip.TaxLines.Add(xeroTaxLine);
                         }
                     }
                     
@@ -942,7 +954,7 @@ namespace DataProcessingBlocks
                     {
                         // The service error is in the InnerException, because Wait() wraps it in
                         // an AggregateException.
-                        statusMessage += ex.InnerException.Message;
+                        statusMessage += (ex.InnerException ?? ex).Message;
                         statusMessage += "\n ";
                         // The outer message and the stack trace are logged, while the inner
                         // message goes to the status text.
@@ -959,6 +971,7 @@ namespace DataProcessingBlocks
 
                     foreach (var xeroEarningsLine in EarningsLines)
                     {
+                        earningsLine = new Xero.NetStandard.OAuth2.Model.PayrollNz.EarningsLine();
 
                         additem = (XeroEarningsLine)xeroEarningsLine;
 
@@ -984,12 +997,14 @@ namespace DataProcessingBlocks
                         }
                         if (earningsLine.EarningsRateID != null)
                         {
-                            xeroPaySlip.EarningsLines = new List<Xero.NetStandard.OAuth2.Model.PayrollNz.EarningsLine> { earningsLine };
+                            xeroPaySlip.EarningsLines = xeroPaySlip.EarningsLines ?? new List<Xero.NetStandard.OAuth2.Model.PayrollNz.EarningsLine>();
+                            xeroPaySlip.EarningsLines.Add(earningsLine);
                         }
                     }
                     var leaveType = new Xero.NetStandard.OAuth2.Model.PayrollNz.LeaveEarningsLine();
                     foreach (var earningsline in Leave)
                     {
+                        leaveType = new Xero.NetStandard.OAuth2.Model.PayrollNz.LeaveEarningsLine();
                         itemType = (XeroLeaveEarningsLine)earningsline;
                         if (itemType.EarningsRateID != null)
                         {
@@ -1009,7 +1024,8 @@ namespace DataProcessingBlocks
                         }
                         if (leaveType.EarningsRateID != null)
                         {
-                            xeroPaySlip.LeaveEarningsLines = new List<Xero.NetStandard.OAuth2.Model.PayrollNz.LeaveEarningsLine> { leaveType };
+                            xeroPaySlip.LeaveEarningsLines = xeroPaySlip.LeaveEarningsLines ?? new List<Xero.NetStandard.OAuth2.Model.PayrollNz.LeaveEarningsLine>();
+                            xeroPaySlip.LeaveEarningsLines.Add(leaveType);
                         }
                     }
                     // The NZ timesheet line has its own model type, unlike AU, which reuses
@@ -1017,13 +1033,15 @@ namespace DataProcessingBlocks
                     var timesheetEarningsLines = new Xero.NetStandard.OAuth2.Model.PayrollNz.TimesheetEarningsLine();
                     foreach (var dr in TimesheetEarningsLine)
                     {
+                        timesheetEarningsLines = new Xero.NetStandard.OAuth2.Model.PayrollNz.TimesheetEarningsLine();
                         timesheetEarningsLine = (TimesheetEarningsLine)dr;
                         if (timesheetEarningsLine.EarningsRateID != null)
                         {
                             await CheckAndGetTimesheetsExistsInXeroAsync();
-                            if (TimesheetID != null)
+                            string EarningRateId = await CheckAndGetEarningRateExistsInXeroAsync(timesheetEarningsLine.EarningsRateID);
+                            if (EarningRateId != string.Empty && EarningRateId != "")
                             {
-                                timesheetEarningsLines.EarningsRateID = TimesheetID;
+                                timesheetEarningsLines.EarningsRateID = Guid.Parse(EarningRateId);
                             }
 
                         }
@@ -1037,12 +1055,14 @@ namespace DataProcessingBlocks
                         }
                         if (timesheetEarningsLines.EarningsRateID != null)
                         {
-                            xeroPaySlip.TimesheetEarningsLines = new List<Xero.NetStandard.OAuth2.Model.PayrollNz.TimesheetEarningsLine> { timesheetEarningsLines };
+                            xeroPaySlip.TimesheetEarningsLines = xeroPaySlip.TimesheetEarningsLines ?? new List<Xero.NetStandard.OAuth2.Model.PayrollNz.TimesheetEarningsLine>();
+                            xeroPaySlip.TimesheetEarningsLines.Add(timesheetEarningsLines);
                         }
                     }
                     var deductLine = new Xero.NetStandard.OAuth2.Model.PayrollNz.DeductionLine();
                     foreach (var dr in DeductionLine)
                     {
+                        deductLine = new Xero.NetStandard.OAuth2.Model.PayrollNz.DeductionLine();
                         deductionLine = (DeductionLine)dr;
                         if (deductionLine.DeductionTypeID != null)
                         {
@@ -1064,13 +1084,15 @@ namespace DataProcessingBlocks
                         }
                         if (deductLine.DeductionTypeID != null)
                         {
-                            xeroPaySlip.DeductionLines = new List<Xero.NetStandard.OAuth2.Model.PayrollNz.DeductionLine> { deductLine };
+                            xeroPaySlip.DeductionLines = xeroPaySlip.DeductionLines ?? new List<Xero.NetStandard.OAuth2.Model.PayrollNz.DeductionLine>();
+                            xeroPaySlip.DeductionLines.Add(deductLine);
                         }
                     }
 
                     var XeroLeaveAccLine = new Xero.NetStandard.OAuth2.Model.PayrollNz.LeaveAccrualLine();
                     foreach (var xeroLeaveAccTp in LeaveAccrualLine)
                     {
+                        XeroLeaveAccLine = new Xero.NetStandard.OAuth2.Model.PayrollNz.LeaveAccrualLine();
                         xeroLeaveAccrualLine = (XeroLeaveAccrualLine)xeroLeaveAccTp;
                         if (xeroLeaveAccrualLine.LeaveTypeID != null)
                         {
@@ -1088,12 +1110,14 @@ namespace DataProcessingBlocks
                         }
                         if (XeroLeaveAccLine.LeaveTypeID != null)
                         {
-                            xeroPaySlip.LeaveAccrualLines = new List<Xero.NetStandard.OAuth2.Model.PayrollNz.LeaveAccrualLine> { XeroLeaveAccLine };
+                            xeroPaySlip.LeaveAccrualLines = xeroPaySlip.LeaveAccrualLines ?? new List<Xero.NetStandard.OAuth2.Model.PayrollNz.LeaveAccrualLine>();
+                            xeroPaySlip.LeaveAccrualLines.Add(XeroLeaveAccLine);
                         }
                     }
                     var reimbursement = new Xero.NetStandard.OAuth2.Model.PayrollNz.ReimbursementLine();
                     foreach (var dr in ReimbursementLine)
                     {
+                        reimbursement = new Xero.NetStandard.OAuth2.Model.PayrollNz.ReimbursementLine();
                         xeroReimbursementLine = (XeroReimbursementLine)dr;
                         if (xeroReimbursementLine.ReimbursementTypeID != null)
                         {
@@ -1115,12 +1139,14 @@ namespace DataProcessingBlocks
                         }
                         if (reimbursement.ReimbursementTypeID != null)
                         {
-                            xeroPaySlip.ReimbursementLines = new List<Xero.NetStandard.OAuth2.Model.PayrollNz.ReimbursementLine> { reimbursement };
+                            xeroPaySlip.ReimbursementLines = xeroPaySlip.ReimbursementLines ?? new List<Xero.NetStandard.OAuth2.Model.PayrollNz.ReimbursementLine>();
+                            xeroPaySlip.ReimbursementLines.Add(reimbursement);
                         }
                     }
                     var xeroSuperLine = new Xero.NetStandard.OAuth2.Model.PayrollNz.SuperannuationLine();
                     foreach (XeroSuperannuationLines xeroSuperannuationLines in SuperannuationLines)
                     {
+                        xeroSuperLine = new Xero.NetStandard.OAuth2.Model.PayrollNz.SuperannuationLine();
                         if (xeroSuperannuationLines.SuperannuationMembership != null)
                         {
                             // For NZ, the membership text is parsed into SuperannuationTypeID. The
@@ -1138,7 +1164,8 @@ namespace DataProcessingBlocks
                         }
                         if (xeroSuperLine.SuperannuationTypeID != null)
                         {
-                            xeroPaySlip.SuperannuationLines = new List<Xero.NetStandard.OAuth2.Model.PayrollNz.SuperannuationLine> { xeroSuperLine };
+                            xeroPaySlip.SuperannuationLines = xeroPaySlip.SuperannuationLines ?? new List<Xero.NetStandard.OAuth2.Model.PayrollNz.SuperannuationLine>();
+                            xeroPaySlip.SuperannuationLines.Add(xeroSuperLine);
                         }
                     }
                     // This list is built, but the NZ call below is passed xeroPaySlip directly.
@@ -1192,7 +1219,7 @@ namespace DataProcessingBlocks
                     }
                     catch (Exception ex)
                     {
-                        statusMessage += ex.InnerException.Message;
+                        statusMessage += (ex.InnerException ?? ex).Message;
                         statusMessage += "\n ";
                         CommonUtilities.WriteErrorLog(ex.Message);
                         CommonUtilities.WriteErrorLog(ex.StackTrace);
