@@ -221,11 +221,11 @@ namespace DataProcessingBlocks
                                         GetTimesheetPeriod(28);
                                         break;
                                     case "Monthly":
-                                        CommonUtilities.GetInstance().EndDate = payrollCalendar._PayrollCalendars[0].StartDate.Value.AddDays(29);
+                                        CommonUtilities.GetInstance().EndDate = payrollCalendar._PayrollCalendars[0].StartDate.Value.AddMonths(1).AddDays(-1);
                                         GetTimesheetPeriod(30);
                                         break;
                                     case "MONTHLY":
-                                        CommonUtilities.GetInstance().EndDate = payrollCalendar._PayrollCalendars[0].StartDate.Value.AddDays(29);
+                                        CommonUtilities.GetInstance().EndDate = payrollCalendar._PayrollCalendars[0].StartDate.Value.AddMonths(1).AddDays(-1);
                                         GetTimesheetPeriod(30);
                                         break;
                                     case "Twicemonthly":
@@ -1750,7 +1750,7 @@ namespace DataProcessingBlocks
         public void GetTimesheetPeriod(int days)
         {
             
-            if (CommonUtilities.GetInstance().CountryVersion == "AU")
+            if (CommonUtilities.GetInstance().CountryVersion == "AU" && days != 30)
             {
                 // The comparison is inclusive, but a Date equal to StartDate gives a gap of 0.
                 // Ceiling(0) is 0, so nothing moves and the period stays as it is.
@@ -1777,7 +1777,7 @@ namespace DataProcessingBlocks
             }
             else
             {
-                // Outside AU, a monthly calendar moves by calendar months, not by 30-day blocks.
+                // A monthly calendar moves by calendar months, not by 30-day blocks.
                 // The 30 is used only to work out how many months to move.
                 if (days == 30)
                 {
@@ -1793,8 +1793,11 @@ namespace DataProcessingBlocks
                     }
                     if (CommonUtilities.GetInstance().EndDate <= this.Date)
                     {
-                        var d = Date - CommonUtilities.GetInstance().EndDate;
-                        int number = Convert.ToInt32(Math.Ceiling(d.Value.TotalDays / days));
+                        int number = 0;
+                        while (CommonUtilities.GetInstance().EndDate.Value.AddDays(1).AddMonths(number).AddDays(-1) < this.Date)
+                        {
+                            number++;
+                        }
                         days = number * days;
                         // The start moves with a plain AddMonths, so a start on the 1st stays on
                         // the 1st.
