@@ -128,6 +128,12 @@ namespace FinancialEntities
             while (findNextItemPosition <= attachmentContent.Length)
             {
                 string[] line = attachmentContent.Substring(readItemPosition, findNextItemPosition - readItemPosition).Split("|".ToCharArray());
+                if ((line[0].Trim().Equals("eBay1") || line[0].Trim().Equals("eBay2")) && line.Length > 7 && MYOB.GetInstance().myobItems.Count > 0)
+                {
+                    string savedItemMapping = MYOB.GetInstance().ItemMapping;
+                    exportMessage += AddInvoiceReceiveToMYOb(MYOB.GetInstance()) + "\n";
+                    MYOB.GetInstance().ItemMapping = savedItemMapping;
+                }
                 if (line[0].Trim().Equals("eBay1"))
                 {
                     ExportToMYOB(line);
@@ -144,7 +150,7 @@ namespace FinancialEntities
                 findNextItemPosition = attachmentContent.IndexOf("\n", readItemPosition);
                 findNextItemPosition = findNextItemPosition == -1 ? attachmentContent.Length : findNextItemPosition;
             }
-            exportMessage = AddInvoiceReceiveToMYOb(MYOB.GetInstance());
+            exportMessage += AddInvoiceReceiveToMYOb(MYOB.GetInstance());
             exportMessage += "\n";
             return exportMessage;
         }
@@ -292,9 +298,10 @@ namespace FinancialEntities
                             if (eBaySalesStreams[4].Trim() != string.Empty)
                             {
                                 DateTime strSaleDate = new DateTime();
-                                DateTime.TryParse(eBaySalesStreams[4].Trim(), out strSaleDate);
-
-                                GetInstance().SaleDate = strSaleDate.ToString(finalDateFormat);
+                                if (DateTime.TryParse(eBaySalesStreams[4].Trim(), out strSaleDate))
+                                {
+                                    GetInstance().SaleDate = strSaleDate.ToString(finalDateFormat);
+                                }
                             }
                         }
                         catch { }
@@ -537,7 +544,7 @@ namespace FinancialEntities
                     if (objInvoiceReceive.InvoiceNumber != null)
                     {
 
-                        exportInvoice = string.Format("INSERT INTO IMPORT_TRANSACTIONS(INVOICENUMBER,SALEDATE,PAIDDATE,Memo,AMOUNTRECEIVED) VALUES ('{0}','{1}','{2}','{3}',{4})", objInvoiceReceive.InvoiceNumber, objInvoiceReceive.SaleDate, objInvoiceReceive.ShippingDate, string.Empty, objInvoiceReceive.AmountPaid != null ? objInvoiceReceive.AmountPaid.ToString() : string.Empty);
+                        exportInvoice = string.Format("INSERT INTO IMPORT_TRANSACTIONS(INVOICENUMBER,SALEDATE,PAIDDATE,Memo,AMOUNTRECEIVED) VALUES ('{0}','{1}','{2}','{3}','{4}')", objInvoiceReceive.InvoiceNumber, objInvoiceReceive.SaleDate, objInvoiceReceive.ShippingDate, string.Empty, objInvoiceReceive.AmountPaid != null ? objInvoiceReceive.AmountPaid.ToString().Replace("'", string.Empty) : string.Empty);
                         exportMessage = MYOBEntities.MYOBConnection.GetInstance().MYOBExecuteNonQuery(exportInvoice);
                     }
                     #endregion
@@ -569,11 +576,11 @@ namespace FinancialEntities
                         if (FreightTaxRate != null)
                         {
                             decimal FreightTaxRate1 = Convert.ToDecimal(FreightTaxRate);
-                            exTaxTotal = Convert.ToDecimal(unitPrice) * (FreightTaxRate1 / (decimal.One + FreightTaxRate1));
-                            incTaxTotal = Convert.ToDecimal(grossTotal) * (FreightTaxRate1 / (decimal.One + FreightTaxRate1));
-                            exTaxTotal = Math.Round(exTaxTotal);
-                            incTaxTotal = Math.Round(incTaxTotal);
-                            GSTAmount = grossTotal - incTaxTotal;
+                            exTaxTotal = Convert.ToDecimal(grossTotal) * (FreightTaxRate1 / (decimal.One + FreightTaxRate1));
+                            incTaxTotal = Convert.ToDecimal(unitPrice) * (FreightTaxRate1 / (decimal.One + FreightTaxRate1));
+                            exTaxTotal = Math.Round(exTaxTotal, 2);
+                            incTaxTotal = Math.Round(incTaxTotal, 2);
+                            GSTAmount = grossTotal - exTaxTotal;
                         }
                     }
                     catch { }
@@ -585,7 +592,7 @@ namespace FinancialEntities
                     {
                         #region Single item with Freight Items
 
-                        strInvoiceReceiveQuery = string.Format("INSERT INTO IMPORT_ITEM_SALES(AddressLine1,AddressLine2,AddressLine3,AddressLine4,CardID,InvoiceNumber,SaleDate,CustomersNumber,ItemNumber,Description,Quantity,ShippingDate,SaleStatus,Inclusive,IncTaxPrice,TaxCode,FreightIncTaxAmount,IncTaxTotal,ExTaxPrice,ExTaxTotal,GSTAmount,FreightTaxCode) VALUES('{0}','{1}','{2}','{3}','{4}','{5}','{6}','{7}','{8}','{9}',{10},'{11}','I','1','{12}','GST','{13}','{14}','{15}','{16}','{17}','GST')", objInvoiceReceive.addressLine1, objInvoiceReceive.addressLine2, objInvoiceReceive.addressLine3, objInvoiceReceive.addressLine4, objInvoiceReceive.CustomersCardID, objInvoiceReceive.InvoiceNumber, objInvoiceReceive.SaleDate, objInvoiceReceive.CustomersNumber, items.ItemNumber, items.Description, items.Quantity.ToString(), objInvoiceReceive.ShippingDate, unitPrice, objInvoiceReceive.freightIncTaxAmount, grossTotal, incTaxTotal, exTaxTotal, GSTAmount);
+                        strInvoiceReceiveQuery = string.Format("INSERT INTO IMPORT_ITEM_SALES(AddressLine1,AddressLine2,AddressLine3,AddressLine4,CardID,InvoiceNumber,SaleDate,CustomersNumber,ItemNumber,Description,Quantity,ShippingDate,SaleStatus,Inclusive,IncTaxPrice,TaxCode,FreightIncTaxAmount,IncTaxTotal,ExTaxPrice,ExTaxTotal,GSTAmount,FreightTaxCode) VALUES('{0}','{1}','{2}','{3}','{4}','{5}','{6}','{7}','{8}','{9}','{10}','{11}','I','1','{12}','GST','{13}','{14}','{15}','{16}','{17}','GST')", objInvoiceReceive.addressLine1, objInvoiceReceive.addressLine2, objInvoiceReceive.addressLine3, objInvoiceReceive.addressLine4, objInvoiceReceive.CustomersCardID, objInvoiceReceive.InvoiceNumber, objInvoiceReceive.SaleDate, objInvoiceReceive.CustomersNumber, items.ItemNumber, items.Description, items.Quantity.ToString(), objInvoiceReceive.ShippingDate, unitPrice, objInvoiceReceive.freightIncTaxAmount, grossTotal, incTaxTotal, exTaxTotal, GSTAmount);
                         exportMessage += MYOBEntities.MYOBConnection.GetInstance().MYOBExecuteNonQuery(strInvoiceReceiveQuery);
                         subInvoice = string.Empty;
                         newQuery = string.Empty;
@@ -598,12 +605,12 @@ namespace FinancialEntities
                         strInvoiceReceiveQuery = string.Empty;
                         if (lineCount == 1)
                         {
-                            newQuery = string.Format("INSERT INTO IMPORT_ITEM_SALES(AddressLine1,AddressLine2,AddressLine3,AddressLine4,CardID,InvoiceNumber,SaleDate,CustomersNumber,ItemNumber,Description,Quantity,ShippingDate,SaleStatus,Inclusive,IncTaxPrice,TaxCode,FreightIncTaxAmount,IncTaxTotal,ExTaxPrice,ExTaxTotal,GSTAmount,FreightTaxCode) VALUES(('{0}','{1}','{2}','{3}','{4}','{5}','{6}','{7}','{8}','{9}',{10},'{11}','I','1','{12}','GST','{13}','{14}','{15}','{16}','{17}','GST')", objInvoiceReceive.addressLine1, objInvoiceReceive.addressLine2, objInvoiceReceive.addressLine3, objInvoiceReceive.addressLine4, objInvoiceReceive.CustomersCardID, objInvoiceReceive.InvoiceNumber, objInvoiceReceive.SaleDate, objInvoiceReceive.CustomersNumber, items.ItemNumber, items.Description, items.Quantity.ToString(), objInvoiceReceive.ShippingDate, unitPrice, objInvoiceReceive.freightIncTaxAmount, grossTotal, incTaxTotal, exTaxTotal, GSTAmount);
+                            newQuery = string.Format("INSERT INTO IMPORT_ITEM_SALES(AddressLine1,AddressLine2,AddressLine3,AddressLine4,CardID,InvoiceNumber,SaleDate,CustomersNumber,ItemNumber,Description,Quantity,ShippingDate,SaleStatus,Inclusive,IncTaxPrice,TaxCode,FreightIncTaxAmount,IncTaxTotal,ExTaxPrice,ExTaxTotal,GSTAmount,FreightTaxCode) VALUES(('{0}','{1}','{2}','{3}','{4}','{5}','{6}','{7}','{8}','{9}','{10}','{11}','I','1','{12}','GST','{13}','{14}','{15}','{16}','{17}','GST')", objInvoiceReceive.addressLine1, objInvoiceReceive.addressLine2, objInvoiceReceive.addressLine3, objInvoiceReceive.addressLine4, objInvoiceReceive.CustomersCardID, objInvoiceReceive.InvoiceNumber, objInvoiceReceive.SaleDate, objInvoiceReceive.CustomersNumber, items.ItemNumber, items.Description, items.Quantity.ToString(), objInvoiceReceive.ShippingDate, unitPrice, objInvoiceReceive.freightIncTaxAmount, grossTotal, incTaxTotal, exTaxTotal, GSTAmount);
 
                         }
                         else if (lineCount > 1)
                         {
-                            subInvoice = string.Format("('{0}','{1}','{2}','{3}','{4}','{5}','{6}','{7}','{8}','{9}',{10},'{11}','I','1','{12}','GST','{13}','{14}','{15}','{16}','{17}','GST')", string.Empty,string.Empty,string.Empty,string.Empty,string.Empty,objInvoiceReceive.InvoiceNumber,string.Empty,string.Empty,items.ItemNumber, items.Description, items.Quantity.ToString(), string.Empty, unitPrice,string.Empty,grossTotal,incTaxTotal,exTaxTotal,GSTAmount);
+                            subInvoice = string.Format("('{0}','{1}','{2}','{3}','{4}','{5}','{6}','{7}','{8}','{9}','{10}','{11}','I','1','{12}','GST','{13}','{14}','{15}','{16}','{17}','GST')", string.Empty,string.Empty,string.Empty,string.Empty,string.Empty,objInvoiceReceive.InvoiceNumber,string.Empty,string.Empty,items.ItemNumber, items.Description, items.Quantity.ToString(), string.Empty, unitPrice,string.Empty,grossTotal,incTaxTotal,exTaxTotal,GSTAmount);
                             newQuery += "," + subInvoice;
                         }
                         lineCount++;
