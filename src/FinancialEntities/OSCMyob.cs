@@ -115,6 +115,10 @@ namespace FinancialEntities
             {
 
                 string[] osCommerceSalesStreams = attachmentContent.Substring(startIndex, stopIndex - startIndex).Split("|".ToCharArray());
+                if (osCommerceSalesStreams.Length > 9 && (osCommerceSalesStreams[0].Trim().Equals("OSCommerce1") || osCommerceSalesStreams[0].Trim().Equals("OSCommerce2")) && GetInstance().myobItems.Count > 0)
+                {
+                    strRepMessage += AddInvoiceReceiveToMYOb(GetInstance()) + "\n";
+                }
                 if (osCommerceSalesStreams[0].Trim().Equals("OSCommerce1"))
                 {
                     ExportToMYOB(osCommerceSalesStreams);
@@ -135,7 +139,7 @@ namespace FinancialEntities
                 stopIndex = ((stopIndex == -1) ? attachmentContent.Length : stopIndex);
 
             }
-            strRepMessage = AddInvoiceReceiveToMYOb(GetInstance());
+            strRepMessage += AddInvoiceReceiveToMYOb(GetInstance());
             strRepMessage += "\n";
 
             return strRepMessage;
@@ -249,9 +253,8 @@ namespace FinancialEntities
                         {
                             DateTime sDate;
 
-                            DateTime.TryParse(osCommerceSalesStreams[11].Trim(), out sDate);
-
-                            GetInstance().SaleDate = sDate.ToString(format);
+                            if (DateTime.TryParse(osCommerceSalesStreams[11].Trim(), out sDate))
+                                GetInstance().SaleDate = sDate.ToString(format);
                         }
                     }
                     catch
@@ -503,13 +506,13 @@ namespace FinancialEntities
 							}
                             lineTotal =Convert.ToDecimal(objMyobItems.Quantity) * Convert.ToDecimal(objMyobItems.IncTaxPrice);
                             if ( taxRate != null ) { 
-                                decimal taxRateP = Convert.ToDecimal ( taxRate );
-								cGSTExTaxPrice = Convert.ToDecimal( baseSellingPrice ) * ( taxRateP / ( 1 + ( taxRateP ) ) );
+                                decimal taxRateP = Convert.ToDecimal ( taxRate ) / 100;
+								cGSTExTaxPrice = Convert.ToDecimal( baseSellingPrice ) / ( 1 + ( taxRateP ) );
                         
-						        cGSTExTaxTotal =  Convert.ToDecimal( lineTotal ) * ( taxRateP / ( 1 + ( taxRateP ) ) );
+						        cGSTExTaxTotal =  Convert.ToDecimal( lineTotal ) / ( 1 + ( taxRateP ) );
 
-                                cGSTExTaxPrice = Math.Round( cGSTExTaxPrice );
-                                cGSTExTaxTotal = Math.Round( cGSTExTaxTotal);
+                                cGSTExTaxPrice = Math.Round( cGSTExTaxPrice, 2 );
+                                cGSTExTaxTotal = Math.Round( cGSTExTaxTotal, 2 );
 
                                 cGSTAmount = lineTotal - cGSTExTaxTotal;
 
