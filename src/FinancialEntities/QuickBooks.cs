@@ -1187,8 +1187,9 @@ namespace FinancialEntities
             }
             if (objDefAccountSettings.GrossToNet == "1")
             {
-                // If the discount item has no tax code, taxRate keeps whatever value the shipping
-                // step left in it.
+                // If the discount item has no tax code, taxRate stays empty and the amount is not
+                // converted.
+                taxRate = string.Empty;
                 string taxCode = GetSalesTaxCode(CommonUtilities.GetInstance().CompanyFile, DiscountItem.Trim());
                 if (taxCode.Trim() != string.Empty)
                 {
@@ -1369,9 +1370,9 @@ namespace FinancialEntities
             // come last on the transaction. They use the last header's serviceCost and
             // AmountAdjusted values.
             AddeBay2Shipping();
-            // A null RefNumber means auto numbering is on. No duplicate lookup is done and the
-            // transaction is always added.
-            if (RefNumber == null)
+            // A null RefNumber means auto numbering is on, and an empty one means no header gave
+            // one. No duplicate lookup is done and the transaction is always added.
+            if (string.IsNullOrEmpty(RefNumber))
             {
                 if (!ExportToQuickBooks(ref description, appName))
                 {
@@ -1384,8 +1385,7 @@ namespace FinancialEntities
             }
             else
             {
-                // An empty RefNumber, meaning no header gave one and auto numbering is off, sends
-                // nothing. Both counts then stay zero and the message is marked IMPORTED.
+                // Only a non-empty RefNumber reaches this branch.
                 if (RefNumber != string.Empty)
                 {
                     Hashtable htResult = CheckAndGetIDExistsInQuickBooks(RefNumber, CommonUtilities.GetInstance().CompanyFile);
