@@ -172,7 +172,7 @@ namespace FinancialEntities
         /// Makes sure a customer with this full name exists in the open company file. It first
         /// sends a CustomerQueryRq and only sends a CustomerAddRq when the query's status is
         /// "Error" or "Warn", which is how a name that was not found comes back. A failed add shows
-        /// a modal dialog, so this step blocks an unattended inbound run until someone closes it. A
+        /// a modal dialog, or is only logged in an unattended inbound run. A
         /// failure to reach QuickBooks is logged and the method simply returns.
         /// </summary>
         private void AddCustomer(string customerName)
@@ -292,8 +292,15 @@ namespace FinancialEntities
                                     // success and shown to no one.
                                     if (oNode.Attributes["statusSeverity"].Value.ToString() == "Error")
                                     {
-                                        ErrorSummary ObjErrorSummary = new ErrorSummary("New Customer could not be created into QuickBooks \n " + oNode.Attributes["statusMessage"].Value.ToString() + "\n");
-                                        ObjErrorSummary.ShowDialog();
+                                        if (CommonUtilities.GetInstance().IsInboundFlag)
+                                        {
+                                            CommonUtilities.WriteErrorLog("New Customer could not be created into QuickBooks \n " + oNode.Attributes["statusMessage"].Value.ToString() + "\n");
+                                        }
+                                        else
+                                        {
+                                            ErrorSummary ObjErrorSummary = new ErrorSummary("New Customer could not be created into QuickBooks \n " + oNode.Attributes["statusMessage"].Value.ToString() + "\n");
+                                            ObjErrorSummary.ShowDialog();
+                                        }
                                     }
                                 }
                             }
@@ -1341,11 +1348,11 @@ namespace FinancialEntities
 
                     try
                     {
-                        // Deletes the single character after the first colon, and the ItemRef uses
-                        // the result. For example, "A: B" becomes "A:B", but "A:B" becomes "A:".
-                        // The catch covers a colon at the very end, where Remove would run past
+                        // Deletes a space right after the first colon, and the ItemRef uses
+                        // the result. For example, "A: B" becomes "A:B", and "A:B" stays as it is.
+                        // The catch covers a colon at the very end, where the index would run past
                         // the end of the string.
-                        if (stream[5].Trim().Contains(":"))
+                        if (stream[5].Trim().Contains(":") && stream[5][stream[5].IndexOf(":") + 1] == ' ')
                             stream[5] = stream[5].Remove(stream[5].IndexOf(":") + 1, 1);
                     }
                     catch { }
@@ -1407,7 +1414,7 @@ namespace FinancialEntities
 
                     try
                     {
-                        if (stream[5].Trim().Contains(":"))
+                        if (stream[5].Trim().Contains(":") && stream[5][stream[5].IndexOf(":") + 1] == ' ')
                             stream[5] = stream[5].Remove(stream[5].IndexOf(":") + 1, 1);
                     }
                     catch { }
@@ -1463,7 +1470,7 @@ namespace FinancialEntities
 
                     try
                     {
-                        if (stream[5].Trim().Contains(":"))
+                        if (stream[5].Trim().Contains(":") && stream[5][stream[5].IndexOf(":") + 1] == ' ')
                             stream[5] = stream[5].Remove(stream[5].IndexOf(":") + 1, 1);
                     }
                     catch { }
