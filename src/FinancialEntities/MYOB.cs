@@ -575,9 +575,9 @@ namespace FinancialEntities
                         grossTotal = Convert.ToDecimal(items.Quantity) * Convert.ToDecimal(items.IncTaxPrice);
                         if (FreightTaxRate != null)
                         {
-                            decimal FreightTaxRate1 = Convert.ToDecimal(FreightTaxRate);
-                            exTaxTotal = Convert.ToDecimal(grossTotal) * (FreightTaxRate1 / (decimal.One + FreightTaxRate1));
-                            incTaxTotal = Convert.ToDecimal(unitPrice) * (FreightTaxRate1 / (decimal.One + FreightTaxRate1));
+                            decimal FreightTaxRate1 = Convert.ToDecimal(FreightTaxRate) / 100;
+                            exTaxTotal = Convert.ToDecimal(grossTotal) / (decimal.One + FreightTaxRate1);
+                            incTaxTotal = Convert.ToDecimal(unitPrice) / (decimal.One + FreightTaxRate1);
                             exTaxTotal = Math.Round(exTaxTotal, 2);
                             incTaxTotal = Math.Round(incTaxTotal, 2);
                             GSTAmount = grossTotal - exTaxTotal;
