@@ -169,7 +169,7 @@ namespace DataProcessingBlocks.OnlineConnection
             XmlDocument xmlDoc = new XmlDocument();
             string activeConnection = string.Empty;
             ConnectionDetails connectionDetails = new ConnectionDetails();
-            DirectoryInfo DirInfo = new DirectoryInfo(Path.Combine(Constants.xpmsgPath, @"Axis"));
+            DirectoryInfo DirInfo = new DirectoryInfo(Path.Combine(Constants.xpmsgPath, @"Axis").Replace("Program Files (x86)", "ProgramData").Replace("Program Files", "ProgramData"));
             FileInfo[] fileInfo = DirInfo.GetFiles();
             int count = 0;
 
