@@ -1614,7 +1614,8 @@ namespace DataProcessingBlocks
             }
             catch (Exception ex)
             {
-
+                CommonUtilities.WriteErrorLog(ex.Message);
+                myConnection.Close();
             }
         }
 
