@@ -1252,9 +1252,9 @@ namespace FinancialEntities
 
                     try
                     {
-                        if (stream[3].Trim().Contains(":"))
+                        if (stream[3].Trim().Contains(":") && stream[3][stream[3].IndexOf(":") + 1] == ' ')
                         {
-                            // Removes the one character right after the first colon, for example
+                            // Removes a space right after the first colon, for example
                             // "Parent: Child" becomes "Parent:Child". CreateItem has already run
                             // on the unmodified name, so the item it created may be named
                             // differently from this reference.
@@ -1349,7 +1349,7 @@ namespace FinancialEntities
                     CreateItem(stream);  //2011-06-14 #139574 - As attachment not contain item/service as marked or unmarked, missing items are created here
                     try
                     {
-                        if (stream[3].Trim().Contains(":"))
+                        if (stream[3].Trim().Contains(":") && stream[3][stream[3].IndexOf(":") + 1] == ' ')
                         {
                             stream[3] = stream[3].Remove(stream[3].IndexOf(":") + 1, 1);
                         }
@@ -1413,7 +1413,7 @@ namespace FinancialEntities
                     CreateItem(stream);    //2011-06-14 #139574 - As attachment not contain item/service as marked or unmarked, missing items are created here
                     try
                     {
-                        if (stream[3].Trim().Contains(":"))
+                        if (stream[3].Trim().Contains(":") && stream[3][stream[3].IndexOf(":") + 1] == ' ')
                         {
                             stream[3] = stream[3].Remove(stream[3].IndexOf(":") + 1, 1);
                         }
