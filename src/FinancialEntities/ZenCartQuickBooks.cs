@@ -225,12 +225,20 @@ namespace FinancialEntities
                                 foreach (XmlNode resNodes in cusRespXmlDoc.SelectNodes("/QBXML/QBXMLMsgsRs/CustomerAddRs"))
                                 {
                                     // A failed customer add stops nothing. It shows a modal
-                                    // dialog, and the transaction is still sent afterwards with
-                                    // this customer name.
+                                    // dialog, or is only logged in an unattended inbound run, and
+                                    // the transaction is still sent afterwards with this customer
+                                    // name.
                                     if (resNodes.Attributes["statusSeverity"].Value.ToString() == "Error")
                                     {
-                                        ErrorSummary errSummary = new ErrorSummary("New Customer could not be created into QuickBooks \n " + resNodes.Attributes["statusMessage"].Value.ToString() + "\n");
-                                        errSummary.ShowDialog();
+                                        if (CommonUtilities.GetInstance().IsInboundFlag)
+                                        {
+                                            CommonUtilities.WriteErrorLog("New Customer could not be created into QuickBooks \n " + resNodes.Attributes["statusMessage"].Value.ToString() + "\n");
+                                        }
+                                        else
+                                        {
+                                            ErrorSummary errSummary = new ErrorSummary("New Customer could not be created into QuickBooks \n " + resNodes.Attributes["statusMessage"].Value.ToString() + "\n");
+                                            errSummary.ShowDialog();
+                                        }
                                     }
                                 }
                             }
