@@ -219,10 +219,10 @@ namespace Monitor
             // outside any try block.
             XmlNode node1 = xdoc["GetSellerTransactionsResponse"];
             string emailid = string.Empty;
-            // Only the first Errors element is logged. Each of its ErrorCode, ShortMessage and
-            // LongMessage children must be present, or the indexer returns null and InnerText
-            // throws.
-            if (node1["Errors"] != null)
+            // Only the first Errors element is logged, unless it is only a warning, and then the
+            // data is read. Each of its ErrorCode, ShortMessage and LongMessage children must be
+            // present, or the indexer returns null and InnerText throws.
+            if (node1["Errors"] != null && (node1["Errors"]["SeverityCode"] == null || node1["Errors"]["SeverityCode"].InnerText != "Warning"))
             {
                 string code = node1["Errors"]["ErrorCode"].InnerText;
                 string shortMsg = node1["Errors"]["ShortMessage"].InnerText;
