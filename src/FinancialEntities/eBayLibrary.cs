@@ -604,8 +604,9 @@ namespace FinancialEntities
 
             XmlNode getSellerTransactionsResponse = xmlDocument["GetSellerTransactionsResponse"];
 
-            // Only the first Errors element is read. On an eBay error nothing is parsed or saved.
-            if (getSellerTransactionsResponse["Errors"] != null)
+            // Only the first Errors element is read. On an eBay error nothing is parsed or saved;
+            // a warning-level one does not stop the data from being read.
+            if (getSellerTransactionsResponse["Errors"] != null && (getSellerTransactionsResponse["Errors"]["SeverityCode"] == null || getSellerTransactionsResponse["Errors"]["SeverityCode"].InnerText != "Warning"))
             {
                 String eBayErrorCode = getSellerTransactionsResponse["Errors"]["ErrorCode"].InnerText;
                 String eBayErrorShortMessage = getSellerTransactionsResponse["Errors"]["ShortMessage"].InnerText;
