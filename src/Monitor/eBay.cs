@@ -634,9 +634,8 @@ namespace Monitor
             try
             {
                 string s = sb.ToString();
-                // Encoded as ASCII, so any character outside 0–127 in the names, addresses or
-                // titles is stored as '?'.
-                memoryStream = new MemoryStream(System.Text.Encoding.ASCII.GetBytes(s));
+                // Encoded as UTF-8, so names, addresses or titles outside 0–127 are kept.
+                memoryStream = new MemoryStream(System.Text.Encoding.UTF8.GetBytes(s));
                 BinaryReader br = new BinaryReader(memoryStream);
                 string currentTime = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
                 // ADO.NET ODBC parameters are positional. The name given here is ignored, and this
