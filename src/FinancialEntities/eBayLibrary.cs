@@ -1002,9 +1002,8 @@ namespace FinancialEntities
             {
                 connection.Open();
                 string content = sb.ToString();
-                // ASCII encoding turns any character outside 0–127 into '?', so accented names or
-                // addresses are stored with those characters replaced.
-                stream = new MemoryStream(Encoding.ASCII.GetBytes(content));
+                // UTF-8 encoding keeps accented names or addresses as they are.
+                stream = new MemoryStream(Encoding.UTF8.GetBytes(content));
                 BinaryReader br = new BinaryReader(stream);
 
                 
