@@ -701,9 +701,8 @@ namespace FinancialEntities
             {
                 connectionOdbc.Open();
                 string str = respData.ToString();
-                // ASCII encoding turns every non-ASCII character, such as accented names, into
-                // '?'.
-                dataStream = new MemoryStream(Encoding.ASCII.GetBytes(str));
+                // UTF-8 encoding keeps non-ASCII characters, such as accented names.
+                dataStream = new MemoryStream(Encoding.UTF8.GetBytes(str));
                 dataReader = new BinaryReader(dataStream);
                 string msgDate = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
                 OdbcParameter paramData = new OdbcParameter("parameterName", dataReader.ReadBytes((int)dataStream.Length));
