@@ -821,7 +821,7 @@ namespace Monitor
             try
             {
                 string filetocompress = sb.ToString();
-                orderfile = new MemoryStream(Encoding.ASCII.GetBytes(filetocompress));
+                orderfile = new MemoryStream(Encoding.UTF8.GetBytes(filetocompress));
                 BinaryReader reader = new BinaryReader(orderfile);
                 string orderdate = System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
                 OdbcParameter parameter = new OdbcParameter("parameterName", reader.ReadBytes((int)orderfile.Length));
