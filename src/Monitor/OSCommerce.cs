@@ -749,6 +749,11 @@ namespace Monitor
                                               (shippingDetails == null ? string.Empty : shippingDetails[0].ToString()) + "|" + DtListSet.Tables[0].Rows[i][11].ToString() + "|";
                                         }
                                     }
+                                    else
+                                    {
+                                        _strOrder = _strOrder + string.Empty + "|" +
+                                           string.Empty + "|" + DtListSet.Tables[0].Rows[i][11].ToString() + "|";
+                                    }
                                     #endregion
 
                                     _strOrder = _strOrder + DtListSet.Tables[0].Rows[i][12].ToString() + "|" + DtListSet.Tables[0].Rows[i][13].ToString();
