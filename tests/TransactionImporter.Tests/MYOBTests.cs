@@ -51,6 +51,10 @@ namespace TransactionImporter.Tests
                     Assert.DoesNotContain("MSG094", Assert.Single(window.MYOBSettings(settings => ((ComboBox)settings.Controls.Find("comboBoxIncomeAccount", true).Single()).SelectedItem = "Sales", "buttonOK")));
                     window.MYOBSettings(settings => income = (string)((ComboBox)settings.Controls.Find("comboBoxIncomeAccount", true).Single()).SelectedItem, "buttonCancel");
                     Assert.Equal("Sales", income);
+                    // A saved account that is no longer in the company file is left blank.
+                    company.Sql("UPDATE ACCOUNTS SET ACCOUNTNAME = 'Revenue' WHERE ACCOUNTNUMBER = '41000'");
+                    window.MYOBSettings(settings => income = (string)((ComboBox)settings.Controls.Find("comboBoxIncomeAccount", true).Single()).SelectedItem, "buttonCancel");
+                    Assert.Null(income);
                 }
             }
             finally
