@@ -282,9 +282,11 @@ namespace TransactionImporter.Tests
             {
                 window.ConnectOnline();
                 Account checking = window.AddOnline(new Account { Name = "Checking", FullyQualifiedName = "Checking" });
-                Account sales = window.AddOnline(new Account { Name = "Sales", FullyQualifiedName = "Sales" });
+                // The line account's name starts with a number that is another account's id.
+                string salesName = checking.Id + " Sales";
+                Account sales = window.AddOnline(new Account { Name = salesName, FullyQualifiedName = salesName });
                 Customer customer = window.AddOnline(new Customer { DisplayName = "Ann Lee" });
-                string summary = window.ImportOnline(OnlineImportType.Deposit, "DocNumber,TxnDate,DepositToAccountRefName,LineAmount,DepositLineAccountRefName,DepositLineEntityName,DepositLineEntityType,DepositLineCheckNum\nD-1,2026-03-01,Checking,70,Sales,Ann Lee,Customer,1042\nD-1,2026-03-01,Checking,30,Sales,Ann Lee,Customer,1043\n");
+                string summary = window.ImportOnline(OnlineImportType.Deposit, "DocNumber,TxnDate,DepositToAccountRefName,LineAmount,DepositLineAccountRefName,DepositLineEntityName,DepositLineEntityType,DepositLineCheckNum\nD-1,2026-03-01,Checking,70," + salesName + ",Ann Lee,Customer,1042\nD-1,2026-03-01,Checking,30," + salesName + ",Ann Lee,Customer,1043\n");
                 Assert.StartsWith("1 added", summary);
                 Deposit deposit = window.QueryOnline<Deposit>("select * from Deposit where DocNumber = 'D-1'").Single();
                 Assert.Equal(checking.Id, deposit.DepositToAccountRef.Value);
