@@ -310,8 +310,10 @@ namespace FinancialEntities
                             if (eBaySalesStreams[5].Trim() != string.Empty)
                             {
                                 DateTime strShipping = new DateTime();
-                                DateTime.TryParse(eBaySalesStreams[5].Trim(), out strShipping);
-                                GetInstance().ShippingDate = strShipping.ToString(finalDateFormat);
+                                if (DateTime.TryParse(eBaySalesStreams[5].Trim(), out strShipping))
+                                {
+                                    GetInstance().ShippingDate = strShipping.ToString(finalDateFormat);
+                                }
                             }
                         }
                         catch { }
