@@ -1157,8 +1157,10 @@ namespace DataProcessingBlocks.CheckModule
                 }
                 // The existing expense line IDs are written straight after the opening
                 // ExpenseLineAddREM tag, so they come ahead of the new expense lines. 19 is the
-                // length of "<ExpenseLineAddREM>". If the tag is absent, IndexOf returns -1 and
-                // the insert position becomes 18.
+                // length of "<ExpenseLineAddREM>". An empty wrapper is first opened up so the tag
+                // is always found.
+                innerXml = innerXml.Replace("<ExpenseLineAddREM />", "<ExpenseLineAddREM></ExpenseLineAddREM>");
+                innerXml = innerXml.Replace("<ExpenseLineAddREM/>", "<ExpenseLineAddREM></ExpenseLineAddREM>");
                 int index = innerXml.IndexOf("<ExpenseLineAddREM>");
                 innerXml = innerXml.Insert(index + 19, newString);
             }
