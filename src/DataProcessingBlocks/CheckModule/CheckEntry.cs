@@ -788,7 +788,7 @@ namespace DataProcessingBlocks.CheckModule
 
             if (CommonUtilities.GetInstance().CountryVersion == "US")
             {
-                innerXml = innerXml.Replace("<IsTaxIncluded>", string.Empty);
+                innerXml = Regex.Replace(innerXml, "<IsTaxIncluded>.*?</IsTaxIncluded>", string.Empty, RegexOptions.Singleline);
                 innerXml = innerXml.Replace("</IsTaxIncluded>", string.Empty);
                 innerXml = innerXml.Replace("<IsTaxIncluded/>", string.Empty);
                 innerXml = innerXml.Replace("<IsTaxIncluded />", string.Empty);
@@ -1225,7 +1225,7 @@ namespace DataProcessingBlocks.CheckModule
 
             if (CommonUtilities.GetInstance().CountryVersion == "US")
             {
-                innerXml = innerXml.Replace("<IsTaxIncluded>", string.Empty);
+                innerXml = Regex.Replace(innerXml, "<IsTaxIncluded>.*?</IsTaxIncluded>", string.Empty, RegexOptions.Singleline);
                 innerXml = innerXml.Replace("</IsTaxIncluded>", string.Empty);
                 innerXml = innerXml.Replace("<IsTaxIncluded/>", string.Empty);
                 innerXml = innerXml.Replace("<IsTaxIncluded />", string.Empty);
