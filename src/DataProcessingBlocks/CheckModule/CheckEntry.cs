@@ -815,13 +815,12 @@ namespace DataProcessingBlocks.CheckModule
                 }
             }
 
-            // This loop and the lookup inside it use the CheckAddRq path. In a modify request that
-            // path matches no node, so this loop never removes anything here.
-            foreach (XmlNode Addnode in outputXmlDoc.SelectNodes("/QBXML/QBXMLMsgsRq/CheckAddRq/CheckAdd"))
+            // As in the add request, CurrencyRef is removed from the modify request.
+            foreach (XmlNode Addnode in outputXmlDoc.SelectNodes("/QBXML/QBXMLMsgsRq/CheckModRq/CheckMod"))
             {
                 if (Addnode.SelectSingleNode("CurrencyRef") != null)
                 {
-                    XmlNode billidad = outputXmlDoc.SelectSingleNode("/QBXML/QBXMLMsgsRq/CheckAddRq/CheckAdd/CurrencyRef");
+                    XmlNode billidad = outputXmlDoc.SelectSingleNode("/QBXML/QBXMLMsgsRq/CheckModRq/CheckMod/CurrencyRef");
                     if (billidad != null)
                     {
                         customerAdd.RemoveChild(billidad);
@@ -1250,13 +1249,12 @@ namespace DataProcessingBlocks.CheckModule
                 }
             }
 
-            // This path is the add-request path. In the CheckMod document built here it matches no
-            // node, so this loop removes nothing.
-            foreach (XmlNode Addnode in outputXmlDoc.SelectNodes("/QBXML/QBXMLMsgsRq/CheckAddRq/CheckAdd"))
+            // As in the add request, CurrencyRef is removed from the modify request.
+            foreach (XmlNode Addnode in outputXmlDoc.SelectNodes("/QBXML/QBXMLMsgsRq/CheckModRq/CheckMod"))
             {
                 if (Addnode.SelectSingleNode("CurrencyRef") != null)
                 {
-                    XmlNode billidad = outputXmlDoc.SelectSingleNode("/QBXML/QBXMLMsgsRq/CheckAddRq/CheckAdd/CurrencyRef");
+                    XmlNode billidad = outputXmlDoc.SelectSingleNode("/QBXML/QBXMLMsgsRq/CheckModRq/CheckMod/CurrencyRef");
                     if (billidad != null)
                     {
                         customerAdd.RemoveChild(billidad);
