@@ -1022,6 +1022,7 @@ namespace DataProcessingBlocks.CreditCardModule
             inputXML = inputXML.Replace("<ExpenseLineMod>", "<ExpenseLineMod><TxnLineID>-1</TxnLineID>");
             if (CommonUtilities.GetInstance().CountryVersion == "US")
             {
+                inputXML = System.Text.RegularExpressions.Regex.Replace(inputXML, "<IsTaxIncluded>[^<]*</IsTaxIncluded>", string.Empty);
                 inputXML = inputXML.Replace("<IsTaxIncluded>", string.Empty);
                 inputXML = inputXML.Replace("</IsTaxIncluded>", string.Empty);
 
