@@ -704,10 +704,8 @@ namespace DataProcessingBlocks.CreditCardModule
 
             Customer.InnerXml = inputXML;
 
-            // The RefNumber lookup uses Add request paths. This document contains only a Mod request, so
-            // refNumber stays empty and requestID falls back to the row number.
             string refNumber = string.Empty;
-            foreach (XmlNode n in inputXmlDoc.SelectNodes("/QBXML/QBXMLMsgsRq/CreditCardCreditAddRq/CreditCardCreditAdd"))
+            foreach (XmlNode n in inputXmlDoc.SelectNodes("/QBXML/QBXMLMsgsRq/CreditCardCreditModRq/CreditCardCreditMod"))
             {
                 if (n.SelectSingleNode("RefNumber") != null)
                 {
@@ -1042,9 +1040,7 @@ namespace DataProcessingBlocks.CreditCardModule
             Customer.InnerXml = inputXML;
 
             string refNumber = string.Empty;
-            // The Add request paths never match in this Mod document, so requestID carries only
-            // the row number.
-            foreach (XmlNode n in inputXmlDoc.SelectNodes("/QBXML/QBXMLMsgsRq/CreditCardCreditAddRq/CreditCardCreditAdd"))
+            foreach (XmlNode n in inputXmlDoc.SelectNodes("/QBXML/QBXMLMsgsRq/CreditCardCreditModRq/CreditCardCreditMod"))
             {
                 if (n.SelectSingleNode("RefNumber") != null)
                 {
