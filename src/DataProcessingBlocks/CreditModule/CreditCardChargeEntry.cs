@@ -320,7 +320,7 @@ namespace DataProcessingBlocks.CreditModule
             strNewLineValue = strNewLineValue.Replace("<ItemLineAdd />", string.Empty);
             if (CommonUtilities.GetInstance().CountryVersion == "US")
             {
-                strNewLineValue = strNewLineValue.Replace("<IsTaxIncluded>", string.Empty);
+                strNewLineValue = System.Text.RegularExpressions.Regex.Replace(strNewLineValue, "<IsTaxIncluded>[^<]*</IsTaxIncluded>", string.Empty);
                 strNewLineValue = strNewLineValue.Replace("</IsTaxIncluded>", string.Empty);
                 strNewLineValue = strNewLineValue.Replace("<IsTaxIncluded/>", string.Empty);
                 strNewLineValue = strNewLineValue.Replace("<IsTaxIncluded />", string.Empty);
@@ -683,7 +683,7 @@ namespace DataProcessingBlocks.CreditModule
             strNewLineValue = strNewLineValue.Replace("<ExpenseLineAdd />", string.Empty);
             if (CommonUtilities.GetInstance().CountryVersion == "US")
             {
-                strNewLineValue = strNewLineValue.Replace("<IsTaxIncluded>", string.Empty);
+                strNewLineValue = System.Text.RegularExpressions.Regex.Replace(strNewLineValue, "<IsTaxIncluded>[^<]*</IsTaxIncluded>", string.Empty);
                 strNewLineValue = strNewLineValue.Replace("</IsTaxIncluded>", string.Empty);
                 strNewLineValue = strNewLineValue.Replace("<IsTaxIncluded/>", string.Empty);
             }
@@ -1060,7 +1060,7 @@ namespace DataProcessingBlocks.CreditModule
 
             if (CommonUtilities.GetInstance().CountryVersion == "US")
             {
-                strNewLineValue = strNewLineValue.Replace("<IsTaxIncluded>", string.Empty);
+                strNewLineValue = System.Text.RegularExpressions.Regex.Replace(strNewLineValue, "<IsTaxIncluded>[^<]*</IsTaxIncluded>", string.Empty);
                 strNewLineValue = strNewLineValue.Replace("</IsTaxIncluded>", string.Empty);
                 strNewLineValue = strNewLineValue.Replace("<IsTaxIncluded/>", string.Empty);
                 strNewLineValue = strNewLineValue.Replace("<IsTaxIncluded />", string.Empty);
