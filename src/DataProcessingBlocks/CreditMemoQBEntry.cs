@@ -1008,7 +1008,7 @@ namespace DataProcessingBlocks
                 }
                 
             }
-            foreach (XmlNode node in XMLDocument.SelectNodes("/QBXML/QBXMLMsgsRq/CreditMemoAddRq/CreditMemoAdd"))
+            foreach (XmlNode node in XMLDocument.SelectNodes("/QBXML/QBXMLMsgsRq/CreditMemoModRq/CreditMemoMod"))
             {
                 if (node.SelectSingleNode("RefNumber") != null)
                 {
@@ -1300,7 +1300,7 @@ namespace DataProcessingBlocks
             }
 
             string RefNo = string.Empty;
-            foreach (XmlNode node in XMLDocument.SelectNodes("/QBXML/QBXMLMsgsRq/CreditMemoAddRq/CreditMemoAdd"))
+            foreach (XmlNode node in XMLDocument.SelectNodes("/QBXML/QBXMLMsgsRq/CreditMemoModRq/CreditMemoMod"))
             {
                 if (node.SelectSingleNode("RefNumber") != null)
                 {
