@@ -673,7 +673,7 @@ namespace DataProcessingBlocks
 				}
 			}
 			string refnumber = string.Empty;
-			foreach (XmlNode childnode in doc.SelectNodes("/QBXML/QBXMLMsgsRq/InventoryAdjustmentAddRq/InventoryAdjustmentAdd"))
+			foreach (XmlNode childnode in doc.SelectNodes("/QBXML/QBXMLMsgsRq/InventoryAdjustmentModRq/InventoryAdjustmentMod"))
 			{
 				if (childnode.SelectSingleNode("RefNumber") != null)
 				{
