@@ -469,7 +469,7 @@ namespace DataProcessingBlocks
 
             CustomerAdd.InnerXml = strRequestXML;
             string refnumber = string.Empty;
-            foreach (System.Xml.XmlNode node in reqXmlDoc.SelectNodes("/QBXML/QBXMLMsgsRq/BillPaymentCreditCardAddRq/BillPaymentCreditCardAdd"))
+            foreach (System.Xml.XmlNode node in reqXmlDoc.SelectNodes("/QBXML/QBXMLMsgsRq/BillPaymentCreditCardModRq/BillPaymentCreditCardMod"))
             {
                 if (node.SelectSingleNode("RefNumber") != null)
                 { refnumber = node.SelectSingleNode("RefNumber").InnerText.ToString(); }
