@@ -1084,7 +1084,7 @@ namespace DataProcessingBlocks
                     elementMap.RemoveAll();
                 }
             }
-            foreach (XmlNode node in sdkXmlDocument.SelectNodes("/QBXML/QBXMLMsgsRq/SalesOrderAddRq/SalesOrderAdd"))
+            foreach (XmlNode node in sdkXmlDocument.SelectNodes("/QBXML/QBXMLMsgsRq/SalesOrderModRq/SalesOrderMod"))
             {
                 if (node.SelectSingleNode("RefNumber") != null)
                 {
@@ -1450,7 +1450,7 @@ namespace DataProcessingBlocks
                     elementMap.RemoveAll();
                 }
             }
-            foreach (XmlNode node in sdkXmlDocument.SelectNodes("/QBXML/QBXMLMsgsRq/SalesOrderAddRq/SalesOrderAdd"))
+            foreach (XmlNode node in sdkXmlDocument.SelectNodes("/QBXML/QBXMLMsgsRq/SalesOrderModRq/SalesOrderMod"))
             {
                 if (node.SelectSingleNode("RefNumber") != null)
                 {
