@@ -793,6 +793,8 @@ namespace DataProcessingBlocks
             x = x.Replace("<SalesReceiptLineAdd>", "<SalesReceiptLineMod>");
             x = x.Replace("</SalesReceiptLineAdd>", "</SalesReceiptLineMod>");
             x = x.Replace("<SalesReceiptLineAdd />", string.Empty);
+            x = x.Replace("<SalesReceiptLineGroupAdd>", "<SalesReceiptLineGroupMod>");
+            x = x.Replace("</SalesReceiptLineGroupAdd>", "</SalesReceiptLineGroupMod>");
             x = x.Replace("<SalesReceiptLineGroupAddREM />", string.Empty);
             x = x.Replace("<SalesReceiptLineGroupAddREM>", string.Empty);
             x = x.Replace("</SalesReceiptLineGroupAddREM>", string.Empty);
@@ -1075,6 +1077,8 @@ namespace DataProcessingBlocks
             // ItemRef below.
             x = x.Replace("</SalesReceiptLineAdd>", "</SalesReceiptLineMod>");
             x = x.Replace("<SalesReceiptLineAdd />", string.Empty);
+            x = x.Replace("<SalesReceiptLineGroupAdd>", "<SalesReceiptLineGroupMod>");
+            x = x.Replace("</SalesReceiptLineGroupAdd>", "</SalesReceiptLineGroupMod>");
             x = x.Replace("<SalesReceiptLineGroupAddREM />", string.Empty);
             x = x.Replace("<SalesReceiptLineGroupAddREM>", string.Empty);
             x = x.Replace("</SalesReceiptLineGroupAddREM>", string.Empty);
