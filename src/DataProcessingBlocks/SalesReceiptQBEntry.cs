@@ -1138,6 +1138,14 @@ namespace DataProcessingBlocks
             // before the appended ones. nodelist refers to the same Mod element and was captured
             // before the header was inserted.
             doc.SelectSingleNode("/QBXML/QBXMLMsgsRq/SalesReceiptModRq/SalesReceiptMod").InsertAfter(fragment, nodelist.LastChild);
+            foreach (XmlNode nde in doc.SelectNodes("/QBXML/QBXMLMsgsRq/SalesReceiptModRq/SalesReceiptMod"))
+            {
+                if (nde.SelectSingleNode("CurrencyRef") != null)
+                {
+                    XmlNode odeOld = doc.SelectSingleNode("/QBXML/QBXMLMsgsRq/SalesReceiptModRq/SalesReceiptMod/CurrencyRef");
+                    ele1.RemoveChild(odeOld);
+                }
+            }
             string refnumber = string.Empty;
             foreach (XmlNode nde in doc.SelectNodes("/QBXML/QBXMLMsgsRq/SalesReceiptModRq/SalesReceiptMod"))
             {
