@@ -1942,6 +1942,22 @@ namespace DataProcessingBlocks
             outputXMLDoc.SelectSingleNode("/QBXML/QBXMLMsgsRq/InvoiceModRq/InvoiceMod").InsertAfter(xfrag, insertAfterNode.LastChild);
             string refnumberTemp = string.Empty;
 
+            try
+            {
+                foreach (XmlNode invoicenoderef in outputXMLDoc.SelectNodes("/QBXML/QBXMLMsgsRq/InvoiceModRq/InvoiceMod"))
+                {
+                    if (invoicenoderef.SelectSingleNode("CurrencyRef") != null)
+                    {
+                        XmlNode refnode = outputXMLDoc.SelectSingleNode("/QBXML/QBXMLMsgsRq/InvoiceModRq/InvoiceMod/CurrencyRef");
+                        InvoiceMod.RemoveChild(refnode);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                logExportInput = ("\r\nAppendInvoiceInQuickBooks_removeCurrencyRef " + ex.Message);
+                CommonUtilities.GetInstance().writeInvoiceErrorLog(logExportInput);
+            }
 
             try
             {
