@@ -1100,6 +1100,7 @@ namespace DataProcessingBlocks
             xmlstring = xmlstring.Replace("<ShipAddressREM />", string.Empty);
             xmlstring = xmlstring.Replace("<ShipAddressREM>", string.Empty);
             xmlstring = xmlstring.Replace("</ShipAddressREM>", string.Empty);
+            xmlstring = Regex.Replace(xmlstring, "<DataExtREM>.*?</DataExtREM>|<DataExtREM />|<DataExt>.*?</DataExt>", string.Empty, RegexOptions.Singleline);
             xmlstring = xmlstring.Replace("<OwnerID>", string.Empty);
             xmlstring = xmlstring.Replace("</OwnerID>", string.Empty);
             xmlstring = xmlstring.Replace("<DataExtName>", string.Empty);
