@@ -140,6 +140,9 @@ namespace TransactionImporter.Tests
                 Assert.Equal(2, lines.Count);
                 Assert.Equal(line["TxnLineID"].InnerText, lines[0]["TxnLineID"].InnerText);
                 Assert.Equal(30m, Amount(lines[1]["Amount"]));
+
+                summary = window.Import(ImportType.Deposit, "TxnDate,DepositToAccountRefFullName,AccountRefFullName,DepositLineMemo,Amount\n2024-03-09,Checking,Sales,Refund of TxnID 12,15.00\n");
+                Assert.StartsWith("1 added, 0 updated, 0 failed", summary);
             }
         }
 
