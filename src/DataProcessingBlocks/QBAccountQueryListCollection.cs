@@ -210,7 +210,7 @@ namespace DataProcessingBlocks
             ItemQueryRq.AppendChild(IncludeRetElement).InnerText = "FullName";
             string responseQBAccountXML = string.Empty, Ticket = string.Empty;
             // Desktop mode ends the shared session and begins a new one on QBFileName; the new
-            // ticket is used only for this request and is not saved.
+            // ticket is stored back as the shared session ticket.
             if (TransactionImporter.TransactionImporter.rdbdesktopbutton == true)
             {
                 // A failure in any session step leaves the response empty, so the collection comes
@@ -219,6 +219,7 @@ namespace DataProcessingBlocks
                 {
                     CommonUtilities.GetInstance().QBRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
                     Ticket = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, QBFileMode.qbFileOpenDoNotCare);
+                    CommonUtilities.GetInstance().QBSessionTicket = Ticket;
                     responseQBAccountXML = CommonUtilities.GetInstance().QBRequestProcessor.ProcessRequest(Ticket, inputxmldoc.OuterXml);
                 }
                 catch
@@ -440,14 +441,15 @@ namespace DataProcessingBlocks
             ItemQueryRq.AppendChild(IncludeRetElement).InnerText = "FullName";
 
             string responseQBAccountXML = string.Empty, Ticket = string.Empty;
-            // Desktop mode restarts the session on QBFileName; the new ticket is used only for
-            // this request.
+            // Desktop mode restarts the session on QBFileName; the new ticket is stored back as
+            // the shared session ticket.
             if (TransactionImporter.TransactionImporter.rdbdesktopbutton == true)
             {
                 try
                 {
                     CommonUtilities.GetInstance().QBRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
                     Ticket = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, QBFileMode.qbFileOpenDoNotCare);
+                    CommonUtilities.GetInstance().QBSessionTicket = Ticket;
                     responseQBAccountXML = CommonUtilities.GetInstance().QBRequestProcessor.ProcessRequest(Ticket, inputxmldoc.OuterXml);
                 }
                 catch
@@ -689,6 +691,7 @@ namespace DataProcessingBlocks
                 {
                     CommonUtilities.GetInstance().QBRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
                     Ticket = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, QBFileMode.qbFileOpenDoNotCare);
+                    CommonUtilities.GetInstance().QBSessionTicket = Ticket;
                     responseQBAccountXML = CommonUtilities.GetInstance().QBRequestProcessor.ProcessRequest(Ticket, inputxmldoc.OuterXml);
                 }
                 catch
