@@ -1356,7 +1356,7 @@ namespace DataProcessingBlocks
                                         }
 
                                         var timeLI = new Line();
-                                        timeLI.AnyIntuitObject = item.Line[qty].AnyIntuitObject;
+                                        timeLI.AnyIntuitObject = item.Line[lineIndx].AnyIntuitObject;
                                         var timeSTLD = new SubTotalLineDetail();
                                         timeSTLD = (SubTotalLineDetail)timeLI.AnyIntuitObject;
 
