@@ -386,8 +386,7 @@ namespace DataProcessingBlocks
                                 // of this memo was handled. After a subtotal line, an unrecognised
                                 // line or a line that threw, count1 starts behind i. Example:
                                 // lines sales, subtotal, discount give i = 2 with count1 = 1. The
-                                // branch tests always read Line[i], while some reads inside the
-                                // branches use Line[count1].
+                                // branch tests and the reads inside the branches use Line[i].
                                 count1 = indexline;
                                 // Every branch ends with break, so at most one pass of this loop
                                 // adds rows. When no branch matches, the loop runs to the end of
@@ -718,7 +717,7 @@ namespace DataProcessingBlocks
                                         { dr["LineAmount"] = string.Empty; }
                                         else { dr["LineAmount"] = item.Line[i].Amount; }
                                         Line templine1 = new Line();
-                                        templine1.AnyIntuitObject = item.Line[count1].AnyIntuitObject;
+                                        templine1.AnyIntuitObject = item.Line[i].AnyIntuitObject;
                                         SubTotalLineDetail tempsubtotal = new SubTotalLineDetail();
                                         tempsubtotal = (SubTotalLineDetail)templine1.AnyIntuitObject;
                                         if (tempsubtotal.ItemRef != null)
