@@ -860,9 +860,9 @@ namespace DataProcessingBlocks
                                             }
                                         }
 
-                                        // Sales-item rows put TaxCodeRef.Value into
-                                        // LineSalesItemTaxCodeRef. Group components and
-                                        // description lines put TaxCodeRef.name into the same
+                                        // Sales-item rows and group components put
+                                        // TaxCodeRef.Value into LineSalesItemTaxCodeRef.
+                                        // Description lines put TaxCodeRef.name into the same
                                         // column.
                                         if (LastLineItemTsUSI.TaxCodeRef != null)
                                         {
@@ -1111,13 +1111,13 @@ namespace DataProcessingBlocks
 
                                                 if (tsLastSIL.TaxCodeRef != null)
                                                 {
-                                                    if (tsLastSIL.TaxCodeRef.name == null)
+                                                    if (tsLastSIL.TaxCodeRef.Value == null)
                                                     {
                                                         toSave["LineSalesItemTaxCodeRef"] = string.Empty;
                                                     }
                                                     else
                                                     {
-                                                        toSave["LineSalesItemTaxCodeRef"] = tsLastSIL.TaxCodeRef.name;
+                                                        toSave["LineSalesItemTaxCodeRef"] = tsLastSIL.TaxCodeRef.Value;
                                                     }
                                                 }
 
