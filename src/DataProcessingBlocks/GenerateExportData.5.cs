@@ -783,13 +783,12 @@ namespace DataProcessingBlocks
                                             }
                                             if ((skuSalesgroupLineDetail as Intuit.Ipp.Data.ItemLineDetail).TaxCodeRef != null)
                                             {
-                                                // Group children export TaxCodeRef.name, whereas
-                                                // top-level sales lines export TaxCodeRef.Value into
-                                                // the same column.
-                                                if ((skuSalesgroupLineDetail as Intuit.Ipp.Data.ItemLineDetail).TaxCodeRef.name == null)
+                                                // Group children, like top-level sales lines,
+                                                // export TaxCodeRef.Value.
+                                                if ((skuSalesgroupLineDetail as Intuit.Ipp.Data.ItemLineDetail).TaxCodeRef.Value == null)
                                                     dr["LineSalesItemTaxCodeRef"] = string.Empty;
                                                 else
-                                                    dr["LineSalesItemTaxCodeRef"] = (skuSalesgroupLineDetail as Intuit.Ipp.Data.ItemLineDetail).TaxCodeRef.name;
+                                                    dr["LineSalesItemTaxCodeRef"] = (skuSalesgroupLineDetail as Intuit.Ipp.Data.ItemLineDetail).TaxCodeRef.Value;
                                             }
 
                                             if ((skuSalesgroupLineDetail as Intuit.Ipp.Data.ItemLineDetail).TaxClassificationRef != null)
@@ -867,7 +866,7 @@ namespace DataProcessingBlocks
                                         else
                                             dr["LineSalesItemServiceDate"] = skuDescriptionLineInfo.ServiceDate.Date;
 
-                                        // Description lines also export TaxCodeRef.name, not
+                                        // Description lines export TaxCodeRef.name, not
                                         // Value.
                                         if (skuDescriptionLineInfo.TaxCodeRef != null)
                                         {
