@@ -478,8 +478,8 @@ namespace DataProcessingBlocks
                                         }
                                         if (tempsalesItem.TaxCodeRef != null)
                                         {
-                                            // Top-level sales lines export TaxCodeRef.Value, while
-                                            // group children and description lines export
+                                            // Sales lines and group children export
+                                            // TaxCodeRef.Value, while description lines export
                                             // TaxCodeRef.name into the same column.
                                             if (tempsalesItem.TaxCodeRef.Value == null)
                                             { dr["LineSalesItemTaxCodeRef"] = string.Empty; }
@@ -601,9 +601,9 @@ namespace DataProcessingBlocks
                                             }
                                             if (childsalesItem.TaxCodeRef != null)
                                             {
-                                                if (childsalesItem.TaxCodeRef.name == null)
+                                                if (childsalesItem.TaxCodeRef.Value == null)
                                                 { dr["LineSalesItemTaxCodeRef"] = string.Empty; }
-                                                else { dr["LineSalesItemTaxCodeRef"] = childsalesItem.TaxCodeRef.name; }
+                                                else { dr["LineSalesItemTaxCodeRef"] = childsalesItem.TaxCodeRef.Value; }
                                             }
                                             if (childsalesItem.TaxClassificationRef != null)
                                             {
