@@ -537,7 +537,7 @@ namespace DataProcessingBlocks
                                             else
                                                 dr["LineSalesMarkupInfoPriceLvlRef"] = SalesItemLineDetail.MarkupInfo.PriceLevelRef;
 
-                                            if (SalesItemLineDetail.MarkupInfo.MarkUpIncomeAccountRef.name == null)
+                                            if (SalesItemLineDetail.MarkupInfo.MarkUpIncomeAccountRef == null || SalesItemLineDetail.MarkupInfo.MarkUpIncomeAccountRef.name == null)
                                                 dr["LineSalesMarkupAccRefName"] = string.Empty;
                                             else
                                                 dr["LineSalesMarkupAccRefName"] = SalesItemLineDetail.MarkupInfo.MarkUpIncomeAccountRef.name;
@@ -684,7 +684,7 @@ namespace DataProcessingBlocks
                                                 else
                                                     dr["LineSalesMarkupInfoPriceLvlRef"] = SalesItemLineDetail.MarkupInfo.PriceLevelRef;
 
-                                                if (SalesItemLineDetail.MarkupInfo.MarkUpIncomeAccountRef.name == null)
+                                                if (SalesItemLineDetail.MarkupInfo.MarkUpIncomeAccountRef == null || SalesItemLineDetail.MarkupInfo.MarkUpIncomeAccountRef.name == null)
                                                     dr["LineSalesMarkupAccRefName"] = string.Empty;
                                                 else
                                                     dr["LineSalesMarkupAccRefName"] = SalesItemLineDetail.MarkupInfo.MarkUpIncomeAccountRef.name;
