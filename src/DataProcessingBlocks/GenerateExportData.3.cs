@@ -177,8 +177,7 @@ namespace DataProcessingBlocks
                         // below. The line then gets no row, tsJE keeps its value, and the loop
                         // goes on with the next line. Group component rows added before the
                         // exception stay in the table. A null MetaData, an empty TaxLine array, or
-                        // a null MarkUpIncomeAccountRef or GroupItemRef each end the line this
-                        // way.
+                        // a null GroupItemRef each end the line this way.
                         try
                         {
                             // Subtotal lines produce no row and do not advance tsJE. A line's kind
@@ -803,9 +802,8 @@ namespace DataProcessingBlocks
 
                                         }
 
-                                        // MarkUpIncomeAccountRef is read without a null check.
-                                        // When MarkupInfo is present but that reference is null,
-                                        // the throw drops the whole line.
+                                        // When MarkupInfo is present but MarkUpIncomeAccountRef
+                                        // is null, the column is written as an empty string.
                                         if (LastLineItemTsUSI.MarkupInfo != null)
                                         {
                                             if (LastLineItemTsUSI.MarkupInfo.Percent == 0)
@@ -826,7 +824,7 @@ namespace DataProcessingBlocks
                                                 toSave["LineSalesMarkupInfoPriceLvlRef"] = LastLineItemTsUSI.MarkupInfo.PriceLevelRef;
                                             }
 
-                                            if (LastLineItemTsUSI.MarkupInfo.MarkUpIncomeAccountRef.name == null)
+                                            if (LastLineItemTsUSI.MarkupInfo.MarkUpIncomeAccountRef == null || LastLineItemTsUSI.MarkupInfo.MarkUpIncomeAccountRef.name == null)
                                             {
                                                 toSave["LineSalesMarkupAccRefName"] = string.Empty;
                                             }
@@ -1076,7 +1074,7 @@ namespace DataProcessingBlocks
                                                         toSave["LineSalesMarkupInfoPriceLvlRef"] = tsLastSIL.MarkupInfo.PriceLevelRef;
                                                     }
 
-                                                    if (tsLastSIL.MarkupInfo.MarkUpIncomeAccountRef.name == null)
+                                                    if (tsLastSIL.MarkupInfo.MarkUpIncomeAccountRef == null || tsLastSIL.MarkupInfo.MarkUpIncomeAccountRef.name == null)
                                                     {
                                                         toSave["LineSalesMarkupAccRefName"] = string.Empty;
                                                     }
