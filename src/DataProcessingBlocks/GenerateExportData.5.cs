@@ -131,8 +131,8 @@ namespace DataProcessingBlocks
                         DataRow dr = dt.NewRow();
                         // Any exception while building this line's row is swallowed here. Rows
                         // already added stay in the table, but this line's row is lost with no
-                        // trace. This covers a null AnyIntuitObject, a failed cast, a missing
-                        // GroupItemRef or a group child's missing MarkUpIncomeAccountRef.
+                        // trace. This covers a null AnyIntuitObject, a failed cast or a missing
+                        // GroupItemRef.
                         try
                         {
                             // Subtotal lines never start a row of their own. The whole
@@ -762,7 +762,7 @@ namespace DataProcessingBlocks
                                                     dr["LineSalesMarkupInfoPriceLvlRef"] = string.Empty;
                                                 else
                                                     dr["LineSalesMarkupInfoPriceLvlRef"] = (skuSalesgroupLineDetail as Intuit.Ipp.Data.ItemLineDetail).MarkupInfo.PriceLevelRef;
-                                                if ((skuSalesgroupLineDetail as Intuit.Ipp.Data.ItemLineDetail).MarkupInfo.MarkUpIncomeAccountRef.name == null)
+                                                if ((skuSalesgroupLineDetail as Intuit.Ipp.Data.ItemLineDetail).MarkupInfo.MarkUpIncomeAccountRef == null || (skuSalesgroupLineDetail as Intuit.Ipp.Data.ItemLineDetail).MarkupInfo.MarkUpIncomeAccountRef.name == null)
                                                     dr["LineSalesMarkupAccRefName"] = string.Empty;
                                                 else
                                                     dr["LineSalesMarkupAccRefName"] = (skuSalesgroupLineDetail as Intuit.Ipp.Data.ItemLineDetail).MarkupInfo.MarkUpIncomeAccountRef.name;
