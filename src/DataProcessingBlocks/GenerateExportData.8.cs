@@ -461,9 +461,9 @@ namespace DataProcessingBlocks
                                             if (tempsalesItem.MarkupInfo.PriceLevelRef == null)
                                             { dr["LineSalesMarkupInfoPriceLvlRef"] = string.Empty; }
                                             else { dr["LineSalesMarkupInfoPriceLvlRef"] = tempsalesItem.MarkupInfo.PriceLevelRef; }
-                                            // MarkUpIncomeAccountRef is read without a null check.
-                                            // If it is null, the outer catch drops this line.
-                                            if (tempsalesItem.MarkupInfo.MarkUpIncomeAccountRef.name == null)
+                                            // A null MarkUpIncomeAccountRef is written as an empty
+                                            // string.
+                                            if (tempsalesItem.MarkupInfo.MarkUpIncomeAccountRef == null || tempsalesItem.MarkupInfo.MarkUpIncomeAccountRef.name == null)
                                             { dr["LineSalesMarkupAccRefName"] = string.Empty; }
                                             else { dr["LineSalesMarkupAccRefName"] = tempsalesItem.MarkupInfo.MarkUpIncomeAccountRef.name; }
                                         }
@@ -583,7 +583,7 @@ namespace DataProcessingBlocks
                                                 if (childsalesItem.MarkupInfo.PriceLevelRef == null)
                                                 { dr["LineSalesMarkupInfoPriceLvlRef"] = string.Empty; }
                                                 else { dr["LineSalesMarkupInfoPriceLvlRef"] = childsalesItem.MarkupInfo.PriceLevelRef; }
-                                                if (childsalesItem.MarkupInfo.MarkUpIncomeAccountRef.name == null)
+                                                if (childsalesItem.MarkupInfo.MarkUpIncomeAccountRef == null || childsalesItem.MarkupInfo.MarkUpIncomeAccountRef.name == null)
                                                 { dr["LineSalesMarkupAccRefName"] = string.Empty; }
                                                 else { dr["LineSalesMarkupAccRefName"] = childsalesItem.MarkupInfo.MarkUpIncomeAccountRef.name; }
                                             }
