@@ -31,17 +31,17 @@ namespace DataProcessingBlocks
                     for (int n = 0; n < prop.ColDescColTitle.Length; n++)
                     {
                         //creating columns or header row
-                        if (prop.ColDescColTitle.GetValue(n) == null && n == 0)
+                        if (prop.ColDescColTitle.GetValue(n) == null && n == 0 && !WorkTable.Columns.Contains(" "))
                         {
                             // A null first title still gets a blank-named column, so column 0
                             // exists for text rows and labels. Null titles after the first add no
                             // column.
                             WorkTable.Columns.Add(" ");
                         }
-                        else if (prop.ColDescColTitle.GetValue(n) != null)
+                        else if (prop.ColDescColTitle.GetValue(n) != null && !WorkTable.Columns.Contains(prop.ColDescColTitle.GetValue(n).ToString()))
                         {
                             // All reports add columns to the same table. A title already present
-                            // throws DuplicateNameException.
+                            // is reused.
                             WorkTable.Columns.Add(prop.ColDescColTitle.GetValue(n).ToString());
                         }
                     }
