@@ -276,10 +276,8 @@ namespace DataProcessingBlocks
             // rows.
             foreach (BankTransferList qbBankTransferList in QBBankTransferColl)
             {
-                // j is set to 0 for every transfer and never changes, so every indexed read below
-                // takes element 0.
                 int j = 0;
-                if (QBBankTransferColl[j] != null)
+                if (qbBankTransferList != null)
                 {
 
                     DataRow dRow = dtBankTransfer.NewRow(); ;
