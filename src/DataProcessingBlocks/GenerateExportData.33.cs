@@ -107,7 +107,7 @@ namespace DataProcessingBlocks
             {
 
                 int cnt = 0;
-                if (QbCustomerListColl[cnt] != null)
+                if (QbCustomerList != null)
                 {
                     // NewRow gives a detached row with this table's schema. Its cells start as
                     // DBNull until assigned, and the row joins the table only at Rows.Add below.
@@ -375,7 +375,7 @@ namespace DataProcessingBlocks
             {
 
                 int cnt = 0;
-                if (QbAccountListColl[cnt] != null)
+                if (QbAccountList != null)
                 {
                     DataRow dr = dt.NewRow();
                     // As in the customer table, the chained assignment replaces a null ListID on
@@ -503,7 +503,7 @@ namespace DataProcessingBlocks
             {
 
                 int cnt = 0;
-                if (QbPayrollItemWageListColl[cnt] != null)
+                if (QbPayrollItemWageList != null)
                 {
                     DataRow dr = dt.NewRow();
                     // The chained assignment replaces a null ListID on the item with an empty
