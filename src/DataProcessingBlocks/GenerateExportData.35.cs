@@ -54,7 +54,7 @@ namespace DataProcessingBlocks
                 DataRow dRow = InventoryAssemblyItemTable.NewRow();
                 // The component list length sets how many component rows an assembly can give.
                 int lenList = QBItemInventoryAssembly.ItemInventoryFullName.Length;
-                if (QBItemInventoryAssemblyColl[rowIndex] != null)
+                if (QBItemInventoryAssembly != null)
                 {
                     for (int i = 0; i < lenList; i++)
                     {
