@@ -213,7 +213,7 @@ namespace DataProcessingBlocks
             {
                 int i = 0;
 
-                if (QbPOSCustomerListColl[i] != null)
+                if (QbPOSCustomerList != null)
                 {
                     DataRow dRow = outCustomersTable.NewRow();
                     dRow["ListID"] = QbPOSCustomerList.ListID;
@@ -431,7 +431,7 @@ namespace DataProcessingBlocks
             {
                 int i = 0;
 
-                if (qbPOSDepartmentListColl[i] != null)
+                if (qbPOSDepartmentList != null)
                 {
                     DataRow dRow = outDepartmentTable.NewRow();
 
@@ -514,7 +514,7 @@ namespace DataProcessingBlocks
             {
                 int i = 0;
 
-                if (qbPOSEmployeeListColl[i] != null)
+                if (qbPOSEmployeeList != null)
                 {
                     DataRow dRow = outEmployeeTable.NewRow();
                     dRow["ListID"] = qbPOSEmployeeList.ListID;
