@@ -91,7 +91,7 @@ namespace DataProcessingBlocks
             foreach (POSItemInventoryList item in qbPOSItemInventoryListColl)
             {
                 int i = 0;
-                if (qbPOSItemInventoryListColl[i] != null)
+                if (item != null)
                 {
                     // NewRow only builds a row that matches the table's schema. The row is not
                     // part of the table until Rows.Add runs after every field is set.
@@ -707,7 +707,7 @@ namespace DataProcessingBlocks
             foreach (POSPriceAdjustmentList item in qbPOSPriceAdjustmentListColl)
             {
                 int i = 0;
-                if (qbPOSPriceAdjustmentListColl[i] != null)
+                if (item != null)
                 {
                     // Each row is filled in two passes. The first copies every field, then the
                     // null checks below replace null text fields with empty strings.
@@ -948,7 +948,7 @@ namespace DataProcessingBlocks
             foreach (POSPriceDiscountList item in qbPOSPriceDiscountListColl)
             {
                 int i = 0;
-                if (qbPOSPriceDiscountListColl[i] != null)
+                if (item != null)
                 {
                     // As in the other tables, every field is copied first, and the null checks
                     // then overwrite only the null fields with empty strings.
