@@ -81,6 +81,21 @@ namespace TransactionImporter.Tests
                 + "</RefNumber><InvoiceLineAdd><Desc>Line of " + refNumber + "</Desc><Amount>10.00</Amount></InvoiceLineAdd></InvoiceAdd>";
         }
 
+        [Theory]
+        [InlineData(QBExportType.Invoice, "Invoice")]
+        [InlineData(QBExportType.SalesOrder, "SalesOrder")]
+        [InlineData(QBExportType.Estimate, "Estimate")]
+        public void EachLineKeepsItsOwnSiteLocation(QBExportType type, string name)
+        {
+            using (MainWindow window = new MainWindow())
+            {
+                Func<string, string> line = bin => "<" + name + "LineAdd><Desc>" + bin + "</Desc><Amount>10.00</Amount><InventorySiteLocationRef><FullName>" + bin
+                    + "</FullName></InventorySiteLocationRef></" + name + "LineAdd>";
+                window.Add("<CustomerAdd><Name>Acme</Name></CustomerAdd>", "<" + name + "Add><CustomerRef><FullName>Acme</FullName></CustomerRef>" + line("Bin 1") + line("Bin 2") + "</" + name + "Add>");
+                Assert.Equal(new[] { "Bin 1", "Bin 2" }, Column(window.Export(type), "InventorySiteLocationRefFullName"));
+            }
+        }
+
         [Fact]
         public void TransactionDateRangeKeepsTheInvoicesDatedInIt()
         {
