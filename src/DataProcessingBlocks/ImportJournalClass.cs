@@ -1657,7 +1657,8 @@ namespace DataProcessingBlocks
                                             }
                                             else
                                             {
-                                                journalEntry.TxnDate = date2.ToString();
+                                                txnDate = date2;
+                                                journalEntry.TxnDate = date2.ToString("yyyy-MM-dd");
                                             }
                                         }
                                         else
@@ -2204,7 +2205,7 @@ namespace DataProcessingBlocks
                                         }
                                         else
                                         {
-                                            journalEntry1.TxnDate = date2.ToString();
+                                            journalEntry1.TxnDate = date2.ToString("yyyy-MM-dd");
                                         }
                                     }
                                     else
