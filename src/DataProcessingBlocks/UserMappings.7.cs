@@ -349,8 +349,8 @@ namespace DataProcessingBlocks
             writer.WriteLine("<xsl:stylesheet version=\"1.0\" xmlns:xsl=\"http://www.w3.org/1999/XSL/Transform\">");
             writer.WriteLine("<xsl:output method=\"xml\" />");
             // Everything below is emitted literally, so mapping keys become element names and
-            // values become text. A key must therefore be a valid XML name, and user mapping values
-            // are escaped before writing.
+            // values become text. A key must therefore be a valid XML name, and mapping values are
+            // escaped before writing.
             writer.WriteLine("<xsl:template match=\" / \">");
             writer.WriteLine("<xsl:element name=\"Configuration\">");
             writer.WriteLine("<xsl:element name=\"UserMappings\">");
@@ -394,7 +394,7 @@ namespace DataProcessingBlocks
             // will go out of range.
             for (int ctr = 0; ctr < m_ConstantMappings.Count; ctr++)
             {
-                writer.WriteLine("<xsl:element name=\"" + m_ConstantMappingsXML.GetKey(ctr) + "\">" + m_ConstantMappingsXML.Get(ctr) + "</xsl:element>");
+                writer.WriteLine("<xsl:element name=\"" + m_ConstantMappingsXML.GetKey(ctr) + "\">" + System.Security.SecurityElement.Escape(m_ConstantMappingsXML.Get(ctr)) + "</xsl:element>");
             }
             writer.WriteLine("</xsl:element>");
             writer.WriteLine("<xsl:element name=\"FunctionMappings\">");
@@ -412,7 +412,7 @@ namespace DataProcessingBlocks
 
             for (int ctr = 0; ctr < m_FunctionMappings.Count; ctr++)
             {
-                writer.WriteLine("<xsl:element name=\"" + m_FunctionMappings.GetKey(ctr) + "\">" + m_FunctionMappings.Get(ctr) + "</xsl:element>");
+                writer.WriteLine("<xsl:element name=\"" + m_FunctionMappings.GetKey(ctr) + "\">" + System.Security.SecurityElement.Escape(m_FunctionMappings.Get(ctr)) + "</xsl:element>");
             }
             writer.WriteLine("</xsl:element>");
             writer.WriteLine("</xsl:element>");
