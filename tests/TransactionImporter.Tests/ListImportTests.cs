@@ -79,6 +79,17 @@ namespace TransactionImporter.Tests
         }
 
         [Fact]
+        public void ARowCancelledAtTheDialogAddsNoParent()
+        {
+            using (MainWindow window = new MainWindow())
+            {
+                string summary = window.Import(ImportType.Customer, "Name,ParentFullName\n" + new string('B', 120) + ",Builders\n", dialogButton: "buttonCancel");
+                Assert.Single(window.Dialogs);
+                Assert.Null(window.Query("<CustomerQueryRq />").SelectSingleNode("//CustomerRet"));
+            }
+        }
+
+        [Fact]
         public void CancelStopsTheImport()
         {
             using (MainWindow window = new MainWindow())

@@ -127,6 +127,10 @@ namespace TransactionImporter.Tests
                 string summary = window.Import(ImportType.ItemOtherCharge, "Name,SalesOrPurchaseDesc,SalesOrPurchasePrice,SalesOrPurchaseAccountFullName\nFreight,Shipping,12,Sales\n");
                 Assert.StartsWith("1 added, 0 updated, 0 failed", summary);
                 Assert.NotNull(One(window, "<ItemOtherChargeQueryRq><FullName>Freight</FullName></ItemOtherChargeQueryRq>", "ItemOtherChargeRet"));
+
+                // A blank IsActive cell is left out without a dialog.
+                Assert.StartsWith("1 added", window.Import(ImportType.ItemOtherCharge, "Name,IsActive\nHandling,\n"));
+                Assert.Empty(window.Dialogs);
             }
         }
 
@@ -140,6 +144,10 @@ namespace TransactionImporter.Tests
                 Assert.StartsWith("1 added, 0 updated, 0 failed", summary);
                 XmlNode item = One(window, "<ItemDiscountQueryRq><FullName>Loyalty</FullName></ItemDiscountQueryRq>", "ItemDiscountRet");
                 Assert.Equal("Discounts", item["AccountRef"]["FullName"].InnerText);
+
+                // A rate kept with Ignore on a row under a parent does not stop the other rows.
+                summary = window.Import(ImportType.ItemDiscount, "Name,ParentFullName,DiscountRate,AccountFullName\nSeasonal,Promos,ten,Discounts\nStaff,,10,Discounts\n");
+                Assert.NotNull(One(window, "<ItemDiscountQueryRq><FullName>Staff</FullName></ItemDiscountQueryRq>", "ItemDiscountRet"));
             }
         }
 
@@ -181,6 +189,14 @@ namespace TransactionImporter.Tests
                 summary = window.Import(ImportType.ItemSalesTaxGroup, "Name,ItemDesc,ItemSalesTaxFullName\nCombined,State and city,State tax\nCombined,State and city,City tax\n");
                 Assert.StartsWith("1 added, 0 updated, 0 failed", summary);
                 XmlNode group = One(window, "<ItemSalesTaxGroupQueryRq><FullName>Combined</FullName></ItemSalesTaxGroupQueryRq>", "ItemSalesTaxGroupRet");
+                Assert.Equal(2, group.SelectNodes("ItemSalesTaxRef[ListID]").Count);
+
+                // A long name cut with Ignore still gathers its rows into one group.
+                string name = "Combined state and city sales tax";
+                summary = window.Import(ImportType.ItemSalesTaxGroup, "Name,ItemSalesTaxFullName\n" + name + ",State tax\n" + name + ",City tax\n");
+                Assert.StartsWith("1 added", summary);
+                Assert.Single(window.Dialogs);
+                group = One(window, "<ItemSalesTaxGroupQueryRq><FullName>" + name.Substring(0, 31) + "</FullName></ItemSalesTaxGroupQueryRq>", "ItemSalesTaxGroupRet");
                 Assert.Equal(2, group.SelectNodes("ItemSalesTaxRef[ListID]").Count);
             }
         }
@@ -266,6 +282,12 @@ namespace TransactionImporter.Tests
                 Assert.StartsWith("0 added, 1 updated, 0 failed", summary);
                 XmlNodeList values = window.Query("<VendorQueryRq><FullName>Paper Co</FullName><OwnerID>0</OwnerID></VendorQueryRq>").SelectNodes("//VendorRet/DataExtRet");
                 Assert.Equal("South", Assert.Single(values.Cast<XmlNode>())["DataExtValue"].InnerText);
+
+                // Ignore on an over-long value keeps its first 31 characters.
+                string value = "North east region and the islands";
+                summary = window.Import(ImportType.CustomFieldList, "DataExtName,ListDataExtType,FullName,DataExtValue\nRegion,Vendor,Paper Co," + value + "\n", overwrite: true);
+                Assert.StartsWith("0 added, 1 updated, 0 failed", summary);
+                Assert.Equal(value.Substring(0, 31), One(window, "<VendorQueryRq><FullName>Paper Co</FullName><OwnerID>0</OwnerID></VendorQueryRq>", "VendorRet/DataExtRet")["DataExtValue"].InnerText);
             }
         }
 

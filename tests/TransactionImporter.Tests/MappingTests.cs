@@ -50,6 +50,7 @@ namespace TransactionImporter.Tests
                 UserMappings saved = new UserMappingsCollection().GetUserMapping(name);
                 Assert.Equal("Class Name", saved.Mappings["Name"]);
                 Assert.Equal("false", saved.ConstantMappings["IsActive"]);
+                Assert.Equal("QuickBooks", window.AxisFile("Settings.xml").SelectSingleNode("//ConstantMappings/mapping[name='" + name + "']/MappingType").InnerText);
                 Assert.Single(new UserMappingsCollection().Load().Cast<UserMappings>(), m => m.Name == name);
 
                 MainWindow.Click(screen, "buttonDelete");
