@@ -56,6 +56,7 @@ namespace DataProcessingBlocks
         {
             #region Initialization
             ItemDiscountQBEntryCollection coll = new ItemDiscountQBEntryCollection();
+            System.Collections.Generic.Dictionary<DataRow, string> acceptedParentNames = new System.Collections.Generic.Dictionary<DataRow, string>();
             isIgnoreAll = false;
             isQuit = false;
 
@@ -617,6 +618,8 @@ namespace DataProcessingBlocks
                     // An entry is added for every row that was not skipped, cancelled or blank,
                     // even when no mapped column was present.
                     coll.Add(ItemDiscountEntry);
+                    if (ItemDiscountEntry.ParentRef != null && ItemDiscountEntry.ParentRef.FullName != null)
+                        acceptedParentNames[dr] = ItemDiscountEntry.ParentRef.FullName;
                 }
                 else
                     return null;
@@ -645,9 +648,9 @@ namespace DataProcessingBlocks
 
                     if (dt.Columns.Contains("ParentFullName"))
                     {
-                        if (dr1["ParentFullName"].ToString() != string.Empty)
+                        if (acceptedParentNames.ContainsKey(dr1))
                         {
-                            strFNameWithColon0 = dr1["ParentFullName"].ToString();
+                            strFNameWithColon0 = acceptedParentNames[dr1];
                         }
                     }
                     // Rows with no ParentFullName need no parent checks and are skipped. The
@@ -666,7 +669,7 @@ namespace DataProcessingBlocks
                     }
                     else
                     {
-                        strArrFname[0] = dr1["ParentFullName"].ToString();
+                        strArrFname[0] = acceptedParentNames[dr1];
                     }
                     // Without default settings there is no tax code or income account for new
                     // parent items. The error is logged and shown, and the whole import returns
