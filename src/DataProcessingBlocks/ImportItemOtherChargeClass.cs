@@ -50,6 +50,7 @@ namespace DataProcessingBlocks
         public ItemOtherChargeQBEntryCollection ImportItemOtherChargeData(string QBFileName, DataTable dt, ref string logDirectory, DefaultAccountSettings defaultSettings)
         {
             ItemOtherChargeQBEntryCollection ItemOtherChargeQBEntryCollections = new ItemOtherChargeQBEntryCollection();
+            System.Collections.Generic.Dictionary<DataRow, string> acceptedParentNames = new System.Collections.Generic.Dictionary<DataRow, string>();
 
             // Reset at the start of each import. An "ignore all" from a previous run must not
             // suppress prompts in this one.
@@ -1339,6 +1340,8 @@ namespace DataProcessingBlocks
                     // Added after all field checks. A row reaches here only if no prompt produced
                     // Cancel or No.
                     ItemOtherChargeQBEntryCollections.Add(ItemOtherChargeAdd);
+                    if (ItemOtherChargeAdd.ParentRef != null && ItemOtherChargeAdd.ParentRef.FullName != null)
+                        acceptedParentNames[dr] = ItemOtherChargeAdd.ParentRef.FullName;
                 }
                 else
                 {
@@ -1367,9 +1370,9 @@ namespace DataProcessingBlocks
                     updaterowcount++;
 
 
-                    if (dt.Columns.Contains("ParentFullName") && dr["ParentFullName"].ToString() != string.Empty)
+                    if (dt.Columns.Contains("ParentFullName") && acceptedParentNames.ContainsKey(dr))
                     {
-                        string invname = dr["ParentFullName"].ToString();
+                        string invname = acceptedParentNames[dr];
                         // The array is sized 15 only for the no-colon case, where just index 0 is
                         // filled and the rest stay null. A colon path is replaced by the array
                         // from Split, with one slot per level.
@@ -1382,7 +1385,7 @@ namespace DataProcessingBlocks
                         }
                         else
                         {
-                            invatt[0] = dr["ParentFullName"].ToString();
+                            invatt[0] = acceptedParentNames[dr];
                         }
 
                         if (defaultSettings == null)
