@@ -58,6 +58,7 @@ namespace DataProcessingBlocks
         public ItemInventoryQBEntryCollection ImportItemInventoryData(string QBFileName, DataTable dt, ref string logDirectory, DefaultAccountSettings defaultSettings)
         {
             ItemInventoryQBEntryCollection itemInventoryColln = new ItemInventoryQBEntryCollection();
+            System.Collections.Generic.Dictionary<DataRow, string> acceptedParentNames = new System.Collections.Generic.Dictionary<DataRow, string>();
             this.isIgnoreAll = false;
             this.isQuit = false;
             int row = 1;
@@ -1383,6 +1384,8 @@ namespace DataProcessingBlocks
                         // An entry is added even when no column filled it; only an all-null row or
                         // a Cancel keeps a row out of the collection.
                         itemInventoryColln.Add(itemInventoryQBEntry);
+                        if (itemInventoryQBEntry.ParentRef != null && itemInventoryQBEntry.ParentRef.FullName != null)
+                            acceptedParentNames[dr] = itemInventoryQBEntry.ParentRef.FullName;
                     }
                 }
                 else
@@ -1412,9 +1415,9 @@ namespace DataProcessingBlocks
                     row_Par++;
                     if (dt.Columns.Contains("ParentFullName"))
                     {
-                        if (dr["ParentFullName"].ToString() != string.Empty)
+                        if (acceptedParentNames.ContainsKey(dr))
                         {
-                            String strName = dr["ParentFullName"].ToString();
+                            String strName = acceptedParentNames[dr];
 
                             // If the name has no colon, the array keeps its 15 slots with only
                             // slot 0 filled. The null check at line 1401 skips the other 14 slots.
@@ -1422,7 +1425,7 @@ namespace DataProcessingBlocks
                             if (strName.Contains(":"))
                                 split = strName.Split(new Char[] { ':' });
                             else
-                                split[0] = dr["ParentFullName"].ToString();
+                                split[0] = acceptedParentNames[dr];
                             if (defaultSettings == null)
                             {
                                 CommonUtilities.WriteErrorLog(MessageCodes.GetValue("Weltevia Axis MSG098"));
