@@ -46,6 +46,7 @@ namespace DataProcessingBlocks
             ref string logDirectory, DefaultAccountSettings defaultSettings)
         {
             ItemNonInventoryQBEntryCollection itemCollections = new ItemNonInventoryQBEntryCollection();
+            System.Collections.Generic.Dictionary<DataRow, string> acceptedParentNames = new System.Collections.Generic.Dictionary<DataRow, string>();
             // Both flags are reset on every call. A choice to ignore all from an earlier import
             // therefore never carries into this one.
             this.isIgnoreAll = false;
@@ -1356,6 +1357,8 @@ namespace DataProcessingBlocks
                     // Only rows that passed every prompt reach this line. Rows skipped with Cancel
                     // are absent from the collection.
                     itemCollections.Add(itemEntry);
+                    if (itemEntry.ParentRef != null && itemEntry.ParentRef.FullName != null)
+                        acceptedParentNames[row] = itemEntry.ParentRef.FullName;
                 }
                 else
                 {
@@ -1382,9 +1385,9 @@ namespace DataProcessingBlocks
                     }
                     cnt1++;
                     #region ParentMapping
-                    if (dt.Columns.Contains("ParentFullName") && row["ParentFullName"].ToString() != string.Empty)
+                    if (dt.Columns.Contains("ParentFullName") && acceptedParentNames.ContainsKey(row))
                     {
-                        string ParentFullName = row["ParentFullName"].ToString();
+                        string ParentFullName = acceptedParentNames[row];
                         // A name without a colon fills only Parts[0]. The other 14 slots stay null
                         // and are passed over by the loop below.
                         string[] Parts = new string[15];
@@ -1397,7 +1400,7 @@ namespace DataProcessingBlocks
                         }
                         else
                         {
-                            Parts[0] = row["ParentFullName"].ToString();
+                            Parts[0] = acceptedParentNames[row];
                         }
                         // The same null-settings guard runs here. It returns null before any
                         // parent is added.
