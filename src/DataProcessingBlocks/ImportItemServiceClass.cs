@@ -49,6 +49,7 @@ namespace DataProcessingBlocks
         public ItemServiceQBEntryCollection ImportItemServiceData(string QBFileName, DataTable dt, ref string logDirectory, DefaultAccountSettings defaultSettings)
         {
             ItemServiceQBEntryCollection coll = new ItemServiceQBEntryCollection();
+            System.Collections.Generic.Dictionary<DataRow, string> acceptedParentNames = new System.Collections.Generic.Dictionary<DataRow, string>();
             // These flags belong to the shared instance, so they are reset at the start of each
             // call.
             isIgnoreAll = false;
@@ -1308,6 +1309,8 @@ namespace DataProcessingBlocks
                         itemServiceEntryAdd.SalesAndPurchase.Add(coll3);
                     //add item service entry to list
                     coll.Add(itemServiceEntryAdd);
+                    if (itemServiceEntryAdd.ParentRef != null && itemServiceEntryAdd.ParentRef.FullName != null)
+                        acceptedParentNames[dr] = itemServiceEntryAdd.ParentRef.FullName;
                 }
                 else
                 {
@@ -1331,9 +1334,9 @@ namespace DataProcessingBlocks
                     //Creating the dynamic parent
                     if (dt.Columns.Contains("ParentFullName"))
                     {
-                        if (dr["ParentFullName"].ToString() != string.Empty)
+                        if (acceptedParentNames.ContainsKey(dr))
                         {
-                            string strFullName = dr["ParentFullName"].ToString();
+                            string strFullName = acceptedParentNames[dr];
                             // With no colon the single name sits in slot 0 and the other 14 slots
                             // stay null, which the loop below skips. With colons, Split replaces
                             // the array, so its length equals the number of segments.
@@ -1344,7 +1347,7 @@ namespace DataProcessingBlocks
                             }
                             else
                             {
-                                level[0] = dr["ParentFullName"].ToString();
+                                level[0] = acceptedParentNames[dr];
                             }
 
                             if (defaultSettings == null)
