@@ -135,6 +135,10 @@ namespace DataProcessingBlocks
                     // group. Its header fields (bar code, IsActive, description and so on) are
                     // read only from the first row for each Name.
                     itemGroupQBEntry = itemGroupCollection.FindItemGroupEntry(dr["Name"].ToString());
+                    if (itemGroupQBEntry == null && dr["Name"].ToString().Length > 31)
+                    {
+                        itemGroupQBEntry = itemGroupCollection.FindItemGroupEntry(dr["Name"].ToString().Substring(0, 31));
+                    }
 
                     if (itemGroupQBEntry == null)
                     {
