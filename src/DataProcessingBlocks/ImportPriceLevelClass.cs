@@ -115,6 +115,10 @@ namespace DataProcessingBlocks
                         // adds one more per-item line to it, and any Name-length or
                         // CurrencyRefFullName values on those later rows are not read.
                         PriceLevelAdd = priceLevelcollection.FindPriceLevelEntry(dtrow["Name"].ToString());
+                        if (PriceLevelAdd == null && dtrow["Name"].ToString().Length > 31)
+                        {
+                            PriceLevelAdd = priceLevelcollection.FindPriceLevelEntry(dtrow["Name"].ToString().Substring(0, 31));
+                        }
                         if (PriceLevelAdd == null)
                         {
                             PriceLevelAdd = new PriceLevelAddEntry();
