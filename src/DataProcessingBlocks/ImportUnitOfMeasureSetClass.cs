@@ -127,10 +127,14 @@ namespace DataProcessingBlocks
                         if (dt.Columns.Contains("Name") == true)
                         {
                             UnitOfMeasureSetEntry UnitOfMeasureEntry = new UnitOfMeasureSetEntry();
-                            // The lookup uses the raw cell text. When a name was stored truncated
-                            // to 31 characters, a later row with the same long name does not match
-                            // the stored entry and starts a new one instead of merging.
+                            // The lookup uses the raw cell text first. A name stored truncated to
+                            // 31 characters is tried next, so a later row with the same long name
+                            // merges into the stored entry.
                             UnitOfMeasureEntry = UnitOfMeasureCollection.FindUnitOfMeasureSetEntry(drCSVRow["Name"].ToString());
+                            if (UnitOfMeasureEntry == null && drCSVRow["Name"].ToString().Length > 31)
+                            {
+                                UnitOfMeasureEntry = UnitOfMeasureCollection.FindUnitOfMeasureSetEntry(drCSVRow["Name"].ToString().Substring(0, 31));
+                            }
                             // A null result means no entry with this name exists yet, so the whole
                             // row is read as the header of a new set: name, active flag, type,
                             // base unit, related unit and default unit. A non-null result goes to
