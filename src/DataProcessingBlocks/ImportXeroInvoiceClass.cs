@@ -805,19 +805,6 @@ namespace DataProcessingBlocks
 
                         }
                     }
-                    //Add LineItem to Xero's Invoice
-                    xeroInvoice.LineItems.Add(xeroLineItem);
-
-                    //Add Invoice to Xero's Invoices
-                    if (invoices._Invoices == null)
-                    {
-                        invoices._Invoices = new List<Invoice>();
-                    }
-
-                    if (invoices._Invoices.Count == 0 || !ReferenceEquals(invoices._Invoices[invoices._Invoices.Count - 1], xeroInvoice))
-                    {
-                        invoices._Invoices.Add(xeroInvoice);
-                    }
                     //------------------------------------------------------End Add LineItems------------------------------
 
                     if (dt.Columns.Contains("Date"))
@@ -1180,6 +1167,21 @@ namespace DataProcessingBlocks
                         }
                     }
                     #endregion
+                    // The line is added once every field of the row has been read, so a Cancel in
+                    // any prompt of the row leaves it out.
+                    //Add LineItem to Xero's Invoice
+                    xeroInvoice.LineItems.Add(xeroLineItem);
+
+                    //Add Invoice to Xero's Invoices
+                    if (invoices._Invoices == null)
+                    {
+                        invoices._Invoices = new List<Invoice>();
+                    }
+
+                    if (invoices._Invoices.Count == 0 || !ReferenceEquals(invoices._Invoices[invoices._Invoices.Count - 1], xeroInvoice))
+                    {
+                        invoices._Invoices.Add(xeroInvoice);
+                    }
 
                 }
                 else
