@@ -186,17 +186,13 @@ namespace DataProcessingBlocks
                             }
                             else
                             {
-                                // JournalLines is created here when a new journal is opened, so
-                                // every journal in the result has a line list. The journal
+                                // JournalLines is created here when a new journal is opened, and
+                                // the journal joins the result with its first line, so a journal
+                                // whose rows were all cancelled is not sent empty. The journal
                                 // created at the top of the method is never added to the result.
                                 journal = new ManualJournal();
                                 journal.Narration = narration;
                                 journal.JournalLines = new List<ManualJournalLine>();
-                                if (manualJournals._ManualJournals == null)
-                                {
-                                    manualJournals._ManualJournals = new List<ManualJournal>();
-                                }
-                                manualJournals._ManualJournals.Add(journal);
                             }
                         }
 
@@ -851,6 +847,14 @@ namespace DataProcessingBlocks
                             journal.JournalLines = new List<ManualJournalLine>();
                         }
                         journal.JournalLines.Add(line);
+                        if (journal.JournalLines.Count == 1 && journal.Narration != null)
+                        {
+                            if (manualJournals._ManualJournals == null)
+                            {
+                                manualJournals._ManualJournals = new List<ManualJournal>();
+                            }
+                            manualJournals._ManualJournals.Add(journal);
+                        }
                     }
                     else
                     {
