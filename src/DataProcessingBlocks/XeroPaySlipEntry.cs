@@ -516,8 +516,9 @@ namespace DataProcessingBlocks
             }
             catch (Exception)
             {
+                throw;
             }
-            // An empty result means not found, not AU, or a failed call.
+            // An empty result means not found or not AU. Errors are passed on to the caller.
             return LeaveAccrualLineId;
         }
 
@@ -583,9 +584,10 @@ namespace DataProcessingBlocks
             }
             catch (Exception)
             {
+                throw;
             }
-            // An empty result means not found or a failed call. The caller then leaves
-            // ReimbursementTypeID unset for that item.
+            // An empty result means not found. The caller then leaves ReimbursementTypeID unset
+            // for that item. Errors are passed on to the caller.
             return ReimbursementLinesId;
         }
 
