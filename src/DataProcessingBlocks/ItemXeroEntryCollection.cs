@@ -104,10 +104,13 @@ namespace DataProcessingBlocks
             }
             catch (System.Exception ex)
             {
+                CommonUtilities.GetInstance().existTxnId = Guid.Empty;
+                TransactionImporter.TransactionImporter.refnoflag = false;
+                CommonUtilities.WriteErrorLog(ex.Message);
             }
 
-            // If the lookup throws, the exception is swallowed and the flag keeps whatever value
-            // an earlier call left.
+            // If the lookup throws, the error is logged and the flag and id are reset, so no
+            // value from an earlier call is returned.
             return TransactionImporter.TransactionImporter.refnoflag;
 
         }
