@@ -1166,7 +1166,7 @@ namespace DataProcessingBlocks
                     }
                     catch(Exception ex)
                     {
-                        statusMessage += ex.InnerException.Message;
+                        statusMessage += (ex.InnerException ?? ex).Message;
                         statusMessage += "\n ";
                         CommonUtilities.WriteErrorLog(ex.Message);
                         CommonUtilities.WriteErrorLog(ex.StackTrace);
@@ -1376,7 +1376,7 @@ namespace DataProcessingBlocks
                     }
                     catch (Exception ex)
                     {
-                        statusMessage += ex.InnerException.Message;
+                        statusMessage += (ex.InnerException ?? ex).Message;
                         statusMessage += "\n ";
                         CommonUtilities.WriteErrorLog(ex.Message);
                         CommonUtilities.WriteErrorLog(ex.StackTrace);
@@ -1575,7 +1575,7 @@ namespace DataProcessingBlocks
                     }
                     catch (Exception ex)
                     {
-                        statusMessage += ex.InnerException.Message;
+                        statusMessage += (ex.InnerException ?? ex).Message;
                         statusMessage += "\n ";
                         CommonUtilities.WriteErrorLog(ex.Message);
                         CommonUtilities.WriteErrorLog(ex.StackTrace);
