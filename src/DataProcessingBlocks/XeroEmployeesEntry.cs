@@ -733,7 +733,7 @@ namespace DataProcessingBlocks
 				catch (Exception ex)
 				{
 					CommonUtilities.WriteErrorLog(ex.Message);
-					CommonUtilities.WriteErrorLog(ex.InnerException.ToString());
+					CommonUtilities.WriteErrorLog((ex.InnerException ?? ex).ToString());
 					CommonUtilities.WriteErrorLog(ex.StackTrace);
 				}
 				// The exception messages are logged, but statusMessage is passed on unchanged.
