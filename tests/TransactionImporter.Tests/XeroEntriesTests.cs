@@ -16,11 +16,13 @@ namespace TransactionImporter.Tests
             using (MainWindow window = new MainWindow())
             {
                 window.ConnectXero();
-                string summary = window.ImportXero(XeroImportType.InvoiceCustomer, "InvoiceNumber,ContactName,LineItemsDescription,LineItemsQuantity,LineItemsUnitAmount,LineItemsAccountCode\nINV-1,Acme Ltd,Bolts,2,3.5,200\nINV-1,Acme Ltd,Nuts,1,4,200\n");
+                // The new organisation has no items yet: the lines' item code is created with them.
+                string summary = window.ImportXero(XeroImportType.InvoiceCustomer, "InvoiceNumber,ContactName,LineItemsDescription,LineItemsQuantity,LineItemsUnitAmount,LineItemsAccountCode,LineItemsItemCode\nINV-1,Acme Ltd,Bolts,2,3.5,200,HW\nINV-1,Acme Ltd,Nuts,1,4,200,HW\n");
                 Assert.True(summary.StartsWith("1 added"), summary);
                 Invoice invoice = window.XeroInvoices("InvoiceNumber == \"INV-1\"").Single();
                 Assert.Equal(Invoice.TypeEnum.ACCREC, invoice.Type);
                 Assert.Equal(new[] { 7m, 4m }, invoice.LineItems.Select(l => l.LineAmount.Value));
+                Assert.Single(window.XeroItems("Code == \"HW\""));
                 Assert.Equal(invoice.Contact.ContactID, window.XeroContacts("Name == \"Acme Ltd\"").Single().ContactID);
             }
         }
