@@ -48,7 +48,8 @@ namespace TransactionImporter.Tests
             using (MainWindow window = new MainWindow())
             {
                 window.ConnectXero();
-                string summary = window.ImportXero(XeroImportType.Journal, "Narration,JournalLinesAccountCode,JournalLinesLineAmount\nRent,400,100\nRent,090,-100\n");
+                // The row whose date is refused with Cancel leaves its line out.
+                string summary = window.Import(XeroImportType.Journal, "Narration,JournalLinesAccountCode,JournalLinesLineAmount,Date\nRent,400,100,\nRent,477,50,someday\nRent,090,-100,\n", dialogButton: "buttonCancel");
                 Assert.True(summary.StartsWith("1 added"), summary);
                 Assert.Equal(new[] { 100m, -100m }, window.XeroJournals("Narration == \"Rent\"").Single().JournalLines.Select(l => l.LineAmount.Value));
 
