@@ -47,7 +47,8 @@ namespace TransactionImporter.Tests
             {
                 window.ConnectXeroPayroll(country, Payroll(country, false));
                 int logged = window.ErrorLog.Length;
-                string summary = window.ImportXero(XeroImportType.Employees, "FirstName,LastName,Email,Gender,PayrollCalendar,EarningsRate,EarningsCalculationType,EarningsRatePerUnit\nAnn,Lee,ann@lee.test,Female,Weekly,time and a half,USEEARNINGSRATE,30\nBob,,bob@ray.test,Male,Weekly,time and a half,USEEARNINGSRATE,30\n");
+                // Ann's "yes" is not a boolean: Ignore goes on without it.
+                string summary = window.Import(XeroImportType.Employees, "FirstName,LastName,Email,Gender,PayrollCalendar,EarningsRate,EarningsCalculationType,EarningsRatePerUnit,IsAuthorisedToApproveLeave\nAnn,Lee,ann@lee.test,Female,Weekly,time and a half,USEEARNINGSRATE,30,yes\nBob,,bob@ray.test,Male,Weekly,time and a half,USEEARNINGSRATE,30,\n");
                 // The row without a last name is refused, and the reason is logged (AU, NZ and UK).
                 Assert.True(summary.StartsWith("1 added, 0 updated, 1 failed"), summary);
                 Assert.Contains("last name must be given", window.ErrorLog.Substring(logged));
