@@ -58,6 +58,7 @@ namespace TransactionImporter.Tests
                 Assert.Equal("ann@new.test", (string)employee["Email"]);
                 Assert.Equal("F", (string)employee["Gender"]);
                 Assert.Equal(Calendar, (string)employee["PayrollCalendarID"]);
+                Assert.Null((DateTime?)employee["EndDate"]);
                 if (country == "AU")
                 {
                     // The pay template's earnings line names its rate in any case; the update keeps it.
