@@ -87,6 +87,20 @@ namespace TransactionImporter.Tests
             }
         }
 
+        [Fact]
+        public void MonthlyTimesheetCoversTheCalendarMonth()
+        {
+            using (MainWindow window = new MainWindow())
+            {
+                window.ConnectXeroPayroll("AU", Payroll("AU", true).Replace("WEEKLY", "MONTHLY"));
+                string summary = window.ImportXero(XeroImportType.Timesheets, "EmployeeName,Date,TotalHours,EmployeeRate\nAnn Lee,2024-03-05,08:00,Time and a Half\n");
+                Assert.True(summary.StartsWith("1 added"), summary);
+                JToken timesheet = window.XeroRecords("Timesheet").Single();
+                Assert.Equal(new DateTime(2024, 3, 1), (DateTime)timesheet["StartDate"]);
+                Assert.Equal(new DateTime(2024, 3, 31), (DateTime)timesheet["EndDate"]);
+            }
+        }
+
         [Theory]
         [InlineData("AU", "Payslip", "PayslipID")]
         [InlineData("NZ", "PaySlip", "PaySlipID")]
