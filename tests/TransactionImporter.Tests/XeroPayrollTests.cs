@@ -110,12 +110,14 @@ namespace TransactionImporter.Tests
             {
                 string payroll = Payroll(country, true);
                 window.ConnectXeroPayroll(country, payroll.Substring(0, payroll.Length - 1) + ", \"" + payslipType + "\": [ { \"" + payslipId + "\": \"" + Payslip + "\", \"EmployeeID\": \"" + Employee + "\" } ] }");
-                string summary = window.ImportXero(XeroImportType.PaySlips, "PayslipId,EmployeeName,EarningsRate,EarningsRatePerUnit,EarningsNummberOfUnits\n" + Payslip + ",Ann Lee,Time and a Half,25,8\n" + Guid.NewGuid() + ",Ann Lee,Time and a Half,25,8\n");
+                string summary = window.ImportXero(XeroImportType.PaySlips, "PayslipId,EmployeeName,EarningsRate,EarningsRatePerUnit,EarningsNummberOfUnits,TimesheetEarnings,TimesheetEarningsNumberOfUnits\n" + Payslip + ",Ann Lee,Time and a Half,25,8,Time and a Half,4\n" + Guid.NewGuid() + ",Ann Lee,Time and a Half,25,8,,\n");
                 Assert.True(summary.StartsWith("1 added, 0 updated, 1 failed"), summary);
                 JToken line = window.XeroRecords(payslipType).Single()["EarningsLines"].Single();
                 Assert.Equal(Rate, (string)line["EarningsRateID"]);
                 Assert.Equal(25m, (decimal)line["RatePerUnit"]);
                 Assert.Equal(8m, (decimal)line["NumberOfUnits"]);
+                // The timesheet earnings line names its own earnings rate.
+                Assert.Equal(Rate, (string)window.XeroRecords(payslipType).Single()["TimesheetEarningsLines"].Single()["EarningsRateID"]);
             }
         }
     }
