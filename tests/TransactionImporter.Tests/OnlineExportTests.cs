@@ -43,7 +43,8 @@ namespace TransactionImporter.Tests
                     window.AddOnline(new Transfer { FromAccountRef = bankRef, ToAccountRef = salesRef, Amount = 25m, AmountSpecified = true, TxnDate = DateTime.Today, TxnDateSpecified = true });
                     break;
                 case OnlineExportType.Deposit:
-                    window.AddOnline(new Deposit { DepositToAccountRef = bankRef, TotalAmt = 40m, TotalAmtSpecified = true, TxnDate = DateTime.Today, TxnDateSpecified = true, PrivateNote = "Takings", Line = new[] { new Line { Amount = 40m, AmountSpecified = true, DetailType = LineDetailTypeEnum.DepositLineDetail, DetailTypeSpecified = true, AnyIntuitObject = new DepositLineDetail { AccountRef = salesRef } } } });
+                    Payment received = window.AddOnline(new Payment { TxnDate = DateTime.Today, TxnDateSpecified = true, CustomerRef = new ReferenceType { name = "Ada Shop", Value = "9" }, TotalAmt = 20m, TotalAmtSpecified = true });
+                    window.AddOnline(new Deposit { DepositToAccountRef = bankRef, TotalAmt = 60m, TotalAmtSpecified = true, TxnDate = DateTime.Today, TxnDateSpecified = true, PrivateNote = "Takings", Line = new[] { new Line { Amount = 20m, AmountSpecified = true, LinkedTxn = new[] { new LinkedTxn { TxnId = received.Id, TxnType = "Payment", TxnLineId = "0" } } }, new Line { Amount = 40m, AmountSpecified = true, DetailType = LineDetailTypeEnum.DepositLineDetail, DetailTypeSpecified = true, AnyIntuitObject = new DepositLineDetail { AccountRef = salesRef, TaxCodeRef = new ReferenceType { Value = "NON" } } } } });
                     break;
                 case OnlineExportType.RecurringTransaction:
                     window.AddOnline(new RecurringTransaction { AnyIntuitObject = new Invoice { CustomerRef = new ReferenceType { name = "Ada Shop", Value = "9" }, RecurDataRef = new ReferenceType { Value = "1" }, RecurringInfo = new RecurringInfo { Name = "Rent", RecurType = "Automated", Active = true, ActiveSpecified = true, ScheduleInfo = new RecurringScheduleInfo { IntervalType = "Monthly" } } } });
@@ -64,9 +65,14 @@ namespace TransactionImporter.Tests
                     sale.TxnDate = DateTime.Today;
                     sale.TxnDateSpecified = true;
                     sale.CustomerRef = new ReferenceType { name = "Ada Shop", Value = "9" };
-                    sale.TotalAmt = 12m;
+                    sale.TotalAmt = 17m;
                     sale.TotalAmtSpecified = true;
-                    sale.Line = new[] { new Line { Amount = 12m, AmountSpecified = true, Description = "Mugs", DetailType = LineDetailTypeEnum.SalesItemLineDetail, DetailTypeSpecified = true, AnyIntuitObject = new SalesItemLineDetail { ItemRef = new ReferenceType { name = "Mug", Value = "5" }, Qty = 4m, QtySpecified = true } } };
+                    sale.Line = new[]
+                    {
+                        new Line { Amount = 12m, AmountSpecified = true, Description = "Mugs", DetailType = LineDetailTypeEnum.SalesItemLineDetail, DetailTypeSpecified = true, AnyIntuitObject = new SalesItemLineDetail { ItemRef = new ReferenceType { name = "Mug", Value = "5" }, Qty = 4m, QtySpecified = true } },
+                        new Line { Amount = 12m, AmountSpecified = true, DetailType = LineDetailTypeEnum.SubTotalLineDetail, DetailTypeSpecified = true, AnyIntuitObject = new SubTotalLineDetail() },
+                        new Line { Amount = 5m, AmountSpecified = true, Description = "Plates", DetailType = LineDetailTypeEnum.SalesItemLineDetail, DetailTypeSpecified = true, AnyIntuitObject = new SalesItemLineDetail { ItemRef = new ReferenceType { name = "Plate", Value = "6" }, Qty = 1m, QtySpecified = true } }
+                    };
                     window.AddOnline(sale);
                     break;
                 case OnlineExportType.Payment:
@@ -100,7 +106,7 @@ namespace TransactionImporter.Tests
                 default:
                     window.AddOnline(new JournalEntry
                     {
-                        DocNumber = "J1", TxnDate = DateTime.Today, TxnDateSpecified = true,
+                        DocNumber = "J1", TxnDate = DateTime.Today, TxnDateSpecified = true, TotalAmt = 30m, TotalAmtSpecified = true,
                         Line = new[]
                         {
                             new Line { Amount = 30m, AmountSpecified = true, DetailTypeSpecified = true, Description = "Cash sale", DetailType = LineDetailTypeEnum.JournalEntryLineDetail, AnyIntuitObject = new JournalEntryLineDetail { PostingType = PostingTypeEnum.Debit, PostingTypeSpecified = true, AccountRef = bankRef } },
@@ -121,22 +127,22 @@ namespace TransactionImporter.Tests
         [InlineData(OnlineExportType.Attachment, null, "FileName AttachmentNote", "note.txt Receipt")]
         [InlineData(OnlineExportType.Class, null, "Name FullyQualifiedName", "North North")]
         [InlineData(OnlineExportType.ExchangeRate, null, "SourceCurrencyCode TargetCurrencyCode Rate", "EUR USD 1.1")]
-        [InlineData(OnlineExportType.Invoice, null, "DocNumber CustomerName LineSalesItemName LineSalesItemQty LineAmount", "S1 Ada Shop Mug 4 12")]
-        [InlineData(OnlineExportType.Estimate, null, "DocNumber CustomerName LineSalesItemName LineSalesItemQty LineAmount", "S1 Ada Shop Mug 4 12")]
-        [InlineData(OnlineExportType.SalesReceipt, null, "DocNumber CustomerRefName LineSalesItemName LineAmount TotalAmt", "S1 Ada Shop Mug 12 12")]
-        [InlineData(OnlineExportType.CreditMemo, null, "DocNumber CustomerRefName LineSalesItemName LineAmount", "S1 Ada Shop Mug 12")]
-        [InlineData(OnlineExportType.RefundReceipt, null, "DocNumber CustomerRefName LineSalesItemName TotalAmt", "S1 Ada Shop Mug 12")]
+        [InlineData(OnlineExportType.Invoice, null, "DocNumber CustomerName LineSalesItemName LineSalesItemQty LineAmount", "S1 Ada Shop Mug 4 12|S1 Ada Shop Plate 1 5")]
+        [InlineData(OnlineExportType.Estimate, null, "DocNumber CustomerName LineSalesItemName LineSalesItemQty LineAmount", "S1 Ada Shop Mug 4 12|S1 Ada Shop Plate 1 5")]
+        [InlineData(OnlineExportType.SalesReceipt, null, "DocNumber CustomerRefName LineSalesItemName LineAmount TotalAmt", "S1 Ada Shop Mug 12 17|S1 Ada Shop Plate 5 17")]
+        [InlineData(OnlineExportType.CreditMemo, null, "DocNumber CustomerRefName LineSalesItemName LineAmount", "S1 Ada Shop Mug 12|S1 Ada Shop Plate 5")]
+        [InlineData(OnlineExportType.RefundReceipt, null, "DocNumber CustomerRefName LineSalesItemName TotalAmt", "S1 Ada Shop Mug 17|S1 Ada Shop Plate 17")]
         [InlineData(OnlineExportType.Payment, null, "CustomerRef DepositeToAccRef TotalAmt", "Ada Shop Bank 12")]
         [InlineData(OnlineExportType.Bill, null, "DocNumber;VendorRef Name;LineAccountName;LineAccountAmount;TotalAmt", "P1 Paper Mill Sales 9 9")]
         [InlineData(OnlineExportType.BillPayment, null, "DocNumber VendorRef PayType LineTxnType LineTxnDocNumber LineTxnAmount", "B1 Paper Mill Check Bill P7 9")]
         [InlineData(OnlineExportType.Purchase, null, "DocNumber AccountRef PaymentType LineAccountName LineAccountAmount", "P1 Bank Cash Sales 9")]
         [InlineData(OnlineExportType.PurchaseOrder, null, "DocNumber VendorRefName POStatus LineAccountName LineAccountAmount", "P1 Paper Mill Open Sales 9")]
         [InlineData(OnlineExportType.VendorCredit, null, "DocNumber VendorRefName LineAccountRef LineAccountAmount", "P1 Paper Mill Sales 9")]
-        [InlineData(OnlineExportType.JournalEntry, null, "DocNumber PostingType EntityAccountName Amount", "J1 Debit Bank 30|J1 Credit Sales 30")]
+        [InlineData(OnlineExportType.JournalEntry, null, "DocNumber PostingType EntityAccountName Amount TotalAmount", "J1 Debit Bank 30 30|J1 Credit Sales 30 30")]
         [InlineData(OnlineExportType.TimeActivity, null, "NameOf EmployeeRefName Hours Description", "Employee Eve Lund 3 Packing")]
         [InlineData(OnlineExportType.ReimburseCharge, null, "CustomerRefName Amount HasBeenInvoiced", "Ada Shop 6 False")]
         [InlineData(OnlineExportType.Transfer, null, "FromAccountRef Name;ToAccountRef Name;Amount", "Bank Sales 25")]
-        [InlineData(OnlineExportType.Deposit, null, "DepositToAccountRef PrivateNote LineAmount LineDepositDetailAccountRef TotalAmt", "Bank Takings 40 Sales 40")]
+        [InlineData(OnlineExportType.Deposit, null, "DepositToAccountRef PrivateNote LineAmount LineDepositDetailAccountRef LineDepositDetailTaxCodeRef TotalAmt", "Bank Takings 40 Sales NON 60")]
         [InlineData(OnlineExportType.RecurringTransaction, null, "RecurTemplateName TxnType EntityName Active IntervalType", "Rent Invoice Ada Shop True Monthly")]
         [InlineData(OnlineExportType.Report, "TrailBalance", "Account Debit Credit", "Bank 30.00 |Sales  30.00|TOTAL 30.00 30.00")]
         [InlineData(OnlineExportType.Report, "GeneralLedger", "txn_type doc_num memo account_name split_acc debt_amt", "Journal Entry J1 Cash sale Bank Sales 30.00|Total for Bank     |Journal Entry J1 Cash sale Sales Bank |Total for Sales     ")]
