@@ -179,7 +179,7 @@ namespace Intuit.Ipp.ReportService
             DateTime from = Date(start_date, DateTime.MinValue);
             DateTime to = Date(end_date, DateTime.MaxValue);
             List<Posting> postings = new List<Posting>();
-            foreach (JournalEntry entry in entries.Where(j => j.TxnDate.Date >= from && j.TxnDate.Date <= to).OrderBy(j => j.TxnDate))
+            foreach (JournalEntry entry in entries.Where(j => j.TxnDate.Date <= to).OrderBy(j => j.TxnDate))
             {
                 foreach (Line line in entry.Line ?? new Line[0])
                 {
@@ -192,10 +192,13 @@ namespace Intuit.Ipp.ReportService
                     postings.Add(new Posting { Entry = entry, Line = line, Detail = detail, Account = account, Signed = detail.PostingType == PostingTypeEnum.Credit ? -line.Amount : line.Amount });
                 }
             }
+            // Postings dated before the period only give the ledger's beginning balances.
+            List<Posting> earlier = postings.Where(p => p.Entry.TxnDate.Date < from).ToList();
+            postings = postings.Except(earlier).ToList();
             switch (reportName)
             {
                 case "GeneralLedger":
-                    return GeneralLedger(postings);
+                    return GeneralLedger(postings, earlier);
                 case "TrialBalance":
                     return Balances(reportName, postings, a => true);
                 case "ProfitAndLoss":
@@ -208,19 +211,26 @@ namespace Intuit.Ipp.ReportService
         }
 
         /// <summary>
-        /// One section per account (header: the account; rows: its postings with the requested
-        /// columns; summary: the account's total).
+        /// One section per account (header: the account; rows: a "Beginning Balance" row where the
+        /// account has postings before the period, as QuickBooks Online gives it (only the first
+        /// cell and the running balance filled), then its postings with the requested columns;
+        /// summary: the account's total over the period).
         /// </summary>
-        private Report GeneralLedger(List<Posting> postings)
+        private Report GeneralLedger(List<Posting> postings, List<Posting> earlier)
         {
             string[] names = string.IsNullOrEmpty(columns) ? m_DefaultLedgerColumns : columns.Split(',').Select(c => c.Trim()).ToArray();
             List<Row> sections = new List<Row>();
-            foreach (IGrouping<string, Posting> group in postings.GroupBy(p => p.Account.Id))
+            foreach (IGrouping<string, Posting> group in earlier.Concat(postings).GroupBy(p => p.Account.Id))
             {
                 Account account = group.First().Account;
-                decimal balance = 0;
+                decimal opening = group.Where(earlier.Contains).Sum(p => p.Signed);
+                decimal balance = opening;
                 List<Row> rows = new List<Row>();
-                foreach (Posting posting in group)
+                if (group.Any(earlier.Contains))
+                {
+                    rows.Add(Make(ItemsChoiceType1.ColData, names.Select((n, i) => new ColData { value = i == 0 ? "Beginning Balance" : n == "rbal_nat_amount" ? Amount(opening) : string.Empty }).ToArray()));
+                }
+                foreach (Posting posting in group.Where(p => !earlier.Contains(p)))
                 {
                     balance += posting.Signed;
                     rows.Add(Make(ItemsChoiceType1.ColData, names.Select(n => Cell(n, posting, postings, balance)).ToArray()));
@@ -232,7 +242,7 @@ namespace Intuit.Ipp.ReportService
                     {
                         new Header { ColData = new[] { new ColData { value = account.Name, id = account.Id } } },
                         new Rows { Row = rows.ToArray() },
-                        new Summary { ColData = new[] { new ColData { value = "Total for " + account.Name }, new ColData { value = Amount(balance) } } }
+                        new Summary { ColData = new[] { new ColData { value = "Total for " + account.Name }, new ColData { value = Amount(balance - opening) } } }
                     }
                 };
                 sections.Add(section);

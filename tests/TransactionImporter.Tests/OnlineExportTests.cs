@@ -177,7 +177,7 @@ namespace TransactionImporter.Tests
         }
 
         [Fact]
-        public void ReportOfAPeriodSumsOnlyTheJournalEntriesDatedInIt()
+        public void ReportAndLedgerOfAPeriodTakeOnlyTheJournalEntriesDatedInIt()
         {
             using (MainWindow window = new MainWindow())
             {
@@ -189,6 +189,11 @@ namespace TransactionImporter.Tests
                 window.AddOnline(old);
                 DataTable table = window.Export(OnlineExportType.Report, QBExportFilter.TransactionDate, DateTime.Today.AddDays(-7), DateTime.Today, reportType: "TrailBalance");
                 Assert.Equal("TOTAL 30.00 30.00", string.Join(" ", table.Rows[table.Rows.Count - 1].ItemArray));
+                // The ledger of the period starts each account with its beginning balance row,
+                // which has no date and no amount.
+                table = window.Export(OnlineExportType.HandiLedger, QBExportFilter.TransactionDate, DateTime.Today.AddDays(-7), DateTime.Today);
+                Assert.True(table != null, window.ExportStatus);
+                Assert.Equal("Sales J \"J1\" 30.00|Bank J \"J1\" -30.00", string.Join("|", table.Rows.Cast<DataRow>().Where(r => r["Amount"] != DBNull.Value).Select(r => string.Join(" ", r["AccountName"], r["TransactionType"], r["Reference"], r["Amount"]))));
             }
         }
     }
