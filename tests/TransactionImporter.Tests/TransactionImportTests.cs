@@ -165,6 +165,11 @@ namespace TransactionImporter.Tests
                 XmlNode updated = Assert.Single(window.Query("<JournalEntryQueryRq />").SelectNodes("//JournalEntryRet").Cast());
                 Assert.Equal(2, updated.SelectNodes("JournalDebitLine|JournalCreditLine").Count);
                 Assert.Equal(120m, Amount(updated["JournalDebitLine"]["Amount"]));
+
+                // A date in day/month/year form is sent as yyyy-MM-dd.
+                summary = window.Import(ImportType.JournalEntry, header + "J-3,25/03/2024,Savings,,80.00,Move\nJ-3,25/03/2024,Checking,80.00,,Move\n");
+                Assert.StartsWith("1 added, 0 updated, 0 failed", summary);
+                Assert.Equal("2024-03-25", window.Query("<JournalEntryQueryRq><RefNumber>J-3</RefNumber></JournalEntryQueryRq>").SelectSingleNode("//JournalEntryRet/TxnDate").InnerText);
             }
         }
 
