@@ -182,6 +182,12 @@ namespace TransactionImporter.Tests
                 Assert.StartsWith("0 added, 0 updated, 1 failed", summary);
                 Assert.Contains("are not equal", summary);
                 Assert.Null(window.Query("<JournalEntryQueryRq />").SelectSingleNode("//JournalEntryRet"));
+
+                // Cancelling only the debit of a row with both amounts drops that entry, not the import.
+                window.Have("Account", "Savings", "Checking");
+                summary = window.Import(ImportType.JournalEntry, "RefNumber,TxnDate,AccountFullName,Debit,Credit\nJ-3,2024-03-09,Checking,abc,50.00\nJ-4,2024-03-09,Checking,60.00,\nJ-4,2024-03-09,Savings,,60.00\n", dialogButton: "buttonCancel");
+                Assert.Contains("abc", Assert.Single(window.Dialogs));
+                Assert.StartsWith("1 added, 0 updated, 1 failed", summary);
             }
         }
 
