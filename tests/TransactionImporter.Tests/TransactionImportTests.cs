@@ -237,6 +237,11 @@ namespace TransactionImporter.Tests
                 Assert.StartsWith("0 added, 1 updated, 0 failed", summary);
                 XmlNode updated = Assert.Single(window.Query("<ChargeQueryRq />").SelectNodes("//ChargeRet").Cast());
                 Assert.Equal(2m, Amount(updated["Quantity"]));
+
+                // A Rate that is not a number is kept as it is when Ignore is picked.
+                summary = window.Import(ImportType.StatementCharges, header + "SC-2,2024-03-12,Acme,Late fee,1,abc,April\nSC-3,2024-03-12,Acme,Late fee,1,15.00,April\n");
+                Assert.Contains("abc", Assert.Single(window.Dialogs));
+                Assert.NotNull(window.Query("<ChargeQueryRq><RefNumber>SC-3</RefNumber></ChargeQueryRq>").SelectSingleNode("//ChargeRet"));
             }
         }
 
