@@ -257,6 +257,10 @@ namespace TransactionImporter.Tests
                 Assert.Equal("Jane Doe", time["EntityRef"]["FullName"].InnerText);
                 Assert.Equal("PT2H30M", time["Duration"].InnerText);
                 Assert.NotNull(window.Query("<EmployeeQueryRq><FullName>Jane Doe</FullName></EmployeeQueryRq>").SelectSingleNode("//EmployeeRet"));
+
+                // A job of a customer that is there already adds the job, not the customer again.
+                summary = window.Import(ImportType.TimeTracking, "TxnDate,EntityFullName,CustomerFullName,ItemServiceFullName,Duration\n2024-03-13,Jane Doe,Acme:Roof job,Consulting,PT1H\n");
+                Assert.StartsWith("1 added, 0 updated, 0 failed", summary);
             }
         }
 
