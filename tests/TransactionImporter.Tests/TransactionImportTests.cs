@@ -283,6 +283,12 @@ namespace TransactionImporter.Tests
                 XmlNodeList lines = window.Query("<TransferInventoryQueryRq />").SelectNodes("//TransferInventoryRet/TransferInventoryLineRet");
                 Assert.Equal(2, lines.Count);
                 Assert.Equal("Nut", lines[1]["ItemRef"]["FullName"].InnerText);
+
+                // Without a RefNumber column the line still takes its site locations.
+                summary = window.Import(ImportType.TransferInventory, "TxnDate,FromInventorySiteRefFullName,ToInventorySiteRefFullName,ItemRefFullName,QuantityToTransfer,FromInventorySiteLocationRef,ToInventorySiteLocationRef\n2024-03-14,Main,Annex,Bolt,5,Shelf A,Shelf B\n");
+                Assert.StartsWith("1 added, 0 updated, 0 failed", summary);
+                XmlNode line = window.Query("<TransferInventoryQueryRq />").SelectSingleNode("//TransferInventoryRet[TxnDate='2024-03-14']/TransferInventoryLineRet");
+                Assert.Equal("Shelf B", line["ToInventorySiteLocationRef"]["FullName"].InnerText);
             }
         }
 
