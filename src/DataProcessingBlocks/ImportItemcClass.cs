@@ -205,14 +205,14 @@ namespace DataProcessingBlocks
                                     }
                                     if (Convert.ToString(dlgrs) == "Ignore")
                                     {
-                                        exchangerate = Convert.ToDouble(dr["PurchaseDetailsUnitPrice"].ToString());
-                                        objPurchaseXeroEntry.UnitPrice = Convert.ToDecimal(exchangerate);
+                                        if (double.TryParse(dr["PurchaseDetailsUnitPrice"].ToString(), out exchangerate))
+                                            objPurchaseXeroEntry.UnitPrice = Convert.ToDecimal(exchangerate);
                                     }
                                     if (Convert.ToString(dlgrs) == "Abort")
                                     {
                                         isIgnoreAll = true;
-                                        exchangerate = Convert.ToDouble(dr["PurchaseDetailsUnitPrice"].ToString());
-                                        objPurchaseXeroEntry.UnitPrice = Convert.ToDecimal(exchangerate);
+                                        if (double.TryParse(dr["PurchaseDetailsUnitPrice"].ToString(), out exchangerate))
+                                            objPurchaseXeroEntry.UnitPrice = Convert.ToDecimal(exchangerate);
                                     }
                                     // No is checked last here, after Ignore and Abort. Since only
                                     // one result matches, the order does not change the outcome.
@@ -223,8 +223,8 @@ namespace DataProcessingBlocks
                                 }
                                 else
                                 {
-                                    exchangerate = Convert.ToDouble(dr["PurchaseDetailsUnitPrice"].ToString());
-                                    objPurchaseXeroEntry.UnitPrice = Convert.ToDecimal(exchangerate);
+                                    if (double.TryParse(dr["PurchaseDetailsUnitPrice"].ToString(), out exchangerate))
+                                        objPurchaseXeroEntry.UnitPrice = Convert.ToDecimal(exchangerate);
                                 }
                             }
                             else
@@ -295,14 +295,14 @@ namespace DataProcessingBlocks
                                     }
                                     if (Convert.ToString(dlgrs) == "Ignore")
                                     {
-                                        exchangerate = Convert.ToDouble(dr["SalesDetailsUnitPrice"].ToString());
-                                        objSalesXeroEntry.UnitPrice = Convert.ToDecimal(exchangerate);
+                                        if (double.TryParse(dr["SalesDetailsUnitPrice"].ToString(), out exchangerate))
+                                            objSalesXeroEntry.UnitPrice = Convert.ToDecimal(exchangerate);
                                     }
                                     if (Convert.ToString(dlgrs) == "Abort")
                                     {
                                         isIgnoreAll = true;
-                                        exchangerate = Convert.ToDouble(dr["SalesDetailsUnitPrice"].ToString());
-                                        objSalesXeroEntry.UnitPrice = Convert.ToDecimal(exchangerate);
+                                        if (double.TryParse(dr["SalesDetailsUnitPrice"].ToString(), out exchangerate))
+                                            objSalesXeroEntry.UnitPrice = Convert.ToDecimal(exchangerate);
                                     }
                                     if (Convert.ToString(dlgrs) == "No")
                                     {
@@ -311,8 +311,8 @@ namespace DataProcessingBlocks
                                 }
                                 else
                                 {
-                                    exchangerate = Convert.ToDouble(dr["SalesDetailsUnitPrice"].ToString());
-                                    objSalesXeroEntry.UnitPrice = Convert.ToDecimal(exchangerate);
+                                    if (double.TryParse(dr["SalesDetailsUnitPrice"].ToString(), out exchangerate))
+                                        objSalesXeroEntry.UnitPrice = Convert.ToDecimal(exchangerate);
                                 }
                             }
                             else
