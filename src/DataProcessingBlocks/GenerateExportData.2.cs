@@ -473,6 +473,7 @@ namespace DataProcessingBlocks
                                     // the scan.
                                     if (Transaction.Line[lineIndex].AnyIntuitObject.ToString() == SalesItemLineDetail.ToString())
                                     {
+                                        nextLineIndex = lineIndex + 1;
                                         if (Transaction.Line[lineIndex].Description == null)
                                             dr["LineDescription"] = string.Empty;
                                         else
@@ -595,9 +596,6 @@ namespace DataProcessingBlocks
                                             dr["LineSalesItemDiscountAmt"] = SalesItemLineDetail.DiscountAmt;
 
 
-                                        // Set before the row is added so the next pass starts
-                                        // scanning at the following line.
-                                        nextLineIndex = lineIndex + 1;
                                         order.Rows.Add(dr);
                                         break;
                                     }

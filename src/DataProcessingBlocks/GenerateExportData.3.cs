@@ -174,10 +174,10 @@ namespace DataProcessingBlocks
                         var toSave = table.NewRow();
 
                         // Any exception while this row is being filled lands in the empty catch
-                        // below. The line then gets no row, tsJE keeps its value, and the loop
-                        // goes on with the next line. Group component rows added before the
-                        // exception stay in the table. A null MetaData, an empty TaxLine array, or
-                        // a null GroupItemRef each end the line this way.
+                        // below. The line then gets no row, tsJE keeps its value (a sales-item line has
+                        // already moved it past itself), and the loop goes on with the next line. Group
+                        // component rows added before the exception stay in the table. A null MetaData,
+                        // an empty TaxLine array, or a null GroupItemRef each end the line this way.
                         try
                         {
                             // Subtotal lines produce no row and do not advance tsJE. A line's kind
@@ -725,6 +725,7 @@ namespace DataProcessingBlocks
                                     // after tsJE.
                                     if (item.Line[qty].AnyIntuitObject.ToString() == IstsSIL.ToString())
                                     {
+                                        tsJE = qty + 1;
                                         if (item.Line[qty].DetailType.ToString() == null)
                                         {
                                             toSave["LineDetailType"] = string.Empty;
@@ -925,11 +926,9 @@ namespace DataProcessingBlocks
                                         {
                                             toSave["LineSalesItemDiscountAmt"] = LastLineItemTsUSI.DiscountAmt;
                                         }
-                                        // These three steps stay in this order. tsJE moves past
-                                        // the consumed line, the row is added exactly once, and
-                                        // break stops the scan so the same DataRow is never added
-                                        // a second time, which would throw.
-                                        tsJE = qty + 1;
+                                        // tsJE moved past the consumed line on entry. The row is
+                                        // added exactly once, and break stops the scan so the same
+                                        // DataRow is never added a second time, which would throw.
                                         table.Rows.Add(toSave);
                                         break;
                                     }

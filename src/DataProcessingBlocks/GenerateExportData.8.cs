@@ -381,12 +381,13 @@ namespace DataProcessingBlocks
                                 
                                 subTotalLine = new SubTotalLineDetail();
                                 
-                                // indexline advances only when one of the branches below handles a
-                                // line. So count1 starts equal to i only while every earlier line
-                                // of this memo was handled. After a subtotal line, an unrecognised
-                                // line or a line that threw, count1 starts behind i. Example:
-                                // lines sales, subtotal, discount give i = 2 with count1 = 1. The
-                                // branch tests and the reads inside the branches use Line[i].
+                                // indexline advances when a sales line starts or another branch below
+                                // handles a line. So count1 starts equal to i only while every earlier
+                                // line of this memo was handled. After a subtotal line, an unrecognised
+                                // line or a line other than a sales line that threw, count1 starts
+                                // behind i. Example: lines sales, subtotal, discount give i = 2 with
+                                // count1 = 1. The branch tests and the reads inside the branches use
+                                // Line[i].
                                 count1 = indexline;
                                 // Every branch ends with break, so at most one pass of this loop
                                 // adds rows. When no branch matches, the loop runs to the end of
@@ -405,6 +406,7 @@ namespace DataProcessingBlocks
 
                                     if (item.Line[i].AnyIntuitObject.ToString() == salesItem.ToString())
                                     {
+                                        indexline = count1 + 1;
                                         if(item.Line[i].DetailType.ToString()==null)
                                         { dr["LineDetailType"] = string.Empty; }
                                         else { dr["LineDetailType"] = item.Line[i].DetailType; }
@@ -508,7 +510,6 @@ namespace DataProcessingBlocks
                                         { dr["LineSalesItemDiscountAmt"] = string.Empty; }
                                         else { dr["LineSalesItemDiscountAmt"] = tempsalesItem.DiscountAmt; }
 
-                                        indexline = count1 + 1;
                                         // The row is added once and the scan stops; adding dr a
                                         // second time would throw, since a row can belong to the
                                         // table only once.
