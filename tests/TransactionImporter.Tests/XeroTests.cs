@@ -68,6 +68,9 @@ namespace TransactionImporter.Tests
                 Contact updated = window.XeroContacts("Name == \"Acme Ltd\"").Single();
                 Assert.Equal("sales@acme.test", updated.EmailAddress);
                 Assert.Equal("Ann", updated.FirstName);
+
+                // IsSupplier text that is not a boolean, kept with Ignore, is left unset.
+                Assert.StartsWith("1 added", window.Import(XeroImportType.Contacts, "Name,IsSupplier\nBeta Ltd,maybe\n"));
             }
         }
     }
