@@ -416,10 +416,9 @@ namespace DataProcessingBlocks
                     intItemLineTxnLineIDCounter++;
                 }
 
-                for (int j = 0; j < 1; j++)
+                // The group rows are added once per receipt, reading the group lists from their
+                // first position.
                 {
-                    // The group counter is reset to 0 on every pass, so each pass reads the group
-                    // lists from their first position.
                     intGroupLineTxnLineIDCounter = 0;
                     // The group line ID list drives the rows. A null ID skips its position, and
                     // later group lines keep their positions.
