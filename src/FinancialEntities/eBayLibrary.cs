@@ -549,6 +549,7 @@ namespace FinancialEntities
         public string GetOrderByTradingPartner(DateTime updatedDate, string eBayToken, string tradingPartnerName)
         {
             string messageLine = string.Empty;
+            string parseError = string.Empty;
 
             string[] orderIDArray = null;
             StringBuilder messageText = new StringBuilder();
@@ -559,8 +560,8 @@ namespace FinancialEntities
                                     "<eBayAuthToken>" + eBayToken + "</eBayAuthToken>" +
                                     "</RequesterCredentials>" +
                                     "<IncludeContainingOrder>1</IncludeContainingOrder>" +
-                                    "<ModTimeFrom>" + updatedDate.AddMinutes(-5).ToString("yyyy-MM-ddTHH:mm:ss.fffZ") + "</ModTimeFrom>" +
-                                    "<ModTimeTo>" + DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ss.fffZ") + "</ModTimeTo>" +
+                                    "<ModTimeFrom>" + updatedDate.AddMinutes(-5).ToUniversalTime().ToString("yyyy-MM-ddTHH:mm:ss.fffZ") + "</ModTimeFrom>" +
+                                    "<ModTimeTo>" + DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ss.fffZ") + "</ModTimeTo>" +
                                     "</GetSellerTransactionsRequest>";
 
             byte[] requestBytes = new byte[new UTF8Encoding().GetByteCount(requestString)];
@@ -952,15 +953,16 @@ namespace FinancialEntities
             {
                 CommonUtilities.WriteErrorLog(Ex.Message.ToString());
                 CommonUtilities.WriteErrorLog(Ex.StackTrace.ToString());
+                parseError = Ex.Message;
             }
 
             // This runs even after a parse exception, saving whatever rows were loaded before the
             // failure.
             GetMultipleSku(dataTable, tradingPartnerName);
 
-            // An empty string means success. Any other return value is an error text, taken either
-            // from the WebException or from eBay's LongMessage.
-            return string.Empty;
+            // An empty string means success. Any other return value is an error text, taken from
+            // the WebException, from eBay's LongMessage, or from a parse exception.
+            return parseError;
         }
 
         /// <summary>
@@ -1164,7 +1166,7 @@ namespace FinancialEntities
                                     "</ShipmentTrackingDetails>" +
                                     "<ShippedTime>" + timestamp.ToString("yyyy-MM-ddTHH:mm:ss.fffZ") + "</ShippedTime>" +
                                     "</Shipment>" +
-                                    "<Shipped>" + status + "</Shipped>" +
+                                    "<Shipped>" + (status ? "true" : "false") + "</Shipped>" +
                                     "<TransactionID>" + TransactionID + "</TransactionID>" +
                                     "</CompleteSaleRequest>";
 
