@@ -87,12 +87,14 @@ namespace MYOBEntities
 
             try
             {
-                // A failed lookup is ignored and leaves the price at 0. A null result is also
-                // treated as 0, so unknown items are priced at zero.
+                // A failed lookup records nothing. A null result is treated as 0, so unknown
+                // items are priced at zero.
                 obj = MYOBConnection.GetInstance().GetSingleValues(cmd);
             }
             catch
-            { }
+            {
+                return strResult;
+            }
 
             if (obj == null)
             {
@@ -142,13 +144,13 @@ namespace MYOBEntities
 
                 // Rebuilds the culture's short date pattern with two-digit day and month. For
                 // example, "M/d/yyyy" becomes "MM/dd/yyyy". Parts such as "yy" are dropped, and a
-                // pattern not split by "/" yields an empty format.
+                // pattern not split by "/", "." or "-" yields an empty format.
                 string datePattern = System.Globalization.DateTimeFormatInfo.CurrentInfo.ShortDatePattern;
 
                 string ss = string.Empty;
                 try
                 {
-                    string[] splr = datePattern.Split(Convert.ToChar("/"));
+                    string[] splr = datePattern.Split(new char[] { '/', '.', '-' });
                     for (int p = 0; p < splr.Length; p++)
                     {
                         switch (splr[p])
@@ -166,12 +168,13 @@ namespace MYOBEntities
                                 ss += splr[p] + "/";
                                 break;
                             case "yyyy":
-                                ss += splr[p];
+                                ss += splr[p] + "/";
                                 break;
                             default:
                                 break;
                         }
                     }
+                    ss = ss.TrimEnd('/');
                 }
                 catch
                 {
