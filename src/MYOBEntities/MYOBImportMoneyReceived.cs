@@ -939,14 +939,14 @@ namespace MYOBEntities
         }
 
         /// <summary>
-        /// Adds a card under the row's CardID when no customer has that value as its card record
-        /// id.
+        /// Adds a card under the row's CardID when no customer has that value as its card
+        /// identification.
         /// </summary>
         public void CreateCustomerByCardId(DataRow dr)
         {
             try
             {
-                object obj = MYOBConnection.GetInstance().GetSingleValues(FormatSql("SELECT Count(*) FROM CUSTOMERS WHERE CARDRECORDID ='{0}'", dr["CardID"].ToString()));
+                object obj = MYOBConnection.GetInstance().GetSingleValues(FormatSql("SELECT Count(*) FROM CUSTOMERS WHERE CARDIDENTIFICATION ='{0}'", dr["CardID"].ToString()));
                 if (obj != null && obj.ToString() == "0")
                 {
                     string FirstName = string.Empty;
