@@ -773,9 +773,9 @@ namespace MYOBEntities
         {
             try
             {
-                // Compares the text value against CARDRECORDID. A row without a CardID column
+                // Compares the text value against CARDIDENTIFICATION. A row without a CardID column
                 // throws here, and that exception is swallowed, so nothing is queued.
-                object obj1 = MYOBConnection.GetInstance().GetSingleValues(FormatSql("SELECT Count(*) FROM CUSTOMERS WHERE CARDRECORDID ='{0}'", dr["CardID"].ToString()));
+                object obj1 = MYOBConnection.GetInstance().GetSingleValues(FormatSql("SELECT Count(*) FROM CUSTOMERS WHERE CARDIDENTIFICATION ='{0}'", dr["CardID"].ToString()));
                 //--if record does not exists, then try to create a new customer.
                 if (obj1 != null)
                 {
@@ -838,8 +838,8 @@ namespace MYOBEntities
                             strEmail = dr["Email"].ToString();
                         }
 
-                        // strCardId is never assigned in this method, so the CardId value inserted
-                        // is always an empty string.
+                        // strCardId holds the row's CardID value, which is inserted as CardId.
+                        strCardId = dr["CardID"].ToString();
                         string insertStatemnt = FormatSql("INSERT INTO IMPORT_CUSTOMER_CARDS (CoLastName,FirstName,CardId,Address1AddressLine1,Address1AddressLine2,Address1AddressLine3,Address1AddressLine4,Address1Phone1,Address1Phone2,Address1Phone3,Address1Fax,Address1Email) VALUES ('{0}','{1}','{2}','{3}','{4}','{5}','{6}','{7}','{8}','{9}','{10}','{11}')", strCoLastName, strFirstName, strCardId, strPayeeLine1, strPayeeLine2, strPayeeLine3, strPayeeLine4, strPhone1, strPhone2, strPhone3, strFax, strEmail);
                         MYOBConnection.GetInstance().MYOBExecuteNonQuery(insertStatemnt);
                     }
@@ -1935,10 +1935,9 @@ namespace MYOBEntities
                             }
                             else
                             {
-                                // The rate gets the same two-decimal format as the amounts. For
-                                // example, "0.65432" becomes "000000.65", so any precision beyond
-                                // two places is rounded away.
-                                moneyspendentry.ExchangeRate = string.Format("{0:000000.00}", Math.Abs(Convert.ToDouble(dr["ExchangeRate"].ToString())));
+                                // The rate is padded like the amounts but keeps every decimal
+                                // place given. For example, "0.65432" becomes "000000.65432".
+                                moneyspendentry.ExchangeRate = string.Format("{0:000000.00##########################}", Math.Abs(value));
                             }
                         }
                         else
@@ -2077,9 +2076,9 @@ namespace MYOBEntities
                             moneyspendentry.Category = string.Empty;
                         }
                     }
-                    // When CardID is mapped, the customer is matched by record id. When it is not
-                    // mapped, the else branch looks up an existing card by name and never queues a
-                    // new one.
+                    // When CardID is mapped, the customer is matched by card identification. When
+                    // it is not mapped, the else branch looks up an existing card by name and never
+                    // queues a new one.
                     if (dt.Columns.Contains("CardID"))
                     {
                         if (dr["CardID"].ToString() != String.Empty)
@@ -2143,8 +2142,13 @@ namespace MYOBEntities
                         // Finds the card id of the customer whose first and last names both match.
                         // An empty value stands in for a column that is not mapped. If more than
                         // one customer shares the name, the subquery returns several rows, the
-                        // lookup fails, and the exception is not caught here.
-                        object obj = MYOBConnection.GetInstance().GetSingleValues(FormatSql("SELECT CARDIDENTIFICATION FROM CARDS WHERE CARDRECORDID = (SELECT CARDRECORDID FROM CUSTOMERS WHERE FIRSTNAME='{0}' AND LASTNAME='{1}')", FN, CLN));
+                        // lookup fails, and CardID is set to null.
+                        object obj = null;
+                        try
+                        {
+                            obj = MYOBConnection.GetInstance().GetSingleValues(FormatSql("SELECT CARDIDENTIFICATION FROM CARDS WHERE CARDRECORDID = (SELECT CARDRECORDID FROM CUSTOMERS WHERE FIRSTNAME='{0}' AND LASTNAME='{1}')", FN, CLN));
+                        }
+                        catch { }
                         if (obj != null)
                         {
                             moneyspendentry.CardID = obj.ToString();
