@@ -151,7 +151,7 @@ namespace MYOBEntities
                     // ToString, because a DataRow cell holds DBNull rather than null.
                     if (dr.Table.Columns.Contains("CardId"))
                     {
-                        if (dr["CardId"] != null)
+                        if (dr["CardId"] != null && dr["CardId"].ToString() != string.Empty)
                         {
                             strCardIden = dr["CardId"].ToString();
                         }
@@ -275,11 +275,11 @@ namespace MYOBEntities
                             strLastName = dr["CoLastName"].ToString();
                         }
 
-                        // The card identifier from the row is used when the column exists. A
-                        // generated "CUS" code is used when the column is absent.
+                        // The card identifier from the row is used when the column exists and the
+                        // cell is not empty. A generated "CUS" code is used otherwise.
                         if (dr.Table.Columns.Contains("CardId"))
                         {
-                            if (dr["CardId"] != null)
+                            if (dr["CardId"] != null && dr["CardId"].ToString() != string.Empty)
                             {
                                 strCardIden = dr["CardId"].ToString();
                             }
@@ -495,7 +495,7 @@ namespace MYOBEntities
                                 // this method.
                                 if (dr.Table.Columns.Contains("CardId"))
                                 {
-                                    if (dr["CardId"] != null)
+                                    if (dr["CardId"] != null && dr["CardId"].ToString() != string.Empty)
                                     {
                                         strCardIden = dr["CardId"].ToString();
                                     }
@@ -704,7 +704,7 @@ namespace MYOBEntities
                     // The card identifier rule is the same as in CreateCustomerByFirstName.
                     if (dr.Table.Columns.Contains("CardId"))
                     {
-                        if (dr["CardId"] != null)
+                        if (dr["CardId"] != null && dr["CardId"].ToString() != string.Empty)
                         {
                             strCardIden = dr["CardId"].ToString();
                         }
@@ -869,7 +869,7 @@ namespace MYOBEntities
 
         /// <summary>
         /// Queues a customer card when the CUSTOMERS count for the row's "CardID" value is zero.
-        /// The lookup is made against the CARDRECORDID column.
+        /// The lookup is made against the CARDIDENTIFICATION column.
         /// </summary>
         public void CreateCustomerByCardId(DataRow dr)
         {
@@ -878,7 +878,7 @@ namespace MYOBEntities
                 // The column name is read as "CardID" here, while other methods read "CardId".
                 // DataRow column lookup falls back to a case-insensitive match when no exact match
                 // exists.
-                object objCount = MYOBConnection.GetInstance().GetSingleValues(string.Format("SELECT Count(*) FROM CUSTOMERS WHERE CARDRECORDID ='{0}'", EscapeSqlValue(dr["CardID"].ToString())));
+                object objCount = MYOBConnection.GetInstance().GetSingleValues(string.Format("SELECT Count(*) FROM CUSTOMERS WHERE CARDIDENTIFICATION ='{0}'", EscapeSqlValue(dr["CardID"].ToString())));
                 if (objCount != null && objCount.ToString() == "0")
                 {
                     string strFirstName = string.Empty;
@@ -949,8 +949,8 @@ namespace MYOBEntities
                         strEmail = dr["Email"].ToString();
                     }
 
-                    // strCardIden is never assigned in this method, so the CardId column is
-                    // written as an empty string.
+                    // The CardId column is written with the row's "CardID" value.
+                    strCardIden = dr["CardID"].ToString();
                     string strQuery = string.Format("INSERT INTO IMPORT_CUSTOMER_CARDS (CoLastName,FirstName,CardId,Address1AddressLine1,Address1AddressLine2,Address1AddressLine3,Address1AddressLine4,Address1Phone1,Address1Phone2,Address1Phone3,Address1Fax,Address1Email) VALUES ('{0}','{1}','{2}','{3}','{4}','{5}','{6}','{7}','{8}','{9}','{10}','{11}')", EscapeSqlValue(strLastName), EscapeSqlValue(strFirstName), EscapeSqlValue(strCardIden), EscapeSqlValue(strAddressLine1), EscapeSqlValue(strAddressLine2), EscapeSqlValue(strAddressLine3), EscapeSqlValue(strAddressLine4), EscapeSqlValue(strPhone1), EscapeSqlValue(strPhone2), EscapeSqlValue(strPhone3), EscapeSqlValue(strFax), EscapeSqlValue(strEmail));
 
                     // Failures are swallowed by the catch below, the same as in the other create
