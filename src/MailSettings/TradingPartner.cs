@@ -20,8 +20,8 @@ namespace MailSettings
         private string m_SchemaLocation;
         private string m_AlternateEmail;
         /// <summary>
-        /// Shared by every instance and thread; both GetMailProtocol and GeteBayTradingPartner
-        /// overwrite it, so the protocol lookups read whichever table was loaded last.
+        /// Shared by every instance and thread; GetMailProtocol overwrites it, so the protocol
+        /// lookups read whichever protocol table was loaded last.
         /// </summary>
         private static DataTable m_dtProtocol;
         private const string appID = "YOUR_EBAY_APP_ID";
@@ -109,16 +109,16 @@ namespace MailSettings
         public static DataTable GeteBayTradingPartner()
         {
             string sqry = SQLQueries.Queries.eBaySQL0006;
+            DataTable dtPartner = null;
             try
             {
-                // This also replaces the protocol cache, so GetProtocolId and GetMailProtocol(int)
-                // then search the eBay partner table.
-                m_dtProtocol = DBConnection.MySqlDataAcess.ExecuteDataset(sqry).Tables[0];
+                // Loaded into its own table so the protocol cache is left as it is.
+                dtPartner = DBConnection.MySqlDataAcess.ExecuteDataset(sqry).Tables[0];
             }
             catch (Exception ex)
             {
             }
-            return m_dtProtocol;
+            return dtPartner;
         }
 
         /// <summary>
