@@ -447,7 +447,7 @@ namespace MessageMonitoringService
                             if (service.Status != ServiceControllerStatus.Running)
                             {
                                 service.Start();
-                                service.WaitForStatus(ServiceControllerStatus.Running);
+                                service.WaitForStatus(ServiceControllerStatus.Running, TimeSpan.FromSeconds(30));
                             }
 
 
@@ -784,7 +784,7 @@ namespace MessageMonitoringService
 
                         CompilerResults compiledResults = codeDomProvider.CompileAssemblyFromFile(parameters, folderPath);
 
-                        if (compiledResults.Errors.Count > 0)
+                        if (compiledResults.Errors.HasErrors)
                         {
                             MessageBox.Show(DataProcessingBlocks.MessageCodes.GetValue("Weltevia Axis MSG115"), "Weltevia Axis", MessageBoxButtons.OK, MessageBoxIcon.Error);
                             return;
