@@ -41,6 +41,7 @@ namespace Monitor
         JSch jsch = new JSch();
 
         string dbPrefix = string.Empty;
+        int workRunning = 0;
         #endregion
 
 
@@ -72,6 +73,8 @@ namespace Monitor
         }
         private void DoWork(object state)
         {
+            if (Interlocked.CompareExchange(ref workRunning, 1, 0) != 0)
+                return;
             try
             {
                 OdbcConnection conn = new OdbcConnection();
@@ -105,6 +108,10 @@ namespace Monitor
                 errorLog.WriteLine("Log Date :" + DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss"));
                 errorLog.WriteLine("\n------------------------------------------------------------\n");
                 errorLog.Close();
+            }
+            finally
+            {
+                Interlocked.Exchange(ref workRunning, 0);
             }
         }
         public bool CheckOrderV2()
