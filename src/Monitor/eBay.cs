@@ -24,6 +24,7 @@ namespace Monitor
         /// stops firing.
         /// </summary>
         static System.Threading.Timer monitorTimer = null;
+        static readonly object workLock = new object();
         string connectionString = string.Empty;
         string tpID = string.Empty;
         string mailID = string.Empty;
@@ -44,8 +45,8 @@ namespace Monitor
             {
                 // First tick comes after 1000 ms and then one every 2000 ms.
                 // System.Threading.Timer runs each callback on a thread-pool thread whether or not
-                // the previous callback has returned, so DoWork runs can overlap when a poll takes
-                // longer than 2 seconds.
+                // the previous callback has returned; DoWork returns at once while an earlier run
+                // still holds workLock.
                 monitorTimer = new Timer(new TimerCallback(DoWork), null, 1000, 2000);
             }
             catch (Exception ex)
@@ -66,6 +67,7 @@ namespace Monitor
         /// </summary>
         private void DoWork(object state)
         {
+            if (!System.Threading.Monitor.TryEnter(workLock)) return;
             try
             {
                 OdbcConnection odbccon = new OdbcConnection();
@@ -82,11 +84,10 @@ namespace Monitor
                 DateTime updatedDate = DateTime.Now; updatedDate = updatedDate.AddMinutes(-5);
                 date = updatedDate.ToString();
                 // When several rows match, the last one read wins. When the column is DB NULL,
-                // ToString gives an empty string and Convert.ToDateTime throws, which sends this
-                // tick to the catch block.
+                // the value is skipped and the fallback start time is kept.
                 while (dr.Read())
                 {
-                    date = dr[0].ToString();
+                    if (!dr.IsDBNull(0)) date = dr[0].ToString();
                 }
                 dr.Close();
                 odbccon.Close();
@@ -103,6 +104,10 @@ namespace Monitor
                 sw.WriteLine("Log Date :" + DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss"));
                 sw.WriteLine("\n------------------------------------------------------------\n");
                 sw.Close();
+            }
+            finally
+            {
+                System.Threading.Monitor.Exit(workLock);
             }
 
 
@@ -124,16 +129,15 @@ namespace Monitor
             string orderId = string.Empty;
 
             #region ForXml
-            // The times are formatted with a literal trailing Z, but neither value is converted to
-            // UTC. The window is therefore the local clock value labelled as UTC.
+            // Both times are converted to UTC before being formatted with a literal trailing Z.
             string strXmlRequest = "<?xml version=\"1.0\" encoding=\"iso88591_to_utf8\"?>" +
             "<GetSellerTransactionsRequest xmlns=\"urn:ebay:apis:eBLBaseComponents\">" +
             "<RequesterCredentials>" +
             "<eBayAuthToken>" + orderId + "</eBayAuthToken>" +
             "</RequesterCredentials>" +
             "<IncludeContainingOrder>true</IncludeContainingOrder>" +
-            "<ModTimeFrom>" + updatedDate.ToString("yyyy-MM-ddTHH:mm:ss.fffZ") + "</ModTimeFrom>" +
-            "<ModTimeTo>" + DateTime.Now.AddMinutes(5).ToString("yyyy-MM-ddTHH:mm:ss.fffZ") + "</ModTimeTo>" +
+            "<ModTimeFrom>" + updatedDate.ToUniversalTime().ToString("yyyy-MM-ddTHH:mm:ss.fffZ") + "</ModTimeFrom>" +
+            "<ModTimeTo>" + DateTime.UtcNow.AddMinutes(5).ToString("yyyy-MM-ddTHH:mm:ss.fffZ") + "</ModTimeTo>" +
             "</GetSellerTransactionsRequest>";
             #endregion
 
