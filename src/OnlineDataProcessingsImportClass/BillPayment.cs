@@ -690,9 +690,10 @@ namespace OnlineDataProcessingsImportClass
                     TransactionImporter.TransactionImporter.isOnlineConnected = false;
                 }
                 // getError holds the error detail from the first inner fault of the service
-                // response.
+                // response, or the exception message when there is no inner fault.
                 CommonUtilities.GetInstance().getError = string.Empty;
-                CommonUtilities.GetInstance().getError = ((IdsException)ex.InnerException).InnerExceptions[0].Detail.ToString();
+                IdsException innerIds = ex.InnerException as IdsException;
+                CommonUtilities.GetInstance().getError = (innerIds != null && innerIds.InnerExceptions != null && innerIds.InnerExceptions.Count > 0) ? innerIds.InnerExceptions[0].Detail.ToString() : ex.Message;
 
 
             }
@@ -1128,7 +1129,8 @@ namespace OnlineDataProcessingsImportClass
                     TransactionImporter.TransactionImporter.isOnlineConnected = false;
                 }
                 CommonUtilities.GetInstance().getError = string.Empty;
-                CommonUtilities.GetInstance().getError = ((IdsException)ex.InnerException).InnerExceptions[0].Detail.ToString();
+                IdsException innerIds = ex.InnerException as IdsException;
+                CommonUtilities.GetInstance().getError = (innerIds != null && innerIds.InnerExceptions != null && innerIds.InnerExceptions.Count > 0) ? innerIds.InnerExceptions[0].Detail.ToString() : ex.Message;
 
 
             }
