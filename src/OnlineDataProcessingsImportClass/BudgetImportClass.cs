@@ -440,8 +440,9 @@ namespace OnlineDataProcessingsImportClass
                         }
                     }
                 }
-                // BudgetDetail is replaced by the rows built here, even in append mode, so the
-                // previous rows are not merged.
+                // In append mode the previous rows are kept and the rows built here follow them.
+                if (Budget.IsAppend == true && addBudget.BudgetDetail != null)
+                { budgetDetailsData.InsertRange(0, addBudget.BudgetDetail); }
                 if (budgetDetailsData != null)
                 { addBudget.BudgetDetail = budgetDetailsData.ToArray(); }
 
