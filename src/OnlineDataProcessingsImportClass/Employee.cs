@@ -352,10 +352,11 @@ namespace OnlineDataProcessingsImportClass
                 if (idsexception.Message == "Unauthorized-401")
                     TransactionImporter.TransactionImporter.isOnlineConnected = false;
                 CommonUtilities.GetInstance().getError = string.Empty;
-                // The detail is taken from the first inner error of the inner IdsException;
-                // getError is cleared first so a previous message never lingers if this line
-                // throws.
-                CommonUtilities.GetInstance().getError = ((Intuit.Ipp.Exception.IdsException)(idsexception.InnerException)).InnerExceptions[0].Detail.ToString();
+                // The detail is taken from the first inner error of the inner IdsException, or is
+                // the exception's own message when there is no inner IdsException; getError is
+                // cleared first so a previous message never lingers if this line throws.
+                Intuit.Ipp.Exception.IdsException innerIds = idsexception.InnerException as Intuit.Ipp.Exception.IdsException;
+                CommonUtilities.GetInstance().getError = innerIds != null ? innerIds.InnerExceptions[0].Detail.ToString() : idsexception.Message;
             }
             // error handling for WebException
             catch (WebException webexp)
