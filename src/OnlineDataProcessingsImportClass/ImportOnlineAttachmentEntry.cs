@@ -140,9 +140,16 @@ namespace OnlineDataProcessingsImportClass
                     }
                     if ((dt.Columns.Contains("IncludeOnSend")) && (dr["IncludeOnSend"].ToString() != string.Empty))
                     {
-                        // Convert.ToBoolean throws on text other than true or false, and this is
-                        // outside the try block.
-                        addJournalEntry.IncludeOnSend = Convert.ToBoolean(dr["IncludeOnSend"]);
+                        // Accepts true/false, yes/no and 1/0; any other text leaves the property
+                        // unset.
+                        string includeOnSend = dr["IncludeOnSend"].ToString().Trim().ToLowerInvariant();
+                        bool includeValue;
+                        if (bool.TryParse(includeOnSend, out includeValue))
+                            addJournalEntry.IncludeOnSend = includeValue;
+                        else if (includeOnSend == "yes" || includeOnSend == "y" || includeOnSend == "1")
+                            addJournalEntry.IncludeOnSend = true;
+                        else if (includeOnSend == "no" || includeOnSend == "n" || includeOnSend == "0")
+                            addJournalEntry.IncludeOnSend = false;
                     }
                     AttachmententriesColl.Add(addJournalEntry);
                 }
