@@ -925,20 +925,18 @@ namespace OnlineDataProcessingsImportClass
                                         checkPayment.Printstatus = dr["Printstatus"].ToString();
                                     }
                                 }
-                                // A null name also differs from string.Empty. So when the
-                                // Printstatus column exists, this adds the CheckPayment even if no
-                                // bank account was given. With a bank name present, the block
-                                // below adds the same objects again.
-                                if (bankAccountRef.Name != string.Empty)
+                                // When the Printstatus column exists, the CheckPayment is added
+                                // here, and only if a bank account name was given.
+                                if (!string.IsNullOrEmpty(bankAccountRef.Name))
                                 {
                                     checkPayment.BankAccountRef.Add(bankAccountRef);
                                     billPaymentEntry.CheckPaymentRef.Add(checkPayment);
                                 }
 
                             }
-                            // This runs whether or not the Printstatus column exists. It attaches
+                            // This runs when the Printstatus column is absent. It attaches
                             // the CheckPayment whenever a bank account name was read.
-                            if (bankAccountRef.Name != null)
+                            if (bankAccountRef.Name != null && !dt.Columns.Contains("Printstatus"))
                             {
                                 checkPayment.BankAccountRef.Add(bankAccountRef);
                                 billPaymentEntry.CheckPaymentRef.Add(checkPayment);
@@ -2425,17 +2423,16 @@ namespace OnlineDataProcessingsImportClass
                                     checkPayment.Printstatus = dr["Printstatus"].ToString();
                                 }
                             }
-                            // A null name also passes this test. With a bank name and a
-                            // Printstatus column, the CheckPayment is added here and again just
-                            // below.
-                            if (bankAccountRef.Name != string.Empty)
+                            // With a Printstatus column, the CheckPayment is added here, and
+                            // only if a bank account name was given.
+                            if (!string.IsNullOrEmpty(bankAccountRef.Name))
                             {
                                 checkPayment.BankAccountRef.Add(bankAccountRef);
                                 billPaymentEntry.CheckPaymentRef.Add(checkPayment);
                             }
 
                         }
-                        if (bankAccountRef.Name != null)
+                        if (bankAccountRef.Name != null && !dt.Columns.Contains("Printstatus"))
                         {
                             checkPayment.BankAccountRef.Add(bankAccountRef);
                             billPaymentEntry.CheckPaymentRef.Add(checkPayment);
