@@ -383,7 +383,7 @@ namespace OnlineDataProcessingsImportClass
                                         return null;
                                     }
                                     if (result1.ToString() == System.Windows.Forms.DialogResult.Ignore.ToString())
-                                    { Data.FullyQualifiedName = row["FullyQualifiedName"].ToString().Substring(0, 21); }
+                                    { Data.FullyQualifiedName = row["FullyQualifiedName"].ToString().Substring(0, 200); }
                                     if (result1.ToString() == System.Windows.Forms.DialogResult.Abort.ToString())
                                     {
                                         isIgnoreAll = true;
@@ -741,7 +741,7 @@ namespace OnlineDataProcessingsImportClass
                                         return null;
                                     }
                                     if (result1.ToString() == System.Windows.Forms.DialogResult.Ignore.ToString())
-                                    { PrimaryEmailAddress.EmailAddress = row["PrimaryEmailAddr"].ToString().Substring(0, 21); }
+                                    { PrimaryEmailAddress.EmailAddress = row["PrimaryEmailAddr"].ToString().Substring(0, 100); }
                                     if (result1.ToString() == System.Windows.Forms.DialogResult.Abort.ToString())
                                     {
                                         isIgnoreAll = true;
@@ -781,7 +781,7 @@ namespace OnlineDataProcessingsImportClass
                                         return null;
                                     }
                                     if (result1.ToString() == System.Windows.Forms.DialogResult.Ignore.ToString())
-                                    { PrimaryEmailAddress.WebAddress = row["WebAddr"].ToString().Substring(0, 21); }
+                                    { PrimaryEmailAddress.WebAddress = row["WebAddr"].ToString().Substring(0, 1000); }
                                     if (result1.ToString() == System.Windows.Forms.DialogResult.Abort.ToString())
                                     {
                                         isIgnoreAll = true;
@@ -1914,7 +1914,7 @@ namespace OnlineDataProcessingsImportClass
                                         return null;
                                     }
                                     if (result1.ToString() == System.Windows.Forms.DialogResult.Ignore.ToString())
-                                    { Data.Notes = row["Notes"].ToString().Substring(0, 10); }
+                                    { Data.Notes = row["Notes"].ToString().Substring(0, 2000); }
                                     if (result1.ToString() == System.Windows.Forms.DialogResult.Abort.ToString())
                                     {
                                         isIgnoreAll = true;
