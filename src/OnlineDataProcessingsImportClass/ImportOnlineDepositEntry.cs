@@ -170,7 +170,7 @@ namespace OnlineDataProcessingsImportClass
                             {
                                 DateTime dtTxnDate;
                                 dtTxnDate = new DateTime();
-                                if (dr["TxnDate"].ToString() != "<None>" || dr["TxnDate"].ToString() != String.Empty)
+                                if (dr["TxnDate"].ToString() != "<None>" && dr["TxnDate"].ToString() != String.Empty)
                                 {
                                     strDecimal = dr["TxnDate"].ToString();
                                     // The first attempt uses the current culture's date rules. The
@@ -1080,7 +1080,7 @@ namespace OnlineDataProcessingsImportClass
                             if (onlineDepositeLnCustomField2.Value != null || onlineDepositeLnCustomField2.Name != null)
                                 onlineLine.LineCustomField.Add(onlineDepositeLnCustomField2);
 
-                            if ((onlineDepositeLnCustomField2.Value != null || onlineDepositeLnCustomField2.Name != null) || (onlineDepositeLnCustomField1.Name != null || onlineDepositeLnCustomField1.Value != null) || (onlineDepositeLnCustomField.Value != null || onlineDepositeLnCustomField.Name != null))
+                            if (((onlineDepositeLnCustomField2.Value != null || onlineDepositeLnCustomField2.Name != null) || (onlineDepositeLnCustomField1.Name != null || onlineDepositeLnCustomField1.Value != null) || (onlineDepositeLnCustomField.Value != null || onlineDepositeLnCustomField.Name != null)) && !onlinedepositeQBEntry.Line.Contains(onlineLine))
                                 onlinedepositeQBEntry.Line.Add(onlineLine); 
 
                             //=========================For Line CustomField End================
@@ -1963,7 +1963,7 @@ namespace OnlineDataProcessingsImportClass
                             if (onlineDepositeLnCustomField2.Value != null || onlineDepositeLnCustomField2.Name != null)
                                 onlineLine.LineCustomField.Add(onlineDepositeLnCustomField2);
 
-                            if ((onlineDepositeLnCustomField2.Value != null || onlineDepositeLnCustomField2.Name != null) || (onlineDepositeLnCustomField1.Name != null || onlineDepositeLnCustomField1.Value != null) || (onlineDepositeLnCustomField.Value != null || onlineDepositeLnCustomField.Name != null))
+                            if (((onlineDepositeLnCustomField2.Value != null || onlineDepositeLnCustomField2.Name != null) || (onlineDepositeLnCustomField1.Name != null || onlineDepositeLnCustomField1.Value != null) || (onlineDepositeLnCustomField.Value != null || onlineDepositeLnCustomField.Name != null)) && !onlinedepositeQBEntry.Line.Contains(onlineLine))
                                 onlinedepositeQBEntry.Line.Add(onlineLine);
                             #endregion
                         }
@@ -2014,7 +2014,7 @@ namespace OnlineDataProcessingsImportClass
                             dtTxnDate = new DateTime();
                             // This path uses the same two-step date parsing as the grouped path:
                             // current culture first, then dd/MM/yyyy, and yyyy-MM-dd on output.
-                            if (dr["TxnDate"].ToString() != "<None>" || dr["TxnDate"].ToString() != String.Empty)
+                            if (dr["TxnDate"].ToString() != "<None>" && dr["TxnDate"].ToString() != String.Empty)
                             {
                                 strDecimal = dr["TxnDate"].ToString();
                                 if (!DateTime.TryParse(strDecimal, out dtTxnDate))
@@ -2913,7 +2913,7 @@ namespace OnlineDataProcessingsImportClass
                         if (onlineDepositeLnCustomField2.Value != null || onlineDepositeLnCustomField2.Name != null)
                             line.LineCustomField.Add(onlineDepositeLnCustomField2); 
                         
-                        if ((onlineDepositeLnCustomField2.Value != null || onlineDepositeLnCustomField2.Name != null) || (onlineDepositeLnCustomField1.Name != null || onlineDepositeLnCustomField1.Value != null) || (onlineDepositeLnCustomField.Value != null || onlineDepositeLnCustomField.Name != null))
+                        if (((onlineDepositeLnCustomField2.Value != null || onlineDepositeLnCustomField2.Name != null) || (onlineDepositeLnCustomField1.Name != null || onlineDepositeLnCustomField1.Value != null) || (onlineDepositeLnCustomField.Value != null || onlineDepositeLnCustomField.Name != null)) && !onlinedepositeQBEntry.Line.Contains(line))
                              onlinedepositeQBEntry.Line.Add(line); 
 
                         //=========================For Line CustomField End================
