@@ -1388,10 +1388,10 @@ namespace OnlineDataProcessingsImportClass
 
                             if (dt.Columns.Contains("EmailAddress") && dr["EmailAddress"].ToString() != String.Empty)
                             {
-                                // The email address is capped at 21 characters, the same limit as
-                                // the phone fields. A 30-character address answered with Ignore
-                                // keeps its first 21. The text is not checked for address format.
-                                if (dr["EmailAddress"].ToString().Length > 21)
+                                // The email address is capped at 100 characters. A 130-character
+                                // address answered with Ignore keeps its first 100. The text is
+                                // not checked for address format.
+                                if (dr["EmailAddress"].ToString().Length > 100)
                                 {
                                     if (!isIgnoreAll)
                                     {
@@ -1401,7 +1401,7 @@ namespace OnlineDataProcessingsImportClass
                                         else if (Convert.ToString(result) == "No")
                                             return null;
                                         else if (Convert.ToString(result) == "Ignore")
-                                            emp.EmailAddress = dr["EmailAddress"].ToString().Substring(0, 21);
+                                            emp.EmailAddress = dr["EmailAddress"].ToString().Substring(0, 100);
                                         else if (Convert.ToString(result) == "Abort")
                                         {
                                             isIgnoreAll = true;
@@ -2604,9 +2604,9 @@ namespace OnlineDataProcessingsImportClass
 
                         if (dt.Columns.Contains("EmailAddress") && dr["EmailAddress"].ToString() != String.Empty)
                         {
-                            // The email address is capped at 21 characters. Ignore keeps the first
-                            // 21.
-                            if (dr["EmailAddress"].ToString().Length > 21)
+                            // The email address is capped at 100 characters. Ignore keeps the first
+                            // 100.
+                            if (dr["EmailAddress"].ToString().Length > 100)
                             {
                                 if (!isIgnoreAll)
                                 {
@@ -2616,7 +2616,7 @@ namespace OnlineDataProcessingsImportClass
                                     else if (Convert.ToString(result) == "No")
                                         return null;
                                     else if (Convert.ToString(result) == "Ignore")
-                                        emp.EmailAddress = dr["EmailAddress"].ToString().Substring(0, 21);
+                                        emp.EmailAddress = dr["EmailAddress"].ToString().Substring(0, 100);
                                     else if (Convert.ToString(result) == "Abort")
                                     {
                                         isIgnoreAll = true;
