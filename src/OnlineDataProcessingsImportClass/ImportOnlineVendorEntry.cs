@@ -413,7 +413,7 @@ namespace OnlineDataProcessingsImportClass
 
                     if (dt.Columns.Contains("PrimaryEmailAddr") && row["PrimaryEmailAddr"].ToString() != string.Empty)
                     {
-                        // Limit is 100 characters. "Ignore" keeps only the first 21.
+                        // Limit is 100 characters, and "Ignore" keeps exactly 100.
                         if (row["PrimaryEmailAddr"].ToString().Length > 100)
                         {
                             if (!isIgnoreAll)
@@ -422,7 +422,7 @@ namespace OnlineDataProcessingsImportClass
                                     "If Ignore it will proceed.", MessageBoxIcon.Warning);
                                 if (Convert.ToString(result) == "Cancel") { continue; }
                                 else if (Convert.ToString(result) == "No") { return null; }
-                                else if (Convert.ToString(result) == "Ignore") { emailEmployee.EmailAddress = row["PrimaryEmailAddr"].ToString().Substring(0, 21); }
+                                else if (Convert.ToString(result) == "Ignore") { emailEmployee.EmailAddress = row["PrimaryEmailAddr"].ToString().Substring(0, 100); }
                                 else if (Convert.ToString(result) == "Abort") { isIgnoreAll = true; emailEmployee.EmailAddress = row["PrimaryEmailAddr"].ToString(); }
                             }
                             else
@@ -435,7 +435,7 @@ namespace OnlineDataProcessingsImportClass
 
                     if (dt.Columns.Contains("WebAddr") && row["WebAddr"].ToString() != string.Empty)
                     {
-                        // Limit is 1000 characters. "Ignore" keeps only the first 21.
+                        // Limit is 1000 characters, and "Ignore" keeps exactly 1000.
                         if (row["WebAddr"].ToString().Length > 1000)
                         {
                             if (!isIgnoreAll)
@@ -444,7 +444,7 @@ namespace OnlineDataProcessingsImportClass
                                     "If Ignore it will proceed.", MessageBoxIcon.Warning);
                                 if (Convert.ToString(result) == "Cancel") { continue; }
                                 else if (Convert.ToString(result) == "No") { return null; }
-                                else if (Convert.ToString(result) == "Ignore") { emailEmployee.WebAddress = row["WebAddr"].ToString().Substring(0, 21); }
+                                else if (Convert.ToString(result) == "Ignore") { emailEmployee.WebAddress = row["WebAddr"].ToString().Substring(0, 1000); }
                                 else if (Convert.ToString(result) == "Abort") { isIgnoreAll = true; emailEmployee.WebAddress = row["WebAddr"].ToString(); }
                             }
                             else
