@@ -226,7 +226,7 @@ namespace OnlineDataProcessingsImportClass
         /// <summary>
         /// This method is used to create new Item in the Account. If an Item with the same name
         /// is found, its Id and SyncToken are taken over and that Item is overwritten.
-        /// The Item is saved by the Update method of the DataService.
+        /// The Item is saved by the Add or Update method of the DataService.
         /// If exception is generated, it will be caught by the method and the error will be stored.
         /// </summary>
         /// <param name="coll">Item values to save.</param>
@@ -247,7 +247,7 @@ namespace OnlineDataProcessingsImportClass
                 if (item.Count > 0)
                 {
                     // If several items match, the Id and SyncToken of the last one are kept. With
-                    // no match, both stay unset, so the Update call below goes out without an Id.
+                    // no match, both stay unset, so the item is added below instead of updated.
                     foreach (Intuit.Ipp.Data.Item coll1 in item)
                     {
                         addedItem.Id = coll1.Id;
@@ -664,9 +664,16 @@ namespace OnlineDataProcessingsImportClass
                     }
                 }
                 itemAdded = new Intuit.Ipp.Data.Item();
-                // Update is used for both new and existing items. A new item is sent without an
-                // Id, while an existing one carries the Id and SyncToken taken above.
-                itemAdded = dataseriveitem.Update<Intuit.Ipp.Data.Item>(addedItem);
+                // A new item without an Id is added, while an existing one is updated with the
+                // Id and SyncToken taken above.
+                if (string.IsNullOrEmpty(addedItem.Id))
+                {
+                    itemAdded = dataseriveitem.Add<Intuit.Ipp.Data.Item>(addedItem);
+                }
+                else
+                {
+                    itemAdded = dataseriveitem.Update<Intuit.Ipp.Data.Item>(addedItem);
+                }
             }
             #region Catch & Final
             catch (Intuit.Ipp.Exception.IdsException ex)
@@ -679,9 +686,9 @@ namespace OnlineDataProcessingsImportClass
                     TransactionImporter.TransactionImporter.isOnlineConnected = false;
                 }
                 CommonUtilities.GetInstance().getError = string.Empty;
-                // Only the first inner error's detail is kept. The shared getError is the only
-                // failure signal the caller receives.
-                CommonUtilities.GetInstance().getError = ex.InnerException.InnerExceptions[0].Detail.ToString();
+                // Only the first inner error's detail is kept, or the message when there is none.
+                // The shared getError is the only failure signal the caller receives.
+                CommonUtilities.GetInstance().getError = (ex.InnerException != null && ex.InnerException.InnerExceptions != null && ex.InnerException.InnerExceptions.Count > 0) ? ex.InnerException.InnerExceptions[0].Detail.ToString() : ex.Message;
             }
             catch (System.Net.WebException)
             {
@@ -811,9 +818,8 @@ namespace OnlineDataProcessingsImportClass
                     {
                     }
                 }
-                // TypeSpecified is set even when no enum name matches. Type then keeps the value
-                // addedItem already had: the enum default on a fresh item, or the stored type when
-                // appending.
+                // TypeSpecified is set only when an enum name matches, so any other text leaves
+                // the type unsent.
                 if (ItemClass.Type != null)
                 {
                     if (ItemClass.Type == ItemTypeEnum.Group.ToString())
@@ -832,7 +838,7 @@ namespace OnlineDataProcessingsImportClass
                     {
                         addedItem.Type = ItemTypeEnum.Service;
                     }
-                    addedItem.TypeSpecified = true;
+                    addedItem.TypeSpecified = addedItem.Type.ToString() == ItemClass.Type;
                 }
                
                 // Here RatePercent conversion errors are caught and ignored, unlike the create
