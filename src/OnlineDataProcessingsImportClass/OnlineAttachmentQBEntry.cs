@@ -139,7 +139,7 @@ namespace OnlineDataProcessingsImportClass
             DataService service = new DataService(ServiceContext);
             Attachable AttachemntAdd = new Attachable();
 
-            Attachable UploadAttachable = new Attachable();
+            Attachable UploadAttachable = null;
             AttachableRef attachableEntry = new AttachableRef();
 
             OnlineAttachmentQBEntry attachment = new OnlineAttachmentQBEntry();
@@ -159,8 +159,7 @@ namespace OnlineDataProcessingsImportClass
                 AttachemntAdd.Note = attachment.AttachmentNote;
 
                 // Without an entity type nothing is uploaded, and the finally block then reports
-                // an invalid DocNumber or EntityType because UploadAttachable is still an empty
-                // object rather than null.
+                // an invalid DocNumber or EntityType because UploadAttachable is still null.
                 if (attachment.EntityType != null)
                 {
                     attachableEntry.EntityRef = new ReferenceType();
@@ -386,10 +385,14 @@ namespace OnlineDataProcessingsImportClass
             catch (IdsException error)
             {
                 // Only an exact "Unauthorized-401" message marks the connection as offline. Other
-                // IdsExceptions leave getError unchanged, so this call can still report success.
+                // IdsExceptions record their message as the error.
                 if (error.Message == "Unauthorized-401")
                 {
                     TransactionImporter.TransactionImporter.isOnlineConnected = false;
+                }
+                else
+                {
+                    CommonUtilities.GetInstance().getError = error.Message;
                 }
             }
             catch (WebException WebExceptionResult)
