@@ -1108,7 +1108,7 @@ namespace OnlineDataProcessingsImportClass
                     // in the create path.
                     if ((await CommonUtilities.GetCustomerExistsInOnlineQBO(coll.FullyQualifiedName)).Count == 0)
                     {
-                        CommonUtilities.GetCustomerExists_createInOnlineQBO(coll.FullyQualifiedName, CurrencyRefs, false);
+                        await CommonUtilities.GetCustomerExists_createInOnlineQBO(coll.FullyQualifiedName, CurrencyRefs, false);
                     }
                 }
             }
