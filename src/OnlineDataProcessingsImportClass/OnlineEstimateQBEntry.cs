@@ -579,6 +579,8 @@ namespace OnlineDataProcessingsImportClass
                                             {
                                                 // Only the last tax rate of the last matching tax
                                                 // code is kept in taxRateRefName.
+                                                taxRateRefName = string.Empty;
+                                                ratevalue = string.Empty;
                                                 foreach (TaxCodeRef taxRefCode in SalesItemLine.TaxCodeRef)
                                                 {
                                                     if (taxRefCode.Name != null)
@@ -599,9 +601,9 @@ namespace OnlineDataProcessingsImportClass
                                                     }
                                                 }
 
-                                                // taxRateRefName and ratevalue are declared outside
-                                                // the line loop, so a line with no tax code reuses
-                                                // the rate found for an earlier line.
+                                                // taxRateRefName and ratevalue are cleared for each
+                                                // line, so a line with no known tax code is not
+                                                // converted with an earlier line's rate.
                                                 var col2 = await CommonUtilities.GetTaxRateExistsInOnlineQBO(taxRateRefName.Trim());
                                                 if (col2 != null)
                                                 {
@@ -1044,6 +1046,8 @@ namespace OnlineDataProcessingsImportClass
                                         {
                                             if (estimate.GlobalTaxCalculation == Intuit.Ipp.Data.GlobalTaxCalculationEnum.TaxExcluded.ToString())
                                             {
+                                                taxRateRefName = string.Empty;
+                                                ratevalue = string.Empty;
                                                 foreach (TaxCodeRef taxCodeRef1 in SalesItemLine.TaxCodeRef)
                                                 {
                                                     if (taxCodeRef1.Name != null)
@@ -1996,7 +2000,7 @@ namespace OnlineDataProcessingsImportClass
                                                                 lineGroup_g.AnyIntuitObject = lineGroups_g;
                                                             }
 
-                                                            lines_online_g[linecount_g - 1] = lineGroup_g;
+                                                            lines_online_g = AddLine(lines_online_g, lineGroup_g, linecount_g);
                                                             // Each pass replaces the group's line list with a
                                                             // resized copy that holds the components added so
                                                             // far.
