@@ -129,8 +129,8 @@ namespace OnlineDataProcessingsImportClass
                 if (coll.TransType == "Invoice")
                 {
                     #region Invoice
-                    // Exceptions inside this section are caught and ignored. The partly built
-                    // Invoice is still attached and sent below.
+                    // Exceptions inside this section are recorded as the error text, and the
+                    // partly built Invoice is not sent.
                     try
                     {
                         //To process Invoice Recurring transaction 
@@ -1026,7 +1026,11 @@ namespace OnlineDataProcessingsImportClass
 
                         }
                     }
-                    catch (Exception error) { }
+                    catch (Exception error)
+                    {
+                        DataProcessingBlocks.CommonUtilities.GetInstance().getError = error.Message;
+                        return false;
+                    }
                     #endregion
 
                 }
@@ -1496,15 +1500,14 @@ namespace OnlineDataProcessingsImportClass
                                     itemBasedExpenseLineDetail = new Intuit.Ipp.Data.ItemBasedExpenseLineDetail();
                                     DiscountLineDetail = new Intuit.Ipp.Data.DiscountLineDetail();
                                     linecount = linecount + 1;
-                                    // Later bill lines read SalesItemLineDetail as item-based
-                                    // expense data. Only the first line uses
-                                    // ItemBasedExpenseLineDetail.
-                                    if (l.SalesItemLineDetail.Count > 0)
+                                    // Later bill lines read ItemBasedExpenseLineDetail, as the
+                                    // first line does.
+                                    if (l.ItemBasedExpenseLineDetail.Count > 0)
                                     {
                                         Line.Description = l.LineDescription;
-                                        foreach (OnlineEntities.SalesItemLineDetail ln in l.SalesItemLineDetail)
+                                        foreach (OnlineEntities.ItemBasedExpenseLineDetail ln in l.ItemBasedExpenseLineDetail)
                                         {
-                                            OnlineEntities.SalesItemLineDetail SalesItemLine = ln;
+                                            OnlineEntities.ItemBasedExpenseLineDetail SalesItemLine = ln;
 
                                             if (SalesItemLine != null)
                                             {
@@ -1685,11 +1688,11 @@ namespace OnlineDataProcessingsImportClass
                                                 }
                                             }
 
-                                            if (SalesItemLine.LineUnitPrice != null)
+                                            if (SalesItemLine.UnitPrice != null)
                                             {
                                                 if (DataProcessingBlocks.CommonUtilities.GetInstance().CountryVersion == "US")
                                                 {
-                                                    itemBasedExpenseLineDetail.AnyIntuitObject = decimal.Round(Convert.ToDecimal(SalesItemLine.LineUnitPrice), 7);
+                                                    itemBasedExpenseLineDetail.AnyIntuitObject = decimal.Round(Convert.ToDecimal(SalesItemLine.UnitPrice), 7);
                                                     itemBasedExpenseLineDetail.ItemElementName = Intuit.Ipp.Data.ItemChoiceType.UnitPrice;
                                                 }
                                                 else if (DataProcessingBlocks.CommonUtilities.GetInstance().CountryVersion != "US")
@@ -1698,30 +1701,30 @@ namespace OnlineDataProcessingsImportClass
                                                     {
                                                         if (coll.GlobalTaxCalculation == Intuit.Ipp.Data.GlobalTaxCalculationEnum.TaxExcluded.ToString())
                                                         {
-                                                            if (SalesItemLine.LineQty != null)
+                                                            if (SalesItemLine.Qty != null)
                                                             {
-                                                                itemBasedExpenseLineDetail.AnyIntuitObject = decimal.Round((Line.Amount) / Convert.ToDecimal(SalesItemLine.LineQty), 2);
+                                                                itemBasedExpenseLineDetail.AnyIntuitObject = decimal.Round((Line.Amount) / Convert.ToDecimal(SalesItemLine.Qty), 2);
                                                                 itemBasedExpenseLineDetail.ItemElementName = Intuit.Ipp.Data.ItemChoiceType.UnitPrice;
                                                             }
                                                         }
                                                         else
                                                         {
-                                                            itemBasedExpenseLineDetail.AnyIntuitObject = decimal.Round(Convert.ToDecimal(SalesItemLine.LineUnitPrice), 2);
+                                                            itemBasedExpenseLineDetail.AnyIntuitObject = decimal.Round(Convert.ToDecimal(SalesItemLine.UnitPrice), 2);
                                                             itemBasedExpenseLineDetail.ItemElementName = Intuit.Ipp.Data.ItemChoiceType.UnitPrice;
                                                         }
                                                     }
                                                     else
                                                     {
-                                                        itemBasedExpenseLineDetail.AnyIntuitObject = decimal.Round(Convert.ToDecimal(SalesItemLine.LineUnitPrice), 7);
+                                                        itemBasedExpenseLineDetail.AnyIntuitObject = decimal.Round(Convert.ToDecimal(SalesItemLine.UnitPrice), 7);
                                                         itemBasedExpenseLineDetail.ItemElementName = Intuit.Ipp.Data.ItemChoiceType.UnitPrice;
                                                     }
                                                 }
                                             }
 
 
-                                            if (SalesItemLine.LineQty != null)
+                                            if (SalesItemLine.Qty != null)
                                             {
-                                                itemBasedExpenseLineDetail.Qty = Convert.ToDecimal(SalesItemLine.LineQty);
+                                                itemBasedExpenseLineDetail.Qty = Convert.ToDecimal(SalesItemLine.Qty);
                                                 itemBasedExpenseLineDetail.QtySpecified = true;
                                             }
                                             foreach (OnlineEntities.TaxCodeRef t in SalesItemLine.TaxCodeRef)
@@ -1867,8 +1870,8 @@ namespace OnlineDataProcessingsImportClass
 
                                     }
                                     // The bill's line array is reassigned only when the line
-                                    // carries sales-item detail.
-                                    if (l.SalesItemLineDetail.Count > 0)
+                                    // carries item-based expense detail.
+                                    if (l.ItemBasedExpenseLineDetail.Count > 0)
                                     {
                                         addBill.Line = AddLine(lines_online, Line, linecount);
                                     }
@@ -2900,9 +2903,8 @@ namespace OnlineDataProcessingsImportClass
                                             JournalEntryLineDetail.PostingType = Intuit.Ipp.Data.PostingTypeEnum.Debit;
                                         }
                                         // For the first journal line the posting type is flagged
-                                        // as specified even when the text matches neither Credit
-                                        // nor Debit.
-                                        JournalEntryLineDetail.PostingTypeSpecified = true;
+                                        // as specified only when the text matches Credit or Debit.
+                                        JournalEntryLineDetail.PostingTypeSpecified = ((journalentryBased.PostingType) == Intuit.Ipp.Data.PostingTypeEnum.Credit.ToString()) || ((journalentryBased.PostingType) == Intuit.Ipp.Data.PostingTypeEnum.Debit.ToString());
                                         foreach (OnlineEntities.TaxCodeRef t in journalentryBased.TaxCodeRef)
                                         {
                                             OnlineEntities.TaxCodeRef taxCoderef = t;
@@ -3166,7 +3168,7 @@ namespace OnlineDataProcessingsImportClass
                                                 {
                                                     foreach (OnlineEntities.TxnTaxDetail txnDetail in Journalentrybased1.TxnTaxDetail)
                                                     {
-                                                        vendor_customerId = txnDetail.TaxApplicableOn.ToLower();
+                                                        vendor_customerId = txnDetail.TaxApplicableOn != null ? txnDetail.TaxApplicableOn.ToLower() : string.Empty;
                                                         if (vendor_customerId == "sales" || vendor_customerId == "purchase")
                                                         {
                                                             if ((txnDetail.TaxApplicableOn.ToLower()) == "sales")
@@ -3364,9 +3366,9 @@ namespace OnlineDataProcessingsImportClass
                 DataProcessingBlocks.CommonUtilities.GetInstance().getError = string.Empty;
 
                 // The detail of the first inner service error becomes the error text the importer
-                // shows. This assumes the inner exception is itself an IdsException that holds at
-                // least one entry.
-                DataProcessingBlocks.CommonUtilities.GetInstance().getError = ((IdsException)E.InnerException).InnerExceptions[0].Detail.ToString();
+                // shows. When the inner exception is not an IdsException, the exception's own
+                // message is used.
+                DataProcessingBlocks.CommonUtilities.GetInstance().getError = E.InnerException is IdsException ? ((IdsException)E.InnerException).InnerExceptions[0].Detail.ToString() : E.Message;
             }
             catch (System.Net.WebException)
             {
