@@ -860,7 +860,7 @@ namespace OnlineDataProcessingsImportClass
                                                 Value = privID
                                             };
                                         }
-                                        if (ir.Name != string.Empty)
+                                        if (!string.IsNullOrEmpty(ir.Name))
                                         {
                                             if (ir.Name != "SHIPPING_ITEM_ID")
                                             {
@@ -906,7 +906,7 @@ namespace OnlineDataProcessingsImportClass
 
                                 foreach (OnlineEntities.ClassRef ClsRef in sld.ClassRef)
                                 {
-                                    if (ClsRef.Name != string.Empty)
+                                    if (!string.IsNullOrEmpty(ClsRef.Name))
                                     {
                                         privID = string.Empty;
                                         foreach (Intuit.Ipp.Data.Item itm in await DataProcessingBlocks.CommonUtilities.GetItemExistsInOnlineQBO(ClsRef.Name.Trim()))
@@ -1494,9 +1494,17 @@ namespace OnlineDataProcessingsImportClass
                     TransactionImporter.TransactionImporter.isOnlineConnected = false;
                 }
                 DataProcessingBlocks.CommonUtilities.GetInstance().getError = string.Empty;
-                // The error text is the detail of the first inner fault. This assumes the inner
-                // exception is itself an IdsException that has at least one fault.
-                DataProcessingBlocks.CommonUtilities.GetInstance().getError = ((Intuit.Ipp.Exception.IdsException)ex.InnerException).InnerExceptions[0].Detail.ToString();
+                // The error text is the detail of the first inner fault when the inner exception
+                // is an IdsException, and the exception message otherwise.
+                Intuit.Ipp.Exception.IdsException innerIdsEx = ex.InnerException as Intuit.Ipp.Exception.IdsException;
+                if (innerIdsEx != null)
+                {
+                    DataProcessingBlocks.CommonUtilities.GetInstance().getError = innerIdsEx.InnerExceptions[0].Detail.ToString();
+                }
+                else
+                {
+                    DataProcessingBlocks.CommonUtilities.GetInstance().getError = ex.Message;
+                }
 
             }
             catch (System.Net.WebException ex)
@@ -1941,7 +1949,7 @@ namespace OnlineDataProcessingsImportClass
                                     // as the reference name.
                                     if (DataProcessingBlocks.CommonUtilities.GetInstance().SKULookup == false)
                                     {
-                                        if (ir.Name != string.Empty)
+                                        if (!string.IsNullOrEmpty(ir.Name))
                                         {
                                             if (ir.Name != "SHIPPING_ITEM_ID")
                                             {
