@@ -267,12 +267,11 @@ namespace OnlineDataProcessingsImportClass
                     addedVendor.sparse = true;
                 }
 
-               // DisplayName must be non-null here or Trim throws before the try's catch blocks
-               // can handle it, since only IdsException and WebException are caught.
-               var get = await DataProcessingBlocks.CommonUtilities.GetVendorExistsInOnlineQBO(vendor.DisplayName.Trim());
+               // The existing-supplier lookup is skipped when no DisplayName is given.
+               var get = vendor.DisplayName == null ? null : await DataProcessingBlocks.CommonUtilities.GetVendorExistsInOnlineQBO(vendor.DisplayName.Trim());
 
                 // If several suppliers match, the last one's Id wins.
-                if (get.Count > 0)
+                if (get != null && get.Count > 0)
                 {
                     foreach (var getval in get)
                     {
@@ -317,11 +316,10 @@ namespace OnlineDataProcessingsImportClass
 
                 }
 
-                // PrintOnCheckName overwrites CompanyName, so it takes precedence when both are
-                // given.
+                // PrintOnCheckName is sent in its own field, separate from CompanyName.
                 if (vendor.PrintOnCheckName != null)
                 {
-                    addedVendor.CompanyName = vendor.PrintOnCheckName;
+                    addedVendor.PrintOnCheckName = vendor.PrintOnCheckName;
                 }
 
                 if (vendor.Active != null)
@@ -567,7 +565,10 @@ namespace OnlineDataProcessingsImportClass
 
                 // The first line clears any earlier message so a failure while reading the detail
                 // does not leave a stale one.
-                DataProcessingBlocks.CommonUtilities.GetInstance().getError = ex.InnerException.InnerExceptions[0].Detail.ToString();
+                if (ex.InnerException != null && ex.InnerException.InnerExceptions != null && ex.InnerException.InnerExceptions.Any())
+                    DataProcessingBlocks.CommonUtilities.GetInstance().getError = ex.InnerException.InnerExceptions[0].Detail.ToString();
+                else
+                    DataProcessingBlocks.CommonUtilities.GetInstance().getError = ex.Message;
 
             }
 
@@ -684,11 +685,10 @@ namespace OnlineDataProcessingsImportClass
 
                 }
 
-                // PrintOnCheckName overwrites CompanyName, so it takes precedence when both are
-                // given.
+                // PrintOnCheckName is sent in its own field, separate from CompanyName.
                 if (vendor.PrintOnCheckName != null)
                 {
-                    addedVendor.CompanyName = vendor.PrintOnCheckName;
+                    addedVendor.PrintOnCheckName = vendor.PrintOnCheckName;
                 }
 
                 if (vendor.Active != null)
@@ -919,7 +919,10 @@ namespace OnlineDataProcessingsImportClass
 
                 DataProcessingBlocks.CommonUtilities.GetInstance().getError = string.Empty;
 
-                DataProcessingBlocks.CommonUtilities.GetInstance().getError = ex.InnerException.InnerExceptions[0].Detail.ToString();
+                if (ex.InnerException != null && ex.InnerException.InnerExceptions != null && ex.InnerException.InnerExceptions.Any())
+                    DataProcessingBlocks.CommonUtilities.GetInstance().getError = ex.InnerException.InnerExceptions[0].Detail.ToString();
+                else
+                    DataProcessingBlocks.CommonUtilities.GetInstance().getError = ex.Message;
 
             }
 
