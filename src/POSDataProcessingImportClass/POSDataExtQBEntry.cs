@@ -462,12 +462,12 @@ namespace POSDataProcessingImportClass
                 // never sent with a definition.
                 int count = xmloutput.IndexOf("<ListObjRef>");
                 // Without a ListObjRef start tag the self-closing form is searched for. If neither
-                // exists, Remove(-1) throws, the catch swallows it, and InnerXml stays empty so
-                // only OwnerID is sent.
-                if (count <= 0)
+                // exists, the serialized fields are used as they are.
+                if (count < 0)
                 {
                     count=xmloutput.IndexOf("<ListObjRef/>");
-                    xmloutput =xmloutput.Remove(count);
+                    if (count >= 0)
+                        xmloutput =xmloutput.Remove(count);
                     DataExtAdd.InnerXml = xmloutput;
                 }
                 else
@@ -612,14 +612,15 @@ namespace POSDataProcessingImportClass
             try
             {
                 int count = xmloutput.IndexOf("<ListObjRef>");
-                // Unlike the modify method this tests == 0, so a missing start tag (-1) goes to
-                // the else branch and Remove(-1) throws into the catch.
-                if (count == 0)
+                // A missing start tag (-1) leads to a search for the self-closing form; if that
+                // is also missing, the serialized fields are used as they are.
+                if (count < 0)
                 {
                     // Searches for "<ListObjRef />" with a space, while the modify method uses
                     // "<ListObjRef/>"; the two methods match different self-closing forms.
                     count = xmloutput.IndexOf("<ListObjRef />");
-                    xmloutput = xmloutput.Remove(count);
+                    if (count >= 0)
+                        xmloutput = xmloutput.Remove(count);
                     DataExtDefAdd.InnerXml = xmloutput;
                 }
                 else
