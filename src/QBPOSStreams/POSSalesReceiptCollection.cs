@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Xml;
+using System.Globalization;
 using System.ComponentModel;
 using System.Windows.Forms;
 
@@ -239,15 +240,15 @@ namespace QBPOSStreams
                                     }
                                     if (childitem.Name.Equals(DataProcessingBlocks.QBPOSSalesReceiptList.Commission.ToString()))
                                     {
-                                        // Numeric item fields go through Convert.ToDecimal, which
-                                        // uses the current culture. Text that does not parse
+                                        // Numeric item fields go through Convert.ToDecimal with
+                                        // the invariant culture. Text that does not parse
                                         // throws and ends the whole import. An element that is
                                         // present but empty also throws rather than leaving null.
-                                        salesreceiptlist.Commission[i] = Convert.ToDecimal(childitem.InnerText);
+                                        salesreceiptlist.Commission[i] = Convert.ToDecimal(childitem.InnerText, CultureInfo.InvariantCulture);
                                     }
                                     if (childitem.Name.Equals(DataProcessingBlocks.QBPOSSalesReceiptList.Cost.ToString()))
                                     {
-                                        salesreceiptlist.Cost[i] = Convert.ToDecimal(childitem.InnerText);
+                                        salesreceiptlist.Cost[i] = Convert.ToDecimal(childitem.InnerText, CultureInfo.InvariantCulture);
                                     }
                                     if (childitem.Name.Equals(DataProcessingBlocks.QBPOSSalesReceiptList.Desc1.ToString()))
                                     {
@@ -259,11 +260,11 @@ namespace QBPOSStreams
                                     }
                                     if (childitem.Name.Equals(DataProcessingBlocks.QBPOSSalesReceiptList.Discount.ToString()))
                                     {
-                                        salesreceiptlist.Discount[i] = Convert.ToDecimal(childitem.InnerText);
+                                        salesreceiptlist.Discount[i] = Convert.ToDecimal(childitem.InnerText, CultureInfo.InvariantCulture);
                                     }
                                     if (childitem.Name.Equals(DataProcessingBlocks.QBPOSSalesReceiptList.DiscountPercent.ToString()))
                                     {
-                                        salesreceiptlist.DiscountPercent[i] = Convert.ToDecimal(childitem.InnerText);
+                                        salesreceiptlist.DiscountPercent[i] = Convert.ToDecimal(childitem.InnerText, CultureInfo.InvariantCulture);
                                     }
                                     if (childitem.Name.Equals(DataProcessingBlocks.QBPOSSalesReceiptList.DiscountType.ToString()))
                                     {
@@ -275,11 +276,11 @@ namespace QBPOSStreams
                                     }
                                     if (childitem.Name.Equals(DataProcessingBlocks.QBPOSSalesReceiptList.ExtendedPrice.ToString()))
                                     {
-                                        salesreceiptlist.ExtendedPrice[i] = Convert.ToDecimal(childitem.InnerText);
+                                        salesreceiptlist.ExtendedPrice[i] = Convert.ToDecimal(childitem.InnerText, CultureInfo.InvariantCulture);
                                     }
                                     if (childitem.Name.Equals(DataProcessingBlocks.QBPOSSalesReceiptList.ExtendedTax.ToString()))
                                     {
-                                        salesreceiptlist.ExtendedTax[i] = Convert.ToDecimal(childitem.InnerText);
+                                        salesreceiptlist.ExtendedTax[i] = Convert.ToDecimal(childitem.InnerText, CultureInfo.InvariantCulture);
                                     }
                                     if (childitem.Name.Equals(DataProcessingBlocks.QBPOSSalesReceiptList.ItemNumber.ToString()))
                                     {
@@ -291,7 +292,7 @@ namespace QBPOSStreams
                                     }
                                     if (childitem.Name.Equals(DataProcessingBlocks.QBPOSSalesReceiptList.Price.ToString()))
                                     {
-                                        salesreceiptlist.Price[i] = Convert.ToDecimal(childitem.InnerText);
+                                        salesreceiptlist.Price[i] = Convert.ToDecimal(childitem.InnerText, CultureInfo.InvariantCulture);
                                     }
                                     if (childitem.Name.Equals(DataProcessingBlocks.QBPOSSalesReceiptList.PriceLevelNumber.ToString()))
                                     {
@@ -299,7 +300,7 @@ namespace QBPOSStreams
                                     }
                                     if (childitem.Name.Equals(DataProcessingBlocks.QBPOSSalesReceiptList.Qty.ToString()))
                                     {
-                                        salesreceiptlist.Qty[i] = Convert.ToDecimal(childitem.InnerText);
+                                        salesreceiptlist.Qty[i] = Convert.ToDecimal(childitem.InnerText, CultureInfo.InvariantCulture);
                                     }
                                     
                                     if (childitem.Name.Equals(DataProcessingBlocks.QBPOSSalesReceiptList.SerialNumber.ToString()))
@@ -313,7 +314,7 @@ namespace QBPOSStreams
                                     
                                     if (childitem.Name.Equals(DataProcessingBlocks.QBPOSSalesReceiptList.TaxAmount.ToString()))
                                     {
-                                        salesreceiptlist.TaxAmount[i] = Convert.ToDecimal(childitem.InnerText);
+                                        salesreceiptlist.TaxAmount[i] = Convert.ToDecimal(childitem.InnerText, CultureInfo.InvariantCulture);
                                     }
                                     if (childitem.Name.Equals(DataProcessingBlocks.QBPOSSalesReceiptList.TaxCode.ToString()))
                                     {
@@ -321,7 +322,7 @@ namespace QBPOSStreams
                                     }
                                     if (childitem.Name.Equals(DataProcessingBlocks.QBPOSSalesReceiptList.TaxPercentage.ToString()))
                                     {
-                                        salesreceiptlist.TaxPercentage[i] = Convert.ToDecimal(childitem.InnerText);
+                                        salesreceiptlist.TaxPercentage[i] = Convert.ToDecimal(childitem.InnerText, CultureInfo.InvariantCulture);
                                     }
                                     if (childitem.Name.Equals(DataProcessingBlocks.QBPOSSalesReceiptList.UnitOfMeasure.ToString()))
                                     {
