@@ -155,11 +155,10 @@ namespace Streams
                                     }
                                     if (xmlNodeCustomPriceLevelDetails.Name.Equals(DataProcessingBlocks.QBPriceLevelList.CustomPrice.ToString()))
                                     {
-                                        // Convert.ToDecimal uses the current culture. Text such as
-                                        // "12.50" can therefore be read differently, or throw a
-                                        // FormatException, on a machine whose decimal separator is
-                                        // a comma. Any exception here ends the whole load.
-                                        PriceLevelListModified.CustomPrice[i] = System.Convert.ToDecimal(xmlNodeCustomPriceLevelDetails.InnerText);
+                                        // Convert.ToDecimal reads the text with the invariant
+                                        // culture, so "12.50" is read the same on every machine.
+                                        // Any exception here ends the whole load.
+                                        PriceLevelListModified.CustomPrice[i] = System.Convert.ToDecimal(xmlNodeCustomPriceLevelDetails.InnerText, System.Globalization.CultureInfo.InvariantCulture);
                                     }
                                     if (xmlNodeCustomPriceLevelDetails.Name.Equals(DataProcessingBlocks.QBPriceLevelList.CustomPricePercent.ToString()))
                                     {
@@ -297,9 +296,9 @@ namespace Streams
                                     }
                                     if (xmlNodeCustomPriceLevelDetails.Name.Equals(DataProcessingBlocks.QBPriceLevelList.CustomPrice.ToString()))
                                     {
-                                        // Parsing depends on the current culture, and a value that
+                                        // Parsing uses the invariant culture, and a value that
                                         // fails to parse throws and stops the load.
-                                        PriceLevelListModified.CustomPrice[i] = System.Convert.ToDecimal(xmlNodeCustomPriceLevelDetails.InnerText);
+                                        PriceLevelListModified.CustomPrice[i] = System.Convert.ToDecimal(xmlNodeCustomPriceLevelDetails.InnerText, System.Globalization.CultureInfo.InvariantCulture);
                                     }
                                     if (xmlNodeCustomPriceLevelDetails.Name.Equals(DataProcessingBlocks.QBPriceLevelList.CustomPricePercent.ToString()))
                                     {
@@ -432,9 +431,9 @@ namespace Streams
                                     }
                                     if (xmlNodeCustomPriceLevelDetails.Name.Equals(DataProcessingBlocks.QBPriceLevelList.CustomPrice.ToString()))
                                     {
-                                        // Parsing depends on the current culture, and a value that
+                                        // Parsing uses the invariant culture, and a value that
                                         // fails to parse throws and stops the load.
-                                        PriceLevelListModified.CustomPrice[i] = System.Convert.ToDecimal(xmlNodeCustomPriceLevelDetails.InnerText);
+                                        PriceLevelListModified.CustomPrice[i] = System.Convert.ToDecimal(xmlNodeCustomPriceLevelDetails.InnerText, System.Globalization.CultureInfo.InvariantCulture);
                                     }
                                     if (xmlNodeCustomPriceLevelDetails.Name.Equals(DataProcessingBlocks.QBPriceLevelList.CustomPricePercent.ToString()))
                                     {
