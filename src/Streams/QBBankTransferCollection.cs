@@ -107,7 +107,8 @@ namespace Streams
             XmlDocument outputXMLDocOfTransfer = new XmlDocument();
             // The response is parsed here and parsed again inside the check below. The result is
             // the same document.
-            outputXMLDocOfTransfer.LoadXml(resultStr);
+            if (resultStr != string.Empty)
+                outputXMLDocOfTransfer.LoadXml(resultStr);
             //Set Returned Xml to XmlFileData, for logging
             XmlFileData = resultStr;
             // Creting counter for details
@@ -216,8 +217,8 @@ namespace Streams
 
                             }
 
-                            //if Amount tag name is equal to  FromAccountBalance
-                            if (transferChildNode.Name.Equals(QBXmlBankTransfers.Amount.ToString()))
+                            //if tag name is equal to  FromAccountBalance
+                            if (transferChildNode.Name.Equals(QBXmlBankTransfers.FromAccountBalance.ToString()))
                             {
                                 // aplying try catch to convert the details 
                                 try
@@ -251,14 +252,13 @@ namespace Streams
                                     }
                                 }
                             }
-                            // if tag name is equal to Amount
-                            if (transferChildNode.Name.Equals(QBXmlBankTransfers.Amount.ToString()))
+                            // if tag name is equal to ToAccountBalance
+                            if (transferChildNode.Name.Equals(QBXmlBankTransfers.ToAccountBalance.ToString()))
                             {
                                 //aplying try catch to convert the details
                                 try
                                 {
-                                    // This block also reads the Amount element, so one Amount
-                                    // value fills three fields in this overload.
+                                    // This block reads the ToAccountBalance element.
                                     banktransferList.ToAccountBalance[AmountCount] = Convert.ToDecimal(transferChildNode.InnerText);
                                 }
                                 catch
@@ -574,9 +574,9 @@ namespace Streams
             BankTransferList banktransferList;
             // The document is reused for both parses below.
             XmlDocument outputXMLDocOfTransfer = new XmlDocument();
-            // Parsing happens before the empty check, so this call depends on the fetch returning
-            // non-empty XML.
-            outputXMLDocOfTransfer.LoadXml(resultStr);
+            // Parsing happens before the main check and is skipped when the response is empty.
+            if (resultStr != string.Empty)
+                outputXMLDocOfTransfer.LoadXml(resultStr);
             //Set Returned Xml to XmlFileData, for logging
             XmlFileData = resultStr;
 
@@ -678,10 +678,10 @@ namespace Streams
                                 }
 
                             }
-                            // If ChildNode Name is equal to Amount
-                            if (transferChildNode.Name.Equals(QBXmlBankTransfers.Amount.ToString()))
+                            // If ChildNode Name is equal to FromAccountBalance
+                            if (transferChildNode.Name.Equals(QBXmlBankTransfers.FromAccountBalance.ToString()))
                             {
-                                // This overload fills FromAccountBalance from the Amount element.
+                                // This overload fills FromAccountBalance from its own element.
                                 try
                                 {
                                     banktransferList.FromAccountBalance[AmountCount] = Convert.ToDecimal(transferChildNode.InnerText);
@@ -708,10 +708,10 @@ namespace Streams
                                     }
                                 }
                             }
-                            // If ChildNode is equal to Amount
-                            if (transferChildNode.Name.Equals(QBXmlBankTransfers.Amount.ToString()))
+                            // If ChildNode is equal to ToAccountBalance
+                            if (transferChildNode.Name.Equals(QBXmlBankTransfers.ToAccountBalance.ToString()))
                             {
-                                // ToAccountBalance also comes from Amount here.
+                                // ToAccountBalance comes from its own element here.
                                 try
                                 {
                                     // A failed conversion is swallowed and leaves slot 0
@@ -742,7 +742,7 @@ namespace Streams
                             // If ChildNode Name is equal to Amount
                             if (transferChildNode.Name.Equals(QBXmlBankTransfers.Amount.ToString()))
                             {
-                                // The third field taken from the same Amount element.
+                                // The Amount field taken from the Amount element.
                                 try
                                 {
                                     // Writes Amount slot 0.
