@@ -665,65 +665,62 @@ namespace Streams
                                     }
                                     if (ChildNodecheck.Name.Equals(QBBillList.ItemLineRet.ToString()))
                                     {
-                                        // Each child element of a nested item line is handled in
-                                        // turn. The absence checks below run once for every child,
-                                        // and they test the group element rather than the nested
-                                        // line.
+                                        // The absence checks below run once for each nested item
+                                        // line and test that line's own children. Each child
+                                        // element of the nested line is then handled in turn.
+                                        // These checks add one placeholder to a GroupLine list
+                                        // whenever the nested line has no direct child of that
+                                        // name.
+                                        if (ChildNodecheck.SelectSingleNode("./" + QBBillList.ItemRef.ToString()) == null)
+                                        {
+                                            BillListObj.GroupLineItemRefFullName.Add("");
+                                        }
+                                        if (ChildNodecheck.SelectSingleNode("./" + QBBillList.Desc.ToString()) == null)
+                                        {
+                                            BillListObj.GroupLineDesc.Add(null);
+                                        }
+                                        if (ChildNodecheck.SelectSingleNode("./" + QBBillList.Quantity.ToString()) == null)
+                                        {
+                                            BillListObj.GroupLineQuantity.Add(null);
+                                        }
+                                        if (ChildNodecheck.SelectSingleNode("./" + QBBillList.UnitOfMeasure.ToString()) == null)
+                                        {
+                                            BillListObj.GroupLineUOM.Add("");
+                                        }
+                                        if (ChildNodecheck.SelectSingleNode("./" + QBBillList.Cost.ToString()) == null)
+                                        {
+                                            BillListObj.GroupLineCost.Add(null);
+                                        }
+                                        if (ChildNodecheck.SelectSingleNode("./" + QBBillList.Amount.ToString()) == null)
+                                        {
+                                            BillListObj.GroupLineAmount.Add(null);
+                                        }
+                                        if (ChildNodecheck.SelectSingleNode("./" + QBBillList.CustomerRef.ToString()) == null)
+                                        {
+                                            BillListObj.GroupLineCustomerRefFullName.Add(null);
+                                        }
+                                        if (ChildNodecheck.SelectSingleNode("./" + QBBillList.ClassRef.ToString()) == null)
+                                        {
+                                            BillListObj.GroupLineClassRefFullName.Add(null);
+                                        }
+                                        if (ChildNodecheck.SelectSingleNode("./" + QBBillList.SalesTaxCodeRef.ToString()) == null)
+                                        {
+                                            BillListObj.GroupLineSalesTaxFullName.Add("");
+                                        }
+                                        if (ChildNodecheck.SelectSingleNode("./" + QBBillList.BillableStatus.ToString()) == null)
+                                        {
+                                            BillListObj.GroupLineBillableStatus.Add("");
+                                        }
+                                        if (ChildNodecheck.SelectSingleNode("./" + QBBillList.SalesRepRef.ToString()) == null)
+                                        {
+                                            BillListObj.GroupLineSalesRepRef.Add("");
+                                        }
+                                        if (ChildNodecheck.SelectSingleNode("./" + QBBillList.DataExtRet.ToString()) == null)
+                                        {
+                                            BillListObj.DataExtValue.Add("");
+                                        }
                                         foreach (XmlNode sdr in ChildNodecheck.ChildNodes)
                                         {
-
-                                            // These checks add one placeholder to a GroupLine list
-                                            // whenever the group element itself has no direct
-                                            // child of that name. That holds for every child of a
-                                            // nested line, not once per line.
-                                            if (childrenNode.SelectSingleNode("./" + QBBillList.ItemRef.ToString()) == null)
-                                            {
-                                                BillListObj.GroupLineItemRefFullName.Add("");
-                                            }
-                                            if (childrenNode.SelectSingleNode("./" + QBBillList.Desc.ToString()) == null)
-                                            {
-                                                BillListObj.GroupLineDesc.Add(null);
-                                            }
-                                            if (childrenNode.SelectSingleNode("./" + QBBillList.Quantity.ToString()) == null)
-                                            {
-                                                BillListObj.GroupLineQuantity.Add(null);
-                                            }
-                                            if (childrenNode.SelectSingleNode("./" + QBBillList.UnitOfMeasure.ToString()) == null)
-                                            {
-                                                BillListObj.GroupLineUOM.Add("");
-                                            }
-                                            if (childrenNode.SelectSingleNode("./" + QBBillList.Cost.ToString()) == null)
-                                            {
-                                                BillListObj.GroupLineCost.Add(null);
-                                            }
-                                            if (childrenNode.SelectSingleNode("./" + QBBillList.Amount.ToString()) == null)
-                                            {
-                                                BillListObj.GroupLineAmount.Add(null);
-                                            }
-                                            if (childrenNode.SelectSingleNode("./" + QBBillList.CustomerRef.ToString()) == null)
-                                            {
-                                                BillListObj.GroupLineCustomerRefFullName.Add(null);
-                                            }
-                                            if (childrenNode.SelectSingleNode("./" + QBBillList.ClassRef.ToString()) == null)
-                                            {
-                                                BillListObj.GroupLineClassRefFullName.Add(null);
-                                            }
-                                            if (childrenNode.SelectSingleNode("./" + QBBillList.SalesTaxCodeRef.ToString()) == null)
-                                            {
-                                                BillListObj.GroupLineSalesTaxFullName.Add("");
-                                            }
-                                            if (childrenNode.SelectSingleNode("./" + QBBillList.BillableStatus.ToString()) == null)
-                                            {
-                                                BillListObj.GroupLineBillableStatus.Add("");
-                                            }
-                                            if (childrenNode.SelectSingleNode("./" + QBBillList.SalesRepRef.ToString()) == null)
-                                            {
-                                                BillListObj.GroupLineSalesRepRef.Add("");
-                                            }
-                                            if (childrenNode.SelectSingleNode("./" + QBBillList.DataExtRet.ToString()) == null)
-                                            {
-                                                BillListObj.DataExtValue.Add("");
-                                            }
                                             if (sdr.Name.Equals(QBBillList.TxnLineID.ToString()))
                                             {
                                                 // Nested line IDs are limited to 36 characters, the
