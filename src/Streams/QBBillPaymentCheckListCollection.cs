@@ -186,18 +186,18 @@ namespace Streams
                             if ((innerNode.Name).Equals(BillPayCheck.ExchangeRate.ToString()))
                             {
                                 // Unlike TxnDate, this conversion has no catch. Convert.ToDecimal
-                                // uses the current culture's number format, and text it cannot
+                                // uses the invariant culture's number format, and text it cannot
                                 // read, including an empty element, throws out of the method.
                                 // Records added before this one stay in the collection, and
                                 // XmlFileData already holds this response.
-                                billPaymentsCheckList.ExchangeRate = Convert.ToDecimal(innerNode.InnerText);
+                                billPaymentsCheckList.ExchangeRate = Convert.ToDecimal(innerNode.InnerText, CultureInfo.InvariantCulture);
                             }
                             if ((innerNode.Name).Equals(BillPayCheck.AmountInHomeCurrency.ToString()))
                             {
                                 // The same rule as ExchangeRate applies. An unreadable value
                                 // throws out of the method, and the records already added remain
                                 // in this instance.
-                                billPaymentsCheckList.AmountHomeCurrency = Convert.ToDecimal(innerNode.InnerText);
+                                billPaymentsCheckList.AmountHomeCurrency = Convert.ToDecimal(innerNode.InnerText, CultureInfo.InvariantCulture);
                             }
                             // Top-level RefNumber only. The same element name inside
                             // AppliedToTxnRet fills ATRRefNumber instead.
