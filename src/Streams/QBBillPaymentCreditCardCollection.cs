@@ -207,15 +207,15 @@ namespace Streams
                             if (oNodeBillPayCC.Name.Equals(DataProcessingBlocks.BillPayCreditCardList.ExchangeRate.ToString()))
                             {
                                 // ExchangeRate and AmountInHomeCurrency are parsed as decimals
-                                // with the current culture, and unlike TxnDate they have no catch.
+                                // with the invariant culture, and unlike TxnDate they have no catch.
                                 // A value that does not parse throws out of the whole method.
                                 // Payments added before that point stay in the collection, and the
                                 // document is not cleared.
-                                objBillPayCC.ExchangeRate = Convert.ToDecimal(oNodeBillPayCC.InnerText);
+                                objBillPayCC.ExchangeRate = Convert.ToDecimal(oNodeBillPayCC.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (oNodeBillPayCC.Name.Equals(DataProcessingBlocks.BillPayCreditCardList.AmountInHomeCurrency.ToString()))
                             {
-                                objBillPayCC.AmountHomeCurrency = Convert.ToDecimal(oNodeBillPayCC.InnerText);
+                                objBillPayCC.AmountHomeCurrency = Convert.ToDecimal(oNodeBillPayCC.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (oNodeBillPayCC.Name.Equals(DataProcessingBlocks.BillPayCreditCardList.RefNumber.ToString()))
                             {
@@ -424,13 +424,13 @@ namespace Streams
                             if (oNodeBillPayCC.Name.Equals(DataProcessingBlocks.BillPayCreditCardList.ExchangeRate.ToString()))
                             {
                                 // No catch around the decimal parse. A value that fails under the
-                                // current culture ends the method with an exception, and entries
+                                // invariant culture ends the method with an exception, and entries
                                 // already added remain.
-                                objBillPayCC.ExchangeRate = Convert.ToDecimal(oNodeBillPayCC.InnerText);
+                                objBillPayCC.ExchangeRate = Convert.ToDecimal(oNodeBillPayCC.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (oNodeBillPayCC.Name.Equals(DataProcessingBlocks.BillPayCreditCardList.AmountInHomeCurrency.ToString()))
                             {
-                                objBillPayCC.AmountHomeCurrency = Convert.ToDecimal(oNodeBillPayCC.InnerText);
+                                objBillPayCC.AmountHomeCurrency = Convert.ToDecimal(oNodeBillPayCC.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (oNodeBillPayCC.Name.Equals(DataProcessingBlocks.BillPayCreditCardList.RefNumber.ToString()))
                             {
@@ -615,11 +615,11 @@ namespace Streams
                             {
                                 // Unlike TxnDate, a bad exchange rate or home-currency amount is
                                 // not caught here.
-                                objBillPayCC.ExchangeRate = Convert.ToDecimal(oNodeBillPayCC.InnerText);
+                                objBillPayCC.ExchangeRate = Convert.ToDecimal(oNodeBillPayCC.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (oNodeBillPayCC.Name.Equals(DataProcessingBlocks.BillPayCreditCardList.AmountInHomeCurrency.ToString()))
                             {
-                                objBillPayCC.AmountHomeCurrency = Convert.ToDecimal(oNodeBillPayCC.InnerText);
+                                objBillPayCC.AmountHomeCurrency = Convert.ToDecimal(oNodeBillPayCC.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (oNodeBillPayCC.Name.Equals(DataProcessingBlocks.BillPayCreditCardList.RefNumber.ToString()))
                             {
@@ -805,13 +805,13 @@ namespace Streams
                             }
                             if (oNodeBillPayCC.Name.Equals(DataProcessingBlocks.BillPayCreditCardList.ExchangeRate.ToString()))
                             {
-                                // Parsed with the current culture and not caught. Entries added
+                                // Parsed with the invariant culture and not caught. Entries added
                                 // before a failure stay in the collection.
-                                objBillPayCC.ExchangeRate = Convert.ToDecimal(oNodeBillPayCC.InnerText);
+                                objBillPayCC.ExchangeRate = Convert.ToDecimal(oNodeBillPayCC.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (oNodeBillPayCC.Name.Equals(DataProcessingBlocks.BillPayCreditCardList.AmountInHomeCurrency.ToString()))
                             {
-                                objBillPayCC.AmountHomeCurrency = Convert.ToDecimal(oNodeBillPayCC.InnerText);
+                                objBillPayCC.AmountHomeCurrency = Convert.ToDecimal(oNodeBillPayCC.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (oNodeBillPayCC.Name.Equals(DataProcessingBlocks.BillPayCreditCardList.RefNumber.ToString()))
                             {
@@ -995,11 +995,11 @@ namespace Streams
                             {
                                 // A value that fails to parse as a decimal ends the method with an
                                 // exception.
-                                objBillPayCC.ExchangeRate = Convert.ToDecimal(oNodeBillPayCC.InnerText);
+                                objBillPayCC.ExchangeRate = Convert.ToDecimal(oNodeBillPayCC.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (oNodeBillPayCC.Name.Equals(DataProcessingBlocks.BillPayCreditCardList.AmountInHomeCurrency.ToString()))
                             {
-                                objBillPayCC.AmountHomeCurrency = Convert.ToDecimal(oNodeBillPayCC.InnerText);
+                                objBillPayCC.AmountHomeCurrency = Convert.ToDecimal(oNodeBillPayCC.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (oNodeBillPayCC.Name.Equals(DataProcessingBlocks.BillPayCreditCardList.RefNumber.ToString()))
                             {
@@ -1179,11 +1179,11 @@ namespace Streams
                             {
                                 // No catch here. A failed decimal parse ends the call, and earlier
                                 // entries stay.
-                                objBillPayCC.ExchangeRate = Convert.ToDecimal(oNodeBillPayCC.InnerText);
+                                objBillPayCC.ExchangeRate = Convert.ToDecimal(oNodeBillPayCC.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (oNodeBillPayCC.Name.Equals(DataProcessingBlocks.BillPayCreditCardList.AmountInHomeCurrency.ToString()))
                             {
-                                objBillPayCC.AmountHomeCurrency = Convert.ToDecimal(oNodeBillPayCC.InnerText);
+                                objBillPayCC.AmountHomeCurrency = Convert.ToDecimal(oNodeBillPayCC.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (oNodeBillPayCC.Name.Equals(DataProcessingBlocks.BillPayCreditCardList.RefNumber.ToString()))
                             {
@@ -1365,11 +1365,11 @@ namespace Streams
                             if (oNodeBillPayCC.Name.Equals(DataProcessingBlocks.BillPayCreditCardList.ExchangeRate.ToString()))
                             {
                                 // A decimal parse failure here is not caught and ends the method.
-                                objBillPayCC.ExchangeRate = Convert.ToDecimal(oNodeBillPayCC.InnerText);
+                                objBillPayCC.ExchangeRate = Convert.ToDecimal(oNodeBillPayCC.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (oNodeBillPayCC.Name.Equals(DataProcessingBlocks.BillPayCreditCardList.AmountInHomeCurrency.ToString()))
                             {
-                                objBillPayCC.AmountHomeCurrency = Convert.ToDecimal(oNodeBillPayCC.InnerText);
+                                objBillPayCC.AmountHomeCurrency = Convert.ToDecimal(oNodeBillPayCC.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (oNodeBillPayCC.Name.Equals(DataProcessingBlocks.BillPayCreditCardList.RefNumber.ToString()))
                             {
@@ -1556,11 +1556,11 @@ namespace Streams
                             {
                                 // Not caught. A bad value ends the call, and entries already added
                                 // remain in the collection.
-                                objBillPayCC.ExchangeRate = Convert.ToDecimal(oNodeBillPayCC.InnerText);
+                                objBillPayCC.ExchangeRate = Convert.ToDecimal(oNodeBillPayCC.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (oNodeBillPayCC.Name.Equals(DataProcessingBlocks.BillPayCreditCardList.AmountInHomeCurrency.ToString()))
                             {
-                                objBillPayCC.AmountHomeCurrency = Convert.ToDecimal(oNodeBillPayCC.InnerText);
+                                objBillPayCC.AmountHomeCurrency = Convert.ToDecimal(oNodeBillPayCC.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (oNodeBillPayCC.Name.Equals(DataProcessingBlocks.BillPayCreditCardList.RefNumber.ToString()))
                             {
@@ -1741,11 +1741,11 @@ namespace Streams
                             if (oNodeBillPayCC.Name.Equals(DataProcessingBlocks.BillPayCreditCardList.ExchangeRate.ToString()))
                             {
                                 // No catch around this parse. A failure propagates to the caller.
-                                objBillPayCC.ExchangeRate = Convert.ToDecimal(oNodeBillPayCC.InnerText);
+                                objBillPayCC.ExchangeRate = Convert.ToDecimal(oNodeBillPayCC.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (oNodeBillPayCC.Name.Equals(DataProcessingBlocks.BillPayCreditCardList.AmountInHomeCurrency.ToString()))
                             {
-                                objBillPayCC.AmountHomeCurrency = Convert.ToDecimal(oNodeBillPayCC.InnerText);
+                                objBillPayCC.AmountHomeCurrency = Convert.ToDecimal(oNodeBillPayCC.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (oNodeBillPayCC.Name.Equals(DataProcessingBlocks.BillPayCreditCardList.RefNumber.ToString()))
                             {
@@ -1930,11 +1930,11 @@ namespace Streams
                             if (oNodeBillPayCC.Name.Equals(DataProcessingBlocks.BillPayCreditCardList.ExchangeRate.ToString()))
                             {
                                 // A failed decimal parse is not caught here and ends the method.
-                                objBillPayCC.ExchangeRate = Convert.ToDecimal(oNodeBillPayCC.InnerText);
+                                objBillPayCC.ExchangeRate = Convert.ToDecimal(oNodeBillPayCC.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (oNodeBillPayCC.Name.Equals(DataProcessingBlocks.BillPayCreditCardList.AmountInHomeCurrency.ToString()))
                             {
-                                objBillPayCC.AmountHomeCurrency = Convert.ToDecimal(oNodeBillPayCC.InnerText);
+                                objBillPayCC.AmountHomeCurrency = Convert.ToDecimal(oNodeBillPayCC.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (oNodeBillPayCC.Name.Equals(DataProcessingBlocks.BillPayCreditCardList.RefNumber.ToString()))
                             {
@@ -2112,12 +2112,12 @@ namespace Streams
                             }
                             if (oNodeBillPayCC.Name.Equals(DataProcessingBlocks.BillPayCreditCardList.ExchangeRate.ToString()))
                             {
-                                // Parsed with the current culture and not caught.
-                                objBillPayCC.ExchangeRate = Convert.ToDecimal(oNodeBillPayCC.InnerText);
+                                // Parsed with the invariant culture and not caught.
+                                objBillPayCC.ExchangeRate = Convert.ToDecimal(oNodeBillPayCC.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (oNodeBillPayCC.Name.Equals(DataProcessingBlocks.BillPayCreditCardList.AmountInHomeCurrency.ToString()))
                             {
-                                objBillPayCC.AmountHomeCurrency = Convert.ToDecimal(oNodeBillPayCC.InnerText);
+                                objBillPayCC.AmountHomeCurrency = Convert.ToDecimal(oNodeBillPayCC.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (oNodeBillPayCC.Name.Equals(DataProcessingBlocks.BillPayCreditCardList.RefNumber.ToString()))
                             {
@@ -2297,11 +2297,11 @@ namespace Streams
                             {
                                 // A decimal parse failure here ends the call, and earlier entries
                                 // remain.
-                                objBillPayCC.ExchangeRate = Convert.ToDecimal(oNodeBillPayCC.InnerText);
+                                objBillPayCC.ExchangeRate = Convert.ToDecimal(oNodeBillPayCC.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (oNodeBillPayCC.Name.Equals(DataProcessingBlocks.BillPayCreditCardList.AmountInHomeCurrency.ToString()))
                             {
-                                objBillPayCC.AmountHomeCurrency = Convert.ToDecimal(oNodeBillPayCC.InnerText);
+                                objBillPayCC.AmountHomeCurrency = Convert.ToDecimal(oNodeBillPayCC.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (oNodeBillPayCC.Name.Equals(DataProcessingBlocks.BillPayCreditCardList.RefNumber.ToString()))
                             {
@@ -2479,11 +2479,11 @@ namespace Streams
                             if (oNodeBillPayCC.Name.Equals(DataProcessingBlocks.BillPayCreditCardList.ExchangeRate.ToString()))
                             {
                                 // Not caught. A value that fails to parse ends the method.
-                                objBillPayCC.ExchangeRate = Convert.ToDecimal(oNodeBillPayCC.InnerText);
+                                objBillPayCC.ExchangeRate = Convert.ToDecimal(oNodeBillPayCC.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (oNodeBillPayCC.Name.Equals(DataProcessingBlocks.BillPayCreditCardList.AmountInHomeCurrency.ToString()))
                             {
-                                objBillPayCC.AmountHomeCurrency = Convert.ToDecimal(oNodeBillPayCC.InnerText);
+                                objBillPayCC.AmountHomeCurrency = Convert.ToDecimal(oNodeBillPayCC.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (oNodeBillPayCC.Name.Equals(DataProcessingBlocks.BillPayCreditCardList.RefNumber.ToString()))
                             {
@@ -2665,12 +2665,12 @@ namespace Streams
                             }
                             if (oNodeBillPayCC.Name.Equals(DataProcessingBlocks.BillPayCreditCardList.ExchangeRate.ToString()))
                             {
-                                // Parsed with the current culture and not caught.
-                                objBillPayCC.ExchangeRate = Convert.ToDecimal(oNodeBillPayCC.InnerText);
+                                // Parsed with the invariant culture and not caught.
+                                objBillPayCC.ExchangeRate = Convert.ToDecimal(oNodeBillPayCC.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (oNodeBillPayCC.Name.Equals(DataProcessingBlocks.BillPayCreditCardList.AmountInHomeCurrency.ToString()))
                             {
-                                objBillPayCC.AmountHomeCurrency = Convert.ToDecimal(oNodeBillPayCC.InnerText);
+                                objBillPayCC.AmountHomeCurrency = Convert.ToDecimal(oNodeBillPayCC.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (oNodeBillPayCC.Name.Equals(DataProcessingBlocks.BillPayCreditCardList.RefNumber.ToString()))
                             {
