@@ -141,17 +141,18 @@ namespace Streams
                 try
                 {
                     // The shared session is closed and a new one is begun on QBFileName, so each
-                    // call works against that file. If either call throws, productionTicket stays
-                    // empty and the request below is still sent with it.
+                    // call works against that file. A ticket that is already ended is ignored here.
                     DataProcessingBlocks.CommonUtilities.GetInstance().QBRequestProcessor.EndSession(DataProcessingBlocks.CommonUtilities.GetInstance().QBSessionTicket);
-                    // qbFileOpenDoNotCare accepts the company file in whichever open mode it is
-                    // already in, single or multi user.
-                    productionTicket = DataProcessingBlocks.CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, Interop.QBXMLRP2Lib.QBFileMode.qbFileOpenDoNotCare);
                 }
                 catch
                 {
                     // ignored
                 }
+                // qbFileOpenDoNotCare accepts the company file in whichever open mode it is
+                // already in, single or multi user. The new ticket is kept as the shared session,
+                // so the next call ends it.
+                productionTicket = DataProcessingBlocks.CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, Interop.QBXMLRP2Lib.QBFileMode.qbFileOpenDoNotCare);
+                DataProcessingBlocks.CommonUtilities.GetInstance().QBSessionTicket = productionTicket;
             }
             else
             {
@@ -474,8 +475,25 @@ namespace Streams
 
             string strresponse = string.Empty;
             string productionTicket = string.Empty;
-            // This overload does not begin or end a session. The request is sent with the
-            // productionTicket value set just above.
+            if (TransactionImporter.TransactionImporter.rdbdesktopbutton == true)
+            {
+                try
+                {
+                    // The shared session is closed and a new one is begun on QBFileName.
+                    DataProcessingBlocks.CommonUtilities.GetInstance().QBRequestProcessor.EndSession(DataProcessingBlocks.CommonUtilities.GetInstance().QBSessionTicket);
+                }
+                catch
+                {
+                    // ignored
+                }
+                productionTicket = DataProcessingBlocks.CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, Interop.QBXMLRP2Lib.QBFileMode.qbFileOpenDoNotCare);
+                DataProcessingBlocks.CommonUtilities.GetInstance().QBSessionTicket = productionTicket;
+            }
+            else
+            {
+                productionTicket = DataProcessingBlocks.CommonUtilities.GetInstance().ticketvalue;
+            }
+            // The request is sent with the productionTicket value set just above.
             strresponse = DataProcessingBlocks.CommonUtilities.GetInstance().QBRequestProcessor.ProcessRequest(productionTicket, inputXML);
             try
             {
