@@ -139,6 +139,7 @@ namespace Streams
                     CommonUtilities.GetInstance().QBRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
 
                     ticket = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, QBFileMode.qbFileOpenDoNotCare);
+                    CommonUtilities.GetInstance().QBSessionTicket = ticket;
                 }
                 catch
                 {
@@ -556,6 +557,7 @@ namespace Streams
                     CommonUtilities.GetInstance().QBPOSRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
 
                     ticket = CommonUtilities.GetInstance().QBPOSRequestProcessor.BeginSession(QBFileName);
+                    CommonUtilities.GetInstance().QBSessionTicket = ticket;
                 }
                 catch
                 {
@@ -585,9 +587,9 @@ namespace Streams
                 {
                     System.Xml.XmlDocument responseXmlDoc = new System.Xml.XmlDocument();
                     responseXmlDoc.LoadXml(response);
-                    // The status nodes are selected under the QBXML/QBXMLMsgsRs path with the "Rq"
+                    // The status nodes are selected under the QBPOSXML/QBPOSXMLMsgsRs path with the "Rq"
                     // to "Rs" suffix swap.
-                    foreach (System.Xml.XmlNode rsNode in responseXmlDoc.SelectNodes("/QBXML/QBXMLMsgsRs/" + TransTypeReq.Replace("Rq", "Rs")))
+                    foreach (System.Xml.XmlNode rsNode in responseXmlDoc.SelectNodes("/QBPOSXML/QBPOSXMLMsgsRs/" + TransTypeReq.Replace("Rq", "Rs")))
                     {
                         string statusSeverity = rsNode.Attributes["statusSeverity"].Value.ToString();
                         if (statusSeverity == "Info" || statusSeverity == "Error" || statusSeverity == "Warn")
@@ -743,7 +745,7 @@ namespace Streams
                     responseXmlDoc.LoadXml(response);
                     // Status parsing matches the other methods: statuses that are not OK are
                     // collected, and a blank line is added for OK.
-                    foreach (System.Xml.XmlNode rsNode in responseXmlDoc.SelectNodes("/QBXML/QBXMLMsgsRs/" + TransTypeReq.Replace("Rq", "Rs")))
+                    foreach (System.Xml.XmlNode rsNode in responseXmlDoc.SelectNodes("/QBPOSXML/QBPOSXMLMsgsRs/" + TransTypeReq.Replace("Rq", "Rs")))
                     {
                         string statusSeverity = rsNode.Attributes["statusSeverity"].Value.ToString();
                         if (statusSeverity == "Info" || statusSeverity == "Error" || statusSeverity == "Warn")
