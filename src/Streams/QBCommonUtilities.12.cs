@@ -135,6 +135,7 @@ namespace Streams
                 {
                     DataProcessingBlocks.CommonUtilities.GetInstance().QBRequestProcessor.EndSession(DataProcessingBlocks.CommonUtilities.GetInstance().QBSessionTicket);
                     ticket = DataProcessingBlocks.CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, Interop.QBXMLRP2Lib.QBFileMode.qbFileOpenDoNotCare);
+                    DataProcessingBlocks.CommonUtilities.GetInstance().QBSessionTicket = ticket;
                 }
                 catch
                 {
@@ -219,7 +220,7 @@ namespace Streams
 
         /// <summary>
         /// This overload has no entity filter. It also leaves out IncludeLineItems for
-        /// BuildAssemblyQueryRq and repeats IncludeLineItems for ReceivePaymentQueryRq.
+        /// BuildAssemblyQueryRq and adds IncludeLineItems for ReceivePaymentQueryRq further down.
         /// </summary>
         public static string GetListFromQuickBook(string TransTypeReq, string QBFileName, DateTime FromDate, DateTime ToDate, string FromRefNum, string ToRefNum)
         {
@@ -252,7 +253,7 @@ namespace Streams
 
             // Build assembly queries are excluded along with time tracking, so neither gets
             // IncludeLineItems.
-            if (TransTypeReq != "TimeTrackingQueryRq" && TransTypeReq != "BuildAssemblyQueryRq")  //For Time Tracking Query Request is not working by using IncludeLineItems 
+            if (TransTypeReq != "TimeTrackingQueryRq" && TransTypeReq != "BuildAssemblyQueryRq" && TransTypeReq != "ReceivePaymentQueryRq")  //For Time Tracking Query Request is not working by using IncludeLineItems 
             {
                 XmlElement includeLineItems = inputXMLDoc.CreateElement("IncludeLineItems");
                 transactionQuery.AppendChild(includeLineItems).InnerText = "1";
@@ -296,7 +297,7 @@ namespace Streams
                 XmlElement includeLinkedTxns = inputXMLDoc.CreateElement("IncludeLinkedTxns");
                 transactionQuery.AppendChild(includeLinkedTxns).InnerText = "1";
             }
-            // ReceivePaymentQueryRq already passed the check above, so a second IncludeLineItems
+            // ReceivePaymentQueryRq is skipped by the check above, so its single IncludeLineItems
             // element is appended here.
             if (TransTypeReq == "ReceivePaymentQueryRq")
             {
@@ -447,6 +448,7 @@ namespace Streams
                 {
                     DataProcessingBlocks.CommonUtilities.GetInstance().QBPOSRequestProcessor.EndSession(DataProcessingBlocks.CommonUtilities.GetInstance().QBSessionTicket);
                     ticket = DataProcessingBlocks.CommonUtilities.GetInstance().QBPOSRequestProcessor.BeginSession(QBFileName);
+                    DataProcessingBlocks.CommonUtilities.GetInstance().QBSessionTicket = ticket;
                 }
                 catch
                 {
