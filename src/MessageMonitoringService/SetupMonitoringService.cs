@@ -371,7 +371,7 @@ namespace MessageMonitoringService
 
                     CompilerResults compiledResults = codeDomProvider.CompileAssemblyFromFile(parameters, folderPath);
 
-                    if (compiledResults.Errors.Count > 0)
+                    if (compiledResults.Errors.HasErrors)
                     {
                         MessageBox.Show(DataProcessingBlocks.MessageCodes.GetValue("Weltevia Axis MSG118"), "Weltevia Axis", MessageBoxButtons.OK, MessageBoxIcon.Error);
                         return;
@@ -860,7 +860,7 @@ namespace MessageMonitoringService
                                 if (service.Status != ServiceControllerStatus.Running)
                                 {
                                     service.Start();
-                                    service.WaitForStatus(ServiceControllerStatus.Running);
+                                    service.WaitForStatus(ServiceControllerStatus.Running, TimeSpan.FromSeconds(30));
                                 }
 
 
