@@ -539,7 +539,7 @@ namespace FinancialEntities
                 itemQueryRq.SetAttribute("requestID", "1");
 
                 XmlElement fullName = inputXmlDoc.CreateElement("FullName");
-                fullName.InnerText = itemlist[count];
+                fullName.InnerText = string.Join(":", itemlist, 0, count + 1);
                 itemQueryRq.AppendChild(fullName);
 
                 string itemQueryXML = inputXmlDoc.OuterXml;
