@@ -536,7 +536,7 @@ namespace FinancialEntities
 
 
                         XmlElement FullName = inputXMLDoc.CreateElement("FullName");
-                        FullName.InnerText = splitpath[i];
+                        FullName.InnerText = string.Join(":", splitpath, 0, i + 1);
                         ItemQueryRq.AppendChild(FullName);
 
 

@@ -504,9 +504,9 @@ namespace FinancialEntities
                         itemQueryRq.SetAttribute("requestID", "1");
 
                         XmlElement itemFullName = inputXMLDoc.CreateElement("FullName");
-                        // Each level is looked up by its own segment, not by the full path, so a
-                        // same-named item elsewhere counts as existing.
-                        itemFullName.InnerText = itemNameArray[i];
+                        // Each level is looked up by its full path, so a same-named item
+                        // elsewhere does not count as existing.
+                        itemFullName.InnerText = string.Join(":", itemNameArray, 0, i + 1);
                         itemQueryRq.AppendChild(itemFullName);
                         //End
 

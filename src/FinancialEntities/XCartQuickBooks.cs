@@ -594,10 +594,9 @@ namespace FinancialEntities
                         itemQueryRq.SetAttribute("requestID", "1");
 
                         XmlElement fullName = reqXmlDoc.CreateElement("FullName");
-                        fullName.InnerText = mappedItem[i];
-                        // The query uses only this segment's own name, not its full path. A child
-                        // with the same leaf name under a different parent therefore counts as
-                        // existing and is not created.
+                        fullName.InnerText = string.Join(":", mappedItem, 0, i + 1);
+                        // The query uses this segment's full path, so a child with the same leaf
+                        // name under a different parent does not count as existing.
                         itemQueryRq.AppendChild(fullName);
 
                         string inputrequiredXML = reqXmlDoc.OuterXml;
