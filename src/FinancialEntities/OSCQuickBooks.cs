@@ -1268,12 +1268,12 @@ namespace FinancialEntities
                     CreateItem(stream);
                     try
                     {
-                        if (stream[2].Trim().Contains(":"))
+                        if (stream[2].Trim().Contains(":") && stream[2][stream[2].IndexOf(":") + 1] == ' ')
                         {
-                            // Removes the character right after the first colon in the item path.
-                            // For example "A: B" becomes "A:B". If the colon is the last
-                            // character, Remove throws and the empty catch keeps the name
-                            // unchanged.
+                            // Removes a space right after the first colon in the item path.
+                            // For example "A: B" becomes "A:B", and "A:B" stays as it is. If the
+                            // colon is the last character, the index check throws and the empty
+                            // catch keeps the name unchanged.
                             stream[2] = stream[2].Remove(stream[2].IndexOf(":") + 1,1);
                         }
                     }
@@ -1349,7 +1349,7 @@ namespace FinancialEntities
                     CreateItem(stream);
                     try
                     {
-                        if (stream[2].Trim().Contains(":"))
+                        if (stream[2].Trim().Contains(":") && stream[2][stream[2].IndexOf(":") + 1] == ' ')
                         {
                             stream[2] = stream[2].Remove(stream[2].IndexOf(":") + 1,1);
                         }
@@ -1417,7 +1417,7 @@ namespace FinancialEntities
                     CreateItem(stream);
                     try
                     {
-                        if (stream[2].Trim().Contains(":"))
+                        if (stream[2].Trim().Contains(":") && stream[2][stream[2].IndexOf(":") + 1] == ' ')
                         {
                             stream[2] = stream[2].Remove(stream[2].IndexOf(":") + 1,1);
                         }
