@@ -90,7 +90,7 @@ namespace Monitor
 
                 while (oDR.Read())
                 {
-                    ChangedDate = oDR[0].ToString();
+                    if (!oDR.IsDBNull(0)) ChangedDate = oDR[0].ToString();
                 }
                 oDR.Close();
                 myCommand1.Dispose();
