@@ -218,7 +218,7 @@ namespace FinancialEntities
                 #region
 
                 string currentDate = DateTimeFormatInfo.CurrentInfo.ShortDatePattern;
-                string[] strSplitDate = currentDate.Split(Convert.ToChar("/"));
+                string[] strSplitDate = currentDate.Split(new char[] { '/', '.', '-' });
                 string finalDateFormat = string.Empty;
                 try
                 {
@@ -239,11 +239,12 @@ namespace FinancialEntities
                                 finalDateFormat += strSplitDate[f] + "/";
                                 break;
                             case "yyyy":
-                                finalDateFormat += strSplitDate[f];
+                                finalDateFormat += strSplitDate[f] + "/";
                                 break;
 
                         }
                     }
+                    finalDateFormat = finalDateFormat.TrimEnd('/');
                 }
                 catch { }
                 if (eBaySalesStreams.Length > 7)

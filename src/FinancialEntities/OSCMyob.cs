@@ -196,7 +196,7 @@ namespace FinancialEntities
                 string format = string.Empty;
                 try
                 {
-                    streamSplit = strFormat.Split(System.Convert.ToChar("/"));
+                    streamSplit = strFormat.Split(new char[] { '/', '.', '-' });
                     for (int i = 0; i < streamSplit.Length; i++)
                     {
                         switch (streamSplit[i])
@@ -214,10 +214,11 @@ namespace FinancialEntities
                                 format = format + streamSplit[i] + "/";
                                 break;
                             case "yyyy":
-                                format = format + streamSplit[i];
+                                format = format + streamSplit[i] + "/";
                                 break;
                         }
                     }
+                    format = format.TrimEnd('/');
                 }
                 catch
                 { }

@@ -163,9 +163,9 @@ namespace MYOBEntities
             //Get current Date Format
             string CurrentShortDatePattern = System.Globalization.DateTimeFormatInfo.CurrentInfo.ShortDatePattern;
 
-            // Splits the culture's short date pattern on "/", so a pattern using another separator
-            // (for example "-" or ".") comes back as one piece that matches no case.
-            string[] DateSeperator = CurrentShortDatePattern.Split(Convert.ToChar("/"));
+            // Splits the culture's short date pattern on "/", "." or "-"; the pieces are joined
+            // again with "/", which a format string writes as the culture's date separator.
+            string[] DateSeperator = CurrentShortDatePattern.Split(new char[] { '/', '.', '-' });
 
             string ItemsReceiptShippingDate = string.Empty;
             // Rebuilds a format string from the pieces, e.g. "d/M/yyyy" becomes "dd/MM/yyyy" and
@@ -191,9 +191,7 @@ namespace MYOBEntities
                             ItemsReceiptShippingDate = ItemsReceiptShippingDate + DateSeperator[dsep] + "/";
                             break;
                         case "yyyy":
-                            // The year adds no trailing slash, so the result only ends correctly
-                            // when yyyy is the last piece.
-                            ItemsReceiptShippingDate = ItemsReceiptShippingDate + DateSeperator[dsep];
+                            ItemsReceiptShippingDate = ItemsReceiptShippingDate + DateSeperator[dsep] + "/";
                             break;
                         default:
                             break;
@@ -204,6 +202,7 @@ namespace MYOBEntities
                 {
                 }
             }
+            ItemsReceiptShippingDate = ItemsReceiptShippingDate.TrimEnd('/');
 
 
             // Index 1 is read before the empty check, so a blank purchase number shows a warning
