@@ -66,9 +66,8 @@ namespace MYOBEntities
                 mdate = mlongdateformat.Split(Convert.ToChar("/"));
                 for (int i = 0; i < mdate.Length; i++)
                 {
-                    // Parts other than d, dd, M, MM and yyyy are dropped. The result is only a
-                    // well-formed format when the year is the last part, since every day and month
-                    // part adds a trailing '/'.
+                    // Parts other than d, dd, M, MM and yyyy are dropped. Every part adds a
+                    // trailing '/', which is trimmed at the end.
                     switch (mdate[i])
                     {
                         case "d":
@@ -88,11 +87,12 @@ namespace MYOBEntities
                             continue;
 
                         case "yyyy":
-                            regionalDateFormat += mdate[i];
+                            regionalDateFormat += mdate[i] + "/";
                             continue;
                     }
 
                 }
+                regionalDateFormat = regionalDateFormat.TrimEnd('/');
             }
             catch (Exception)
             {

@@ -85,13 +85,13 @@ namespace MYOBEntities
                         case "MM":
                             DateFormat = DateFormat + strArray[i] + "/";
                             break;
-                        // No separator is added after the year, so "dd/MM/yyyy" ends cleanly when
-                        // the year comes last.
+                        // The year also gets a "/", and the trailing one is trimmed at the end.
                         case "yyyy":
-                            DateFormat = DateFormat + strArray[i];
+                            DateFormat = DateFormat + strArray[i] + "/";
                             break;
                     }
                 }
+                DateFormat = DateFormat.TrimEnd('/');
             }
             catch { }
             return DateFormat;

@@ -61,9 +61,8 @@ namespace MYOBEntities
                 strArr = strDateFormat.Split(Convert.ToChar("/"));
 
                 // Single-letter parts are doubled, so "d/M/yyyy" becomes "dd/MM/yyyy". Two-letter
-                // parts pass through unchanged, so "MM/dd/yyyy" stays "MM/dd/yyyy". Only "yyyy"
-                // gets no trailing slash, so the result ends cleanly when the year comes last. A
-                // two-digit "yy" part is dropped.
+                // parts pass through unchanged, so "MM/dd/yyyy" stays "MM/dd/yyyy". The trailing
+                // slash is trimmed at the end. A two-digit "yy" part is dropped.
                 for (int i = 0; i < strArr.Length; i++)
                 {
                     switch (strArr[i])
@@ -81,10 +80,11 @@ namespace MYOBEntities
                             strFormatted = strFormatted + strArr[i] + "/";
                             break;
                         case "yyyy":
-                            strFormatted = strFormatted + strArr[i];
+                            strFormatted = strFormatted + strArr[i] + "/";
                             break;
                     }
                 }
+                strFormatted = strFormatted.TrimEnd('/');
             }
             catch
             {
