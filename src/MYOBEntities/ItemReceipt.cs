@@ -90,15 +90,15 @@ namespace MYOBEntities
 
             // get and calculate the ExTaxTotal
             string sqlexTaxPrice = string.Format("SELECT TaxInclusiveLastPurchasePrice FROM ITEMS WHERE ITEMNUMBER='{0}'", itemNumberValue);
-            // Default of 0 stays if the price query throws, because the empty catch swallows the
-            // failure.
+            // A failed price query records nothing.
             object exTaxPrice = 0;
             try
             {
                 exTaxPrice = MYOBConnection.GetInstance().GetSingleValues(sqlexTaxPrice);
             }
             catch
-            {                
+            {
+                return string.Empty;
             }
 
             // get the tax code
