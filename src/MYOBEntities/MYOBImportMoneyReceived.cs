@@ -1795,9 +1795,9 @@ namespace MYOBEntities
                             else
                             {
                                 // The exchange rate uses the same padded, sign-dropped form as the
-                                // amounts. For example, 1.2345 becomes "000001.23", so only two
-                                // decimals survive.
-                                MYOBmoneyreceivedEntry.ExchangeRate = string.Format("{0:000000.00}", Math.Abs(Convert.ToDouble(dr["ExchangeRate"].ToString())));
+                                // amounts but keeps every decimal place given. For example, 1.2345
+                                // becomes "000001.2345".
+                                MYOBmoneyreceivedEntry.ExchangeRate = string.Format("{0:000000.00##########################}", Math.Abs(convamt));
                             }
                         }
                         else
