@@ -2441,8 +2441,14 @@ namespace MYOBEntities
                         }
 
                         // The inner query must return at most one customer for this pair to give a
-                        // single card.
-                        object obj = MYOBConnection.GetInstance().GetSingleValues(FormatSql("SELECT CARDIDENTIFICATION FROM CARDS WHERE CARDRECORDID = (SELECT CARDRECORDID FROM CUSTOMERS WHERE FIRSTNAME='{0}' AND LASTNAME='{1}')", firstName, LastName));
+                        // single card. If several customers share the name, the lookup fails and
+                        // CardID is set to null.
+                        object obj = null;
+                        try
+                        {
+                            obj = MYOBConnection.GetInstance().GetSingleValues(FormatSql("SELECT CARDIDENTIFICATION FROM CARDS WHERE CARDRECORDID = (SELECT CARDRECORDID FROM CUSTOMERS WHERE FIRSTNAME='{0}' AND LASTNAME='{1}')", firstName, LastName));
+                        }
+                        catch { }
                         if (obj != null)
                         {
                             MYOBmoneyreceivedEntry.CardID = obj.ToString();
