@@ -162,7 +162,7 @@ namespace MYOBEntities
 
                     if (dr.Table.Columns.Contains("CardId"))
                     {
-                        if (dr["CardId"] != null)
+                        if (dr["CardId"] != null && dr["CardId"].ToString() != string.Empty)
                         {
                             CardId = dr["CardId"].ToString();
                         }
@@ -306,7 +306,7 @@ namespace MYOBEntities
 
                         if (dr.Table.Columns.Contains("CardId"))
                         {
-                            if (dr["CardId"] != null)
+                            if (dr["CardId"] != null && dr["CardId"].ToString() != string.Empty)
                             {
                                 CardId = dr["CardId"].ToString();
                             }
@@ -529,7 +529,7 @@ namespace MYOBEntities
 
                                     if (dr.Table.Columns.Contains("CardId"))
                                     {
-                                        if (dr["CardId"] != null)
+                                        if (dr["CardId"] != null && dr["CardId"].ToString() != string.Empty)
                                         {
                                             CardId = dr["CardId"].ToString();
                                         }
@@ -760,7 +760,7 @@ namespace MYOBEntities
 
                         if (dr.Table.Columns.Contains("CardId"))
                         {
-                            if (dr["CardId"] != null)
+                            if (dr["CardId"] != null && dr["CardId"].ToString() != string.Empty)
                             {
                                 CardId = dr["CardId"].ToString();
                             }

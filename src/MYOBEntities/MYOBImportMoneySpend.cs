@@ -148,10 +148,11 @@ namespace MYOBEntities
                             strFName = dr["CoLastName"].ToString();
                         }
                         // A CardId column that has a value is taken as it stands. When there is no
-                        // CardId column, the card id is built by joining the two name values.
+                        // CardId column, or its cell is empty, the card id is built by joining the
+                        // two name values.
                         if (dr.Table.Columns.Contains("CardId"))
                         {
-                            if (dr["CardId"] != null)
+                            if (dr["CardId"] != null && dr["CardId"].ToString() != string.Empty)
                             {
                                 strCardId = dr["CardId"].ToString();
                             }
@@ -253,7 +254,7 @@ namespace MYOBEntities
                         }
                         if (dr.Table.Columns.Contains("CardId"))
                         {
-                            if (dr["CardId"] != null)
+                            if (dr["CardId"] != null && dr["CardId"].ToString() != string.Empty)
                             {
                                 strCardId = dr["CardId"].ToString();
                             }
@@ -450,7 +451,7 @@ namespace MYOBEntities
                                         }
                                         if (dr.Table.Columns.Contains("CardId"))
                                         {
-                                            if (dr["CardId"] != null)
+                                            if (dr["CardId"] != null && dr["CardId"].ToString() != string.Empty)
                                             {
                                                 strCardId = dr["CardId"].ToString();
                                             }
@@ -629,7 +630,7 @@ namespace MYOBEntities
                         }
                         if (dr.Table.Columns.Contains("CardId"))
                         {
-                            if (dr["CardId"] != null)
+                            if (dr["CardId"] != null && dr["CardId"].ToString() != string.Empty)
                             {
                                 strCardId = dr["CardId"].ToString();
                             }
