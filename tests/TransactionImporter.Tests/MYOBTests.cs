@@ -29,6 +29,22 @@ namespace TransactionImporter.Tests
                 Assert.Equal("R1\tBerg\tCUS000007\t000100.00\t000110.00\nR2\tEk\tEkBo\t000050.00\t000055.00",
                     company.Sql("SELECT TransactionID, CoLastName, CardID, ExTaxAmount, IncTaxAmount FROM IMPORT_RECEIVE_MONEY ORDER BY TransactionID"));
                 Assert.Equal("EkBo\tEk\tBo", company.Sql("SELECT CARDIDENTIFICATION, LASTNAME, FIRSTNAME FROM CUSTOMERS WHERE CUSTOMERID > 1"));
+
+                // The card id of a customer on file adds no card again; an empty card id adds the
+                // new customer's card under the names; an exchange rate keeps its decimals.
+                summary = window.Import(global::TransactionImporter.MYOBTransactionImportType.ReceiveMoney,
+                    "DepositAccount,TransactionID,CoLastName,FirstName,CardID,AllocationAccount,IncTaxAmount,TaxCode,ExchangeRate\n11110,R3,Berg,Anna,CUS000007,41000,22,GST,0.65432\n11110,R4,Lund,Ola,,41000,33,GST,1.5\n");
+                Assert.StartsWith("2 added, 0 updated, 0 failed", summary);
+                Assert.Equal("R3\tCUS000007\t000000.65432\nR4\t\t000001.50",
+                    company.Sql("SELECT TransactionID, CardID, ExchangeRate FROM IMPORT_RECEIVE_MONEY WHERE TransactionID > 'R2' ORDER BY TransactionID"));
+                Assert.Equal("CUS000007\nEkBo\nLundOla", company.Sql("SELECT CARDIDENTIFICATION FROM CUSTOMERS ORDER BY CUSTOMERID"));
+
+                // Two customers of the same name leave the receipt without a card id.
+                company.Sql("INSERT INTO IMPORT_CUSTOMER_CARDS (CoLastName, FirstName, CardId) VALUES ('Ek', 'Bo', 'CUS000008')");
+                summary = window.Import(global::TransactionImporter.MYOBTransactionImportType.ReceiveMoney,
+                    "DepositAccount,TransactionID,CoLastName,FirstName,AllocationAccount,IncTaxAmount,TaxCode\n11110,R5,Ek,Bo,41000,44,GST\n");
+                Assert.StartsWith("1 added, 0 updated, 0 failed", summary);
+                Assert.Equal("NULL", company.Sql("SELECT CardID FROM IMPORT_RECEIVE_MONEY WHERE TransactionID = 'R5'"));
             }
         }
 
@@ -91,6 +107,22 @@ namespace TransactionImporter.Tests
                 Assert.StartsWith("1 added, 0 updated, 0 failed", summary);
                 Assert.Equal("900\tBerg\tCUS000007\t000022.00\tStamps",
                     company.Sql("SELECT ChequeNumber, CoLastName, CardID, IncTaxAmount, Memo FROM IMPORT_SPEND_MONEY"));
+
+                // The card id of a customer on file adds no card; a new card id adds a card under
+                // that id; an exchange rate keeps its decimals.
+                summary = window.Import(global::TransactionImporter.MYOBTransactionImportType.SpendMoney,
+                    "ChequeAccount,ChequeNumber,CardID,AllocationAccount,IncTaxAmount,TaxCode,ExchangeRate\n11110,901,CUS000007,41000,33,GST,0.65432\n11110,902,CUS000010,41000,44,GST,1.5\n");
+                Assert.StartsWith("2 added, 0 updated, 0 failed", summary);
+                Assert.Equal("901\tCUS000007\t000000.65432\n902\tCUS000010\t000001.50",
+                    company.Sql("SELECT ChequeNumber, CardID, ExchangeRate FROM IMPORT_SPEND_MONEY WHERE ChequeNumber > '900' ORDER BY ChequeNumber"));
+                Assert.Equal("CUS000007\nCUS000010", company.Sql("SELECT CARDIDENTIFICATION FROM CUSTOMERS ORDER BY CUSTOMERID"));
+
+                // Two customers of the same name leave the payment without a card id.
+                company.Sql("INSERT INTO IMPORT_CUSTOMER_CARDS (CoLastName, FirstName, CardId) VALUES ('Ek', 'Bo', 'CUS000008'), ('Ek', 'Bo', 'CUS000009')");
+                summary = window.Import(global::TransactionImporter.MYOBTransactionImportType.SpendMoney,
+                    "ChequeAccount,ChequeNumber,CoLastName,FirstName,AllocationAccount,IncTaxAmount,TaxCode\n11110,903,Ek,Bo,41000,55,GST\n");
+                Assert.StartsWith("1 added, 0 updated, 0 failed", summary);
+                Assert.Equal("NULL", company.Sql("SELECT CardID FROM IMPORT_SPEND_MONEY WHERE ChequeNumber = '903'"));
             }
         }
     }
