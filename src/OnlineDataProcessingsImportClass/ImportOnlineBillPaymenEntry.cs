@@ -1572,15 +1572,15 @@ namespace OnlineDataProcessingsImportClass
                                         checkPayment.Printstatus = dr["Printstatus"].ToString();
                                     }
                                 }
-                                // A null name also passes this test, as in the new-entry branch.
-                                if (bankAccountRef.Name != string.Empty)
+                                // Added only with a bank account name, as in the new-entry branch.
+                                if (!string.IsNullOrEmpty(bankAccountRef.Name))
                                 {
                                     checkPayment.BankAccountRef.Add(bankAccountRef);
                                     billPaymentEntry.CheckPaymentRef.Add(checkPayment);
                                 }
 
                             }
-                            if (bankAccountRef.Name != null)
+                            if (bankAccountRef.Name != null && !dt.Columns.Contains("Printstatus"))
                             {
                                 checkPayment.BankAccountRef.Add(bankAccountRef);
                                 billPaymentEntry.CheckPaymentRef.Add(checkPayment);
