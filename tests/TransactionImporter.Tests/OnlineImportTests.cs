@@ -101,6 +101,15 @@ namespace TransactionImporter.Tests
                 Assert.Equal(vendor.Id, payment.VendorRef.Value);
                 Assert.Equal(bill.Id, payment.Line.Single().LinkedTxn.Single().TxnId);
                 Assert.Equal(bank.Id, ((BillPaymentCheck)payment.AnyIntuitObject).BankAccountRef.Value);
+
+                // With a Printstatus column, a repeated DocNumber row without a bank account keeps
+                // the bank account of the first row.
+                window.AddOnline(new Bill { DocNumber = "B-2", VendorRef = new ReferenceType { Value = vendor.Id } });
+                summary = window.ImportOnline(OnlineImportType.BillPayment, "DocNumber,TxnDate,VendorRef,PayType,BankAccountRef,Printstatus,Totalamt,ApplytoBillRef,LinePaymentAmount\nP-2,2026-03-02,Bolt Ltd,Check,Checking,NeedToPrint,30,B-2,20\nP-2,2026-03-02,Bolt Ltd,Check,,,30,B-2,10\n");
+                Assert.StartsWith("1 added", summary);
+                BillPaymentCheck check = (BillPaymentCheck)window.QueryOnline<Intuit.Ipp.Data.BillPayment>("select * from BillPayment where DocNumber = 'P-2'").Single().AnyIntuitObject;
+                Assert.Equal(bank.Id, check.BankAccountRef.Value);
+                Assert.Equal(PrintStatusEnum.NeedToPrint, check.PrintStatus);
             }
         }
 
