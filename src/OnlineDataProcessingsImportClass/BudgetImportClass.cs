@@ -256,7 +256,7 @@ namespace OnlineDataProcessingsImportClass
                 else
                 {
                     CommonUtilities.GetInstance().getError = String.Empty;
-                    CommonUtilities.GetInstance().getError = AppException.InnerException.InnerExceptions[0].Detail.ToString();
+                    CommonUtilities.GetInstance().getError = AppException.InnerException != null && AppException.InnerException.InnerExceptions.Count > 0 ? AppException.InnerException.InnerExceptions[0].Detail.ToString() : AppException.Message;
                 }
             }
             catch (System.Net.WebException)
@@ -466,7 +466,7 @@ namespace OnlineDataProcessingsImportClass
                 else
                 {
                     CommonUtilities.GetInstance().getError = String.Empty;
-                    CommonUtilities.GetInstance().getError = AppException.InnerException.InnerExceptions[0].Detail.ToString();
+                    CommonUtilities.GetInstance().getError = AppException.InnerException != null && AppException.InnerException.InnerExceptions.Count > 0 ? AppException.InnerException.InnerExceptions[0].Detail.ToString() : AppException.Message;
                 }
             }
             catch (System.Net.WebException)

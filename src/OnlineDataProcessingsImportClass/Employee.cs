@@ -565,7 +565,8 @@ namespace OnlineDataProcessingsImportClass
                 if (idsexception.Message == "Unauthorized-401")
                     TransactionImporter.TransactionImporter.isOnlineConnected = false;
                 CommonUtilities.GetInstance().getError = string.Empty;
-                CommonUtilities.GetInstance().getError = ((Intuit.Ipp.Exception.IdsException)(idsexception.InnerException)).InnerExceptions[0].Detail.ToString();
+                Intuit.Ipp.Exception.IdsException innerIds = idsexception.InnerException as Intuit.Ipp.Exception.IdsException;
+                CommonUtilities.GetInstance().getError = innerIds != null ? innerIds.InnerExceptions[0].Detail.ToString() : idsexception.Message;
             }
             // error handling for WebException
             catch (WebException webexp)
