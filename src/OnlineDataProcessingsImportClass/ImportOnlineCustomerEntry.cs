@@ -2518,9 +2518,9 @@ namespace OnlineDataProcessingsImportClass
                             }
                         }
                     }
-                    // The text must read "true" or "false", in any letter case. Convert.ToBoolean
-                    // throws FormatException for anything else, and nothing in this method catches
-                    // it, so such a cell ends the whole import with that exception.
+                    // True, yes, y or 1, in any letter case, set the flag; other text leaves it
+                    // false. Only text over 100 characters still goes through Convert.ToBoolean,
+                    // which throws FormatException for anything but true or false.
                     if (dt.Columns.Contains("BillWithParent"))
                     {
                         if (row["BillWithParent"].ToString() != "")
@@ -2555,9 +2555,8 @@ namespace OnlineDataProcessingsImportClass
                             }
                             else
                             {
-                                // This is the normal path for short values. A non-boolean text
-                                // throws here as well.
-                                Data.BillWithParent = Convert.ToBoolean(row["BillWithParent"].ToString());
+                                // This is the normal path for short values.
+                                Data.BillWithParent = new[] { "true", "yes", "y", "1" }.Contains(row["BillWithParent"].ToString().Trim().ToLowerInvariant());
 
                             }
                         }
@@ -2572,8 +2571,8 @@ namespace OnlineDataProcessingsImportClass
                             Data.BalanceWithJobs = row["BalanceWithJobs"].ToString();
                         }
                     }
-                    // The value must read "true" or "false", in any letter case. Any other text
-                    // throws FormatException out of the import, with no prompt.
+                    // True, yes, y or 1, in any letter case, set the flag; other text leaves it
+                    // false. Only text over 100 characters still goes through Convert.ToBoolean.
                     if (dt.Columns.Contains("IsProject"))
                     {
                         if (row["IsProject"].ToString() != "")
@@ -2609,7 +2608,7 @@ namespace OnlineDataProcessingsImportClass
                             }
                             else
                             {
-                                Data.IsProject = Convert.ToBoolean(row["IsProject"].ToString());
+                                Data.IsProject = new[] { "true", "yes", "y", "1" }.Contains(row["IsProject"].ToString().Trim().ToLowerInvariant());
 
                             }
                         }
