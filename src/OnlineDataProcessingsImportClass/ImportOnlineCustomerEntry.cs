@@ -172,7 +172,7 @@ namespace OnlineDataProcessingsImportClass
                                         return null;
                                     }
                                     if (result1.ToString() == System.Windows.Forms.DialogResult.Ignore.ToString())
-                                    { Data.GivenName = row["GivenName"].ToString().Substring(0, 21); }
+                                    { Data.GivenName = row["GivenName"].ToString().Substring(0, 25); }
                                     if (result1.ToString() == System.Windows.Forms.DialogResult.Abort.ToString())
                                     {
                                         // The flag is set before the value is stored, so from the
@@ -217,7 +217,7 @@ namespace OnlineDataProcessingsImportClass
                                         return null;
                                     }
                                     if (result1.ToString() == System.Windows.Forms.DialogResult.Ignore.ToString())
-                                    { Data.MiddleName = row["MiddleName"].ToString().Substring(0, 21); }
+                                    { Data.MiddleName = row["MiddleName"].ToString().Substring(0, 25); }
                                     if (result1.ToString() == System.Windows.Forms.DialogResult.Abort.ToString())
                                     {
                                         isIgnoreAll = true;
@@ -258,7 +258,7 @@ namespace OnlineDataProcessingsImportClass
                                         return null;
                                     }
                                     if (result1.ToString() == System.Windows.Forms.DialogResult.Ignore.ToString())
-                                    { Data.Title = row["Title"].ToString().Substring(0, 21); }
+                                    { Data.Title = row["Title"].ToString().Substring(0, 25); }
                                     if (result1.ToString() == System.Windows.Forms.DialogResult.Abort.ToString())
                                     {
                                         isIgnoreAll = true;
@@ -298,7 +298,7 @@ namespace OnlineDataProcessingsImportClass
                                         return null;
                                     }
                                     if (result1.ToString() == System.Windows.Forms.DialogResult.Ignore.ToString())
-                                    { Data.FamilyName = row["FamilyName"].ToString().Substring(0, 21); }
+                                    { Data.FamilyName = row["FamilyName"].ToString().Substring(0, 25); }
                                     if (result1.ToString() == System.Windows.Forms.DialogResult.Abort.ToString())
                                     {
                                         isIgnoreAll = true;
@@ -425,7 +425,7 @@ namespace OnlineDataProcessingsImportClass
                                         return null;
                                     }
                                     if (result1.ToString() == System.Windows.Forms.DialogResult.Ignore.ToString())
-                                    { Data.CompanyName = row["CompanyName"].ToString().Substring(0, 21); }
+                                    { Data.CompanyName = row["CompanyName"].ToString().Substring(0, 50); }
                                     if (result1.ToString() == System.Windows.Forms.DialogResult.Abort.ToString())
                                     {
                                         isIgnoreAll = true;
@@ -467,7 +467,7 @@ namespace OnlineDataProcessingsImportClass
                                         return null;
                                     }
                                     if (result1.ToString() == System.Windows.Forms.DialogResult.Ignore.ToString())
-                                    { Data.DisplayName = row["DisplayName"].ToString().Substring(0, 21); }
+                                    { Data.DisplayName = row["DisplayName"].ToString().Substring(0, 100); }
                                     if (result1.ToString() == System.Windows.Forms.DialogResult.Abort.ToString())
                                     {
                                         isIgnoreAll = true;
@@ -2377,7 +2377,7 @@ namespace OnlineDataProcessingsImportClass
                                         return null;
                                     }
                                     if (result1.ToString() == System.Windows.Forms.DialogResult.Ignore.ToString())
-                                    { Data.ResaleNum = row["ResaleNum"].ToString().Substring(0, 21); }
+                                    { Data.ResaleNum = row["ResaleNum"].ToString().Substring(0, 100); }
                                     if (result1.ToString() == System.Windows.Forms.DialogResult.Abort.ToString())
                                     {
                                         isIgnoreAll = true;
@@ -2418,7 +2418,7 @@ namespace OnlineDataProcessingsImportClass
                                         return null;
                                     }
                                     if (result1.ToString() == System.Windows.Forms.DialogResult.Ignore.ToString())
-                                    { Data.SecondaryTaxIdentifier = row["SecondaryTaxIdentifier"].ToString().Substring(0, 21); }
+                                    { Data.SecondaryTaxIdentifier = row["SecondaryTaxIdentifier"].ToString().Substring(0, 100); }
                                     if (result1.ToString() == System.Windows.Forms.DialogResult.Abort.ToString())
                                     {
                                         isIgnoreAll = true;
@@ -2458,7 +2458,7 @@ namespace OnlineDataProcessingsImportClass
                                         return null;
                                     }
                                     if (result1.ToString() == System.Windows.Forms.DialogResult.Ignore.ToString())
-                                    { Data.GSTIN = row["GSTIN"].ToString().Substring(0, 21); }
+                                    { Data.GSTIN = row["GSTIN"].ToString().Substring(0, 100); }
                                     if (result1.ToString() == System.Windows.Forms.DialogResult.Abort.ToString())
                                     {
                                         isIgnoreAll = true;
@@ -2498,7 +2498,7 @@ namespace OnlineDataProcessingsImportClass
                                         return null;
                                     }
                                     if (result1.ToString() == System.Windows.Forms.DialogResult.Ignore.ToString())
-                                    { Data.BusinessNumber = row["BusinessNumber"].ToString().Substring(0, 21); }
+                                    { Data.BusinessNumber = row["BusinessNumber"].ToString().Substring(0, 100); }
                                     if (result1.ToString() == System.Windows.Forms.DialogResult.Abort.ToString())
                                     {
                                         isIgnoreAll = true;
