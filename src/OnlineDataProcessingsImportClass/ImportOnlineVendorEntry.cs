@@ -120,8 +120,8 @@ namespace OnlineDataProcessingsImportClass
                     if (dt.Columns.Contains("GivenName") && row["GivenName"].ToString() != string.Empty)
                     {
                         
-                        // Limit is 25 characters. On "Ignore" the first 21 characters are kept. A
-                        // 30-character name becomes its first 21.
+                        // Limit is 25 characters. On "Ignore" the first 25 characters are kept. A
+                        // 30-character name becomes its first 25.
                         if (row["GivenName"].ToString().Length > 25)
                         {
                             if (!isIgnoreAll)
@@ -132,7 +132,7 @@ namespace OnlineDataProcessingsImportClass
                                 // this vendor are dropped with it.
                                 if (Convert.ToString(result) == "Cancel") { continue; }
                                 else if (Convert.ToString(result) == "No") { return null; }
-                                else if (Convert.ToString(result) == "Ignore") { vendor.GivenName = row["GivenName"].ToString().Substring(0, 21); }
+                                else if (Convert.ToString(result) == "Ignore") { vendor.GivenName = row["GivenName"].ToString().Substring(0, 25); }
                                 else if (Convert.ToString(result) == "Abort") { isIgnoreAll = true; vendor.GivenName = row["GivenName"].ToString(); }
                             }
                             else
@@ -147,7 +147,7 @@ namespace OnlineDataProcessingsImportClass
 
                     if (dt.Columns.Contains("MiddleName") && row["MiddleName"].ToString() != string.Empty)
                     {
-                        // Same 25-character limit and 21-character truncation as GivenName.
+                        // Same 25-character limit and truncation as GivenName.
                         if (row["MiddleName"].ToString().Length > 25)
                         {
                             if (!isIgnoreAll)
@@ -156,7 +156,7 @@ namespace OnlineDataProcessingsImportClass
                                     "If Ignore it will proceed.", MessageBoxIcon.Warning);
                                 if (Convert.ToString(result) == "Cancel") { continue; }
                                 else if (Convert.ToString(result) == "No") { return null; }
-                                else if (Convert.ToString(result) == "Ignore") { vendor.MiddleName = row["MiddleName"].ToString().Substring(0, 21); }
+                                else if (Convert.ToString(result) == "Ignore") { vendor.MiddleName = row["MiddleName"].ToString().Substring(0, 25); }
                                 else if (Convert.ToString(result) == "Abort") { isIgnoreAll = true; vendor.MiddleName = row["MiddleName"].ToString(); }
                             }
                             else
@@ -169,7 +169,7 @@ namespace OnlineDataProcessingsImportClass
 
                     if (dt.Columns.Contains("Title") && row["Title"].ToString() != string.Empty)
                     {
-                        // Same 25-character limit and 21-character truncation as GivenName.
+                        // Same 25-character limit and truncation as GivenName.
                         if (row["Title"].ToString().Length > 25)
                         {
                             if (!isIgnoreAll)
@@ -178,7 +178,7 @@ namespace OnlineDataProcessingsImportClass
                                     "If Ignore it will proceed.", MessageBoxIcon.Warning);
                                 if (Convert.ToString(result) == "Cancel") { continue; }
                                 else if (Convert.ToString(result) == "No") { return null; }
-                                else if (Convert.ToString(result) == "Ignore") { vendor.Title = row["Title"].ToString().Substring(0, 21); }
+                                else if (Convert.ToString(result) == "Ignore") { vendor.Title = row["Title"].ToString().Substring(0, 25); }
                                 else if (Convert.ToString(result) == "Abort") { isIgnoreAll = true; vendor.Title = row["Title"].ToString(); }
                             }
                             else
@@ -191,7 +191,7 @@ namespace OnlineDataProcessingsImportClass
 
                     if (dt.Columns.Contains("FamilyName") && row["FamilyName"].ToString() != string.Empty)
                     {
-                        // Same 25-character limit and 21-character truncation as GivenName.
+                        // Same 25-character limit and truncation as GivenName.
                         if (row["FamilyName"].ToString().Length > 25)
                         {
                             if (!isIgnoreAll)
@@ -200,7 +200,7 @@ namespace OnlineDataProcessingsImportClass
                                     "If Ignore it will proceed.", MessageBoxIcon.Warning);
                                 if (Convert.ToString(result) == "Cancel") { continue; }
                                 else if (Convert.ToString(result) == "No") { return null; }
-                                else if (Convert.ToString(result) == "Ignore") { vendor.FamilyName = row["FamilyName"].ToString().Substring(0, 21); }
+                                else if (Convert.ToString(result) == "Ignore") { vendor.FamilyName = row["FamilyName"].ToString().Substring(0, 25); }
                                 else if (Convert.ToString(result) == "Abort") { isIgnoreAll = true; vendor.FamilyName = row["FamilyName"].ToString(); }
                             }
                             else
@@ -235,7 +235,7 @@ namespace OnlineDataProcessingsImportClass
 
                     if (dt.Columns.Contains("CompanyName") && row["CompanyName"].ToString() != string.Empty)
                     {
-                        // Limit is 50 characters. "Ignore" keeps only the first 21.
+                        // Limit is 50 characters, and "Ignore" keeps exactly 50.
                         if (row["CompanyName"].ToString().Length > 50)
                         {
                             if (!isIgnoreAll)
@@ -244,7 +244,7 @@ namespace OnlineDataProcessingsImportClass
                                     "If Ignore it will proceed.", MessageBoxIcon.Warning);
                                 if (Convert.ToString(result) == "Cancel") { continue; }
                                 else if (Convert.ToString(result) == "No") { return null; }
-                                else if (Convert.ToString(result) == "Ignore") { vendor.CompanyName = row["CompanyName"].ToString().Substring(0, 21); }
+                                else if (Convert.ToString(result) == "Ignore") { vendor.CompanyName = row["CompanyName"].ToString().Substring(0, 50); }
                                 else if (Convert.ToString(result) == "Abort") { isIgnoreAll = true; vendor.CompanyName = row["CompanyName"].ToString(); }
                             }
                             else
@@ -258,7 +258,7 @@ namespace OnlineDataProcessingsImportClass
 
                     if (dt.Columns.Contains("DisplayName") && row["DisplayName"].ToString() != string.Empty)
                     {
-                        // Limit is 100 characters. "Ignore" keeps only the first 21.
+                        // Limit is 100 characters, and "Ignore" keeps exactly 100.
                         if (row["DisplayName"].ToString().Length > 100)
                         {
                             if (!isIgnoreAll)
@@ -267,7 +267,7 @@ namespace OnlineDataProcessingsImportClass
                                     "If Ignore it will proceed.", MessageBoxIcon.Warning);
                                 if (Convert.ToString(result) == "Cancel") { continue; }
                                 else if (Convert.ToString(result) == "No") { return null; }
-                                else if (Convert.ToString(result) == "Ignore") { vendor.DisplayName = row["DisplayName"].ToString().Substring(0, 21); }
+                                else if (Convert.ToString(result) == "Ignore") { vendor.DisplayName = row["DisplayName"].ToString().Substring(0, 100); }
                                 else if (Convert.ToString(result) == "Abort") { isIgnoreAll = true; vendor.DisplayName = row["DisplayName"].ToString(); }
                             }
                             else
