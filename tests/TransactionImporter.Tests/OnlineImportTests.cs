@@ -37,11 +37,12 @@ namespace TransactionImporter.Tests
             using (MainWindow window = new MainWindow())
             {
                 window.ConnectOnline();
-                string summary = window.ImportOnline(OnlineImportType.Customer, "FullyQualifiedName,DisplayName,GivenName,FamilyName,BillCity\nAcme:Roof,Roof,Ann,Lee,Leeds\n");
+                string summary = window.ImportOnline(OnlineImportType.Customer, "FullyQualifiedName,DisplayName,GivenName,FamilyName,BillCity,BillWithParent\nAcme:Roof,Roof,Ann,Lee,Leeds,yes\n");
                 Assert.StartsWith("1 added", summary);
                 Customer job = window.QueryOnline<Customer>("select * from Customer where FullyQualifiedName = 'Acme:Roof'").Single();
                 Assert.Equal(window.QueryOnline<Customer>("select * from Customer where DisplayName = 'Acme'").Single().Id, job.ParentRef.Value);
                 Assert.Equal("Leeds", job.BillAddr.City);
+                Assert.True(job.BillWithParent);
             }
         }
 
@@ -67,6 +68,11 @@ namespace TransactionImporter.Tests
                 window.ConnectOnline();
                 Assert.StartsWith("1 added", window.ImportOnline(OnlineImportType.Employee, "DisplayName,GivenName,FamilyName,EmployeeNumber\nJo Park,Jo,Park,E7\n"));
                 Assert.Equal("E7", window.QueryOnline<Employee>("select * from Employee where GivenName = 'Jo'").Single().EmployeeNumber);
+
+                // An ordinary address longer than 21 characters is kept whole, with no prompt.
+                Assert.StartsWith("1 added", window.Import(OnlineImportType.Employee, "DisplayName,GivenName,FamilyName,EmailAddress\nKim Roe,Kim,Roe,kim.roe@northwind-example.com\n"));
+                Assert.Empty(window.Dialogs);
+                Assert.Equal("kim.roe@northwind-example.com", window.QueryOnline<Employee>("select * from Employee where GivenName = 'Kim'").Single().PrimaryEmailAddr.Address);
             }
         }
     
@@ -122,10 +128,11 @@ namespace TransactionImporter.Tests
                 Invoice invoice = window.AddOnline(new Invoice { DocNumber = "1001" });
                 string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "ti-note-" + System.Guid.NewGuid().ToString("N") + ".txt");
                 System.IO.File.WriteAllText(file, "signed");
-                string summary = window.ImportOnline(OnlineImportType.Attachment, "FilePath,EntityType,DocNumber,AttachmentNote\n" + file + ",Invoice,1001,Signed copy\n");
+                string summary = window.ImportOnline(OnlineImportType.Attachment, "FilePath,EntityType,DocNumber,AttachmentNote,IncludeOnSend\n" + file + ",Invoice,1001,Signed copy,yes\n");
                 Assert.StartsWith("1 added", summary);
                 Attachable attachment = window.QueryOnline<Attachable>("select * from Attachable where Note = 'Signed copy'").Single();
                 Assert.Equal(invoice.Id, attachment.AttachableRef.Single().EntityRef.Value);
+                Assert.True(attachment.AttachableRef.Single().IncludeOnSend);
                 Assert.Equal("text/plain", attachment.ContentType);
                 Assert.Equal(6, attachment.Size);
             }
@@ -305,6 +312,12 @@ namespace TransactionImporter.Tests
                 Assert.Equal(customer.Id, first.Entity.Value);
                 Assert.Equal("1042", first.CheckNum);
                 Assert.Equal(2, window.Export(OnlineExportType.Deposit).Rows.Count);
+
+                // A line with a custom field is added once, and a blank date brings up no prompt.
+                summary = window.Import(OnlineImportType.Deposit, "DocNumber,TxnDate,DepositToAccountRefName,LineAmount,DepositLineAccountRefName,LineCustomFieldName1,LineCustomFieldValue1\nD-2,,Checking,40," + salesName + ",Batch,B7\n");
+                Assert.StartsWith("1 added", summary);
+                Assert.Empty(window.Dialogs);
+                Assert.Equal(new[] { 40m }, window.QueryOnline<Deposit>("select * from Deposit where DocNumber = 'D-2'").Single().Line.Select(l => l.Amount));
             }
         }
     
