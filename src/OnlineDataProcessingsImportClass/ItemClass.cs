@@ -1167,8 +1167,9 @@ namespace OnlineDataProcessingsImportClass
                     TransactionImporter.TransactionImporter.isOnlineConnected = false;
                 }
                 CommonUtilities.GetInstance().getError = string.Empty;
-                // Only the first inner error's detail is stored for the caller.
-                CommonUtilities.GetInstance().getError = ex.InnerException.InnerExceptions[0].Detail.ToString();
+                // Only the first inner error's detail is stored for the caller, or the message
+                // when there is none.
+                CommonUtilities.GetInstance().getError = (ex.InnerException != null && ex.InnerException.InnerExceptions != null && ex.InnerException.InnerExceptions.Count > 0) ? ex.InnerException.InnerExceptions[0].Detail.ToString() : ex.Message;
             }
             catch (System.Net.WebException)
             {

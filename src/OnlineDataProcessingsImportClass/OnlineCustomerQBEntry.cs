@@ -1049,7 +1049,7 @@ namespace OnlineDataProcessingsImportClass
                     TransactionImporter.TransactionImporter.isOnlineConnected = false;
                 }
                 CommonUtilities.GetInstance().getError = string.Empty;
-                CommonUtilities.GetInstance().getError = ex.InnerException.InnerExceptions[0].Detail.ToString();
+                CommonUtilities.GetInstance().getError = ex.InnerException != null && ex.InnerException.InnerExceptions.Count > 0 ? ex.InnerException.InnerExceptions[0].Detail.ToString() : ex.Message;
             }
             catch (System.Net.WebException)
             {
@@ -1491,7 +1491,7 @@ namespace OnlineDataProcessingsImportClass
                     TransactionImporter.TransactionImporter.isOnlineConnected = false;
                 }
                 CommonUtilities.GetInstance().getError = string.Empty;
-                CommonUtilities.GetInstance().getError = ex.InnerException.InnerExceptions[0].Detail.ToString();
+                CommonUtilities.GetInstance().getError = ex.InnerException != null && ex.InnerException.InnerExceptions.Count > 0 ? ex.InnerException.InnerExceptions[0].Detail.ToString() : ex.Message;
             }
             catch (System.Net.WebException)
             {

@@ -1724,7 +1724,7 @@ namespace OnlineDataProcessingsImportClass
                 DataProcessingBlocks.CommonUtilities.GetInstance().getError = string.Empty;
                 // The readable error text is taken from the first inner error of the wrapped
                 // IdsException.
-                DataProcessingBlocks.CommonUtilities.GetInstance().getError = ((IdsException)ex.InnerException).InnerExceptions[0].Detail.ToString();
+                DataProcessingBlocks.CommonUtilities.GetInstance().getError = ex.InnerException != null && ex.InnerException.InnerExceptions.Count > 0 ? ((IdsException)ex.InnerException).InnerExceptions[0].Detail.ToString() : ex.Message;
 
             }
             catch (System.Net.WebException Webex)
@@ -3457,7 +3457,7 @@ namespace OnlineDataProcessingsImportClass
 
                 DataProcessingBlocks.CommonUtilities.GetInstance().getError = string.Empty;
                 // The error detail comes from the first inner error of the wrapped IdsException.
-                DataProcessingBlocks.CommonUtilities.GetInstance().getError = ((IdsException)Idsex.InnerException).InnerExceptions[0].Detail.ToString();
+                DataProcessingBlocks.CommonUtilities.GetInstance().getError = Idsex.InnerException != null && Idsex.InnerException.InnerExceptions.Count > 0 ? ((IdsException)Idsex.InnerException).InnerExceptions[0].Detail.ToString() : Idsex.Message;
 
             }
             catch (System.Net.WebException Webex)

@@ -2546,8 +2546,17 @@ namespace OnlineDataProcessingsImportClass
                     TransactionImporter.TransactionImporter.isOnlineConnected = false;
                 }
                 DataProcessingBlocks.CommonUtilities.GetInstance().getError = string.Empty;
-                // Takes the first inner fault's detail as the error message.
-                DataProcessingBlocks.CommonUtilities.GetInstance().getError = ((Intuit.Ipp.Exception.IdsException)ex.InnerException).InnerExceptions[0].Detail.ToString();
+                // Takes the first inner fault's detail as the error message when the inner
+                // exception is an IdsException, and the exception message otherwise.
+                Intuit.Ipp.Exception.IdsException innerIdsEx = ex.InnerException as Intuit.Ipp.Exception.IdsException;
+                if (innerIdsEx != null)
+                {
+                    DataProcessingBlocks.CommonUtilities.GetInstance().getError = innerIdsEx.InnerExceptions[0].Detail.ToString();
+                }
+                else
+                {
+                    DataProcessingBlocks.CommonUtilities.GetInstance().getError = ex.Message;
+                }
 
             }
             catch (System.Net.WebException ex)
