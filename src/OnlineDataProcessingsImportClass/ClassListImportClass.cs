@@ -216,9 +216,9 @@ namespace OnlineDataProcessingsImportClass
             {
                 if (cc.Message == "Unauthorized-401") { TransactionImporter.TransactionImporter.isOnlineConnected = false; }
                 CommonUtilities.GetInstance().getError = String.Empty;
-                // Reads InnerExceptions[0] unconditionally; an IdsException without that inner
-                // detail throws from this handler.
-                CommonUtilities.GetInstance().getError = cc.InnerException.InnerExceptions[0].Detail.ToString();
+                // Reads InnerExceptions[0] when there is one; an IdsException without that inner
+                // detail records its own message.
+                CommonUtilities.GetInstance().getError = cc.InnerException != null && cc.InnerException.InnerExceptions.Count > 0 ? cc.InnerException.InnerExceptions[0].Detail.ToString() : cc.Message;
             }
             catch (System.Net.WebException)
             {
@@ -299,7 +299,7 @@ namespace OnlineDataProcessingsImportClass
             {
                 if (uacc.Message == "Unauthorized-401") { TransactionImporter.TransactionImporter.isOnlineConnected = false; }
                 CommonUtilities.GetInstance().getError = String.Empty;
-                CommonUtilities.GetInstance().getError = uacc.InnerException.InnerExceptions[0].Detail.ToString();
+                CommonUtilities.GetInstance().getError = uacc.InnerException != null && uacc.InnerException.InnerExceptions.Count > 0 ? uacc.InnerException.InnerExceptions[0].Detail.ToString() : uacc.Message;
             }
             catch (System.Net.WebException)
             {

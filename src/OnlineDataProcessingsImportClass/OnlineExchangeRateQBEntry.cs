@@ -139,7 +139,7 @@ namespace OnlineDataProcessingsImportClass
             {
                 CommonUtilities.GetInstance().getError = "";
                 // Keeps only the detail of the first error inside the wrapped IdsException.
-                CommonUtilities.GetInstance().getError = (ex.InnerException as IdsException).InnerExceptions[0].Detail.ToString();
+                CommonUtilities.GetInstance().getError = ex.InnerException != null && ex.InnerException.InnerExceptions.Count > 0 ? (ex.InnerException as IdsException).InnerExceptions[0].Detail.ToString() : ex.Message;
             }
 
             catch (WebException e)
@@ -225,7 +225,7 @@ namespace OnlineDataProcessingsImportClass
             catch (IdsException ex)
             {
                 CommonUtilities.GetInstance().getError = "";
-                CommonUtilities.GetInstance().getError = (ex.InnerException as IdsException).InnerExceptions[0].Detail.ToString();
+                CommonUtilities.GetInstance().getError = ex.InnerException != null && ex.InnerException.InnerExceptions.Count > 0 ? (ex.InnerException as IdsException).InnerExceptions[0].Detail.ToString() : ex.Message;
             }
 
             catch (WebException e)

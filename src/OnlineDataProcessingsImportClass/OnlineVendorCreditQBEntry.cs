@@ -1622,7 +1622,7 @@ namespace OnlineDataProcessingsImportClass
                 DataProcessingBlocks.CommonUtilities.GetInstance().getError = string.Empty;
                 // The message shown comes from the first detail of the inner IdsException. It
                 // replaces the empty value set on the line before.
-                DataProcessingBlocks.CommonUtilities.GetInstance().getError = ((Intuit.Ipp.Exception.IdsException)ex.InnerException).InnerExceptions[0].Detail.ToString();
+                DataProcessingBlocks.CommonUtilities.GetInstance().getError = ex.InnerException != null && ex.InnerException.InnerExceptions.Count > 0 ? ((Intuit.Ipp.Exception.IdsException)ex.InnerException).InnerExceptions[0].Detail.ToString() : ex.Message;
             }
             catch (System.Net.WebException)
             {
@@ -3029,7 +3029,7 @@ namespace OnlineDataProcessingsImportClass
                         TransactionImporter.TransactionImporter.isOnlineConnected = false;
                     }
                     DataProcessingBlocks.CommonUtilities.GetInstance().getError = string.Empty;
-                    DataProcessingBlocks.CommonUtilities.GetInstance().getError = ((Intuit.Ipp.Exception.IdsException)ex.InnerException).InnerExceptions[0].Detail.ToString();
+                    DataProcessingBlocks.CommonUtilities.GetInstance().getError = ex.InnerException != null && ex.InnerException.InnerExceptions.Count > 0 ? ((Intuit.Ipp.Exception.IdsException)ex.InnerException).InnerExceptions[0].Detail.ToString() : ex.Message;
                 }
                 catch (System.Net.WebException)
                 {
