@@ -2240,6 +2240,8 @@ namespace OnlineDataProcessingsImportClass
                                         {
                                             if (estimate.GlobalTaxCalculation == Intuit.Ipp.Data.GlobalTaxCalculationEnum.TaxExcluded.ToString())
                                             {
+                                                taxRateRefName = string.Empty;
+                                                ratevalue = string.Empty;
                                                 foreach (TaxCodeRef taxRefCode in SalesItemLine.TaxCodeRef)
                                                 {
                                                     if (taxRefCode.Name != null)
@@ -2822,6 +2824,8 @@ namespace OnlineDataProcessingsImportClass
                                         {
                                             if (estimate.GlobalTaxCalculation == Intuit.Ipp.Data.GlobalTaxCalculationEnum.TaxExcluded.ToString())
                                             {
+                                                taxRateRefName = string.Empty;
+                                                ratevalue = string.Empty;
                                                 foreach (TaxCodeRef taxRefCode in SalesItemLine.TaxCodeRef)
                                                 {
                                                     if (taxRefCode.Name != null)
