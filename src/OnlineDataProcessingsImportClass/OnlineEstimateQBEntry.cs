@@ -2093,7 +2093,7 @@ namespace OnlineDataProcessingsImportClass
                                                                     lineGroup_g.AnyIntuitObject = lineGroups_g;
                                                                 }
 
-                                                                lines_online_g[linecount_g - 1] = lineGroup_g;
+                                                                lines_online_g = AddLine(lines_online_g, lineGroup_g, linecount_g);
                                                                 lineGroupItemLineDetail.Line = AddLine(lines_online_g, lineGroup_g, linecount_g);
                                                                 int tyg = linecount_g;
                                                                 linecount_g = tyg + 1;
@@ -2184,7 +2184,7 @@ namespace OnlineDataProcessingsImportClass
                                                                     lineGroup_g.AnyIntuitObject = lineGroups_g;
                                                                 }
 
-                                                                lines_online_g[linecount_g - 1] = lineGroup_g;
+                                                                lines_online_g = AddLine(lines_online_g, lineGroup_g, linecount_g);
                                                                 lineGroupItemLineDetail.Line = AddLine(lines_online_g, lineGroup_g, linecount_g);
                                                                 int tyg = linecount_g;
                                                                 linecount_g = tyg + 1;
@@ -2583,7 +2583,7 @@ namespace OnlineDataProcessingsImportClass
                                                                 lineGroup_g.AnyIntuitObject = lineGroups_g;
                                                             }
 
-                                                            lines_online_g[linecount_g - 1] = lineGroup_g;
+                                                            lines_online_g = AddLine(lines_online_g, lineGroup_g, linecount_g);
                                                             lineGroupItemLineDetail.Line = AddLine(lines_online_g, lineGroup_g, linecount_g);
                                                             int tyg = linecount_g;
                                                             linecount_g = tyg + 1;
@@ -2677,7 +2677,7 @@ namespace OnlineDataProcessingsImportClass
                                                                     lineGroup_g.AnyIntuitObject = lineGroups_g;
                                                                 }
 
-                                                                lines_online_g[linecount_g - 1] = lineGroup_g;
+                                                                lines_online_g = AddLine(lines_online_g, lineGroup_g, linecount_g);
                                                                 lineGroupItemLineDetail.Line = AddLine(lines_online_g, lineGroup_g, linecount_g);
                                                                 int tyg = linecount_g;
                                                                 linecount_g = tyg + 1;
@@ -2767,7 +2767,7 @@ namespace OnlineDataProcessingsImportClass
                                                                     lineGroup_g.AnyIntuitObject = lineGroups_g;
                                                                 }
 
-                                                                lines_online_g[linecount_g - 1] = lineGroup_g;
+                                                                lines_online_g = AddLine(lines_online_g, lineGroup_g, linecount_g);
                                                                 lineGroupItemLineDetail.Line = AddLine(lines_online_g, lineGroup_g, linecount_g);
                                                                 int tyg = linecount_g;
                                                                 linecount_g = tyg + 1;
