@@ -1881,6 +1881,8 @@ namespace OnlineDataProcessingsImportClass
                     }
                     catch (Exception error)
                     {
+                        DataProcessingBlocks.CommonUtilities.GetInstance().getError = error.Message;
+                        return false;
                     }
                     #endregion
                 }
@@ -2724,7 +2726,11 @@ namespace OnlineDataProcessingsImportClass
 
                         }
                     }
-                    catch (Exception error) { }
+                    catch (Exception error)
+                    {
+                        DataProcessingBlocks.CommonUtilities.GetInstance().getError = error.Message;
+                        return false;
+                    }
                     #endregion
                 }
 
@@ -3334,7 +3340,11 @@ namespace OnlineDataProcessingsImportClass
                             }
                         }
                     }
-                    catch (Exception error) { }
+                    catch (Exception error)
+                    {
+                        DataProcessingBlocks.CommonUtilities.GetInstance().getError = error.Message;
+                        return false;
+                    }
                     #endregion
                 }
                 // Only one transaction type is wrapped in the recurring template. Any other
