@@ -3151,7 +3151,7 @@ namespace OnlineDataProcessingsImportClass
                                             {
                                                 JournalEntryLineDetail.PostingType = Intuit.Ipp.Data.PostingTypeEnum.Debit;
                                             }
-                                            JournalEntryLineDetail.PostingTypeSpecified = true;
+                                            JournalEntryLineDetail.PostingTypeSpecified = ((Journalentrybased1.PostingType) == Intuit.Ipp.Data.PostingTypeEnum.Credit.ToString()) || ((Journalentrybased1.PostingType) == Intuit.Ipp.Data.PostingTypeEnum.Debit.ToString());
                                         }
                                         foreach (OnlineEntities.TaxCodeRef t in Journalentrybased1.TaxCodeRef)
                                         {
