@@ -1992,7 +1992,7 @@ namespace OnlineDataProcessingsImportClass
 
                                 foreach (OnlineEntities.ClassRef ClsRef in sld.ClassRef)
                                 {
-                                    if (ClsRef.Name != string.Empty)
+                                    if (!string.IsNullOrEmpty(ClsRef.Name))
                                     {
                                         string strClassID = string.Empty;
                                         foreach (Intuit.Ipp.Data.Item itm in await DataProcessingBlocks.CommonUtilities.GetItemExistsInOnlineQBO(ClsRef.Name.Trim()))
