@@ -75,7 +75,7 @@ namespace OnlineDataProcessingsImportClass
 
         /// <summary>
         /// Acts as an upsert: if a class with this name exists its Id and SyncToken are copied so
-        /// Update overwrites it; otherwise Update is sent without an Id.
+        /// Update overwrites it; otherwise the class is added.
         /// </summary>
         public async Task<bool> CreateQBOClass(ClassList coll)
         {
@@ -167,7 +167,7 @@ namespace OnlineDataProcessingsImportClass
                                     }
 
                                     ClassAdded = new Class();
-                                    ClassAdded = service.Update<Class>(addParentClass);
+                                    ClassAdded = service.Add<Class>(addParentClass);
 
                                     // Carrying the last ancestor's name and Id forward is what
                                     // makes the next level, and finally the leaf, attach to it.
@@ -210,7 +210,14 @@ namespace OnlineDataProcessingsImportClass
                 }
 
                 ClassAdded = new Class();
-                ClassAdded = service.Update<Class>(addClass);
+                if (string.IsNullOrEmpty(addClass.Id))
+                {
+                    ClassAdded = service.Add<Class>(addClass);
+                }
+                else
+                {
+                    ClassAdded = service.Update<Class>(addClass);
+                }
             }
             catch (IdsException cc)
             {

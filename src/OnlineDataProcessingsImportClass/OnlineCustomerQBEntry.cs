@@ -1038,7 +1038,14 @@ namespace OnlineDataProcessingsImportClass
                 }
 
                 customerAdded = new Customer();
-                customerAdded = dataService.Update(addedCustomer);
+                if (string.IsNullOrEmpty(addedCustomer.Id))
+                {
+                    customerAdded = dataService.Add(addedCustomer);
+                }
+                else
+                {
+                    customerAdded = dataService.Update(addedCustomer);
+                }
             }
             catch (IdsException ex)
             {
