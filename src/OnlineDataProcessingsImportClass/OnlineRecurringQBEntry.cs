@@ -294,6 +294,8 @@ namespace OnlineDataProcessingsImportClass
                                                     string taxCode = string.Empty;
                                                     if (coll.GlobalTaxCalculation == Intuit.Ipp.Data.GlobalTaxCalculationEnum.TaxExcluded.ToString())
                                                     {
+                                                        taxRateRefName = string.Empty;
+                                                        ratevalue = string.Empty;
                                                         foreach (OnlineEntities.TaxCodeRef cs in SalesItemLine.TaxCodeRef)
                                                         {
                                                             if (cs.Name != null)
@@ -312,9 +314,9 @@ namespace OnlineDataProcessingsImportClass
                                                             }
                                                         }
                                                         // taxRateRefName and ratevalue are declared once for
-                                                        // the whole method. When no tax code or rate is
-                                                        // found for a line, the values from an earlier line
-                                                        // are used.
+                                                        // the whole method and cleared above for each line,
+                                                        // so a line with no tax code or rate found does not
+                                                        // use the values of an earlier line.
                                                         ReadOnlyCollection<Intuit.Ipp.Data.TaxRate> queryTr = await DataProcessingBlocks.CommonUtilities.GetTaxRateExistsInOnlineQBO(taxRateRefName.Trim());
                                                         if (queryTr != null)
                                                         {
@@ -762,6 +764,8 @@ namespace OnlineDataProcessingsImportClass
                                                     string taxCode = string.Empty;
                                                     if (coll.GlobalTaxCalculation == Intuit.Ipp.Data.GlobalTaxCalculationEnum.TaxExcluded.ToString())
                                                     {
+                                                        taxRateRefName = string.Empty;
+                                                        ratevalue = string.Empty;
                                                         foreach (OnlineEntities.TaxCodeRef cs in SalesItemLine.TaxCodeRef)
                                                         {
                                                             if (cs.Name != null)
@@ -1203,6 +1207,8 @@ namespace OnlineDataProcessingsImportClass
                                                         string taxCode = string.Empty;
                                                         if (coll.GlobalTaxCalculation == Intuit.Ipp.Data.GlobalTaxCalculationEnum.TaxExcluded.ToString())
                                                         {
+                                                            taxRateRefName = string.Empty;
+                                                            ratevalue = string.Empty;
                                                             foreach (OnlineEntities.TaxCodeRef cs in ln.TaxCodeRef)
                                                             {
                                                                 if (cs.Name != null)
@@ -1627,6 +1633,8 @@ namespace OnlineDataProcessingsImportClass
                                                         string taxCode = string.Empty;
                                                         if (coll.GlobalTaxCalculation == Intuit.Ipp.Data.GlobalTaxCalculationEnum.TaxExcluded.ToString())
                                                         {
+                                                            taxRateRefName = string.Empty;
+                                                            ratevalue = string.Empty;
                                                             foreach (OnlineEntities.TaxCodeRef cs in SalesItemLine.TaxCodeRef)
                                                             {
                                                                 if (cs.Name != null)
@@ -2035,6 +2043,8 @@ namespace OnlineDataProcessingsImportClass
                                                     string taxCode = string.Empty;
                                                     if (coll.GlobalTaxCalculation == Intuit.Ipp.Data.GlobalTaxCalculationEnum.TaxExcluded.ToString())
                                                     {
+                                                        taxRateRefName = string.Empty;
+                                                        ratevalue = string.Empty;
                                                         foreach (OnlineEntities.TaxCodeRef cs in SalesItemLine.TaxCodeRef)
                                                         {
                                                             if (cs.Name != null)
@@ -2468,6 +2478,8 @@ namespace OnlineDataProcessingsImportClass
                                                     string taxCode = string.Empty;
                                                     if (coll.GlobalTaxCalculation == Intuit.Ipp.Data.GlobalTaxCalculationEnum.TaxExcluded.ToString())
                                                     {
+                                                        taxRateRefName = string.Empty;
+                                                        ratevalue = string.Empty;
                                                         foreach (OnlineEntities.TaxCodeRef cs in SalesItemLine.TaxCodeRef)
                                                         {
                                                             if (cs.Name != null)

@@ -391,6 +391,8 @@ namespace OnlineDataProcessingsImportClass
                                             //Calculation code for Tax Exclusive
                                             if (vendorCredit.GlobalTaxCalculation == GlobalTaxCalculationEnum.TaxExcluded.ToString())
                                             {
+                                                taxRateRefName = string.Empty;
+                                                ratevalue = string.Empty;
                                                 //For calculate with selectedTax amount type)
                                                 foreach (OnlineEntities.TaxCodeRef TaxCodeRef in ItemBasedExp.TaxCodeRef)
                                                 {
@@ -670,6 +672,8 @@ namespace OnlineDataProcessingsImportClass
                                             //Calculation code for Tax Exclusive
                                             if (vendorCredit.GlobalTaxCalculation == GlobalTaxCalculationEnum.TaxExcluded.ToString())
                                             {
+                                                taxRateRefName = string.Empty;
+                                                ratevalue = string.Empty;
                                                 //For calculate with selected Tax amount type
                                                 QueryService<TaxCode> queryService = new QueryService<TaxCode>(serviceContext);
                                                 foreach (OnlineEntities.TaxCodeRef TaxCodeRef in AccountBasedExp.TaxCodeRef)
@@ -1009,6 +1013,8 @@ namespace OnlineDataProcessingsImportClass
                                             //Calculation code for Tax Exclusive
                                             if (vendorCredit.GlobalTaxCalculation == GlobalTaxCalculationEnum.TaxExcluded.ToString())
                                             {
+                                                taxRateRefName = string.Empty;
+                                                ratevalue = string.Empty;
                                                 //For calculate with selectedTax amount type)
                                                 foreach (OnlineEntities.TaxCodeRef TaxCodeRef in ItemBasedExp.TaxCodeRef)
                                                 {
@@ -1231,6 +1237,8 @@ namespace OnlineDataProcessingsImportClass
                                             //Calculation code for Tax Exclusive
                                             if (vendorCredit.GlobalTaxCalculation == GlobalTaxCalculationEnum.TaxExcluded.ToString())
                                             {
+                                                taxRateRefName = string.Empty;
+                                                ratevalue = string.Empty;
                                                 //For calculate with selected Tax amount type
                                                 foreach (OnlineEntities.TaxCodeRef TaxCodeRef in AccountBasedExp.TaxCodeRef)
                                                 {
@@ -1903,6 +1911,8 @@ namespace OnlineDataProcessingsImportClass
                                     //Calculation code for Tax Exclusive
                                     if (vendorCredit.GlobalTaxCalculation == GlobalTaxCalculationEnum.TaxExcluded.ToString())
                                     {
+                                        taxRateRefName = string.Empty;
+                                        ratevalue = string.Empty;
                                         //For calculate with selectedTax amount type)
                                         foreach (OnlineEntities.TaxCodeRef TaxCodeRef in ItemBasedExp.TaxCodeRef)
                                         {
@@ -2130,6 +2140,8 @@ namespace OnlineDataProcessingsImportClass
                                             //Calculation code for Tax Exclusive
                                             if (vendorCredit.GlobalTaxCalculation == GlobalTaxCalculationEnum.TaxExcluded.ToString())
                                             {
+                                                taxRateRefName = string.Empty;
+                                                ratevalue = string.Empty;
                                                 //For calculate with selectedTax amount type)
                                                 foreach (OnlineEntities.TaxCodeRef TaxCodeRef in AccountBasedExp.TaxCodeRef)
                                                 {
@@ -2447,6 +2459,8 @@ namespace OnlineDataProcessingsImportClass
                                             //Calculation code for Tax Exclusive
                                             if (vendorCredit.GlobalTaxCalculation == GlobalTaxCalculationEnum.TaxExcluded.ToString())
                                             {
+                                                taxRateRefName = string.Empty;
+                                                ratevalue = string.Empty;
                                                 //For calculate with selectedTax amount type)
                                                 foreach (OnlineEntities.TaxCodeRef TaxCodeRef in ItemBasedExp.TaxCodeRef)
                                                 {
@@ -2667,6 +2681,8 @@ namespace OnlineDataProcessingsImportClass
                                             //Calculation code for Tax Exclusive
                                             if (vendorCredit.GlobalTaxCalculation == GlobalTaxCalculationEnum.TaxExcluded.ToString())
                                             {
+                                                taxRateRefName = string.Empty;
+                                                ratevalue = string.Empty;
                                                 //For calculate with selectedTax amount type)
                                                 foreach (OnlineEntities.TaxCodeRef TaxCodeRef in AccountBasedExp.TaxCodeRef)
                                                 {

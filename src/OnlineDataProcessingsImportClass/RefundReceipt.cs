@@ -408,8 +408,8 @@ namespace OnlineDataProcessingsImportClass
             CustomField[] customFieldArray = new CustomField[customFieldLine];
 
 
-            // taxRateRefName and ratevalue live for the whole call, not per line. A later line
-            // with no tax code, or with no rate found, reuses the rate found for an earlier line.
+            // taxRateRefName and ratevalue live for the whole call and are cleared before each
+            // line's tax lookup, so a later line does not reuse the rate of an earlier line.
             string taxRateRefName = string.Empty;
             string ratevalue = string.Empty;
 
@@ -611,6 +611,8 @@ namespace OnlineDataProcessingsImportClass
                                             // must match exactly.
                                             if (RefundReceipt.GlobalTaxCalculation == Intuit.Ipp.Data.GlobalTaxCalculationEnum.TaxExcluded.ToString())
                                             {
+                                                taxRateRefName = string.Empty;
+                                                ratevalue = string.Empty;
                                                 foreach (OnlineEntities.TaxCodeRef tcr in sld.TaxCodeRef)
                                                 {
                                                     if (tcr.Name != null)
@@ -936,6 +938,8 @@ namespace OnlineDataProcessingsImportClass
 
                                             if (RefundReceipt.GlobalTaxCalculation == Intuit.Ipp.Data.GlobalTaxCalculationEnum.TaxExcluded.ToString())
                                             {
+                                                taxRateRefName = string.Empty;
+                                                ratevalue = string.Empty;
                                                 foreach (OnlineEntities.TaxCodeRef tcr in sld.TaxCodeRef)
                                                 {
                                                     if (tcr.Name != null)
@@ -1729,6 +1733,8 @@ namespace OnlineDataProcessingsImportClass
 
                                             if (RefundReceipt.GlobalTaxCalculation == Intuit.Ipp.Data.GlobalTaxCalculationEnum.TaxExcluded.ToString())
                                             {
+                                                taxRateRefName = string.Empty;
+                                                ratevalue = string.Empty;
                                                 foreach (OnlineEntities.TaxCodeRef tcr in sld.TaxCodeRef)
                                                 {
                                                     if (tcr.Name != null)
@@ -2022,6 +2028,8 @@ namespace OnlineDataProcessingsImportClass
 
                                             if (RefundReceipt.GlobalTaxCalculation == Intuit.Ipp.Data.GlobalTaxCalculationEnum.TaxExcluded.ToString())
                                             {
+                                                taxRateRefName = string.Empty;
+                                                ratevalue = string.Empty;
                                                 foreach (OnlineEntities.TaxCodeRef tcr in sld.TaxCodeRef)
                                                 {
                                                     if (tcr.Name != null)
