@@ -57,6 +57,10 @@ namespace TransactionImporter.Tests
                 Vendor vendor = window.QueryOnline<Vendor>("select * from Vendor where DisplayName = 'Bolt Ltd'").Single();
                 Assert.Equal("555-0199", vendor.PrimaryPhone.FreeFormNumber);
                 Assert.Equal("1", vendor.SyncToken);
+
+                // A supplier without a display name is added under its own names.
+                Assert.StartsWith("1 added", window.ImportOnline(OnlineImportType.Vendor, "GivenName,FamilyName\nJo,Park\n"));
+                Assert.Single(window.QueryOnline<Vendor>("select * from Vendor where DisplayName = 'Jo Park'"));
             }
         }
 
@@ -135,6 +139,11 @@ namespace TransactionImporter.Tests
                 Assert.True(attachment.AttachableRef.Single().IncludeOnSend);
                 Assert.Equal("text/plain", attachment.ContentType);
                 Assert.Equal(6, attachment.Size);
+
+                // Without an entity type nothing is uploaded, and the row is reported as failed.
+                summary = window.ImportOnline(OnlineImportType.Attachment, "FilePath,EntityType,DocNumber,AttachmentNote\n" + file + ",,1001,Unlinked copy\n");
+                Assert.StartsWith("0 added, 0 updated, 1 failed", summary);
+                Assert.Contains("Invalid DocNumber or EntityType", summary);
             }
         }
     
@@ -175,6 +184,11 @@ namespace TransactionImporter.Tests
                 Assert.Equal(new[] { 10m, 5m }, receipt.Line.Select(l => l.Amount));
                 Assert.All(receipt.Line, l => Assert.Equal(widget.Id, ((SalesItemLineDetail)l.AnyIntuitObject).ItemRef.Value));
                 Assert.Equal(EmailStatusEnum.EmailSent, receipt.EmailStatus);
+
+                // A later line that names its item only by SKU does not stop the receipt.
+                summary = window.ImportOnline(OnlineImportType.RefundReceipt, "DocNumber,TxnDate,CustomerFullyQualifiedName,DepositToAccountRef,LineSalesItemRefName,SKU,LineAmount\nR-2,2026-03-02,Ann Lee,Checking,Widget,,10\nR-2,2026-03-02,Ann Lee,Checking,,W-100,5\n");
+                Assert.StartsWith("1 added", summary);
+                Assert.Equal(new[] { 10m, 5m }, window.QueryOnline<RefundReceipt>("select * from RefundReceipt where DocNumber = 'R-2'").Single().Line.Select(l => l.Amount));
             }
         }
     
@@ -201,6 +215,29 @@ namespace TransactionImporter.Tests
                 Assert.Equal(1, template.RecurringInfo.ScheduleInfo.NumInterval);
                 Assert.Equal(customer.Id, template.CustomerRef.Value);
                 Assert.Equal(widget.Id, ((SalesItemLineDetail)template.Line.Single(l => l.AnyIntuitObject is SalesItemLineDetail).AnyIntuitObject).ItemRef.Value);
+
+                // A template that cannot be built is reported as failed instead of being sent half-built.
+                summary = window.ImportOnline(OnlineImportType.RecurringTransaction, "TemplateName,TxnType,RecurType,EntityName,DocNumber,IntervalType,NumInterval,StartDate\nBad date,Invoice,Automated,Ann Lee,1001,Monthly,1,someday\n");
+                Assert.StartsWith("0 added, 0 updated, 1 failed", summary);
+
+                // Every line of a bill keeps its item-based expense detail.
+                Vendor vendor = window.AddOnline(new Vendor { DisplayName = "Bolt Ltd" });
+                Item screw = window.AddOnline(new Item { Name = "Screw" });
+                window.AddOnline(new Bill
+                {
+                    DocNumber = "B-1",
+                    VendorRef = new ReferenceType { name = "Bolt Ltd", Value = vendor.Id },
+                    Line = new[]
+                    {
+                        new Line { Id = "1", Amount = 30m, AmountSpecified = true, DetailType = LineDetailTypeEnum.ItemBasedExpenseLineDetail, AnyIntuitObject = new ItemBasedExpenseLineDetail { ItemRef = new ReferenceType { name = "Widget", Value = widget.Id }, Qty = 3m, QtySpecified = true } },
+                        new Line { Id = "2", Amount = 8m, AmountSpecified = true, DetailType = LineDetailTypeEnum.ItemBasedExpenseLineDetail, AnyIntuitObject = new ItemBasedExpenseLineDetail { ItemRef = new ReferenceType { name = "Screw", Value = screw.Id }, Qty = 4m, QtySpecified = true } }
+                    }
+                });
+                summary = window.ImportOnline(OnlineImportType.RecurringTransaction, "TemplateName,TxnType,RecurType,EntityName,DocNumber,IntervalType,NumInterval,StartDate\nSupplies,Bill,Automated,Bolt Ltd,B-1,Monthly,1,2026-04-01\n");
+                Assert.StartsWith("1 added", summary);
+                Bill bill = window.QueryOnline<RecurringTransaction>("select * from RecurringTransaction").Select(r => r.AnyIntuitObject).OfType<Bill>().Single();
+                Assert.Equal(new[] { widget.Id, screw.Id }, bill.Line.Select(l => ((ItemBasedExpenseLineDetail)l.AnyIntuitObject).ItemRef.Value));
+                Assert.Equal(new[] { 3m, 4m }, bill.Line.Select(l => ((ItemBasedExpenseLineDetail)l.AnyIntuitObject).Qty));
             }
         }
     
