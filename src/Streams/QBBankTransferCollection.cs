@@ -19,6 +19,7 @@ using System.Net.Mail;
 using Intuit.Ipp.QueryFilter;
 using Intuit.Ipp.Data;
 using Streams;
+using System.Globalization;
 
 namespace Streams
 {
@@ -224,9 +225,9 @@ namespace Streams
                                 try
                                 {
                                     // Amount text that fails to convert leaves this slot unchanged
-                                    // and raises no error. Convert.ToDecimal uses the current
+                                    // and raises no error. Convert.ToDecimal uses the invariant
                                     // culture's number format.
-                                    banktransferList.FromAccountBalance[AmountCount] = Convert.ToDecimal(transferChildNode.InnerText);
+                                    banktransferList.FromAccountBalance[AmountCount] = Convert.ToDecimal(transferChildNode.InnerText, CultureInfo.InvariantCulture);
                                 }
                                 catch
                                 {
@@ -259,7 +260,7 @@ namespace Streams
                                 try
                                 {
                                     // This block reads the ToAccountBalance element.
-                                    banktransferList.ToAccountBalance[AmountCount] = Convert.ToDecimal(transferChildNode.InnerText);
+                                    banktransferList.ToAccountBalance[AmountCount] = Convert.ToDecimal(transferChildNode.InnerText, CultureInfo.InvariantCulture);
                                 }
                                 catch
                                 {
@@ -292,7 +293,7 @@ namespace Streams
                                 {
                                     // A conversion failure here is swallowed, leaving the slot at
                                     // whatever the object started with.
-                                    banktransferList.Amount[AmountCount] = Convert.ToDecimal(transferChildNode.InnerText);
+                                    banktransferList.Amount[AmountCount] = Convert.ToDecimal(transferChildNode.InnerText, CultureInfo.InvariantCulture);
                                 }
                                 catch
                                 {
@@ -462,7 +463,7 @@ namespace Streams
                                 {
                                     // Here the balance comes from its own FromAccountBalance
                                     // element. A conversion failure is swallowed.
-                                    banktransferList.FromAccountBalance[AmountCount] = Convert.ToDecimal(transferChildNode.InnerText);
+                                    banktransferList.FromAccountBalance[AmountCount] = Convert.ToDecimal(transferChildNode.InnerText, CultureInfo.InvariantCulture);
                                 }
                                 catch
                                 {
@@ -494,7 +495,7 @@ namespace Streams
                                 try
                                 {
                                     // Reads the ToAccountBalance element, not Amount.
-                                    banktransferList.ToAccountBalance[AmountCount] = Convert.ToDecimal(transferChildNode.InnerText);
+                                    banktransferList.ToAccountBalance[AmountCount] = Convert.ToDecimal(transferChildNode.InnerText, CultureInfo.InvariantCulture);
                                 }
                                 catch
                                 {
@@ -525,7 +526,7 @@ namespace Streams
                                 try
                                 {
                                     // Writes Amount into slot 0 of the array.
-                                    banktransferList.Amount[AmountCount] = Convert.ToDecimal(transferChildNode.InnerText);
+                                    banktransferList.Amount[AmountCount] = Convert.ToDecimal(transferChildNode.InnerText, CultureInfo.InvariantCulture);
                                 }
                                 catch
                                 {
@@ -684,7 +685,7 @@ namespace Streams
                                 // This overload fills FromAccountBalance from its own element.
                                 try
                                 {
-                                    banktransferList.FromAccountBalance[AmountCount] = Convert.ToDecimal(transferChildNode.InnerText);
+                                    banktransferList.FromAccountBalance[AmountCount] = Convert.ToDecimal(transferChildNode.InnerText, CultureInfo.InvariantCulture);
                                 }
                                 catch
                                 {
@@ -716,7 +717,7 @@ namespace Streams
                                 {
                                     // A failed conversion is swallowed and leaves slot 0
                                     // unchanged.
-                                    banktransferList.ToAccountBalance[AmountCount] = Convert.ToDecimal(transferChildNode.InnerText);
+                                    banktransferList.ToAccountBalance[AmountCount] = Convert.ToDecimal(transferChildNode.InnerText, CultureInfo.InvariantCulture);
                                 }
                                 catch
                                 {
@@ -746,7 +747,7 @@ namespace Streams
                                 try
                                 {
                                     // Writes Amount slot 0.
-                                    banktransferList.Amount[AmountCount] = Convert.ToDecimal(transferChildNode.InnerText);
+                                    banktransferList.Amount[AmountCount] = Convert.ToDecimal(transferChildNode.InnerText, CultureInfo.InvariantCulture);
                                 }
                                 catch
                                 {

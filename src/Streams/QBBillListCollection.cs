@@ -142,10 +142,10 @@ namespace Streams
                             }
                             if (childrenNode.Name.Equals(QBBillList.AmountDue.ToString()))
                             {
-                                // Convert.ToDecimal uses the current culture and throws on text
+                                // Convert.ToDecimal uses the invariant culture and throws on text
                                 // that is not numeric. Nothing here catches it, so one bad amount
                                 // stops the whole load.
-                                BillListObj.AmountDue = Convert.ToDecimal(childrenNode.InnerText);
+                                BillListObj.AmountDue = Convert.ToDecimal(childrenNode.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (childrenNode.Name.Equals(QBBillList.CurrencyRef.ToString()))
                             {
@@ -161,11 +161,11 @@ namespace Streams
                             {
                                 // Same parsing rule as AmountDue. A non-numeric rate throws out of
                                 // this method.
-                                BillListObj.ExchangeRate = Convert.ToDecimal(childrenNode.InnerText);
+                                BillListObj.ExchangeRate = Convert.ToDecimal(childrenNode.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (childrenNode.Name.Equals(QBBillList.AmountDueInHomeCurrency.ToString()))
                             {
-                                BillListObj.AmountDueInHomecurrency = Convert.ToDecimal(childrenNode.InnerText);
+                                BillListObj.AmountDueInHomecurrency = Convert.ToDecimal(childrenNode.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (childrenNode.Name.Equals(QBBillList.RefNumber.ToString()))
                             {
@@ -242,7 +242,7 @@ namespace Streams
                             }
                             if (childrenNode.Name.Equals(QBBillList.OpenAmount.ToString()))
                             {
-                                BillListObj.OpenAmount = Convert.ToDecimal(childrenNode.InnerText);
+                                BillListObj.OpenAmount = Convert.ToDecimal(childrenNode.InnerText, CultureInfo.InvariantCulture);
                             }
                             // Expense line fields are kept as parallel lists, where index n in
                             // each list belongs to the same line. For each field missing from this
@@ -333,7 +333,7 @@ namespace Streams
                                     {
                                         // The expense amount is parsed like the header amounts and
                                         // throws on non-numeric text.
-                                        BillListObj.ExpAmount.Add(Convert.ToDecimal(ChildNodecheck.InnerText));
+                                        BillListObj.ExpAmount.Add(Convert.ToDecimal(ChildNodecheck.InnerText, CultureInfo.InvariantCulture));
                                     }
                                     if (ChildNodecheck.Name.Equals(QBBillList.Memo.ToString()))
                                     {
@@ -524,9 +524,9 @@ namespace Streams
                                     if (ChildNodecheck.Name.Equals(QBBillList.Quantity.ToString()))
                                     {
                                         // Quantity, cost and amount are parsed with
-                                        // Convert.ToDecimal in the current culture and throw on
+                                        // Convert.ToDecimal in the invariant culture and throw on
                                         // non-numeric text.
-                                        BillListObj.Quantity.Add(Convert.ToDecimal(ChildNodecheck.InnerText));
+                                        BillListObj.Quantity.Add(Convert.ToDecimal(ChildNodecheck.InnerText, CultureInfo.InvariantCulture));
                                     }
                                     if (ChildNodecheck.Name.Equals(QBBillList.UnitOfMeasure.ToString()))
                                     {
@@ -534,11 +534,11 @@ namespace Streams
                                     }
                                     if (ChildNodecheck.Name.Equals(QBBillList.Cost.ToString()))
                                     {
-                                        BillListObj.Cost.Add(Convert.ToDecimal(ChildNodecheck.InnerText));
+                                        BillListObj.Cost.Add(Convert.ToDecimal(ChildNodecheck.InnerText, CultureInfo.InvariantCulture));
                                     }
                                     if (ChildNodecheck.Name.Equals(QBBillList.Amount.ToString()))
                                     {
-                                        BillListObj.ItemAmount.Add(Convert.ToDecimal(ChildNodecheck.InnerText));
+                                        BillListObj.ItemAmount.Add(Convert.ToDecimal(ChildNodecheck.InnerText, CultureInfo.InvariantCulture));
                                     }
                                     if (ChildNodecheck.Name.Equals(QBBillList.CustomerRef.ToString()))
                                     {
@@ -752,7 +752,7 @@ namespace Streams
                                             {
                                                 // Nested quantity, cost and amount are parsed with
                                                 // Convert.ToDecimal and throw on non-numeric text.
-                                                BillListObj.GroupLineQuantity.Add(Convert.ToDecimal(sdr.InnerText));
+                                                BillListObj.GroupLineQuantity.Add(Convert.ToDecimal(sdr.InnerText, CultureInfo.InvariantCulture));
                                             }
                                             if (sdr.Name.Equals(QBBillList.UnitOfMeasure.ToString()))
                                             {
@@ -760,11 +760,11 @@ namespace Streams
                                             }
                                             if (sdr.Name.Equals(QBBillList.Cost.ToString()))
                                             {
-                                                BillListObj.GroupLineCost.Add(Convert.ToDecimal(sdr.InnerText));
+                                                BillListObj.GroupLineCost.Add(Convert.ToDecimal(sdr.InnerText, CultureInfo.InvariantCulture));
                                             }
                                             if (sdr.Name.Equals(QBBillList.Amount.ToString()))
                                             {
-                                                BillListObj.GroupLineAmount.Add(Convert.ToDecimal(sdr.InnerText));
+                                                BillListObj.GroupLineAmount.Add(Convert.ToDecimal(sdr.InnerText, CultureInfo.InvariantCulture));
                                             }
                                             if (sdr.Name.Equals(QBBillList.CustomerRef.ToString()))
                                             {

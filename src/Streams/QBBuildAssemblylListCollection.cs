@@ -7,6 +7,7 @@ using System.Xml;
 using System.ComponentModel;
 using System.Windows.Forms;
 using DataProcessingBlocks;
+using System.Globalization;
 
 #endregion
 
@@ -342,13 +343,12 @@ namespace Streams
 
                             if (nodeName.Equals(QBBuildAssemblyList.QuantityToBuild.ToString()))
                             {
-                                // Convert.ToDecimal parses with the current thread culture, so the
-                                // decimal separator in the reply must match that culture. Empty or
+                                // Convert.ToDecimal parses with the invariant culture. Empty or
                                 // non-numeric text throws FormatException. Nothing here catches
                                 // it, so the whole call ends with the exception, and records added
                                 // before it stay in this collection. A record without this element
                                 // keeps the property's default value.
-                                BuildAssemblyList.QuantityToBuild = Convert.ToDecimal(BuildAssemblyListDetail.InnerText);
+                                BuildAssemblyList.QuantityToBuild = Convert.ToDecimal(BuildAssemblyListDetail.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (nodeName.Equals(QBBuildAssemblyList.Memo.ToString()))
                             {
@@ -620,9 +620,9 @@ namespace Streams
 
                             if (nodeName.Equals(QBBuildAssemblyList.QuantityToBuild.ToString()))
                             {
-                                // This parse depends on the current thread culture and throws
+                                // This parse uses the invariant culture and throws
                                 // FormatException on text it cannot read, ending the call.
-                                BuildAssemblyList.QuantityToBuild = Convert.ToDecimal(BuildAssemblyListDetail.InnerText);
+                                BuildAssemblyList.QuantityToBuild = Convert.ToDecimal(BuildAssemblyListDetail.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (nodeName.Equals(QBBuildAssemblyList.Memo.ToString()))
                             {
@@ -895,9 +895,9 @@ namespace Streams
 
                             if (nodeName.Equals(QBBuildAssemblyList.QuantityToBuild.ToString()))
                             {
-                                // Parsing uses the current thread culture; unreadable text throws
+                                // Parsing uses the invariant culture; unreadable text throws
                                 // FormatException and ends the call.
-                                BuildAssemblyList.QuantityToBuild = Convert.ToDecimal(BuildAssemblyListDetail.InnerText);
+                                BuildAssemblyList.QuantityToBuild = Convert.ToDecimal(BuildAssemblyListDetail.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (nodeName.Equals(QBBuildAssemblyList.Memo.ToString()))
                             {
@@ -1160,7 +1160,7 @@ namespace Streams
 
                             if (nodeName.Equals(QBBuildAssemblyList.QuantityToBuild.ToString()))
                             {
-                                BuildAssemblyList.QuantityToBuild = Convert.ToDecimal(BuildAssemblyListDetail.InnerText);
+                                BuildAssemblyList.QuantityToBuild = Convert.ToDecimal(BuildAssemblyListDetail.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (nodeName.Equals(QBBuildAssemblyList.Memo.ToString()))
                             {
@@ -1418,8 +1418,8 @@ namespace Streams
 
                             if (nodeName.Equals(QBBuildAssemblyList.QuantityToBuild.ToString()))
                             {
-                                // Culture-dependent parse; FormatException ends the call.
-                                BuildAssemblyList.QuantityToBuild = Convert.ToDecimal(BuildAssemblyListDetail.InnerText);
+                                // Invariant-culture parse; FormatException ends the call.
+                                BuildAssemblyList.QuantityToBuild = Convert.ToDecimal(BuildAssemblyListDetail.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (nodeName.Equals(QBBuildAssemblyList.Memo.ToString()))
                             {
@@ -1676,8 +1676,8 @@ namespace Streams
 
                             if (nodeName.Equals(QBBuildAssemblyList.QuantityToBuild.ToString()))
                             {
-                                // Culture-dependent parse; unreadable text throws FormatException.
-                                BuildAssemblyList.QuantityToBuild = Convert.ToDecimal(BuildAssemblyListDetail.InnerText);
+                                // Invariant-culture parse; unreadable text throws FormatException.
+                                BuildAssemblyList.QuantityToBuild = Convert.ToDecimal(BuildAssemblyListDetail.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (nodeName.Equals(QBBuildAssemblyList.Memo.ToString()))
                             {
@@ -1981,8 +1981,8 @@ namespace Streams
 
                             if (nodeName.Equals(QBBuildAssemblyList.QuantityToBuild.ToString()))
                             {
-                                // Culture-dependent parse; FormatException ends the call.
-                                BuildAssemblyList.QuantityToBuild = Convert.ToDecimal(BuildAssemblyListDetail.InnerText);
+                                // Invariant-culture parse; FormatException ends the call.
+                                BuildAssemblyList.QuantityToBuild = Convert.ToDecimal(BuildAssemblyListDetail.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (nodeName.Equals(QBBuildAssemblyList.Memo.ToString()))
                             {

@@ -109,11 +109,11 @@ namespace Streams
                             }
                             if (childNode.Name.Equals(DataProcessingBlocks.QBCheckList.Amount.ToString()))
                             {
-                                // Convert.ToDecimal uses the current culture and throws on text it
+                                // Convert.ToDecimal uses the invariant culture and throws on text it
                                 // cannot parse. The exception is not caught here, so one bad
                                 // amount stops the whole parse. Records already added stay in the
                                 // collection.
-                                checkList.Amount = Convert.ToDecimal(childNode.InnerText);
+                                checkList.Amount = Convert.ToDecimal(childNode.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (childNode.Name.Equals(DataProcessingBlocks.QBCheckList.CurrencyRef.ToString()))
                             {
@@ -127,11 +127,11 @@ namespace Streams
                             }
                             if (childNode.Name.Equals(DataProcessingBlocks.QBCheckList.ExchangeRate.ToString()))
                             {
-                                checkList.ExchangeRate = Convert.ToDecimal(childNode.InnerText);
+                                checkList.ExchangeRate = Convert.ToDecimal(childNode.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (childNode.Name.Equals(DataProcessingBlocks.QBCheckList.AmountInHomeCurrency.ToString()))
                             {
-                                checkList.AmountInHomeCurrency = Convert.ToDecimal(childNode.InnerText);
+                                checkList.AmountInHomeCurrency = Convert.ToDecimal(childNode.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (childNode.Name.Equals(DataProcessingBlocks.QBCheckList.Memo.ToString()))
                             {
@@ -226,7 +226,7 @@ namespace Streams
                                         // A missing Amount was already padded with null, so a
                                         // present Amount is the only entry this line adds to
                                         // ExpAmount.
-                                        checkList.ExpAmount.Add(Convert.ToDecimal(explineNode.InnerText));
+                                        checkList.ExpAmount.Add(Convert.ToDecimal(explineNode.InnerText, CultureInfo.InvariantCulture));
                                     }
                                     if (explineNode.Name.Equals(DataProcessingBlocks.QBCheckList.Memo.ToString()))
                                     {
@@ -343,7 +343,7 @@ namespace Streams
                                         // Quantity and Cost go through Convert.ToDecimal, so
                                         // unparsable text throws, as it does for the header
                                         // amount.
-                                        checkList.Quantity.Add(Convert.ToDecimal(itemChildNode.InnerText));
+                                        checkList.Quantity.Add(Convert.ToDecimal(itemChildNode.InnerText, CultureInfo.InvariantCulture));
                                     }
                                     if (itemChildNode.Name.Equals(DataProcessingBlocks.QBCheckList.UnitOfMeasure.ToString()))
                                     {
@@ -351,11 +351,11 @@ namespace Streams
                                     }
                                     if (itemChildNode.Name.Equals(DataProcessingBlocks.QBCheckList.Cost.ToString()))
                                     {
-                                        checkList.Cost.Add(Convert.ToDecimal(itemChildNode.InnerText));
+                                        checkList.Cost.Add(Convert.ToDecimal(itemChildNode.InnerText, CultureInfo.InvariantCulture));
                                     }
                                     if (itemChildNode.Name.Equals(DataProcessingBlocks.QBCheckList.Amount.ToString()))
                                     {
-                                        checkList.ItemAmount.Add(Convert.ToDecimal(itemChildNode.InnerText));
+                                        checkList.ItemAmount.Add(Convert.ToDecimal(itemChildNode.InnerText, CultureInfo.InvariantCulture));
                                     }
                                     if (itemChildNode.Name.Equals(DataProcessingBlocks.QBCheckList.CustomerRef.ToString()))
                                     {
@@ -499,7 +499,7 @@ namespace Streams
                                             }
                                             if (itemgroupline.Name.Equals(DataProcessingBlocks.QBCheckList.Quantity.ToString()))
                                             {
-                                                checkList.GroupLineQuantity.Add(Convert.ToDecimal(itemgroupline.InnerText));
+                                                checkList.GroupLineQuantity.Add(Convert.ToDecimal(itemgroupline.InnerText, CultureInfo.InvariantCulture));
                                             }
                                             if (itemgroupline.Name.Equals(DataProcessingBlocks.QBCheckList.UnitOfMeasure.ToString()))
                                             {
@@ -507,11 +507,11 @@ namespace Streams
                                             }
                                             if (itemgroupline.Name.Equals(DataProcessingBlocks.QBCheckList.Cost.ToString()))
                                             {
-                                                checkList.GroupLineCost.Add(Convert.ToDecimal(itemgroupline.InnerText));
+                                                checkList.GroupLineCost.Add(Convert.ToDecimal(itemgroupline.InnerText, CultureInfo.InvariantCulture));
                                             }
                                             if (itemgroupline.Name.Equals(DataProcessingBlocks.QBCheckList.Amount.ToString()))
                                             {
-                                                checkList.GroupLineAmount.Add(Convert.ToDecimal(itemgroupline.InnerText));
+                                                checkList.GroupLineAmount.Add(Convert.ToDecimal(itemgroupline.InnerText, CultureInfo.InvariantCulture));
                                             }
                                             if (itemgroupline.Name.Equals(DataProcessingBlocks.QBCheckList.CustomerRef.ToString()))
                                             {

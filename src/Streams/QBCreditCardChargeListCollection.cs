@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Windows.Forms;
 using System.Xml;
+using System.Globalization;
 
 namespace Streams
 {
@@ -93,10 +94,10 @@ namespace Streams
                                     qbCreditCardChargeList.TxnDate = childNodes.InnerText;
                                 }
                             }
-                            // Convert.ToDecimal uses the current culture and is not guarded, so a
+                            // Convert.ToDecimal uses the invariant culture and is not guarded, so a
                             // malformed amount throws and stops the whole load, not just this
                             // record.
-                            if (childNodes.Name.Equals(QBCreditCardChargeList.Amount.ToString())) { qbCreditCardChargeList.Amount = Convert.ToDecimal(childNodes.InnerText); }
+                            if (childNodes.Name.Equals(QBCreditCardChargeList.Amount.ToString())) { qbCreditCardChargeList.Amount = Convert.ToDecimal(childNodes.InnerText, CultureInfo.InvariantCulture); }
                             if (childNodes.Name.Equals(QBCreditCardChargeList.CurrencyRef.ToString()))
                             {
                                 foreach (XmlNode accountNode in childNodes.ChildNodes)
@@ -104,9 +105,9 @@ namespace Streams
                                     if (accountNode.Name.Equals(QBCreditCardChargeList.FullName.ToString())) { qbCreditCardChargeList.CurrencyFullName = accountNode.InnerText; }
                                 }
                             }
-                            if (childNodes.Name.Equals(QBCreditCardChargeList.ExchangeRate.ToString())) { qbCreditCardChargeList.ExchangeRate = Convert.ToDecimal(childNodes.InnerText); }
+                            if (childNodes.Name.Equals(QBCreditCardChargeList.ExchangeRate.ToString())) { qbCreditCardChargeList.ExchangeRate = Convert.ToDecimal(childNodes.InnerText, CultureInfo.InvariantCulture); }
 
-                            if (childNodes.Name.Equals(QBCreditCardChargeList.AmountInHomeCurrency.ToString())) { qbCreditCardChargeList.AmountInHomeCurrency = Convert.ToDecimal(childNodes.InnerText); }
+                            if (childNodes.Name.Equals(QBCreditCardChargeList.AmountInHomeCurrency.ToString())) { qbCreditCardChargeList.AmountInHomeCurrency = Convert.ToDecimal(childNodes.InnerText, CultureInfo.InvariantCulture); }
                             if (childNodes.Name.Equals(QBCreditCardChargeList.RefNumber.ToString())) { qbCreditCardChargeList.RefNumber = childNodes.InnerText; }
                             if (childNodes.Name.Equals(QBCreditCardChargeList.Memo.ToString())) { qbCreditCardChargeList.Memo = childNodes.InnerText; }
                             if (childNodes.Name.Equals(QBCreditCardChargeList.IsTaxIncluded.ToString())) { qbCreditCardChargeList.IsTaxIncluded = childNodes.InnerText; }
@@ -149,7 +150,7 @@ namespace Streams
                                         }
                                     }
 
-                                    if (expenseLineNodes.Name.Equals(QBCreditCardChargeList.Amount.ToString())) { qbCreditCardChargeList.ExpAmount.Add(Convert.ToDecimal(expenseLineNodes.InnerText)); }
+                                    if (expenseLineNodes.Name.Equals(QBCreditCardChargeList.Amount.ToString())) { qbCreditCardChargeList.ExpAmount.Add(Convert.ToDecimal(expenseLineNodes.InnerText, CultureInfo.InvariantCulture)); }
 
                                     if (expenseLineNodes.Name.Equals(QBCreditCardChargeList.Memo.ToString())) { qbCreditCardChargeList.ExpMemo.Add(expenseLineNodes.InnerText); }
 
@@ -243,13 +244,13 @@ namespace Streams
 
                                     if (Itemnodes.Name.Equals(QBCreditCardChargeList.Desc.ToString())) { qbCreditCardChargeList.Desc.Add(Itemnodes.InnerText); }
 
-                                    if (Itemnodes.Name.Equals(QBCreditCardChargeList.Quantity.ToString())) { qbCreditCardChargeList.Quantity.Add(Convert.ToDecimal(Itemnodes.InnerText)); }
+                                    if (Itemnodes.Name.Equals(QBCreditCardChargeList.Quantity.ToString())) { qbCreditCardChargeList.Quantity.Add(Convert.ToDecimal(Itemnodes.InnerText, CultureInfo.InvariantCulture)); }
 
                                     if (Itemnodes.Name.Equals(QBCreditCardChargeList.UnitOfMeasure.ToString())) { qbCreditCardChargeList.UOM.Add(Itemnodes.InnerText); }
 
-                                    if (Itemnodes.Name.Equals(QBCreditCardChargeList.Cost.ToString())) { qbCreditCardChargeList.Cost.Add(Convert.ToDecimal(Itemnodes.InnerText)); }
+                                    if (Itemnodes.Name.Equals(QBCreditCardChargeList.Cost.ToString())) { qbCreditCardChargeList.Cost.Add(Convert.ToDecimal(Itemnodes.InnerText, CultureInfo.InvariantCulture)); }
 
-                                    if (Itemnodes.Name.Equals(QBCreditCardChargeList.Amount.ToString())) { qbCreditCardChargeList.ItemAmount.Add(Convert.ToDecimal(Itemnodes.InnerText)); }
+                                    if (Itemnodes.Name.Equals(QBCreditCardChargeList.Amount.ToString())) { qbCreditCardChargeList.ItemAmount.Add(Convert.ToDecimal(Itemnodes.InnerText, CultureInfo.InvariantCulture)); }
 
                                     if (Itemnodes.Name.Equals(QBCreditCardChargeList.CustomerRef.ToString()))
                                     {
@@ -378,13 +379,13 @@ namespace Streams
 
                                             if (grouplineChildNode.Name.Equals(QBCreditCardChargeList.Desc.ToString())) { qbCreditCardChargeList.GroupLineDesc.Add(grouplineChildNode.InnerText); }
 
-                                            if (grouplineChildNode.Name.Equals(QBCreditCardChargeList.Quantity.ToString())) { qbCreditCardChargeList.GroupLineQuantity.Add(Convert.ToDecimal(grouplineChildNode.InnerText)); }
+                                            if (grouplineChildNode.Name.Equals(QBCreditCardChargeList.Quantity.ToString())) { qbCreditCardChargeList.GroupLineQuantity.Add(Convert.ToDecimal(grouplineChildNode.InnerText, CultureInfo.InvariantCulture)); }
 
                                             if (grouplineChildNode.Name.Equals(QBCreditCardChargeList.UnitOfMeasure.ToString())) { qbCreditCardChargeList.GroupLineUOM.Add(grouplineChildNode.InnerText); }
 
-                                            if (grouplineChildNode.Name.Equals(QBCreditCardChargeList.Cost.ToString())) { qbCreditCardChargeList.GroupLineCost.Add(Convert.ToDecimal(grouplineChildNode.InnerText)); }
+                                            if (grouplineChildNode.Name.Equals(QBCreditCardChargeList.Cost.ToString())) { qbCreditCardChargeList.GroupLineCost.Add(Convert.ToDecimal(grouplineChildNode.InnerText, CultureInfo.InvariantCulture)); }
 
-                                            if (grouplineChildNode.Name.Equals(QBCreditCardChargeList.Amount.ToString())) { qbCreditCardChargeList.GroupLineAmount.Add(Convert.ToDecimal(grouplineChildNode.InnerText)); }
+                                            if (grouplineChildNode.Name.Equals(QBCreditCardChargeList.Amount.ToString())) { qbCreditCardChargeList.GroupLineAmount.Add(Convert.ToDecimal(grouplineChildNode.InnerText, CultureInfo.InvariantCulture)); }
 
                                             if (grouplineChildNode.Name.Equals(QBCreditCardChargeList.CustomerRef.ToString()))
                                             {

@@ -119,10 +119,10 @@ namespace Streams
                             }
                             if (childNode.Name.Equals(QBCreditCardChargeList.Amount.ToString()))
                             {
-                                // Convert.ToDecimal uses the current culture and throws on
+                                // Convert.ToDecimal uses the invariant culture and throws on
                                 // non-numeric text. One bad amount stops the entire parse, not
                                 // just this record.
-                                creditCardChargeList.Amount = Convert.ToDecimal(childNode.InnerText);
+                                creditCardChargeList.Amount = Convert.ToDecimal(childNode.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (childNode.Name.Equals(QBCreditCardChargeList.CurrencyRef.ToString()))
                             {
@@ -136,11 +136,11 @@ namespace Streams
                             }
                             if (childNode.Name.Equals(QBCreditCardChargeList.ExchangeRate.ToString()))
                             {
-                                creditCardChargeList.ExchangeRate = Convert.ToDecimal(childNode.InnerText);
+                                creditCardChargeList.ExchangeRate = Convert.ToDecimal(childNode.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (childNode.Name.Equals(QBCreditCardChargeList.AmountInHomeCurrency.ToString()))
                             {
-                                creditCardChargeList.AmountInHomeCurrency = Convert.ToDecimal(childNode.InnerText);
+                                creditCardChargeList.AmountInHomeCurrency = Convert.ToDecimal(childNode.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (childNode.Name.Equals(QBCreditCardChargeList.RefNumber.ToString()))
                             {
@@ -205,7 +205,7 @@ namespace Streams
                                         // Line amounts are stored as decimals. Missing ones are
                                         // the null slots added by checkExpNullEntries, so this
                                         // list must hold nullable decimals.
-                                        creditCardChargeList.ExpAmount.Add(Convert.ToDecimal(node_1.InnerText));
+                                        creditCardChargeList.ExpAmount.Add(Convert.ToDecimal(node_1.InnerText, CultureInfo.InvariantCulture));
                                     }
                                     if (node_1.Name.Equals(QBCreditCardChargeList.Memo.ToString()))
                                     {
@@ -303,7 +303,7 @@ namespace Streams
                                     {
                                         // Quantity and Cost parse with Convert.ToDecimal.
                                         // Non-numeric text throws and ends the load.
-                                        creditCardChargeList.Quantity.Add(Convert.ToDecimal(node_1.InnerText));
+                                        creditCardChargeList.Quantity.Add(Convert.ToDecimal(node_1.InnerText, CultureInfo.InvariantCulture));
                                     }
                                     if (node_1.Name.Equals(QBCreditCardChargeList.UnitOfMeasure.ToString()))
                                     {
@@ -311,11 +311,11 @@ namespace Streams
                                     }
                                     if (node_1.Name.Equals(QBCreditCardChargeList.Cost.ToString()))
                                     {
-                                        creditCardChargeList.Cost.Add(Convert.ToDecimal(node_1.InnerText));
+                                        creditCardChargeList.Cost.Add(Convert.ToDecimal(node_1.InnerText, CultureInfo.InvariantCulture));
                                     }
                                     if (node_1.Name.Equals(QBCreditCardChargeList.Amount.ToString()))
                                     {
-                                        creditCardChargeList.ItemAmount.Add(Convert.ToDecimal(node_1.InnerText));
+                                        creditCardChargeList.ItemAmount.Add(Convert.ToDecimal(node_1.InnerText, CultureInfo.InvariantCulture));
                                     }
                                     if (node_1.Name.Equals(QBCreditCardChargeList.CustomerRef.ToString()))
                                     {
@@ -431,7 +431,7 @@ namespace Streams
                                             }
                                             if (node_2.Name.Equals(QBCreditCardChargeList.Quantity.ToString()))
                                             {
-                                                creditCardChargeList.GroupLineQuantity.Add(Convert.ToDecimal(node_2.InnerText));
+                                                creditCardChargeList.GroupLineQuantity.Add(Convert.ToDecimal(node_2.InnerText, CultureInfo.InvariantCulture));
                                             }
                                             if (node_2.Name.Equals(QBCreditCardChargeList.UnitOfMeasure.ToString()))
                                             {
@@ -439,11 +439,11 @@ namespace Streams
                                             }
                                             if (node_2.Name.Equals(QBCreditCardChargeList.Cost.ToString()))
                                             {
-                                                creditCardChargeList.GroupLineCost.Add(Convert.ToDecimal(node_2.InnerText));
+                                                creditCardChargeList.GroupLineCost.Add(Convert.ToDecimal(node_2.InnerText, CultureInfo.InvariantCulture));
                                             }
                                             if (node_2.Name.Equals(QBCreditCardChargeList.Amount.ToString()))
                                             {
-                                                creditCardChargeList.GroupLineAmount.Add(Convert.ToDecimal(node_2.InnerText));
+                                                creditCardChargeList.GroupLineAmount.Add(Convert.ToDecimal(node_2.InnerText, CultureInfo.InvariantCulture));
                                             }
                                             if (node_2.Name.Equals(QBCreditCardChargeList.CustomerRef.ToString()))
                                             {

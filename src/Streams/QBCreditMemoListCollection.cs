@@ -7,6 +7,7 @@ using System.Xml;
 using System.ComponentModel;
 using DataProcessingBlocks;
 using Streams;
+using System.Globalization;
 
 
 namespace Streams
@@ -299,11 +300,11 @@ namespace Streams
                                 // Unlike the line amounts, these decimals are not wrapped in
                                 // try/catch. Text that does not convert throws out of the whole
                                 // parse, and the records added before it stay in the collection.
-                                _CreditMemoList.TotalAmount = Convert.ToDecimal(node.InnerText);
+                                _CreditMemoList.TotalAmount = Convert.ToDecimal(node.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (nodeName.Equals(QBCreditMemoList.CreditRemaining.ToString()))
                             {
-                                _CreditMemoList.CreditRemaining = Convert.ToDecimal(node.InnerText);
+                                _CreditMemoList.CreditRemaining = Convert.ToDecimal(node.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (nodeName.Equals(QBCreditMemoList.CurrencyRef.ToString()))
                             {
@@ -317,11 +318,11 @@ namespace Streams
                             }
                             if (nodeName.Equals(QBCreditMemoList.ExchangeRate.ToString()))
                             {
-                                _CreditMemoList.ExchangeRate = Convert.ToDecimal(node.InnerText);
+                                _CreditMemoList.ExchangeRate = Convert.ToDecimal(node.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (nodeName.Equals(QBCreditMemoList.CreditRemainingInHomeCurrency.ToString()))
                             {
-                                _CreditMemoList.CreditRemainingInHomeCurrency = Convert.ToDecimal(node.InnerText);
+                                _CreditMemoList.CreditRemainingInHomeCurrency = Convert.ToDecimal(node.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (nodeName.Equals(QBCreditMemoList.Memo.ToString()))
                             {
@@ -446,7 +447,7 @@ namespace Streams
                                     // then has no Quantity entry at all.
                                     if (childNodes_1.Name.Equals(QBCreditMemoList.Quantity.ToString()))
                                     {
-                                        try { _CreditMemoList.Quantity.Add(Convert.ToDecimal(childNodes_1.InnerText)); }
+                                        try { _CreditMemoList.Quantity.Add(Convert.ToDecimal(childNodes_1.InnerText, CultureInfo.InvariantCulture)); }
                                         catch { }
                                     }
                                     if (childNodes_1.Name.Equals(QBCreditMemoList.UnitOfMeasure.ToString()))
@@ -455,12 +456,12 @@ namespace Streams
                                     }
                                     if (childNodes_1.Name.Equals(QBCreditMemoList.Rate.ToString()))
                                     {
-                                        try { _CreditMemoList.Rate.Add(Convert.ToDecimal(childNodes_1.InnerText)); }
+                                        try { _CreditMemoList.Rate.Add(Convert.ToDecimal(childNodes_1.InnerText, CultureInfo.InvariantCulture)); }
                                         catch { }
                                     }
                                     if (childNodes_1.Name.Equals(QBCreditMemoList.Amount.ToString()))
                                     {
-                                        try { _CreditMemoList.Amount.Add(Convert.ToDecimal(childNodes_1.InnerText)); }
+                                        try { _CreditMemoList.Amount.Add(Convert.ToDecimal(childNodes_1.InnerText, CultureInfo.InvariantCulture)); }
                                         catch { }
                                     }
                                     if (childNodes_1.Name.Equals(QBCreditMemoList.InventorySiteRef.ToString()))
@@ -627,7 +628,7 @@ namespace Streams
                                             {
                                                 // A group line quantity that fails to convert adds
                                                 // no entry, the same as for detail lines.
-                                                try { _CreditMemoList.GroupLineQuantity.Add(Convert.ToDecimal(childNodes_2.InnerText)); }
+                                                try { _CreditMemoList.GroupLineQuantity.Add(Convert.ToDecimal(childNodes_2.InnerText, CultureInfo.InvariantCulture)); }
                                                 catch { }
                                             }
                                             if (childNodes_2.Name.Equals(QBCreditMemoList.UnitOfMeasure.ToString()))
@@ -636,12 +637,12 @@ namespace Streams
                                             }
                                             if (childNodes_2.Name.Equals(QBCreditMemoList.Rate.ToString()))
                                             {
-                                                try { _CreditMemoList.GroupLineRate.Add(Convert.ToDecimal(childNodes_2.InnerText)); }
+                                                try { _CreditMemoList.GroupLineRate.Add(Convert.ToDecimal(childNodes_2.InnerText, CultureInfo.InvariantCulture)); }
                                                 catch { }
                                             }
                                             if (childNodes_2.Name.Equals(QBCreditMemoList.Amount.ToString()))
                                             {
-                                                try { _CreditMemoList.GroupLineAmount.Add(Convert.ToDecimal(childNodes_2.InnerText)); }
+                                                try { _CreditMemoList.GroupLineAmount.Add(Convert.ToDecimal(childNodes_2.InnerText, CultureInfo.InvariantCulture)); }
                                                 catch { }
                                             }
                                             if (childNodes_2.Name.Equals(QBCreditMemoList.ServiceDate.ToString()))

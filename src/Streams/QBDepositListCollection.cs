@@ -7,6 +7,7 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Xml;
 using TransactionImporter;
+using System.Globalization;
 
 namespace Streams
 {
@@ -221,7 +222,7 @@ namespace Streams
                                         // exactly one entry for this block.
                                         try
                                         {
-                                            qbdeposit.Amount.Add(Convert.ToDecimal(depositLineRetNodeList.InnerText));
+                                            qbdeposit.Amount.Add(Convert.ToDecimal(depositLineRetNodeList.InnerText, CultureInfo.InvariantCulture));
                                         }
                                         catch
                                         {
@@ -316,7 +317,7 @@ namespace Streams
                                         // one entry per line.
                                         try
                                         {
-                                            qbdeposit.CheckNumber.Add(Convert.ToDecimal(depositLineRetNodeList.InnerText));
+                                            qbdeposit.CheckNumber.Add(Convert.ToDecimal(depositLineRetNodeList.InnerText, CultureInfo.InvariantCulture));
                                         }
                                         catch
                                         {
@@ -353,7 +354,7 @@ namespace Streams
                                     {
                                         try
                                         {
-                                            qbdeposit.DepositAmount.Add(Convert.ToDecimal(depositLineRetNodeList.InnerText));
+                                            qbdeposit.DepositAmount.Add(Convert.ToDecimal(depositLineRetNodeList.InnerText, CultureInfo.InvariantCulture));
                                         }
                                         catch
                                         {
@@ -564,7 +565,7 @@ namespace Streams
                                 {
                                     try
                                     {
-                                        qbdeposit.Amount.Add(Convert.ToDecimal(depositLineRetNodeList.InnerText));
+                                        qbdeposit.Amount.Add(Convert.ToDecimal(depositLineRetNodeList.InnerText, CultureInfo.InvariantCulture));
                                     }
                                     catch
                                     {
@@ -649,7 +650,7 @@ namespace Streams
                                 {
                                     try
                                     {
-                                        qbdeposit.CheckNumber.Add(Convert.ToDecimal(depositLineRetNodeList.InnerText));
+                                        qbdeposit.CheckNumber.Add(Convert.ToDecimal(depositLineRetNodeList.InnerText, CultureInfo.InvariantCulture));
                                     }
                                     catch
                                     {
@@ -686,7 +687,7 @@ namespace Streams
                                 {
                                     try
                                     {
-                                        qbdeposit.DepositAmount.Add(Convert.ToDecimal(depositLineRetNodeList.InnerText));
+                                        qbdeposit.DepositAmount.Add(Convert.ToDecimal(depositLineRetNodeList.InnerText, CultureInfo.InvariantCulture));
                                     }
                                     catch
                                     {
@@ -837,7 +838,7 @@ namespace Streams
                                     {
                                         try
                                         {
-                                            qbdeposit.Amount.Add(Convert.ToDecimal(depositLineRetNodeList.InnerText));
+                                            qbdeposit.Amount.Add(Convert.ToDecimal(depositLineRetNodeList.InnerText, CultureInfo.InvariantCulture));
                                         }
                                         catch
                                         {
@@ -921,7 +922,7 @@ namespace Streams
                                     {
                                         try
                                         {
-                                            qbdeposit.CheckNumber.Add(Convert.ToDecimal(depositLineRetNodeList.InnerText));
+                                            qbdeposit.CheckNumber.Add(Convert.ToDecimal(depositLineRetNodeList.InnerText, CultureInfo.InvariantCulture));
                                         }
                                         catch
                                         {
@@ -958,7 +959,7 @@ namespace Streams
                                     {
                                         try
                                         {
-                                            qbdeposit.DepositAmount.Add(Convert.ToDecimal(depositLineRetNodeList.InnerText));
+                                            qbdeposit.DepositAmount.Add(Convert.ToDecimal(depositLineRetNodeList.InnerText, CultureInfo.InvariantCulture));
                                         }
                                         catch
                                         {
@@ -1117,7 +1118,7 @@ namespace Streams
                                     {
                                         try
                                         {
-                                            objDepositList.Amount.Add(Convert.ToDecimal(depositLineRetNodeList.InnerText));
+                                            objDepositList.Amount.Add(Convert.ToDecimal(depositLineRetNodeList.InnerText, CultureInfo.InvariantCulture));
                                         }
                                         catch
                                         {
@@ -1201,7 +1202,7 @@ namespace Streams
                                     {
                                         try
                                         {
-                                            objDepositList.CheckNumber.Add(Convert.ToDecimal(depositLineRetNodeList.InnerText));
+                                            objDepositList.CheckNumber.Add(Convert.ToDecimal(depositLineRetNodeList.InnerText, CultureInfo.InvariantCulture));
                                         }
                                         catch
                                         {
@@ -1238,7 +1239,7 @@ namespace Streams
                                     {
                                         try
                                         {
-                                            objDepositList.DepositAmount.Add(Convert.ToDecimal(depositLineRetNodeList.InnerText));
+                                            objDepositList.DepositAmount.Add(Convert.ToDecimal(depositLineRetNodeList.InnerText, CultureInfo.InvariantCulture));
                                         }
                                         catch
                                         {

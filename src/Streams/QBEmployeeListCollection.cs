@@ -351,12 +351,12 @@ namespace Streams
                                     // not matched by this check.
                                     if (addrNode.Name.Equals(QBEmployeeList.Rate.ToString()))
                                     {
-                                        // Parsed with the current culture's number format. If
+                                        // Parsed with the invariant culture's number format. If
                                         // parsing throws, the exception is swallowed and Rate
                                         // keeps whatever value it already held.
                                         try
                                         {
-                                            employeeDetail.Rate = Convert.ToDecimal(addrNode.InnerText);
+                                            employeeDetail.Rate = Convert.ToDecimal(addrNode.InnerText, CultureInfo.InvariantCulture);
                                         }
                                         catch { }
 
@@ -731,7 +731,7 @@ namespace Streams
                                     {
                                         try
                                         {
-                                            employeeDetail.Rate = Convert.ToDecimal(addrNode.InnerText);
+                                            employeeDetail.Rate = Convert.ToDecimal(addrNode.InnerText, CultureInfo.InvariantCulture);
                                         }
                                         catch { }
 
@@ -1087,7 +1087,7 @@ namespace Streams
                                     {
                                         try
                                         {
-                                            employeeDetail.Rate = Convert.ToDecimal(addrNode.InnerText);
+                                            employeeDetail.Rate = Convert.ToDecimal(addrNode.InnerText, CultureInfo.InvariantCulture);
                                         }
                                         catch { }
 

@@ -6,6 +6,7 @@ using System.ComponentModel;
 using System.Xml;
 using DataProcessingBlocks;
 using Streams;
+using System.Globalization;
 
 namespace Streams
 {
@@ -268,7 +269,7 @@ namespace Streams
                                         // Amount keeps its previous value.
                                         try
                                         {
-                                            myEstimation.Amount = (Convert.ToDecimal(myLinkedTxnNode.InnerText));
+                                            myEstimation.Amount = (Convert.ToDecimal(myLinkedTxnNode.InnerText, CultureInfo.InvariantCulture));
                                         }
                                         catch { }
                                     }
@@ -299,10 +300,9 @@ namespace Streams
                                         }
                                     }
                                     if (innerChildNode.Name.Equals(QBXmlEstimateList.Desc.ToString())) { myEstimation.EstLineDescription.Add(innerChildNode.InnerText); }
-                                    // Convert.ToDecimal parses with the current culture, so a
-                                    // decimal separator that differs from the culture's own gives
-                                    // a wrong value or throws.
-                                    if (innerChildNode.Name.Equals(QBXmlEstimateList.Quantity.ToString())) { myEstimation.EstLineQuantity.Add(Convert.ToDecimal(innerChildNode.InnerText)); }
+                                    // Convert.ToDecimal parses with the invariant culture; text it
+                                    // cannot read throws.
+                                    if (innerChildNode.Name.Equals(QBXmlEstimateList.Quantity.ToString())) { myEstimation.EstLineQuantity.Add(Convert.ToDecimal(innerChildNode.InnerText, CultureInfo.InvariantCulture)); }
                                     if (innerChildNode.Name.Equals(QBXmlEstimateList.UnitOfMeasure.ToString())) { myEstimation.EstLineUOM.Add(innerChildNode.InnerText); }
                                     if (innerChildNode.Name.Equals(QBXmlEstimateList.OverrideUOMSiteRef.ToString()))
                                     {
@@ -312,7 +312,7 @@ namespace Streams
                                         }
                                     }
 
-                                    if (innerChildNode.Name.Equals(QBXmlEstimateList.Rate.ToString())) { myEstimation.EstLineRate.Add(Convert.ToDecimal(innerChildNode.InnerText)); }
+                                    if (innerChildNode.Name.Equals(QBXmlEstimateList.Rate.ToString())) { myEstimation.EstLineRate.Add(Convert.ToDecimal(innerChildNode.InnerText, CultureInfo.InvariantCulture)); }
                                     if (innerChildNode.Name.Equals(QBXmlEstimateList.ClassRef.ToString()))
                                     {
                                         foreach (XmlNode classNodeChild in innerChildNode.ChildNodes)
@@ -320,7 +320,7 @@ namespace Streams
                                             if (classNodeChild.Name.Equals(QBXmlEstimateList.FullName.ToString())) { myEstimation.EstLineClassRefFullName.Add((classNodeChild.InnerText)); }
                                         }
                                     }
-                                    if (innerChildNode.Name.Equals(QBXmlEstimateList.Amount.ToString())) { myEstimation.EstLineAmount.Add(Convert.ToDecimal(innerChildNode.InnerText)); }
+                                    if (innerChildNode.Name.Equals(QBXmlEstimateList.Amount.ToString())) { myEstimation.EstLineAmount.Add(Convert.ToDecimal(innerChildNode.InnerText, CultureInfo.InvariantCulture)); }
                                     if (innerChildNode.Name.Equals(QBXmlEstimateList.InventorySiteRef.ToString()))
                                     {
                                         foreach (XmlNode siteChildNode in innerChildNode.ChildNodes)
@@ -343,8 +343,8 @@ namespace Streams
                                             if (siteChildNode.Name.Equals(QBXmlEstimateList.FullName.ToString())) { myEstimation.EstLineSalesTaxCodeRefFullName.Add((siteChildNode.InnerText)); }
                                         }
                                     }
-                                    if (innerChildNode.Name.Equals(QBXmlEstimateList.MarkupRate.ToString())) { myEstimation.EstLineMarkUpRate.Add(Convert.ToDecimal(innerChildNode.InnerText)); }
-                                    if (innerChildNode.Name.Equals(QBXmlEstimateList.MarkupRatePercent.ToString())) { myEstimation.EstLineMarkUpRatePercent.Add(Convert.ToDecimal(innerChildNode.InnerText)); }
+                                    if (innerChildNode.Name.Equals(QBXmlEstimateList.MarkupRate.ToString())) { myEstimation.EstLineMarkUpRate.Add(Convert.ToDecimal(innerChildNode.InnerText, CultureInfo.InvariantCulture)); }
+                                    if (innerChildNode.Name.Equals(QBXmlEstimateList.MarkupRatePercent.ToString())) { myEstimation.EstLineMarkUpRatePercent.Add(Convert.ToDecimal(innerChildNode.InnerText, CultureInfo.InvariantCulture)); }
                                     if (innerChildNode.Name.Equals(QBXmlEstimateList.Other1.ToString())) { myEstimation.EstLineOther1.Add(innerChildNode.InnerText); }
                                     // Other2 is kept to at most 29 characters, then trimmed. For
                                     // example, a 35-character value keeps its first 29 characters,
@@ -406,7 +406,7 @@ namespace Streams
                                         }
                                     }
                                     if (innerChildNode.Name.Equals(QBXmlEstimateList.Desc.ToString())) { myEstimation.EstLineGroupDesc.Add(innerChildNode.InnerText); }
-                                    if (innerChildNode.Name.Equals(QBXmlEstimateList.Quantity.ToString())) { myEstimation.EstLineGroupQuantity.Add(Convert.ToDecimal(innerChildNode.InnerText)); }
+                                    if (innerChildNode.Name.Equals(QBXmlEstimateList.Quantity.ToString())) { myEstimation.EstLineGroupQuantity.Add(Convert.ToDecimal(innerChildNode.InnerText, CultureInfo.InvariantCulture)); }
                                     if (innerChildNode.Name.Equals(QBXmlEstimateList.UnitOfMeasure.ToString())) { myEstimation.EstLineGroupUOM.Add(innerChildNode.InnerText); }
                                     if (innerChildNode.Name.Equals(QBXmlEstimateList.OverrideUOMSiteRef.ToString()))
                                     {
@@ -419,7 +419,7 @@ namespace Streams
                                     // Convert.ToBoolean accepts only "true" or "false", ignoring
                                     // case and surrounding white space. Any other text throws.
                                     if (innerChildNode.Name.Equals(QBXmlEstimateList.IsPrintItemInGroup.ToString())) { myEstimation.EstLineGroupIsPrintItemInGroup.Add(Convert.ToBoolean(innerChildNode.InnerText)); }
-                                    if (innerChildNode.Name.Equals(QBXmlEstimateList.TotalAmount.ToString())) { myEstimation.EstLineGroupTotalAmount.Add(Convert.ToDecimal(innerChildNode.InnerText)); }
+                                    if (innerChildNode.Name.Equals(QBXmlEstimateList.TotalAmount.ToString())) { myEstimation.EstLineGroupTotalAmount.Add(Convert.ToDecimal(innerChildNode.InnerText, CultureInfo.InvariantCulture)); }
                                     if (innerChildNode.Name.Equals(QBXmlEstimateList.DataExtRet.ToString()))
                                     {
                                         if (!String.IsNullOrEmpty(innerChildNode.SelectSingleNode("./DataExtName").InnerText))
@@ -463,7 +463,7 @@ namespace Streams
                                                 }
                                             }
                                             if (groupChildNode.Name.Equals(QBXmlEstimateList.Desc.ToString())) { myEstimation.EstGroupLineDescription.Add(groupChildNode.InnerText); }
-                                            if (groupChildNode.Name.Equals(QBXmlEstimateList.Quantity.ToString())) { myEstimation.EstGroupLineQuantity.Add(Convert.ToDecimal(groupChildNode.InnerText)); }
+                                            if (groupChildNode.Name.Equals(QBXmlEstimateList.Quantity.ToString())) { myEstimation.EstGroupLineQuantity.Add(Convert.ToDecimal(groupChildNode.InnerText, CultureInfo.InvariantCulture)); }
                                             if (groupChildNode.Name.Equals(QBXmlEstimateList.UnitOfMeasure.ToString())) { myEstimation.EstGroupLineUOM.Add(groupChildNode.InnerText); }
                                             if (groupChildNode.Name.Equals(QBXmlEstimateList.OverrideUOMSiteRef.ToString()))
                                             {
@@ -473,7 +473,7 @@ namespace Streams
                                                 }
                                             }
 
-                                            if (groupChildNode.Name.Equals(QBXmlEstimateList.Rate.ToString())) { myEstimation.EstGroupLineRate.Add(Convert.ToDecimal(groupChildNode.InnerText)); }
+                                            if (groupChildNode.Name.Equals(QBXmlEstimateList.Rate.ToString())) { myEstimation.EstGroupLineRate.Add(Convert.ToDecimal(groupChildNode.InnerText, CultureInfo.InvariantCulture)); }
                                             if (groupChildNode.Name.Equals(QBXmlEstimateList.ClassRef.ToString()))
                                             {
                                                 foreach (XmlNode classNodeChild in groupChildNode.ChildNodes)
@@ -481,7 +481,7 @@ namespace Streams
                                                     if (classNodeChild.Name.Equals(QBXmlEstimateList.FullName.ToString())) { myEstimation.EstGroupLineClassRefFullName.Add((classNodeChild.InnerText)); }
                                                 }
                                             }
-                                            if (groupChildNode.Name.Equals(QBXmlEstimateList.Amount.ToString())) { myEstimation.EstGroupLineAmount.Add(Convert.ToDecimal(groupChildNode.InnerText)); }
+                                            if (groupChildNode.Name.Equals(QBXmlEstimateList.Amount.ToString())) { myEstimation.EstGroupLineAmount.Add(Convert.ToDecimal(groupChildNode.InnerText, CultureInfo.InvariantCulture)); }
                                             if (groupChildNode.Name.Equals(QBXmlEstimateList.InventorySiteRef.ToString()))
                                             {
                                                 foreach (XmlNode siteChildNode in groupChildNode.ChildNodes)
@@ -496,8 +496,8 @@ namespace Streams
                                                     if (siteChildNode.Name.Equals(QBXmlEstimateList.FullName.ToString())) { myEstimation.EstGroupLineSalesTaxCodeRefFullName.Add((siteChildNode.InnerText)); }
                                                 }
                                             }
-                                            if (groupChildNode.Name.Equals(QBXmlEstimateList.MarkupRate.ToString())) { myEstimation.EstGroupLineMarkUpRate.Add(Convert.ToDecimal(groupChildNode.InnerText)); }
-                                            if (groupChildNode.Name.Equals(QBXmlEstimateList.MarkupRatePercent.ToString())) { myEstimation.EstGroupLineMarkUpRatePercent.Add(Convert.ToDecimal(groupChildNode.InnerText)); }
+                                            if (groupChildNode.Name.Equals(QBXmlEstimateList.MarkupRate.ToString())) { myEstimation.EstGroupLineMarkUpRate.Add(Convert.ToDecimal(groupChildNode.InnerText, CultureInfo.InvariantCulture)); }
+                                            if (groupChildNode.Name.Equals(QBXmlEstimateList.MarkupRatePercent.ToString())) { myEstimation.EstGroupLineMarkUpRatePercent.Add(Convert.ToDecimal(groupChildNode.InnerText, CultureInfo.InvariantCulture)); }
                                             if (groupChildNode.Name.Equals(QBXmlEstimateList.Other1.ToString())) { myEstimation.EstGroupLineOther1.Add(groupChildNode.InnerText); }
                                             if (groupChildNode.Name.Equals(QBXmlEstimateList.Other2.ToString()))
                                             {

@@ -333,11 +333,11 @@ namespace Streams
                             // whole load.
                             if (childnode.Name.Equals(DataProcessingBlocks.QBInvoicesList.AppliedAmount.ToString()))
                             {
-                                InvoicesLst.AppliedAmount = Convert.ToDecimal(childnode.InnerText);
+                                InvoicesLst.AppliedAmount = Convert.ToDecimal(childnode.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (childnode.Name.Equals(DataProcessingBlocks.QBInvoicesList.BalanceRemaining.ToString()))
                             {
-                                InvoicesLst.BalanceRemaining = Convert.ToDecimal(childnode.InnerText);
+                                InvoicesLst.BalanceRemaining = Convert.ToDecimal(childnode.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (childnode.Name.Equals(DataProcessingBlocks.QBInvoicesList.CurrencyRef.ToString()))
                             {
@@ -351,11 +351,11 @@ namespace Streams
                             }
                             if (childnode.Name.Equals(DataProcessingBlocks.QBInvoicesList.ExchangeRate.ToString()))
                             {
-                                InvoicesLst.ExchangeRate = Convert.ToDecimal(childnode.InnerText);
+                                InvoicesLst.ExchangeRate = Convert.ToDecimal(childnode.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (childnode.Name.Equals(DataProcessingBlocks.QBInvoicesList.BalanceRemainingInHomeCurrency.ToString()))
                             {
-                                InvoicesLst.BalanceRemainingInHomeCurrency = Convert.ToDecimal(childnode.InnerText);
+                                InvoicesLst.BalanceRemainingInHomeCurrency = Convert.ToDecimal(childnode.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (childnode.Name.Equals(DataProcessingBlocks.QBInvoicesList.IsPaid.ToString()))
                             {
@@ -395,7 +395,7 @@ namespace Streams
                             }
                             if (childnode.Name.Equals(DataProcessingBlocks.QBInvoicesList.SuggestedDiscountAmount.ToString()))
                             {
-                                InvoicesLst.SuggestedDiscountAmount = Convert.ToDecimal(childnode.InnerText);
+                                InvoicesLst.SuggestedDiscountAmount = Convert.ToDecimal(childnode.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (childnode.Name.Equals(DataProcessingBlocks.QBInvoicesList.SuggestedDiscountDate.ToString()))
                             {
@@ -537,7 +537,7 @@ namespace Streams
                                     {
                                         try
                                         {
-                                            InvoicesLst.Quantity.Add(Convert.ToDecimal(invoiceLines.InnerText));
+                                            InvoicesLst.Quantity.Add(Convert.ToDecimal(invoiceLines.InnerText, CultureInfo.InvariantCulture));
                                         }
                                         catch
                                         {
@@ -562,7 +562,7 @@ namespace Streams
                                     {
                                         try
                                         {
-                                            InvoicesLst.Rate.Add(Convert.ToDecimal(invoiceLines.InnerText));
+                                            InvoicesLst.Rate.Add(Convert.ToDecimal(invoiceLines.InnerText, CultureInfo.InvariantCulture));
                                         }
                                         catch
                                         {
@@ -586,7 +586,7 @@ namespace Streams
                                     {
                                         try
                                         {
-                                            InvoicesLst.Amount.Add(Convert.ToDecimal(invoiceLines.InnerText));
+                                            InvoicesLst.Amount.Add(Convert.ToDecimal(invoiceLines.InnerText, CultureInfo.InvariantCulture));
                                         }
                                         catch
                                         {
@@ -752,7 +752,7 @@ namespace Streams
                                     {
                                         try
                                         {
-                                            InvoicesLst.GroupQuantity.Add(Convert.ToDecimal(InvoiceLineGroup.InnerText));
+                                            InvoicesLst.GroupQuantity.Add(Convert.ToDecimal(InvoiceLineGroup.InnerText, CultureInfo.InvariantCulture));
                                         }
                                         catch
                                         {
@@ -884,7 +884,7 @@ namespace Streams
                                             {
                                                 try
                                                 {
-                                                    InvoicesLst.GroupLineQuantity.Add(Convert.ToDecimal(InvoiceLine.InnerText));
+                                                    InvoicesLst.GroupLineQuantity.Add(Convert.ToDecimal(InvoiceLine.InnerText, CultureInfo.InvariantCulture));
                                                 }
                                                 catch
                                                 {
@@ -909,7 +909,7 @@ namespace Streams
                                             {
                                                 try
                                                 {
-                                                    InvoicesLst.GroupLineRate.Add(Convert.ToDecimal(InvoiceLine.InnerText));
+                                                    InvoicesLst.GroupLineRate.Add(Convert.ToDecimal(InvoiceLine.InnerText, CultureInfo.InvariantCulture));
                                                 }
                                                 catch
                                                 {
@@ -950,7 +950,7 @@ namespace Streams
                                             {
                                                 try
                                                 {
-                                                    InvoicesLst.GroupLineAmount.Add(Convert.ToDecimal(InvoiceLine.InnerText));
+                                                    InvoicesLst.GroupLineAmount.Add(Convert.ToDecimal(InvoiceLine.InnerText, CultureInfo.InvariantCulture));
                                                 }
                                                 catch
                                                 {

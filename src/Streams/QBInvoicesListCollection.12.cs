@@ -343,13 +343,13 @@ namespace Streams
                             // ends this whole method, and invoices after this one are not read.
                             if (childNodes.Name.Equals(DataProcessingBlocks.QBInvoicesList.AppliedAmount.ToString()))
                             {
-                                invoices.AppliedAmount = Convert.ToDecimal(childNodes.InnerText);
+                                invoices.AppliedAmount = Convert.ToDecimal(childNodes.InnerText, CultureInfo.InvariantCulture);
                             }
                             // Header amounts are converted with no fallback. A value that is not a
                             // number throws out of the method.
                             if (childNodes.Name.Equals(DataProcessingBlocks.QBInvoicesList.BalanceRemaining.ToString()))
                             {
-                                invoices.BalanceRemaining = Convert.ToDecimal(childNodes.InnerText);
+                                invoices.BalanceRemaining = Convert.ToDecimal(childNodes.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (childNodes.Name.Equals(DataProcessingBlocks.QBInvoicesList.CurrencyRef.ToString()))
                             {
@@ -366,14 +366,14 @@ namespace Streams
                             // number throws out of the method.
                             if (childNodes.Name.Equals(DataProcessingBlocks.QBInvoicesList.ExchangeRate.ToString()))
                             {
-                                invoices.ExchangeRate = Convert.ToDecimal(childNodes.InnerText);
+                                invoices.ExchangeRate = Convert.ToDecimal(childNodes.InnerText, CultureInfo.InvariantCulture);
                             }
 
                             // Header amounts are converted with no fallback. A value that is not a
                             // number throws out of the method.
                             if (childNodes.Name.Equals(DataProcessingBlocks.QBInvoicesList.BalanceRemainingInHomeCurrency.ToString()))
                             {
-                                invoices.BalanceRemainingInHomeCurrency = Convert.ToDecimal(childNodes.InnerText);
+                                invoices.BalanceRemainingInHomeCurrency = Convert.ToDecimal(childNodes.InnerText, CultureInfo.InvariantCulture);
                             }
 
                             if (childNodes.Name.Equals(DataProcessingBlocks.QBInvoicesList.IsPaid.ToString()))
@@ -416,7 +416,7 @@ namespace Streams
                             // number throws out of the method.
                             if (childNodes.Name.Equals(DataProcessingBlocks.QBInvoicesList.SuggestedDiscountAmount.ToString()))
                             {
-                                invoices.SuggestedDiscountAmount = Convert.ToDecimal(childNodes.InnerText);
+                                invoices.SuggestedDiscountAmount = Convert.ToDecimal(childNodes.InnerText, CultureInfo.InvariantCulture);
                             }
                             // Same date rule as the transaction date, including keeping the raw
                             // text when parsing fails.
@@ -516,7 +516,7 @@ namespace Streams
                                         // null, so the list keeps one entry per Quantity element.
                                         try
                                         {
-                                            invoices.Quantity.Add(Convert.ToDecimal(children.InnerText));
+                                            invoices.Quantity.Add(Convert.ToDecimal(children.InnerText, CultureInfo.InvariantCulture));
                                         }
                                         catch
                                         {
@@ -543,7 +543,7 @@ namespace Streams
                                         // keeping one entry per Rate element.
                                         try
                                         {
-                                            invoices.Rate.Add(Convert.ToDecimal(children.InnerText));
+                                            invoices.Rate.Add(Convert.ToDecimal(children.InnerText, CultureInfo.InvariantCulture));
                                         }
                                         catch
                                         {
@@ -575,7 +575,7 @@ namespace Streams
                                         // keeping one entry per Amount element.
                                         try
                                         {
-                                            invoices.Amount.Add(Convert.ToDecimal(children.InnerText));
+                                            invoices.Amount.Add(Convert.ToDecimal(children.InnerText, CultureInfo.InvariantCulture));
                                         }
                                         catch
                                         {
@@ -746,7 +746,7 @@ namespace Streams
                                     {
                                         try
                                         {
-                                            invoices.GroupQuantity.Add(Convert.ToDecimal(children.InnerText));
+                                            invoices.GroupQuantity.Add(Convert.ToDecimal(children.InnerText, CultureInfo.InvariantCulture));
                                         }
                                         catch
                                         {
@@ -832,7 +832,7 @@ namespace Streams
                                             {
                                                 try
                                                 {
-                                                    invoices.GroupLineQuantity.Add(Convert.ToDecimal(item.InnerText));
+                                                    invoices.GroupLineQuantity.Add(Convert.ToDecimal(item.InnerText, CultureInfo.InvariantCulture));
                                                 }
                                                 catch
                                                 {
@@ -880,7 +880,7 @@ namespace Streams
                                             {
                                                 try
                                                 {
-                                                    invoices.GroupLineRate.Add(Convert.ToDecimal(item.InnerText));
+                                                    invoices.GroupLineRate.Add(Convert.ToDecimal(item.InnerText, CultureInfo.InvariantCulture));
                                                 }
                                                 catch
                                                 {
@@ -903,7 +903,7 @@ namespace Streams
                                             {
                                                 try
                                                 {
-                                                    invoices.GroupLineAmount.Add(Convert.ToDecimal(item.InnerText));
+                                                    invoices.GroupLineAmount.Add(Convert.ToDecimal(item.InnerText, CultureInfo.InvariantCulture));
                                                 }
                                                 catch
                                                 {

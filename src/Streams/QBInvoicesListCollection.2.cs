@@ -341,11 +341,11 @@ namespace Streams
 								// Unlike the date fields, the decimal header fields have no
 								// try/catch, so text that does not parse throws out of the whole
 								// method.
-								InvoicesListObj.AppliedAmount = Convert.ToDecimal(eldInvoicesList.InnerText);
+								InvoicesListObj.AppliedAmount = Convert.ToDecimal(eldInvoicesList.InnerText, CultureInfo.InvariantCulture);
 							}
 							if (eldInvoicesList.Name.Equals(QBInvoicesList.BalanceRemaining.ToString()))
 							{
-								InvoicesListObj.BalanceRemaining = Convert.ToDecimal(eldInvoicesList.InnerText);
+								InvoicesListObj.BalanceRemaining = Convert.ToDecimal(eldInvoicesList.InnerText, CultureInfo.InvariantCulture);
 							}
 							if (eldInvoicesList.Name.Equals(QBInvoicesList.CurrencyRef.ToString()))
 							{
@@ -360,11 +360,11 @@ namespace Streams
 							}
 							if (eldInvoicesList.Name.Equals(QBInvoicesList.ExchangeRate.ToString()))
 							{
-								InvoicesListObj.ExchangeRate = Convert.ToDecimal(eldInvoicesList.InnerText);
+								InvoicesListObj.ExchangeRate = Convert.ToDecimal(eldInvoicesList.InnerText, CultureInfo.InvariantCulture);
 							}
 							if (eldInvoicesList.Name.Equals(QBInvoicesList.BalanceRemainingInHomeCurrency.ToString()))
 							{
-								InvoicesListObj.BalanceRemainingInHomeCurrency = Convert.ToDecimal(eldInvoicesList.InnerText);
+								InvoicesListObj.BalanceRemainingInHomeCurrency = Convert.ToDecimal(eldInvoicesList.InnerText, CultureInfo.InvariantCulture);
 							}
 							if (eldInvoicesList.Name.Equals(QBInvoicesList.IsPaid.ToString()))
 							{
@@ -404,7 +404,7 @@ namespace Streams
 							}
 							if (eldInvoicesList.Name.Equals(QBInvoicesList.SuggestedDiscountAmount.ToString()))
 							{
-								InvoicesListObj.SuggestedDiscountAmount = Convert.ToDecimal(eldInvoicesList.InnerText);
+								InvoicesListObj.SuggestedDiscountAmount = Convert.ToDecimal(eldInvoicesList.InnerText, CultureInfo.InvariantCulture);
 							}
 							if (eldInvoicesList.Name.Equals(QBInvoicesList.SuggestedDiscountDate.ToString()))
 							{
@@ -547,7 +547,7 @@ namespace Streams
 										{
 											// A quantity that does not parse is stored as null, so
 											// the line keeps its slot in the list.
-											InvoicesListObj.Quantity.Add(Convert.ToDecimal(eldInvoicesLineItem.InnerText));
+											InvoicesListObj.Quantity.Add(Convert.ToDecimal(eldInvoicesLineItem.InnerText, CultureInfo.InvariantCulture));
 										}
 										catch
 										{
@@ -576,7 +576,7 @@ namespace Streams
 									{
 										try
 										{
-											InvoicesListObj.Rate.Add(Convert.ToDecimal(eldInvoicesLineItem.InnerText));
+											InvoicesListObj.Rate.Add(Convert.ToDecimal(eldInvoicesLineItem.InnerText, CultureInfo.InvariantCulture));
 										}
 										catch
 										{
@@ -601,7 +601,7 @@ namespace Streams
 									{
 										try
 										{
-											InvoicesListObj.Amount.Add(Convert.ToDecimal(eldInvoicesLineItem.InnerText));
+											InvoicesListObj.Amount.Add(Convert.ToDecimal(eldInvoicesLineItem.InnerText, CultureInfo.InvariantCulture));
 
 										}
 										catch
@@ -784,7 +784,7 @@ namespace Streams
 									{
 										try
 										{
-											InvoicesListObj.GroupQuantity.Add(Convert.ToDecimal(eldInvoicesLineItem.InnerText));
+											InvoicesListObj.GroupQuantity.Add(Convert.ToDecimal(eldInvoicesLineItem.InnerText, CultureInfo.InvariantCulture));
 										}
 										catch
 										{
@@ -930,7 +930,7 @@ namespace Streams
                                             {
                                                 try
                                                 {
-                                                    InvoicesListObj.GroupLineQuantity.Add(Convert.ToDecimal(eldGroupLine.InnerText));
+                                                    InvoicesListObj.GroupLineQuantity.Add(Convert.ToDecimal(eldGroupLine.InnerText, CultureInfo.InvariantCulture));
                                                 }
                                                 catch
                                                 {
@@ -960,7 +960,7 @@ namespace Streams
                                             {
                                                 try
                                                 {
-                                                    InvoicesListObj.GroupLineRate.Add(Convert.ToDecimal(eldGroupLine.InnerText));
+                                                    InvoicesListObj.GroupLineRate.Add(Convert.ToDecimal(eldGroupLine.InnerText, CultureInfo.InvariantCulture));
                                                 }
                                                 catch
                                                 {
@@ -1002,7 +1002,7 @@ namespace Streams
                                             {
                                                 try
                                                 {
-                                                    InvoicesListObj.GroupLineAmount.Add(Convert.ToDecimal(eldGroupLine.InnerText));
+                                                    InvoicesListObj.GroupLineAmount.Add(Convert.ToDecimal(eldGroupLine.InnerText, CultureInfo.InvariantCulture));
                                                 }
                                                 catch
                                                 {

@@ -363,14 +363,14 @@ namespace Streams
                                 // Unlike the line amounts, there is no catch here. Non-numeric
                                 // text throws FormatException out of the whole method, and
                                 // invoices already added stay in the collection.
-                                InvoicesList.AppliedAmount = Convert.ToDecimal(oInvoiceNodeChilds.InnerText);
+                                InvoicesList.AppliedAmount = Convert.ToDecimal(oInvoiceNodeChilds.InnerText, CultureInfo.InvariantCulture);
                             }
 
                             if (oInvoiceNodeChilds.Name.Equals(QBInvoicesList.BalanceRemaining.ToString()))
                             {
                                 // Parsed without a catch, so a non-numeric balance stops the whole
                                 // load with an exception.
-                                InvoicesList.BalanceRemaining = Convert.ToDecimal(oInvoiceNodeChilds.InnerText);
+                                InvoicesList.BalanceRemaining = Convert.ToDecimal(oInvoiceNodeChilds.InnerText, CultureInfo.InvariantCulture);
                             }
 
                             if (oInvoiceNodeChilds.Name.Equals(QBInvoicesList.CurrencyRef.ToString()))
@@ -388,14 +388,14 @@ namespace Streams
                             {
                                 // Parsed without a catch, so a non-numeric exchange rate stops the
                                 // whole load with an exception.
-                                InvoicesList.ExchangeRate = Convert.ToDecimal(oInvoiceNodeChilds.InnerText);
+                                InvoicesList.ExchangeRate = Convert.ToDecimal(oInvoiceNodeChilds.InnerText, CultureInfo.InvariantCulture);
                             }
 
                             if (oInvoiceNodeChilds.Name.Equals(QBInvoicesList.BalanceRemainingInHomeCurrency.ToString()))
                             {
                                 // Parsed without a catch, so a non-numeric balance stops the whole
                                 // load with an exception.
-                                InvoicesList.BalanceRemainingInHomeCurrency = Convert.ToDecimal(oInvoiceNodeChilds.InnerText);
+                                InvoicesList.BalanceRemainingInHomeCurrency = Convert.ToDecimal(oInvoiceNodeChilds.InnerText, CultureInfo.InvariantCulture);
                             }
 
                             if (oInvoiceNodeChilds.Name.Equals(QBInvoicesList.IsPaid.ToString()))
@@ -444,7 +444,7 @@ namespace Streams
                             {
                                 // Parsed without a catch, so a non-numeric discount stops the
                                 // whole load with an exception.
-                                InvoicesList.SuggestedDiscountAmount = Convert.ToDecimal(oInvoiceNodeChilds.InnerText);
+                                InvoicesList.SuggestedDiscountAmount = Convert.ToDecimal(oInvoiceNodeChilds.InnerText, CultureInfo.InvariantCulture);
                             }
 
                             // Same reformatting and raw-text fallback as TxnDate.
@@ -587,9 +587,9 @@ namespace Streams
                                         {
                                             // A value that does not parse still adds a null, so
                                             // the Quantity list keeps one entry per line.
-                                            // Convert.ToDecimal parses with the current culture's
+                                            // Convert.ToDecimal parses with the invariant culture's
                                             // decimal separator.
-                                            InvoicesList.Quantity.Add(Convert.ToDecimal(oInvoiceNode.InnerText));
+                                            InvoicesList.Quantity.Add(Convert.ToDecimal(oInvoiceNode.InnerText, CultureInfo.InvariantCulture));
                                         }
                                         catch
                                         {
@@ -619,7 +619,7 @@ namespace Streams
                                         {
                                             // A value that fails to parse adds null so the Rate
                                             // list stays aligned with the other line lists.
-                                            InvoicesList.Rate.Add(Convert.ToDecimal(oInvoiceNode.InnerText));
+                                            InvoicesList.Rate.Add(Convert.ToDecimal(oInvoiceNode.InnerText, CultureInfo.InvariantCulture));
                                         }
                                         catch
                                         {
@@ -653,7 +653,7 @@ namespace Streams
                                         {
                                             // A value that fails to parse adds null so the Amount
                                             // list stays aligned with the other line lists.
-                                            InvoicesList.Amount.Add(Convert.ToDecimal(oInvoiceNode.InnerText));
+                                            InvoicesList.Amount.Add(Convert.ToDecimal(oInvoiceNode.InnerText, CultureInfo.InvariantCulture));
                                         }
                                         catch
                                         {
@@ -833,7 +833,7 @@ namespace Streams
                                     {
                                         try
                                         {
-                                            InvoicesList.GroupQuantity.Add(Convert.ToDecimal(oInvoiceNode.InnerText));
+                                            InvoicesList.GroupQuantity.Add(Convert.ToDecimal(oInvoiceNode.InnerText, CultureInfo.InvariantCulture));
                                         }
                                         catch
                                         {
@@ -963,7 +963,7 @@ namespace Streams
                                             {
                                                 try
                                                 {
-                                                    InvoicesList.GroupLineQuantity.Add(Convert.ToDecimal(oInvoiceNode1.InnerText));
+                                                    InvoicesList.GroupLineQuantity.Add(Convert.ToDecimal(oInvoiceNode1.InnerText, CultureInfo.InvariantCulture));
                                                 }
                                                 catch
                                                 {
@@ -990,7 +990,7 @@ namespace Streams
                                             {
                                                 try
                                                 {
-                                                    InvoicesList.GroupLineRate.Add(Convert.ToDecimal(oInvoiceNode1.InnerText));
+                                                    InvoicesList.GroupLineRate.Add(Convert.ToDecimal(oInvoiceNode1.InnerText, CultureInfo.InvariantCulture));
                                                 }
                                                 catch
                                                 {
@@ -1032,7 +1032,7 @@ namespace Streams
                                             {
                                                 try
                                                 {
-                                                    InvoicesList.GroupLineAmount.Add(Convert.ToDecimal(oInvoiceNode1.InnerText));
+                                                    InvoicesList.GroupLineAmount.Add(Convert.ToDecimal(oInvoiceNode1.InnerText, CultureInfo.InvariantCulture));
                                                 }
                                                 catch
                                                 {

@@ -5,6 +5,7 @@ using System.Collections.ObjectModel;
 using System.Windows.Forms;
 using System.Xml;
 using System.ComponentModel;
+using System.Globalization;
 
 
 namespace Streams
@@ -458,14 +459,14 @@ namespace Streams
                             {
                                 // Unlike line amounts, header amounts are converted without a try.
                                 // Non-numeric text here throws out of the whole method.
-                                newInvoicesList.AppliedAmount = Convert.ToDecimal(Node.InnerText);
+                                newInvoicesList.AppliedAmount = Convert.ToDecimal(Node.InnerText, CultureInfo.InvariantCulture);
 
                             }
                             //BalanceRemaining
                             if (Node.Name.Equals(DataProcessingBlocks.QBInvoicesList.BalanceRemaining.ToString()))
                             {
                                 // No try here either, so a bad value stops the whole read.
-                                newInvoicesList.BalanceRemaining = Convert.ToDecimal(Node.InnerText);
+                                newInvoicesList.BalanceRemaining = Convert.ToDecimal(Node.InnerText, CultureInfo.InvariantCulture);
 
                             }
 
@@ -487,7 +488,7 @@ namespace Streams
                             if (Node.Name.Equals(DataProcessingBlocks.QBInvoicesList.ExchangeRate.ToString()))
                             {
                                 // No try here either, so a bad value stops the whole read.
-                                newInvoicesList.ExchangeRate = Convert.ToDecimal(Node.InnerText);
+                                newInvoicesList.ExchangeRate = Convert.ToDecimal(Node.InnerText, CultureInfo.InvariantCulture);
 
                             }
 
@@ -495,7 +496,7 @@ namespace Streams
                             if (Node.Name.Equals(DataProcessingBlocks.QBInvoicesList.BalanceRemainingInHomeCurrency.ToString()))
                             {
                                 // No try here either, so a bad value stops the whole read.
-                                newInvoicesList.BalanceRemainingInHomeCurrency = Convert.ToDecimal(Node.InnerText);
+                                newInvoicesList.BalanceRemainingInHomeCurrency = Convert.ToDecimal(Node.InnerText, CultureInfo.InvariantCulture);
 
                             }
 
@@ -562,7 +563,7 @@ namespace Streams
                             if (Node.Name.Equals(DataProcessingBlocks.QBInvoicesList.SuggestedDiscountAmount.ToString()))
                             {
                                 // No try here either, so a bad value stops the whole read.
-                                newInvoicesList.SuggestedDiscountAmount = Convert.ToDecimal(Node.InnerText);
+                                newInvoicesList.SuggestedDiscountAmount = Convert.ToDecimal(Node.InnerText, CultureInfo.InvariantCulture);
 
                             }
 
@@ -704,7 +705,7 @@ namespace Streams
                                         // list keeps its slot instead of losing the line.
                                         try
                                         {
-                                            newInvoicesList.Quantity.Add(Convert.ToDecimal(linenode.InnerText));
+                                            newInvoicesList.Quantity.Add(Convert.ToDecimal(linenode.InnerText, CultureInfo.InvariantCulture));
                                         }
                                         catch
                                         {
@@ -742,7 +743,7 @@ namespace Streams
                                         // aligned with the lines.
                                         try
                                         {
-                                            newInvoicesList.Rate.Add(Convert.ToDecimal(linenode.InnerText));
+                                            newInvoicesList.Rate.Add(Convert.ToDecimal(linenode.InnerText, CultureInfo.InvariantCulture));
                                         }
                                         catch
                                         {
@@ -777,7 +778,7 @@ namespace Streams
                                         // list aligned with the lines.
                                         try
                                         {
-                                            newInvoicesList.Amount.Add(Convert.ToDecimal(linenode.InnerText));
+                                            newInvoicesList.Amount.Add(Convert.ToDecimal(linenode.InnerText, CultureInfo.InvariantCulture));
                                         }
                                         catch
                                         {
@@ -979,7 +980,7 @@ namespace Streams
                                     {
                                         try
                                         {
-                                            newInvoicesList.GroupQuantity.Add(Convert.ToDecimal(linenode.InnerText));
+                                            newInvoicesList.GroupQuantity.Add(Convert.ToDecimal(linenode.InnerText, CultureInfo.InvariantCulture));
                                         }
                                         catch
                                         {
@@ -1114,7 +1115,7 @@ namespace Streams
                                             {
                                                 try
                                                 {
-                                                    newInvoicesList.GroupLineQuantity.Add(Convert.ToDecimal(groupNode.InnerText));
+                                                    newInvoicesList.GroupLineQuantity.Add(Convert.ToDecimal(groupNode.InnerText, CultureInfo.InvariantCulture));
                                                 }
                                                 catch
                                                 {
@@ -1150,7 +1151,7 @@ namespace Streams
                                             {
                                                 try
                                                 {
-                                                     newInvoicesList.GroupLineRate.Add(Convert.ToDecimal(groupNode.InnerText));
+                                                     newInvoicesList.GroupLineRate.Add(Convert.ToDecimal(groupNode.InnerText, CultureInfo.InvariantCulture));
                                                 }
                                                 catch
                                                 {
@@ -1213,7 +1214,7 @@ namespace Streams
                                             {
                                                 try
                                                 {
-                                                    newInvoicesList.GroupLineAmount.Add(Convert.ToDecimal(groupNode.InnerText));
+                                                    newInvoicesList.GroupLineAmount.Add(Convert.ToDecimal(groupNode.InnerText, CultureInfo.InvariantCulture));
                                                 }
                                                 catch
                                                 {

@@ -245,12 +245,12 @@ namespace Streams
                             }
                             if (childNodes.Name.Equals(QBInvoicesList.SalesTaxPercentage.ToString())) { objInvoicesLists.SalesTaxPercentage = childNodes.InnerText; }
                             // Unlike the date and line-amount fields, this conversion has no
-                            // try/catch. Text that Convert.ToDecimal cannot parse in the current
+                            // try/catch. Text that Convert.ToDecimal cannot parse in the invariant
                             // culture throws and ends the whole load. The same holds for
                             // BalanceRemaining, ExchangeRate, BalanceRemainingInHomeCurrency and
                             // SuggestedDiscountAmount.
-                            if (childNodes.Name.Equals(QBInvoicesList.AppliedAmount.ToString())) { objInvoicesLists.AppliedAmount = Convert.ToDecimal(childNodes.InnerText); }
-                            if (childNodes.Name.Equals(QBInvoicesList.BalanceRemaining.ToString())) { objInvoicesLists.BalanceRemaining = Convert.ToDecimal(childNodes.InnerText); }
+                            if (childNodes.Name.Equals(QBInvoicesList.AppliedAmount.ToString())) { objInvoicesLists.AppliedAmount = Convert.ToDecimal(childNodes.InnerText, CultureInfo.InvariantCulture); }
+                            if (childNodes.Name.Equals(QBInvoicesList.BalanceRemaining.ToString())) { objInvoicesLists.BalanceRemaining = Convert.ToDecimal(childNodes.InnerText, CultureInfo.InvariantCulture); }
                             if (childNodes.Name.Equals(QBInvoicesList.CurrencyRef.ToString()))
                             {
                                 foreach (XmlNode grandChildNodes in childNodes.ChildNodes)
@@ -259,8 +259,8 @@ namespace Streams
 
                                 }
                             }
-                            if (childNodes.Name.Equals(QBInvoicesList.ExchangeRate.ToString())) { objInvoicesLists.ExchangeRate = Convert.ToDecimal(childNodes.InnerText); }
-                            if (childNodes.Name.Equals(QBInvoicesList.BalanceRemainingInHomeCurrency.ToString())) { objInvoicesLists.BalanceRemainingInHomeCurrency = Convert.ToDecimal(childNodes.InnerText); }
+                            if (childNodes.Name.Equals(QBInvoicesList.ExchangeRate.ToString())) { objInvoicesLists.ExchangeRate = Convert.ToDecimal(childNodes.InnerText, CultureInfo.InvariantCulture); }
+                            if (childNodes.Name.Equals(QBInvoicesList.BalanceRemainingInHomeCurrency.ToString())) { objInvoicesLists.BalanceRemainingInHomeCurrency = Convert.ToDecimal(childNodes.InnerText, CultureInfo.InvariantCulture); }
                             if (childNodes.Name.Equals(QBInvoicesList.IsPaid.ToString())) { objInvoicesLists.IsPaid = childNodes.InnerText; }
                             if (childNodes.Name.Equals(QBInvoicesList.CustomerMsgRef.ToString()))
                             {
@@ -281,7 +281,7 @@ namespace Streams
 
                                 }
                             }
-                            if (childNodes.Name.Equals(QBInvoicesList.SuggestedDiscountAmount.ToString())) { objInvoicesLists.SuggestedDiscountAmount = Convert.ToDecimal(childNodes.InnerText); }
+                            if (childNodes.Name.Equals(QBInvoicesList.SuggestedDiscountAmount.ToString())) { objInvoicesLists.SuggestedDiscountAmount = Convert.ToDecimal(childNodes.InnerText, CultureInfo.InvariantCulture); }
                             if (childNodes.Name.Equals(QBInvoicesList.SuggestedDiscountDate.ToString())) {
                                 try
                                 {
@@ -407,10 +407,9 @@ namespace Streams
                                     {
                                         try
                                         {
-                                            // Convert.ToDecimal uses the current culture, so the
-                                            // decimal separator in the reply must match the user's
-                                            // settings or the entry becomes null.
-                                            objInvoicesLists.Quantity.Add(Convert.ToDecimal(grandChildNodes.InnerText));
+                                            // Convert.ToDecimal uses the invariant culture; text it
+                                            // cannot read makes the entry null.
+                                            objInvoicesLists.Quantity.Add(Convert.ToDecimal(grandChildNodes.InnerText, CultureInfo.InvariantCulture));
                                         }
                                         catch
                                         {
@@ -443,7 +442,7 @@ namespace Streams
                                         {
                                             // A Rate that does not parse stores null, keeping the
                                             // Rate list aligned with the line.
-                                            objInvoicesLists.Rate.Add(Convert.ToDecimal(grandChildNodes.InnerText));
+                                            objInvoicesLists.Rate.Add(Convert.ToDecimal(grandChildNodes.InnerText, CultureInfo.InvariantCulture));
                                         }
                                         catch
                                         {
@@ -477,7 +476,7 @@ namespace Streams
                                             // A line Amount that does not parse stores null
                                             // instead of aborting the load, unlike the header
                                             // amounts.
-                                            objInvoicesLists.Amount.Add(Convert.ToDecimal(grandChildNodes.InnerText));
+                                            objInvoicesLists.Amount.Add(Convert.ToDecimal(grandChildNodes.InnerText, CultureInfo.InvariantCulture));
                                         }
                                         catch
                                         {
@@ -674,7 +673,7 @@ namespace Streams
                                         {
                                             // A group quantity that does not parse stores null, so
                                             // the group list keeps one entry per group.
-                                            objInvoicesLists.GroupQuantity.Add(Convert.ToDecimal(grandChildNodes.InnerText));
+                                            objInvoicesLists.GroupQuantity.Add(Convert.ToDecimal(grandChildNodes.InnerText, CultureInfo.InvariantCulture));
                                         }
                                         catch
                                         {
@@ -799,7 +798,7 @@ namespace Streams
                                                     // Group-line quantities, rates and amounts store
                                                     // null on parse failure, keeping the GroupLine lists
                                                     // aligned.
-                                                    objInvoicesLists.GroupLineQuantity.Add(Convert.ToDecimal(grandgrandChildNodes.InnerText));
+                                                    objInvoicesLists.GroupLineQuantity.Add(Convert.ToDecimal(grandgrandChildNodes.InnerText, CultureInfo.InvariantCulture));
                                                 }
                                                 catch
                                                 {
@@ -828,7 +827,7 @@ namespace Streams
                                             {
                                                 try
                                                 {
-                                                    objInvoicesLists.GroupLineRate.Add(Convert.ToDecimal(grandgrandChildNodes.InnerText));
+                                                    objInvoicesLists.GroupLineRate.Add(Convert.ToDecimal(grandgrandChildNodes.InnerText, CultureInfo.InvariantCulture));
                                                 }
                                                 catch
                                                 {
@@ -852,7 +851,7 @@ namespace Streams
                                             {
                                                 try
                                                 {
-                                                    objInvoicesLists.GroupLineAmount.Add(Convert.ToDecimal(grandgrandChildNodes.InnerText));
+                                                    objInvoicesLists.GroupLineAmount.Add(Convert.ToDecimal(grandgrandChildNodes.InnerText, CultureInfo.InvariantCulture));
                                                 }
                                                 catch
                                                 {

@@ -3,6 +3,7 @@ using System.Collections.ObjectModel;
 using System.Windows.Forms;
 using System.Xml;
 using TransactionImporter;
+using System.Globalization;
 
 namespace Streams
 {
@@ -325,14 +326,14 @@ namespace Streams
                             }
                             if (childNode.Name.Equals(DataProcessingBlocks.QBInvoicesList.AppliedAmount.ToString()))
                             {
-                                // Header amounts are converted with no catch, under the current
+                                // Header amounts are converted with no catch, under the invariant
                                 // culture. Text that does not parse throws and ends the whole
                                 // load.
-                                InvoicesLst.AppliedAmount = Convert.ToDecimal(childNode.InnerText);
+                                InvoicesLst.AppliedAmount = Convert.ToDecimal(childNode.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (childNode.Name.Equals(DataProcessingBlocks.QBInvoicesList.BalanceRemaining.ToString()))
                             {
-                                InvoicesLst.BalanceRemaining = Convert.ToDecimal(childNode.InnerText);
+                                InvoicesLst.BalanceRemaining = Convert.ToDecimal(childNode.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (childNode.Name.Equals(DataProcessingBlocks.QBInvoicesList.CurrencyRef.ToString()))
                             {
@@ -348,11 +349,11 @@ namespace Streams
                             {
                                 // The exchange rate follows the same rule: a non-numeric value
                                 // throws out of the method.
-                                InvoicesLst.ExchangeRate = Convert.ToDecimal(childNode.InnerText);
+                                InvoicesLst.ExchangeRate = Convert.ToDecimal(childNode.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (childNode.Name.Equals(DataProcessingBlocks.QBInvoicesList.BalanceRemainingInHomeCurrency.ToString()))
                             {
-                                InvoicesLst.BalanceRemainingInHomeCurrency = Convert.ToDecimal(childNode.InnerText);
+                                InvoicesLst.BalanceRemainingInHomeCurrency = Convert.ToDecimal(childNode.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (childNode.Name.Equals(DataProcessingBlocks.QBInvoicesList.IsPaid.ToString()))
                             {
@@ -392,7 +393,7 @@ namespace Streams
                             }
                             if (childNode.Name.Equals(DataProcessingBlocks.QBInvoicesList.SuggestedDiscountAmount.ToString()))
                             {
-                                InvoicesLst.SuggestedDiscountAmount = Convert.ToDecimal(childNode.InnerText);
+                                InvoicesLst.SuggestedDiscountAmount = Convert.ToDecimal(childNode.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (childNode.Name.Equals(DataProcessingBlocks.QBInvoicesList.SuggestedDiscountDate.ToString()))
                             {
@@ -546,7 +547,7 @@ namespace Streams
                                         {
                                             // Line numbers that fail to parse become null, so the
                                             // entry count and index alignment still hold.
-                                            InvoicesLst.Quantity.Add(Convert.ToDecimal(childnode.InnerText));
+                                            InvoicesLst.Quantity.Add(Convert.ToDecimal(childnode.InnerText, CultureInfo.InvariantCulture));
                                         }
                                         catch
                                         {
@@ -572,7 +573,7 @@ namespace Streams
                                     {
                                         try
                                         {
-                                            InvoicesLst.Rate.Add(Convert.ToDecimal(childnode.InnerText));
+                                            InvoicesLst.Rate.Add(Convert.ToDecimal(childnode.InnerText, CultureInfo.InvariantCulture));
                                         }
                                         catch
                                         {
@@ -602,7 +603,7 @@ namespace Streams
                                     {
                                         try
                                         {
-                                            InvoicesLst.Amount.Add(Convert.ToDecimal(childnode.InnerText));
+                                            InvoicesLst.Amount.Add(Convert.ToDecimal(childnode.InnerText, CultureInfo.InvariantCulture));
                                         }
                                         catch
                                         {
@@ -783,7 +784,7 @@ namespace Streams
                                         {
                                             // A group quantity that fails to parse becomes null
                                             // and keeps its slot.
-                                            InvoicesLst.GroupQuantity.Add(Convert.ToDecimal(childnode.InnerText));
+                                            InvoicesLst.GroupQuantity.Add(Convert.ToDecimal(childnode.InnerText, CultureInfo.InvariantCulture));
                                         }
                                         catch
                                         {
@@ -921,7 +922,7 @@ namespace Streams
                                                 {
                                                     // Nested-line quantity parse failures become null,
                                                     // keeping the list parallel.
-                                                    InvoicesLst.GroupLineQuantity.Add(Convert.ToDecimal(subgroupNode.InnerText));
+                                                    InvoicesLst.GroupLineQuantity.Add(Convert.ToDecimal(subgroupNode.InnerText, CultureInfo.InvariantCulture));
                                                 }
                                                 catch
                                                 {
@@ -947,7 +948,7 @@ namespace Streams
                                             {
                                                 try
                                                 {
-                                                    InvoicesLst.GroupLineRate.Add(Convert.ToDecimal(subgroupNode.InnerText));
+                                                    InvoicesLst.GroupLineRate.Add(Convert.ToDecimal(subgroupNode.InnerText, CultureInfo.InvariantCulture));
                                                 }
                                                 catch
                                                 {
@@ -991,7 +992,7 @@ namespace Streams
                                             {
                                                 try
                                                 {
-                                                    InvoicesLst.GroupLineAmount.Add(Convert.ToDecimal(subgroupNode.InnerText));
+                                                    InvoicesLst.GroupLineAmount.Add(Convert.ToDecimal(subgroupNode.InnerText, CultureInfo.InvariantCulture));
                                                 }
                                                 catch
                                                 {

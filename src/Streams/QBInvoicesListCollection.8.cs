@@ -264,10 +264,10 @@ namespace Streams
                             // be read as a decimal throws, and the exception leaves this method.
                             // The line-level amounts below store null instead.
                             if (nodeInvList.Name.Equals(DataProcessingBlocks.QBInvoicesList.AppliedAmount.ToString()))
-                                objInvList.AppliedAmount = Convert.ToDecimal(nodeInvList.InnerText);
+                                objInvList.AppliedAmount = Convert.ToDecimal(nodeInvList.InnerText, CultureInfo.InvariantCulture);
 
                             if (nodeInvList.Name.Equals(DataProcessingBlocks.QBInvoicesList.BalanceRemaining.ToString()))
-                                objInvList.BalanceRemaining = Convert.ToDecimal(nodeInvList.InnerText);
+                                objInvList.BalanceRemaining = Convert.ToDecimal(nodeInvList.InnerText, CultureInfo.InvariantCulture);
 
                             if (nodeInvList.Name.Equals(DataProcessingBlocks.QBInvoicesList.CurrencyRef.ToString()))
                             {
@@ -278,10 +278,10 @@ namespace Streams
                                 }
                             }
                             if (nodeInvList.Name.Equals(DataProcessingBlocks.QBInvoicesList.ExchangeRate.ToString()))
-                                objInvList.ExchangeRate = Convert.ToDecimal(nodeInvList.InnerText);
+                                objInvList.ExchangeRate = Convert.ToDecimal(nodeInvList.InnerText, CultureInfo.InvariantCulture);
 
                             if (nodeInvList.Name.Equals(DataProcessingBlocks.QBInvoicesList.BalanceRemainingInHomeCurrency.ToString()))
-                                objInvList.BalanceRemainingInHomeCurrency = Convert.ToDecimal(nodeInvList.InnerText);
+                                objInvList.BalanceRemainingInHomeCurrency = Convert.ToDecimal(nodeInvList.InnerText, CultureInfo.InvariantCulture);
                             if (nodeInvList.Name.Equals(DataProcessingBlocks.QBInvoicesList.IsPaid.ToString()))
                                 objInvList.IsPaid = nodeInvList.InnerText;
                             if (nodeInvList.Name.Equals(DataProcessingBlocks.QBInvoicesList.CustomerMsgRef.ToString()))
@@ -307,7 +307,7 @@ namespace Streams
                                 }
                             }
                             if (nodeInvList.Name.Equals(DataProcessingBlocks.QBInvoicesList.SuggestedDiscountAmount.ToString()))
-                                objInvList.SuggestedDiscountAmount = Convert.ToDecimal(nodeInvList.InnerText);
+                                objInvList.SuggestedDiscountAmount = Convert.ToDecimal(nodeInvList.InnerText, CultureInfo.InvariantCulture);
 
                             if (nodeInvList.Name.Equals(DataProcessingBlocks.QBInvoicesList.SuggestedDiscountDate.ToString()))
                             {
@@ -452,7 +452,7 @@ namespace Streams
                                         // entry, so the line keeps its slot in the Quantity list.
                                         try
                                         {
-                                            objInvList.Quantity.Add(Convert.ToDecimal(child.InnerText));
+                                            objInvList.Quantity.Add(Convert.ToDecimal(child.InnerText, CultureInfo.InvariantCulture));
                                         }
                                         catch
                                         {
@@ -477,7 +477,7 @@ namespace Streams
                                     {
                                         try
                                         {
-                                            objInvList.Rate.Add(Convert.ToDecimal(child.InnerText));
+                                            objInvList.Rate.Add(Convert.ToDecimal(child.InnerText, CultureInfo.InvariantCulture));
                                         }
                                         catch
                                         {
@@ -505,7 +505,7 @@ namespace Streams
                                     {
                                         try
                                         {
-                                            objInvList.Amount.Add(Convert.ToDecimal(child.InnerText));
+                                            objInvList.Amount.Add(Convert.ToDecimal(child.InnerText, CultureInfo.InvariantCulture));
                                         }
                                         catch
                                         {
@@ -666,7 +666,7 @@ namespace Streams
                                     {
                                         try
                                         {
-                                            objInvList.GroupQuantity.Add(Convert.ToDecimal(child.InnerText));
+                                            objInvList.GroupQuantity.Add(Convert.ToDecimal(child.InnerText, CultureInfo.InvariantCulture));
                                         }
                                         catch
                                         {
@@ -791,7 +791,7 @@ namespace Streams
                                             {
                                                 try
                                                 {
-                                                    objInvList.GroupLineQuantity.Add(Convert.ToDecimal(child1.InnerText));
+                                                    objInvList.GroupLineQuantity.Add(Convert.ToDecimal(child1.InnerText, CultureInfo.InvariantCulture));
                                                 }
                                                 catch
                                                 {
@@ -816,7 +816,7 @@ namespace Streams
                                             {
                                                 try
                                                 {
-                                                    objInvList.GroupLineRate.Add(Convert.ToDecimal(child1.InnerText));
+                                                    objInvList.GroupLineRate.Add(Convert.ToDecimal(child1.InnerText, CultureInfo.InvariantCulture));
                                                 }
                                                 catch
                                                 {
@@ -837,7 +837,7 @@ namespace Streams
                                             {
                                                 try
                                                 {
-                                                    objInvList.GroupLineAmount.Add(Convert.ToDecimal(child1.InnerText));
+                                                    objInvList.GroupLineAmount.Add(Convert.ToDecimal(child1.InnerText, CultureInfo.InvariantCulture));
                                                 }
                                                 catch
                                                 {

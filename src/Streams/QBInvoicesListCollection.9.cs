@@ -382,14 +382,14 @@ namespace Streams
 
                             if (myNode.Name.Equals(QBInvoicesList.AppliedAmount.ToString()))
                             {
-                                // Convert.ToDecimal reads the amount with the current culture, and
+                                // Convert.ToDecimal reads the amount with the invariant culture, and
                                 // there is no fallback here, unlike the line amounts below.
-                                oInvoicesList.AppliedAmount = Convert.ToDecimal(myNode.InnerText);
+                                oInvoicesList.AppliedAmount = Convert.ToDecimal(myNode.InnerText, CultureInfo.InvariantCulture);
                             }
 
                             if (myNode.Name.Equals(QBInvoicesList.BalanceRemaining.ToString()))
                             {
-                                oInvoicesList.BalanceRemaining = Convert.ToDecimal(myNode.InnerText);
+                                oInvoicesList.BalanceRemaining = Convert.ToDecimal(myNode.InnerText, CultureInfo.InvariantCulture);
                             }
 
                             if (myNode.Name.Equals(QBInvoicesList.CurrencyRef.ToString()))
@@ -405,12 +405,12 @@ namespace Streams
 
                             if (myNode.Name.Equals(QBInvoicesList.ExchangeRate.ToString()))
                             {
-                                oInvoicesList.ExchangeRate = Convert.ToDecimal(myNode.InnerText);
+                                oInvoicesList.ExchangeRate = Convert.ToDecimal(myNode.InnerText, CultureInfo.InvariantCulture);
                             }
 
                             if (myNode.Name.Equals(QBInvoicesList.BalanceRemainingInHomeCurrency.ToString()))
                             {
-                                oInvoicesList.BalanceRemainingInHomeCurrency = Convert.ToDecimal(myNode.InnerText);
+                                oInvoicesList.BalanceRemainingInHomeCurrency = Convert.ToDecimal(myNode.InnerText, CultureInfo.InvariantCulture);
                             }
 
                             if (myNode.Name.Equals(QBInvoicesList.IsPaid.ToString()))
@@ -457,7 +457,7 @@ namespace Streams
 
                             if (myNode.Name.Equals(QBInvoicesList.SuggestedDiscountAmount.ToString()))
                             {
-                                oInvoicesList.SuggestedDiscountAmount = Convert.ToDecimal(myNode.InnerText);
+                                oInvoicesList.SuggestedDiscountAmount = Convert.ToDecimal(myNode.InnerText, CultureInfo.InvariantCulture);
                             }
 
                             // Same date handling as the transaction date: the layout depends on
@@ -643,7 +643,7 @@ namespace Streams
                                     {
                                         try
                                         {
-                                            oInvoicesList.Quantity.Add(Convert.ToDecimal(cNode.InnerText));
+                                            oInvoicesList.Quantity.Add(Convert.ToDecimal(cNode.InnerText, CultureInfo.InvariantCulture));
                                         }
                                         catch (Exception)
                                         {
@@ -670,7 +670,7 @@ namespace Streams
                                     {
                                         try
                                         {
-                                            oInvoicesList.Rate.Add(Convert.ToDecimal(cNode.InnerText));
+                                            oInvoicesList.Rate.Add(Convert.ToDecimal(cNode.InnerText, CultureInfo.InvariantCulture));
                                         }
                                         catch (Exception)
                                         {
@@ -702,7 +702,7 @@ namespace Streams
                                     {
                                         try
                                         {
-                                            oInvoicesList.Amount.Add(Convert.ToDecimal(cNode.InnerText));
+                                            oInvoicesList.Amount.Add(Convert.ToDecimal(cNode.InnerText, CultureInfo.InvariantCulture));
                                         }
                                         catch (Exception)
                                         {
@@ -873,7 +873,7 @@ namespace Streams
                                     {
                                         try
                                         {
-                                            oInvoicesList.GroupQuantity.Add(Convert.ToDecimal(cNode.InnerText));
+                                            oInvoicesList.GroupQuantity.Add(Convert.ToDecimal(cNode.InnerText, CultureInfo.InvariantCulture));
                                         }
                                         catch (Exception)
                                         {
@@ -1019,7 +1019,7 @@ namespace Streams
                                             {
                                                 try
                                                 {
-                                                    oInvoicesList.GroupLineQuantity.Add(Convert.ToDecimal(rNode.InnerText));
+                                                    oInvoicesList.GroupLineQuantity.Add(Convert.ToDecimal(rNode.InnerText, CultureInfo.InvariantCulture));
                                                 }
                                                 catch (Exception)
                                                 {
@@ -1044,7 +1044,7 @@ namespace Streams
                                             {
                                                 try
                                                 {
-                                                    oInvoicesList.GroupLineRate.Add(Convert.ToDecimal(rNode.InnerText));
+                                                    oInvoicesList.GroupLineRate.Add(Convert.ToDecimal(rNode.InnerText, CultureInfo.InvariantCulture));
                                                 }
                                                 catch (Exception)
                                                 {
@@ -1085,7 +1085,7 @@ namespace Streams
                                             {
                                                 try
                                                 {
-                                                    oInvoicesList.GroupLineAmount.Add(Convert.ToDecimal(rNode.InnerText));
+                                                    oInvoicesList.GroupLineAmount.Add(Convert.ToDecimal(rNode.InnerText, CultureInfo.InvariantCulture));
                                                 }
                                                 catch (Exception)
                                                 {

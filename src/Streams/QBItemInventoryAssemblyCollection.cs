@@ -5,6 +5,7 @@ using System.Xml;
 using System.Windows.Forms;
 using System.ComponentModel;
 using TransactionImporter;
+using System.Globalization;
 
 namespace Streams
 {
@@ -231,11 +232,11 @@ namespace Streams
                                     {
                                         try
                                         {
-                                            // Convert.ToDecimal parses with the current culture.
+                                            // Convert.ToDecimal parses with the invariant culture.
                                             // Text it cannot parse is swallowed by the empty
                                             // catch, so the slot keeps its earlier value and the
                                             // item is still added.
-                                            QBItemInventoryAssemblyListObj.Quantity[index] = Convert.ToDecimal(subChildNode.InnerText);
+                                            QBItemInventoryAssemblyListObj.Quantity[index] = Convert.ToDecimal(subChildNode.InnerText, CultureInfo.InvariantCulture);
                                         }
                                         catch {}
                                     }
@@ -460,7 +461,7 @@ namespace Streams
                                         {
                                             // Unparseable quantities are swallowed, and the slot
                                             // keeps its earlier value.
-                                            QBItemInventoryAssemblyListObj.Quantity[index] = Convert.ToDecimal(subChildNode.InnerText);
+                                            QBItemInventoryAssemblyListObj.Quantity[index] = Convert.ToDecimal(subChildNode.InnerText, CultureInfo.InvariantCulture);
                                         }
                                         catch { }
                                     }
@@ -673,7 +674,7 @@ namespace Streams
                                         {
                                             // Unparseable quantities are swallowed, and the slot
                                             // keeps its earlier value.
-                                            QBItemInventoryAssemblyListObj.Quantity[index] = Convert.ToDecimal(subChildNode.InnerText);
+                                            QBItemInventoryAssemblyListObj.Quantity[index] = Convert.ToDecimal(subChildNode.InnerText, CultureInfo.InvariantCulture);
                                         }
                                         catch { }
                                     }

@@ -295,11 +295,11 @@ namespace Streams
                                 }
                                 if (childNode1.Name.Equals(QBItemReceiptList.Amount.ToString()))
                                 {
-                                    // Convert.ToDecimal uses the current culture and is not
+                                    // Convert.ToDecimal uses the invariant culture and is not
                                     // guarded. A value it cannot parse throws out of the whole
                                     // method, and the receipt being parsed is never added.
                                     itemReceiptList.ExpensesLineAmount.Add(
-                                       Convert.ToDecimal(childNode1.InnerText));
+                                       Convert.ToDecimal(childNode1.InnerText, CultureInfo.InvariantCulture));
                                 }
                                 if (childNode1.Name.Equals(QBItemReceiptList.Memo.ToString()))
                                 {
@@ -418,7 +418,7 @@ namespace Streams
                                     // An unparsable quantity, cost or amount throws here and stops
                                     // the whole parse, the same as for expense amounts.
                                     itemReceiptList.ItemLineQuantity.Add(
-Convert.ToDecimal(childNode1.InnerText));
+Convert.ToDecimal(childNode1.InnerText, CultureInfo.InvariantCulture));
                                 }
                                 if (childNode1.Name.Equals(QBItemReceiptList.UnitOfMeasure.ToString()))
                                 {
@@ -437,12 +437,12 @@ Convert.ToDecimal(childNode1.InnerText));
                                 if (childNode1.Name.Equals(QBItemReceiptList.Cost.ToString()))
                                 {
                                     itemReceiptList.ItemLineCost.Add(
-Convert.ToDecimal(childNode1.InnerText));
+Convert.ToDecimal(childNode1.InnerText, CultureInfo.InvariantCulture));
                                 }
                                 if (childNode1.Name.Equals(QBItemReceiptList.Amount.ToString()))
                                 {
                                     itemReceiptList.ItemLineAmount.Add(
-Convert.ToDecimal(childNode1.InnerText));
+Convert.ToDecimal(childNode1.InnerText, CultureInfo.InvariantCulture));
                                 }
                                 if (childNode1.Name.Equals(QBItemReceiptList.CustomerRef.ToString()))
                                 {
@@ -553,10 +553,10 @@ Convert.ToDecimal(childNode1.InnerText));
                                 }
                                 if (childNode1.Name.Equals(QBItemReceiptList.TotalAmount.ToString()))
                                 {
-                                    // The group total is converted to decimal with the current
+                                    // The group total is converted to decimal with the invariant
                                     // culture and is unguarded, like the other amounts.
                                     itemReceiptList.GroupLineTotalAmount.Add(
-Convert.ToDecimal(childNode1.InnerText));
+Convert.ToDecimal(childNode1.InnerText, CultureInfo.InvariantCulture));
                                 }
                                 if (childNode1.Name.Equals(QBItemReceiptList.ItemLineRet.ToString()))
                                 {
@@ -608,7 +608,7 @@ Convert.ToDecimal(childNode1.InnerText));
                                             // An unparsable nested quantity throws and stops the
                                             // whole parse.
                                             itemReceiptList.GroupLineItemLineQuantity.Add(
-        Convert.ToDecimal(childNode2.InnerText));
+        Convert.ToDecimal(childNode2.InnerText, CultureInfo.InvariantCulture));
                                         }
                                         if (childNode2.Name.Equals(QBItemReceiptList.UnitOfMeasure.ToString()))
                                         {
@@ -627,12 +627,12 @@ Convert.ToDecimal(childNode1.InnerText));
                                         if (childNode2.Name.Equals(QBItemReceiptList.Cost.ToString()))
                                         {
                                             itemReceiptList.GroupLineItemLineCost.Add(
-Convert.ToDecimal(childNode2.InnerText));
+Convert.ToDecimal(childNode2.InnerText, CultureInfo.InvariantCulture));
                                         }
                                         if (childNode2.Name.Equals(QBItemReceiptList.Amount.ToString()))
                                         {
                                             itemReceiptList.GroupLineItemLineAmount.Add(
-Convert.ToDecimal(childNode2.InnerText));
+Convert.ToDecimal(childNode2.InnerText, CultureInfo.InvariantCulture));
                                         }
                                         if (childNode2.Name.Equals(QBItemReceiptList.CustomerRef.ToString()))
                                         {

@@ -160,11 +160,11 @@ namespace Streams
                                 }
                                 if (childNode.Name.Equals(QBReceivePayments.TotalAmount.ToString()))
                                 {
-                                    // Convert.ToDecimal uses the current culture's number format.
+                                    // Convert.ToDecimal uses the invariant culture's number format.
                                     // Text it cannot parse throws FormatException, which is not
                                     // caught and ends the whole call. Records already added stay
                                     // in the collection.
-                                    receivedPaymentsList.TotalAmount = Convert.ToDecimal(childNode.InnerText);
+                                    receivedPaymentsList.TotalAmount = Convert.ToDecimal(childNode.InnerText, CultureInfo.InvariantCulture);
                                 }
                                 if (childNode.Name.Equals(QBReceivePayments.CurrencyRef.ToString()))
                                 {
@@ -178,15 +178,15 @@ namespace Streams
                                 }
                                 if (childNode.Name.Equals(QBReceivePayments.ExchangeRate.ToString()))
                                 {
-                                    // Same parsing and failure rule as TotalAmount: current
+                                    // Same parsing and failure rule as TotalAmount: invariant
                                     // culture, with an uncaught exception on bad text.
-                                    receivedPaymentsList.ExchangeRate = Convert.ToDecimal(childNode.InnerText);
+                                    receivedPaymentsList.ExchangeRate = Convert.ToDecimal(childNode.InnerText, CultureInfo.InvariantCulture);
                                 }
                                 if (childNode.Name.Equals(QBReceivePayments.TotalAmountInHomeCurrency.ToString()))
                                 {
                                     // Parsed like TotalAmount; a value that fails to parse ends
                                     // the call with records so far left in place.
-                                    receivedPaymentsList.TotalAmountInHomeCurrency = Convert.ToDecimal(childNode.InnerText);
+                                    receivedPaymentsList.TotalAmountInHomeCurrency = Convert.ToDecimal(childNode.InnerText, CultureInfo.InvariantCulture);
                                 }
                                 if (childNode.Name.Equals(QBReceivePayments.PaymentMethodRef.ToString()))
                                 {
@@ -264,9 +264,9 @@ namespace Streams
                                         }
                                         if (grandChildNode.Name.Equals(QBReceivePayments.Amount.ToString()))
                                         {
-                                            // Same culture-based parse as the totals. A bad amount
+                                            // Same invariant-culture parse as the totals. A bad amount
                                             // throws and ends the call.
-                                            receivedPaymentsList.ATRAmount[counter] = Convert.ToDecimal(grandChildNode.InnerText);
+                                            receivedPaymentsList.ATRAmount[counter] = Convert.ToDecimal(grandChildNode.InnerText, CultureInfo.InvariantCulture);
                                         }
                                         if (grandChildNode.Name.Equals(QBReceivePayments.DiscountAmount.ToString()))
                                         {
@@ -276,7 +276,7 @@ namespace Streams
                                             // nodes, so nothing is parsed and the slot stays null.
                                             foreach (XmlNode create in grandChildNode.ChildNodes)
                                             {
-                                                receivedPaymentsList.ATRDiscountAmount[counter] = Convert.ToDecimal(grandChildNode.InnerText);
+                                                receivedPaymentsList.ATRDiscountAmount[counter] = Convert.ToDecimal(grandChildNode.InnerText, CultureInfo.InvariantCulture);
                                             }
                                         }
                                         // The discount account's FullName is stored at the same
@@ -422,9 +422,9 @@ namespace Streams
                             }
                             if (childNode.Name.Equals(QBReceivePayments.TotalAmount.ToString()))
                             {
-                                // A value the current culture cannot parse throws FormatException,
+                                // A value the invariant culture cannot parse throws FormatException,
                                 // uncaught, ending the call with earlier records kept.
-                                receivedPaymentsList.TotalAmount = Convert.ToDecimal(childNode.InnerText);
+                                receivedPaymentsList.TotalAmount = Convert.ToDecimal(childNode.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (childNode.Name.Equals(QBReceivePayments.CurrencyRef.ToString()))
                             {
@@ -438,11 +438,11 @@ namespace Streams
                             }
                             if (childNode.Name.Equals(QBReceivePayments.ExchangeRate.ToString()))
                             {
-                                receivedPaymentsList.ExchangeRate = Convert.ToDecimal(childNode.InnerText);
+                                receivedPaymentsList.ExchangeRate = Convert.ToDecimal(childNode.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (childNode.Name.Equals(QBReceivePayments.TotalAmountInHomeCurrency.ToString()))
                             {
-                                receivedPaymentsList.TotalAmountInHomeCurrency = Convert.ToDecimal(childNode.InnerText);
+                                receivedPaymentsList.TotalAmountInHomeCurrency = Convert.ToDecimal(childNode.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (childNode.Name.Equals(QBReceivePayments.PaymentMethodRef.ToString()))
                             {
@@ -509,7 +509,7 @@ namespace Streams
                                     }
                                     if (grandChildNode.Name.Equals(QBReceivePayments.Amount.ToString()))
                                     {
-                                        receivedPaymentsList.ATRAmount[counter] = Convert.ToDecimal(grandChildNode.InnerText);
+                                        receivedPaymentsList.ATRAmount[counter] = Convert.ToDecimal(grandChildNode.InnerText, CultureInfo.InvariantCulture);
                                     }
                                     if (grandChildNode.Name.Equals(QBReceivePayments.DiscountAmount.ToString()))
                                     {
@@ -517,7 +517,7 @@ namespace Streams
                                         // element's text. An empty element leaves the slot null.
                                         foreach (XmlNode create in grandChildNode.ChildNodes)
                                         {
-                                            receivedPaymentsList.ATRDiscountAmount[counter] = Convert.ToDecimal(grandChildNode.InnerText);
+                                            receivedPaymentsList.ATRDiscountAmount[counter] = Convert.ToDecimal(grandChildNode.InnerText, CultureInfo.InvariantCulture);
                                         }
                                     }
                                     if (grandChildNode.Name.Equals(QBReceivePayments.DiscountAccountRef.ToString()))
@@ -654,8 +654,8 @@ namespace Streams
                             }
                             if (childNode.Name.Equals(QBReceivePayments.TotalAmount.ToString()))
                             {
-                                // Current-culture number parse. Bad text throws and ends the call.
-                                receivedPaymentsList.TotalAmount = Convert.ToDecimal(childNode.InnerText);
+                                // Invariant-culture number parse. Bad text throws and ends the call.
+                                receivedPaymentsList.TotalAmount = Convert.ToDecimal(childNode.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (childNode.Name.Equals(QBReceivePayments.CurrencyRef.ToString()))
                             {
@@ -669,11 +669,11 @@ namespace Streams
                             }
                             if (childNode.Name.Equals(QBReceivePayments.ExchangeRate.ToString()))
                             {
-                                receivedPaymentsList.ExchangeRate = Convert.ToDecimal(childNode.InnerText);
+                                receivedPaymentsList.ExchangeRate = Convert.ToDecimal(childNode.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (childNode.Name.Equals(QBReceivePayments.TotalAmountInHomeCurrency.ToString()))
                             {
-                                receivedPaymentsList.TotalAmountInHomeCurrency = Convert.ToDecimal(childNode.InnerText);
+                                receivedPaymentsList.TotalAmountInHomeCurrency = Convert.ToDecimal(childNode.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (childNode.Name.Equals(QBReceivePayments.PaymentMethodRef.ToString()))
                             {
@@ -738,7 +738,7 @@ namespace Streams
                                     }
                                     if (grandChildNode.Name.Equals(QBReceivePayments.Amount.ToString()))
                                     {
-                                        receivedPaymentsList.ATRAmount[counter] = Convert.ToDecimal(grandChildNode.InnerText);
+                                        receivedPaymentsList.ATRAmount[counter] = Convert.ToDecimal(grandChildNode.InnerText, CultureInfo.InvariantCulture);
                                     }
                                     if (grandChildNode.Name.Equals(QBReceivePayments.DiscountAmount.ToString()))
                                     {
@@ -746,7 +746,7 @@ namespace Streams
                                         // content means no children and a null slot.
                                         foreach (XmlNode create in grandChildNode.ChildNodes)
                                         {
-                                            receivedPaymentsList.ATRDiscountAmount[counter] = Convert.ToDecimal(grandChildNode.InnerText);
+                                            receivedPaymentsList.ATRDiscountAmount[counter] = Convert.ToDecimal(grandChildNode.InnerText, CultureInfo.InvariantCulture);
                                         }
                                     }
                                     if (grandChildNode.Name.Equals(QBReceivePayments.DiscountAccountRef.ToString()))
@@ -880,7 +880,7 @@ namespace Streams
                             {
                                 // An uncaught FormatException here ends the call, keeping earlier
                                 // records.
-                                receivedPaymentsList.TotalAmount = Convert.ToDecimal(childNode.InnerText);
+                                receivedPaymentsList.TotalAmount = Convert.ToDecimal(childNode.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (childNode.Name.Equals(QBReceivePayments.CurrencyRef.ToString()))
                             {
@@ -894,11 +894,11 @@ namespace Streams
                             }
                             if (childNode.Name.Equals(QBReceivePayments.ExchangeRate.ToString()))
                             {
-                                receivedPaymentsList.ExchangeRate = Convert.ToDecimal(childNode.InnerText);
+                                receivedPaymentsList.ExchangeRate = Convert.ToDecimal(childNode.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (childNode.Name.Equals(QBReceivePayments.TotalAmountInHomeCurrency.ToString()))
                             {
-                                receivedPaymentsList.TotalAmountInHomeCurrency = Convert.ToDecimal(childNode.InnerText);
+                                receivedPaymentsList.TotalAmountInHomeCurrency = Convert.ToDecimal(childNode.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (childNode.Name.Equals(QBReceivePayments.PaymentMethodRef.ToString()))
                             {
@@ -960,9 +960,9 @@ namespace Streams
                                     }
                                     if (grandChildNode.Name.Equals(QBReceivePayments.Amount.ToString()))
                                     {
-                                        // Current-culture parse. A bad amount throws and ends the
+                                        // Invariant-culture parse. A bad amount throws and ends the
                                         // call.
-                                        receivedPaymentsList.ATRAmount[counter] = Convert.ToDecimal(grandChildNode.InnerText);
+                                        receivedPaymentsList.ATRAmount[counter] = Convert.ToDecimal(grandChildNode.InnerText, CultureInfo.InvariantCulture);
                                     }
                                     if (grandChildNode.Name.Equals(QBReceivePayments.DiscountAmount.ToString()))
                                     {
@@ -1096,7 +1096,7 @@ namespace Streams
                                 if (childNode.Name.Equals(QBReceivePayments.TotalAmount.ToString()))
                                 {
                                     // A FormatException here is not caught and stops the call.
-                                    receivedPaymentsList.TotalAmount = Convert.ToDecimal(childNode.InnerText);
+                                    receivedPaymentsList.TotalAmount = Convert.ToDecimal(childNode.InnerText, CultureInfo.InvariantCulture);
                                 }
                                 if (childNode.Name.Equals(QBReceivePayments.CurrencyRef.ToString()))
                                 {
@@ -1110,11 +1110,11 @@ namespace Streams
                                 }
                                 if (childNode.Name.Equals(QBReceivePayments.ExchangeRate.ToString()))
                                 {
-                                    receivedPaymentsList.ExchangeRate = Convert.ToDecimal(childNode.InnerText);
+                                    receivedPaymentsList.ExchangeRate = Convert.ToDecimal(childNode.InnerText, CultureInfo.InvariantCulture);
                                 }
                                 if (childNode.Name.Equals(QBReceivePayments.TotalAmountInHomeCurrency.ToString()))
                                 {
-                                    receivedPaymentsList.TotalAmountInHomeCurrency = Convert.ToDecimal(childNode.InnerText);
+                                    receivedPaymentsList.TotalAmountInHomeCurrency = Convert.ToDecimal(childNode.InnerText, CultureInfo.InvariantCulture);
                                 }
                                 if (childNode.Name.Equals(QBReceivePayments.PaymentMethodRef.ToString()))
                                 {
@@ -1178,7 +1178,7 @@ namespace Streams
                                         }
                                         if (grandChildNode.Name.Equals(QBReceivePayments.Amount.ToString()))
                                         {
-                                            receivedPaymentsList.ATRAmount[counter] = Convert.ToDecimal(grandChildNode.InnerText);
+                                            receivedPaymentsList.ATRAmount[counter] = Convert.ToDecimal(grandChildNode.InnerText, CultureInfo.InvariantCulture);
                                         }
                                         if (grandChildNode.Name.Equals(QBReceivePayments.DiscountAmount.ToString()))
                                         {
@@ -1308,7 +1308,7 @@ namespace Streams
                             if (childNode.Name.Equals(QBReceivePayments.TotalAmount.ToString()))
                             {
                                 // Bad numeric text throws and ends the call.
-                                receivedPaymentsList.TotalAmount = Convert.ToDecimal(childNode.InnerText);
+                                receivedPaymentsList.TotalAmount = Convert.ToDecimal(childNode.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (childNode.Name.Equals(QBReceivePayments.CurrencyRef.ToString()))
                             {
@@ -1322,11 +1322,11 @@ namespace Streams
                             }
                             if (childNode.Name.Equals(QBReceivePayments.ExchangeRate.ToString()))
                             {
-                                receivedPaymentsList.ExchangeRate = Convert.ToDecimal(childNode.InnerText);
+                                receivedPaymentsList.ExchangeRate = Convert.ToDecimal(childNode.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (childNode.Name.Equals(QBReceivePayments.TotalAmountInHomeCurrency.ToString()))
                             {
-                                receivedPaymentsList.TotalAmountInHomeCurrency = Convert.ToDecimal(childNode.InnerText);
+                                receivedPaymentsList.TotalAmountInHomeCurrency = Convert.ToDecimal(childNode.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (childNode.Name.Equals(QBReceivePayments.PaymentMethodRef.ToString()))
                             {
@@ -1385,8 +1385,8 @@ namespace Streams
                                     }
                                     if (grandChildNode.Name.Equals(QBReceivePayments.Amount.ToString()))
                                     {
-                                        // Current-culture parse that throws on bad text.
-                                        receivedPaymentsList.ATRAmount[counter] = Convert.ToDecimal(grandChildNode.InnerText);
+                                        // Invariant-culture parse that throws on bad text.
+                                        receivedPaymentsList.ATRAmount[counter] = Convert.ToDecimal(grandChildNode.InnerText, CultureInfo.InvariantCulture);
                                     }
                                     if (grandChildNode.Name.Equals(QBReceivePayments.DiscountAmount.ToString()))
                                     {
@@ -1516,7 +1516,7 @@ namespace Streams
                             if (childNode.Name.Equals(QBReceivePayments.TotalAmount.ToString()))
                             {
                                 // A FormatException here ends the call.
-                                receivedPaymentsList.TotalAmount = Convert.ToDecimal(childNode.InnerText);
+                                receivedPaymentsList.TotalAmount = Convert.ToDecimal(childNode.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (childNode.Name.Equals(QBReceivePayments.CurrencyRef.ToString()))
                             {
@@ -1530,11 +1530,11 @@ namespace Streams
                             }
                             if (childNode.Name.Equals(QBReceivePayments.ExchangeRate.ToString()))
                             {
-                                receivedPaymentsList.ExchangeRate = Convert.ToDecimal(childNode.InnerText);
+                                receivedPaymentsList.ExchangeRate = Convert.ToDecimal(childNode.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (childNode.Name.Equals(QBReceivePayments.TotalAmountInHomeCurrency.ToString()))
                             {
-                                receivedPaymentsList.TotalAmountInHomeCurrency = Convert.ToDecimal(childNode.InnerText);
+                                receivedPaymentsList.TotalAmountInHomeCurrency = Convert.ToDecimal(childNode.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (childNode.Name.Equals(QBReceivePayments.PaymentMethodRef.ToString()))
                             {
@@ -1597,7 +1597,7 @@ namespace Streams
                                     }
                                     if (grandChildNode.Name.Equals(QBReceivePayments.Amount.ToString()))
                                     {
-                                        receivedPaymentsList.ATRAmount[counter] = Convert.ToDecimal(grandChildNode.InnerText);
+                                        receivedPaymentsList.ATRAmount[counter] = Convert.ToDecimal(grandChildNode.InnerText, CultureInfo.InvariantCulture);
                                     }
                                     if (grandChildNode.Name.Equals(QBReceivePayments.DiscountAmount.ToString()))
                                     {
@@ -1605,7 +1605,7 @@ namespace Streams
                                         // leaves the slot null.
                                         foreach (XmlNode create in grandChildNode.ChildNodes)
                                         {
-                                            receivedPaymentsList.ATRDiscountAmount[counter] = Convert.ToDecimal(grandChildNode.InnerText);
+                                            receivedPaymentsList.ATRDiscountAmount[counter] = Convert.ToDecimal(grandChildNode.InnerText, CultureInfo.InvariantCulture);
                                         }
                                     }
                                     if (grandChildNode.Name.Equals(QBReceivePayments.DiscountAccountRef.ToString()))
@@ -1735,7 +1735,7 @@ namespace Streams
                                 if (childNode.Name.Equals(QBReceivePayments.TotalAmount.ToString()))
                                 {
                                     // Uncaught FormatException on bad text.
-                                    receivedPaymentsList.TotalAmount = Convert.ToDecimal(childNode.InnerText);
+                                    receivedPaymentsList.TotalAmount = Convert.ToDecimal(childNode.InnerText, CultureInfo.InvariantCulture);
                                 }
                                 if (childNode.Name.Equals(QBReceivePayments.CurrencyRef.ToString()))
                                 {
@@ -1749,11 +1749,11 @@ namespace Streams
                                 }
                                 if (childNode.Name.Equals(QBReceivePayments.ExchangeRate.ToString()))
                                 {
-                                    receivedPaymentsList.ExchangeRate = Convert.ToDecimal(childNode.InnerText);
+                                    receivedPaymentsList.ExchangeRate = Convert.ToDecimal(childNode.InnerText, CultureInfo.InvariantCulture);
                                 }
                                 if (childNode.Name.Equals(QBReceivePayments.TotalAmountInHomeCurrency.ToString()))
                                 {
-                                    receivedPaymentsList.TotalAmountInHomeCurrency = Convert.ToDecimal(childNode.InnerText);
+                                    receivedPaymentsList.TotalAmountInHomeCurrency = Convert.ToDecimal(childNode.InnerText, CultureInfo.InvariantCulture);
                                 }
                                 if (childNode.Name.Equals(QBReceivePayments.PaymentMethodRef.ToString()))
                                 {
@@ -1817,7 +1817,7 @@ namespace Streams
                                         }
                                         if (grandChildNode.Name.Equals(QBReceivePayments.Amount.ToString()))
                                         {
-                                            receivedPaymentsList.ATRAmount[counter] = Convert.ToDecimal(grandChildNode.InnerText);
+                                            receivedPaymentsList.ATRAmount[counter] = Convert.ToDecimal(grandChildNode.InnerText, CultureInfo.InvariantCulture);
                                         }
                                         if (grandChildNode.Name.Equals(QBReceivePayments.DiscountAmount.ToString()))
                                         {
@@ -1825,7 +1825,7 @@ namespace Streams
                                             // null.
                                             foreach (XmlNode create in grandChildNode.ChildNodes)
                                             {
-                                                receivedPaymentsList.ATRDiscountAmount[counter] = Convert.ToDecimal(grandChildNode.InnerText);
+                                                receivedPaymentsList.ATRDiscountAmount[counter] = Convert.ToDecimal(grandChildNode.InnerText, CultureInfo.InvariantCulture);
                                             }
                                         }
                                         if (grandChildNode.Name.Equals(QBReceivePayments.DiscountAccountRef.ToString()))
@@ -1955,7 +1955,7 @@ namespace Streams
                             if (childNode.Name.Equals(QBReceivePayments.TotalAmount.ToString()))
                             {
                                 // Bad text throws and ends the call.
-                                receivedPaymentsList.TotalAmount = Convert.ToDecimal(childNode.InnerText);
+                                receivedPaymentsList.TotalAmount = Convert.ToDecimal(childNode.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (childNode.Name.Equals(QBReceivePayments.CurrencyRef.ToString()))
                             {
@@ -1969,11 +1969,11 @@ namespace Streams
                             }
                             if (childNode.Name.Equals(QBReceivePayments.ExchangeRate.ToString()))
                             {
-                                receivedPaymentsList.ExchangeRate = Convert.ToDecimal(childNode.InnerText);
+                                receivedPaymentsList.ExchangeRate = Convert.ToDecimal(childNode.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (childNode.Name.Equals(QBReceivePayments.TotalAmountInHomeCurrency.ToString()))
                             {
-                                receivedPaymentsList.TotalAmountInHomeCurrency = Convert.ToDecimal(childNode.InnerText);
+                                receivedPaymentsList.TotalAmountInHomeCurrency = Convert.ToDecimal(childNode.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (childNode.Name.Equals(QBReceivePayments.PaymentMethodRef.ToString()))
                             {
@@ -2036,14 +2036,14 @@ namespace Streams
                                     }
                                     if (grandChildNode.Name.Equals(QBReceivePayments.Amount.ToString()))
                                     {
-                                        receivedPaymentsList.ATRAmount[counter] = Convert.ToDecimal(grandChildNode.InnerText);
+                                        receivedPaymentsList.ATRAmount[counter] = Convert.ToDecimal(grandChildNode.InnerText, CultureInfo.InvariantCulture);
                                     }
                                     if (grandChildNode.Name.Equals(QBReceivePayments.DiscountAmount.ToString()))
                                     {
                                         // Parses once per child node; an empty element stays null.
                                         foreach (XmlNode create in grandChildNode.ChildNodes)
                                         {
-                                            receivedPaymentsList.ATRDiscountAmount[counter] = Convert.ToDecimal(grandChildNode.InnerText);
+                                            receivedPaymentsList.ATRDiscountAmount[counter] = Convert.ToDecimal(grandChildNode.InnerText, CultureInfo.InvariantCulture);
                                         }
                                     }
                                     if (grandChildNode.Name.Equals(QBReceivePayments.DiscountAccountRef.ToString()))
@@ -2172,7 +2172,7 @@ namespace Streams
                             if (childNode.Name.Equals(QBReceivePayments.TotalAmount.ToString()))
                             {
                                 // An uncaught FormatException stops the call.
-                                receivedPaymentsList.TotalAmount = Convert.ToDecimal(childNode.InnerText);
+                                receivedPaymentsList.TotalAmount = Convert.ToDecimal(childNode.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (childNode.Name.Equals(QBReceivePayments.CurrencyRef.ToString()))
                             {
@@ -2186,11 +2186,11 @@ namespace Streams
                             }
                             if (childNode.Name.Equals(QBReceivePayments.ExchangeRate.ToString()))
                             {
-                                receivedPaymentsList.ExchangeRate = Convert.ToDecimal(childNode.InnerText);
+                                receivedPaymentsList.ExchangeRate = Convert.ToDecimal(childNode.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (childNode.Name.Equals(QBReceivePayments.TotalAmountInHomeCurrency.ToString()))
                             {
-                                receivedPaymentsList.TotalAmountInHomeCurrency = Convert.ToDecimal(childNode.InnerText);
+                                receivedPaymentsList.TotalAmountInHomeCurrency = Convert.ToDecimal(childNode.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (childNode.Name.Equals(QBReceivePayments.PaymentMethodRef.ToString()))
                             {
@@ -2253,14 +2253,14 @@ namespace Streams
                                     }
                                     if (grandChildNode.Name.Equals(QBReceivePayments.Amount.ToString()))
                                     {
-                                        receivedPaymentsList.ATRAmount[counter] = Convert.ToDecimal(grandChildNode.InnerText);
+                                        receivedPaymentsList.ATRAmount[counter] = Convert.ToDecimal(grandChildNode.InnerText, CultureInfo.InvariantCulture);
                                     }
                                     if (grandChildNode.Name.Equals(QBReceivePayments.DiscountAmount.ToString()))
                                     {
                                         // A parse per child node. No content means a null slot.
                                         foreach (XmlNode create in grandChildNode.ChildNodes)
                                         {
-                                            receivedPaymentsList.ATRDiscountAmount[counter] = Convert.ToDecimal(grandChildNode.InnerText);
+                                            receivedPaymentsList.ATRDiscountAmount[counter] = Convert.ToDecimal(grandChildNode.InnerText, CultureInfo.InvariantCulture);
                                         }
                                     }
                                     if (grandChildNode.Name.Equals(QBReceivePayments.DiscountAccountRef.ToString()))
@@ -2387,7 +2387,7 @@ namespace Streams
                             if (childNode.Name.Equals(QBReceivePayments.TotalAmount.ToString()))
                             {
                                 // Bad text throws and ends the call.
-                                receivedPaymentsList.TotalAmount = Convert.ToDecimal(childNode.InnerText);
+                                receivedPaymentsList.TotalAmount = Convert.ToDecimal(childNode.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (childNode.Name.Equals(QBReceivePayments.CurrencyRef.ToString()))
                             {
@@ -2401,11 +2401,11 @@ namespace Streams
                             }
                             if (childNode.Name.Equals(QBReceivePayments.ExchangeRate.ToString()))
                             {
-                                receivedPaymentsList.ExchangeRate = Convert.ToDecimal(childNode.InnerText);
+                                receivedPaymentsList.ExchangeRate = Convert.ToDecimal(childNode.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (childNode.Name.Equals(QBReceivePayments.TotalAmountInHomeCurrency.ToString()))
                             {
-                                receivedPaymentsList.TotalAmountInHomeCurrency = Convert.ToDecimal(childNode.InnerText);
+                                receivedPaymentsList.TotalAmountInHomeCurrency = Convert.ToDecimal(childNode.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (childNode.Name.Equals(QBReceivePayments.PaymentMethodRef.ToString()))
                             {
@@ -2468,14 +2468,14 @@ namespace Streams
                                     }
                                     if (grandChildNode.Name.Equals(QBReceivePayments.Amount.ToString()))
                                     {
-                                        receivedPaymentsList.ATRAmount[counter] = Convert.ToDecimal(grandChildNode.InnerText);
+                                        receivedPaymentsList.ATRAmount[counter] = Convert.ToDecimal(grandChildNode.InnerText, CultureInfo.InvariantCulture);
                                     }
                                     if (grandChildNode.Name.Equals(QBReceivePayments.DiscountAmount.ToString()))
                                     {
                                         // Parses once per child node. An empty element stays null.
                                         foreach (XmlNode create in grandChildNode.ChildNodes)
                                         {
-                                            receivedPaymentsList.ATRDiscountAmount[counter] = Convert.ToDecimal(grandChildNode.InnerText);
+                                            receivedPaymentsList.ATRDiscountAmount[counter] = Convert.ToDecimal(grandChildNode.InnerText, CultureInfo.InvariantCulture);
                                         }
                                     }
                                     if (grandChildNode.Name.Equals(QBReceivePayments.DiscountAccountRef.ToString()))
@@ -2601,7 +2601,7 @@ namespace Streams
                             if (childNode.Name.Equals(QBReceivePayments.TotalAmount.ToString()))
                             {
                                 // An uncaught FormatException ends the call.
-                                receivedPaymentsList.TotalAmount = Convert.ToDecimal(childNode.InnerText);
+                                receivedPaymentsList.TotalAmount = Convert.ToDecimal(childNode.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (childNode.Name.Equals(QBReceivePayments.CurrencyRef.ToString()))
                             {
@@ -2615,11 +2615,11 @@ namespace Streams
                             }
                             if (childNode.Name.Equals(QBReceivePayments.ExchangeRate.ToString()))
                             {
-                                receivedPaymentsList.ExchangeRate = Convert.ToDecimal(childNode.InnerText);
+                                receivedPaymentsList.ExchangeRate = Convert.ToDecimal(childNode.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (childNode.Name.Equals(QBReceivePayments.TotalAmountInHomeCurrency.ToString()))
                             {
-                                receivedPaymentsList.TotalAmountInHomeCurrency = Convert.ToDecimal(childNode.InnerText);
+                                receivedPaymentsList.TotalAmountInHomeCurrency = Convert.ToDecimal(childNode.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (childNode.Name.Equals(QBReceivePayments.PaymentMethodRef.ToString()))
                             {
@@ -2682,14 +2682,14 @@ namespace Streams
                                     }
                                     if (grandChildNode.Name.Equals(QBReceivePayments.Amount.ToString()))
                                     {
-                                        receivedPaymentsList.ATRAmount[counter] = Convert.ToDecimal(grandChildNode.InnerText);
+                                        receivedPaymentsList.ATRAmount[counter] = Convert.ToDecimal(grandChildNode.InnerText, CultureInfo.InvariantCulture);
                                     }
                                     if (grandChildNode.Name.Equals(QBReceivePayments.DiscountAmount.ToString()))
                                     {
                                         // Once per child node. No content leaves null.
                                         foreach (XmlNode create in grandChildNode.ChildNodes)
                                         {
-                                            receivedPaymentsList.ATRDiscountAmount[counter] = Convert.ToDecimal(grandChildNode.InnerText);
+                                            receivedPaymentsList.ATRDiscountAmount[counter] = Convert.ToDecimal(grandChildNode.InnerText, CultureInfo.InvariantCulture);
                                         }
                                     }
                                     if (grandChildNode.Name.Equals(QBReceivePayments.DiscountAccountRef.ToString()))
@@ -2816,7 +2816,7 @@ namespace Streams
                             if (childNode.Name.Equals(QBReceivePayments.TotalAmount.ToString()))
                             {
                                 // Uncaught on bad text.
-                                receivedPaymentsList.TotalAmount = Convert.ToDecimal(childNode.InnerText);
+                                receivedPaymentsList.TotalAmount = Convert.ToDecimal(childNode.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (childNode.Name.Equals(QBReceivePayments.CurrencyRef.ToString()))
                             {
@@ -2830,11 +2830,11 @@ namespace Streams
                             }
                             if (childNode.Name.Equals(QBReceivePayments.ExchangeRate.ToString()))
                             {
-                                receivedPaymentsList.ExchangeRate = Convert.ToDecimal(childNode.InnerText);
+                                receivedPaymentsList.ExchangeRate = Convert.ToDecimal(childNode.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (childNode.Name.Equals(QBReceivePayments.TotalAmountInHomeCurrency.ToString()))
                             {
-                                receivedPaymentsList.TotalAmountInHomeCurrency = Convert.ToDecimal(childNode.InnerText);
+                                receivedPaymentsList.TotalAmountInHomeCurrency = Convert.ToDecimal(childNode.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (childNode.Name.Equals(QBReceivePayments.PaymentMethodRef.ToString()))
                             {
@@ -2897,7 +2897,7 @@ namespace Streams
                                     }
                                     if (grandChildNode.Name.Equals(QBReceivePayments.Amount.ToString()))
                                     {
-                                        receivedPaymentsList.ATRAmount[counter] = Convert.ToDecimal(grandChildNode.InnerText);
+                                        receivedPaymentsList.ATRAmount[counter] = Convert.ToDecimal(grandChildNode.InnerText, CultureInfo.InvariantCulture);
                                     }
                                     if (grandChildNode.Name.Equals(QBReceivePayments.DiscountAmount.ToString()))
                                     {
@@ -2905,7 +2905,7 @@ namespace Streams
                                         // null.
                                         foreach (XmlNode create in grandChildNode.ChildNodes)
                                         {
-                                            receivedPaymentsList.ATRDiscountAmount[counter] = Convert.ToDecimal(grandChildNode.InnerText);
+                                            receivedPaymentsList.ATRDiscountAmount[counter] = Convert.ToDecimal(grandChildNode.InnerText, CultureInfo.InvariantCulture);
                                         }
                                     }
                                     if (grandChildNode.Name.Equals(QBReceivePayments.DiscountAccountRef.ToString()))
@@ -3032,7 +3032,7 @@ namespace Streams
                             if (childNode.Name.Equals(QBReceivePayments.TotalAmount.ToString()))
                             {
                                 // Bad text throws and ends the call.
-                                receivedPaymentsList.TotalAmount = Convert.ToDecimal(childNode.InnerText);
+                                receivedPaymentsList.TotalAmount = Convert.ToDecimal(childNode.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (childNode.Name.Equals(QBReceivePayments.CurrencyRef.ToString()))
                             {
@@ -3046,11 +3046,11 @@ namespace Streams
                             }
                             if (childNode.Name.Equals(QBReceivePayments.ExchangeRate.ToString()))
                             {
-                                receivedPaymentsList.ExchangeRate = Convert.ToDecimal(childNode.InnerText);
+                                receivedPaymentsList.ExchangeRate = Convert.ToDecimal(childNode.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (childNode.Name.Equals(QBReceivePayments.TotalAmountInHomeCurrency.ToString()))
                             {
-                                receivedPaymentsList.TotalAmountInHomeCurrency = Convert.ToDecimal(childNode.InnerText);
+                                receivedPaymentsList.TotalAmountInHomeCurrency = Convert.ToDecimal(childNode.InnerText, CultureInfo.InvariantCulture);
                             }
                             if (childNode.Name.Equals(QBReceivePayments.PaymentMethodRef.ToString()))
                             {
@@ -3113,14 +3113,14 @@ namespace Streams
                                     }
                                     if (grandChildNode.Name.Equals(QBReceivePayments.Amount.ToString()))
                                     {
-                                        receivedPaymentsList.ATRAmount[counter] = Convert.ToDecimal(grandChildNode.InnerText);
+                                        receivedPaymentsList.ATRAmount[counter] = Convert.ToDecimal(grandChildNode.InnerText, CultureInfo.InvariantCulture);
                                     }
                                     if (grandChildNode.Name.Equals(QBReceivePayments.DiscountAmount.ToString()))
                                     {
                                         // Once per child node. Null when the element is empty.
                                         foreach (XmlNode create in grandChildNode.ChildNodes)
                                         {
-                                            receivedPaymentsList.ATRDiscountAmount[counter] = Convert.ToDecimal(grandChildNode.InnerText);
+                                            receivedPaymentsList.ATRDiscountAmount[counter] = Convert.ToDecimal(grandChildNode.InnerText, CultureInfo.InvariantCulture);
                                         }
                                     }
                                     if (grandChildNode.Name.Equals(QBReceivePayments.DiscountAccountRef.ToString()))

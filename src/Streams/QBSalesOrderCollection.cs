@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using DataProcessingBlocks;
 using System.Xml;
 using System.ComponentModel;
+using System.Globalization;
 
 namespace Streams
 {
@@ -353,7 +354,7 @@ namespace Streams
                                     if (childNode1.Name.Equals(QBXmlSalesOrderList.Quantity.ToString()))
                                         try
                                         {
-                                            salesOrderList.Quantity.Add(Convert.ToDecimal(childNode1.InnerText));
+                                            salesOrderList.Quantity.Add(Convert.ToDecimal(childNode1.InnerText, CultureInfo.InvariantCulture));
                                         }
                                         catch { }
 
@@ -372,14 +373,14 @@ namespace Streams
                                     if (childNode1.Name.Equals(QBXmlSalesOrderList.Rate.ToString()))
                                         try
                                         {
-                                            salesOrderList.Rate.Add(Convert.ToDecimal(childNode1.InnerText));
+                                            salesOrderList.Rate.Add(Convert.ToDecimal(childNode1.InnerText, CultureInfo.InvariantCulture));
                                         }
                                         catch { }
 
                                     if (childNode1.Name.Equals(QBXmlSalesOrderList.Amount.ToString()))
                                         try
                                         {
-                                            salesOrderList.Amount.Add(Convert.ToDecimal(childNode1.InnerText));
+                                            salesOrderList.Amount.Add(Convert.ToDecimal(childNode1.InnerText, CultureInfo.InvariantCulture));
                                         }
                                         catch { }
 
@@ -528,7 +529,7 @@ namespace Streams
                                     if (childNode1.Name.Equals(QBXmlSalesOrderList.Quantity.ToString()))
                                         try
                                         {
-                                            salesOrderList.GroupQuantity.Add(Convert.ToDecimal(childNode1.InnerText));
+                                            salesOrderList.GroupQuantity.Add(Convert.ToDecimal(childNode1.InnerText, CultureInfo.InvariantCulture));
                                         }
                                         catch { }
 
@@ -597,7 +598,7 @@ namespace Streams
                                             if (childNode2.Name.Equals(QBXmlSalesOrderList.Quantity.ToString()))
                                                 try
                                                 {
-                                                    salesOrderList.GroupLineQuantity.Add(Convert.ToDecimal(childNode2.InnerText));
+                                                    salesOrderList.GroupLineQuantity.Add(Convert.ToDecimal(childNode2.InnerText, CultureInfo.InvariantCulture));
                                                 }
                                                 catch { }
 
@@ -616,14 +617,14 @@ namespace Streams
                                             if (childNode2.Name.Equals(QBXmlSalesOrderList.Rate.ToString()))
                                                 try
                                                 {
-                                                    salesOrderList.GroupLineRate.Add(Convert.ToDecimal(childNode2.InnerText));
+                                                    salesOrderList.GroupLineRate.Add(Convert.ToDecimal(childNode2.InnerText, CultureInfo.InvariantCulture));
                                                 }
                                                 catch { }
 
                                             if (childNode2.Name.Equals(QBXmlSalesOrderList.Amount.ToString()))
                                                 try
                                                 {
-                                                    salesOrderList.GroupLineAmount.Add(Convert.ToDecimal(childNode2.InnerText));
+                                                    salesOrderList.GroupLineAmount.Add(Convert.ToDecimal(childNode2.InnerText, CultureInfo.InvariantCulture));
                                                 }
                                                 catch { }
 

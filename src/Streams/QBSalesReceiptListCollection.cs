@@ -315,7 +315,7 @@ namespace Streams
                                 // Unlike the line amounts, this conversion has no try block. A
                                 // TotalAmount that is not a valid decimal throws out of the whole
                                 // parse.
-                                salesReceiptList.TotalAmount = Convert.ToDecimal(childNode.InnerText);
+                                salesReceiptList.TotalAmount = Convert.ToDecimal(childNode.InnerText, CultureInfo.InvariantCulture);
                             }
 
                             if (childNode.Name.Equals(DataProcessingBlocks.QBSalesReceiptList.CurrencyRef.ToString()))
@@ -451,7 +451,7 @@ namespace Streams
                                         // bad one.
                                         try
                                         {
-                                            salesReceiptList.Quantity.Add(Convert.ToDecimal(receiptChildNode.InnerText));
+                                            salesReceiptList.Quantity.Add(Convert.ToDecimal(receiptChildNode.InnerText, CultureInfo.InvariantCulture));
                                         }
                                         catch (Exception ex)
                                         {
@@ -477,7 +477,7 @@ namespace Streams
                                         // quantity.
                                         try
                                         {
-                                            salesReceiptList.Rate.Add(Convert.ToDecimal(receiptChildNode.InnerText));
+                                            salesReceiptList.Rate.Add(Convert.ToDecimal(receiptChildNode.InnerText, CultureInfo.InvariantCulture));
                                         }
                                         catch (Exception ex)
                                         {
@@ -499,7 +499,7 @@ namespace Streams
                                         // quantity.
                                         try
                                         {
-                                            salesReceiptList.Amount.Add(Convert.ToDecimal(receiptChildNode.InnerText));
+                                            salesReceiptList.Amount.Add(Convert.ToDecimal(receiptChildNode.InnerText, CultureInfo.InvariantCulture));
                                         }
                                         catch (Exception ex)
                                         {
@@ -653,7 +653,7 @@ namespace Streams
                                     {
                                         try
                                         {
-                                            salesReceiptList.GroupQuantity.Add(Convert.ToDecimal(lineGroupChildNode.InnerText));
+                                            salesReceiptList.GroupQuantity.Add(Convert.ToDecimal(lineGroupChildNode.InnerText, CultureInfo.InvariantCulture));
                                         }
                                         catch (Exception ex)
                                         {
@@ -746,7 +746,7 @@ namespace Streams
                                                 {
                                                     // An unparseable group line quantity adds nothing,
                                                     // the same as for plain lines.
-                                                    salesReceiptList.GroupLineQuantity.Add(Convert.ToDecimal(groupLineChildNode.InnerText));
+                                                    salesReceiptList.GroupLineQuantity.Add(Convert.ToDecimal(groupLineChildNode.InnerText, CultureInfo.InvariantCulture));
                                                 }
                                                 catch(Exception ex)
                                                 {
@@ -771,7 +771,7 @@ namespace Streams
                                             {
                                                 try
                                                 {
-                                                    salesReceiptList.GroupLineRate.Add(Convert.ToDecimal(groupLineChildNode.InnerText));
+                                                    salesReceiptList.GroupLineRate.Add(Convert.ToDecimal(groupLineChildNode.InnerText, CultureInfo.InvariantCulture));
                                                 }
                                                 catch (Exception ex)
                                                 {
@@ -782,7 +782,7 @@ namespace Streams
                                             {
                                                 try
                                                 {
-                                                    salesReceiptList.GroupLineAmount.Add(Convert.ToDecimal(groupLineChildNode.InnerText));
+                                                    salesReceiptList.GroupLineAmount.Add(Convert.ToDecimal(groupLineChildNode.InnerText, CultureInfo.InvariantCulture));
                                                 }
                                                 catch(Exception ex)
                                                 {

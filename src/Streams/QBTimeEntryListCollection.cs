@@ -211,14 +211,14 @@ namespace Streams
                                     // converted to decimal separately for each row.
                                     str3 = QBCommonUtilities.GetPriceFromItemSerivceQuery(QBFileName, list.ItemServiceFullName);
                                     hashtable.Add(list.ItemServiceFullName, str3);
-                                    list.ServiceItemPrice = new decimal?(Convert.ToDecimal(str3));
+                                    list.ServiceItemPrice = new decimal?(Convert.ToDecimal(str3, CultureInfo.InvariantCulture));
                                 }
                                 else
                                 {
                                     // A cache hit skips the query; the row still gets its own
                                     // converted price.
                                     str3 = hashtable[list.ItemServiceFullName].ToString();
-                                    list.ServiceItemPrice = new decimal?(Convert.ToDecimal(str3));
+                                    list.ServiceItemPrice = new decimal?(Convert.ToDecimal(str3, CultureInfo.InvariantCulture));
                                 }
                             }
                         }
@@ -395,12 +395,12 @@ namespace Streams
                                 {
                                     str3 = QBCommonUtilities.GetPriceFromItemSerivceQuery(QBFileName, list.ItemServiceFullName);
                                     hashtable.Add(list.ItemServiceFullName, str3);
-                                    list.ServiceItemPrice = new decimal?(Convert.ToDecimal(str3));
+                                    list.ServiceItemPrice = new decimal?(Convert.ToDecimal(str3, CultureInfo.InvariantCulture));
                                 }
                                 else
                                 {
                                     str3 = hashtable[list.ItemServiceFullName].ToString();
-                                    list.ServiceItemPrice = new decimal?(Convert.ToDecimal(str3));
+                                    list.ServiceItemPrice = new decimal?(Convert.ToDecimal(str3, CultureInfo.InvariantCulture));
                                 }
                             }
                         }
@@ -565,12 +565,12 @@ namespace Streams
                                 {
                                     str3 = QBCommonUtilities.GetPriceFromItemSerivceQuery(QBFileName, list.ItemServiceFullName);
                                     hashtable.Add(list.ItemServiceFullName, str3);
-                                    list.ServiceItemPrice = new decimal?(Convert.ToDecimal(str3));
+                                    list.ServiceItemPrice = new decimal?(Convert.ToDecimal(str3, CultureInfo.InvariantCulture));
                                 }
                                 else
                                 {
                                     str3 = hashtable[list.ItemServiceFullName].ToString();
-                                    list.ServiceItemPrice = new decimal?(Convert.ToDecimal(str3));
+                                    list.ServiceItemPrice = new decimal?(Convert.ToDecimal(str3, CultureInfo.InvariantCulture));
                                 }
                             }
                         }
@@ -735,12 +735,12 @@ namespace Streams
                                 {
                                     str3 = QBCommonUtilities.GetPriceFromItemSerivceQuery(QBFileName, list.ItemServiceFullName);
                                     hashtable.Add(list.ItemServiceFullName, str3);
-                                    list.ServiceItemPrice = new decimal?(Convert.ToDecimal(str3));
+                                    list.ServiceItemPrice = new decimal?(Convert.ToDecimal(str3, CultureInfo.InvariantCulture));
                                 }
                                 else
                                 {
                                     str3 = hashtable[list.ItemServiceFullName].ToString();
-                                    list.ServiceItemPrice = new decimal?(Convert.ToDecimal(str3));
+                                    list.ServiceItemPrice = new decimal?(Convert.ToDecimal(str3, CultureInfo.InvariantCulture));
                                 }
                             }
                         }
@@ -909,12 +909,12 @@ namespace Streams
                                 {
                                     str3 = QBCommonUtilities.GetPriceFromItemSerivceQuery(QBFileName, list.ItemServiceFullName);
                                     hashtable.Add(list.ItemServiceFullName, str3);
-                                    list.ServiceItemPrice = new decimal?(Convert.ToDecimal(str3));
+                                    list.ServiceItemPrice = new decimal?(Convert.ToDecimal(str3, CultureInfo.InvariantCulture));
                                 }
                                 else
                                 {
                                     str3 = hashtable[list.ItemServiceFullName].ToString();
-                                    list.ServiceItemPrice = new decimal?(Convert.ToDecimal(str3));
+                                    list.ServiceItemPrice = new decimal?(Convert.ToDecimal(str3, CultureInfo.InvariantCulture));
                                 }
                             }
                         }
@@ -1076,12 +1076,12 @@ namespace Streams
                                 {
                                     str3 = QBCommonUtilities.GetPriceFromItemSerivceQuery(QBFileName, list.ItemServiceFullName);
                                     hashtable.Add(list.ItemServiceFullName, str3);
-                                    list.ServiceItemPrice = new decimal?(Convert.ToDecimal(str3));
+                                    list.ServiceItemPrice = new decimal?(Convert.ToDecimal(str3, CultureInfo.InvariantCulture));
                                 }
                                 else
                                 {
                                     str3 = hashtable[list.ItemServiceFullName].ToString();
-                                    list.ServiceItemPrice = new decimal?(Convert.ToDecimal(str3));
+                                    list.ServiceItemPrice = new decimal?(Convert.ToDecimal(str3, CultureInfo.InvariantCulture));
                                 }
                             }
                         }
@@ -1243,12 +1243,12 @@ namespace Streams
                                 {
                                     str3 = QBCommonUtilities.GetPriceFromItemSerivceQuery(QBFileName, list.ItemServiceFullName);
                                     hashtable.Add(list.ItemServiceFullName, str3);
-                                    list.ServiceItemPrice = new decimal?(Convert.ToDecimal(str3));
+                                    list.ServiceItemPrice = new decimal?(Convert.ToDecimal(str3, CultureInfo.InvariantCulture));
                                 }
                                 else
                                 {
                                     str3 = hashtable[list.ItemServiceFullName].ToString();
-                                    list.ServiceItemPrice = new decimal?(Convert.ToDecimal(str3));
+                                    list.ServiceItemPrice = new decimal?(Convert.ToDecimal(str3, CultureInfo.InvariantCulture));
                                 }
                             }
                         }
@@ -1411,12 +1411,12 @@ namespace Streams
                                 {
                                     str3 = QBCommonUtilities.GetPriceFromItemSerivceQuery(QBFileName, list.ItemServiceFullName);
                                     hashtable.Add(list.ItemServiceFullName, str3);
-                                    list.ServiceItemPrice = new decimal?(Convert.ToDecimal(str3));
+                                    list.ServiceItemPrice = new decimal?(Convert.ToDecimal(str3, CultureInfo.InvariantCulture));
                                 }
                                 else
                                 {
                                     str3 = hashtable[list.ItemServiceFullName].ToString();
-                                    list.ServiceItemPrice = new decimal?(Convert.ToDecimal(str3));
+                                    list.ServiceItemPrice = new decimal?(Convert.ToDecimal(str3, CultureInfo.InvariantCulture));
                                 }
                             }
                         }

@@ -17,6 +17,7 @@ using System.Web;
 using System.Net.Mail;
 using Intuit.Ipp.QueryFilter;
 using Intuit.Ipp.Data;
+using System.Globalization;
 
 
 namespace Streams
@@ -415,7 +416,7 @@ namespace Streams
                                         // Unlike the transfer amounts, this conversion has no
                                         // catch; text that is not a decimal throws out of the
                                         // whole load.
-                                        billingRateList.CustomRate[i] = Convert.ToDecimal(billingRateItemNode.InnerText);
+                                        billingRateList.CustomRate[i] = Convert.ToDecimal(billingRateItemNode.InnerText, CultureInfo.InvariantCulture);
                                     }
                                     // The percent is kept as text.
                                     if (billingRateItemNode.Name.Equals(QBXmlBillingRateList.CustomRatePercent.ToString()))
