@@ -5,6 +5,7 @@ using System.Collections.ObjectModel;
 using System.Windows.Forms;
 using DataProcessingBlocks;
 using System.ComponentModel;
+using System.Globalization;
 
 namespace QBPOSStreams
 {
@@ -154,13 +155,12 @@ namespace QBPOSStreams
                             {
                                 if (!Node.Name.Equals(QBPOSCustomerList.CustomerDiscPercent.ToString() == null))
                                 {
-                                    // Convert.ToDecimal parses with the current culture, so the
-                                    // same text can read differently on machines with other number
-                                    // settings. Empty or non-numeric text throws, and the empty
+                                    // Convert.ToDecimal parses with the invariant culture. Empty or
+                                    // non-numeric text throws, and the empty
                                     // catch leaves CustomerDiscPercent as the new object had it.
                                     try
                                     {
-                                        PosCustomerLst.CustomerDiscPercent = Convert.ToDecimal(Node.InnerText);
+                                        PosCustomerLst.CustomerDiscPercent = Convert.ToDecimal(Node.InnerText, CultureInfo.InvariantCulture);
                                     }
                                     catch { }
                                 }
@@ -503,12 +503,12 @@ namespace QBPOSStreams
                             {
                                 if (!Node.Name.Equals(QBPOSCustomerList.CustomerDiscPercent.ToString() == null))
                                 {
-                                    // A value that Convert.ToDecimal cannot parse with the current
+                                    // A value that Convert.ToDecimal cannot parse with the invariant
                                     // culture is dropped silently, and the field keeps its
                                     // default.
                                     try
                                     {
-                                        PosCustomerLst.CustomerDiscPercent = Convert.ToDecimal(Node.InnerText);
+                                        PosCustomerLst.CustomerDiscPercent = Convert.ToDecimal(Node.InnerText, CultureInfo.InvariantCulture);
                                     }
                                     catch { }
                                 }
@@ -787,7 +787,7 @@ namespace QBPOSStreams
                                 {
                                     try
                                     {
-                                        PosCustomerLst.CustomerDiscPercent = Convert.ToDecimal(Node.InnerText);
+                                        PosCustomerLst.CustomerDiscPercent = Convert.ToDecimal(Node.InnerText, CultureInfo.InvariantCulture);
                                     }
                                     catch { }
                                 }
@@ -1065,9 +1065,9 @@ namespace QBPOSStreams
                                 {
                                     try
                                     {
-                                        // Culture-dependent parse; failures are swallowed and
+                                        // Invariant-culture parse; failures are swallowed and
                                         // leave the field at its default.
-                                        PosCustomerLst.CustomerDiscPercent = Convert.ToDecimal(Node.InnerText);
+                                        PosCustomerLst.CustomerDiscPercent = Convert.ToDecimal(Node.InnerText, CultureInfo.InvariantCulture);
                                     }
                                     catch { }
                                 }
@@ -1381,7 +1381,7 @@ namespace QBPOSStreams
                                     try
                                     {
                                         // A parse failure leaves the field at its default.
-                                        PosCustomerLst.CustomerDiscPercent = Convert.ToDecimal(Node.InnerText);
+                                        PosCustomerLst.CustomerDiscPercent = Convert.ToDecimal(Node.InnerText, CultureInfo.InvariantCulture);
                                     }
                                     catch { }
                                 }
@@ -1693,9 +1693,9 @@ namespace QBPOSStreams
                                 {
                                     try
                                     {
-                                        // Culture-dependent parse; a failure leaves
+                                        // Invariant-culture parse; a failure leaves
                                         // CustomerDiscPercent at its default.
-                                        PosCustomerLst.CustomerDiscPercent = Convert.ToDecimal(Node.InnerText);
+                                        PosCustomerLst.CustomerDiscPercent = Convert.ToDecimal(Node.InnerText, CultureInfo.InvariantCulture);
                                     }
                                     catch { }
                                 }
