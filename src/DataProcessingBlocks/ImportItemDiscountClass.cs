@@ -7,6 +7,7 @@ using Interop.QBXMLRP2Lib;
 using System.Xml;
 using System.Threading;
 using QuickBookEntities;
+using System.Globalization;
 
 namespace DataProcessingBlocks
 {
@@ -734,7 +735,7 @@ namespace DataProcessingBlocks
                                             // value stays 0, so prsttax becomes "0".
                                             if (CommonUtilities.GetInstance().CountryVersion == "AU" || CommonUtilities.GetInstance().CountryVersion == "UK" || CommonUtilities.GetInstance().CountryVersion == "CA")
                                             {
-                                                decimal actualsalestaxrate = Convert.ToDecimal(sttaxrate);
+                                                decimal actualsalestaxrate = Convert.ToDecimal(sttaxrate, CultureInfo.InvariantCulture);
                                                 value = rasp /(Decimal.One + (actualsalestaxrate / 100));
                                             }
 

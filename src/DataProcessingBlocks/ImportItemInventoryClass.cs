@@ -776,7 +776,7 @@ namespace DataProcessingBlocks
                                             decimal SPrice = Convert.ToDecimal(dr["SalesPrice"].ToString());
                                             if (CommonUtilities.GetInstance().CountryVersion == "AU" || CommonUtilities.GetInstance().CountryVersion == "UK" || CommonUtilities.GetInstance().CountryVersion == "CA")
                                             {
-                                                decimal taxRate = Convert.ToDecimal(tax);
+                                                decimal taxRate = Convert.ToDecimal(tax, CultureInfo.InvariantCulture);
                                                 // Converts a tax-inclusive gross amount to net by
                                                 // dividing out the rate. For example, a gross price
                                                 // of 110 at a tax of "10" gives 110 / 1.10 = 100.
@@ -964,7 +964,7 @@ namespace DataProcessingBlocks
                                             decimal PCost = Convert.ToDecimal(dr["PurchaseCost"].ToString());
                                             if (CommonUtilities.GetInstance().CountryVersion == "AU" || CommonUtilities.GetInstance().CountryVersion == "UK" || CommonUtilities.GetInstance().CountryVersion == "CA")
                                             {
-                                                decimal taxRate = Convert.ToDecimal(tax);
+                                                decimal taxRate = Convert.ToDecimal(tax, CultureInfo.InvariantCulture);
                                                 tryparsevalue = PCost / (1 + (taxRate / 100));
                                             }
 
@@ -1297,7 +1297,7 @@ namespace DataProcessingBlocks
                                             decimal total = Convert.ToDecimal(dr["TotalValue"].ToString());
                                             if (CommonUtilities.GetInstance().CountryVersion == "AU" || CommonUtilities.GetInstance().CountryVersion == "UK" || CommonUtilities.GetInstance().CountryVersion == "CA")
                                             {
-                                                decimal taxRate = Convert.ToDecimal(tax);
+                                                decimal taxRate = Convert.ToDecimal(tax, CultureInfo.InvariantCulture);
                                                 tryparsevalue = total / (1 + (taxRate / 100));
                                             }
 

@@ -8,6 +8,7 @@ using Streams;
 using System.Threading;
 using QuickBookEntities;
 using System.ComponentModel;
+using System.Globalization;
 
 namespace DataProcessingBlocks
 {
@@ -751,7 +752,7 @@ namespace DataProcessingBlocks
                                                 // versions other than AU, UK and CA, d keeps the
                                                 // parsed gross value, which is then rounded and
                                                 // stored unconverted.
-                                                decimal v = Convert.ToDecimal(ProfitLoss);
+                                                decimal v = Convert.ToDecimal(ProfitLoss, CultureInfo.InvariantCulture);
                                                 d = a / (decimal.One + (v / 100));
                                             }
                                             // Five decimal places are kept. 100 / 1.15 is stored
@@ -982,7 +983,7 @@ namespace DataProcessingBlocks
                                             decimal a = Convert.ToDecimal(row["SalesAndPurchaseSalesPrice"].ToString());
                                             if (CommonUtilities.GetInstance().CountryVersion == "AU" || CommonUtilities.GetInstance().CountryVersion == "UK" || CommonUtilities.GetInstance().CountryVersion == "CA")
                                             {
-                                                decimal v = Convert.ToDecimal(ProfitLoss);
+                                                decimal v = Convert.ToDecimal(ProfitLoss, CultureInfo.InvariantCulture);
                                                 d = a / (decimal.One + (v / 100));
                                             }
                                             salesandpurchase2.SalesPrice = Convert.ToString(Math.Round(d, 5));
@@ -1152,7 +1153,7 @@ namespace DataProcessingBlocks
                                             decimal a = Convert.ToDecimal(row["SalesAndPurchasePurchaseCost"].ToString());
                                             if (CommonUtilities.GetInstance().CountryVersion == "AU" || CommonUtilities.GetInstance().CountryVersion == "UK" || CommonUtilities.GetInstance().CountryVersion == "CA")
                                             {
-                                                decimal v = Convert.ToDecimal(ProfitLoss);
+                                                decimal v = Convert.ToDecimal(ProfitLoss, CultureInfo.InvariantCulture);
                                                 d = a / (decimal.One + (v / 100));
                                             }
                                             salesandpurchase2.PurchaseCost = Convert.ToString(Math.Round(d, 5));

@@ -8,6 +8,7 @@ using System.Xml.Serialization;
 using QuickBookEntities;
 using System.ComponentModel;
 using System.Windows.Forms;
+using System.Globalization;
 
 
 namespace DataProcessingBlocks
@@ -694,7 +695,7 @@ namespace DataProcessingBlocks
                                             // amount.
                                             if (CommonUtilities.GetInstance().CountryVersion == "AU" || CommonUtilities.GetInstance().CountryVersion == "UK" ||  CommonUtilities.GetInstance().CountryVersion == "CA")
                                             {
-                                                decimal tax = Convert.ToDecimal(strTaxCode);
+                                                decimal tax = Convert.ToDecimal(strTaxCode, CultureInfo.InvariantCulture);
                                                 // Converts a tax-inclusive amount to net by dividing
                                                 // by one plus the rate as a fraction. For example, a
                                                 // gross price of 110 with a rate of "10" gives 110 /
@@ -946,7 +947,7 @@ namespace DataProcessingBlocks
                                             decimal NetValue = Convert.ToDecimal(dr["SalesAndPurchaseSalesPrice"].ToString());
                                             if (CommonUtilities.GetInstance().CountryVersion == "AU" || CommonUtilities.GetInstance().CountryVersion == "UK" || CommonUtilities.GetInstance().CountryVersion == "CA")
                                             {
-                                                decimal tax = Convert.ToDecimal(strTaxCode);
+                                                decimal tax = Convert.ToDecimal(strTaxCode, CultureInfo.InvariantCulture);
                                                 price = NetValue / (decimal.One + tax / 100);
                                             }
                                             // Outside AU, UK and CA this writes the unconverted
@@ -1128,7 +1129,7 @@ namespace DataProcessingBlocks
                                             decimal NetValue = Convert.ToDecimal(dr["SalesAndPurchasePurchaseCost"].ToString());
                                             if (CommonUtilities.GetInstance().CountryVersion == "AU" || CommonUtilities.GetInstance().CountryVersion == "UK" || CommonUtilities.GetInstance().CountryVersion == "CA")
                                             {
-                                                decimal tax = Convert.ToDecimal(strTaxCode);
+                                                decimal tax = Convert.ToDecimal(strTaxCode, CultureInfo.InvariantCulture);
                                                 price = NetValue / (decimal.One + tax / 100);
                                             }
                                             SalesAndPurchase.PurchaseCost = Convert.ToString(Math.Round(price, 5));

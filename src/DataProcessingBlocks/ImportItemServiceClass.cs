@@ -6,6 +6,7 @@ namespace DataProcessingBlocks
     using System.Windows.Forms;
     using System.Xml;
     using Streams;
+    using System.Globalization;
 
     /// <summary>
     /// Class to import service item data.
@@ -715,7 +716,7 @@ namespace DataProcessingBlocks
                                             // changes it.
                                             if (CommonUtilities.GetInstance().CountryVersion == "AU" || CommonUtilities.GetInstance().CountryVersion == "UK" || CommonUtilities.GetInstance().CountryVersion == "CA")
                                             {
-                                                decimal taxrate = Convert.ToDecimal(taxRate);
+                                                decimal taxrate = Convert.ToDecimal(taxRate, CultureInfo.InvariantCulture);
                                                 // Strips tax from a tax-inclusive price. For
                                                 // example, 110 at a rate of 10 gives 110 / 1.10 =
                                                 // 100.
@@ -935,7 +936,7 @@ namespace DataProcessingBlocks
                                             decimal price = Convert.ToDecimal(dr["SalesAndPurchaseSalesPrice"].ToString());
                                             if (CommonUtilities.GetInstance().CountryVersion == "AU" || CommonUtilities.GetInstance().CountryVersion == "UK" || CommonUtilities.GetInstance().CountryVersion == "CA")
                                             {
-                                                decimal taxrate = Convert.ToDecimal(taxRate);
+                                                decimal taxrate = Convert.ToDecimal(taxRate, CultureInfo.InvariantCulture);
                                                 outPrice = price / (1 + taxrate / 100);
                                             }
                                             coll3.SalesPrice = Convert.ToString(Math.Round(outPrice, 5));
@@ -1103,7 +1104,7 @@ namespace DataProcessingBlocks
                                             decimal price = Convert.ToDecimal(dr["SalesAndPurchasePurchaseCost"].ToString());
                                             if (CommonUtilities.GetInstance().CountryVersion == "AU" || CommonUtilities.GetInstance().CountryVersion == "UK" || CommonUtilities.GetInstance().CountryVersion == "CA")
                                             {
-                                                decimal taxrate = Convert.ToDecimal(taxRate);
+                                                decimal taxrate = Convert.ToDecimal(taxRate, CultureInfo.InvariantCulture);
                                                 outPrice = price / (1 + taxrate / 100);
                                             }
                                             coll3.PurchaseCost = Convert.ToString(Math.Round(outPrice, 5));

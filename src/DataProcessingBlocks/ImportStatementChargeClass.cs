@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 using Streams;
+using System.Globalization;
 
 namespace DataProcessingBlocks
 {
@@ -2148,7 +2149,7 @@ namespace DataProcessingBlocks
 
                                             if (CommonUtilities.GetInstance().CountryVersion == "AU" || CommonUtilities.GetInstance().CountryVersion == "UK" || CommonUtilities.GetInstance().CountryVersion == "CA")
                                             {
-                                                decimal taxcalculation = Convert.ToDecimal(strTaxRateTax);
+                                                decimal taxcalculation = Convert.ToDecimal(strTaxRateTax, CultureInfo.InvariantCulture);
                                                 strrateAmount = Rateamount / (Decimal.One + taxcalculation / 100);
                                             }
 

@@ -7,6 +7,7 @@ using Interop.QBXMLRP2Lib;
 using System.Collections.ObjectModel;
 using System.Linq;
 using CommonUtilities = DataProcessingBlocks.CommonUtilities;
+using System.Globalization;
 
 namespace DataProcessingBlocks
 {
@@ -1005,7 +1006,7 @@ namespace DataProcessingBlocks
                     // SuportedVersion is parsed as a double and then rounded: "7.0" gives 7 and
                     // the element is removed, "13.0" gives 13 and it is kept. Convert.ToInt32
                     // rounds half to even, so "7.5" gives 8.
-                    if (Convert.ToInt32(Convert.ToDouble(CommonUtilities.GetInstance().SuportedVersion)) < 8)
+                    if (Convert.ToInt32(Convert.ToDouble(CommonUtilities.GetInstance().SuportedVersion, CultureInfo.InvariantCulture)) < 8)
                     {
                         foreach (XmlNode isfinanceChargenoderef in outputXMLDoc.SelectNodes("/QBXML/QBXMLMsgsRq/InvoiceAddRq/InvoiceAdd"))
                         {
@@ -1568,7 +1569,7 @@ namespace DataProcessingBlocks
 
             try
             {
-                if (Convert.ToInt32(Convert.ToDouble(CommonUtilities.GetInstance().SuportedVersion)) < 8)
+                if (Convert.ToInt32(Convert.ToDouble(CommonUtilities.GetInstance().SuportedVersion, CultureInfo.InvariantCulture)) < 8)
                 {
 
                     foreach (XmlNode isfinanceChargenoderef in outputXMLDoc.SelectNodes("/QBXML/QBXMLMsgsRq/InvoiceModRq/InvoiceMod"))
@@ -2107,7 +2108,7 @@ namespace DataProcessingBlocks
             }
             try
             {
-                if (Convert.ToInt32(Convert.ToDouble(CommonUtilities.GetInstance().SuportedVersion)) < 8)
+                if (Convert.ToInt32(Convert.ToDouble(CommonUtilities.GetInstance().SuportedVersion, CultureInfo.InvariantCulture)) < 8)
                 {
                     foreach (XmlNode isfinanceChargenoderef in outputXMLDoc.SelectNodes("/QBXML/QBXMLMsgsRq/InvoiceModRq/InvoiceMod"))
                     {
