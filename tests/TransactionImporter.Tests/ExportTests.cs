@@ -1,8 +1,10 @@
 using System;
 using System.ComponentModel;
 using System.Data;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using OfficeOpenXml;
 using Xunit;
@@ -23,6 +25,7 @@ namespace TransactionImporter.Tests
         [Theory]
         [InlineData(QBExportType.Invoice, 1, "Desc", "Invoice line")]
         [InlineData(QBExportType.Bill, 2, "ItemAmount", "20.00")]
+        [InlineData(QBExportType.Bill, 2, "ItemAmount", "20,00", "de-DE")]
         [InlineData(QBExportType.SalesReceipt, 1, "Desc", "Receipt line")]
         [InlineData(QBExportType.SalesOrder, 1, "Desc", "Order line")]
         [InlineData(QBExportType.Estimate, 1, "Desc", "Estimate line")]
@@ -63,15 +66,28 @@ namespace TransactionImporter.Tests
         [InlineData(QBExportType.UnitOfMeasureSet, 1, "RelatedUnitName", "Gram")]
         [InlineData(QBExportType.GeneralSummaryReport, 2, " ", "Acme")]
         [InlineData(QBExportType.GeneralDetailReport, 24, "Num", "J-1")]
-        public void EachTypeExportsTheRecordsHeld(QBExportType type, int rows, string column, string value)
+        public void EachTypeExportsTheRecordsHeld(QBExportType type, int rows, string column, string value, string culture = null)
         {
-            using (MainWindow window = new MainWindow())
+            CultureInfo before = Thread.CurrentThread.CurrentCulture;
+            try
             {
-                window.Add(Seed.BillPayments(window.Add(Seed.All).Single(r => r.Name == "BillRet")["TxnID"].InnerText));
-                DataTable table = window.Export(type, reportType: type == QBExportType.GeneralSummaryReport ? "SalesByCustomerSummary" : "TxnListByDate");
-                Assert.Equal(rows, table.Rows.Count);
-                Assert.Contains(value, Column(table, column));
-                Assert.DoesNotContain(table.TableName, Enum.GetNames(typeof(QBExportType)).Where(n => n != type.ToString()));
+                if (culture != null)
+                {
+                    Thread.CurrentThread.CurrentCulture = CultureInfo.DefaultThreadCurrentCulture = new CultureInfo(culture);
+                }
+                using (MainWindow window = new MainWindow())
+                {
+                    window.Add(Seed.BillPayments(window.Add(Seed.All).Single(r => r.Name == "BillRet")["TxnID"].InnerText));
+                    DataTable table = window.Export(type, reportType: type == QBExportType.GeneralSummaryReport ? "SalesByCustomerSummary" : "TxnListByDate");
+                    Assert.Equal(rows, table.Rows.Count);
+                    Assert.Contains(value, Column(table, column));
+                    Assert.DoesNotContain(table.TableName, Enum.GetNames(typeof(QBExportType)).Where(n => n != type.ToString()));
+                }
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = before;
+                CultureInfo.DefaultThreadCurrentCulture = null;
             }
         }
 
