@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
@@ -1308,7 +1309,7 @@ namespace FinancialEntities
                              decimal _taxIncludedAmount, _taxRate;
 
                              _taxIncludedAmount = Convert.ToDecimal(stream[4].Trim());
-                             _taxRate = Convert.ToDecimal(_taxRateValue);
+                             _taxRate = Convert.ToDecimal(_taxRateValue, CultureInfo.InvariantCulture);
                              // Converts a tax-inclusive price to net by dividing by one plus the
                              // rate as a percentage. With a price of 110 and a rate of 10 this
                              // gives 110 / 1.10 = 100, stored as "100" after rounding to five
@@ -1381,7 +1382,7 @@ namespace FinancialEntities
                              decimal _taxIncludedAmount, _taxRate;
 
                              _taxIncludedAmount = Convert.ToDecimal(stream[4].Trim());
-                             _taxRate = Convert.ToDecimal(_taxRateValue);
+                             _taxRate = Convert.ToDecimal(_taxRateValue, CultureInfo.InvariantCulture);
                              _rate = _taxIncludedAmount / (Decimal.One + _taxRate / 100);
                              line.Rate = Math.Round(_rate, 5).ToString();
                          }
@@ -1449,7 +1450,7 @@ namespace FinancialEntities
                             decimal _taxIncludedAmount, _taxRate;
 
                             _taxIncludedAmount = Convert.ToDecimal(stream[4].Trim());
-                            _taxRate = Convert.ToDecimal(_taxRateValue);
+                            _taxRate = Convert.ToDecimal(_taxRateValue, CultureInfo.InvariantCulture);
                             _rate = _taxIncludedAmount / (Decimal.One + _taxRate / 100);
                             line.Rate = Math.Round(_rate, 5).ToString();
                         }

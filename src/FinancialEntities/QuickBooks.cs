@@ -2,6 +2,7 @@ using DataProcessingBlocks;
 using EDI.Constant;
 using Streams;
 using System;
+using System.Globalization;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data;
@@ -966,7 +967,7 @@ namespace FinancialEntities
                         if (CommonUtilities.GetInstance().CountryVersion == "AU" || CommonUtilities.GetInstance().CountryVersion == "UK" || CommonUtilities.GetInstance().CountryVersion == "CA")
                         {
                             decimal ratewithouttax = Convert.ToDecimal(stream[6].Trim());
-                            decimal tax = Convert.ToDecimal(salesTaxRate);
+                            decimal tax = Convert.ToDecimal(salesTaxRate, CultureInfo.InvariantCulture);
                             // The net rate is gross divided by one plus the rate. For example, 110
                             // at 10 percent gives 110 / 1.1 = 100. It is rounded to 5 decimals so
                             // unit prices keep their precision.
@@ -1015,7 +1016,7 @@ namespace FinancialEntities
                         if (CommonUtilities.GetInstance().CountryVersion == "AU" || CommonUtilities.GetInstance().CountryVersion == "UK" || CommonUtilities.GetInstance().CountryVersion == "CA")
                         {
                             decimal ratewithouttax = Convert.ToDecimal(stream[6].Trim());
-                            decimal tax = Convert.ToDecimal(salesTaxRate);
+                            decimal tax = Convert.ToDecimal(salesTaxRate, CultureInfo.InvariantCulture);
                             rate = ratewithouttax / (1 + tax / 100);
                             salesOrderLineItem.Rate = Math.Round(rate,5).ToString();
                         }
@@ -1062,7 +1063,7 @@ namespace FinancialEntities
                         if (CommonUtilities.GetInstance().CountryVersion == "AU" || CommonUtilities.GetInstance().CountryVersion == "UK" || CommonUtilities.GetInstance().CountryVersion == "CA")
                         {
                             decimal ratewithouttax = Convert.ToDecimal(stream[6].Trim());
-                            decimal tax = Convert.ToDecimal(salesTaxRate);
+                            decimal tax = Convert.ToDecimal(salesTaxRate, CultureInfo.InvariantCulture);
                             rate = ratewithouttax / (1 + tax / 100);
                             salesInvoiceLineItem.Rate = Math.Round(rate, 5).ToString();
                         }
@@ -1111,7 +1112,7 @@ namespace FinancialEntities
                         if (CommonUtilities.GetInstance().CountryVersion == "AU" || CommonUtilities.GetInstance().CountryVersion == "UK" || CommonUtilities.GetInstance().CountryVersion == "CA")
                         {
                             decimal ratewithouttax = Convert.ToDecimal(serviceCost.Trim());
-                            decimal tax = Convert.ToDecimal(taxRate);
+                            decimal tax = Convert.ToDecimal(taxRate, CultureInfo.InvariantCulture);
                             // The amount is converted from gross to net and formatted to 2
                             // decimals. For example, 22 at 10 percent gives 20.00.
                             amount = ratewithouttax / (1 + tax / 100);
@@ -1140,7 +1141,7 @@ namespace FinancialEntities
                         if (CommonUtilities.GetInstance().CountryVersion == "AU" || CommonUtilities.GetInstance().CountryVersion == "UK" || CommonUtilities.GetInstance().CountryVersion == "CA")
                         {
                             decimal ratewithouttax = Convert.ToDecimal(serviceCost.Trim());
-                            decimal tax = Convert.ToDecimal(taxRate);
+                            decimal tax = Convert.ToDecimal(taxRate, CultureInfo.InvariantCulture);
                             amount = ratewithouttax / (1 + tax / 100);
                             salesReceiptLineItem.Amount = string.Format("{0:0.00}", amount);
                         }
@@ -1167,7 +1168,7 @@ namespace FinancialEntities
                         if (CommonUtilities.GetInstance().CountryVersion == "AU" || CommonUtilities.GetInstance().CountryVersion == "UK" || CommonUtilities.GetInstance().CountryVersion == "CA")
                         {
                             decimal ratewithouttax = Convert.ToDecimal(serviceCost.Trim());
-                            decimal tax = Convert.ToDecimal(taxRate);
+                            decimal tax = Convert.ToDecimal(taxRate, CultureInfo.InvariantCulture);
                             amount = ratewithouttax / (1 + tax / 100);
                             salesReceiptLineItem.Amount = string.Format("{0:0.00}", amount);
                         }
@@ -1211,7 +1212,7 @@ namespace FinancialEntities
                         if (CommonUtilities.GetInstance().CountryVersion == "AU" || CommonUtilities.GetInstance().CountryVersion == "UK" || CommonUtilities.GetInstance().CountryVersion == "CA")
                         {
                             decimal ratewithouttax = Convert.ToDecimal(AmountAdjusted.Trim());
-                            decimal tax = Convert.ToDecimal(taxRate);
+                            decimal tax = Convert.ToDecimal(taxRate, CultureInfo.InvariantCulture);
                             amount = ratewithouttax / (1 + tax / 100);
                             objsales.Amount = string.Format("{0:0.00}", amount);
                         }
@@ -1238,7 +1239,7 @@ namespace FinancialEntities
                         if (CommonUtilities.GetInstance().CountryVersion == "AU" || CommonUtilities.GetInstance().CountryVersion == "UK" || CommonUtilities.GetInstance().CountryVersion == "CA")
                         {
                             decimal ratewithouttax = Convert.ToDecimal(AmountAdjusted.Trim());
-                            decimal tax = Convert.ToDecimal(taxRate);
+                            decimal tax = Convert.ToDecimal(taxRate, CultureInfo.InvariantCulture);
                             amount = ratewithouttax / (1 + tax / 100);
                             objsales.Amount = string.Format("{0:0.00}", amount);
                         }
@@ -1265,7 +1266,7 @@ namespace FinancialEntities
                         if (CommonUtilities.GetInstance().CountryVersion == "AU" || CommonUtilities.GetInstance().CountryVersion == "UK" || CommonUtilities.GetInstance().CountryVersion == "CA")
                         {
                             decimal ratewithouttax = Convert.ToDecimal(AmountAdjusted.Trim());
-                            decimal tax = Convert.ToDecimal(taxRate);
+                            decimal tax = Convert.ToDecimal(taxRate, CultureInfo.InvariantCulture);
                             amount = ratewithouttax / (1 + tax / 100);
                             objsales.Amount = string.Format("{0:0.00}", amount);
                         }

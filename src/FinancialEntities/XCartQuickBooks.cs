@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Collections.Generic;
 using System.Text;
 using System.Xml.Serialization;
@@ -1374,7 +1375,7 @@ namespace FinancialEntities
                         if (CommonUtilities.GetInstance().CountryVersion == "AU" || CommonUtilities.GetInstance().CountryVersion == "UK" || CommonUtilities.GetInstance().CountryVersion == "CA" || CommonUtilities.GetInstance().CountryVersion == "US")
                         {
                             decimal rate1 = Convert.ToDecimal(stream[4].Trim());
-                            decimal taxrate = Convert.ToDecimal(taxRate);
+                            decimal taxrate = Convert.ToDecimal(taxRate, CultureInfo.InvariantCulture);
                             // Gross-to-net: net = gross / (1 + rate/100). For example, 110 at 10%
                             // gives 100. 119 at 19% gives 100. 100 at 20% gives 83.33333 after
                             // rounding to 5 decimals. A non-numeric price or rate throws
@@ -1437,7 +1438,7 @@ namespace FinancialEntities
                         if (CommonUtilities.GetInstance().CountryVersion == "AU" || CommonUtilities.GetInstance().CountryVersion == "UK" || CommonUtilities.GetInstance().CountryVersion == "CA" || CommonUtilities.GetInstance().CountryVersion == "US")
                         {
                             decimal rate1 = Convert.ToDecimal(stream[4].Trim());
-                            decimal taxrate = Convert.ToDecimal(taxRate);
+                            decimal taxrate = Convert.ToDecimal(taxRate, CultureInfo.InvariantCulture);
                             rate = rate1 / (1 + (taxrate / 100));
                             ObjSalesOrderLineAdd.Rate = Math.Round(rate, 5).ToString();
                         }
@@ -1492,7 +1493,7 @@ namespace FinancialEntities
                         if (CommonUtilities.GetInstance().CountryVersion == "AU" || CommonUtilities.GetInstance().CountryVersion == "UK" || CommonUtilities.GetInstance().CountryVersion == "CA" || CommonUtilities.GetInstance().CountryVersion == "US")
                         {
                             decimal rate1 = Convert.ToDecimal(stream[4].Trim());
-                            decimal taxrate = Convert.ToDecimal(taxRate);
+                            decimal taxrate = Convert.ToDecimal(taxRate, CultureInfo.InvariantCulture);
                             rate = rate1 / (1 + (taxrate / 100));
                             ObjInvoiceLineAdd.Rate = Math.Round(rate, 5).ToString();
                         }

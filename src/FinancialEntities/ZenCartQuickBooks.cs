@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Data;
@@ -1293,7 +1294,7 @@ namespace FinancialEntities
                         if (CommonUtilities.GetInstance().CountryVersion=="AU" || CommonUtilities.GetInstance().CountryVersion == "CA" || CommonUtilities.GetInstance().CountryVersion=="US" || CommonUtilities.GetInstance().CountryVersion == "UK")
                         {
                             decimal orginalPrice = (Convert.ToDecimal(itemPrice));
-                            decimal taxRate = Convert.ToDecimal(currentTaxCodeRate);
+                            decimal taxRate = Convert.ToDecimal(currentTaxCodeRate, CultureInfo.InvariantCulture);
                             // Converts a gross price into a net rate using the tax code's
                             // percentage. For example, a price of 110 with a rate of 10 gives 110
                             // / 1.10 = 100.00000, rounded to 5 places.
@@ -1386,7 +1387,7 @@ namespace FinancialEntities
                         if (CommonUtilities.GetInstance().CountryVersion == "AU" || CommonUtilities.GetInstance().CountryVersion == "CA" || CommonUtilities.GetInstance().CountryVersion == "US" || CommonUtilities.GetInstance().CountryVersion == "UK")
                         {
                             decimal orginalPrice = (Convert.ToDecimal(itemPrice));
-                            decimal taxRate = Convert.ToDecimal(currentTaxCodeRate);
+                            decimal taxRate = Convert.ToDecimal(currentTaxCodeRate, CultureInfo.InvariantCulture);
                             tempRate = orginalPrice / (decimal.One + (taxRate / 100));
                             srLineAdd.Rate = Math.Round(tempRate, 5).ToString();
 
@@ -1447,7 +1448,7 @@ namespace FinancialEntities
                         if (CommonUtilities.GetInstance().CountryVersion == "AU" || CommonUtilities.GetInstance().CountryVersion == "CA" || CommonUtilities.GetInstance().CountryVersion == "US" || CommonUtilities.GetInstance().CountryVersion == "UK")
                         {
                             decimal orginalPrice = (Convert.ToDecimal(itemPrice));
-                            decimal taxRate = Convert.ToDecimal(currentTaxCodeRate);
+                            decimal taxRate = Convert.ToDecimal(currentTaxCodeRate, CultureInfo.InvariantCulture);
                             tempRate = orginalPrice / (decimal.One + (taxRate / 100));
                             srLineAdd.Rate = Math.Round(tempRate, 5).ToString();
 
