@@ -325,6 +325,7 @@ namespace Streams
                     // fails, the ticket stays empty and the request is still sent.
                     DataProcessingBlocks.CommonUtilities.GetInstance().QBRequestProcessor.EndSession(DataProcessingBlocks.CommonUtilities.GetInstance().QBSessionTicket);
                     productionTicket = DataProcessingBlocks.CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, Interop.QBXMLRP2Lib.QBFileMode.qbFileOpenDoNotCare);
+                    DataProcessingBlocks.CommonUtilities.GetInstance().QBSessionTicket = productionTicket;
                 }
                 catch
                 {
@@ -624,6 +625,7 @@ namespace Streams
                     // fails, the ticket stays empty and the request is still sent.
                     DataProcessingBlocks.CommonUtilities.GetInstance().QBRequestProcessor.EndSession(DataProcessingBlocks.CommonUtilities.GetInstance().QBSessionTicket);
                     productionTicket = DataProcessingBlocks.CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, Interop.QBXMLRP2Lib.QBFileMode.qbFileOpenDoNotCare);
+                    DataProcessingBlocks.CommonUtilities.GetInstance().QBSessionTicket = productionTicket;
                 }
                 catch
                 {
@@ -766,6 +768,7 @@ namespace Streams
                     // The shared session is closed and a new one is begun on QBFileName. If that
                     // fails, the ticket stays empty and the request is still sent.
                     productionTicket = DataProcessingBlocks.CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, Interop.QBXMLRP2Lib.QBFileMode.qbFileOpenDoNotCare);
+                    DataProcessingBlocks.CommonUtilities.GetInstance().QBSessionTicket = productionTicket;
                 }
                 catch
                 {

@@ -327,6 +327,7 @@ namespace Streams
                     CommonUtilities.GetInstance().QBRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
 
                     ticket = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, QBFileMode.qbFileOpenDoNotCare);
+                    CommonUtilities.GetInstance().QBSessionTicket = ticket;
                 }
                 catch
                 {
@@ -435,6 +436,7 @@ namespace Streams
                     CommonUtilities.GetInstance().QBRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
 
                     ticket = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, QBFileMode.qbFileOpenDoNotCare);
+                    CommonUtilities.GetInstance().QBSessionTicket = ticket;
                 }
                 catch
                 {
@@ -716,6 +718,7 @@ namespace Streams
                     CommonUtilities.GetInstance().QBPOSRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
 
                     ticket = CommonUtilities.GetInstance().QBPOSRequestProcessor.BeginSession(QBFileName);
+                    CommonUtilities.GetInstance().QBSessionTicket = ticket;
                 }
                 catch
                 {

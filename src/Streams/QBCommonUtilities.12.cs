@@ -315,6 +315,7 @@ namespace Streams
                 {
                     DataProcessingBlocks.CommonUtilities.GetInstance().QBRequestProcessor.EndSession(DataProcessingBlocks.CommonUtilities.GetInstance().QBSessionTicket);
                     ticket = DataProcessingBlocks.CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, Interop.QBXMLRP2Lib.QBFileMode.qbFileOpenDoNotCare);
+                    DataProcessingBlocks.CommonUtilities.GetInstance().QBSessionTicket = ticket;
                 }
                 catch
                 {
@@ -675,6 +676,7 @@ namespace Streams
                 {
                     DataProcessingBlocks.CommonUtilities.GetInstance().QBRequestProcessor.EndSession(DataProcessingBlocks.CommonUtilities.GetInstance().QBSessionTicket);
                     ticket = DataProcessingBlocks.CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, Interop.QBXMLRP2Lib.QBFileMode.qbFileOpenDoNotCare);
+                    DataProcessingBlocks.CommonUtilities.GetInstance().QBSessionTicket = ticket;
                 }
                 catch
                 {
