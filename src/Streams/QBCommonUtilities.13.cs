@@ -163,6 +163,7 @@ namespace Streams
                {
                    CommonUtilities.GetInstance().QBRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
                    ticket = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, Interop.QBXMLRP2Lib.QBFileMode.qbFileOpenDoNotCare);
+                   CommonUtilities.GetInstance().QBSessionTicket = ticket;
                }
                catch { }
           }
@@ -336,6 +337,7 @@ namespace Streams
                {
                    CommonUtilities.GetInstance().QBPOSRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
                    ticket = CommonUtilities.GetInstance().QBPOSRequestProcessor.BeginSession(QBFileName);
+                   CommonUtilities.GetInstance().QBSessionTicket = ticket;
 
                }
                catch { }
@@ -543,6 +545,7 @@ namespace Streams
                {
                    CommonUtilities.GetInstance().QBPOSRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
                    ticket = CommonUtilities.GetInstance().QBPOSRequestProcessor.BeginSession(QBFileName);
+                   CommonUtilities.GetInstance().QBSessionTicket = ticket;
 
                }
                catch { }
@@ -711,6 +714,7 @@ namespace Streams
                {
                    CommonUtilities.GetInstance().QBRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
                    ticket = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, Interop.QBXMLRP2Lib.QBFileMode.qbFileOpenDoNotCare);
+                   CommonUtilities.GetInstance().QBSessionTicket = ticket;
                }
                catch { }
           }

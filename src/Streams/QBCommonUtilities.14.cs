@@ -113,6 +113,7 @@ namespace Streams
                 {
                     DataProcessingBlocks.CommonUtilities.GetInstance().QBRequestProcessor.EndSession(DataProcessingBlocks.CommonUtilities.GetInstance().QBSessionTicket);
                     strticket = DataProcessingBlocks.CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, Interop.QBXMLRP2Lib.QBFileMode.qbFileOpenDoNotCare);
+                    DataProcessingBlocks.CommonUtilities.GetInstance().QBSessionTicket = strticket;
                 }
                 catch
                 {
@@ -347,6 +348,7 @@ namespace Streams
                 {
                     DataProcessingBlocks.CommonUtilities.GetInstance().QBRequestProcessor.EndSession(DataProcessingBlocks.CommonUtilities.GetInstance().QBSessionTicket);
                     strticket = DataProcessingBlocks.CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, Interop.QBXMLRP2Lib.QBFileMode.qbFileOpenDoNotCare);
+                    DataProcessingBlocks.CommonUtilities.GetInstance().QBSessionTicket = strticket;
                 }
                 catch
                 {
@@ -520,6 +522,7 @@ namespace Streams
                 {
                     DataProcessingBlocks.CommonUtilities.GetInstance().QBRequestProcessor.EndSession(DataProcessingBlocks.CommonUtilities.GetInstance().QBSessionTicket);
                     strticket = DataProcessingBlocks.CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, Interop.QBXMLRP2Lib.QBFileMode.qbFileOpenDoNotCare);
+                    DataProcessingBlocks.CommonUtilities.GetInstance().QBSessionTicket = strticket;
                 }
                 catch
                 {
@@ -674,6 +677,7 @@ namespace Streams
                 {
                     DataProcessingBlocks.CommonUtilities.GetInstance().QBRequestProcessor.EndSession(DataProcessingBlocks.CommonUtilities.GetInstance().QBSessionTicket);
                     strticket = DataProcessingBlocks.CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, Interop.QBXMLRP2Lib.QBFileMode.qbFileOpenDoNotCare);
+                    DataProcessingBlocks.CommonUtilities.GetInstance().QBSessionTicket = strticket;
                 }
                 catch
                 {

@@ -142,6 +142,7 @@ namespace Streams
                     CommonUtilities.GetInstance().QBRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
 
                     ticket = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, QBFileMode.qbFileOpenDoNotCare);
+                    CommonUtilities.GetInstance().QBSessionTicket = ticket;
                 }
                 catch { }
             }
@@ -312,6 +313,7 @@ namespace Streams
                     CommonUtilities.GetInstance().QBRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
 
                     ticket = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, QBFileMode.qbFileOpenDoNotCare);
+                    CommonUtilities.GetInstance().QBSessionTicket = ticket;
                 }
                 catch { }
             }
@@ -517,6 +519,7 @@ namespace Streams
                     CommonUtilities.GetInstance().QBRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
 
                     ticket = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, QBFileMode.qbFileOpenDoNotCare);
+                    CommonUtilities.GetInstance().QBSessionTicket = ticket;
                 }
                 catch { }
             }
@@ -706,6 +709,7 @@ namespace Streams
                     CommonUtilities.GetInstance().QBRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
 
                     ticket = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, QBFileMode.qbFileOpenDoNotCare);
+                    CommonUtilities.GetInstance().QBSessionTicket = ticket;
                 }
                 catch { }
             }

@@ -135,7 +135,7 @@ namespace Streams
 			string ticket = string.Empty;
 			string Response = string.Empty;
 			// In desktop mode, any session under the stored ticket is ended and a new one is
-			// opened on QBFileName. The stored QBSessionTicket itself is not updated here.
+			// opened on QBFileName. The new ticket is stored as QBSessionTicket.
 			// Failures are swallowed, so ticket can stay empty and the fault only surfaces from
 			// ProcessRequest. Otherwise the ticket kept in ticketvalue is reused.
 			if (TransactionImporter.TransactionImporter.rdbdesktopbutton)
@@ -144,6 +144,7 @@ namespace Streams
 				{
 					CommonUtilities.GetInstance().QBRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
 					ticket = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, Interop.QBXMLRP2Lib.QBFileMode.qbFileOpenDoNotCare);
+					CommonUtilities.GetInstance().QBSessionTicket = ticket;
 				}
 				catch { }
 			}
@@ -304,6 +305,7 @@ namespace Streams
 					// empty for ProcessRequest.
 					CommonUtilities.GetInstance().QBRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
 					ticket = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, Interop.QBXMLRP2Lib.QBFileMode.qbFileOpenDoNotCare);
+					CommonUtilities.GetInstance().QBSessionTicket = ticket;
 				}
 				catch { }
 			}
@@ -469,6 +471,7 @@ namespace Streams
 					// the request is processed.
 					CommonUtilities.GetInstance().QBRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
 					ticket = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, Interop.QBXMLRP2Lib.QBFileMode.qbFileOpenDoNotCare);
+					CommonUtilities.GetInstance().QBSessionTicket = ticket;
 				}
 				catch { }
 			}
@@ -616,6 +619,7 @@ namespace Streams
 				{
 					CommonUtilities.GetInstance().QBRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
 					ticket = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, Interop.QBXMLRP2Lib.QBFileMode.qbFileOpenDoNotCare);
+					CommonUtilities.GetInstance().QBSessionTicket = ticket;
 				}
 				catch { }
 			}

@@ -58,6 +58,7 @@ namespace Streams
                 {
                     CommonUtilities.GetInstance().QBRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
                     companyFile_EXport = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, QBFileMode.qbFileOpenDoNotCare);
+                    CommonUtilities.GetInstance().QBSessionTicket = companyFile_EXport;
                 }
                 catch { }
             }
@@ -136,6 +137,7 @@ namespace Streams
                 {
                     CommonUtilities.GetInstance().QBRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
                     companyFile_EXport = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, QBFileMode.qbFileOpenDoNotCare);
+                    CommonUtilities.GetInstance().QBSessionTicket = companyFile_EXport;
                 }
                 catch { }
             }
@@ -276,6 +278,7 @@ namespace Streams
                 {
                     CommonUtilities.GetInstance().QBRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
                     companyFile_EXport = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, QBFileMode.qbFileOpenDoNotCare);
+                    CommonUtilities.GetInstance().QBSessionTicket = companyFile_EXport;
                 }
                 catch { }
             }
@@ -449,6 +452,7 @@ namespace Streams
                 {
                     CommonUtilities.GetInstance().QBRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
                     companyFile_EXport = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, QBFileMode.qbFileOpenDoNotCare);
+                    CommonUtilities.GetInstance().QBSessionTicket = companyFile_EXport;
                 }
                 catch { }
             }
@@ -620,6 +624,7 @@ namespace Streams
                 {
                     CommonUtilities.GetInstance().QBRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
                     companyFile_EXport = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, QBFileMode.qbFileOpenDoNotCare);
+                    CommonUtilities.GetInstance().QBSessionTicket = companyFile_EXport;
                 }
                 catch { }
             }
@@ -786,6 +791,7 @@ namespace Streams
                 {
                     CommonUtilities.GetInstance().QBRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
                     companyFile_EXport = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, QBFileMode.qbFileOpenDoNotCare);
+                    CommonUtilities.GetInstance().QBSessionTicket = companyFile_EXport;
                 }
                 catch { }
             }

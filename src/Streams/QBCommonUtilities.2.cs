@@ -100,6 +100,7 @@ namespace Streams
                 {
                     CommonUtilities.GetInstance().QBPOSRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
                     requestId = CommonUtilities.GetInstance().QBPOSRequestProcessor.BeginSession(QBFileName);
+                    CommonUtilities.GetInstance().QBSessionTicket = requestId;
                 }
                 catch { }
             }
@@ -292,6 +293,7 @@ namespace Streams
                 {
                     CommonUtilities.GetInstance().QBPOSRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
                     requestId = CommonUtilities.GetInstance().QBPOSRequestProcessor.BeginSession(QBFileName);
+                    CommonUtilities.GetInstance().QBSessionTicket = requestId;
                 }
                 catch { }
             }
@@ -438,6 +440,7 @@ namespace Streams
                 {
                     CommonUtilities.GetInstance().QBPOSRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
                     requestId = CommonUtilities.GetInstance().QBPOSRequestProcessor.BeginSession(QBFileName);
+                    CommonUtilities.GetInstance().QBSessionTicket = requestId;
                 }
                 catch { }
             }
@@ -623,6 +626,7 @@ namespace Streams
                 {
                     CommonUtilities.GetInstance().QBPOSRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
                     requestId = CommonUtilities.GetInstance().QBPOSRequestProcessor.BeginSession(QBFileName);
+                    CommonUtilities.GetInstance().QBSessionTicket = requestId;
                 }
                 catch { }
             }
@@ -797,6 +801,7 @@ namespace Streams
                 {
                     CommonUtilities.GetInstance().QBPOSRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
                     requestId = CommonUtilities.GetInstance().QBPOSRequestProcessor.BeginSession(QBFileName);
+                    CommonUtilities.GetInstance().QBSessionTicket = requestId;
                 }
                 catch { }
             }

@@ -146,6 +146,7 @@ namespace Streams
                 {
                     CommonUtilities.GetInstance().QBPOSRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
                     SessionID = CommonUtilities.GetInstance().QBPOSRequestProcessor.BeginSession(QBFileName);
+                    CommonUtilities.GetInstance().QBSessionTicket = SessionID;
                 }
                 catch
                 {
@@ -368,6 +369,7 @@ namespace Streams
                 {
                     CommonUtilities.GetInstance().QBPOSRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
                     SessionID = CommonUtilities.GetInstance().QBPOSRequestProcessor.BeginSession(QBFileName);
+                    CommonUtilities.GetInstance().QBSessionTicket = SessionID;
                 }
                 catch
                 {
@@ -534,6 +536,7 @@ namespace Streams
                 {
                     CommonUtilities.GetInstance().QBPOSRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
                     SessionID = CommonUtilities.GetInstance().QBPOSRequestProcessor.BeginSession(QBFileName);
+                    CommonUtilities.GetInstance().QBSessionTicket = SessionID;
                 }
                 catch
                 {
@@ -731,6 +734,7 @@ namespace Streams
                 {
                     CommonUtilities.GetInstance().QBPOSRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
                     SessionID = CommonUtilities.GetInstance().QBPOSRequestProcessor.BeginSession(QBFileName);
+                    CommonUtilities.GetInstance().QBSessionTicket = SessionID;
                 }
                 catch
                 {

@@ -111,6 +111,7 @@ namespace Streams
                 {
                     CommonUtilities.GetInstance().QBPOSRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
                     strSessionTicket = CommonUtilities.GetInstance().QBPOSRequestProcessor.BeginSession(QBFileName);
+                    CommonUtilities.GetInstance().QBSessionTicket = strSessionTicket;
                 }
                 catch (Exception ex)
                 {
@@ -328,6 +329,7 @@ namespace Streams
                 {
                     CommonUtilities.GetInstance().QBPOSRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
                     strSessionTicket = CommonUtilities.GetInstance().QBPOSRequestProcessor.BeginSession(QBFileName);
+                    CommonUtilities.GetInstance().QBSessionTicket = strSessionTicket;
                 }
                 catch (Exception ex)
                 {
@@ -493,6 +495,7 @@ namespace Streams
                 {
                     CommonUtilities.GetInstance().QBPOSRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
                     strSessionTicket = CommonUtilities.GetInstance().QBPOSRequestProcessor.BeginSession(QBFileName);
+                    CommonUtilities.GetInstance().QBSessionTicket = strSessionTicket;
                 }
                 catch (Exception ex)
                 {
@@ -650,6 +653,7 @@ namespace Streams
                 {
                     CommonUtilities.GetInstance().QBPOSRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
                     strSessionTicket = CommonUtilities.GetInstance().QBPOSRequestProcessor.BeginSession(QBFileName);
+                    CommonUtilities.GetInstance().QBSessionTicket = strSessionTicket;
                 }
                 catch (Exception ex)
                 {
@@ -800,6 +804,7 @@ namespace Streams
                     // sales query has its session replaced before its own request is sent.
                     CommonUtilities.GetInstance().QBPOSRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
                     strSessionTicket = CommonUtilities.GetInstance().QBPOSRequestProcessor.BeginSession(QBFileName);
+                    CommonUtilities.GetInstance().QBSessionTicket = strSessionTicket;
                 }
                 catch (Exception ex)
                 {

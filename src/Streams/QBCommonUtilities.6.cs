@@ -134,6 +134,7 @@ namespace Streams
             // BeginSession and ProcessRequest are outside the try block, so a failure to open the
             // file or process the request is thrown to the caller. Nothing is logged in that case.
             ticket = DataProcessingBlocks.CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, QBFileMode.qbFileOpenDoNotCare);
+            DataProcessingBlocks.CommonUtilities.GetInstance().QBSessionTicket = ticket;
             resp = DataProcessingBlocks.CommonUtilities.GetInstance().QBRequestProcessor.ProcessRequest(ticket, strInput);
             try
             {
@@ -369,6 +370,7 @@ namespace Streams
                 {
                     DataProcessingBlocks.CommonUtilities.GetInstance().QBRequestProcessor.EndSession(DataProcessingBlocks.CommonUtilities.GetInstance().QBSessionTicket);
                     ticket = DataProcessingBlocks.CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, QBFileMode.qbFileOpenDoNotCare);
+                    DataProcessingBlocks.CommonUtilities.GetInstance().QBSessionTicket = ticket;
                 }
                 catch { }
             }
@@ -617,6 +619,7 @@ namespace Streams
                 {
                     DataProcessingBlocks.CommonUtilities.GetInstance().QBRequestProcessor.EndSession(DataProcessingBlocks.CommonUtilities.GetInstance().QBSessionTicket);
                     ticket = DataProcessingBlocks.CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, QBFileMode.qbFileOpenDoNotCare);
+                    DataProcessingBlocks.CommonUtilities.GetInstance().QBSessionTicket = ticket;
                 }
                 catch { }
             }

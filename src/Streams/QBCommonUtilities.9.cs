@@ -397,9 +397,10 @@ namespace Streams
                     {
                         CommonUtilities.GetInstance().QBRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
                         // qbFileOpenDoNotCare opens the file in whatever mode QuickBooks already
-                        // has it in. The ticket returned here is not written back to
-                        // QBSessionTicket, so later calls still end the older ticket.
+                        // has it in. The ticket returned here is written back to
+                        // QBSessionTicket, so the next call ends it.
                         result = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, QBFileMode.qbFileOpenDoNotCare);
+                        CommonUtilities.GetInstance().QBSessionTicket = result;
                     }
                     catch (Exception exa)
                     {
@@ -819,6 +820,7 @@ namespace Streams
                 {
                     CommonUtilities.GetInstance().QBRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
                     result = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, QBFileMode.qbFileOpenDoNotCare);
+                    CommonUtilities.GetInstance().QBSessionTicket = result;
                 }
                 else
                 {

@@ -178,6 +178,7 @@ namespace Streams
                     // qbFileOpenDoNotCare lets the file be opened in whatever mode it is already
                     // in.
                     ticketstring = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, Interop.QBXMLRP2Lib.QBFileMode.qbFileOpenDoNotCare);
+                    CommonUtilities.GetInstance().QBSessionTicket = ticketstring;
                 }
                 catch 
                 { 
@@ -393,6 +394,7 @@ namespace Streams
                 {
                     CommonUtilities.GetInstance().QBRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
                     ticketstring = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, Interop.QBXMLRP2Lib.QBFileMode.qbFileOpenDoNotCare);
+                    CommonUtilities.GetInstance().QBSessionTicket = ticketstring;
                 }
                 catch
                 {
@@ -595,6 +597,7 @@ namespace Streams
                 {
                     CommonUtilities.GetInstance().QBRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
                     ticketstring = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, Interop.QBXMLRP2Lib.QBFileMode.qbFileOpenDoNotCare);
+                    CommonUtilities.GetInstance().QBSessionTicket = ticketstring;
                 }
                 catch
                 {
@@ -822,6 +825,7 @@ namespace Streams
                 {
                     CommonUtilities.GetInstance().QBRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
                     ticketstring = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, Interop.QBXMLRP2Lib.QBFileMode.qbFileOpenDoNotCare);
+                    CommonUtilities.GetInstance().QBSessionTicket = ticketstring;
                 }
                 catch
                 {
