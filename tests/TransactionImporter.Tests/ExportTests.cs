@@ -120,6 +120,12 @@ namespace TransactionImporter.Tests
                 window.Add("<CustomerAdd><Name>Acme</Name></CustomerAdd>", Invoice("Acme", "2024-01-10", "1001"), Invoice("Acme", "2024-02-10", "1002"), Invoice("Acme", "2024-03-10", "1003"));
                 DataTable table = window.Export(QBExportType.Invoice, QBExportFilter.TransactionDate, new DateTime(2024, 2, 1), new DateTime(2024, 2, 29));
                 Assert.Equal(new[] { "1002" }, Column(table, "RefNumber"));
+
+                // Each export keeps its session as the window's session, so requests still go
+                // through after it.
+                window.Add(Invoice("Acme", "2024-02-20", "1004"));
+                Assert.Equal(new[] { "1002", "1004" }, Column(window.Export(QBExportType.Invoice, QBExportFilter.TransactionDate, new DateTime(2024, 2, 1), new DateTime(2024, 2, 29), entities: "Acme"), "RefNumber"));
+                window.Add(Invoice("Acme", "2024-02-21", "1005"));
             }
         }
 
@@ -143,6 +149,7 @@ namespace TransactionImporter.Tests
                     Invoice("Acme", "2024-01-10", "1001"), Invoice("Zenith", "2024-01-11", "1002"), Invoice("Acme", "2024-01-12", "1003"), Invoice("Zenith", "2024-01-13", "1004"));
                 Assert.Equal(new[] { "1002", "1003" }, Column(window.Export(QBExportType.Invoice, QBExportFilter.RefNumber, fromRef: "1002", toRef: "1003"), "RefNumber"));
                 Assert.Equal(new[] { "1001", "1003" }, Column(window.Export(QBExportType.Invoice, QBExportFilter.RefNumber, fromRef: "1001", toRef: "1003", entities: "Acme"), "RefNumber"));
+                window.Add(Invoice("Acme", "2024-01-14", "1005"));
                 Assert.Equal(new[] { "1002", "1004" }, Column(window.Export(QBExportType.Invoice, entities: "Zenith"), "RefNumber"));
             }
         }
