@@ -35,6 +35,8 @@ namespace TransactionImporter.Tests
                 window.QueryPOS(addRequest);
                 DataTable table = window.Export(type);
                 Assert.Equal(expected, string.Join("|", table.Rows.Cast<DataRow>().Select(r => string.Join(" ", columns.Split(' ').Select(c => r[c])))));
+                // The export's session is kept as the window's session.
+                Assert.NotEqual("Error", window.QueryPOS("<EmployeeQueryRq requestID=\"1\" />").SelectSingleNode("/QBPOSXML/QBPOSXMLMsgsRs/EmployeeQueryRs/@statusSeverity").Value);
             }
         }
     }
