@@ -403,12 +403,12 @@ namespace QBPOSStreams
                                     if (childRets.Name.Equals(DataProcessingBlocks.QBPOSSalesReceiptList.TenderAmount.ToString()))
                                     {
                                         // The tender amount is parsed with Convert.ToDecimal and
-                                        // the current culture. Invalid text throws.
-                                        salesreceiptlist.TenderAccountAmount = Convert.ToDecimal(childRets.InnerText);
+                                        // the invariant culture. Invalid text throws.
+                                        salesreceiptlist.TenderAccountAmount = Convert.ToDecimal(childRets.InnerText, CultureInfo.InvariantCulture);
                                     }
                                     if (childRets.Name.Equals(DataProcessingBlocks.QBPOSSalesReceiptList.TipAmount.ToString()))
                                     {
-                                        salesreceiptlist.TenderAccountTipAmount = Convert.ToDecimal(childRets.InnerText);
+                                        salesreceiptlist.TenderAccountTipAmount = Convert.ToDecimal(childRets.InnerText, CultureInfo.InvariantCulture);
                                     }
                                 }
                             }
@@ -420,7 +420,7 @@ namespace QBPOSStreams
                                 {
                                     if (childRets.Name.Equals(DataProcessingBlocks.QBPOSSalesReceiptList.TenderAmount.ToString()))
                                     {
-                                        salesreceiptlist.TenderCashAmount = Convert.ToDecimal(childRets.InnerText);
+                                        salesreceiptlist.TenderCashAmount = Convert.ToDecimal(childRets.InnerText, CultureInfo.InvariantCulture);
                                     }
                                 }
                             }
@@ -436,7 +436,7 @@ namespace QBPOSStreams
                                     }
                                     if (childRets.Name.Equals(DataProcessingBlocks.QBPOSSalesReceiptList.TenderAmount.ToString()))
                                     {
-                                        salesreceiptlist.TenderCheckAmount = Convert.ToDecimal(childRets.InnerText);
+                                        salesreceiptlist.TenderCheckAmount = Convert.ToDecimal(childRets.InnerText, CultureInfo.InvariantCulture);
                                     }
                                 }
                             }
@@ -452,11 +452,11 @@ namespace QBPOSStreams
                                     }
                                     if (childRets.Name.Equals(DataProcessingBlocks.QBPOSSalesReceiptList.TenderAmount.ToString()))
                                     {
-                                        salesreceiptlist.TenderCreditCardAmount = Convert.ToDecimal(childRets.InnerText);
+                                        salesreceiptlist.TenderCreditCardAmount = Convert.ToDecimal(childRets.InnerText, CultureInfo.InvariantCulture);
                                     }
                                     if (childRets.Name.Equals(DataProcessingBlocks.QBPOSSalesReceiptList.TipAmount.ToString()))
                                     {
-                                        salesreceiptlist.TenderCreditCardTipAmount = Convert.ToDecimal(childRets.InnerText);
+                                        salesreceiptlist.TenderCreditCardTipAmount = Convert.ToDecimal(childRets.InnerText, CultureInfo.InvariantCulture);
                                     }
                                 }
                             }
@@ -470,11 +470,11 @@ namespace QBPOSStreams
                                     // added to it.
                                     if (childRets.Name.Equals(DataProcessingBlocks.QBPOSSalesReceiptList.Cashback.ToString()))
                                     {
-                                        salesreceiptlist.TenderDebitCardCashback = Convert.ToDecimal(childRets.InnerText);
+                                        salesreceiptlist.TenderDebitCardCashback = Convert.ToDecimal(childRets.InnerText, CultureInfo.InvariantCulture);
                                     }
                                     if (childRets.Name.Equals(DataProcessingBlocks.QBPOSSalesReceiptList.TenderAmount.ToString()))
                                     {
-                                        salesreceiptlist.TenderDebitCardAmount = Convert.ToDecimal(childRets.InnerText);
+                                        salesreceiptlist.TenderDebitCardAmount = Convert.ToDecimal(childRets.InnerText, CultureInfo.InvariantCulture);
                                     }
                                 }
                             }
@@ -486,7 +486,7 @@ namespace QBPOSStreams
                                 {
                                     if (childRets.Name.Equals(DataProcessingBlocks.QBPOSSalesReceiptList.TenderAmount.ToString()))
                                     {
-                                        salesreceiptlist.TenderDepositAmount = Convert.ToDecimal(childRets.InnerText);
+                                        salesreceiptlist.TenderDepositAmount = Convert.ToDecimal(childRets.InnerText, CultureInfo.InvariantCulture);
                                     }
                                 }
                             }
@@ -502,7 +502,7 @@ namespace QBPOSStreams
                                     }
                                     if (childRets.Name.Equals(DataProcessingBlocks.QBPOSSalesReceiptList.TenderAmount.ToString()))
                                     {
-                                        salesreceiptlist.TenderGiftAmount = Convert.ToDecimal(childRets.InnerText);
+                                        salesreceiptlist.TenderGiftAmount = Convert.ToDecimal(childRets.InnerText, CultureInfo.InvariantCulture);
                                     }
                                 }
                             }
@@ -514,11 +514,11 @@ namespace QBPOSStreams
                                 {
                                     if (childRets.Name.Equals(DataProcessingBlocks.QBPOSSalesReceiptList.TenderAmount.ToString()))
                                     {
-                                        salesreceiptlist.TenderGiftCardAmount = Convert.ToDecimal(childRets.InnerText);
+                                        salesreceiptlist.TenderGiftCardAmount = Convert.ToDecimal(childRets.InnerText, CultureInfo.InvariantCulture);
                                     }
                                     if (childRets.Name.Equals(DataProcessingBlocks.QBPOSSalesReceiptList.TipAmount.ToString()))
                                     {
-                                        salesreceiptlist.TenderGiftCardTipAmount = Convert.ToDecimal(childRets.InnerText);
+                                        salesreceiptlist.TenderGiftCardTipAmount = Convert.ToDecimal(childRets.InnerText, CultureInfo.InvariantCulture);
                                     }
                                 }
                             }
