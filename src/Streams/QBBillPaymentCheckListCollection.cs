@@ -447,14 +447,14 @@ namespace Streams
                             }
                             if ((innerNode.Name).Equals(BillPayCheck.ExchangeRate.ToString()))
                             {
-                                // This conversion has no catch. Text the current culture cannot
+                                // This conversion has no catch. Text the invariant culture cannot
                                 // read as a decimal throws out of the method, and earlier records
                                 // stay in the collection.
-                                billPaymentsCheckList.ExchangeRate = Convert.ToDecimal(innerNode.InnerText);
+                                billPaymentsCheckList.ExchangeRate = Convert.ToDecimal(innerNode.InnerText, CultureInfo.InvariantCulture);
                             }
                             if ((innerNode.Name).Equals(BillPayCheck.AmountInHomeCurrency.ToString()))
                             {
-                                billPaymentsCheckList.AmountHomeCurrency = Convert.ToDecimal(innerNode.InnerText);
+                                billPaymentsCheckList.AmountHomeCurrency = Convert.ToDecimal(innerNode.InnerText, CultureInfo.InvariantCulture);
                             }
                             if ((innerNode.Name).Equals(BillPayCheck.RefNumber.ToString()))
                             {
@@ -683,11 +683,11 @@ namespace Streams
                             {
                                 // Not guarded. An unreadable or empty value throws FormatException
                                 // out of the method, and earlier records remain added.
-                                billPaymentsCheckList.ExchangeRate = Convert.ToDecimal(innerNode.InnerText);
+                                billPaymentsCheckList.ExchangeRate = Convert.ToDecimal(innerNode.InnerText, CultureInfo.InvariantCulture);
                             }
                             if ((innerNode.Name).Equals(BillPayCheck.AmountInHomeCurrency.ToString()))
                             {
-                                billPaymentsCheckList.AmountHomeCurrency = Convert.ToDecimal(innerNode.InnerText);
+                                billPaymentsCheckList.AmountHomeCurrency = Convert.ToDecimal(innerNode.InnerText, CultureInfo.InvariantCulture);
                             }
                             if ((innerNode.Name).Equals(BillPayCheck.RefNumber.ToString()))
                             {
@@ -912,13 +912,13 @@ namespace Streams
                             }
                             if ((innerNode.Name).Equals(BillPayCheck.ExchangeRate.ToString()))
                             {
-                                // No catch here. A value the current culture cannot read throws
+                                // No catch here. A value the invariant culture cannot read throws
                                 // out of the method, leaving earlier records in the collection.
-                                billPaymentsCheckList.ExchangeRate = Convert.ToDecimal(innerNode.InnerText);
+                                billPaymentsCheckList.ExchangeRate = Convert.ToDecimal(innerNode.InnerText, CultureInfo.InvariantCulture);
                             }
                             if ((innerNode.Name).Equals(BillPayCheck.AmountInHomeCurrency.ToString()))
                             {
-                                billPaymentsCheckList.AmountHomeCurrency = Convert.ToDecimal(innerNode.InnerText);
+                                billPaymentsCheckList.AmountHomeCurrency = Convert.ToDecimal(innerNode.InnerText, CultureInfo.InvariantCulture);
                             }
                             if ((innerNode.Name).Equals(BillPayCheck.RefNumber.ToString()))
                             {
@@ -1141,11 +1141,11 @@ namespace Streams
                             {
                                 // An unreadable decimal throws out of the method, and records
                                 // parsed earlier stay added.
-                                billPaymentsCheckList.ExchangeRate = Convert.ToDecimal(innerNode.InnerText);
+                                billPaymentsCheckList.ExchangeRate = Convert.ToDecimal(innerNode.InnerText, CultureInfo.InvariantCulture);
                             }
                             if ((innerNode.Name).Equals(BillPayCheck.AmountInHomeCurrency.ToString()))
                             {
-                                billPaymentsCheckList.AmountHomeCurrency = Convert.ToDecimal(innerNode.InnerText);
+                                billPaymentsCheckList.AmountHomeCurrency = Convert.ToDecimal(innerNode.InnerText, CultureInfo.InvariantCulture);
                             }
                             if ((innerNode.Name).Equals(BillPayCheck.RefNumber.ToString()))
                             {
@@ -1367,11 +1367,11 @@ namespace Streams
                             {
                                 // Not wrapped in a catch. An unreadable value throws out of the
                                 // method, and earlier records stay.
-                                billPaymentsCheckList.ExchangeRate = Convert.ToDecimal(innerNode.InnerText);
+                                billPaymentsCheckList.ExchangeRate = Convert.ToDecimal(innerNode.InnerText, CultureInfo.InvariantCulture);
                             }
                             if ((innerNode.Name).Equals(BillPayCheck.AmountInHomeCurrency.ToString()))
                             {
-                                billPaymentsCheckList.AmountHomeCurrency = Convert.ToDecimal(innerNode.InnerText);
+                                billPaymentsCheckList.AmountHomeCurrency = Convert.ToDecimal(innerNode.InnerText, CultureInfo.InvariantCulture);
                             }
                             if ((innerNode.Name).Equals(BillPayCheck.RefNumber.ToString()))
                             {
@@ -1591,11 +1591,11 @@ namespace Streams
                             {
                                 // An unreadable value throws out of the method, and earlier
                                 // records remain.
-                                billPaymentsCheckList.ExchangeRate = Convert.ToDecimal(innerNode.InnerText);
+                                billPaymentsCheckList.ExchangeRate = Convert.ToDecimal(innerNode.InnerText, CultureInfo.InvariantCulture);
                             }
                             if ((innerNode.Name).Equals(BillPayCheck.AmountInHomeCurrency.ToString()))
                             {
-                                billPaymentsCheckList.AmountHomeCurrency = Convert.ToDecimal(innerNode.InnerText);
+                                billPaymentsCheckList.AmountHomeCurrency = Convert.ToDecimal(innerNode.InnerText, CultureInfo.InvariantCulture);
                             }
                             if ((innerNode.Name).Equals(BillPayCheck.RefNumber.ToString()))
                             {
@@ -1820,11 +1820,11 @@ namespace Streams
                             {
                                 // No catch. An unreadable value throws out of the method, and
                                 // records before it stay added.
-                                billPaymentsCheckList.ExchangeRate = Convert.ToDecimal(innerNode.InnerText);
+                                billPaymentsCheckList.ExchangeRate = Convert.ToDecimal(innerNode.InnerText, CultureInfo.InvariantCulture);
                             }
                             if ((innerNode.Name).Equals(BillPayCheck.AmountInHomeCurrency.ToString()))
                             {
-                                billPaymentsCheckList.AmountHomeCurrency = Convert.ToDecimal(innerNode.InnerText);
+                                billPaymentsCheckList.AmountHomeCurrency = Convert.ToDecimal(innerNode.InnerText, CultureInfo.InvariantCulture);
                             }
                             if ((innerNode.Name).Equals(BillPayCheck.RefNumber.ToString()))
                             {
@@ -2054,11 +2054,11 @@ namespace Streams
                             {
                                 // An unreadable decimal throws out of the method, and earlier
                                 // records stay in the collection.
-                                billPaymentsCheckList.ExchangeRate = Convert.ToDecimal(innerNode.InnerText);
+                                billPaymentsCheckList.ExchangeRate = Convert.ToDecimal(innerNode.InnerText, CultureInfo.InvariantCulture);
                             }
                             if ((innerNode.Name).Equals(BillPayCheck.AmountInHomeCurrency.ToString()))
                             {
-                                billPaymentsCheckList.AmountHomeCurrency = Convert.ToDecimal(innerNode.InnerText);
+                                billPaymentsCheckList.AmountHomeCurrency = Convert.ToDecimal(innerNode.InnerText, CultureInfo.InvariantCulture);
                             }
                             if ((innerNode.Name).Equals(BillPayCheck.RefNumber.ToString()))
                             {
@@ -2286,11 +2286,11 @@ namespace Streams
                             {
                                 // Not guarded. An unreadable value throws out of the method, and
                                 // earlier records remain added.
-                                billPaymentsCheckList.ExchangeRate = Convert.ToDecimal(innerNode.InnerText);
+                                billPaymentsCheckList.ExchangeRate = Convert.ToDecimal(innerNode.InnerText, CultureInfo.InvariantCulture);
                             }
                             if ((innerNode.Name).Equals(BillPayCheck.AmountInHomeCurrency.ToString()))
                             {
-                                billPaymentsCheckList.AmountHomeCurrency = Convert.ToDecimal(innerNode.InnerText);
+                                billPaymentsCheckList.AmountHomeCurrency = Convert.ToDecimal(innerNode.InnerText, CultureInfo.InvariantCulture);
                             }
                             if ((innerNode.Name).Equals(BillPayCheck.RefNumber.ToString()))
                             {
@@ -2517,11 +2517,11 @@ namespace Streams
                             {
                                 // No catch. An unreadable value throws out of the method, and
                                 // earlier records stay.
-                                billPaymentsCheckList.ExchangeRate = Convert.ToDecimal(innerNode.InnerText);
+                                billPaymentsCheckList.ExchangeRate = Convert.ToDecimal(innerNode.InnerText, CultureInfo.InvariantCulture);
                             }
                             if ((innerNode.Name).Equals(BillPayCheck.AmountInHomeCurrency.ToString()))
                             {
-                                billPaymentsCheckList.AmountHomeCurrency = Convert.ToDecimal(innerNode.InnerText);
+                                billPaymentsCheckList.AmountHomeCurrency = Convert.ToDecimal(innerNode.InnerText, CultureInfo.InvariantCulture);
                             }
                             if ((innerNode.Name).Equals(BillPayCheck.RefNumber.ToString()))
                             {
@@ -2741,11 +2741,11 @@ namespace Streams
                             {
                                 // An unreadable decimal throws out of the method, and earlier
                                 // records remain.
-                                billPaymentsCheckList.ExchangeRate = Convert.ToDecimal(innerNode.InnerText);
+                                billPaymentsCheckList.ExchangeRate = Convert.ToDecimal(innerNode.InnerText, CultureInfo.InvariantCulture);
                             }
                             if ((innerNode.Name).Equals(BillPayCheck.AmountInHomeCurrency.ToString()))
                             {
-                                billPaymentsCheckList.AmountHomeCurrency = Convert.ToDecimal(innerNode.InnerText);
+                                billPaymentsCheckList.AmountHomeCurrency = Convert.ToDecimal(innerNode.InnerText, CultureInfo.InvariantCulture);
                             }
                             if ((innerNode.Name).Equals(BillPayCheck.RefNumber.ToString()))
                             {
@@ -2962,11 +2962,11 @@ namespace Streams
                             {
                                 // No catch. An unreadable value throws out of the method, and
                                 // earlier records stay added.
-                                billPaymentsCheckList.ExchangeRate = Convert.ToDecimal(innerNode.InnerText);
+                                billPaymentsCheckList.ExchangeRate = Convert.ToDecimal(innerNode.InnerText, CultureInfo.InvariantCulture);
                             }
                             if ((innerNode.Name).Equals(BillPayCheck.AmountInHomeCurrency.ToString()))
                             {
-                                billPaymentsCheckList.AmountHomeCurrency = Convert.ToDecimal(innerNode.InnerText);
+                                billPaymentsCheckList.AmountHomeCurrency = Convert.ToDecimal(innerNode.InnerText, CultureInfo.InvariantCulture);
                             }
                             if ((innerNode.Name).Equals(BillPayCheck.RefNumber.ToString()))
                             {
@@ -3188,11 +3188,11 @@ namespace Streams
                             {
                                 // Not guarded. An unreadable value throws out of the method, and
                                 // earlier records remain.
-                                billPaymentsCheckList.ExchangeRate = Convert.ToDecimal(innerNode.InnerText);
+                                billPaymentsCheckList.ExchangeRate = Convert.ToDecimal(innerNode.InnerText, CultureInfo.InvariantCulture);
                             }
                             if ((innerNode.Name).Equals(BillPayCheck.AmountInHomeCurrency.ToString()))
                             {
-                                billPaymentsCheckList.AmountHomeCurrency = Convert.ToDecimal(innerNode.InnerText);
+                                billPaymentsCheckList.AmountHomeCurrency = Convert.ToDecimal(innerNode.InnerText, CultureInfo.InvariantCulture);
                             }
                             if ((innerNode.Name).Equals(BillPayCheck.RefNumber.ToString()))
                             {
