@@ -733,9 +733,9 @@ namespace QBPOSStreams
             POSCustomerList PosCustomerLst;
             string requestXml = Streams.QBCommonUtilities.GetListFromQBPOS("CustomerQueryRq", QBFileName);
             XmlDocument xmlDoc = new XmlDocument();
-            // LoadXml throws XmlException on empty or malformed text, so this call requires a
-            // well-formed response before the empty check below is reached.
-            xmlDoc.LoadXml(requestXml);
+            // LoadXml throws XmlException on malformed text; an empty response is not parsed.
+            if (requestXml != string.Empty)
+                xmlDoc.LoadXml(requestXml);
             XmlFileData = requestXml;
             int CountNoOfDataExt = 0;
 
@@ -1012,9 +1012,9 @@ namespace QBPOSStreams
             POSCustomerList PosCustomerLst;
             string requestXml = Streams.QBCommonUtilities.GetListFromQuickBookPOSByDate("CustomerQueryRq", QBFileName, FromDate, ToDate);
             XmlDocument xmlDoc = new XmlDocument();
-            // LoadXml throws XmlException on empty or malformed text, so a well-formed response is
-            // required before the empty check below.
-            xmlDoc.LoadXml(requestXml);
+            // LoadXml throws XmlException on malformed text; an empty response is not parsed.
+            if (requestXml != string.Empty)
+                xmlDoc.LoadXml(requestXml);
             XmlFileData = requestXml;
 
             int CountNoOfDataExt = 0;
@@ -1327,9 +1327,9 @@ namespace QBPOSStreams
             // first and last are passed by position; an empty customerName sends two empty lists.
             string requestXml = Streams.QBCommonUtilities.GetListFromQuickBookPOSByDate("CustomerQueryRq", QBFileName, FromDate, ToDate, first, last);
             XmlDocument xmlDoc = new XmlDocument();
-            // LoadXml throws XmlException on empty or malformed text, so a well-formed response is
-            // required here.
-            xmlDoc.LoadXml(requestXml);
+            // LoadXml throws XmlException on malformed text; an empty response is not parsed.
+            if (requestXml != string.Empty)
+                xmlDoc.LoadXml(requestXml);
             XmlFileData = requestXml;
 
             int CountNoOfDataExt = 0;
@@ -1640,9 +1640,9 @@ namespace QBPOSStreams
             // Called with only the two name lists, so no date range applies to this request.
             string requestXml = Streams.QBCommonUtilities.GetListFromQuickBookPOSByDate("CustomerQueryRq", QBFileName, first, last);
             XmlDocument xmlDoc = new XmlDocument();
-            // LoadXml throws XmlException on empty or malformed text, so a well-formed response is
-            // required here.
-            xmlDoc.LoadXml(requestXml);
+            // LoadXml throws XmlException on malformed text; an empty response is not parsed.
+            if (requestXml != string.Empty)
+                xmlDoc.LoadXml(requestXml);
             XmlFileData = requestXml;
 
             int CountNoOfDataExt = 0;
