@@ -86,7 +86,8 @@ namespace Streams
             // Parses a whole ItemReceiptQueryRs response and adds one ItemReceiptList per
             // ItemReceiptRet. Malformed XML makes LoadXml throw before any record is added.
             XmlDocument xmlDoc = new XmlDocument();
-            xmlDoc.LoadXml(receiptXmlList);
+            if (receiptXmlList != string.Empty)
+                xmlDoc.LoadXml(receiptXmlList);
             XmlFileData = receiptXmlList;
 
             //BUG 971:Support for date format (DD-MM-YYYY).
