@@ -171,12 +171,17 @@ namespace TransactionImporter.Tests
         {
             using (MainWindow window = new MainWindow())
             {
-                window.Add("<CustomerAdd><Name>Acme</Name></CustomerAdd>", Invoice("Acme", "2020-01-10", "1001"));
+                window.Add("<CustomerAdd><Name>Acme</Name></CustomerAdd>", Invoice("Acme", "2020-01-10", "1001"),
+                    "<AccountAdd><Name>Checking</Name><AccountType>Bank</AccountType></AccountAdd>", "<AccountAdd><Name>Savings</Name><AccountType>Bank</AccountType></AccountAdd>",
+                    "<TransferAdd><TxnDate>" + DateTime.Today.ToString("yyyy-MM-dd") + "</TxnDate><TransferFromAccountRef><FullName>Checking</FullName></TransferFromAccountRef><FromAccountBalance>750.00</FromAccountBalance>"
+                    + "<TransferToAccountRef><FullName>Savings</FullName></TransferToAccountRef><ToAccountBalance>1250.00</ToAccountBalance><Amount>250.00</Amount></TransferAdd>");
                 Assert.Equal(new[] { "1001" }, Column(window.Export(QBExportType.Invoice, QBExportFilter.ModifiedDate, DateTime.Today, DateTime.Today), "RefNumber"));
                 DataTable none = window.Export(QBExportType.Invoice, QBExportFilter.ModifiedDate, new DateTime(2001, 1, 1), new DateTime(2001, 1, 31));
                 Assert.Equal(0, none.Rows.Count);
                 Assert.Equal("0 rows", window.ExportStatus);
                 Assert.Equal(0, window.Export(QBExportType.Class, QBExportFilter.ModifiedDate, new DateTime(2001, 1, 1), new DateTime(2001, 1, 31)).Rows.Count);
+                DataRow transfer = Assert.Single(window.Export(QBExportType.Transfer, QBExportFilter.ModifiedDate, DateTime.Today, DateTime.Today).Rows.Cast<DataRow>());
+                Assert.Equal("750.00 1250.00 250.00", transfer["FromAccountBalance"] + " " + transfer["ToAccountBalance"] + " " + transfer["Amount"]);
             }
         }
 
