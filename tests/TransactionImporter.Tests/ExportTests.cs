@@ -113,6 +113,21 @@ namespace TransactionImporter.Tests
         }
 
         [Fact]
+        public void BillGroupLinesShowTheItemOfTheirOwnLine()
+        {
+            using (MainWindow window = new MainWindow())
+            {
+                window.Add("<AccountAdd><Name>Office</Name><AccountType>Expense</AccountType></AccountAdd>", "<VendorAdd><Name>Supplies Co</Name></VendorAdd>",
+                    "<ItemNonInventoryAdd><Name>Gloves</Name><SalesOrPurchase><Desc>Work gloves</Desc><AccountRef><FullName>Office</FullName></AccountRef></SalesOrPurchase></ItemNonInventoryAdd>",
+                    "<ItemGroupAdd><Name>Kit</Name><ItemGroupLine><ItemRef><FullName>Gloves</FullName></ItemRef><Quantity>2</Quantity></ItemGroupLine></ItemGroupAdd>",
+                    "<BillAdd><VendorRef><FullName>Supplies Co</FullName></VendorRef><ItemGroupLineAdd><ItemGroupRef><FullName>Kit</FullName></ItemGroupRef>"
+                    + "<ItemLineAdd><ItemRef><FullName>Gloves</FullName></ItemRef><Desc>Pair of gloves</Desc><Amount>12.00</Amount></ItemLineAdd></ItemGroupLineAdd></BillAdd>");
+                DataRow row = Assert.Single(window.Export(QBExportType.Bill).Rows.Cast<DataRow>());
+                Assert.Equal("Kit Gloves Pair of gloves 12.00", row["ItemGroupFullName"] + " " + row["GroupLineItemFullName"] + " " + row["GroupLineDesc"] + " " + row["GroupLineAmount"]);
+            }
+        }
+
+        [Fact]
         public void TransactionDateRangeKeepsTheInvoicesDatedInIt()
         {
             using (MainWindow window = new MainWindow())
