@@ -106,11 +106,23 @@ namespace TransactionImporter.Tests
             using (MainWindow window = new MainWindow(pointOfSale: true))
             {
                 window.QueryPOS("<SalesReceiptAddRq requestID=\"1\"><SalesReceiptAdd><SalesReceiptNumber>7</SalesReceiptNumber><TxnDate>2026-02-10</TxnDate>"
-                    + "<SalesReceiptItemAdd><ListID>80000001-1</ListID><Desc1>Mug</Desc1><Qty>2</Qty></SalesReceiptItemAdd><SalesReceiptItemAdd><ListID>80000002-1</ListID><Desc1>Cup</Desc1><Qty>1</Qty></SalesReceiptItemAdd>"
-                    + "</SalesReceiptAdd></SalesReceiptAddRq><SalesReceiptAddRq requestID=\"2\"><SalesReceiptAdd><SalesReceiptNumber>8</SalesReceiptNumber><TxnDate>2026-04-01</TxnDate>"
+                    + "<SalesReceiptItemAdd><ListID>80000001-1</ListID><Desc1>Mug</Desc1><Price>4.50</Price><Qty>2</Qty></SalesReceiptItemAdd><SalesReceiptItemAdd><ListID>80000002-1</ListID><Desc1>Cup</Desc1><Qty>1</Qty></SalesReceiptItemAdd>"
+                    + "<TenderCashAdd><TenderAmount>9.00</TenderAmount></TenderCashAdd></SalesReceiptAdd></SalesReceiptAddRq><SalesReceiptAddRq requestID=\"2\"><SalesReceiptAdd><SalesReceiptNumber>8</SalesReceiptNumber><TxnDate>2026-04-01</TxnDate>"
                     + "<SalesReceiptItemAdd><ListID>80000001-1</ListID><Desc1>Mug</Desc1><Qty>5</Qty></SalesReceiptItemAdd></SalesReceiptAdd></SalesReceiptAddRq>");
-                System.Data.DataTable table = window.Export(global::TransactionImporter.POSExportType.SalesReceipt, QBExportFilter.TransactionDate, new DateTime(2026, 2, 1), new DateTime(2026, 2, 28));
+                // The reply's amounts are read the same on a machine whose decimal separator is a comma.
+                System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.DefaultThreadCurrentCulture;
+                System.Data.DataTable table;
+                try
+                {
+                    System.Globalization.CultureInfo.DefaultThreadCurrentCulture = new System.Globalization.CultureInfo("de-DE");
+                    table = window.Export(global::TransactionImporter.POSExportType.SalesReceipt, QBExportFilter.TransactionDate, new DateTime(2026, 2, 1), new DateTime(2026, 2, 28));
+                }
+                finally
+                {
+                    System.Globalization.CultureInfo.DefaultThreadCurrentCulture = culture;
+                }
                 Assert.Equal(new[] { "7 Mug", "7 Cup" }, table.Rows.Cast<System.Data.DataRow>().Select(r => r["SalesReceiptNumber"] + " " + r["Desc1"]));
+                Assert.Equal("4,50 9,00", table.Rows[0]["Price"] + " " + table.Rows[0]["TenderCashAmount"]);
             }
         }
 
