@@ -2004,7 +2004,7 @@ namespace OnlineDataProcessingsImportClass
                                                             // Each pass replaces the group's line list with a
                                                             // resized copy that holds the components added so
                                                             // far.
-                                                            lineGroupItemLineDetail.Line = AddLine(lines_online_g, lineGroup_g, linecount_g);
+                                                            lineGroupItemLineDetail.Line = lines_online_g;
                                                             int tyg = linecount_g;
                                                             linecount_g = tyg + 1;
 
@@ -2094,7 +2094,7 @@ namespace OnlineDataProcessingsImportClass
                                                                 }
 
                                                                 lines_online_g = AddLine(lines_online_g, lineGroup_g, linecount_g);
-                                                                lineGroupItemLineDetail.Line = AddLine(lines_online_g, lineGroup_g, linecount_g);
+                                                                lineGroupItemLineDetail.Line = lines_online_g;
                                                                 int tyg = linecount_g;
                                                                 linecount_g = tyg + 1;
 
@@ -2185,7 +2185,7 @@ namespace OnlineDataProcessingsImportClass
                                                                 }
 
                                                                 lines_online_g = AddLine(lines_online_g, lineGroup_g, linecount_g);
-                                                                lineGroupItemLineDetail.Line = AddLine(lines_online_g, lineGroup_g, linecount_g);
+                                                                lineGroupItemLineDetail.Line = lines_online_g;
                                                                 int tyg = linecount_g;
                                                                 linecount_g = tyg + 1;
 
@@ -2584,7 +2584,7 @@ namespace OnlineDataProcessingsImportClass
                                                             }
 
                                                             lines_online_g = AddLine(lines_online_g, lineGroup_g, linecount_g);
-                                                            lineGroupItemLineDetail.Line = AddLine(lines_online_g, lineGroup_g, linecount_g);
+                                                            lineGroupItemLineDetail.Line = lines_online_g;
                                                             int tyg = linecount_g;
                                                             linecount_g = tyg + 1;
 
@@ -2678,7 +2678,7 @@ namespace OnlineDataProcessingsImportClass
                                                                 }
 
                                                                 lines_online_g = AddLine(lines_online_g, lineGroup_g, linecount_g);
-                                                                lineGroupItemLineDetail.Line = AddLine(lines_online_g, lineGroup_g, linecount_g);
+                                                                lineGroupItemLineDetail.Line = lines_online_g;
                                                                 int tyg = linecount_g;
                                                                 linecount_g = tyg + 1;
 
@@ -2768,7 +2768,7 @@ namespace OnlineDataProcessingsImportClass
                                                                 }
 
                                                                 lines_online_g = AddLine(lines_online_g, lineGroup_g, linecount_g);
-                                                                lineGroupItemLineDetail.Line = AddLine(lines_online_g, lineGroup_g, linecount_g);
+                                                                lineGroupItemLineDetail.Line = lines_online_g;
                                                                 int tyg = linecount_g;
                                                                 linecount_g = tyg + 1;
 
