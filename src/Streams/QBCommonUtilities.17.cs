@@ -85,18 +85,9 @@ namespace Streams
                 tfulloff = "+" + tofromoff.ToString().Substring(0, tofromoff.ToString().Length - 3);
             }
 
-            // For invoice queries the ToModifiedDate element is still written, but it is always
-            // empty and ToDate is not used. All other request types send the full upper bound.
-            if (TransTypeReq == "InvoiceQueryRq")
-            {
-                XmlElement ToModifiedDate = inputxmldoc.CreateElement("ToModifiedDate");
-                ModifiedDateRangeFilter.AppendChild(ToModifiedDate).InnerText = String.Empty;
-            }
-            else
-            {
-                XmlElement ToModifiedDate = inputxmldoc.CreateElement("ToModifiedDate");
-                ModifiedDateRangeFilter.AppendChild(ToModifiedDate).InnerText = ToDate.ToString("yyyy-MM-ddTHH:mm:ss") + tfulloff.ToString();
-            }
+            // Every request type sends the full upper bound.
+            XmlElement ToModifiedDate = inputxmldoc.CreateElement("ToModifiedDate");
+            ModifiedDateRangeFilter.AppendChild(ToModifiedDate).InnerText = ToDate.ToString("yyyy-MM-ddTHH:mm:ss") + tfulloff.ToString();
             // An empty list or any list that contains "All" adds no EntityFilter, so the query
             // covers every party.
             if (entityFilter.Count != 0 && !entityFilter.Contains("All"))
@@ -313,9 +304,22 @@ namespace Streams
             ModifiedDateRangeFilter.AppendChild(ToModifiedDate).InnerText = ToDate.ToString("yyyy-MM-ddTHH:mm:ss") + tfulloff.ToString();
 
 
-            // Here the linked-transaction and OwnerID elements come before RefNumberRangeFilter,
-            // which is the opposite of the other overload. IncludeLineItems is never sent, so the
-            // results have no line detail.
+            // The reference-number range and PaidStatus are added before the type-specific
+            // elements. Empty values are sent as empty elements.
+            XmlElement RefNumberRangeFilter = inputxmldoc.CreateElement("RefNumberRangeFilter");
+            transactionQueryRq.AppendChild(RefNumberRangeFilter);
+
+            XmlElement FromRefNumber = inputxmldoc.CreateElement("FromRefNumber");
+            RefNumberRangeFilter.AppendChild(FromRefNumber).InnerText = FromRefnum;
+
+            XmlElement ToRefNumber = inputxmldoc.CreateElement("ToRefNumber");
+            RefNumberRangeFilter.AppendChild(ToRefNumber).InnerText = ToRefnum;
+
+            XmlElement PaidStatus = inputxmldoc.CreateElement("PaidStatus");
+            transactionQueryRq.AppendChild(PaidStatus).InnerText = paidStatus;
+
+            // Here the linked-transaction and OwnerID elements come after PaidStatus, as in the
+            // other overload. IncludeLineItems is never sent, so the results have no line detail.
             if (TransTypeReq == "InvoiceQueryRq")
             {
                 XmlElement ItemLinkedTxns = inputxmldoc.CreateElement("IncludeLinkedTxns");
@@ -343,19 +347,7 @@ namespace Streams
                 XmlElement VendorCreditLinkedTxns = inputxmldoc.CreateElement("IncludeLinkedTxns");
                 transactionQueryRq.AppendChild(VendorCreditLinkedTxns).InnerText = "1";
             }
-            // The reference-number range and PaidStatus are added after the type-specific
-            // elements. Empty values are sent as empty elements.
-            XmlElement RefNumberRangeFilter = inputxmldoc.CreateElement("RefNumberRangeFilter");
-            transactionQueryRq.AppendChild(RefNumberRangeFilter);
 
-            XmlElement FromRefNumber = inputxmldoc.CreateElement("FromRefNumber");
-            RefNumberRangeFilter.AppendChild(FromRefNumber).InnerText = FromRefnum;
-
-            XmlElement ToRefNumber = inputxmldoc.CreateElement("ToRefNumber");
-            RefNumberRangeFilter.AppendChild(ToRefNumber).InnerText = ToRefnum;
-
-            XmlElement PaidStatus = inputxmldoc.CreateElement("PaidStatus");
-            transactionQueryRq.AppendChild(PaidStatus).InnerText = paidStatus;
 
 
             string inputxml = inputxmldoc.OuterXml;
