@@ -656,7 +656,7 @@ namespace Streams
                                 catch (Exception ex)
                                 {
                                     // A missing attribute or a malformed response ends paging. The
-                                    // text gathered so far is kept as it is.
+                                    // text gathered so far is closed after the loop.
                                     remainCount = "-1";
                                     strlog1 = "\r\nGetListFromQuickBook_statusMessage  " + ex.Message + "\r\n" + ex.StackTrace;
                                     DataProcessingBlocks.CommonUtilities.GetInstance().writeInvoiceErrorLog(strlog1);
@@ -668,7 +668,7 @@ namespace Streams
                         catch (Exception ex)
                         {
                             // A failure in ProcessRequest or in saving the logs also ends the
-                            // loop, without closing any partial XML.
+                            // loop. Any partial XML is closed after the loop.
                             remainCount = "-1";
                             strlog1 = "\r\nGetListFromQuickBook_PleaseDisconnectError  " + ex.Message + "\r\n" + ex.StackTrace;
                             DataProcessingBlocks.CommonUtilities.GetInstance().writeInvoiceErrorLog(strlog1);
@@ -698,6 +698,10 @@ namespace Streams
                     DataProcessingBlocks.CommonUtilities.GetInstance().writeInvoiceErrorLog(strlog1);
                     DataProcessingBlocks.CommonUtilities.GetInstance().writeReceivePaymentErrorLog(strlog1);
                 }
+            }
+            if (resultRspXml.Length > 0 && !resultRspXml.ToString().Contains("</QBXML>"))
+            {
+                resultRspXml.Append("</" + TransTypeReq.Replace("Rq", "Rs") + "></QBXMLMsgsRs></QBXML>");
             }
             strlog1 = "\r\n------------------------------------- ";
             strlog1 = strlog1 + "\r\nEND  :  GetListFromQuickBook";
