@@ -109,6 +109,10 @@ namespace Streams
             }
             
           XmlDocument outputXmlDoc = new XmlDocument();
+          if (sRequestText == string.Empty || sRequestText == null)
+          {
+              return this;
+          }
           outputXmlDoc.LoadXml(sRequestText);
           XmlFileData = sRequestText;
 
@@ -935,6 +939,10 @@ namespace Streams
                  sRequestText = QBCommonUtilities.GetListFromQuickBookByDateForInActiveFilter("CustomerQueryRq", QBFileName, FromDate, ToDate);
             }
             XmlDocument outputXmlDoc = new XmlDocument();
+            if (sRequestText == string.Empty || sRequestText == null)
+            {
+                return this;
+            }
             outputXmlDoc.LoadXml(sRequestText);
             XmlFileData = sRequestText;
             //Added for DataExt member name and value for Customer. (APP-4199)
