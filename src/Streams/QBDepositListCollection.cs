@@ -444,6 +444,10 @@ namespace Streams
         {
             string requestXML = QBCommonUtilities.GetListFromQuickBook("DepositQueryRq", QBFileName);
             XmlDocument outputXMLDoc = new XmlDocument();
+            if (requestXML == string.Empty || requestXML == null)
+            {
+                return this;
+            }
             outputXMLDoc.LoadXml(requestXML);
             XmlFileData = requestXML;
             BackgroundWorker bkWorker = ((TransactionImporter.TransactionImporter)Application.OpenForms["TransactionImporter"]).backgroundWorkerQBItemLoader;
@@ -709,7 +713,7 @@ namespace Streams
         }
 
         /// <summary>
-        /// Date-range query with DateTime bounds. Only a null response skips parsing.
+        /// Date-range query with DateTime bounds. A null or empty response skips parsing.
         /// </summary>
         public Collection<QBDepositList> PopulateDepositList(string QBFileName, DateTime FromDate, DateTime ToDate)
         {
@@ -717,7 +721,7 @@ namespace Streams
             requestXML = QBCommonUtilities.GetListFromQuickBook("DepositQueryRq", QBFileName, FromDate, ToDate);
             BackgroundWorker bkWorker = ((TransactionImporter.TransactionImporter)Application.OpenForms["TransactionImporter"]).backgroundWorkerQBItemLoader;
             XmlDocument outputXMLDoc = new XmlDocument();
-            if (requestXML != null)
+            if (!string.IsNullOrEmpty(requestXML))
             {
                 outputXMLDoc.LoadXml(requestXML);
                 XmlFileData = requestXML;
