@@ -424,10 +424,10 @@ namespace Streams
                                     {
                                         if (!String.IsNullOrEmpty(innerChildNode.SelectSingleNode("./DataExtName").InnerText))
                                         {
-                                            myEstimation.DataExtName.Add(innerChildNode.SelectSingleNode("./DataExtName").InnerText + "|" + myEstimation.TxnLineID[t]);
+                                            myEstimation.DataExtName.Add(innerChildNode.SelectSingleNode("./DataExtName").InnerText + "|" + myEstimateNodeChilds.SelectSingleNode("./" + QBXmlEstimateList.TxnLineID.ToString()).InnerText);
                                             if (!String.IsNullOrEmpty(innerChildNode.SelectSingleNode("./DataExtValue").InnerText))
                                             {
-                                                myEstimation.DataExtValue.Add(innerChildNode.SelectSingleNode("./DataExtValue").InnerText + "|" + myEstimation.TxnLineID[t]);
+                                                myEstimation.DataExtValue.Add(innerChildNode.SelectSingleNode("./DataExtValue").InnerText + "|" + myEstimateNodeChilds.SelectSingleNode("./" + QBXmlEstimateList.TxnLineID.ToString()).InnerText);
                                             }
                                         }
                                         e = e + 1;
@@ -567,6 +567,7 @@ namespace Streams
             esimate.EstLineGroupQuantity.Add(null);
             esimate.EstLineGroupUOM.Add(null);
             esimate.EstLineGroupOverrideUOMSiteRefFullName.Add(null);
+            esimate.EstLineGroupIsPrintItemInGroup.Add(null);
             esimate.EstLineGroupTotalAmount.Add(null);
             esimate.DataExtName.Add(null);
             esimate.DataExtValue.Add(null);
@@ -693,6 +694,10 @@ namespace Streams
             {
                 esimate.EstLineInventorySiteRefFullName.Add(null);
             }
+            if (node.SelectSingleNode("./" + QBXmlEstimateList.InventorySiteLocationRef.ToString()) == null)
+            {
+                esimate.InventorySiteLocationRef.Add(null);
+            }
             if (node.SelectSingleNode("./" + QBXmlEstimateList.SalesTaxCodeRef.ToString()) == null)
             {
                 esimate.EstLineSalesTaxCodeRefFullName.Add(null);
@@ -772,7 +777,7 @@ namespace Streams
         {
 
             string xml = string.Empty;
-            xml = QBCommonUtilities.GetListFromQuickBook("EstimateQueryRq", QBFileName, FromDate, ToDate, entityFilter);
+            xml = QBCommonUtilities.ModifiedGetListFromQuickBook("EstimateQueryRq", QBFileName, FromDate, ToDate, entityFilter);
             string ErrForXmlFile = string.Empty;
             getEstimateDetails(xml);
             return this;
