@@ -536,7 +536,7 @@ namespace Streams
             string XmlFileData = string.Empty;
 
             /// <summary>
-            /// Returns distinct ListIDs from InventorySiteLocationRet elements in document order.
+            /// Returns distinct ListIDs from InventorySiteRet elements in document order.
             /// It always uses the inactive-filter query and has no empty-response guard, so an
             /// empty reply throws in LoadXml.
             /// </summary>
@@ -557,9 +557,8 @@ namespace Streams
                 BackgroundWorker backgroundWorkerQBItemLoader = ((TransactionImporter.TransactionImporter)System.Windows.Forms.Application.OpenForms["TransactionImporter"]).backgroundWorkerQBItemLoader;
 
 
-                // Matches InventorySiteLocationRet, not InventorySiteRet. A response holding only
-                // InventorySiteRet elements yields an empty list.
-                foreach (XmlNode InventorySiteListNode in InventorySiteListDoc.GetElementsByTagName(QBXmlInventorySiteLocationList.InventorySiteLocationRet.ToString()))
+                // Matches the InventorySiteRet elements of the inventory site query response.
+                foreach (XmlNode InventorySiteListNode in InventorySiteListDoc.GetElementsByTagName("InventorySiteRet"))
                 {
                     // When cancelled, the remaining records are skipped and the IDs found so far
                     // are returned.
