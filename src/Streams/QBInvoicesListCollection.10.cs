@@ -498,6 +498,10 @@ namespace Streams
                                 {
                                     InvoicesLst.Other2.Add(null);
                                 }
+                                if (childnode.SelectSingleNode("./" + DataProcessingBlocks.QBInvoicesList.ServiceDate.ToString()) == null)
+                                {
+                                    InvoicesLst.ServiceDate.Add("");
+                                }
                                 bool isDataextTrue = false;
                                 foreach (XmlNode invoiceLines in childnode.ChildNodes)
                                 {
