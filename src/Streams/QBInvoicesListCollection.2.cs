@@ -494,6 +494,10 @@ namespace Streams
 								{
 									InvoicesListObj.LotNumber.Add("");
 								}
+								if (eldInvoicesList.SelectSingleNode("./" + QBInvoicesList.ServiceDate.ToString()) == null)
+								{
+									InvoicesListObj.ServiceDate.Add("");
+								}
 								if (eldInvoicesList.SelectSingleNode("./" + QBInvoicesList.SalesTaxCodeRef.ToString()) == null)
 								{
 									InvoicesListObj.SalesTaxCodeFullName.Add("");
