@@ -524,6 +524,9 @@ namespace Streams
                                 if (oInvoiceNodeChilds.SelectSingleNode("./" + QBInvoicesList.LotNumber.ToString()) == null)
                                     InvoicesList.LotNumber.Add("");
 
+                                if (oInvoiceNodeChilds.SelectSingleNode("./" + QBInvoicesList.ServiceDate.ToString()) == null)
+                                    InvoicesList.ServiceDate.Add("");
+
                                 if (oInvoiceNodeChilds.SelectSingleNode("./" + QBInvoicesList.SalesTaxCodeRef.ToString()) == null)
                                     InvoicesList.SalesTaxCodeFullName.Add("");
 
@@ -686,10 +689,8 @@ namespace Streams
                                     {
                                         try
                                         {
-                                            // Service dates are added only when present, and no
-                                            // blank is added when the element is missing.
-                                            // ServiceDate therefore holds one entry per line that
-                                            // has a date, not one per line.
+                                            // A missing service date gets a blank before this
+                                            // loop, so ServiceDate holds one entry per line.
                                             DateTime Service = Convert.ToDateTime(oInvoiceNode.InnerText);
                                             if (country == "United States")
                                                 InvoicesList.ServiceDate.Add(Service.ToString("MM/dd/yyyy"));
