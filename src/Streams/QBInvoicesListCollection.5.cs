@@ -649,6 +649,8 @@ namespace Streams
                                     newInvoicesList.SerialNumber.Add("");
                                 if (Node.SelectSingleNode("./" + DataProcessingBlocks.QBInvoicesList.LotNumber.ToString()) == null)
                                     newInvoicesList.LotNumber.Add("");
+                                if (Node.SelectSingleNode("./" + DataProcessingBlocks.QBInvoicesList.ServiceDate.ToString()) == null)
+                                    newInvoicesList.ServiceDate.Add("");
                                 if (Node.SelectSingleNode("./" + DataProcessingBlocks.QBInvoicesList.SalesTaxCodeRef.ToString()) == null)
                                     newInvoicesList.SalesTaxCodeFullName.Add("");
                                 if (Node.SelectSingleNode("./" + DataProcessingBlocks.QBInvoicesList.Other1.ToString()) == null)
