@@ -190,7 +190,7 @@ namespace Streams
         {
             // The one response is searched for the four item node types below, so that response
             // must contain all of them.
-            string response = QBCommonUtilities.GetListFromQuickBook("AccountQueryRq", QBFileName);
+            string response = QBCommonUtilities.GetListFromQuickBook("ItemQueryRq", QBFileName);
 
             System.Collections.Generic.List<string> itemlists = new System.Collections.Generic.List<string>();
             // These locals are filled and then assigned to the fields of the same name, which
