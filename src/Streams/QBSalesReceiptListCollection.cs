@@ -619,6 +619,7 @@ namespace Streams
                             {
                                 int grLineCount = 0;
                                 int groupCount = 0;
+                                string groupTxnLineIdValue = string.Empty;
                                 foreach (XmlNode lineGroupChildNode in childNode.ChildNodes)
                                 {
                                     // Group ids use the same 36-character cut as line ids.
@@ -632,6 +633,7 @@ namespace Streams
                                         {
                                             salesReceiptList.GroupTxnLineID.Add(lineGroupChildNode.InnerText);
                                         }
+                                        groupTxnLineIdValue = salesReceiptList.GroupTxnLineID[salesReceiptList.GroupTxnLineID.Count - 1];
                                     }
 
                                     if (lineGroupChildNode.Name.Equals(DataProcessingBlocks.QBSalesReceiptList.ItemGroupRef.ToString()))
@@ -669,13 +671,12 @@ namespace Streams
                                         // format as plain line fields.
                                         if (!string.IsNullOrEmpty(lineGroupChildNode.SelectSingleNode("./DataExtName").InnerText))
                                         {
-                                            // The suffix comes from the TxnLineID list at
-                                            // txnLineIndex, the count of plain receipt lines read
-                                            // so far in this receipt, not from the group's own id.
-                                            salesReceiptList.DataExtName.Add(lineGroupChildNode.SelectSingleNode("./DataExtName").InnerText + "|" + salesReceiptList.TxnLineID[txnLineIndex]);
+                                            // The suffix comes from the group's own id as read
+                                            // from its TxnLineID child.
+                                            salesReceiptList.DataExtName.Add(lineGroupChildNode.SelectSingleNode("./DataExtName").InnerText + "|" + groupTxnLineIdValue);
                                             if (!string.IsNullOrEmpty(lineGroupChildNode.SelectSingleNode("./DataExtValue").InnerText))
                                             {
-                                                salesReceiptList.DataExtValue.Add(lineGroupChildNode.SelectSingleNode("./DataExtValue").InnerText + "|" + salesReceiptList.TxnLineID[txnLineIndex]);
+                                                salesReceiptList.DataExtValue.Add(lineGroupChildNode.SelectSingleNode("./DataExtValue").InnerText + "|" + groupTxnLineIdValue);
                                             }
                                         }
                                         i++;
@@ -1032,6 +1033,11 @@ namespace Streams
             if (node.SelectSingleNode("./" + DataProcessingBlocks.QBSalesReceiptList.InventorySiteRef.ToString()) == null)
             {
                 salesReceiptList.InventorySiteRefFullName.Add(null);
+            }
+
+            if (node.SelectSingleNode("./" + DataProcessingBlocks.QBSalesReceiptList.InventorySiteLocationRef.ToString()) == null)
+            {
+                salesReceiptList.InventorySiteLocationRef.Add(null);
             }
 
             if (node.SelectSingleNode("./" + DataProcessingBlocks.QBSalesReceiptList.SerialNumber.ToString()) == null)
