@@ -151,7 +151,7 @@ namespace Streams
                                     // keeps up to 28 fractional digits. A value missing either the
                                     // H or the M part leaves an empty string at index 2, which
                                     // fails to convert and sends the value to the catch.
-                                    string s = Convert.ToString(((Convert.ToDecimal(strArray2[1]) * 60M) + Convert.ToDecimal(strArray2[2])) / 60M);
+                                    string s = Convert.ToString(((Convert.ToDecimal(strArray2[1]) * 60M) + Convert.ToDecimal(strArray2[2])) / 60M, CultureInfo.InvariantCulture);
                                     // A whole result such as 120 / 60 = 2 prints as "2", so ".0"
                                     // is appended to give "2.0". Fractional results are kept
                                     // exactly as printed.
@@ -341,7 +341,7 @@ namespace Streams
                                     // 2 * 60 + 15 = 135 and 135 / 60 = 2.25.
                                     string[] separator = new string[] { "PT", "H", "M" };
                                     string[] strArray2 = node2.InnerText.Split(separator, StringSplitOptions.None);
-                                    string s = Convert.ToString(((Convert.ToDecimal(strArray2[1]) * 60M) + Convert.ToDecimal(strArray2[2])) / 60M);
+                                    string s = Convert.ToString(((Convert.ToDecimal(strArray2[1]) * 60M) + Convert.ToDecimal(strArray2[2])) / 60M, CultureInfo.InvariantCulture);
                                     // Whole-hour results get ".0" appended, so PT3H0M is stored as
                                     // "3.0".
                                     if (!s.Contains("."))
@@ -513,7 +513,7 @@ namespace Streams
                                     string[] strArray2 = node2.InnerText.Split(separator, StringSplitOptions.None);
                                     // Hours at index 1 and minutes at index 2: PT0H45M gives 0 *
                                     // 60 + 45 = 45 and 45 / 60 = 0.75.
-                                    string s = Convert.ToString(((Convert.ToDecimal(strArray2[1]) * 60M) + Convert.ToDecimal(strArray2[2])) / 60M);
+                                    string s = Convert.ToString(((Convert.ToDecimal(strArray2[1]) * 60M) + Convert.ToDecimal(strArray2[2])) / 60M, CultureInfo.InvariantCulture);
                                     if (!s.Contains("."))
                                     {
                                         list.Duration = s + ".0";
@@ -683,7 +683,7 @@ namespace Streams
                                     // Example: PT1H30M splits into "", "1", "30", "", giving 90 /
                                     // 60 = 1.5. Any value without both an H and an M part falls to
                                     // the catch.
-                                    string s = Convert.ToString(((Convert.ToDecimal(strArray2[1]) * 60M) + Convert.ToDecimal(strArray2[2])) / 60M);
+                                    string s = Convert.ToString(((Convert.ToDecimal(strArray2[1]) * 60M) + Convert.ToDecimal(strArray2[2])) / 60M, CultureInfo.InvariantCulture);
                                     if (!s.Contains("."))
                                     {
                                         list.Duration = s + ".0";
@@ -855,7 +855,7 @@ namespace Streams
                                     string[] strArray2 = node2.InnerText.Split(separator, StringSplitOptions.None);
                                     // Hours times 60 plus minutes, over 60: PT2H30M gives 150 / 60
                                     // = 2.5.
-                                    string s = Convert.ToString(((Convert.ToDecimal(strArray2[1]) * 60M) + Convert.ToDecimal(strArray2[2])) / 60M);
+                                    string s = Convert.ToString(((Convert.ToDecimal(strArray2[1]) * 60M) + Convert.ToDecimal(strArray2[2])) / 60M, CultureInfo.InvariantCulture);
                                     // Appending ".0" only to whole results keeps every duration
                                     // with a fractional part, for example "4.0".
                                     if (!s.Contains("."))
@@ -1024,7 +1024,7 @@ namespace Streams
                                     string[] separator = new string[] { "PT", "H", "M" };
                                     string[] strArray2 = node2.InnerText.Split(separator, StringSplitOptions.None);
                                     // Example: PT0H15M gives 0 * 60 + 15 = 15 and 15 / 60 = 0.25.
-                                    string s = Convert.ToString(((Convert.ToDecimal(strArray2[1]) * 60M) + Convert.ToDecimal(strArray2[2])) / 60M);
+                                    string s = Convert.ToString(((Convert.ToDecimal(strArray2[1]) * 60M) + Convert.ToDecimal(strArray2[2])) / 60M, CultureInfo.InvariantCulture);
                                     if (!s.Contains("."))
                                     {
                                         list.Duration = s + ".0";
@@ -1191,7 +1191,7 @@ namespace Streams
                                     string[] strArray2 = node2.InnerText.Split(separator, StringSplitOptions.None);
                                     // PT1H45M gives 1 * 60 + 45 = 105 and 105 / 60 = 1.75. A value
                                     // without both parts is kept as raw text by the catch.
-                                    string s = Convert.ToString(((Convert.ToDecimal(strArray2[1]) * 60M) + Convert.ToDecimal(strArray2[2])) / 60M);
+                                    string s = Convert.ToString(((Convert.ToDecimal(strArray2[1]) * 60M) + Convert.ToDecimal(strArray2[2])) / 60M, CultureInfo.InvariantCulture);
                                     if (!s.Contains("."))
                                     {
                                         list.Duration = s + ".0";
@@ -1359,7 +1359,7 @@ namespace Streams
                                     string[] strArray2 = node2.InnerText.Split(separator, StringSplitOptions.None);
                                     // PT5H0M gives 300 / 60 = 5, which the next step stores as
                                     // "5.0".
-                                    string s = Convert.ToString(((Convert.ToDecimal(strArray2[1]) * 60M) + Convert.ToDecimal(strArray2[2])) / 60M);
+                                    string s = Convert.ToString(((Convert.ToDecimal(strArray2[1]) * 60M) + Convert.ToDecimal(strArray2[2])) / 60M, CultureInfo.InvariantCulture);
                                     if (!s.Contains("."))
                                     {
                                         list.Duration = s + ".0";
