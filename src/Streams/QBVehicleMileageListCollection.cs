@@ -27,8 +27,8 @@ namespace Streams
             string strVehicleMileageList = QBCommonUtilities.GetListFromQuickBook("VehicleMileageQueryRq", QBFileName);
             List<string> newVehiclemileageListFromQBD = new List<string>();
             XmlDocument inputXMLDocVehicleMileageListFromQBD = new XmlDocument();
-            // Both null and empty responses skip parsing here. The Populate methods other than
-            // PopulateVehicelMileageList test only for the empty string.
+            // Both null and empty responses skip parsing here. The Populate methods test only for
+            // the empty string.
             if (!(strVehicleMileageList == string.Empty) && !(strVehicleMileageList == null))
             {
                 inputXMLDocVehicleMileageListFromQBD.LoadXml(strVehicleMileageList);
@@ -74,7 +74,7 @@ namespace Streams
         /// Loads mileage records for a date range and, unlike every other loader here, reformats
         /// TripStartDate and TripEndDate by region. It sends the same request with the same
         /// arguments as PopulateVehicleMileageList(string, DateTime, DateTime); the two differ only
-        /// in date handling. There is no empty-response guard, so the response must be well-formed
+        /// in date handling. An empty response adds nothing; any other response must be well-formed
         /// XML or LoadXml throws. Records are appended to this instance, which is returned; null is
         /// returned on cancellation.
         /// </summary>
@@ -86,6 +86,8 @@ namespace Streams
             // is set to the United States.
             CountryName = System.Globalization.RegionInfo.CurrentRegion.DisplayName;
             string strVehiclemileageList = QBCommonUtilities.GetListFromQuickBook("VehicleMileageQueryRq", QBFileName, FromDate, ToDate);
+            if (strVehiclemileageList == string.Empty)
+                return this;
             XmlDocument inputXMLDocVehiclemileageList = new XmlDocument();
             inputXMLDocVehiclemileageList.LoadXml(strVehiclemileageList);
             this.XmlFileData = strVehiclemileageList;
