@@ -71,6 +71,8 @@ namespace TransactionImporter {
             m_Thread.IsBackground = true;
             m_Thread.SetApartmentState(ApartmentState.STA);
             m_Thread.Start();
+            while (m_Thread.IsAlive && (m_frmSplash == null || !m_frmSplash.IsHandleCreated))
+                Thread.Sleep(10);
         }
 
         public static void SetSatusString(string statusMessage) {
@@ -84,8 +86,12 @@ namespace TransactionImporter {
         }
 
         public static void CloseForm() {
-            if (m_frmSplash != null)
-                m_frmSplash.Close();
+            if (m_frmSplash != null) {
+                if (m_frmSplash.InvokeRequired)
+                    m_frmSplash.Invoke(new MethodInvoker(m_frmSplash.Close));
+                else
+                    m_frmSplash.Close();
+            }
             // Clearing both fields lets a later ShowSplashScreen start a fresh window.
             m_Thread = null;
             m_frmSplash = null;
@@ -149,6 +155,7 @@ namespace TransactionImporter {
             this.buttonQuitSplashScreen = new System.Windows.Forms.Button();
             this.progressBarStatusBar = new System.Windows.Forms.ProgressBar();
             this.timerStatus = new System.Windows.Forms.Timer(this.components);
+            this.timerStatus.Tick += new System.EventHandler(this.timerStatus_Tick);
             this.labelpercentage = new System.Windows.Forms.Label();
             this.SuspendLayout();
             // 
