@@ -252,16 +252,14 @@ namespace Streams
                     }
                     else if (TransTypeReq == "ClassQueryRq")
                     {
-                        // Classes are filtered by their own name through NameFilter instead of by
+                        // Classes are filtered by their own full names instead of by
                         // an entity.
-                        XmlElement NameFilter = inputXMLDoc.CreateElement("NameFilter");
-                        TransType.AppendChild(NameFilter);
                         foreach (string selectedItem_loopVariable in entityFilter)
                         {
                             string selectedItem = selectedItem_loopVariable;
                             XmlElement FullName = inputXMLDoc.CreateElement("FullName");
                             FullName.InnerText = selectedItem.Replace("     :     Employee", string.Empty);
-                            NameFilter.AppendChild(FullName);
+                            TransType.AppendChild(FullName);
                         }
                     }
                     else
