@@ -133,18 +133,18 @@ namespace Streams
             string resp = string.Empty;
 
             // In desktop mode the previous session is ended and a new one opened on QBFileName.
-            // Any failure here is swallowed, so ticket can stay empty and the failure surfaces in
-            // ProcessRequest instead.
+            // A stored ticket that can no longer be ended is ignored; a failure to open the file
+            // reaches the caller.
             if (TransactionImporter.TransactionImporter.rdbdesktopbutton)
             {
                 try
                 {
                     CommonUtilities.GetInstance().QBRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
-
-                    ticket = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, QBFileMode.qbFileOpenDoNotCare);
-                    CommonUtilities.GetInstance().QBSessionTicket = ticket;
                 }
                 catch { }
+
+                ticket = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, QBFileMode.qbFileOpenDoNotCare);
+                CommonUtilities.GetInstance().QBSessionTicket = ticket;
             }
             else
             {
@@ -440,9 +440,8 @@ namespace Streams
                 utcoffset1 = "+" + utcOffset1.ToString().Substring(0, utcOffset1.ToString().Length - 3);
             }
             XmlElement ToModifiedDate = inputXMLDoc.CreateElement("ToModifiedDate");
-            // For invoice and bill requests ToModifiedDate is still appended but left empty; all
-            // other types send the full ToDate timestamp with its offset.
-            ToModifiedDate.InnerText = (TransTypeReq == "InvoiceQueryRq" || TransTypeReq == "BillQueryRq") ? string.Empty : ToDate.ToString("yyyy-MM-ddTHH:mm:ss") + utcoffset1.ToString();
+            // All types send the full ToDate timestamp with its offset.
+            ToModifiedDate.InnerText = ToDate.ToString("yyyy-MM-ddTHH:mm:ss") + utcoffset1.ToString();
             TxnDateRangeFilter.AppendChild(ToModifiedDate);
 
 
@@ -584,9 +583,9 @@ namespace Streams
             return resp;
         }
         /// <summary>
-        /// Modification-date query without an entity filter. Unlike the filtered overload,
-        /// ToModifiedDate is always filled, and invoice requests do get linked transactions and
-        /// OwnerID.
+        /// Modification-date query without an entity filter. As in the filtered overload,
+        /// ToModifiedDate is always filled; unlike it, invoice requests do get linked transactions
+        /// and OwnerID.
         /// </summary>
         public static string ModifiedGetListFromQuickBookDatePaid(String TransTypeReq, string QBFileName, DateTime FromDate, DateTime ToDate, string paidStatus)
         {
