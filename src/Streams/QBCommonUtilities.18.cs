@@ -50,17 +50,17 @@ namespace Streams
             string resp = string.Empty;
             string companyFile_EXport = string.Empty;
             // Desktop mode ends the current session and opens a new one on QBFileName, so every
-            // call works against the file passed in. Failures in either step are swallowed, and
-            // companyFile_EXport then stays empty for ProcessRequest.
+            // call works against the file passed in. A stored ticket that can no longer be ended
+            // is ignored; a failure to open the file reaches the caller.
             if (TransactionImporter.TransactionImporter.rdbdesktopbutton)
             {
                 try
                 {
                     CommonUtilities.GetInstance().QBRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
-                    companyFile_EXport = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, QBFileMode.qbFileOpenDoNotCare);
-                    CommonUtilities.GetInstance().QBSessionTicket = companyFile_EXport;
                 }
                 catch { }
+                companyFile_EXport = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, QBFileMode.qbFileOpenDoNotCare);
+                CommonUtilities.GetInstance().QBSessionTicket = companyFile_EXport;
             }
             else
                 companyFile_EXport = CommonUtilities.GetInstance().ticketvalue;
