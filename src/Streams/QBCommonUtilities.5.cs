@@ -769,17 +769,20 @@ namespace Streams
 
             string requestXML = inputDoc.OuterXml;
 
-            // Unlike the other methods, this one begins a session without ending the previous one
-            // first. A failure leaves ticket empty.
+            // Like the other methods, this one ends the previous session before beginning a new
+            // one and keeps the new ticket. A stored ticket that can no longer be ended is
+            // ignored; a failure to begin the session reaches the caller.
             if (TransactionImporter.TransactionImporter.rdbQBPOSbutton)
             {
                 try
                 {
-                    ticket = CommonUtilities.GetInstance().QBPOSRequestProcessor.BeginSession(QBFileName);
+                    CommonUtilities.GetInstance().QBPOSRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
                 }
                 catch
                 {
                 }
+                ticket = CommonUtilities.GetInstance().QBPOSRequestProcessor.BeginSession(QBFileName);
+                CommonUtilities.GetInstance().QBSessionTicket = ticket;
             }
             else
                 ticket = CommonUtilities.GetInstance().ticketvalue;
