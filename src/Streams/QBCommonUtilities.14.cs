@@ -105,19 +105,19 @@ namespace Streams
             string strticket = string.Empty;
             string resp = string.Empty;
             // The desktop mode closes the session held in the shared settings and opens a new one
-            // on QBFileName in any file mode. If either step throws, the error is swallowed and
-            // strticket stays empty, and ProcessRequest below then runs with that empty ticket.
+            // on QBFileName in any file mode. A stored ticket that can no longer be ended is
+            // ignored; a failure to open the file reaches the caller.
             if (TransactionImporter.TransactionImporter.rdbdesktopbutton)
             {
                 try
                 {
                     DataProcessingBlocks.CommonUtilities.GetInstance().QBRequestProcessor.EndSession(DataProcessingBlocks.CommonUtilities.GetInstance().QBSessionTicket);
-                    strticket = DataProcessingBlocks.CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, Interop.QBXMLRP2Lib.QBFileMode.qbFileOpenDoNotCare);
-                    DataProcessingBlocks.CommonUtilities.GetInstance().QBSessionTicket = strticket;
                 }
                 catch
                 {
                 }
+                strticket = DataProcessingBlocks.CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, Interop.QBXMLRP2Lib.QBFileMode.qbFileOpenDoNotCare);
+                DataProcessingBlocks.CommonUtilities.GetInstance().QBSessionTicket = strticket;
             }
             else
             {
@@ -345,12 +345,12 @@ namespace Streams
                 try
                 {
                     DataProcessingBlocks.CommonUtilities.GetInstance().QBRequestProcessor.EndSession(DataProcessingBlocks.CommonUtilities.GetInstance().QBSessionTicket);
-                    strticket = DataProcessingBlocks.CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, Interop.QBXMLRP2Lib.QBFileMode.qbFileOpenDoNotCare);
-                    DataProcessingBlocks.CommonUtilities.GetInstance().QBSessionTicket = strticket;
                 }
                 catch
                 {
                 }
+                strticket = DataProcessingBlocks.CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, Interop.QBXMLRP2Lib.QBFileMode.qbFileOpenDoNotCare);
+                DataProcessingBlocks.CommonUtilities.GetInstance().QBSessionTicket = strticket;
             }
             else
             {
@@ -519,12 +519,12 @@ namespace Streams
                 try
                 {
                     DataProcessingBlocks.CommonUtilities.GetInstance().QBRequestProcessor.EndSession(DataProcessingBlocks.CommonUtilities.GetInstance().QBSessionTicket);
-                    strticket = DataProcessingBlocks.CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, Interop.QBXMLRP2Lib.QBFileMode.qbFileOpenDoNotCare);
-                    DataProcessingBlocks.CommonUtilities.GetInstance().QBSessionTicket = strticket;
                 }
                 catch
                 {
                 }
+                strticket = DataProcessingBlocks.CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, Interop.QBXMLRP2Lib.QBFileMode.qbFileOpenDoNotCare);
+                DataProcessingBlocks.CommonUtilities.GetInstance().QBSessionTicket = strticket;
             }
             else
             {
@@ -674,12 +674,12 @@ namespace Streams
                 try
                 {
                     DataProcessingBlocks.CommonUtilities.GetInstance().QBRequestProcessor.EndSession(DataProcessingBlocks.CommonUtilities.GetInstance().QBSessionTicket);
-                    strticket = DataProcessingBlocks.CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, Interop.QBXMLRP2Lib.QBFileMode.qbFileOpenDoNotCare);
-                    DataProcessingBlocks.CommonUtilities.GetInstance().QBSessionTicket = strticket;
                 }
                 catch
                 {
                 }
+                strticket = DataProcessingBlocks.CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, Interop.QBXMLRP2Lib.QBFileMode.qbFileOpenDoNotCare);
+                DataProcessingBlocks.CommonUtilities.GetInstance().QBSessionTicket = strticket;
             }
             else
             {
