@@ -311,11 +311,11 @@ namespace Streams
                 try
                 {
                     CommonUtilities.GetInstance().QBRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
-
-                    ticket = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, QBFileMode.qbFileOpenDoNotCare);
-                    CommonUtilities.GetInstance().QBSessionTicket = ticket;
                 }
                 catch { }
+
+                ticket = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, QBFileMode.qbFileOpenDoNotCare);
+                CommonUtilities.GetInstance().QBSessionTicket = ticket;
             }
             else
             {
@@ -516,11 +516,11 @@ namespace Streams
                 try
                 {
                     CommonUtilities.GetInstance().QBRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
-
-                    ticket = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, QBFileMode.qbFileOpenDoNotCare);
-                    CommonUtilities.GetInstance().QBSessionTicket = ticket;
                 }
                 catch { }
+
+                ticket = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, QBFileMode.qbFileOpenDoNotCare);
+                CommonUtilities.GetInstance().QBSessionTicket = ticket;
             }
             else
             {
@@ -706,11 +706,11 @@ namespace Streams
                 try
                 {
                     CommonUtilities.GetInstance().QBRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
-
-                    ticket = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, QBFileMode.qbFileOpenDoNotCare);
-                    CommonUtilities.GetInstance().QBSessionTicket = ticket;
                 }
                 catch { }
+
+                ticket = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, QBFileMode.qbFileOpenDoNotCare);
+                CommonUtilities.GetInstance().QBSessionTicket = ticket;
             }
             else
             {
