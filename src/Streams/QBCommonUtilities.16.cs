@@ -136,17 +136,17 @@ namespace Streams
 			string Response = string.Empty;
 			// In desktop mode, any session under the stored ticket is ended and a new one is
 			// opened on QBFileName. The new ticket is stored as QBSessionTicket.
-			// Failures are swallowed, so ticket can stay empty and the fault only surfaces from
-			// ProcessRequest. Otherwise the ticket kept in ticketvalue is reused.
+			// A stored ticket that can no longer be ended is ignored; a failure to open the file
+			// reaches the caller. Otherwise the ticket kept in ticketvalue is reused.
 			if (TransactionImporter.TransactionImporter.rdbdesktopbutton)
 			{
 				try
 				{
 					CommonUtilities.GetInstance().QBRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
-					ticket = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, Interop.QBXMLRP2Lib.QBFileMode.qbFileOpenDoNotCare);
-					CommonUtilities.GetInstance().QBSessionTicket = ticket;
 				}
 				catch { }
+				ticket = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, Interop.QBXMLRP2Lib.QBFileMode.qbFileOpenDoNotCare);
+				CommonUtilities.GetInstance().QBSessionTicket = ticket;
 			}
 			else
 			{
@@ -301,13 +301,13 @@ namespace Streams
 			{
 				try
 				{
-					// Failures while ending or starting the session are ignored, leaving ticket
-					// empty for ProcessRequest.
+					// A stored ticket that can no longer be ended is ignored; a failure to open
+					// the file reaches the caller.
 					CommonUtilities.GetInstance().QBRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
-					ticket = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, Interop.QBXMLRP2Lib.QBFileMode.qbFileOpenDoNotCare);
-					CommonUtilities.GetInstance().QBSessionTicket = ticket;
 				}
 				catch { }
+				ticket = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, Interop.QBXMLRP2Lib.QBFileMode.qbFileOpenDoNotCare);
+				CommonUtilities.GetInstance().QBSessionTicket = ticket;
 			}
 			else
 			{
@@ -467,13 +467,13 @@ namespace Streams
 			{
 				try
 				{
-					// Swallowed session errors leave ticket empty, and the fault only shows when
-					// the request is processed.
+					// A stored ticket that can no longer be ended is ignored; a failure to open
+					// the file reaches the caller.
 					CommonUtilities.GetInstance().QBRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
-					ticket = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, Interop.QBXMLRP2Lib.QBFileMode.qbFileOpenDoNotCare);
-					CommonUtilities.GetInstance().QBSessionTicket = ticket;
 				}
 				catch { }
+				ticket = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, Interop.QBXMLRP2Lib.QBFileMode.qbFileOpenDoNotCare);
+				CommonUtilities.GetInstance().QBSessionTicket = ticket;
 			}
 			else
 			{
@@ -618,10 +618,10 @@ namespace Streams
 				try
 				{
 					CommonUtilities.GetInstance().QBRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
-					ticket = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, Interop.QBXMLRP2Lib.QBFileMode.qbFileOpenDoNotCare);
-					CommonUtilities.GetInstance().QBSessionTicket = ticket;
 				}
 				catch { }
+				ticket = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, Interop.QBXMLRP2Lib.QBFileMode.qbFileOpenDoNotCare);
+				CommonUtilities.GetInstance().QBSessionTicket = ticket;
 			}
 			else
 			{
