@@ -144,19 +144,19 @@ namespace Streams
             string resp = String.Empty;
             string ticket = string.Empty;
             // In desktop mode the stored session is ended and a new one is begun on QBFileName
-            // before each request. If either call throws, the error is swallowed, the ticket stays
-            // empty, and that empty ticket is still passed to ProcessRequest.
+            // before each request. A stored ticket that can no longer be ended is ignored; a
+            // failure to open the file reaches the caller.
             if (TransactionImporter.TransactionImporter.rdbdesktopbutton)
             {
                 try
                 {
                     CommonUtilities.GetInstance().QBRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
-                    ticket = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, QBFileMode.qbFileOpenDoNotCare);
-                    CommonUtilities.GetInstance().QBSessionTicket = ticket;
                 }
                 catch
                 {
                 }
+                ticket = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, QBFileMode.qbFileOpenDoNotCare);
+                CommonUtilities.GetInstance().QBSessionTicket = ticket;
             }
             else
             {
@@ -354,19 +354,18 @@ namespace Streams
 
             string resp = String.Empty;
             string ticket = string.Empty;
-            // This session handling is the same as in the overload above. A swallowed failure
-            // leaves the ticket empty.
+            // This session handling is the same as in the overload above.
             if (TransactionImporter.TransactionImporter.rdbdesktopbutton)
             {
                 try
                 {
                     CommonUtilities.GetInstance().QBRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
-                    ticket = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, QBFileMode.qbFileOpenDoNotCare);
-                    CommonUtilities.GetInstance().QBSessionTicket = ticket;
                 }
                 catch
                 {
                 }
+                ticket = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, QBFileMode.qbFileOpenDoNotCare);
+                CommonUtilities.GetInstance().QBSessionTicket = ticket;
             }
             else
             {
@@ -471,19 +470,18 @@ namespace Streams
 
             string qbXMLRp = string.Empty;
             string ticket = String.Empty;
-            // The session handling is the same as in the transaction queries. A swallowed begin
-            // failure leaves the ticket empty.
+            // The session handling is the same as in the transaction queries.
             if (TransactionImporter.TransactionImporter.rdbdesktopbutton)
             {
                 try
                 {
                     CommonUtilities.GetInstance().QBRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
-                    ticket = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, QBFileMode.qbFileOpenDoNotCare);
-                    CommonUtilities.GetInstance().QBSessionTicket = ticket;
                 }
                 catch
                 {
                 }
+                ticket = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, QBFileMode.qbFileOpenDoNotCare);
+                CommonUtilities.GetInstance().QBSessionTicket = ticket;
             }
             else
             {
@@ -544,12 +542,12 @@ namespace Streams
                 try
                 {
                     CommonUtilities.GetInstance().QBRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
-                    ticket = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, QBFileMode.qbFileOpenDoNotCare);
-                    CommonUtilities.GetInstance().QBSessionTicket = ticket;
                 }
                 catch
                 {
                 }
+                ticket = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, QBFileMode.qbFileOpenDoNotCare);
+                CommonUtilities.GetInstance().QBSessionTicket = ticket;
             }
             else
             {
@@ -606,12 +604,12 @@ namespace Streams
                 try
                 {
                     CommonUtilities.GetInstance().QBRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
-                    ticket = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, QBFileMode.qbFileOpenDoNotCare);
-                    CommonUtilities.GetInstance().QBSessionTicket = ticket;
                 }
                 catch
                 {
                 }
+                ticket = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, QBFileMode.qbFileOpenDoNotCare);
+                CommonUtilities.GetInstance().QBSessionTicket = ticket;
             }
             else
             {
@@ -671,12 +669,12 @@ namespace Streams
                 try
                 {
                     CommonUtilities.GetInstance().QBRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
-                    ticket = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, QBFileMode.qbFileOpenDoNotCare);
-                    CommonUtilities.GetInstance().QBSessionTicket = ticket;
                 }
                 catch
                 {
                 }
+                ticket = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, QBFileMode.qbFileOpenDoNotCare);
+                CommonUtilities.GetInstance().QBSessionTicket = ticket;
             }
             else
             {
@@ -739,13 +737,19 @@ namespace Streams
             String priceOfItem = string.Empty;
             //Process the input
             String ticket = String.Empty;
-            // Unlike the other lookups, session errors are not swallowed here. They go to the
-            // error log and make the method return early.
+            // A stored ticket that can no longer be ended is ignored. Unlike the other lookups, a
+            // failure to begin the session goes to the error log and makes the method return early.
             try
             {
                 if (TransactionImporter.TransactionImporter.rdbdesktopbutton)
                 {
-                    CommonUtilities.GetInstance().QBRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
+                    try
+                    {
+                        CommonUtilities.GetInstance().QBRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
+                    }
+                    catch
+                    {
+                    }
                     ticket = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, QBFileMode.qbFileOpenDoNotCare);
                     CommonUtilities.GetInstance().QBSessionTicket = ticket;
                 }
@@ -836,20 +840,20 @@ namespace Streams
             string resp1 = string.Empty;
             //Process the input
             string ticket = string.Empty;
-            // A failure to begin the session is swallowed, and the empty ticket goes on to
-            // ProcessRequest.
+            // A stored ticket that can no longer be ended is ignored; a failure to begin the
+            // session reaches the caller.
             if (TransactionImporter.TransactionImporter.rdbdesktopbutton)
             {
                 try
                 {
                     CommonUtilities.GetInstance().QBRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
-                    ticket = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, QBFileMode.qbFileOpenDoNotCare);
-                    CommonUtilities.GetInstance().QBSessionTicket = ticket;
                 }
                 catch
                 {
 
                 }
+                ticket = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, QBFileMode.qbFileOpenDoNotCare);
+                CommonUtilities.GetInstance().QBSessionTicket = ticket;
             }
             else
             {
