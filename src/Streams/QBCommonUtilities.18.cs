@@ -136,10 +136,10 @@ namespace Streams
                 try
                 {
                     CommonUtilities.GetInstance().QBRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
-                    companyFile_EXport = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, QBFileMode.qbFileOpenDoNotCare);
-                    CommonUtilities.GetInstance().QBSessionTicket = companyFile_EXport;
                 }
                 catch { }
+                companyFile_EXport = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, QBFileMode.qbFileOpenDoNotCare);
+                CommonUtilities.GetInstance().QBSessionTicket = companyFile_EXport;
             }
             else
                 companyFile_EXport = CommonUtilities.GetInstance().ticketvalue;
@@ -277,15 +277,15 @@ namespace Streams
                 try
                 {
                     CommonUtilities.GetInstance().QBRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
-                    companyFile_EXport = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, QBFileMode.qbFileOpenDoNotCare);
-                    CommonUtilities.GetInstance().QBSessionTicket = companyFile_EXport;
                 }
                 catch { }
+                companyFile_EXport = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, QBFileMode.qbFileOpenDoNotCare);
+                CommonUtilities.GetInstance().QBSessionTicket = companyFile_EXport;
             }
             else
                 companyFile_EXport = CommonUtilities.GetInstance().ticketvalue;
-            // This call sits outside any try. A COM failure, such as an empty ticket after a
-            // failed BeginSession, goes straight to the caller without a wrapper.
+            // This call sits outside any try. A COM failure goes straight to the caller without a
+            // wrapper.
             resp = CommonUtilities.GetInstance().QBRequestProcessor.ProcessRequest(companyFile_EXport, detailReq);
             //start logging code
             try
@@ -451,10 +451,10 @@ namespace Streams
                 try
                 {
                     CommonUtilities.GetInstance().QBRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
-                    companyFile_EXport = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, QBFileMode.qbFileOpenDoNotCare);
-                    CommonUtilities.GetInstance().QBSessionTicket = companyFile_EXport;
                 }
                 catch { }
+                companyFile_EXport = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, QBFileMode.qbFileOpenDoNotCare);
+                CommonUtilities.GetInstance().QBSessionTicket = companyFile_EXport;
             }
             else
                 companyFile_EXport = CommonUtilities.GetInstance().ticketvalue;
@@ -623,10 +623,10 @@ namespace Streams
                 try
                 {
                     CommonUtilities.GetInstance().QBRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
-                    companyFile_EXport = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, QBFileMode.qbFileOpenDoNotCare);
-                    CommonUtilities.GetInstance().QBSessionTicket = companyFile_EXport;
                 }
                 catch { }
+                companyFile_EXport = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, QBFileMode.qbFileOpenDoNotCare);
+                CommonUtilities.GetInstance().QBSessionTicket = companyFile_EXport;
             }
             else
                 companyFile_EXport = CommonUtilities.GetInstance().ticketvalue;
@@ -790,10 +790,10 @@ namespace Streams
                 try
                 {
                     CommonUtilities.GetInstance().QBRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
-                    companyFile_EXport = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, QBFileMode.qbFileOpenDoNotCare);
-                    CommonUtilities.GetInstance().QBSessionTicket = companyFile_EXport;
                 }
                 catch { }
+                companyFile_EXport = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, QBFileMode.qbFileOpenDoNotCare);
+                CommonUtilities.GetInstance().QBSessionTicket = companyFile_EXport;
             }
             else
                 companyFile_EXport = CommonUtilities.GetInstance().ticketvalue;
