@@ -74,19 +74,19 @@ namespace Streams
             string ticket = string.Empty;
             string responseList = string.Empty;
             // In point-of-sale mode the current session is ended and a new one is begun on
-            // QBFileName. If either call throws, the error is swallowed and ticket stays empty, so
-            // ProcessRequest below runs with an empty ticket.
+            // QBFileName. A stored ticket that can no longer be ended is ignored; a failure to
+            // begin the session reaches the caller.
             if (TransactionImporter.TransactionImporter.rdbQBPOSbutton)
             {
                 try
                 {
                     CommonUtilities.GetInstance().QBPOSRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
-                    ticket = CommonUtilities.GetInstance().QBPOSRequestProcessor.BeginSession(QBFileName);
-                    CommonUtilities.GetInstance().QBSessionTicket = ticket;
                 }
                 catch
                 {
                 }
+                ticket = CommonUtilities.GetInstance().QBPOSRequestProcessor.BeginSession(QBFileName);
+                CommonUtilities.GetInstance().QBSessionTicket = ticket;
             }
             else
                 ticket = CommonUtilities.GetInstance().ticketvalue;
@@ -244,18 +244,18 @@ namespace Streams
             string ticket = string.Empty;
             string responseList = string.Empty;
             // This is the same session handling as above: the old session is ended and a new one
-            // begun, and a failure leaves ticket empty.
+            // begun.
             if (TransactionImporter.TransactionImporter.rdbQBPOSbutton)
             {
                 try
                 {
                     CommonUtilities.GetInstance().QBPOSRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
-                    ticket = CommonUtilities.GetInstance().QBPOSRequestProcessor.BeginSession(QBFileName);
-                    CommonUtilities.GetInstance().QBSessionTicket = ticket;
                 }
                 catch
                 {
                 }
+                ticket = CommonUtilities.GetInstance().QBPOSRequestProcessor.BeginSession(QBFileName);
+                CommonUtilities.GetInstance().QBSessionTicket = ticket;
             }
             else
                 ticket = CommonUtilities.GetInstance().ticketvalue;
@@ -452,19 +452,19 @@ namespace Streams
             string requestXML = inputDoc.OuterXml;
             string ticket = string.Empty;
             string responseList = string.Empty;
-            // The session is restarted on QBFileName in point-of-sale mode. If that fails, ticket
-            // is left empty.
+            // The session is restarted on QBFileName in point-of-sale mode. A failure to begin
+            // the session reaches the caller.
             if (TransactionImporter.TransactionImporter.rdbQBPOSbutton)
             {
                 try
                 {
                     CommonUtilities.GetInstance().QBPOSRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
-                    ticket = CommonUtilities.GetInstance().QBPOSRequestProcessor.BeginSession(QBFileName);
-                    CommonUtilities.GetInstance().QBSessionTicket = ticket;
                 }
                 catch
                 {
                 }
+                ticket = CommonUtilities.GetInstance().QBPOSRequestProcessor.BeginSession(QBFileName);
+                CommonUtilities.GetInstance().QBSessionTicket = ticket;
             }
             else
                 ticket = CommonUtilities.GetInstance().ticketvalue;
@@ -606,13 +606,19 @@ namespace Streams
 
                 string requestXML = inputDoc.OuterXml;
                 string ticket = string.Empty;
-                // Here a failed session restart is logged, not just swallowed. Ticket may still be
-                // empty when the request is sent.
+                // A stored ticket that can no longer be ended is ignored. A failure to begin the
+                // session is logged here, and ticket is then still empty when the request is sent.
                 if (TransactionImporter.TransactionImporter.rdbQBPOSbutton)
                 {
                     try
                     {
                         CommonUtilities.GetInstance().QBPOSRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
+                    }
+                    catch
+                    {
+                    }
+                    try
+                    {
                         ticket = CommonUtilities.GetInstance().QBPOSRequestProcessor.BeginSession(QBFileName);
                         CommonUtilities.GetInstance().QBSessionTicket = ticket;
                     }
