@@ -118,17 +118,17 @@ namespace Streams
             string output = string.Empty, ticket = string.Empty;
 
             // In desktop mode, any current session is ended and a new one is opened on QBFileName.
-            // Any failure here is ignored, which leaves ticket empty. ProcessRequest is still
-            // called with that empty ticket.
+            // A stored ticket that can no longer be ended is ignored; a failure to open the file
+            // reaches the caller.
             if (TransactionImporter.TransactionImporter.rdbdesktopbutton)
             {
                 try
                 {
                     CommonUtilities.GetInstance().QBRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
-                    ticket = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, Interop.QBXMLRP2Lib.QBFileMode.qbFileOpenDoNotCare);
-                    CommonUtilities.GetInstance().QBSessionTicket = ticket;
                 }
                 catch { }
+                ticket = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, Interop.QBXMLRP2Lib.QBFileMode.qbFileOpenDoNotCare);
+                CommonUtilities.GetInstance().QBSessionTicket = ticket;
             }
             else
             {
@@ -299,18 +299,16 @@ namespace Streams
 
             string output = string.Empty, ticket = string.Empty;
 
-            // Session handling is the same as in the other overload. Any error while ending or
-            // opening the session is ignored, and the request is sent with whatever ticket
-            // results.
+            // Session handling is the same as in the other overload.
             if (TransactionImporter.TransactionImporter.rdbdesktopbutton)
             {
                 try
                 {
                     CommonUtilities.GetInstance().QBRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
-                    ticket = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, Interop.QBXMLRP2Lib.QBFileMode.qbFileOpenDoNotCare);
-                    CommonUtilities.GetInstance().QBSessionTicket = ticket;
                 }
                 catch { }
+                ticket = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, Interop.QBXMLRP2Lib.QBFileMode.qbFileOpenDoNotCare);
+                CommonUtilities.GetInstance().QBSessionTicket = ticket;
             }
             else
             {
