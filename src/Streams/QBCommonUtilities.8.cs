@@ -430,10 +430,16 @@ namespace Streams
                             {
                                 if (iterator == "Start")
                                 {
-                                    // Any session left open by an earlier call is ended first,
-                                    // then the company file is opened in whatever mode it is
-                                    // already in.
-                                    DataProcessingBlocks.CommonUtilities.GetInstance().QBRequestProcessor.EndSession(DataProcessingBlocks.CommonUtilities.GetInstance().QBSessionTicket);
+                                    // Any session left open by an earlier call is ended first
+                                    // (a ticket that can no longer be ended is ignored), then the
+                                    // company file is opened in whatever mode it is already in.
+                                    try
+                                    {
+                                        DataProcessingBlocks.CommonUtilities.GetInstance().QBRequestProcessor.EndSession(DataProcessingBlocks.CommonUtilities.GetInstance().QBSessionTicket);
+                                    }
+                                    catch
+                                    {
+                                    }
                                     DataProcessingBlocks.CommonUtilities.GetInstance().QBSessionTicket = DataProcessingBlocks.CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, Interop.QBXMLRP2Lib.QBFileMode.qbFileOpenDoNotCare);
 
                                 }
