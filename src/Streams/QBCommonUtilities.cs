@@ -167,22 +167,22 @@ namespace Streams
             string inputXMLDoc = requestXmlDoc.OuterXml;
             string ticketstring = string.Empty;
             String strResponse = string.Empty;
-            // Desktop mode ends the shared session and opens a new one on QBFileName. If
-            // EndSession throws, BeginSession is skipped and ticketstring stays empty for
-            // ProcessRequest. Online mode reuses the stored ticket value.
+            // Desktop mode ends the shared session and opens a new one on QBFileName. A stored
+            // ticket that can no longer be ended is ignored; a failure to open the file reaches
+            // the caller. Online mode reuses the stored ticket value.
             if (TransactionImporter.TransactionImporter.rdbdesktopbutton == true)
             {
                 try
                 {
                     CommonUtilities.GetInstance().QBRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
-                    // qbFileOpenDoNotCare lets the file be opened in whatever mode it is already
-                    // in.
-                    ticketstring = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, Interop.QBXMLRP2Lib.QBFileMode.qbFileOpenDoNotCare);
-                    CommonUtilities.GetInstance().QBSessionTicket = ticketstring;
                 }
                 catch 
                 { 
                 }
+                // qbFileOpenDoNotCare lets the file be opened in whatever mode it is already
+                // in.
+                ticketstring = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, Interop.QBXMLRP2Lib.QBFileMode.qbFileOpenDoNotCare);
+                CommonUtilities.GetInstance().QBSessionTicket = ticketstring;
             }
             else
             {
@@ -386,19 +386,18 @@ namespace Streams
             string inputXMLDoc = requestXmlDoc.OuterXml;
             string ticketstring = string.Empty;
             String strResponse = string.Empty;
-            // Same session handling as above. An exception from EndSession leaves the ticket
-            // empty.
+            // Same session handling as above.
             if (TransactionImporter.TransactionImporter.rdbdesktopbutton == true)
             {
                 try
                 {
                     CommonUtilities.GetInstance().QBRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
-                    ticketstring = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, Interop.QBXMLRP2Lib.QBFileMode.qbFileOpenDoNotCare);
-                    CommonUtilities.GetInstance().QBSessionTicket = ticketstring;
                 }
                 catch
                 {
                 }
+                ticketstring = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, Interop.QBXMLRP2Lib.QBFileMode.qbFileOpenDoNotCare);
+                CommonUtilities.GetInstance().QBSessionTicket = ticketstring;
             }
             else
             {
@@ -589,19 +588,19 @@ namespace Streams
             string inputXMLDoc = requestXmlDoc.OuterXml;
             string ticketstring = string.Empty;
             String strResponse = string.Empty;
-            // Desktop mode restarts the session on QBFileName. If EndSession fails, BeginSession
-            // is skipped and the ticket stays empty. Online mode uses the stored ticket.
+            // Desktop mode restarts the session on QBFileName; a stored ticket that can no longer
+            // be ended is ignored. Online mode uses the stored ticket.
             if (TransactionImporter.TransactionImporter.rdbdesktopbutton == true)
             {
                 try
                 {
                     CommonUtilities.GetInstance().QBRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
-                    ticketstring = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, Interop.QBXMLRP2Lib.QBFileMode.qbFileOpenDoNotCare);
-                    CommonUtilities.GetInstance().QBSessionTicket = ticketstring;
                 }
                 catch
                 {
                 }
+                ticketstring = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, Interop.QBXMLRP2Lib.QBFileMode.qbFileOpenDoNotCare);
+                CommonUtilities.GetInstance().QBSessionTicket = ticketstring;
             }
             else
             {
@@ -817,19 +816,19 @@ namespace Streams
             string inputXMLDoc = requestXmlDoc.OuterXml;
             string ticketstring = string.Empty;
             String strResponse = string.Empty;
-            // Desktop mode restarts the session on QBFileName, and a failed EndSession leaves the
-            // ticket empty. Online mode uses the stored ticket.
+            // Desktop mode restarts the session on QBFileName; a stored ticket that can no longer
+            // be ended is ignored. Online mode uses the stored ticket.
             if (TransactionImporter.TransactionImporter.rdbdesktopbutton == true)
             {
                 try
                 {
                     CommonUtilities.GetInstance().QBRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
-                    ticketstring = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, Interop.QBXMLRP2Lib.QBFileMode.qbFileOpenDoNotCare);
-                    CommonUtilities.GetInstance().QBSessionTicket = ticketstring;
                 }
                 catch
                 {
                 }
+                ticketstring = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, Interop.QBXMLRP2Lib.QBFileMode.qbFileOpenDoNotCare);
+                CommonUtilities.GetInstance().QBSessionTicket = ticketstring;
             }
             else
             {
