@@ -91,18 +91,18 @@ namespace Streams
             string resp = string.Empty;
 
             // When this flag is set, any current session is closed and a new one is opened on
-            // QBFileName for every call. Exceptions are swallowed, so requestId stays empty if
-            // BeginSession fails. Otherwise the ticket already held by the shared instance is
-            // reused.
+            // QBFileName for every call. A stored ticket that can no longer be ended is ignored;
+            // a failure to begin the session reaches the caller. Otherwise the ticket already held
+            // by the shared instance is reused.
             if (TransactionImporter.TransactionImporter.rdbQBPOSbutton == true)
             {
                 try
                 {
                     CommonUtilities.GetInstance().QBPOSRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
-                    requestId = CommonUtilities.GetInstance().QBPOSRequestProcessor.BeginSession(QBFileName);
-                    CommonUtilities.GetInstance().QBSessionTicket = requestId;
                 }
                 catch { }
+                requestId = CommonUtilities.GetInstance().QBPOSRequestProcessor.BeginSession(QBFileName);
+                CommonUtilities.GetInstance().QBSessionTicket = requestId;
             }
             else
             {
@@ -292,10 +292,10 @@ namespace Streams
                 try
                 {
                     CommonUtilities.GetInstance().QBPOSRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
-                    requestId = CommonUtilities.GetInstance().QBPOSRequestProcessor.BeginSession(QBFileName);
-                    CommonUtilities.GetInstance().QBSessionTicket = requestId;
                 }
                 catch { }
+                requestId = CommonUtilities.GetInstance().QBPOSRequestProcessor.BeginSession(QBFileName);
+                CommonUtilities.GetInstance().QBSessionTicket = requestId;
             }
             else
             {
@@ -439,10 +439,10 @@ namespace Streams
                 try
                 {
                     CommonUtilities.GetInstance().QBPOSRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
-                    requestId = CommonUtilities.GetInstance().QBPOSRequestProcessor.BeginSession(QBFileName);
-                    CommonUtilities.GetInstance().QBSessionTicket = requestId;
                 }
                 catch { }
+                requestId = CommonUtilities.GetInstance().QBPOSRequestProcessor.BeginSession(QBFileName);
+                CommonUtilities.GetInstance().QBSessionTicket = requestId;
             }
             else
             {
@@ -625,10 +625,10 @@ namespace Streams
                 try
                 {
                     CommonUtilities.GetInstance().QBPOSRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
-                    requestId = CommonUtilities.GetInstance().QBPOSRequestProcessor.BeginSession(QBFileName);
-                    CommonUtilities.GetInstance().QBSessionTicket = requestId;
                 }
                 catch { }
+                requestId = CommonUtilities.GetInstance().QBPOSRequestProcessor.BeginSession(QBFileName);
+                CommonUtilities.GetInstance().QBSessionTicket = requestId;
             }
             else
             {
@@ -800,10 +800,10 @@ namespace Streams
                 try
                 {
                     CommonUtilities.GetInstance().QBPOSRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
-                    requestId = CommonUtilities.GetInstance().QBPOSRequestProcessor.BeginSession(QBFileName);
-                    CommonUtilities.GetInstance().QBSessionTicket = requestId;
                 }
                 catch { }
+                requestId = CommonUtilities.GetInstance().QBPOSRequestProcessor.BeginSession(QBFileName);
+                CommonUtilities.GetInstance().QBSessionTicket = requestId;
             }
             else
             {
