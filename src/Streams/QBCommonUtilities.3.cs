@@ -138,19 +138,19 @@ namespace Streams
             string ResponseString = string.Empty;
             string SessionID = string.Empty;
             // In this mode the session held in QBSessionTicket is closed and a new one is opened
-            // on QBFileName for every request. If either call throws, the error is swallowed and
-            // SessionID stays empty, and that empty value is passed on to ProcessRequest.
+            // on QBFileName for every request. A stored ticket that can no longer be ended is
+            // ignored; a failure to open the session reaches the caller.
             if (TransactionImporter.TransactionImporter.rdbQBPOSbutton)
             {
                 try
                 {
                     CommonUtilities.GetInstance().QBPOSRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
-                    SessionID = CommonUtilities.GetInstance().QBPOSRequestProcessor.BeginSession(QBFileName);
-                    CommonUtilities.GetInstance().QBSessionTicket = SessionID;
                 }
                 catch
                 {
                 }
+                SessionID = CommonUtilities.GetInstance().QBPOSRequestProcessor.BeginSession(QBFileName);
+                CommonUtilities.GetInstance().QBSessionTicket = SessionID;
             }
             else
             {               
@@ -362,18 +362,18 @@ namespace Streams
             string SessionID = string.Empty;
 
             // The session rules match the first overload: a fresh session is opened, or the open
-            // ticket is reused, and errors while opening are swallowed.
+            // ticket is reused.
             if (TransactionImporter.TransactionImporter.rdbQBPOSbutton)
             {
                 try
                 {
                     CommonUtilities.GetInstance().QBPOSRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
-                    SessionID = CommonUtilities.GetInstance().QBPOSRequestProcessor.BeginSession(QBFileName);
-                    CommonUtilities.GetInstance().QBSessionTicket = SessionID;
                 }
                 catch
                 {
                 }
+                SessionID = CommonUtilities.GetInstance().QBPOSRequestProcessor.BeginSession(QBFileName);
+                CommonUtilities.GetInstance().QBSessionTicket = SessionID;
             }
             else
             {
@@ -535,12 +535,12 @@ namespace Streams
                 try
                 {
                     CommonUtilities.GetInstance().QBPOSRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
-                    SessionID = CommonUtilities.GetInstance().QBPOSRequestProcessor.BeginSession(QBFileName);
-                    CommonUtilities.GetInstance().QBSessionTicket = SessionID;
                 }
                 catch
                 {
                 }
+                SessionID = CommonUtilities.GetInstance().QBPOSRequestProcessor.BeginSession(QBFileName);
+                CommonUtilities.GetInstance().QBSessionTicket = SessionID;
             }
             else
             {                
@@ -733,12 +733,12 @@ namespace Streams
                 try
                 {
                     CommonUtilities.GetInstance().QBPOSRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
-                    SessionID = CommonUtilities.GetInstance().QBPOSRequestProcessor.BeginSession(QBFileName);
-                    CommonUtilities.GetInstance().QBSessionTicket = SessionID;
                 }
                 catch
                 {
                 }
+                SessionID = CommonUtilities.GetInstance().QBPOSRequestProcessor.BeginSession(QBFileName);
+                CommonUtilities.GetInstance().QBSessionTicket = SessionID;
             }
             else
             {               
