@@ -103,19 +103,19 @@ namespace Streams
             string strSessionTicket = string.Empty;
 
             // In QBPOS mode, the shared session is ended and a new one is opened on QBFileName for
-            // every request. Any failure is swallowed, which leaves the ticket empty, and
-            // ProcessRequest is still called with it.
+            // every request. A stored ticket that can no longer be ended is ignored; a failure to
+            // open the session reaches the caller.
             if (TransactionImporter.TransactionImporter.rdbQBPOSbutton)
             {
                 try
                 {
                     CommonUtilities.GetInstance().QBPOSRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
-                    strSessionTicket = CommonUtilities.GetInstance().QBPOSRequestProcessor.BeginSession(QBFileName);
-                    CommonUtilities.GetInstance().QBSessionTicket = strSessionTicket;
                 }
                 catch (Exception ex)
                 {
                 }
+                strSessionTicket = CommonUtilities.GetInstance().QBPOSRequestProcessor.BeginSession(QBFileName);
+                CommonUtilities.GetInstance().QBSessionTicket = strSessionTicket;
             }
             else
                 strSessionTicket = CommonUtilities.GetInstance().ticketvalue;
@@ -328,13 +328,13 @@ namespace Streams
                 try
                 {
                     CommonUtilities.GetInstance().QBPOSRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
-                    strSessionTicket = CommonUtilities.GetInstance().QBPOSRequestProcessor.BeginSession(QBFileName);
-                    CommonUtilities.GetInstance().QBSessionTicket = strSessionTicket;
                 }
                 catch (Exception ex)
                 {
                     
                 }
+                strSessionTicket = CommonUtilities.GetInstance().QBPOSRequestProcessor.BeginSession(QBFileName);
+                CommonUtilities.GetInstance().QBSessionTicket = strSessionTicket;
             }
             else
                 strSessionTicket = CommonUtilities.GetInstance().ticketvalue;
@@ -494,13 +494,13 @@ namespace Streams
                 try
                 {
                     CommonUtilities.GetInstance().QBPOSRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
-                    strSessionTicket = CommonUtilities.GetInstance().QBPOSRequestProcessor.BeginSession(QBFileName);
-                    CommonUtilities.GetInstance().QBSessionTicket = strSessionTicket;
                 }
                 catch (Exception ex)
                 {
                     
                 }
+                strSessionTicket = CommonUtilities.GetInstance().QBPOSRequestProcessor.BeginSession(QBFileName);
+                CommonUtilities.GetInstance().QBSessionTicket = strSessionTicket;
             }
             else
                 strSessionTicket = CommonUtilities.GetInstance().ticketvalue;
@@ -652,12 +652,12 @@ namespace Streams
                 try
                 {
                     CommonUtilities.GetInstance().QBPOSRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
-                    strSessionTicket = CommonUtilities.GetInstance().QBPOSRequestProcessor.BeginSession(QBFileName);
-                    CommonUtilities.GetInstance().QBSessionTicket = strSessionTicket;
                 }
                 catch (Exception ex)
                 {
                 }
+                strSessionTicket = CommonUtilities.GetInstance().QBPOSRequestProcessor.BeginSession(QBFileName);
+                CommonUtilities.GetInstance().QBSessionTicket = strSessionTicket;
             }
             else
                 strSessionTicket = CommonUtilities.GetInstance().ticketvalue;
@@ -803,12 +803,12 @@ namespace Streams
                     // This query ends and reopens the shared session too, so a caller building a
                     // sales query has its session replaced before its own request is sent.
                     CommonUtilities.GetInstance().QBPOSRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
-                    strSessionTicket = CommonUtilities.GetInstance().QBPOSRequestProcessor.BeginSession(QBFileName);
-                    CommonUtilities.GetInstance().QBSessionTicket = strSessionTicket;
                 }
                 catch (Exception ex)
                 {
                 }
+                strSessionTicket = CommonUtilities.GetInstance().QBPOSRequestProcessor.BeginSession(QBFileName);
+                CommonUtilities.GetInstance().QBSessionTicket = strSessionTicket;
             }
             else
                 strSessionTicket = CommonUtilities.GetInstance().ticketvalue;
