@@ -361,18 +361,19 @@ namespace Streams
             string resp = string.Empty;
             string ticket = string.Empty;
 
-            // In desktop mode the session is restarted on QBFileName, and any failure leaves
-            // ticket empty. Otherwise the ticket already held in ticketvalue is reused without
-            // opening a new session.
+            // In desktop mode the session is restarted on QBFileName; a stored ticket that can no
+            // longer be ended is ignored, and a failure to open the file reaches the caller.
+            // Otherwise the ticket already held in ticketvalue is reused without opening a new
+            // session.
             if (TransactionImporter.TransactionImporter.rdbdesktopbutton)
             {
                 try
                 {
                     DataProcessingBlocks.CommonUtilities.GetInstance().QBRequestProcessor.EndSession(DataProcessingBlocks.CommonUtilities.GetInstance().QBSessionTicket);
-                    ticket = DataProcessingBlocks.CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, QBFileMode.qbFileOpenDoNotCare);
-                    DataProcessingBlocks.CommonUtilities.GetInstance().QBSessionTicket = ticket;
                 }
                 catch { }
+                ticket = DataProcessingBlocks.CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, QBFileMode.qbFileOpenDoNotCare);
+                DataProcessingBlocks.CommonUtilities.GetInstance().QBSessionTicket = ticket;
             }
             else
             {
@@ -611,17 +612,16 @@ namespace Streams
             string resp = string.Empty;
             string ticket = string.Empty;
 
-            // The session handling is the same as in the other overload: a failure in desktop mode
-            // leaves ticket empty, and ProcessRequest below will throw to the caller.
+            // The session handling is the same as in the other overload.
             if (TransactionImporter.TransactionImporter.rdbdesktopbutton)
             {
                 try
                 {
                     DataProcessingBlocks.CommonUtilities.GetInstance().QBRequestProcessor.EndSession(DataProcessingBlocks.CommonUtilities.GetInstance().QBSessionTicket);
-                    ticket = DataProcessingBlocks.CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, QBFileMode.qbFileOpenDoNotCare);
-                    DataProcessingBlocks.CommonUtilities.GetInstance().QBSessionTicket = ticket;
                 }
                 catch { }
+                ticket = DataProcessingBlocks.CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, QBFileMode.qbFileOpenDoNotCare);
+                DataProcessingBlocks.CommonUtilities.GetInstance().QBSessionTicket = ticket;
             }
             else
             {
