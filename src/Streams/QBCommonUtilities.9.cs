@@ -396,6 +396,12 @@ namespace Streams
                     try
                     {
                         CommonUtilities.GetInstance().QBRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
+                    }
+                    catch
+                    {
+                    }
+                    try
+                    {
                         // qbFileOpenDoNotCare opens the file in whatever mode QuickBooks already
                         // has it in. The ticket returned here is written back to
                         // QBSessionTicket, so the next call ends it.
@@ -404,7 +410,7 @@ namespace Streams
                     }
                     catch (Exception exa)
                     {
-                        // A failed session switch is logged but does not stop the method.
+                        // A failure to open the session is logged but does not stop the method.
                         // ProcessRequest then runs with an empty ticket and its exception lands in
                         // the catch below.
                         strLogMsg = "\r\nGetListFromQuickBookForInactive_QBRequestProcessor " + exa.Message + "\r\n" + exa.StackTrace;
@@ -814,11 +820,17 @@ namespace Streams
             try
             {
                 string Req = xmldoc.OuterXml;
-                // Same session handling as the all-records query, but here a failed EndSession
+                // Same session handling as the all-records query, but here a failed BeginSession
                 // skips the whole send and leaves Resp empty.
                 if (TransactionImporter.TransactionImporter.rdbdesktopbutton)
                 {
-                    CommonUtilities.GetInstance().QBRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
+                    try
+                    {
+                        CommonUtilities.GetInstance().QBRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
+                    }
+                    catch
+                    {
+                    }
                     result = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, QBFileMode.qbFileOpenDoNotCare);
                     CommonUtilities.GetInstance().QBSessionTicket = result;
                 }
