@@ -321,16 +321,16 @@ namespace Streams
             {
                 try
                 {
-                    // The shared session is closed and a new one is begun on QBFileName. If that
-                    // fails, the ticket stays empty and the request is still sent.
+                    // The shared session is closed and a new one is begun on QBFileName. A ticket
+                    // that is already ended is ignored here.
                     DataProcessingBlocks.CommonUtilities.GetInstance().QBRequestProcessor.EndSession(DataProcessingBlocks.CommonUtilities.GetInstance().QBSessionTicket);
-                    productionTicket = DataProcessingBlocks.CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, Interop.QBXMLRP2Lib.QBFileMode.qbFileOpenDoNotCare);
-                    DataProcessingBlocks.CommonUtilities.GetInstance().QBSessionTicket = productionTicket;
                 }
                 catch
                 {
                     // ignored
                 }
+                productionTicket = DataProcessingBlocks.CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, Interop.QBXMLRP2Lib.QBFileMode.qbFileOpenDoNotCare);
+                DataProcessingBlocks.CommonUtilities.GetInstance().QBSessionTicket = productionTicket;
             }
             else
             {
@@ -621,16 +621,16 @@ namespace Streams
             {
                 try
                 {
-                    // The shared session is closed and a new one is begun on QBFileName. If that
-                    // fails, the ticket stays empty and the request is still sent.
+                    // The shared session is closed and a new one is begun on QBFileName. A ticket
+                    // that is already ended is ignored here.
                     DataProcessingBlocks.CommonUtilities.GetInstance().QBRequestProcessor.EndSession(DataProcessingBlocks.CommonUtilities.GetInstance().QBSessionTicket);
-                    productionTicket = DataProcessingBlocks.CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, Interop.QBXMLRP2Lib.QBFileMode.qbFileOpenDoNotCare);
-                    DataProcessingBlocks.CommonUtilities.GetInstance().QBSessionTicket = productionTicket;
                 }
                 catch
                 {
                     // ignored
                 }
+                productionTicket = DataProcessingBlocks.CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, Interop.QBXMLRP2Lib.QBFileMode.qbFileOpenDoNotCare);
+                DataProcessingBlocks.CommonUtilities.GetInstance().QBSessionTicket = productionTicket;
             }
             else
             {
@@ -765,15 +765,15 @@ namespace Streams
                 try
                 {
                     DataProcessingBlocks.CommonUtilities.GetInstance().QBRequestProcessor.EndSession(DataProcessingBlocks.CommonUtilities.GetInstance().QBSessionTicket);
-                    // The shared session is closed and a new one is begun on QBFileName. If that
-                    // fails, the ticket stays empty and the request is still sent.
-                    productionTicket = DataProcessingBlocks.CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, Interop.QBXMLRP2Lib.QBFileMode.qbFileOpenDoNotCare);
-                    DataProcessingBlocks.CommonUtilities.GetInstance().QBSessionTicket = productionTicket;
                 }
                 catch
                 {
                     // ignored
                 }
+                // The shared session is closed and a new one is begun on QBFileName; a ticket
+                // that is already ended is ignored above.
+                productionTicket = DataProcessingBlocks.CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, Interop.QBXMLRP2Lib.QBFileMode.qbFileOpenDoNotCare);
+                DataProcessingBlocks.CommonUtilities.GetInstance().QBSessionTicket = productionTicket;
             }
             else
             {
