@@ -132,18 +132,18 @@ namespace Streams
             // before each request. In the other mode the shared ticket is reused unchanged.
             if (TransactionImporter.TransactionImporter.rdbdesktopbutton)
             {
-                // If EndSession or BeginSession throws, the error is swallowed and ticket keeps
-                // its earlier value, which is an empty string when BeginSession did not return.
+                // A stored ticket that can no longer be ended is ignored; a failure to open the
+                // file reaches the caller.
                 try
                 {
                     CommonUtilities.GetInstance().QBRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
-
-                    ticket = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, QBFileMode.qbFileOpenDoNotCare);
-                    CommonUtilities.GetInstance().QBSessionTicket = ticket;
                 }
                 catch
                 {
                 }
+
+                ticket = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, QBFileMode.qbFileOpenDoNotCare);
+                CommonUtilities.GetInstance().QBSessionTicket = ticket;
             }
             else
             {
@@ -325,13 +325,13 @@ namespace Streams
                 try
                 {
                     CommonUtilities.GetInstance().QBRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
-
-                    ticket = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, QBFileMode.qbFileOpenDoNotCare);
-                    CommonUtilities.GetInstance().QBSessionTicket = ticket;
                 }
                 catch
                 {
                 }
+
+                ticket = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, QBFileMode.qbFileOpenDoNotCare);
+                CommonUtilities.GetInstance().QBSessionTicket = ticket;
             }
             else
             {
@@ -434,13 +434,13 @@ namespace Streams
                 try
                 {
                     CommonUtilities.GetInstance().QBRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
-
-                    ticket = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, QBFileMode.qbFileOpenDoNotCare);
-                    CommonUtilities.GetInstance().QBSessionTicket = ticket;
                 }
                 catch
                 {
                 }
+
+                ticket = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, QBFileMode.qbFileOpenDoNotCare);
+                CommonUtilities.GetInstance().QBSessionTicket = ticket;
             }
             else
             {
@@ -551,19 +551,19 @@ namespace Streams
             string ticket = string.Empty;
             string response = string.Empty;
             // The point-of-sale processor's BeginSession takes only the file name, with no open
-            // mode. Errors while switching sessions are swallowed.
+            // mode. A stored ticket that can no longer be ended is ignored.
             if (TransactionImporter.TransactionImporter.rdbQBPOSbutton)
             {
                 try
                 {
                     CommonUtilities.GetInstance().QBPOSRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
-
-                    ticket = CommonUtilities.GetInstance().QBPOSRequestProcessor.BeginSession(QBFileName);
-                    CommonUtilities.GetInstance().QBSessionTicket = ticket;
                 }
                 catch
                 {
                 }
+
+                ticket = CommonUtilities.GetInstance().QBPOSRequestProcessor.BeginSession(QBFileName);
+                CommonUtilities.GetInstance().QBSessionTicket = ticket;
             }
             else
             {
@@ -716,13 +716,13 @@ namespace Streams
                 try
                 {
                     CommonUtilities.GetInstance().QBPOSRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
-
-                    ticket = CommonUtilities.GetInstance().QBPOSRequestProcessor.BeginSession(QBFileName);
-                    CommonUtilities.GetInstance().QBSessionTicket = ticket;
                 }
                 catch
                 {
                 }
+
+                ticket = CommonUtilities.GetInstance().QBPOSRequestProcessor.BeginSession(QBFileName);
+                CommonUtilities.GetInstance().QBSessionTicket = ticket;
             }
             else
             {
