@@ -574,8 +574,7 @@ namespace Streams
             // zone rather than as a bare date.
             txnDateRangeFilter.AppendChild(fromDate).InnerText = FromDate.ToString("yyyy-MM-ddTHH:mm:ss") + gmtOffsetFrom.ToString();
 
-            // The upper bound gets its own offset for the same reason as the lower bound; it is
-            // computed even when the branch below leaves ToModifiedDate empty.
+            // The upper bound gets its own offset for the same reason as the lower bound.
             System.TimeSpan offsetTo = zone.GetUtcOffset(ToDate);
             string gmtOffsetTo = string.Empty;
             if (!(offsetTo.ToString().Contains("-")) && !(offsetTo.ToString().Contains("+")))
@@ -590,18 +589,8 @@ namespace Streams
             {
                 gmtOffsetTo = "+" + offsetTo.ToString().Substring(0, offsetTo.ToString().Length - 3);
             }
-            // For these five request types ToModifiedDate is sent with no text and ToDate is
-            // ignored, so the range depends only on FromModifiedDate.
-            if (TransTypeReq == "InvoiceQueryRq" || TransTypeReq == "SalesReceiptQueryRq" || TransTypeReq == "ReceivePaymentQueryRq" || TransTypeReq == "BillQueryRq" || TransTypeReq == "CreditMemoQueryRq")
-            {
-                XmlElement toDate = inputXMLDoc.CreateElement("ToModifiedDate");
-                txnDateRangeFilter.AppendChild(toDate).InnerText = "";
-            }
-            else
-            {
-                XmlElement toDate = inputXMLDoc.CreateElement("ToModifiedDate");
-                txnDateRangeFilter.AppendChild(toDate).InnerText = ToDate.ToString("yyyy-MM-ddTHH:mm:ss") + gmtOffsetTo.ToString();
-            }
+            XmlElement toDate = inputXMLDoc.CreateElement("ToModifiedDate");
+            txnDateRangeFilter.AppendChild(toDate).InnerText = ToDate.ToString("yyyy-MM-ddTHH:mm:ss") + gmtOffsetTo.ToString();
             if (entityFilter.Count > 0)
             {
                 if (!(entityFilter.Contains("All")))
