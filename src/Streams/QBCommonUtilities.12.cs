@@ -127,19 +127,19 @@ namespace Streams
             string resp = string.Empty;
 
             // In desktop mode the stored session is ended and a new one is begun on QBFileName,
-            // allowing either single- or multi-user open. Any failure is swallowed and the ticket
-            // stays empty, so ProcessRequest then runs with an empty ticket.
+            // allowing either single- or multi-user open. A stored ticket that can no longer be
+            // ended is ignored; a failure to open the file reaches the caller.
             if (TransactionImporter.TransactionImporter.rdbdesktopbutton)
             {
                 try
                 {
                     DataProcessingBlocks.CommonUtilities.GetInstance().QBRequestProcessor.EndSession(DataProcessingBlocks.CommonUtilities.GetInstance().QBSessionTicket);
-                    ticket = DataProcessingBlocks.CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, Interop.QBXMLRP2Lib.QBFileMode.qbFileOpenDoNotCare);
-                    DataProcessingBlocks.CommonUtilities.GetInstance().QBSessionTicket = ticket;
                 }
                 catch
                 {
                 }
+                ticket = DataProcessingBlocks.CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, Interop.QBXMLRP2Lib.QBFileMode.qbFileOpenDoNotCare);
+                DataProcessingBlocks.CommonUtilities.GetInstance().QBSessionTicket = ticket;
             }
             else
             {
@@ -314,12 +314,12 @@ namespace Streams
                 try
                 {
                     DataProcessingBlocks.CommonUtilities.GetInstance().QBRequestProcessor.EndSession(DataProcessingBlocks.CommonUtilities.GetInstance().QBSessionTicket);
-                    ticket = DataProcessingBlocks.CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, Interop.QBXMLRP2Lib.QBFileMode.qbFileOpenDoNotCare);
-                    DataProcessingBlocks.CommonUtilities.GetInstance().QBSessionTicket = ticket;
                 }
                 catch
                 {
                 }
+                ticket = DataProcessingBlocks.CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, Interop.QBXMLRP2Lib.QBFileMode.qbFileOpenDoNotCare);
+                DataProcessingBlocks.CommonUtilities.GetInstance().QBSessionTicket = ticket;
             }
             else
             {
@@ -448,12 +448,12 @@ namespace Streams
                 try
                 {
                     DataProcessingBlocks.CommonUtilities.GetInstance().QBPOSRequestProcessor.EndSession(DataProcessingBlocks.CommonUtilities.GetInstance().QBSessionTicket);
-                    ticket = DataProcessingBlocks.CommonUtilities.GetInstance().QBPOSRequestProcessor.BeginSession(QBFileName);
-                    DataProcessingBlocks.CommonUtilities.GetInstance().QBSessionTicket = ticket;
                 }
                 catch
                 {
                 }
+                ticket = DataProcessingBlocks.CommonUtilities.GetInstance().QBPOSRequestProcessor.BeginSession(QBFileName);
+                DataProcessingBlocks.CommonUtilities.GetInstance().QBSessionTicket = ticket;
             }
             else
             {
@@ -664,12 +664,12 @@ namespace Streams
                 try
                 {
                     DataProcessingBlocks.CommonUtilities.GetInstance().QBRequestProcessor.EndSession(DataProcessingBlocks.CommonUtilities.GetInstance().QBSessionTicket);
-                    ticket = DataProcessingBlocks.CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, Interop.QBXMLRP2Lib.QBFileMode.qbFileOpenDoNotCare);
-                    DataProcessingBlocks.CommonUtilities.GetInstance().QBSessionTicket = ticket;
                 }
                 catch
                 {
                 }
+                ticket = DataProcessingBlocks.CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, Interop.QBXMLRP2Lib.QBFileMode.qbFileOpenDoNotCare);
+                DataProcessingBlocks.CommonUtilities.GetInstance().QBSessionTicket = ticket;
             }
             else
             {
