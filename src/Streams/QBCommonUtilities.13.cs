@@ -153,19 +153,19 @@ namespace Streams
            string ticket = string.Empty;
            string resultStr= string.Empty;
            // In desktop mode the stored session is ended and a new one is opened on QBFileName in
-           // any open mode. Errors from either call are swallowed, so ticket can stay empty and
-           // the failure then shows up in ProcessRequest. In any other mode the ticket already
-           // held by CommonUtilities is reused.
+           // any open mode. A stored ticket that can no longer be ended is ignored; a failure to
+           // open the file reaches the caller. In any other mode the ticket already held by
+           // CommonUtilities is reused.
            if (TransactionImporter.TransactionImporter.rdbdesktopbutton == true)
            {
 
                try
                {
                    CommonUtilities.GetInstance().QBRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
-                   ticket = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, Interop.QBXMLRP2Lib.QBFileMode.qbFileOpenDoNotCare);
-                   CommonUtilities.GetInstance().QBSessionTicket = ticket;
                }
                catch { }
+               ticket = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, Interop.QBXMLRP2Lib.QBFileMode.qbFileOpenDoNotCare);
+               CommonUtilities.GetInstance().QBSessionTicket = ticket;
           }
           else
               ticket = CommonUtilities.GetInstance().ticketvalue;
@@ -329,18 +329,18 @@ namespace Streams
            string requestInput = inputXmlDoc.OuterXml;
            string ticket = string.Empty;
            string resultStr= string.Empty;
-           // In POS mode the stored session is ended and a new one is opened on QBFileName. Errors
-           // are swallowed, and otherwise the stored ticket is reused.
+           // In POS mode the stored session is ended and a new one is opened on QBFileName; a
+           // stored ticket that can no longer be ended is ignored. Otherwise the stored ticket is
+           // reused.
            if (TransactionImporter.TransactionImporter.rdbQBPOSbutton == true)
            {
                try
                {
                    CommonUtilities.GetInstance().QBPOSRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
-                   ticket = CommonUtilities.GetInstance().QBPOSRequestProcessor.BeginSession(QBFileName);
-                   CommonUtilities.GetInstance().QBSessionTicket = ticket;
-
                }
                catch { }
+               ticket = CommonUtilities.GetInstance().QBPOSRequestProcessor.BeginSession(QBFileName);
+               CommonUtilities.GetInstance().QBSessionTicket = ticket;
            }
            else
                ticket = CommonUtilities.GetInstance().ticketvalue;
@@ -544,11 +544,10 @@ namespace Streams
                try
                {
                    CommonUtilities.GetInstance().QBPOSRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
-                   ticket = CommonUtilities.GetInstance().QBPOSRequestProcessor.BeginSession(QBFileName);
-                   CommonUtilities.GetInstance().QBSessionTicket = ticket;
-
                }
                catch { }
+               ticket = CommonUtilities.GetInstance().QBPOSRequestProcessor.BeginSession(QBFileName);
+               CommonUtilities.GetInstance().QBSessionTicket = ticket;
            }
                
            else
@@ -706,17 +705,17 @@ namespace Streams
            string requestInput = inputXmlDoc.OuterXml;
            string ticket = string.Empty;
            string resultStr = string.Empty;
-           // The session in desktop mode is reopened with the same swallowed-error handling as the
-           // modified-date query.
+           // The session in desktop mode is reopened with the same handling as the modified-date
+           // query.
            if (TransactionImporter.TransactionImporter.rdbdesktopbutton == true)
            {
                try
                {
                    CommonUtilities.GetInstance().QBRequestProcessor.EndSession(CommonUtilities.GetInstance().QBSessionTicket);
-                   ticket = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, Interop.QBXMLRP2Lib.QBFileMode.qbFileOpenDoNotCare);
-                   CommonUtilities.GetInstance().QBSessionTicket = ticket;
                }
                catch { }
+               ticket = CommonUtilities.GetInstance().QBRequestProcessor.BeginSession(QBFileName, Interop.QBXMLRP2Lib.QBFileMode.qbFileOpenDoNotCare);
+               CommonUtilities.GetInstance().QBSessionTicket = ticket;
           }
           else
               ticket = CommonUtilities.GetInstance().ticketvalue;
