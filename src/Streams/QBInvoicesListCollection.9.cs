@@ -591,6 +591,11 @@ namespace Streams
                                 {
                                     oInvoicesList.Other2.Add(null);
                                 }
+
+                                if (myNode.SelectSingleNode("./" + QBInvoicesList.ServiceDate.ToString()) == null)
+                                {
+                                    oInvoicesList.ServiceDate.Add("");
+                                }
                                 // This flag is reset for every child and is only set by a
                                 // DataExtRet element. After the loop it is true only when the last
                                 // child of the line was a DataExtRet.
@@ -727,9 +732,9 @@ namespace Streams
                                     {
                                         oInvoicesList.LotNumber.Add(cNode.InnerText);
                                     }
-                                    // A service date is only added when present. There is no
-                                    // placeholder, so ServiceDate can hold fewer entries than
-                                    // there are lines.
+                                    // A service date is added here when present. A missing one
+                                    // gets an empty placeholder above, so ServiceDate holds one
+                                    // entry per line.
                                     if (cNode.Name.Equals(QBInvoicesList.ServiceDate.ToString()))
                                     {
                                         try
