@@ -883,6 +883,10 @@ namespace Streams
                                         {
                                             InvoicesListObj.GroupLineAmount.Add(null);
                                         }
+                                        if (eldInvoicesLineItem.SelectSingleNode("./" + QBInvoicesList.ServiceDate.ToString()) == null)
+                                        {
+                                            InvoicesListObj.GroupLineServiceDate.Add("");
+                                        }
                                         if (eldInvoicesLineItem.SelectSingleNode("./" + QBInvoicesList.SalesTaxCodeRef.ToString()) == null)
                                         {
                                             // Nested group lines add their sales tax code to the
