@@ -917,6 +917,8 @@ namespace Streams
 
                                         if (oInvoiceNode.SelectSingleNode("./" + QBInvoicesList.Amount.ToString()) == null)
                                             InvoicesList.GroupLineAmount.Add(null);
+                                        if (oInvoiceNode.SelectSingleNode("./" + QBInvoicesList.ServiceDate.ToString()) == null)
+                                            InvoicesList.GroupLineServiceDate.Add("");
 
                                         // Group-line sales tax codes share the
                                         // SalesTaxCodeFullName list with plain invoice lines, so
