@@ -1063,6 +1063,8 @@ namespace Streams
                                             newInvoicesList.GroupLineClassRefFullName.Add("");
                                         if (linenode.SelectSingleNode("./" + DataProcessingBlocks.QBInvoicesList.Amount.ToString()) == null)
                                             newInvoicesList.GroupLineAmount.Add(null);
+                                        if (linenode.SelectSingleNode("./" + DataProcessingBlocks.QBInvoicesList.ServiceDate.ToString()) == null)
+                                            newInvoicesList.GroupLineServiceDate.Add("");
                                         // Sub-line tax codes share SalesTaxCodeFullName with plain
                                         // lines, so that list mixes both kinds in document order.
                                         if (linenode.SelectSingleNode("./" + DataProcessingBlocks.QBInvoicesList.SalesTaxCodeRef.ToString()) == null)
