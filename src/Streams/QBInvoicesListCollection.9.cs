@@ -958,6 +958,10 @@ namespace Streams
                                         {
                                             oInvoicesList.GroupLineAmount.Add(default(decimal?));
                                         }
+                                        if (cNode.SelectSingleNode("./" + QBInvoicesList.ServiceDate.ToString()) == null)
+                                        {
+                                            oInvoicesList.GroupLineServiceDate.Add("");
+                                        }
 
                                         if (cNode.SelectSingleNode("./" + QBInvoicesList.SalesTaxCodeRef.ToString()) == null)
                                         {
@@ -1098,8 +1102,8 @@ namespace Streams
                                                 }
                                             }
                                             // A sub-line service date uses the same region-based
-                                            // layout, keeps the raw text on failure, and gets no
-                                            // placeholder when missing.
+                                            // layout and keeps the raw text on failure; a missing
+                                            // one gets an empty placeholder above.
                                             if (rNode.Name.Equals(QBInvoicesList.ServiceDate.ToString()))
                                             {
                                                 try
