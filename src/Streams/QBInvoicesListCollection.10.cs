@@ -832,6 +832,10 @@ namespace Streams
                                         {
                                             InvoicesLst.GroupLineAmount.Add(null);
                                         }
+                                        if (InvoiceLineGroup.SelectSingleNode("./" + DataProcessingBlocks.QBInvoicesList.ServiceDate.ToString()) == null)
+                                        {
+                                            InvoicesLst.GroupLineServiceDate.Add("");
+                                        }
                                         if (InvoiceLineGroup.SelectSingleNode("./" + DataProcessingBlocks.QBInvoicesList.SalesTaxCodeRef.ToString()) == null)
                                         {
                                             // Nested lines write their sales tax code into the
