@@ -347,6 +347,8 @@ namespace Streams
                                     objInvoicesLists.SerialNumber.Add("");
                                 if (childNodes.SelectSingleNode("./" + QBInvoicesList.LotNumber.ToString()) == null)
                                     objInvoicesLists.LotNumber.Add("");
+                                if (childNodes.SelectSingleNode("./" + QBInvoicesList.ServiceDate.ToString()) == null)
+                                    objInvoicesLists.ServiceDate.Add("");
                                 if (childNodes.SelectSingleNode("./" + QBInvoicesList.SalesTaxCodeRef.ToString()) == null)
                                     objInvoicesLists.SalesTaxCodeFullName.Add("");
                                 if (childNodes.SelectSingleNode("./" + QBInvoicesList.Other1.ToString()) == null)
@@ -505,8 +507,6 @@ namespace Streams
                                     {
                                         objInvoicesLists.LotNumber.Add(grandChildNodes.InnerText);
                                     }
-                                    // ServiceDate gets no placeholder when it is absent, so the
-                                    // ServiceDate list has entries only for lines that carry one.
                                     if (grandChildNodes.Name.Equals(QBInvoicesList.ServiceDate.ToString()))
                                     {
                                         try
@@ -746,6 +746,8 @@ namespace Streams
                                             objInvoicesLists.GroupLineClassRefFullName.Add("");
                                         if (grandChildNodes.SelectSingleNode("./" + QBInvoicesList.Amount.ToString()) == null)
                                             objInvoicesLists.GroupLineAmount.Add(null);
+                                        if (grandChildNodes.SelectSingleNode("./" + QBInvoicesList.ServiceDate.ToString()) == null)
+                                            objInvoicesLists.GroupLineServiceDate.Add("");
                                         // Lines inside a group append to the same
                                         // SalesTaxCodeFullName list as top-level item lines, so
                                         // that list mixes both kinds of line in document order.
