@@ -484,6 +484,10 @@ namespace Streams
                                 {
                                     InvoicesLst.LotNumber.Add("");
                                 }
+                                if (childNode.SelectSingleNode("./" + DataProcessingBlocks.QBInvoicesList.ServiceDate.ToString()) == null)
+                                {
+                                    InvoicesLst.ServiceDate.Add("");
+                                }
                                 if (childNode.SelectSingleNode("./" + DataProcessingBlocks.QBInvoicesList.SalesTaxCodeRef.ToString()) == null)
                                 {
                                     InvoicesLst.SalesTaxCodeFullName.Add("");
@@ -861,6 +865,10 @@ namespace Streams
                                         if (childnode.SelectSingleNode("./" + DataProcessingBlocks.QBInvoicesList.Amount.ToString()) == null)
                                         {
                                             InvoicesLst.GroupLineAmount.Add(null);
+                                        }
+                                        if (childnode.SelectSingleNode("./" + DataProcessingBlocks.QBInvoicesList.ServiceDate.ToString()) == null)
+                                        {
+                                            InvoicesLst.GroupLineServiceDate.Add("");
                                         }
                                         if (childnode.SelectSingleNode("./" + DataProcessingBlocks.QBInvoicesList.SalesTaxCodeRef.ToString()) == null)
                                         {
