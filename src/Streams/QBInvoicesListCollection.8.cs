@@ -395,6 +395,10 @@ namespace Streams
                                 {
                                     objInvList.LotNumber.Add("");
                                 }
+                                if (nodeInvList.SelectSingleNode("./" + DataProcessingBlocks.QBInvoicesList.ServiceDate.ToString()) == null)
+                                {
+                                    objInvList.ServiceDate.Add("");
+                                }
                                 if (nodeInvList.SelectSingleNode("./" + DataProcessingBlocks.QBInvoicesList.SalesTaxCodeRef.ToString()) == null)
                                 {
                                     objInvList.SalesTaxCodeFullName.Add("");
@@ -745,6 +749,10 @@ namespace Streams
                                         if (child.SelectSingleNode("./" + DataProcessingBlocks.QBInvoicesList.Amount.ToString()) == null)
                                         {
                                             objInvList.GroupLineAmount.Add(null);
+                                        }
+                                        if (child.SelectSingleNode("./" + DataProcessingBlocks.QBInvoicesList.ServiceDate.ToString()) == null)
+                                        {
+                                            objInvList.GroupLineServiceDate.Add("");
                                         }
                                         if (child.SelectSingleNode("./" + DataProcessingBlocks.QBInvoicesList.SalesTaxCodeRef.ToString()) == null)
                                         {
