@@ -112,6 +112,31 @@ namespace TransactionImporter.Tests
             }
         }
 
+        [Theory]
+        [InlineData(QBExportFilter.TransactionDate, "")]
+        [InlineData(QBExportFilter.TransactionDate, "Acme")]
+        [InlineData(QBExportFilter.ModifiedDate, "")]
+        [InlineData(QBExportFilter.ModifiedDate, "Acme")]
+        [InlineData(QBExportFilter.RefNumber, "")]
+        [InlineData(QBExportFilter.RefNumber, "Acme")]
+        public void EachInvoiceLineKeepsItsOwnServiceDate(QBExportFilter filter, string entities)
+        {
+            using (MainWindow window = new MainWindow())
+            {
+                string lines = "<InvoiceLineAdd><Desc>Undated</Desc><Amount>10.00</Amount></InvoiceLineAdd><InvoiceLineAdd><Desc>Dated</Desc><Amount>10.00</Amount><ServiceDate>2024-01-15</ServiceDate></InvoiceLineAdd>";
+                window.Add("<AccountAdd><Name>Sales</Name><AccountType>Income</AccountType></AccountAdd>", "<CustomerAdd><Name>Acme</Name></CustomerAdd>",
+                    "<ItemServiceAdd><Name>Labour</Name><SalesOrPurchase><AccountRef><FullName>Sales</FullName></AccountRef></SalesOrPurchase></ItemServiceAdd>",
+                    "<ItemGroupAdd><Name>Kit</Name><ItemGroupLine><ItemRef><FullName>Labour</FullName></ItemRef></ItemGroupLine></ItemGroupAdd>",
+                    "<InvoiceAdd><CustomerRef><FullName>Acme</FullName></CustomerRef><TxnDate>" + DateTime.Today.ToString("yyyy-MM-dd") + "</TxnDate><RefNumber>1001</RefNumber>" + lines
+                    + "<InvoiceLineGroupAdd><ItemGroupRef><FullName>Kit</FullName></ItemGroupRef>" + lines + "</InvoiceLineGroupAdd></InvoiceAdd>");
+                DataTable table = window.Export(QBExportType.Invoice, filter, DateTime.Today, DateTime.Today, "1001", "1001", entities: entities);
+                string date = Column(table, "ServiceDate")[1];
+                Assert.Contains("2024", date);
+                Assert.Equal(new[] { "", date, "", "" }, Column(table, "ServiceDate"));
+                Assert.Equal(new[] { "", "", "", date }, Column(table, "GroupLineServiceDate"));
+            }
+        }
+
         [Fact]
         public void BillGroupLinesShowTheItemOfTheirOwnLine()
         {
