@@ -59,8 +59,8 @@ namespace Streams
                     // Records parsed before that point stay in the collection.
                     if (!ImportBackgroundWorker.CancellationPending)
                     {
-                        // DataExtRetCountLine is never incremented, so every custom field is
-                        // tagged with the TxnLineID at index 0.
+                        // DataExtRetCountLine is never incremented, so every header custom field
+                        // is tagged with the TxnLineID at index 0, when there is one.
                         int DataExtRetCountLine = 0;
                         int DataExtRetCount = 0;
                         int DataExtRetEntryCount = 0;
@@ -385,9 +385,9 @@ namespace Streams
                                 // reading InnerText then throws.
                                 if (!String.IsNullOrEmpty(node.SelectSingleNode("./DataExtName").InnerText))
                                 {
-                                    _CreditMemoList.DataExtName.Add(node.SelectSingleNode("./DataExtName").InnerText + "|" + _CreditMemoList.TxnLineID[DataExtRetCountLine]);
+                                    _CreditMemoList.DataExtName.Add(node.SelectSingleNode("./DataExtName").InnerText + "|" + (_CreditMemoList.TxnLineID.Count > DataExtRetCountLine ? _CreditMemoList.TxnLineID[DataExtRetCountLine] : string.Empty));
                                     if (!String.IsNullOrEmpty(node.SelectSingleNode("./DataExtValue").InnerText))
-                                        _CreditMemoList.DataExtValue.Add(node.SelectSingleNode("./DataExtValue").InnerText + "|" + _CreditMemoList.TxnLineID[DataExtRetCountLine]);
+                                        _CreditMemoList.DataExtValue.Add(node.SelectSingleNode("./DataExtValue").InnerText + "|" + (_CreditMemoList.TxnLineID.Count > DataExtRetCountLine ? _CreditMemoList.TxnLineID[DataExtRetCountLine] : string.Empty));
                                 }
                                 // DataExtRetCount is only counted; it is never read.
                                 DataExtRetCount++;
@@ -536,9 +536,9 @@ namespace Streams
                                     {
                                         if (!String.IsNullOrEmpty(childNodes_1.SelectSingleNode("./DataExtName").InnerText))
                                         {
-                                            _CreditMemoList.DataExtName.Add(childNodes_1.SelectSingleNode("./DataExtName").InnerText + "|" + _CreditMemoList.TxnLineID[DataExtRetCountLine]);
+                                            _CreditMemoList.DataExtName.Add(childNodes_1.SelectSingleNode("./DataExtName").InnerText + "|" + _CreditMemoList.TxnLineID[_CreditMemoList.TxnLineID.Count - 1]);
                                             if (!String.IsNullOrEmpty(childNodes_1.SelectSingleNode("./DataExtValue").InnerText))
-                                                _CreditMemoList.DataExtValue.Add(childNodes_1.SelectSingleNode("./DataExtValue").InnerText + "|" + _CreditMemoList.TxnLineID[DataExtRetCountLine]);
+                                                _CreditMemoList.DataExtValue.Add(childNodes_1.SelectSingleNode("./DataExtValue").InnerText + "|" + _CreditMemoList.TxnLineID[_CreditMemoList.TxnLineID.Count - 1]);
                                         }
                                         DataExtRetCount++;
                                     }
