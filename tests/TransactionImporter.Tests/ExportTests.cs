@@ -153,6 +153,21 @@ namespace TransactionImporter.Tests
         }
 
         [Fact]
+        public void ACreditMemoOfGroupLinesOnlyExportsWithItsCustomField()
+        {
+            using (MainWindow window = new MainWindow())
+            {
+                string memo = window.Add("<CustomerAdd><Name>Acme</Name></CustomerAdd>", "<ItemServiceAdd><Name>Labour</Name></ItemServiceAdd>",
+                    "<ItemGroupAdd><Name>Kit</Name><ItemGroupLine><ItemRef><FullName>Labour</FullName></ItemRef><Quantity>1</Quantity></ItemGroupLine></ItemGroupAdd>",
+                    "<CreditMemoAdd><CustomerRef><FullName>Acme</FullName></CustomerRef><CreditMemoLineGroupAdd><ItemGroupRef><FullName>Kit</FullName></ItemGroupRef>"
+                    + "<CreditMemoLineAdd><ItemRef><FullName>Labour</FullName></ItemRef><Desc>Hour back</Desc><Amount>5.00</Amount></CreditMemoLineAdd></CreditMemoLineGroupAdd></CreditMemoAdd>")[3]["TxnID"].InnerText;
+                window.Add("<DataExtAdd><OwnerID>0</OwnerID><DataExtName>Region</DataExtName><TxnDataExtType>CreditMemo</TxnDataExtType><TxnID>" + memo + "</TxnID><DataExtValue>North</DataExtValue></DataExtAdd>");
+                DataRow row = Assert.Single(window.Export(QBExportType.CreditMemo).Rows.Cast<DataRow>());
+                Assert.Equal("Kit Hour back", row["GroupItemFullName"] + " " + row["GroupLineDesc"]);
+            }
+        }
+
+        [Fact]
         public void TransactionDateRangeKeepsTheInvoicesDatedInIt()
         {
             using (MainWindow window = new MainWindow())
