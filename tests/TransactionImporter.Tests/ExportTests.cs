@@ -241,6 +241,17 @@ namespace TransactionImporter.Tests
         }
 
         [Fact]
+        public void ModifiedDateRangeWithChosenNamesTakesTodaysEstimates()
+        {
+            using (MainWindow window = new MainWindow())
+            {
+                window.Add("<CustomerAdd><Name>Acme</Name></CustomerAdd>", "<EstimateAdd><CustomerRef><FullName>Acme</FullName></CustomerRef><TxnDate>2020-01-10</TxnDate><RefNumber>E-1</RefNumber>"
+                    + "<EstimateLineAdd><Desc>Old quote</Desc><Amount>10.00</Amount></EstimateLineAdd></EstimateAdd>");
+                Assert.Equal(new[] { "E-1" }, Column(window.Export(QBExportType.Estimate, QBExportFilter.ModifiedDate, DateTime.Today, DateTime.Today, entities: "Acme"), "RefNumber"));
+            }
+        }
+
+        [Fact]
         public void InactiveRecordsComeOnlyWhenAskedFor()
         {
             using (MainWindow window = new MainWindow())
