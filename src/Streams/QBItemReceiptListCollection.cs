@@ -306,7 +306,7 @@ namespace Streams
                                 {
                                     itemReceiptList.ExpensesLineMemo.Add(childNode1.InnerText);
                                 }
-                                if (childNode1.Name.Equals(QBItemReceiptList.CurrencyRef.ToString()))
+                                if (childNode1.Name.Equals(QBItemReceiptList.CustomerRef.ToString()))
                                 {
                                     foreach (XmlNode childNode2 in childNode1.ChildNodes)
                                     {
@@ -906,7 +906,7 @@ Convert.ToDecimal(childNode2.InnerText, CultureInfo.InvariantCulture));
             {
                 itemReceiptList.ExpensesLineMemo.Add(null);
             }
-            if (node.SelectSingleNode("./" + QBItemReceiptList.CurrencyRef.ToString()) == null)
+            if (node.SelectSingleNode("./" + QBItemReceiptList.CustomerRef.ToString()) == null)
             {
                 itemReceiptList.ExpensesLineCustomerRefFullName.Add(null);
             }
