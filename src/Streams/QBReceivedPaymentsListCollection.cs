@@ -781,8 +781,8 @@ namespace Streams
 
         /// <summary>
         /// Modified-date variant with DateTime bounds and an entity filter. Its applied-to loop
-        /// reads only TxnID, RefNumber, Amount and a DiscountAmount branch. Returns null on
-        /// cancellation.
+        /// reads only TxnID, RefNumber, Amount, DiscountAmount and DiscountAccountRef. Returns
+        /// null on cancellation.
         /// </summary>
         public Collection<ReceivedPaymentsList> ModifiedPopulateReceivedPaymentsList(string QBFileName, DateTime FromDate, DateTime ToDate, List<string> entityFilter)
         {
@@ -965,6 +965,13 @@ namespace Streams
                                         receivedPaymentsList.ATRAmount[counter] = Convert.ToDecimal(grandChildNode.InnerText, CultureInfo.InvariantCulture);
                                     }
                                     if (grandChildNode.Name.Equals(QBReceivePayments.DiscountAmount.ToString()))
+                                    {
+                                        foreach (XmlNode create in grandChildNode.ChildNodes)
+                                        {
+                                            receivedPaymentsList.ATRDiscountAmount[counter] = Convert.ToDecimal(grandChildNode.InnerText, CultureInfo.InvariantCulture);
+                                        }
+                                    }
+                                    if (grandChildNode.Name.Equals(QBReceivePayments.DiscountAccountRef.ToString()))
                                     {
                                         foreach (XmlNode childNodeNew in grandChildNode.ChildNodes)
                                         {
@@ -1182,6 +1189,13 @@ namespace Streams
                                         }
                                         if (grandChildNode.Name.Equals(QBReceivePayments.DiscountAmount.ToString()))
                                         {
+                                            foreach (XmlNode create in grandChildNode.ChildNodes)
+                                            {
+                                                receivedPaymentsList.ATRDiscountAmount[counter] = Convert.ToDecimal(grandChildNode.InnerText, CultureInfo.InvariantCulture);
+                                            }
+                                        }
+                                        if (grandChildNode.Name.Equals(QBReceivePayments.DiscountAccountRef.ToString()))
+                                        {
                                             foreach (XmlNode childNodeNew in grandChildNode.ChildNodes)
                                             {
                                                 if (childNodeNew.Name.Equals(QBReceivePayments.FullName.ToString()))
@@ -1389,6 +1403,13 @@ namespace Streams
                                         receivedPaymentsList.ATRAmount[counter] = Convert.ToDecimal(grandChildNode.InnerText, CultureInfo.InvariantCulture);
                                     }
                                     if (grandChildNode.Name.Equals(QBReceivePayments.DiscountAmount.ToString()))
+                                    {
+                                        foreach (XmlNode create in grandChildNode.ChildNodes)
+                                        {
+                                            receivedPaymentsList.ATRDiscountAmount[counter] = Convert.ToDecimal(grandChildNode.InnerText, CultureInfo.InvariantCulture);
+                                        }
+                                    }
+                                    if (grandChildNode.Name.Equals(QBReceivePayments.DiscountAccountRef.ToString()))
                                     {
                                         foreach (XmlNode childNodeNew in grandChildNode.ChildNodes)
                                         {
