@@ -347,16 +347,14 @@ namespace Streams
                                     if (childNode1.Name.Equals(QBXmlSalesOrderList.Desc.ToString()))
                                         salesOrderList.Desc.Add(childNode1.InnerText);
 
-                                    // A Quantity that does not parse as a decimal is skipped.
-                                    // checkNullEntries added no null because the element exists,
-                                    // so this list ends up one shorter than the others for that
-                                    // line.
+                                    // A Quantity that does not parse as a decimal is stored as
+                                    // null, so this list keeps one entry per line like the others.
                                     if (childNode1.Name.Equals(QBXmlSalesOrderList.Quantity.ToString()))
                                         try
                                         {
                                             salesOrderList.Quantity.Add(Convert.ToDecimal(childNode1.InnerText, CultureInfo.InvariantCulture));
                                         }
-                                        catch { }
+                                        catch { salesOrderList.Quantity.Add(null); }
 
                                     if (childNode1.Name.Equals(QBXmlSalesOrderList.UnitOfMeasure.ToString()))
                                         salesOrderList.UOM.Add(childNode1.InnerText);
@@ -375,14 +373,14 @@ namespace Streams
                                         {
                                             salesOrderList.Rate.Add(Convert.ToDecimal(childNode1.InnerText, CultureInfo.InvariantCulture));
                                         }
-                                        catch { }
+                                        catch { salesOrderList.Rate.Add(null); }
 
                                     if (childNode1.Name.Equals(QBXmlSalesOrderList.Amount.ToString()))
                                         try
                                         {
                                             salesOrderList.Amount.Add(Convert.ToDecimal(childNode1.InnerText, CultureInfo.InvariantCulture));
                                         }
-                                        catch { }
+                                        catch { salesOrderList.Amount.Add(null); }
 
                                     if (childNode1.Name.Equals(QBXmlSalesOrderList.InventorySiteRef.ToString()))
                                     {
