@@ -529,7 +529,7 @@ namespace Streams
                                         {
                                             salesOrderList.GroupQuantity.Add(Convert.ToDecimal(childNode1.InnerText, CultureInfo.InvariantCulture));
                                         }
-                                        catch { }
+                                        catch { salesOrderList.GroupQuantity.Add(null); }
 
                                     if (childNode1.Name.Equals(QBXmlSalesOrderList.IsPrintItemsInGroup.ToString()))
                                         salesOrderList.IsPrintItemsInGroup.Add(childNode1.InnerText);
@@ -598,7 +598,7 @@ namespace Streams
                                                 {
                                                     salesOrderList.GroupLineQuantity.Add(Convert.ToDecimal(childNode2.InnerText, CultureInfo.InvariantCulture));
                                                 }
-                                                catch { }
+                                                catch { salesOrderList.GroupLineQuantity.Add(null); }
 
                                             if (childNode2.Name.Equals(QBXmlSalesOrderList.UnitOfMeasure.ToString()))
                                                 salesOrderList.GroupLineUOM.Add(childNode2.InnerText);
@@ -617,14 +617,14 @@ namespace Streams
                                                 {
                                                     salesOrderList.GroupLineRate.Add(Convert.ToDecimal(childNode2.InnerText, CultureInfo.InvariantCulture));
                                                 }
-                                                catch { }
+                                                catch { salesOrderList.GroupLineRate.Add(null); }
 
                                             if (childNode2.Name.Equals(QBXmlSalesOrderList.Amount.ToString()))
                                                 try
                                                 {
                                                     salesOrderList.GroupLineAmount.Add(Convert.ToDecimal(childNode2.InnerText, CultureInfo.InvariantCulture));
                                                 }
-                                                catch { }
+                                                catch { salesOrderList.GroupLineAmount.Add(null); }
 
                                             if (childNode2.Name.Equals(QBXmlSalesOrderList.ServiceDate.ToString()))
                                             {
@@ -841,6 +841,10 @@ namespace Streams
             if (node.SelectSingleNode("./" + QBXmlSalesOrderList.InventorySiteRef.ToString()) == null)
             {
                 salesOrderList.InventorySiteRefFullName.Add(null);
+            }
+            if (node.SelectSingleNode("./" + QBXmlSalesOrderList.InventorySiteLocationRef.ToString()) == null)
+            {
+                salesOrderList.InventorySiteLocationRef.Add(null);
             }
             if (node.SelectSingleNode("./" + QBXmlSalesOrderList.SerialNumber.ToString()) == null)
             {
