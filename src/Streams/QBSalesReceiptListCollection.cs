@@ -444,17 +444,16 @@ namespace Streams
                                     }
                                     if (receiptChildNode.Name.Equals(DataProcessingBlocks.QBSalesReceiptList.Quantity.ToString()))
                                     {
-                                        // If the quantity cannot be parsed, the exception is
-                                        // swallowed and nothing is added. This list then has one
-                                        // entry fewer than the other per-line lists, because
-                                        // padding happened only for a missing element, not for a
-                                        // bad one.
+                                        // If the quantity cannot be parsed, null is added, so
+                                        // this list keeps one entry per line like the other
+                                        // per-line lists.
                                         try
                                         {
                                             salesReceiptList.Quantity.Add(Convert.ToDecimal(receiptChildNode.InnerText, CultureInfo.InvariantCulture));
                                         }
                                         catch (Exception ex)
                                         {
+                                            salesReceiptList.Quantity.Add(null);
                                         }
                                     }
                                     if (receiptChildNode.Name.Equals(DataProcessingBlocks.QBSalesReceiptList.UnitOfMeasure.ToString()))
@@ -473,7 +472,7 @@ namespace Streams
                                     }
                                     if (receiptChildNode.Name.Equals(DataProcessingBlocks.QBSalesReceiptList.Rate.ToString()))
                                     {
-                                        // An unparseable rate adds nothing, the same as for
+                                        // An unparseable rate adds null, the same as for
                                         // quantity.
                                         try
                                         {
@@ -481,6 +480,7 @@ namespace Streams
                                         }
                                         catch (Exception ex)
                                         {
+                                            salesReceiptList.Rate.Add(null);
                                         }
                                     }
                                     if (receiptChildNode.Name.Equals(DataProcessingBlocks.QBSalesReceiptList.ClassRef.ToString()))
@@ -495,7 +495,7 @@ namespace Streams
                                     }
                                     if (receiptChildNode.Name.Equals(DataProcessingBlocks.QBSalesReceiptList.Amount.ToString()))
                                     {
-                                        // An unparseable amount adds nothing, the same as for
+                                        // An unparseable amount adds null, the same as for
                                         // quantity.
                                         try
                                         {
@@ -503,6 +503,7 @@ namespace Streams
                                         }
                                         catch (Exception ex)
                                         {
+                                            salesReceiptList.Amount.Add(null);
                                         }
                                     }
 
@@ -659,6 +660,7 @@ namespace Streams
                                         }
                                         catch (Exception ex)
                                         {
+                                            salesReceiptList.GroupQuantity.Add(null);
                                         }
                                     }
                                     if (lineGroupChildNode.Name.Equals(DataProcessingBlocks.QBSalesReceiptList.IsPrintItemsInGroup.ToString()))
@@ -745,13 +747,13 @@ namespace Streams
                                             {
                                                 try
                                                 {
-                                                    // An unparseable group line quantity adds nothing,
+                                                    // An unparseable group line quantity adds null,
                                                     // the same as for plain lines.
                                                     salesReceiptList.GroupLineQuantity.Add(Convert.ToDecimal(groupLineChildNode.InnerText, CultureInfo.InvariantCulture));
                                                 }
                                                 catch(Exception ex)
                                                 {
-
+                                                    salesReceiptList.GroupLineQuantity.Add(null);
                                                 }
                                             }
                                             if(groupLineChildNode.Name.Equals(DataProcessingBlocks.QBSalesReceiptList.UnitOfMeasure.ToString()))
@@ -776,7 +778,7 @@ namespace Streams
                                                 }
                                                 catch (Exception ex)
                                                 {
-
+                                                    salesReceiptList.GroupLineRate.Add(null);
                                                 }
                                             }
                                             if(groupLineChildNode.Name.Equals(DataProcessingBlocks.QBSalesReceiptList.Amount.ToString()))
@@ -787,7 +789,7 @@ namespace Streams
                                                 }
                                                 catch(Exception ex)
                                                 {
-
+                                                    salesReceiptList.GroupLineAmount.Add(null);
                                                 }
                                             }
                                             if(groupLineChildNode.Name.Equals(DataProcessingBlocks.QBSalesReceiptList.ServiceDate.ToString()))
