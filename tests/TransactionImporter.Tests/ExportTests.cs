@@ -138,6 +138,29 @@ namespace TransactionImporter.Tests
         }
 
         [Fact]
+        public void SalesOrderLineWithoutASiteLocationLeavesTheNextLinesInPlace()
+        {
+            using (MainWindow window = new MainWindow())
+            {
+                window.Add("<CustomerAdd><Name>Acme</Name></CustomerAdd>", "<SalesOrderAdd><CustomerRef><FullName>Acme</FullName></CustomerRef><SalesOrderLineAdd><Desc>No bin</Desc></SalesOrderLineAdd>"
+                    + "<SalesOrderLineAdd><Desc>Binned</Desc><InventorySiteLocationRef><FullName>Bin 2</FullName></InventorySiteLocationRef></SalesOrderLineAdd></SalesOrderAdd>");
+                Assert.Equal(new[] { "", "Bin 2" }, Column(window.Export(QBExportType.SalesOrder), "InventorySiteLocationRefFullName"));
+            }
+        }
+
+        [Fact]
+        public void ItemReceiptExpenseLineShowsItsCustomer()
+        {
+            using (MainWindow window = new MainWindow())
+            {
+                window.Add("<CustomerAdd><Name>Acme</Name></CustomerAdd>", "<VendorAdd><Name>Supplies Co</Name></VendorAdd>", "<AccountAdd><Name>Office</Name><AccountType>Expense</AccountType></AccountAdd>",
+                    "<ItemReceiptAdd><VendorRef><FullName>Supplies Co</FullName></VendorRef><ExpenseLineAdd><AccountRef><FullName>Office</FullName></AccountRef><Amount>5.00</Amount>"
+                    + "<CustomerRef><FullName>Acme</FullName></CustomerRef></ExpenseLineAdd></ItemReceiptAdd>");
+                Assert.Equal(new[] { "Acme" }, Column(window.Export(QBExportType.ItemReceipt), "ExpLineCustomerFullName"));
+            }
+        }
+
+        [Fact]
         public void BillGroupLinesShowTheItemOfTheirOwnLine()
         {
             using (MainWindow window = new MainWindow())
@@ -248,6 +271,19 @@ namespace TransactionImporter.Tests
                 window.Add("<CustomerAdd><Name>Acme</Name></CustomerAdd>", "<EstimateAdd><CustomerRef><FullName>Acme</FullName></CustomerRef><TxnDate>2020-01-10</TxnDate><RefNumber>E-1</RefNumber>"
                     + "<EstimateLineAdd><Desc>Old quote</Desc><Amount>10.00</Amount></EstimateLineAdd></EstimateAdd>");
                 Assert.Equal(new[] { "E-1" }, Column(window.Export(QBExportType.Estimate, QBExportFilter.ModifiedDate, DateTime.Today, DateTime.Today, entities: "Acme"), "RefNumber"));
+            }
+        }
+
+        [Fact]
+        public void ModifiedDateRangeKeepsThePaymentDiscount()
+        {
+            using (MainWindow window = new MainWindow())
+            {
+                string invoice = window.Add("<CustomerAdd><Name>Acme</Name></CustomerAdd>", "<AccountAdd><Name>Discounts</Name><AccountType>Income</AccountType></AccountAdd>", Invoice("Acme", "2024-01-10", "1001"))[2]["TxnID"].InnerText;
+                window.Add("<ReceivePaymentAdd><CustomerRef><FullName>Acme</FullName></CustomerRef><TotalAmount>9.00</TotalAmount><AppliedToTxnAdd><TxnID>" + invoice + "</TxnID><PaymentAmount>9.00</PaymentAmount>"
+                    + "<DiscountAmount>1.00</DiscountAmount><DiscountAccountRef><FullName>Discounts</FullName></DiscountAccountRef></AppliedToTxnAdd></ReceivePaymentAdd>");
+                DataRow row = Assert.Single(window.Export(QBExportType.ReceivePayment, QBExportFilter.ModifiedDate, DateTime.Today, DateTime.Today).Rows.Cast<DataRow>());
+                Assert.Equal("1.00 Discounts", row["AppliedToTxnDiscountAmount"] + " " + row["AppliedToTxnDiscountAccountFullName"]);
             }
         }
 
