@@ -9,7 +9,7 @@ namespace TransactionImporter.Tests
     /// The other list imports into the QuickBooks Desktop stand-in: accounts, names, items,
     /// rates, price levels, units, vehicles, custom fields and list merges.
     /// </summary>
-    public class ListImportTests2
+    public class AccountNameAndItemListImportTests
     {
         private static XmlNode One(MainWindow window, string query, string ret)
         {
