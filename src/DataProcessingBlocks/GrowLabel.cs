@@ -53,8 +53,8 @@ namespace DataProcessingBlocks
             m_Growing = true;
             try
             {
-                Size text = TextRenderer.MeasureText(Text, Font, new Size(Width, int.MaxValue), TextFormatFlags.WordBreak);
-                Height = Math.Max(text.Height, Font.Height);
+                Size textSize = TextRenderer.MeasureText(Text, Font, new Size(Width, int.MaxValue), TextFormatFlags.WordBreak);
+                Height = Math.Max(textSize.Height, Font.Height);
             }
             finally
             {

@@ -375,10 +375,10 @@ namespace DataProcessingBlocks
         /// </summary>
         private bool Send(XmlDocument requestXmlDoc, string responseName, ref string statusMessage, string AppName)
         {
-            string resp = string.Empty, request = string.Empty;
+            string resp = string.Empty, requestFile = string.Empty;
             try
             {
-                request = CommonUtilities.GetInstance().SaveRequestFile(requestXmlDoc);
+                requestFile = CommonUtilities.GetInstance().SaveRequestFile(requestXmlDoc);
                 resp = ProcessRequest(requestXmlDoc, AppName);
             }
             catch (Exception ex)
@@ -414,7 +414,7 @@ namespace DataProcessingBlocks
             {
                 CommonUtilities.GetInstance().TxnId = node["TxnID"].InnerText;
             }
-            CommonUtilities.GetInstance().SaveResponseFile(resp, request);
+            CommonUtilities.GetInstance().SaveResponseFile(resp, requestFile);
             return !resp.Contains("statusSeverity=\"Error\"");
         }
         #endregion

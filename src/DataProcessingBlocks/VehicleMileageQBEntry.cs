@@ -144,10 +144,10 @@ namespace DataProcessingBlocks
             vehicleMileageAddRq.AppendChild(requestXmlDoc.CreateElement("VehicleMileageAdd")).InnerXml = body.DocumentElement.InnerXml;
             requestText = requestXmlDoc.OuterXml;
 
-            string resp = string.Empty, request = string.Empty;
+            string resp = string.Empty, requestFile = string.Empty;
             try
             {
-                request = CommonUtilities.GetInstance().SaveRequestFile(requestXmlDoc);
+                requestFile = CommonUtilities.GetInstance().SaveRequestFile(requestXmlDoc);
                 CommonUtilities common = CommonUtilities.GetInstance();
                 if (TransactionImporter.TransactionImporter.rdbdesktopbutton)
                 {
@@ -193,7 +193,7 @@ namespace DataProcessingBlocks
             {
                 CommonUtilities.GetInstance().TxnId = node["TxnID"].InnerText;
             }
-            CommonUtilities.GetInstance().SaveResponseFile(resp, request);
+            CommonUtilities.GetInstance().SaveResponseFile(resp, requestFile);
             return !resp.Contains("statusSeverity=\"Error\"");
         }
         #endregion
