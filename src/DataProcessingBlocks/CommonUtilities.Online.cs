@@ -4,7 +4,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
 using DataProcessingBlocks.OnlineConnection;
-using Intuit.Ipp.Core;
 using Intuit.Ipp.Data;
 using Intuit.Ipp.DataService;
 using Intuit.Ipp.QueryFilter;
@@ -79,9 +78,7 @@ namespace DataProcessingBlocks
         /// </summary>
         private static async Task<ReadOnlyCollection<T>> QueryOnlineQBO<T>(string field, string value)
         {
-            ServiceContext context = await GetQBOServiceContext();
-            QueryService<T> queryService = new QueryService<T>(context);
-            return queryService.ExecuteIdsQuery("select * from " + typeof(T).Name + " where " + field + " = " + QueryValue(value));
+            return new QueryService<T>(await GetQBOServiceContext()).ExecuteIdsQuery("select * from " + typeof(T).Name + " where " + field + " = " + QueryValue(value));
         }
 
         /// <summary>

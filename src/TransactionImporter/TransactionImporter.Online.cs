@@ -252,8 +252,7 @@ namespace TransactionImporter
             {
                 return null;
             }
-            QueryService<T> queryService = new QueryService<T>(await CommonUtilities.GetQBOServiceContext());
-            return queryService.ExecuteIdsQuery("select * from " + typeof(T).Name + " where " + field + " = '" + value.Trim().Replace("\\", "\\\\").Replace("'", "\\'") + "'").LastOrDefault();
+            return new QueryService<T>(await CommonUtilities.GetQBOServiceContext()).ExecuteIdsQuery("select * from " + typeof(T).Name + " where " + field + " = '" + value.Trim().Replace("\\", "\\\\").Replace("'", "\\'") + "'").LastOrDefault();
         }
 
         /// <summary>

@@ -181,8 +181,7 @@ namespace TransactionImporter
         /// </summary>
         private static ReadOnlyCollection<T> OnlineQuery<T>(string condition)
         {
-            QueryService<T> query = new QueryService<T>(CommonUtilities.GetQBOServiceContext().Result);
-            return query.ExecuteIdsQuery("select * from " + typeof(T).Name + condition);
+            return new QueryService<T>(CommonUtilities.GetQBOServiceContext().Result).ExecuteIdsQuery("select * from " + typeof(T).Name + condition);
         }
 
         private static string OnlineRange(string field, DateTime from, DateTime to)

@@ -3,7 +3,6 @@ using System.Collections.ObjectModel;
 using System.Globalization;
 using System.Threading.Tasks;
 using DataProcessingBlocks.OnlineEntities;
-using Intuit.Ipp.Core;
 using Intuit.Ipp.DataService;
 using Intuit.Ipp.Exception;
 
@@ -141,8 +140,7 @@ namespace DataProcessingBlocks.OnlineDataProcessingsImportClass
 
         private static async Task<bool> Send(OnlineTransferQBEntry coll, string transferId, string syncToken)
         {
-            ServiceContext serviceContext = await CommonUtilities.GetQBOServiceContext();
-            DataService dataService = new DataService(serviceContext);
+            DataService dataService = new DataService(await CommonUtilities.GetQBOServiceContext());
             Intuit.Ipp.Data.Transfer transferAdded = null;
             try
             {
