@@ -59,9 +59,7 @@ namespace Streams
                 // LoadXml throws XmlException on malformed text. It runs before XmlFileData is
                 // assigned, so a response that fails to load never replaces the stored raw text.
                 outputXMLDoc.LoadXml(respString);
-                //bug 464
                 XmlFileData = respString;
-                //bug  464
                 foreach (XmlNode outerNode in outputXMLDoc.GetElementsByTagName(BillPayCheck.BillPaymentCheckRet.ToString()))
                 {
                     // Cancellation is checked once per record, before that record is parsed. A
@@ -348,9 +346,7 @@ namespace Streams
             {
                 // Malformed XML throws here, before XmlFileData is replaced.
                 outputXMLDoc.LoadXml(respString);
-                //bug 464
                 XmlFileData = respString;
-                //bug  464
                 foreach (XmlNode outerNode in outputXMLDoc.GetElementsByTagName(BillPayCheck.BillPaymentCheckRet.ToString()))
                 {
                     // Checked once per record, before parsing it. A record already started is
@@ -583,9 +579,7 @@ namespace Streams
             {
                 // A malformed response throws here, so XmlFileData keeps its earlier text.
                 outputXMLDoc.LoadXml(respString);
-                //bug 464
                 XmlFileData = respString;
-                //bug  464
                 foreach (XmlNode outerNode in outputXMLDoc.GetElementsByTagName(BillPayCheck.BillPaymentCheckRet.ToString()))
                 {
                     // Checked before each record. Cancelling mid-record still lets that record
@@ -815,9 +809,7 @@ namespace Streams
             {
                 // XmlException on malformed text is raised before XmlFileData is touched.
                 outputXMLDoc.LoadXml(respString);
-                //bug 464
                 XmlFileData = respString;
-                //bug  464
                 foreach (XmlNode outerNode in outputXMLDoc.GetElementsByTagName(BillPayCheck.BillPaymentCheckRet.ToString()))
                 {
                     // Checked once per record. A record in progress is always finished.
@@ -1043,9 +1035,7 @@ namespace Streams
             {
                 // Malformed XML throws before XmlFileData is replaced.
                 outputXMLDoc.LoadXml(respString);
-                //bug 464
                 XmlFileData = respString;
-                //bug  464
                 foreach (XmlNode outerNode in outputXMLDoc.GetElementsByTagName(BillPayCheck.BillPaymentCheckRet.ToString()))
                 {
                     // Cancellation is seen only between records.
@@ -1269,9 +1259,7 @@ namespace Streams
             {
                 // A malformed response throws here, and XmlFileData keeps its earlier text.
                 outputXMLDoc.LoadXml(respString);
-                //bug 464
                 XmlFileData = respString;
-                //bug  464
                 foreach (XmlNode outerNode in outputXMLDoc.GetElementsByTagName(BillPayCheck.BillPaymentCheckRet.ToString()))
                 {
                     // Tested before each record. A started record always completes.
@@ -1493,9 +1481,7 @@ namespace Streams
             {
                 // Malformed XML throws before the raw text is stored.
                 outputXMLDoc.LoadXml(respString);
-                //bug 464
                 XmlFileData = respString;
-                //bug  464
                 foreach (XmlNode outerNode in outputXMLDoc.GetElementsByTagName(BillPayCheck.BillPaymentCheckRet.ToString()))
                 {
                     // Checked between records only.
@@ -1721,9 +1707,7 @@ namespace Streams
             {
                 // Throws on malformed XML, before XmlFileData is replaced.
                 outputXMLDoc.LoadXml(respString);
-                //bug 464
                 XmlFileData = respString;
-                //bug  464
                 foreach (XmlNode outerNode in outputXMLDoc.GetElementsByTagName(BillPayCheck.BillPaymentCheckRet.ToString()))
                 {
                     // Cancellation is checked once per record. A record in progress is always
@@ -1956,9 +1940,7 @@ namespace Streams
             {
                 // A malformed response throws here, leaving XmlFileData unchanged.
                 outputXMLDoc.LoadXml(respString);
-                //bug 464
                 XmlFileData = respString;
-                //bug  464
                 foreach (XmlNode outerNode in outputXMLDoc.GetElementsByTagName(BillPayCheck.BillPaymentCheckRet.ToString()))
                 {
                     // Checked before each record is parsed.
@@ -2188,9 +2170,7 @@ namespace Streams
             {
                 // Malformed XML throws before XmlFileData is replaced.
                 outputXMLDoc.LoadXml(respString);
-                //bug 464
                 XmlFileData = respString;
-                //bug  464
                 foreach (XmlNode outerNode in outputXMLDoc.GetElementsByTagName(BillPayCheck.BillPaymentCheckRet.ToString()))
                 {
                     // Cancellation is seen between records only.
@@ -2864,9 +2844,7 @@ namespace Streams
             {
                 // Malformed XML throws before XmlFileData is replaced.
                 outputXMLDoc.LoadXml(respString);
-                //bug 464
                 XmlFileData = respString;
-                //bug  464
                 foreach (XmlNode outerNode in outputXMLDoc.GetElementsByTagName(BillPayCheck.BillPaymentCheckRet.ToString()))
                 {
                     // Checked once per record. A started record always finishes.
@@ -3090,9 +3068,7 @@ namespace Streams
             {
                 // A malformed response throws here, leaving XmlFileData as it was.
                 outputXMLDoc.LoadXml(respString);
-                //bug 464
                 XmlFileData = respString;
-                //bug  464
                 foreach (XmlNode outerNode in outputXMLDoc.GetElementsByTagName(BillPayCheck.BillPaymentCheckRet.ToString()))
                 {
                     // Cancellation is seen only between records.
