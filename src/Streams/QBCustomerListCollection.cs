@@ -42,7 +42,7 @@ namespace Streams
             // open. The OpenForms indexer returns null for an unknown name, and reading
             // backgroundWorkerQBItemLoader from it would then throw.
             QBCustomerList qbCustomerList;
-            //APP 9653 Cancel issue fix, if Cancel button is clicked ,Customer list is not set.
+            //If Cancel button is clicked, Customer list is not set.
             BackgroundWorker backgroundWorkerQBItemLoader = ((TransactionImporter.TransactionImporter)Application.OpenForms["TransactionImporter"]).backgroundWorkerQBItemLoader;
             // GetElementsByTagName matches CustomerRet at any depth in the document, in document
             // order. The comparison is case-sensitive and uses the full name including any prefix,
@@ -116,15 +116,15 @@ namespace Streams
           outputXmlDoc.LoadXml(sRequestText);
           XmlFileData = sRequestText;
 
-            //Added for DataExt member name and value for Customer. (APP-4199)
+            //Added for DataExt member name and value for Customer.
             int i = 0;
 
             QBCustomerList qbCustomerList;
-            //APP 9653 Cancel issue fix, if Cancel button is clicked ,Customer list is not set.
+            //If Cancel button is clicked, Customer list is not set.
             BackgroundWorker backgroundWorkerQBItemLoader = ((TransactionImporter.TransactionImporter)Application.OpenForms["TransactionImporter"]).backgroundWorkerQBItemLoader;
             foreach (XmlNode outputNode in outputXmlDoc.GetElementsByTagName(DataProcessingBlocks.QBXmlCustomerList.CustomerRet.ToString()))
             {
-                //Added for DataExt member name and value for Customer. (APP-4199)
+                //Added for DataExt member name and value for Customer.
                 i = 0;
                 // Cancellation is checked once per CustomerRet, before parsing it. A record
                 // already being parsed is finished first. On cancel, null is returned, but the
@@ -476,7 +476,7 @@ namespace Streams
 
                         #region "DataExt"
 
-                        //Added for DataExt member name and value for Customer. (APP-4199)
+                        //Added for DataExt member name and value for Customer.
                         if (outputNode1.Name.Equals(DataProcessingBlocks.QBXmlCustomerList.DataExtRet.ToString()))
                         {
                             // Each DataExtRet fills the slot at index i. The name is stored only
@@ -545,17 +545,17 @@ namespace Streams
             }
             outputXmlDoc.LoadXml(sRequestText);
             XmlFileData = sRequestText;
-            //Added for DataExt member name and value for Customer. (APP-4199)
+            //Added for DataExt member name and value for Customer.
             int i = 0;
 
             // The worker lookup below requires the "TransactionImporter" form to be open, as in
             // the other loaders.
             QBCustomerList qbCustomerList;
-            //APP 9653 Cancel issue fix, if Cancel button is clicked ,Customer list is not set.
+            //If Cancel button is clicked, Customer list is not set.
             BackgroundWorker backgroundWorkerQBItemLoader = ((TransactionImporter.TransactionImporter)Application.OpenForms["TransactionImporter"]).backgroundWorkerQBItemLoader;
             foreach (XmlNode outputNode in outputXmlDoc.GetElementsByTagName(DataProcessingBlocks.QBXmlCustomerList.CustomerRet.ToString()))
             {
-                //Added for DataExt member name and value for Customer. (APP-4199)
+                //Added for DataExt member name and value for Customer.
                 i = 0;
                 // Checked before each record, so a cancel stops at a record boundary. Records
                 // added before it stay in the collection even though null is returned.
@@ -888,7 +888,7 @@ namespace Streams
 
                         #region "DataExt"
 
-                        //Added for DataExt member name and value for Customer. (APP-4199)
+                        //Added for DataExt member name and value for Customer.
                         if (outputNode1.Name.Equals(DataProcessingBlocks.QBXmlCustomerList.DataExtRet.ToString()))
                         {
                             // The name is stored only when it is not empty. The value is stored
@@ -945,16 +945,16 @@ namespace Streams
             }
             outputXmlDoc.LoadXml(sRequestText);
             XmlFileData = sRequestText;
-            //Added for DataExt member name and value for Customer. (APP-4199)
+            //Added for DataExt member name and value for Customer.
             int i = 0;
 
             // The worker lookup below needs the "TransactionImporter" form to be open.
             QBCustomerList qbCustomerList;
-            //APP 9653 Cancel issue fix, if Cancel button is clicked ,Customer list is not set.
+            //If Cancel button is clicked, Customer list is not set.
             BackgroundWorker backgroundWorkerQBItemLoader = ((TransactionImporter.TransactionImporter)Application.OpenForms["TransactionImporter"]).backgroundWorkerQBItemLoader;
             foreach (XmlNode outputNode in outputXmlDoc.GetElementsByTagName(DataProcessingBlocks.QBXmlCustomerList.CustomerRet.ToString()))
             {
-                //Added for DataExt member name and value for Customer. (APP-4199)
+                //Added for DataExt member name and value for Customer.
                 i = 0;
                 // A cancel seen here returns null, but records already added stay in this
                 // instance.
@@ -1288,7 +1288,7 @@ namespace Streams
 
                         #region "DataExt"
 
-                        //Added for DataExt member name and value for Customer. (APP-4199)
+                        //Added for DataExt member name and value for Customer.
                         if (outputNode1.Name.Equals(DataProcessingBlocks.QBXmlCustomerList.DataExtRet.ToString()))
                         {
                             if (!string.IsNullOrEmpty(outputNode1.SelectSingleNode("./DataExtName").InnerText))
