@@ -22,7 +22,7 @@ namespace Streams
         {
             //Get BackGroundWorker object
             System.ComponentModel.BackgroundWorker QBItemCheckLoadWorkerGetList = ((TransactionImporter.TransactionImporter)System.Windows.Forms.Application.OpenForms["TransactionImporter"]).backgroundWorkerQBItemLoader;
-            //Ticket #414937 - .NET is changing the m/dd/yyyy to dd/mm/yyyy when we use dateTime parse method in Turkish region.
+            //.NET is changing the m/dd/yyyy to dd/mm/yyyy when we use dateTime parse method in Turkish region.
             //To overcome this issue, we have using InvariantCulture in earlier version. But this time we have allowed only US.
             //While adding other country, we have to add proper code to fix this issue.
             string CurrentRegion = string.Empty;
@@ -40,7 +40,7 @@ namespace Streams
                 {
                     // Once cancellation is requested, every remaining CheckRet is skipped and not
                     // added. Records added before that point stay in the collection.
-                    if (!QBItemCheckLoadWorkerGetList.CancellationPending)//Ticket #360811
+                    if (!QBItemCheckLoadWorkerGetList.CancellationPending)
                     {
                         int chkdataext = 0;
                         int chkexpenselist = 0;
