@@ -229,7 +229,6 @@ namespace Streams
             System.Xml.XmlNode endTimeNode = ModifiedDateRangeFilter.AppendChild(ToDateReq);
             endTimeNode.InnerText = string.Empty;
 
-            //new code for axis 860 743
             if (TransTypeReq != "TimeTrackingQueryRq" && TransTypeReq != "PriceLevelQueryRq")
             {
                 // qbXML validates the order of child elements against its schema. These elements
@@ -239,7 +238,6 @@ namespace Streams
                 System.Xml.XmlNode QueryRq = TransactionQueryRq.AppendChild(IncludeLineItemsReq);
                 QueryRq.InnerText = "1";
             }
-            //new code for axis 749
             if (TransTypeReq == "ItemInventoryQueryRq")
             {
                 System.Xml.XmlElement OwnerIDReq = inputXMLDoc.CreateElement("OwnerID");
@@ -406,7 +404,6 @@ namespace Streams
                 System.Xml.XmlNode QueryRq = TransactionQueryRq.AppendChild(IncludeLineItemsReq);
                 QueryRq.InnerText = "1";
             }
-            //new code for axis 749
             if (TransTypeReq == "ItemInventoryQueryRq")
             {
                 System.Xml.XmlElement OwnerIDReq = inputXMLDoc.CreateElement("OwnerID");
@@ -577,7 +574,6 @@ namespace Streams
                 System.Xml.XmlNode QueryRq = TransactionQueryRq.AppendChild(IncludeLineItemsReq);
                 QueryRq.InnerText = "1";
             }
-            //new code for axis 749
             if (TransTypeReq == "ItemInventoryQueryRq")
             {
                 System.Xml.XmlElement OwnerIDReq = inputXMLDoc.CreateElement("OwnerID");
@@ -607,7 +603,6 @@ namespace Streams
                 QueryRq1.InnerText = "0";
 
             }
-            //new code for axis 743
             if (TransTypeReq == "VendorCreditQueryRq")
             {
                 System.Xml.XmlElement OwnerIDReq = inputXMLDoc.CreateElement("IncludeLinkedTxns");
@@ -747,7 +742,6 @@ namespace Streams
                 System.Xml.XmlNode QueryRq = TransactionQueryRq.AppendChild(IncludeLineItemsReq);
                 QueryRq.InnerText = "1";
             }
-            //new code for axis 749
             if (TransTypeReq == "ItemInventoryQueryRq")
             {
                 System.Xml.XmlElement OwnerIDReq = inputXMLDoc.CreateElement("OwnerID");
