@@ -90,7 +90,7 @@ namespace Streams
                 xmlDoc.LoadXml(receiptXmlList);
             XmlFileData = receiptXmlList;
 
-            //BUG 971:Support for date format (DD-MM-YYYY).
+            //Support for date format (DD-MM-YYYY).
             string CurrentCultureName = string.Empty;
             // The date format is chosen from the display name of the machine's region, not from
             // the culture's date pattern.
@@ -127,7 +127,7 @@ namespace Streams
                         }
                         if (node.Name.Equals(QBItemReceiptList.TxnDate.ToString()))
                         {
-                            //BUG 971:Support for date format (DD-MM-YYYY).
+                            //Support for date format (DD-MM-YYYY).
                             try
                             {
                                 // Convert.ToDateTime parses with the current culture. If parsing
@@ -215,7 +215,6 @@ namespace Streams
                         {
                             itemReceiptList.ExternalGUID = node.InnerText;
                         }
-                        //BUG #148 Item Receipt not imported into QB
                         if (node.Name.Equals(QBItemReceiptList.LinkedTxn.ToString()))
                         {
                             // There is one set of LinkedTxn fields per receipt. When a receipt has
@@ -229,7 +228,7 @@ namespace Streams
                                 }
                                 if (childNode1.Name.Equals(QBItemReceiptList.TxnDate.ToString()))
                                 {
-                                    //BUG 971:Support for date format (DD-MM-YYYY).
+                                    //Support for date format (DD-MM-YYYY).
                                     try
                                     {
                                         // This uses the same region-based format and raw-text
