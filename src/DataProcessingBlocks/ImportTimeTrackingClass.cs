@@ -95,7 +95,7 @@ namespace DataProcessingBlocks
                     {
 
                     }
-                    CommonUtilities.GetInstance().ValidateRowCount = tmpRow + " of " + dt.Rows.Count + " records";//added to fix bug 385
+                    CommonUtilities.GetInstance().ValidateRowCount = tmpRow + " of " + dt.Rows.Count + " records";
                     tmpRow++;
 
 
@@ -444,7 +444,7 @@ namespace DataProcessingBlocks
                             // as an integer. If it does not, for example "a.5", an exception skips
                             // to the empty catch and Duration stays unset. Only the text up to the
                             // second dot is kept, so "1.5.2" becomes "1.5".
-                            if (duration.Contains("."))//code added to fix issue 875
+                            if (duration.Contains("."))
                             {
                                 string[] durationsplit = duration.Split('.');
                                 int durationsplits = Convert.ToInt32(durationsplit[0]);
