@@ -114,7 +114,6 @@ namespace DataProcessingBlocks
             }
             catch
             {
-                //Bug 417 
                 statusMessage += "\n ";
                 statusMessage += "Mapping contains invalid data.Application can not send data to QuickBooks.";
                 return false;
@@ -177,7 +176,6 @@ namespace DataProcessingBlocks
                 // The requestID is echoed back on the response. On error it is appended to the
                 // status message as the error location.
                 priceLevelAddRq.SetAttribute("requestID", "Name :" + PriceLevel + " RowNumber (By PricelevelName) : " + rowcount.ToString());
-                //Bug no 387
             }
             else
             {
@@ -244,7 +242,6 @@ namespace DataProcessingBlocks
                             string[] ArrStatusMessageforError = NodeL.Attributes["statusMessage"].Value.ToString().Split('.');
                             foreach (string statusMessageforError in ArrStatusMessageforError)
                             {
-                                //Bug 366
                                 if (statusMessageforError != "")
                                 {
                                     statusMessage = statusMessage + statusMessageforError + ".\n";
@@ -272,7 +269,6 @@ namespace DataProcessingBlocks
             // ValidMessageofPriceLevel for this entry.
             if (responseXmlStr == string.Empty)
             {
-                //Bug 417 
                 statusMessage += "\n ";
                 statusMessage += CommonUtilities.GetInstance().ValidMessageofPriceLevel(this);
                 statusMessage += "\n ";
@@ -403,7 +399,6 @@ namespace DataProcessingBlocks
             }
             catch
             {
-                //Bug 417 
                 statusMessage += "\n ";
                 statusMessage += "Mapping contains invalid data.Application can not send data to QuickBooks.";
                 return false;
@@ -444,7 +439,6 @@ namespace DataProcessingBlocks
             {
                
                 priceLevelModRq.SetAttribute("requestID", "Name :" + PriceLevel +" RowNumber (By PricelevelName) : "+rowcount.ToString());
-               //Bug no 387
             }
             else
             {
@@ -518,7 +512,6 @@ namespace DataProcessingBlocks
                             string[] ArrStatusMessageforError = NodeL.Attributes["statusMessage"].Value.ToString().Split('.');
                             foreach (string statusMessageforError in ArrStatusMessageforError)
                             {
-                                //Bug 366
                                 if (statusMessageforError != "")
                                 {
                                     statusMessage = statusMessage + statusMessageforError + ".\n";
@@ -544,7 +537,6 @@ namespace DataProcessingBlocks
             }
             if (responseXmlStr == string.Empty)
             {
-                //Bug 417 
                 statusMessage += "\n ";
                 statusMessage += CommonUtilities.GetInstance().ValidMessageofPriceLevel(this);
                 statusMessage += "\n ";
