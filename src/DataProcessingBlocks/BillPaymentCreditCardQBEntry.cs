@@ -484,7 +484,7 @@ namespace DataProcessingBlocks
             }
             requestText = reqXmlDoc.OuterXml;
 
-            #region Bug 422
+            #region TxnID and EditSequence
             // TxnID must come first and EditSequence second inside the Mod element, so TxnID is
             // inserted before the first serialized field and EditSequence right after it.
             System.Xml.XmlNode Firstchild = reqXmlDoc.SelectSingleNode("/QBXML/QBXMLMsgsRq/BillPaymentCreditCardModRq/BillPaymentCreditCardMod").FirstChild;
