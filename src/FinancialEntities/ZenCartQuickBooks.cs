@@ -1315,7 +1315,7 @@ namespace FinancialEntities
                 }
                 if (stream[5].Trim() != string.Empty)
                 {
-                    //[Quickfix] [Quickbook] [195241]"Exception encountered - bxml Input Error: Invalid content was found starting: 00." occurs while exporting edi file to quickbook 1.25.14.30 SR,SO and Invoice
+                    //"Exception encountered - bxml Input Error: Invalid content was found starting: 00." occurs while exporting edi file to quickbook 1.25.14.30 SR,SO and Invoice
                     double tempHolder = 0;
                     try
                     {
