@@ -259,7 +259,6 @@ namespace Streams
                                 //aplying try catch to convert the details
                                 try
                                 {
-                                    // This block reads the ToAccountBalance element.
                                     banktransferList.ToAccountBalance[AmountCount] = Convert.ToDecimal(transferChildNode.InnerText, CultureInfo.InvariantCulture);
                                 }
                                 catch
@@ -682,7 +681,6 @@ namespace Streams
                             // If ChildNode Name is equal to FromAccountBalance
                             if (transferChildNode.Name.Equals(QBXmlBankTransfers.FromAccountBalance.ToString()))
                             {
-                                // This overload fills FromAccountBalance from its own element.
                                 try
                                 {
                                     banktransferList.FromAccountBalance[AmountCount] = Convert.ToDecimal(transferChildNode.InnerText, CultureInfo.InvariantCulture);
@@ -712,7 +710,6 @@ namespace Streams
                             // If ChildNode is equal to ToAccountBalance
                             if (transferChildNode.Name.Equals(QBXmlBankTransfers.ToAccountBalance.ToString()))
                             {
-                                // ToAccountBalance comes from its own element here.
                                 try
                                 {
                                     // A failed conversion is swallowed and leaves slot 0
@@ -743,7 +740,6 @@ namespace Streams
                             // If ChildNode Name is equal to Amount
                             if (transferChildNode.Name.Equals(QBXmlBankTransfers.Amount.ToString()))
                             {
-                                // The Amount field taken from the Amount element.
                                 try
                                 {
                                     // Writes Amount slot 0.

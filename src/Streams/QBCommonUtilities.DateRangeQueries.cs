@@ -494,7 +494,6 @@ namespace Streams
             {
                 productionTicket = DataProcessingBlocks.CommonUtilities.GetInstance().ticketvalue;
             }
-            // The request is sent with the productionTicket value set just above.
             strresponse = DataProcessingBlocks.CommonUtilities.GetInstance().QBRequestProcessor.ProcessRequest(productionTicket, inputXML);
             try
             {
