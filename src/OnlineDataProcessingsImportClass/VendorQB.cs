@@ -316,7 +316,6 @@ namespace OnlineDataProcessingsImportClass
 
                 }
 
-                // PrintOnCheckName is sent in its own field, separate from CompanyName.
                 if (vendor.PrintOnCheckName != null)
                 {
                     addedVendor.PrintOnCheckName = vendor.PrintOnCheckName;
@@ -685,7 +684,6 @@ namespace OnlineDataProcessingsImportClass
 
                 }
 
-                // PrintOnCheckName is sent in its own field, separate from CompanyName.
                 if (vendor.PrintOnCheckName != null)
                 {
                     addedVendor.PrintOnCheckName = vendor.PrintOnCheckName;
