@@ -465,7 +465,7 @@ namespace DataProcessingBlocks
             }
 
             // Parse the response
-            String listID = "";
+            String txnID = "";
             String editSequence = "";
             XmlDocument outputXMLDoc = new XmlDocument();
             outputXMLDoc.LoadXml(resp);
@@ -473,14 +473,14 @@ namespace DataProcessingBlocks
             foreach (XmlNode oNode in outputXMLDoc.SelectNodes("/QBXML/QBXMLMsgsRs/ChargeQueryRs/ChargeRet"))
             {
                 if (oNode.SelectSingleNode("TxnID") != null)
-                    listID = oNode.SelectSingleNode("TxnID").InnerText.ToString();
+                    txnID = oNode.SelectSingleNode("TxnID").InnerText.ToString();
                 if (oNode.SelectSingleNode("EditSequence") != null)
                     editSequence = oNode.SelectSingleNode("EditSequence").InnerText.ToString();
             }
             // Both values must be present; otherwise the table stays empty and the caller sees no
             // existing charge.
-            if (listID != String.Empty && editSequence != String.Empty)
-                htRetIDAndEditSeq.Add(listID, editSequence);
+            if (txnID != String.Empty && editSequence != String.Empty)
+                htRetIDAndEditSeq.Add(txnID, editSequence);
             return htRetIDAndEditSeq;
         }
 
