@@ -1042,11 +1042,11 @@ namespace DataProcessingBlocks
 
     public class XeroEmployeesEntryCollection : System.Collections.ObjectModel.Collection<XeroEmployeesEntry>
     {
-        public XeroEmployeesEntry FindEmployeeEntry(string firstName, string lastTime)
+        public XeroEmployeesEntry FindEmployeeEntry(string firstName, string lastName)
         {
             foreach (XeroEmployeesEntry obj in this)
             {
-                if (firstName == obj.FirstName && lastTime == obj.LastName)
+                if (firstName == obj.FirstName && lastName == obj.LastName)
                     return obj;
             }
             return null;
