@@ -149,8 +149,8 @@ namespace TransactionImporter.Tests
                 Type type = program.GetType(form);
                 if (type == null)
                 {
-                    // Not in the build yet: its resources are there under the name its
-                    // ComponentResourceManager will look for.
+                    // A form left out of the build: its resources are there under the name its
+                    // ComponentResourceManager looks for.
                     Assert.IsType<Icon>(new ResourceManager(form, program).GetObject("$this.Icon"));
                     continue;
                 }
