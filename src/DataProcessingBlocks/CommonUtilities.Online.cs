@@ -76,7 +76,7 @@ namespace DataProcessingBlocks
         /// <summary>
         /// Runs "select * from T where field = 'value'" on the connected company.
         /// </summary>
-        private static async Task<ReadOnlyCollection<T>> QueryOnlineQBO<T>(string field, string value)
+        public static async Task<ReadOnlyCollection<T>> QueryOnlineQBO<T>(string field, string value)
         {
             return new QueryService<T>(await GetQBOServiceContext()).ExecuteIdsQuery("select * from " + typeof(T).Name + " where " + field + " = " + QueryValue(value));
         }

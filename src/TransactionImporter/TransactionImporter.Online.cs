@@ -11,7 +11,6 @@ using DataProcessingBlocks.OnlineConnection;
 using EDI.Constant;
 using Intuit.Ipp.Core;
 using Intuit.Ipp.Data;
-using Intuit.Ipp.QueryFilter;
 using OnlineDataProcessingsImportClass;
 
 namespace TransactionImporter
@@ -252,7 +251,7 @@ namespace TransactionImporter
             {
                 return null;
             }
-            return new QueryService<T>(await CommonUtilities.GetQBOServiceContext()).ExecuteIdsQuery("select * from " + typeof(T).Name + " where " + field + " = '" + value.Trim().Replace("\\", "\\\\").Replace("'", "\\'") + "'").LastOrDefault();
+            return (await CommonUtilities.QueryOnlineQBO<T>(field, value)).LastOrDefault();
         }
 
         /// <summary>
