@@ -108,8 +108,8 @@ namespace DataProcessingBlocks
         /// <summary>
         /// Sends this record as a single request and appends any error text to statusMessage.
         /// Returns false when serialization fails, when no reply arrives, or when the reply has any
-        /// Error severity. The request is wrapped in a BuildAssemblyQBEntry element rather than an
-        /// Add request element, and the reply is searched for BuildAssemblyRet to read the new id.
+        /// Error severity. The serialized fields are sent inside an Add request, and the reply is
+        /// searched for BuildAssemblyRet to read the new id.
         /// </summary>
         public bool ExportToQuickBooks1(ref string statusMessage, ref string requestText, int rowcount, string AppName)
         {
@@ -175,10 +175,12 @@ namespace DataProcessingBlocks
             // stopOnError makes the processor halt at the first failing request in the message
             // set. Each message here holds only one request.
             inner.SetAttribute("onError", "stopOnError");
-            XmlElement buildAssemblyEntry = doc.CreateElement("BuildAssemblyQBEntry");
-            inner.AppendChild(buildAssemblyEntry);
+            XmlElement buildAssemblyAddRq = doc.CreateElement("BuildAssemblyAddRq");
+            inner.AppendChild(buildAssemblyAddRq);
+            XmlElement buildAssemblyAdd = doc.CreateElement("BuildAssemblyAdd");
+            buildAssemblyAddRq.AppendChild(buildAssemblyAdd);
 
-            buildAssemblyEntry.InnerXml = TargetString;
+            buildAssemblyAdd.InnerXml = TargetString;
 
             // Captured before the send, so the caller can show or log the request even when the
             // send throws.
