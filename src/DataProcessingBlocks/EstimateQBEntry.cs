@@ -523,13 +523,15 @@ namespace DataProcessingBlocks
             qbXMLMsgsRqCheck.AppendChild(estimateQueryRqCheck);
 
             System.Xml.XmlElement refNumberCheck = xmldollarbillDocCheck.CreateElement("RefNumber");
-            // The query asks only for RefNumber matches and limits the returned elements to TxnID.
+            // The query asks only for RefNumber matches and limits the returned elements to TxnID
+            // and EditSequence.
             refNumberCheck.InnerText = RefNo;
             estimateQueryRqCheck.AppendChild(refNumberCheck);
 
             System.Xml.XmlElement optionsCheck = xmldollarbillDocCheck.CreateElement("IncludeRetElement");
             optionsCheck.InnerText = "TxnID";
             estimateQueryRqCheck.AppendChild(optionsCheck);
+            estimateQueryRqCheck.AppendChild(xmldollarbillDocCheck.CreateElement("IncludeRetElement")).InnerText = "EditSequence";
 
             string resp = string.Empty;
             try
