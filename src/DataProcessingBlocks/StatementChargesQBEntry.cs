@@ -425,9 +425,10 @@ namespace DataProcessingBlocks
             refNumber.InnerText = RefNo;
             chargeQueryRq.AppendChild(refNumber);
             XmlElement includeRetElement = inputXMLDoc.CreateElement("IncludeRetElement");
-            // Limits the returned fields to TxnID to keep the response small.
+            // Limits the returned fields to TxnID and EditSequence to keep the response small.
             includeRetElement.InnerText = "TxnID";
             chargeQueryRq.AppendChild(includeRetElement);
+            chargeQueryRq.AppendChild(inputXMLDoc.CreateElement("IncludeRetElement")).InnerText = "EditSequence";
 
             // Do the request
             String resp = String.Empty;
