@@ -107,8 +107,10 @@ namespace Streams
             }
 
             XmlDocument outputXMLDocForAccountList = new XmlDocument();
-            // Unlike the other overloads, there is no empty or null check before LoadXml, so an
-            // empty response throws an XmlException.
+            if (strAcccountQuery == string.Empty || strAcccountQuery == null)
+            {
+                return this;
+            }
             outputXMLDocForAccountList.LoadXml(strAcccountQuery);
 
             this.XmlFileData = strAcccountQuery;
@@ -518,7 +520,10 @@ namespace Streams
             }
 
             XmlDocument outputXMLDocForAccountList = new XmlDocument();
-            // No empty or null check here either, so an empty response makes LoadXml throw.
+            if (strAcccountQuery == string.Empty || strAcccountQuery == null)
+            {
+                return this;
+            }
             outputXMLDocForAccountList.LoadXml(strAcccountQuery);
 
             this.XmlFileData = strAcccountQuery;
