@@ -186,11 +186,11 @@ namespace OnlineDataProcessingsImportClass
                         }
                         else
                         {
-                            // When the full path already exists, ParentRef points at that existing
-                            // class itself, and FullyQualifiedName is still sent unchanged.
+                            // When the full path already exists, the class keeps that existing
+                            // class's parent, and FullyQualifiedName is still sent unchanged.
                             foreach (Class existingSubClass in classData)
                             {
-                                addClass.ParentRef = new ReferenceType() { name = existingSubClass.FullyQualifiedName, Value = existingSubClass.Id };
+                                addClass.ParentRef = existingSubClass.ParentRef;
                             }
                         }
                     }

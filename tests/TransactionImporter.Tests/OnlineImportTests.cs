@@ -27,6 +27,12 @@ namespace TransactionImporter.Tests
                 Class updated = window.QueryOnline<Class>("select * from Class where Id = '" + east.Id + "'").Single();
                 Assert.False(updated.Active);
                 Assert.Equal("Region:East", updated.FullyQualifiedName);
+
+                // Sent again without overwrite, the existing class stays under its parent.
+                window.ImportOnline(OnlineImportType.Class, "Name,FullyQualifiedName,Active\nEast,Region:East,true\n");
+                updated = window.QueryOnline<Class>("select * from Class where Id = '" + east.Id + "'").Single();
+                Assert.Equal(region.Id, updated.ParentRef.Value);
+                Assert.Equal("Region:East", updated.FullyQualifiedName);
             }
         }
     
