@@ -804,11 +804,10 @@ namespace OnlineDataProcessingsImportClass
 
 
                             #endregion
+                            // Only a new entry is added; a row whose doc number matched an entry
+                            // already in the collection adds nothing more.
+                            oqbEntryCol.Add(oQBEntry);
                         }//if invoice row is null.
-
-                        // Every row that gets this far is added, including rows whose doc number
-                        // matched an entry already in the collection.
-                        oqbEntryCol.Add(oQBEntry);
                     }
                     #endregion
                 }

@@ -244,6 +244,10 @@ namespace TransactionImporter.Tests
                 Bill bill = window.QueryOnline<RecurringTransaction>("select * from RecurringTransaction").Select(r => r.AnyIntuitObject).OfType<Bill>().Single();
                 Assert.Equal(new[] { widget.Id, screw.Id }, bill.Line.Select(l => ((ItemBasedExpenseLineDetail)l.AnyIntuitObject).ItemRef.Value));
                 Assert.Equal(new[] { 3m, 4m }, bill.Line.Select(l => ((ItemBasedExpenseLineDetail)l.AnyIntuitObject).Qty));
+
+                // Two rows naming the same transaction make one template.
+                summary = window.ImportOnline(OnlineImportType.RecurringTransaction, "TemplateName,TxnType,RecurType,EntityName,DocNumber,IntervalType,NumInterval,StartDate\nWeekly rent,Invoice,Automated,Ann Lee,1001,Weekly,1,2026-04-01\nWeekly rent,Invoice,Automated,Ann Lee,1001,Weekly,1,2026-04-01\n");
+                Assert.StartsWith("1 added", summary);
             }
         }
     
