@@ -1637,7 +1637,7 @@ namespace OnlineDataProcessingsImportClass
                         if (txntaxcode.Name != null)
                         {
 
-                            txntaxdetail.TxnTaxCodeRef.Add(txntaxcode);
+                            onlineVendorCreditQBEntry.TxnTaxCodeRef.Add(txntaxcode);
                         }
                         #endregion
 
@@ -2927,7 +2927,7 @@ namespace OnlineDataProcessingsImportClass
 
                         if (txntaxcode.Name != null)
                         {
-                            txntaxdetail.TxnTaxCodeRef.Add(txntaxcode);
+                            onlineVendorCreditQBEntry.TxnTaxCodeRef.Add(txntaxcode);
                         }
                         #endregion
 
@@ -4323,7 +4323,7 @@ namespace OnlineDataProcessingsImportClass
                         if (txntaxcode.Name != null)
                         {
 
-                            txntaxdetail.TxnTaxCodeRef.Add(txntaxcode);
+                            onlineVendorCreditQBEntry.TxnTaxCodeRef.Add(txntaxcode);
                         }
                         #endregion
 
