@@ -321,7 +321,7 @@ namespace DataProcessingBlocks
                     }
                     if (dt.Columns.Contains("SuperPaymentDateForPeriod") && dr["SuperPaymentDateForPeriod"].ToString() != string.Empty)
                     {
-                        superannuationline.SuperannuationMembership = dr["SuperPaymentDateForPeriod"].ToString();
+                        superannuationline.PaymentDateForPeriod = dr["SuperPaymentDateForPeriod"].ToString();
 
                     }
                     if (dt.Columns.Contains("SuperPercentage") && dr["SuperPercentage"].ToString() != string.Empty)
@@ -334,8 +334,8 @@ namespace DataProcessingBlocks
                         superannuationline.Amount = dr["SuperAmount"].ToString();
 
                     }
-                    // A superannuation line is attached only when SuperannuationMembership ends up
-                    // non-null after all the super columns are read.
+                    // A superannuation line is attached only when a SuperannuationMembership was
+                    // given.
                     if (superannuationline.SuperannuationMembership!= null)
                         paySlipEntry.SuperannuationLines.Add(superannuationline);
 

@@ -856,6 +856,10 @@ namespace DataProcessingBlocks
                         {
                             xeroSuperLine.LiabilityAccountCode = xeroSuperannuationLines.LiabilityAccountCode;
                         }
+                        if (xeroSuperannuationLines.PaymentDateForPeriod != null)
+                        {
+                            xeroSuperLine.PaymentDateForThisPeriod = Convert.ToDateTime(xeroSuperannuationLines.PaymentDateForPeriod);
+                        }
                         if (xeroSuperannuationLines.Amount != null)
                         {
                             xeroSuperLine.Amount = Convert.ToDecimal(xeroSuperannuationLines.Amount);

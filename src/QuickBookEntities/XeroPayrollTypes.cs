@@ -130,6 +130,7 @@ namespace QuickBookEntities
         public string MinimumMonthlyEarnings { get; set; }
         public string ExpenseAccountCode { get; set; }
         public string LiabilityAccountCode { get; set; }
+        public string PaymentDateForPeriod { get; set; }
         public string Percentage { get; set; }
         public string Amount { get; set; }
     }

@@ -265,6 +265,7 @@ namespace Xero.NetStandard.OAuth2.Model.PayrollAu
         public decimal? MinimumMonthlyEarnings { get; set; }
         public string ExpenseAccountCode { get; set; }
         public string LiabilityAccountCode { get; set; }
+        public DateTime? PaymentDateForThisPeriod { get; set; }
         public decimal? Percentage { get; set; }
         public decimal? Amount { get; set; }
     }

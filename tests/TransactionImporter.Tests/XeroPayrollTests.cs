@@ -18,6 +18,7 @@ namespace TransactionImporter.Tests
         private const string Payslip = "44444444-4444-4444-4444-444444444444";
         private const string Category = "55555555-5555-5555-5555-555555555555";
         private const string Option = "66666666-6666-6666-6666-666666666666";
+        private const string Membership = "77777777-7777-7777-7777-777777777777";
 
         /// <summary>
         /// A weekly calendar from Monday 1 January 2024, the earnings rate "Time and a Half", the
@@ -118,6 +119,21 @@ namespace TransactionImporter.Tests
                 Assert.Equal(8m, (decimal)line["NumberOfUnits"]);
                 // The timesheet earnings line names its own earnings rate.
                 Assert.Equal(Rate, (string)window.XeroRecords(payslipType).Single()["TimesheetEarningsLines"].Single()["EarningsRateID"]);
+            }
+        }
+
+        [Fact]
+        public void PayslipSuperLineKeepsItsMembershipAndPaymentDate()
+        {
+            using (MainWindow window = new MainWindow())
+            {
+                string payroll = Payroll("AU", true);
+                window.ConnectXeroPayroll("AU", payroll.Substring(0, payroll.Length - 1) + ", \"Payslip\": [ { \"PayslipID\": \"" + Payslip + "\", \"EmployeeID\": \"" + Employee + "\" } ] }");
+                string summary = window.ImportXero(XeroImportType.PaySlips, "PayslipId,EmployeeName,SuperannuationMembership,SuperPaymentDateForPeriod,SuperAmount\n" + Payslip + ",Ann Lee," + Membership + ",2024-03-28,120\n");
+                Assert.True(summary.StartsWith("1 added, 0 updated, 0 failed"), summary);
+                JToken line = window.XeroRecords("Payslip").Single()["SuperannuationLines"].Single();
+                Assert.Equal(Membership, (string)line["SuperMembershipID"]);
+                Assert.Equal(new DateTime(2024, 3, 28), (DateTime)line["PaymentDateForThisPeriod"]);
             }
         }
     }
