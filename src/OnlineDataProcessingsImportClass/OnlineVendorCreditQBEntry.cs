@@ -1455,6 +1455,7 @@ namespace OnlineDataProcessingsImportClass
                         foreach (OnlineEntities.TxnTaxCodeRef taxcoderef in ((OnlineDataProcessingsImportClass.OnlineVendorCreditQBEntry)(vendorCredit)).TxnTaxCodeRef)
                         {
                             Intuit.Ipp.Data.TaxCode taxCode = new Intuit.Ipp.Data.TaxCode();
+                            taxCode.Name = taxcoderef.Name;
                             string Vendorvalue = string.Empty;
                             string QBName = string.Empty;
                             QBName = taxCode.Name;
@@ -2893,6 +2894,7 @@ namespace OnlineDataProcessingsImportClass
                         foreach (OnlineEntities.TxnTaxCodeRef taxcoderef in ((OnlineDataProcessingsImportClass.OnlineVendorCreditQBEntry)(vendorCredit)).TxnTaxCodeRef)
                         {
                             Intuit.Ipp.Data.TaxCode taxCode = new Intuit.Ipp.Data.TaxCode();
+                            taxCode.Name = taxcoderef.Name;
                             string Vendorvalue = string.Empty;
                             string QBName = string.Empty;
                             QBName = taxCode.Name;

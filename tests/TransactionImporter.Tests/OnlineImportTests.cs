@@ -169,6 +169,12 @@ namespace TransactionImporter.Tests
                 Line line = credit.Line.Single();
                 Assert.Equal(25m, line.Amount);
                 Assert.Equal(supplies.Id, ((AccountBasedExpenseLineDetail)line.AnyIntuitObject).AccountRef.Value);
+
+                // The transaction tax code named on the row goes with the credit.
+                TaxCode tax = window.AddOnline(new TaxCode { Name = "TAX" });
+                window.ImportOnline(OnlineImportType.VendorCredit, "DocNumber,TxnDate,VendorRef,TxnTaxCodeRefName,LineAccountRef,LineAccountAmount\nVC-2,2026-03-02,Bolt Ltd,TAX,Supplies,10\n");
+                credit = window.QueryOnline<VendorCredit>("select * from VendorCredit where DocNumber = 'VC-2'").Single();
+                Assert.Equal(tax.Id, credit.TxnTaxDetail.TxnTaxCodeRef.Value);
             }
         }
     
