@@ -226,9 +226,9 @@ namespace DataProcessingBlocks
                         { dRow["InventorySiteRefFullName"] = string.Empty; }
                         else { dRow["InventorySiteRefFullName"] = SalesReceiptListobj.InventorySiteRefFullName[txnitemlinecounter]; }
 
-                        if (SalesReceiptListobj.InventorySiteRefFullName.Count == 0 || SalesReceiptListobj.InventorySiteRefFullName.ElementAtOrDefault(txnitemlinecounter) == null)
+                        if (SalesReceiptListobj.InventorySiteLocationRef.Count == 0 || SalesReceiptListobj.InventorySiteLocationRef.ElementAtOrDefault(txnitemlinecounter) == null)
                         { dRow["InventorySiteLocationRefFullName"] = string.Empty; }
-                        else { dRow["InventorySiteLocationRefFullName"] = SalesReceiptListobj.InventorySiteRefFullName[txnitemlinecounter]; }
+                        else { dRow["InventorySiteLocationRefFullName"] = SalesReceiptListobj.InventorySiteLocationRef[txnitemlinecounter]; }
 
                         if (SalesReceiptListobj.ServiceDate.Count == 0 || SalesReceiptListobj.ServiceDate.ElementAtOrDefault(txnitemlinecounter) == null)
                         { dRow["ServiceDate"] = string.Empty; }

@@ -101,6 +101,7 @@ namespace TransactionImporter.Tests
         [InlineData(QBExportType.Invoice, "Invoice")]
         [InlineData(QBExportType.SalesOrder, "SalesOrder")]
         [InlineData(QBExportType.Estimate, "Estimate")]
+        [InlineData(QBExportType.SalesReceipt, "SalesReceipt")]
         public void EachLineKeepsItsOwnSiteLocation(QBExportType type, string name)
         {
             using (MainWindow window = new MainWindow())
