@@ -402,17 +402,15 @@ namespace DataProcessingBlocks
                     itemItemLine++;
                 }
 
-                // The inner loop walks the cheque's whole GroupLineTxnLineID list for each
-                // non-null group line. The row count is therefore groups times group lines: 2
-                // groups and 3 non-null group lines give 6 rows.
+                // The inner loop walks only the group lines of the current group, so each
+                // non-null group line gives one row under its own group.
                 for (int ctrGroupLine = 0; ctrGroupLine < Checklist.GroupTxnLineID.Count; ctrGroupLine++)
                 {
-                    // Reset for each group, so the group-line lists are always read from position
-                    // 0.
-                    int itemGroupLine1 = 0;
+                    // Starts at this group's first line, after the lines of the groups before it.
+                    int itemGroupLine1 = Checklist.GroupLineCount.Take(itemGroupLine).Sum();
                     if (Checklist.GroupTxnLineID[itemGroupLine] != null)
                     {
-                        for (int ctrGrpNumLine = 0; ctrGrpNumLine < Checklist.GroupLineTxnLineID.Count; ctrGrpNumLine++)
+                        for (int ctrGrpNumLine = 0; ctrGrpNumLine < Checklist.GroupLineCount[itemGroupLine]; ctrGrpNumLine++)
                         {
                             // A null group-line ID yields no row, but itemGroupLine1 still
                             // advances to keep the GroupLine lists aligned.

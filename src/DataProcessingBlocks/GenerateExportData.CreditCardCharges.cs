@@ -415,23 +415,17 @@ namespace DataProcessingBlocks
                 // CreditCardChargeLine insert code
                 while (k < objQBCreditCardChargeList.GroupTxnLineID.Count)
                 {
-                    // m restarts for each group, so the full group-line list is walked again under
-                    // the next group.
-                    int m = 0;//CreditCardChargeGroupLineLine Count
+                    // m starts at this group's first line, after the lines of the groups before it.
+                    int m = objQBCreditCardChargeList.GroupLineCount.Take(k).Sum();//CreditCardChargeGroupLineLine Count
                     // A null group ID skips every group line for that k. k still advances, so
                     // ItemGroupFullName stays aligned with GroupTxnLineID.
                     if (objQBCreditCardChargeList.GroupTxnLineID[k] != null)
                     {
-                        // The inner loop walks the whole GroupLineTxnLineID list of the charge,
-                        // not a slice tied to group k, so every non-null group emits every
-                        // non-null group line. For example, 2 non-null groups and 3 non-null group
-                        // lines give 6 rows, with each group line appearing once under each group
-                        // name. The row count is always non-null groups times non-null group
-                        // lines.
-                        while (m < objQBCreditCardChargeList.GroupLineTxnLineID.Count)
+                        // The inner loop walks only the group lines of group k, so each non-null
+                        // group line gives one row under its own group name.
+                        while (m < objQBCreditCardChargeList.GroupLineCount.Take(k + 1).Sum())
                         {
-                            // A null group-line ID skips that line under every group, because the
-                            // same list is walked for each group.
+                            // A null group-line ID gives no row.
                             if (objQBCreditCardChargeList.GroupLineTxnLineID[m] != null)
                             {
                                 DataRow objQBCreditCardChargeListDataRow = CreditCardChargeDataTable.NewRow();

@@ -214,22 +214,20 @@ namespace DataProcessingBlocks
                     d++;
                 }
 
-                // Every group loops over all group lines in the transaction, not just the lines
-                // under that group, so each group repeats the full set. With 2 groups and 3 group
-                // lines where the second line ID is null, the result is 4 rows: group 0 with lines
-                // 0 and 2, then group 1 with lines 0 and 2.
+                // Each group loops over its own group lines only, so each non-null group line
+                // gives one row under its own group.
                 for (int k = 0; k < item.GroupTxnLineID.Count; k++)
                 {
-                    int cnt = 0;
+                    int cnt = item.GroupLineCount.Take(i).Sum();
                     // i moves in step with k. A null group ID skips all of that group's rows, but
                     // i still advances at the bottom, so later groups keep their own
                     // ItemGroupFullName.
                     if (item.GroupTxnLineID[i] != null)
                     {
-                        // cnt is reset for each group and moves in step with b, so it always
-                        // equals b. It indexes every GroupLine* list in parallel with
-                        // GroupLineTxnLineID.
-                        for (int b = 0; b < item.GroupLineTxnLineID.Count; b++)
+                        // cnt starts at this group's first line, after the lines of the groups
+                        // before it, and moves in step with b. It indexes every GroupLine* list
+                        // in parallel with GroupLineTxnLineID.
+                        for (int b = 0; b < item.GroupLineCount[i]; b++)
                         {
                             // A null line ID writes no row, but cnt still advances so the
                             // following lines stay aligned with their parallel lists.

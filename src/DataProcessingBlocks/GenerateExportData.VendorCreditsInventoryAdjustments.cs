@@ -307,14 +307,15 @@ namespace DataProcessingBlocks
                 // rise together once per pass.
                 for (int items = 0; items < qbvendorCredit.GroupTxnLineID.Count; items++)
                 {
-                    int k1 = 0;
+                    int k1 = qbvendorCredit.GroupLineCount.Take(j).Sum();
                     // Sub-line rows are built only for a group header whose line ID is not null. j
                     // still advances below when the ID is null.
                     if (qbvendorCredit.GroupTxnLineID[j] != null)
                     {
-                        // k1 runs from 0 across GroupLineTxnLineID and indexes every GroupLine*
-                        // list. k11 bounds the loop and moves in step with k1.
-                        for (int k11 = 0; k11 < qbvendorCredit.GroupLineTxnLineID.Count; k11++)
+                        // k1 runs across this group's own sub-lines, which follow those of the
+                        // groups before it, and indexes every GroupLine* list. k11 bounds the loop
+                        // and moves in step with k1.
+                        for (int k11 = 0; k11 < qbvendorCredit.GroupLineCount[j]; k11++)
                         {
                             // A null sub-line ID adds no row, but k1 still advances, keeping later
                             // sub-lines aligned with their fields.

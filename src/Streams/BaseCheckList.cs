@@ -42,6 +42,7 @@ namespace Streams
         protected List<string> m_GroupLineTxnLineID = new List<string>();
         protected List<string> m_GroupLineUOM = new List<string>();
         protected List<string> m_GroupTxnLineId = new List<string>();
+        protected List<int> m_GroupLineCount = new List<int>();
         protected string m_IsTaxIncluded;
         protected string m_IsToBePrinted;
         protected List<decimal?> m_ItemAmount = new List<decimal?>();

@@ -544,8 +544,8 @@ namespace Streams
         //Check ItemGroupLineRet
         public List<string> GroupTxnLineID
         {
-            // Group rows and their member lines are kept in separate flat lists. This file records
-            // no link from a group line back to the group it belongs to.
+            // Group rows and their member lines are kept in separate flat lists. GroupLineCount
+            // says how many of the group lines, in order, belong to each group.
             get
             {
                 return this.m_GroupTxnLineId;
@@ -553,6 +553,17 @@ namespace Streams
             set
             {
                 this.m_GroupTxnLineId = value;
+            }
+        }
+        public List<int> GroupLineCount
+        {
+            get
+            {
+                return this.m_GroupLineCount;
+            }
+            set
+            {
+                this.m_GroupLineCount = value;
             }
         }
         public List<string> ItemGroupFullName

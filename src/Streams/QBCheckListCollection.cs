@@ -571,6 +571,7 @@ namespace Streams
                                         chkitemline++;
                                     }
                                 }
+                                checkList.GroupLineCount.Add(chkitemline);
                                 chkitemgp++;
                             }
                         }

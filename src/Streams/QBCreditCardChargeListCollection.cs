@@ -437,6 +437,7 @@ namespace Streams
                                         groupLineLoopCount++;
                                     }
                                 }
+                                qbCreditCardChargeList.GroupLineCount.Add(groupLineLoopCount);
                                 groupLineCount++;
                             }
                         }

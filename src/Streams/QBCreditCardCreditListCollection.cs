@@ -493,6 +493,7 @@ namespace Streams
                                         inGrpLine++;
                                     }
                                 }
+                                creditCardChargeList.GroupLineCount.Add(inGrpLine);
 
                                 // This counter tracks groups per transaction and resets for each
                                 // new record.

@@ -156,6 +156,7 @@ namespace Streams
                 foreach (XmlNode group in groups)
                 {
                     item.GroupTxnLineID.Add(Text(group, "TxnLineID"));
+                    item.GroupLineCount.Add(group.SelectNodes("ItemLineRet").Count);
                     foreach (XmlNode line in group.SelectNodes("ItemLineRet"))
                     {
                         item.GroupLineTxnLineID.Add(Text(line, "TxnLineID"));

@@ -37,6 +37,7 @@ namespace Streams
         protected List<string> m_GroupLineTxnLineID = new List<string>();
         protected List<string> m_GroupLineUOM = new List<string>();
         protected List<string> m_GroupTxnLineID = new List<string>();
+        protected List<int> m_GroupLineCount = new List<int>();
         protected List<string> m_ItemAmount = new List<string>();
         protected List<string> m_ItemBillableStatus = new List<string>();
         protected List<string> m_ItemClassFullName = new List<string>();
@@ -223,6 +224,12 @@ namespace Streams
         {
             get { return m_GroupTxnLineID; }
             set { m_GroupTxnLineID = value; }
+        }
+
+        public List<int> GroupLineCount
+        {
+            get { return m_GroupLineCount; }
+            set { m_GroupLineCount = value; }
         }
 
         public List<string> ItemAmount

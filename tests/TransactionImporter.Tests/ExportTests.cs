@@ -176,6 +176,28 @@ namespace TransactionImporter.Tests
             }
         }
 
+        [Theory]
+        [InlineData(QBExportType.Check, "Check", "<AccountRef><FullName>Checking</FullName></AccountRef><PayeeEntityRef><FullName>Supplies Co</FullName></PayeeEntityRef>")]
+        [InlineData(QBExportType.CreditCardCharge, "CreditCardCharge", "<AccountRef><FullName>Visa</FullName></AccountRef><PayeeEntityRef><FullName>Supplies Co</FullName></PayeeEntityRef>")]
+        [InlineData(QBExportType.CreditCardCredit, "CreditCardCredit", "<AccountRef><FullName>Visa</FullName></AccountRef><PayeeEntityRef><FullName>Supplies Co</FullName></PayeeEntityRef>")]
+        [InlineData(QBExportType.VendorCredit, "VendorCredit", "<VendorRef><FullName>Supplies Co</FullName></VendorRef>")]
+        public void EachGroupLineComesOnceUnderItsOwnGroup(QBExportType type, string name, string header)
+        {
+            using (MainWindow window = new MainWindow())
+            {
+                Func<string, string, string> group = (kit, item) => "<ItemGroupLineAdd><ItemGroupRef><FullName>" + kit + "</FullName></ItemGroupRef><ItemLineAdd><ItemRef><FullName>" + item
+                    + "</FullName></ItemRef><Amount>10.00</Amount></ItemLineAdd></ItemGroupLineAdd>";
+                window.Add("<AccountAdd><Name>Office</Name><AccountType>Expense</AccountType></AccountAdd>", "<AccountAdd><Name>Checking</Name><AccountType>Bank</AccountType></AccountAdd>",
+                    "<AccountAdd><Name>Visa</Name><AccountType>CreditCard</AccountType></AccountAdd>", "<VendorAdd><Name>Supplies Co</Name></VendorAdd>",
+                    "<ItemNonInventoryAdd><Name>Gloves</Name><SalesOrPurchase><AccountRef><FullName>Office</FullName></AccountRef></SalesOrPurchase></ItemNonInventoryAdd>",
+                    "<ItemNonInventoryAdd><Name>Boots</Name><SalesOrPurchase><AccountRef><FullName>Office</FullName></AccountRef></SalesOrPurchase></ItemNonInventoryAdd>",
+                    "<ItemGroupAdd><Name>Kit</Name><ItemGroupLine><ItemRef><FullName>Gloves</FullName></ItemRef></ItemGroupLine></ItemGroupAdd>",
+                    "<ItemGroupAdd><Name>Set</Name><ItemGroupLine><ItemRef><FullName>Boots</FullName></ItemRef></ItemGroupLine></ItemGroupAdd>",
+                    "<" + name + "Add>" + header + group("Kit", "Gloves") + group("Set", "Boots") + "</" + name + "Add>");
+                Assert.Equal(new[] { "Kit Gloves", "Set Boots" }, window.Export(type).Rows.Cast<DataRow>().Select(r => r["ItemGroupFullName"] + " " + r["GroupLineItemFullName"]));
+            }
+        }
+
         [Fact]
         public void ACreditMemoOfGroupLinesOnlyExportsWithItsCustomField()
         {
