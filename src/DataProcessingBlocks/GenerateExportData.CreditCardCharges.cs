@@ -423,7 +423,8 @@ namespace DataProcessingBlocks
                     {
                         // The inner loop walks only the group lines of group k, so each non-null
                         // group line gives one row under its own group name.
-                        while (m < objQBCreditCardChargeList.GroupLineCount.Take(k + 1).Sum())
+                        int groupEnd = m + objQBCreditCardChargeList.GroupLineCount[k];
+                        while (m < groupEnd)
                         {
                             // A null group-line ID gives no row.
                             if (objQBCreditCardChargeList.GroupLineTxnLineID[m] != null)

@@ -156,8 +156,9 @@ namespace Streams
                 foreach (XmlNode group in groups)
                 {
                     item.GroupTxnLineID.Add(Text(group, "TxnLineID"));
-                    item.GroupLineCount.Add(group.SelectNodes("ItemLineRet").Count);
-                    foreach (XmlNode line in group.SelectNodes("ItemLineRet"))
+                    XmlNodeList groupLines = group.SelectNodes("ItemLineRet");
+                    item.GroupLineCount.Add(groupLines.Count);
+                    foreach (XmlNode line in groupLines)
                     {
                         item.GroupLineTxnLineID.Add(Text(line, "TxnLineID"));
                         item.GroupLineItemFullName.Add(Text(line, "ItemRef/FullName"));
