@@ -469,9 +469,8 @@ namespace OnlineDataProcessingsImportClass
                                                             try
                                                             {
                                                                 // A detail of another type makes this cast throw.
-                                                                // The empty catch swallows it, and the line is still
-                                                                // added below carrying only the fields set before
-                                                                // the failure.
+                                                                // The empty catch swallows it, and the line is left
+                                                                // out of the template.
                                                                 Intuit.Ipp.Data.SalesItemLineDetail lineItemDetail = (Intuit.Ipp.Data.SalesItemLineDetail)line.AnyIntuitObject;
                                                                 if (lineItemDetail!=null)
                                                                 {
@@ -504,16 +503,13 @@ namespace OnlineDataProcessingsImportClass
                                                                         ItemLineDetail.LineQty = lineItemDetail.Qty.ToString();
                                                                     }
                                                                     _Line.SalesItemLineDetail.Add(ItemLineDetail);
+                                                                    oQBEntry.Line.Add(_Line);
                                                                 }
                                                                
                                                             }
                                                             catch (Exception ioe)
                                                             {
                                                             }
-                                                            // This sits outside the try, so every line with an
-                                                            // Id and a detail is added even when copying its
-                                                            // detail failed.
-                                                            oQBEntry.Line.Add(_Line);
                                                         }
                                                     }
                                                     count = count + 1;

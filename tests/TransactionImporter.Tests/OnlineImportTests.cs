@@ -217,7 +217,11 @@ namespace TransactionImporter.Tests
                 {
                     DocNumber = "1001",
                     CustomerRef = new ReferenceType { name = "Ann Lee", Value = customer.Id },
-                    Line = new[] { new Line { Id = "1", Amount = 30m, AmountSpecified = true, DetailType = LineDetailTypeEnum.SalesItemLineDetail, AnyIntuitObject = new SalesItemLineDetail { ItemRef = new ReferenceType { name = "Widget", Value = widget.Id }, Qty = 3m, QtySpecified = true } } }
+                    Line = new[]
+                    {
+                        new Line { Id = "1", Amount = 30m, AmountSpecified = true, DetailType = LineDetailTypeEnum.SalesItemLineDetail, AnyIntuitObject = new SalesItemLineDetail { ItemRef = new ReferenceType { name = "Widget", Value = widget.Id }, Qty = 3m, QtySpecified = true } },
+                        new Line { Id = "2", Amount = 30m, AmountSpecified = true, DetailType = LineDetailTypeEnum.SubTotalLineDetail, AnyIntuitObject = new SubTotalLineDetail() }
+                    }
                 });
                 string summary = window.ImportOnline(OnlineImportType.RecurringTransaction, "TemplateName,TxnType,RecurType,EntityName,DocNumber,IntervalType,NumInterval,StartDate\nMonthly rent,Invoice,Automated,Ann Lee,1001,Monthly,1,2026-04-01\n");
                 Assert.StartsWith("1 added", summary);
@@ -226,7 +230,7 @@ namespace TransactionImporter.Tests
                 Assert.True(template.RecurringInfo.Active);
                 Assert.Equal(1, template.RecurringInfo.ScheduleInfo.NumInterval);
                 Assert.Equal(customer.Id, template.CustomerRef.Value);
-                Assert.Equal(widget.Id, ((SalesItemLineDetail)template.Line.Single(l => l.AnyIntuitObject is SalesItemLineDetail).AnyIntuitObject).ItemRef.Value);
+                Assert.Equal(widget.Id, ((SalesItemLineDetail)template.Line.Single().AnyIntuitObject).ItemRef.Value);
 
                 // A template that cannot be built is reported as failed instead of being sent half-built.
                 summary = window.ImportOnline(OnlineImportType.RecurringTransaction, "TemplateName,TxnType,RecurType,EntityName,DocNumber,IntervalType,NumInterval,StartDate\nBad date,Invoice,Automated,Ann Lee,1001,Monthly,1,someday\n");
