@@ -89,8 +89,8 @@ namespace Streams
 
         /// <summary>
         /// Same parsing as the DateTime overload, but the upper bound arrives as a string and is
-        /// passed through unchanged. Unlike the overload without dates, this one has no guard for
-        /// an empty reply, so LoadXml throws an XmlException on an empty string and throws on null.
+        /// passed through unchanged. Like the overload without dates, it returns the collection
+        /// unchanged on an empty or null reply.
         /// </summary>
         public Collection<QBPayrollItemWageList> PopulatePayrollItemWageList(string QBFileName, DateTime FromDate, string ToDate, bool inActiveFilter)
         {
@@ -110,6 +110,10 @@ namespace Streams
 
             //Create and load the XML document from XML file string which is obtained from Quickbooks.
             XmlDocument xmlDoc = new XmlDocument();
+            if (XMLFileData == string.Empty || XMLFileData == null)
+            {
+                return this;
+            }
             xmlDoc.LoadXml(XMLFileData);
 
             XmlFileData = XMLFileData;
@@ -314,6 +318,10 @@ namespace Streams
 
             //Create and load the XML document from XML file string which is obtained from Quickbooks.
             XmlDocument xmlDoc = new XmlDocument();
+            if (XMLFileData == string.Empty || XMLFileData == null)
+            {
+                return this;
+            }
             xmlDoc.LoadXml(XMLFileData);
 
             XmlFileData = XMLFileData;

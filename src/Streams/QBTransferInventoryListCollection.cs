@@ -33,9 +33,12 @@ namespace Streams
         {
             string QBTransferInventoryData = QBCommonUtilities.GetListFromQuickBookByDate("TransferInventoryQueryRq", QBFileName, FromDate, ToDate);
             XmlDocument pXmlDoc = new XmlDocument();
-            // This overload parses without first testing for an empty response. LoadXml throws
-            // XmlException on an empty or malformed string, which leaves this method before any
-            // record is added or XmlFileData changes.
+            if (QBTransferInventoryData == string.Empty || QBTransferInventoryData == null)
+            {
+                return this;
+            }
+            // LoadXml throws XmlException on a malformed string, which leaves this method before
+            // any record is added or XmlFileData changes.
             pXmlDoc.LoadXml(QBTransferInventoryData);
             XmlFileData = QBTransferInventoryData;
             // The worker is reached through the open form named "TransactionImporter", so that
@@ -211,15 +214,18 @@ namespace Streams
 
         /// <summary>
         /// Date-range query with both bounds as DateTime, sent through GetListFromQuickBook.
-        /// Parsing matches the text-bound overload, and this one also parses without testing for an
-        /// empty response.
+        /// Parsing matches the text-bound overload, and an empty response also returns this
+        /// collection unchanged.
         /// </summary>
         public Collection<QBTransferInventoryList> PopulateTransferInventoryList(string QBFileName, DateTime FromDate, DateTime ToDate)
         {
             string QBTransferInventoryData = QBCommonUtilities.GetListFromQuickBook("TransferInventoryQueryRq", QBFileName, FromDate, ToDate);
             XmlDocument pXmlDoc = new XmlDocument();
-            // An empty or malformed response throws XmlException here and leaves XmlFileData as it
-            // was.
+            if (QBTransferInventoryData == string.Empty || QBTransferInventoryData == null)
+            {
+                return this;
+            }
+            // A malformed response throws XmlException here and leaves XmlFileData as it was.
             pXmlDoc.LoadXml(QBTransferInventoryData);
             XmlFileData = QBTransferInventoryData;
             // Requires the open "TransactionImporter" form; see the first overload.
