@@ -46,6 +46,7 @@ namespace Streams
         protected List<string> m_GroupLineItemLineSerialNumber = new List<string>();
         protected List<string> m_GroupLineItemLineTxnLineID = new List<string>();
         protected List<string> m_GroupLineItemLineUOM = new List<string>();
+        protected List<string> m_GroupLineItemLineOverrideUOMSetRefFullName = new List<string>();
         protected List<string> m_GroupLineOverrideUOMSetRefFullName = new List<string>();
         protected List<string> m_GroupLineQuantity = new List<string>();
         protected List<decimal?> m_GroupLineTotalAmount = new List<decimal?>();
@@ -307,6 +308,12 @@ namespace Streams
         {
             get { return m_GroupLineItemLineUOM; }
             set { m_GroupLineItemLineUOM = value; }
+        }
+
+        public List<string> GroupLineItemLineOverrideUOMSetRefFullName
+        {
+            get { return m_GroupLineItemLineOverrideUOMSetRefFullName; }
+            set { m_GroupLineItemLineOverrideUOMSetRefFullName = value; }
         }
 
         public List<string> GroupLineOverrideUOMSetRefFullName

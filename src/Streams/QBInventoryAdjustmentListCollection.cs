@@ -218,8 +218,6 @@ namespace Streams
         /// </summary>
         private void checkNullEntries(XmlNode node, ref InventoryAdjustmentList inventoryAdjustmentList)
         {
-            // When TxnLineID is absent this check and the identical one below both run, so two
-            // nulls are added to InvenAdjLineTxnLineID for that line.
             if (node.SelectSingleNode("./" + DataProcessingBlocks.QBInventoryAdjustmentList.TxnLineID.ToString()) == null)
             {
 
@@ -232,12 +230,6 @@ namespace Streams
             {
 
                 inventoryAdjustmentList.InvenAdjLineItemRef.Add(null);
-
-            }
-            if (node.SelectSingleNode("./" + DataProcessingBlocks.QBInventoryAdjustmentList.TxnLineID.ToString()) == null)
-            {
-
-                inventoryAdjustmentList.InvenAdjLineTxnLineID.Add(null);
 
             }
             if (node.SelectSingleNode("./" + DataProcessingBlocks.QBInventoryAdjustmentList.SerialNumber.ToString()) == null)

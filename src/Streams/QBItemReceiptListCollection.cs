@@ -616,11 +616,11 @@ Convert.ToDecimal(childNode1.InnerText, CultureInfo.InvariantCulture));
                                         }
                                         if (childNode2.Name.Equals(QBItemReceiptList.OverrideUOMSetRef.ToString()))
                                         {
-                                            foreach (XmlNode childNode21 in childNode1.ChildNodes)
+                                            foreach (XmlNode childNode21 in childNode2.ChildNodes)
                                             {
-                                                if (childNode2.Name.Equals(QBItemReceiptList.FullName.ToString()))
+                                                if (childNode21.Name.Equals(QBItemReceiptList.FullName.ToString()))
                                                 {
-                                                    itemReceiptList.GroupLineItemLineInventorySiteLocationRefFullName.Add(childNode21.InnerText);
+                                                    itemReceiptList.GroupLineItemLineOverrideUOMSetRefFullName.Add(childNode21.InnerText);
                                                 }
                                             }
                                         }
@@ -768,7 +768,7 @@ Convert.ToDecimal(childNode2.InnerText, CultureInfo.InvariantCulture));
             }
             if (childNode.SelectSingleNode("./" + QBItemReceiptList.OverrideUOMSetRef.ToString()) == null)
             {
-                itemReceiptList.GroupLineItemLineInventorySiteLocationRefFullName.Add(null);
+                itemReceiptList.GroupLineItemLineOverrideUOMSetRefFullName.Add(null);
             }
             if (childNode.SelectSingleNode("./" + QBItemReceiptList.Cost.ToString()) == null)
             {
