@@ -598,7 +598,7 @@ namespace Streams
             {
 
             }
-            else if (TransTypeReq == "CustomerQueryRq" || TransTypeReq == "EmployeeQueryRq" || TransTypeReq == "VendorQueryRq" || TransTypeReq == "ClassQueryRq" || TransTypeReq == "ItemQueryRq" || TransTypeReq == "OtherNameQueryRq" || TransTypeReq == "ItemQueryRq"
+            else if (TransTypeReq == "CustomerQueryRq" || TransTypeReq == "EmployeeQueryRq" || TransTypeReq == "VendorQueryRq" || TransTypeReq == "ClassQueryRq" || TransTypeReq == "ItemQueryRq" || TransTypeReq == "OtherNameQueryRq" || TransTypeReq == "ItemInventoryQueryRq"
                   || TransTypeReq == "PriceLevelQueryRq"
                   || TransTypeReq == "ItemNonInventoryQueryRq" || TransTypeReq == "ItemInventoryAssemblyQueryRq" || TransTypeReq == "ItemServiceQueryRq" || TransTypeReq == "ItemGroupQueryRq" || TransTypeReq == "BillingRateQueryRq" || TransTypeReq == "UnitOfMeasureSetQueryRq" || TransTypeReq == "AccountQueryRq" || TransTypeReq == "PayrollItemWageQueryRq" || TransTypeReq == "VehicleQueryRq")
             {
