@@ -458,12 +458,12 @@ namespace DataProcessingBlocks
                 // columns at the group-line position, GroupLindCnt.
                 for (int k = 0; k < Qbbill.GroupTxnLineID.Count; k++)
                 {
-                    // This counter restarts at 0 for every group, so within each group it walks
-                    // GroupLineTxnLineID from its first entry and always equals GLCnt.
-                    int GroupLindCnt = 0;
+                    // Starts at this group's first line, after the lines of the groups before it,
+                    // so each group walks only its own group lines.
+                    int GroupLindCnt = Qbbill.GroupLineCount.Take(GroupCnt).Sum();
                     if (Qbbill.GroupTxnLineID[GroupCnt] != null)
                     {
-                        for (int GLCnt = 0; GLCnt < Qbbill.GroupLineTxnLineID.Count; GLCnt++)
+                        for (int GLCnt = 0; GLCnt < Qbbill.GroupLineCount[GroupCnt]; GLCnt++)
                         {
                             if (Qbbill.GroupLineTxnLineID[GroupLindCnt] != null)
                             {

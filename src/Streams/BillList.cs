@@ -40,6 +40,7 @@ namespace Streams
         protected List<string> m_GroupLineTxnLineID = new List<string>();
         protected List<string> m_GroupLineUOM = new List<string>();
         protected List<string> m_GroupTxnLineID = new List<string>();
+        protected List<int> m_GroupLineCount = new List<int>();
         protected string m_IsPaid;
         protected string m_IsTaxIncluded;
         protected List<decimal?> m_ItemAmount = new List<decimal?>();
@@ -257,6 +258,12 @@ namespace Streams
         {
             get { return m_GroupTxnLineID; }
             set { m_GroupTxnLineID = value; }
+        }
+
+        public List<int> GroupLineCount
+        {
+            get { return m_GroupLineCount; }
+            set { m_GroupLineCount = value; }
         }
 
         public string IsPaid

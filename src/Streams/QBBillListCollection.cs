@@ -829,6 +829,7 @@ namespace Streams
                                         grpTxnLineIncrement++;
                                     }
                                 }
+                                BillListObj.GroupLineCount.Add(grpTxnLineIncrement);
                                 countXMLGroupLine++;
                             }
                         }

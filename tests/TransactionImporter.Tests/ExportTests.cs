@@ -181,6 +181,7 @@ namespace TransactionImporter.Tests
         [InlineData(QBExportType.CreditCardCharge, "CreditCardCharge", "<AccountRef><FullName>Visa</FullName></AccountRef><PayeeEntityRef><FullName>Supplies Co</FullName></PayeeEntityRef>")]
         [InlineData(QBExportType.CreditCardCredit, "CreditCardCredit", "<AccountRef><FullName>Visa</FullName></AccountRef><PayeeEntityRef><FullName>Supplies Co</FullName></PayeeEntityRef>")]
         [InlineData(QBExportType.VendorCredit, "VendorCredit", "<VendorRef><FullName>Supplies Co</FullName></VendorRef>")]
+        [InlineData(QBExportType.Bill, "Bill", "<VendorRef><FullName>Supplies Co</FullName></VendorRef>")]
         public void EachGroupLineComesOnceUnderItsOwnGroup(QBExportType type, string name, string header)
         {
             using (MainWindow window = new MainWindow())
