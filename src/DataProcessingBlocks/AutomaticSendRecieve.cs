@@ -664,12 +664,10 @@ namespace DataProcessingBlocks
                 myCommand.Parameters.AddWithValue("TradingPartnerID", tradingPartnerID);
                 myCommand.ExecuteNonQuery();
                 myCommand.Dispose();
-                myConnection.Close();
 
                 OdbcCommand myCommand1 = new OdbcCommand();
-                myConnection.Open();
                 myCommand1.Connection = myConnection;
-                myCommand1.CommandText = "SELECT MAX(MessageID) FROM message_schema";
+                myCommand1.CommandText = "SELECT LAST_INSERT_ID()";
                 object lastMessageID = myCommand1.ExecuteScalar();
                 myCommand1.Dispose();
                 myConnection.Close();
@@ -1568,12 +1566,10 @@ namespace DataProcessingBlocks
                 myCommand.Parameters.AddWithValue("TradingPartnerID", tradingPartnerID);
                 myCommand.ExecuteNonQuery();
                 myCommand.Dispose();
-                myConnection.Close();
 
                 OdbcCommand myCommand1 = new OdbcCommand();
-                myConnection.Open();
                 myCommand1.Connection = myConnection;
-                myCommand1.CommandText = "SELECT MAX(MessageID) FROM message_schema";
+                myCommand1.CommandText = "SELECT LAST_INSERT_ID()";
                 object lastMessageID = myCommand1.ExecuteScalar();
                 myCommand1.Dispose();
                 myConnection.Close();

@@ -719,15 +719,13 @@ namespace FinancialEntities
                 odbcCommand.Parameters.AddWithValue("TradingPartnerID", tpID);
                 odbcCommand.ExecuteNonQuery();
                 odbcCommand.Dispose();
-                connectionOdbc.Close();
 
                 /// Getting Primary Key in the Message ID
                 OdbcCommand odbcCommand1 = new OdbcCommand();
-                connectionOdbc.Open();
                 odbcCommand1.Connection = connectionOdbc;
-                // The attachment is linked to the highest MessageID in the table, on the
-                // assumption that the row just inserted is the newest one.
-                odbcCommand1.CommandText = "SELECT MAX(MessageID) FROM message_schema";
+                // The attachment is linked to the MessageID that this connection's insert just
+                // made.
+                odbcCommand1.CommandText = "SELECT LAST_INSERT_ID()";
                 object messageId = odbcCommand1.ExecuteScalar();
                 odbcCommand1.Dispose();
                 connectionOdbc.Close();

@@ -1025,13 +1025,11 @@ namespace FinancialEntities
                     commond.Parameters.AddWithValue("Subject", "Order " + orderId);
                     commond.ExecuteNonQuery();
                     commond.Dispose();
-                    connection.Close();
                            System.Data.Odbc.OdbcCommand commond1 = new System.Data.Odbc.OdbcCommand();
-            connection.Open();
             commond1.Connection = connection ;
-            // The id of the message inserted just above is taken as the largest MessageID. This
-            // relies on no other insert into message_schema happening between the two statements.
-            commond1.CommandText = "SELECT MAX(MessageID) FROM message_schema";
+            // The id of the message inserted just above, asked on the same connection, so an
+            // insert into message_schema by another writer does not change it.
+            commond1.CommandText = "SELECT LAST_INSERT_ID()";
 
           
             object messageId = commond1.ExecuteScalar();

@@ -849,13 +849,10 @@ namespace Monitor
                 myCommand.ExecuteNonQuery();
                 myCommand.Dispose();
 
-                myConnection.Close();
-
-                //Find MAX(MessageID) from message schema
-                myConnection.Open();
+                //Find the MessageID this connection's insert made
                 OdbcCommand cmd = new OdbcCommand();
                 cmd.Connection = myConnection;
-                cmd.CommandText = "SELECT MAX(MessageID) FROM message_schema";
+                cmd.CommandText = "SELECT LAST_INSERT_ID()";
                 object retVal = cmd.ExecuteScalar();
                 cmd.Dispose();
                 myConnection.Close();

@@ -663,22 +663,19 @@ namespace Monitor
                 odbccmd.Parameters.AddWithValue("MailProtocolId", mailID);
                 odbccmd.ExecuteNonQuery();
                 odbccmd.Dispose();
-                odbccon.Close();
 
-                odbccon.Open();
                 OdbcCommand cmdMessageId = new OdbcCommand();
                 cmdMessageId.Connection = odbccon;
-                // Takes the highest MessageID in the whole table as the ID of the row just
-                // inserted. This only holds if no other writer inserts into message_schema between
-                // the insert and this query.
-                cmdMessageId.CommandText = "SELECT MAX(MessageID) FROM message_schema";
+                // Asked on the connection that made the insert, so it is the ID of the row just
+                // inserted, even when another writer inserts into message_schema meanwhile.
+                cmdMessageId.CommandText = "SELECT LAST_INSERT_ID()";
 
                 object messageId = cmdMessageId.ExecuteScalar();
                 cmdMessageId.Dispose();
                 odbccon.Close();
                 string queryForAttachment = string.Empty;
-                // ExecuteScalar returns null only when no row comes back. On an empty table MAX
-                // gives DBNull, which is not null, so the insert below still runs.
+                // ExecuteScalar returns null only when no row comes back, which this query never
+                // does, so the insert below always runs.
                 if (messageId != null)
                     queryForAttachment = "INSERT INTO mail_attachment (MessageID,AttachName,AttachFile,Status) VALUES (?,?,?,'10')";
 
