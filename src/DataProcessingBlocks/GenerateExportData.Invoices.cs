@@ -596,9 +596,9 @@ namespace DataProcessingBlocks
                         {
                             dr["GroupLineServiceDate"] = (string.Empty);
                         }
-                        if (qbInvoiceListRet.SalesTaxCodeFullName.Count != 0 && qbInvoiceListRet.SalesTaxCodeFullName.ElementAtOrDefault(id) != null)
+                        if (qbInvoiceListRet.GroupLineSalesTaxCodeFullName.Count != 0 && qbInvoiceListRet.GroupLineSalesTaxCodeFullName.ElementAtOrDefault(id) != null)
                         {
-                            dr["GroupLineSalesTaxCodeFullName"] = qbInvoiceListRet.SalesTaxCodeFullName[id];
+                            dr["GroupLineSalesTaxCodeFullName"] = qbInvoiceListRet.GroupLineSalesTaxCodeFullName[id];
                         }
                         else
                         {

@@ -42,6 +42,7 @@ namespace Streams
         protected List<string> m_GroupLineOverrideUOM = new List<string>();
         protected List<decimal?> m_GroupLineQuantity = new List<decimal?>();
         protected List<decimal?> m_GroupLineRate = new List<decimal?>();
+        protected List<string> m_GroupLineSalesTaxCodeFullName = new List<string>();
         protected List<string> m_GroupLineServiceDate = new List<string>();
         protected List<string> m_GroupLineTxnLineID = new List<string>();
         protected List<string> m_GroupLineUOM = new List<string>();
@@ -300,6 +301,12 @@ namespace Streams
         {
             get { return m_GroupLineRate; }
             set { m_GroupLineRate = value; }
+        }
+
+        public List<string> GroupLineSalesTaxCodeFullName
+        {
+            get { return m_GroupLineSalesTaxCodeFullName; }
+            set { m_GroupLineSalesTaxCodeFullName = value; }
         }
 
         public List<string> GroupLineServiceDate

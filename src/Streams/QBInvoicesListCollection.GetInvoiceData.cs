@@ -931,16 +931,13 @@ namespace Streams
                                                     invoices.GroupLineServiceDate.Add(item.InnerText);
                                                 }
                                             }
-                                            // Inner line tax codes go into the same
-                                            // SalesTaxCodeFullName list as plain lines, so that
-                                            // list mixes both kinds of line in document order.
                                             if (item.Name.Equals(DataProcessingBlocks.QBInvoicesList.SalesTaxCodeRef.ToString()))
                                             {
                                                 foreach (XmlNode item1 in item.ChildNodes)
                                                 {
                                                     if (item1.Name.Equals(DataProcessingBlocks.QBInvoicesList.FullName.ToString()))
                                                     {
-                                                        invoices.SalesTaxCodeFullName.Add(item1.InnerText);
+                                                        invoices.GroupLineSalesTaxCodeFullName.Add(item1.InnerText);
                                                     }
                                                 }
                                             }

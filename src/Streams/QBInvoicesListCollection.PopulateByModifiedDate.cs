@@ -716,8 +716,8 @@ namespace Streams
                                         grouplineitem++;
                                         // Nested lines keep their own parallel GroupLine lists,
                                         // aligned with placeholders in the same way. Their sales
-                                        // tax code and Other fields use SalesTaxCodeFullName,
-                                        // LineOther1 and LineOther2.
+                                        // tax code and Other fields use
+                                        // GroupLineSalesTaxCodeFullName, LineOther1 and LineOther2.
                                         if (child.SelectSingleNode("./" + DataProcessingBlocks.QBInvoicesList.ItemRef.ToString()) == null)
                                         {
                                             objInvList.GroupLineItemFullName.Add("");
@@ -756,7 +756,7 @@ namespace Streams
                                         }
                                         if (child.SelectSingleNode("./" + DataProcessingBlocks.QBInvoicesList.SalesTaxCodeRef.ToString()) == null)
                                         {
-                                            objInvList.SalesTaxCodeFullName.Add("");
+                                            objInvList.GroupLineSalesTaxCodeFullName.Add("");
                                         }
                                         if (child.SelectSingleNode("./" + DataProcessingBlocks.QBInvoicesList.Other1.ToString()) == null)
                                         {
@@ -879,7 +879,7 @@ namespace Streams
                                                 {
                                                     if (child2.Name.Equals(DataProcessingBlocks.QBInvoicesList.FullName.ToString()))
                                                     {
-                                                        objInvList.SalesTaxCodeFullName.Add(child2.InnerText);
+                                                        objInvList.GroupLineSalesTaxCodeFullName.Add(child2.InnerText);
                                                     }
                                                 }
                                             }

@@ -748,11 +748,8 @@ namespace Streams
                                             objInvoicesLists.GroupLineAmount.Add(null);
                                         if (grandChildNodes.SelectSingleNode("./" + QBInvoicesList.ServiceDate.ToString()) == null)
                                             objInvoicesLists.GroupLineServiceDate.Add("");
-                                        // Lines inside a group append to the same
-                                        // SalesTaxCodeFullName list as top-level item lines, so
-                                        // that list mixes both kinds of line in document order.
                                         if (grandChildNodes.SelectSingleNode("./" + QBInvoicesList.SalesTaxCodeRef.ToString()) == null)
-                                            objInvoicesLists.SalesTaxCodeFullName.Add("");
+                                            objInvoicesLists.GroupLineSalesTaxCodeFullName.Add("");
                                         if (grandChildNodes.SelectSingleNode("./" + QBInvoicesList.Other1.ToString()) == null)
                                             objInvoicesLists.LineOther1.Add(null);
                                         if (grandChildNodes.SelectSingleNode("./" + QBInvoicesList.Other2.ToString()) == null)
@@ -891,7 +888,7 @@ namespace Streams
                                                 {
                                                     if (grandgrandgrandChildNodes.Name.Equals(QBInvoicesList.FullName.ToString()))
                                                     {
-                                                        objInvoicesLists.SalesTaxCodeFullName.Add(grandgrandgrandChildNodes.InnerText);
+                                                        objInvoicesLists.GroupLineSalesTaxCodeFullName.Add(grandgrandgrandChildNodes.InnerText);
                                                     }
 
                                                 }

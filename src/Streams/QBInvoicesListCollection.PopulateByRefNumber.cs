@@ -838,11 +838,7 @@ namespace Streams
                                         }
                                         if (InvoiceLineGroup.SelectSingleNode("./" + DataProcessingBlocks.QBInvoicesList.SalesTaxCodeRef.ToString()) == null)
                                         {
-                                            // Nested lines write their sales tax code into the
-                                            // same SalesTaxCodeFullName list used by plain lines.
-                                            // Entries from both kinds of line are therefore
-                                            // interleaved in document order.
-                                            InvoicesLst.SalesTaxCodeFullName.Add("");
+                                            InvoicesLst.GroupLineSalesTaxCodeFullName.Add("");
                                         }
                                         if (InvoiceLineGroup.SelectSingleNode("./" + DataProcessingBlocks.QBInvoicesList.InventorySiteRef.ToString()) == null)
                                         {
@@ -991,7 +987,7 @@ namespace Streams
                                                 {
                                                     if (salestaxcodereffullname.Name.Equals(DataProcessingBlocks.QBInvoicesList.FullName.ToString()))
                                                     {
-                                                        InvoicesLst.SalesTaxCodeFullName.Add(salestaxcodereffullname.InnerText);
+                                                        InvoicesLst.GroupLineSalesTaxCodeFullName.Add(salestaxcodereffullname.InnerText);
                                                     }
                                                 }
                                             }

@@ -573,9 +573,6 @@ namespace Streams
 
                                 if (myNode.SelectSingleNode("./" + QBInvoicesList.SalesTaxCodeRef.ToString()) == null)
                                 {
-                                    // SalesTaxCodeFullName is also filled by group lines and their
-                                    // sub-lines. Its entries follow document order across all
-                                    // three kinds of line.
                                     oInvoicesList.SalesTaxCodeFullName.Add("");
                                 }
                               
@@ -965,9 +962,7 @@ namespace Streams
 
                                         if (cNode.SelectSingleNode("./" + QBInvoicesList.SalesTaxCodeRef.ToString()) == null)
                                         {
-                                            // Group sub-lines add to the same SalesTaxCodeFullName
-                                            // list as plain lines.
-                                            oInvoicesList.SalesTaxCodeFullName.Add("");
+                                            oInvoicesList.GroupLineSalesTaxCodeFullName.Add("");
                                         }
 
                                         if (cNode.SelectSingleNode("./" + QBInvoicesList.InventorySiteRef.ToString()) == null)
@@ -1129,7 +1124,7 @@ namespace Streams
                                                 {
                                                     if (tNode.Name.Equals(QBInvoicesList.FullName.ToString()))
                                                     {
-                                                        oInvoicesList.SalesTaxCodeFullName.Add(tNode.InnerText);
+                                                        oInvoicesList.GroupLineSalesTaxCodeFullName.Add(tNode.InnerText);
                                                     }
                                                 }
                                             }

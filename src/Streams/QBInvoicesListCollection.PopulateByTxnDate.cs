@@ -920,11 +920,8 @@ namespace Streams
                                         if (oInvoiceNode.SelectSingleNode("./" + QBInvoicesList.ServiceDate.ToString()) == null)
                                             InvoicesList.GroupLineServiceDate.Add("");
 
-                                        // Group-line sales tax codes share the
-                                        // SalesTaxCodeFullName list with plain invoice lines, so
-                                        // that list interleaves both kinds in document order.
                                         if (oInvoiceNode.SelectSingleNode("./" + QBInvoicesList.SalesTaxCodeRef.ToString()) == null)
-                                            InvoicesList.SalesTaxCodeFullName.Add("");
+                                            InvoicesList.GroupLineSalesTaxCodeFullName.Add("");
 
                                         if (oInvoiceNode.SelectSingleNode("./" + QBInvoicesList.Other1.ToString()) == null)
                                             InvoicesList.LineOther1.Add(null);
@@ -1067,7 +1064,7 @@ namespace Streams
                                                 {
                                                     if (oInvoiceChildNode.Name.Equals(QBInvoicesList.FullName.ToString()))
                                                     {
-                                                        InvoicesList.SalesTaxCodeFullName.Add(oInvoiceChildNode.InnerText);
+                                                        InvoicesList.GroupLineSalesTaxCodeFullName.Add(oInvoiceChildNode.InnerText);
                                                     }
                                                 }
                                             }

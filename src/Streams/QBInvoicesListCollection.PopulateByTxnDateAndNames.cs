@@ -889,11 +889,7 @@ namespace Streams
                                         }
                                         if (eldInvoicesLineItem.SelectSingleNode("./" + QBInvoicesList.SalesTaxCodeRef.ToString()) == null)
                                         {
-                                            // Nested group lines add their sales tax code to the
-                                            // same SalesTaxCodeFullName list as ordinary lines, so
-                                            // that list is indexed by line order across both kinds
-                                            // of line.
-                                            InvoicesListObj.SalesTaxCodeFullName.Add("");
+                                            InvoicesListObj.GroupLineSalesTaxCodeFullName.Add("");
                                         }
                                         if (eldInvoicesLineItem.SelectSingleNode("./" + QBInvoicesList.Other1.ToString()) == null)
                                         {
@@ -1044,7 +1040,7 @@ namespace Streams
                                                     if (eldSalesTaxCode.Name.Equals(QBInvoicesList.FullName.ToString()))
                                                     {
 
-                                                        InvoicesListObj.SalesTaxCodeFullName.Add(eldSalesTaxCode.InnerText);
+                                                        InvoicesListObj.GroupLineSalesTaxCodeFullName.Add(eldSalesTaxCode.InnerText);
                                                     }
                                                 }
 

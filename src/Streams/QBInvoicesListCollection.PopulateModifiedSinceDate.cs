@@ -872,11 +872,7 @@ namespace Streams
                                         }
                                         if (childnode.SelectSingleNode("./" + DataProcessingBlocks.QBInvoicesList.SalesTaxCodeRef.ToString()) == null)
                                         {
-                                            // Nested lines write their sales tax code into
-                                            // SalesTaxCodeFullName, which top-level lines also
-                                            // use. Entries from both kinds of line are mixed in
-                                            // document order.
-                                            InvoicesLst.SalesTaxCodeFullName.Add("");
+                                            InvoicesLst.GroupLineSalesTaxCodeFullName.Add("");
                                         }
                                         if (childnode.SelectSingleNode("./" + DataProcessingBlocks.QBInvoicesList.InventorySiteRef.ToString()) == null)
                                         {
@@ -1035,7 +1031,7 @@ namespace Streams
                                                 {
                                                     if (childN.Name.Equals(DataProcessingBlocks.QBInvoicesList.FullName.ToString()))
                                                     {
-                                                        InvoicesLst.SalesTaxCodeFullName.Add(childN.InnerText);
+                                                        InvoicesLst.GroupLineSalesTaxCodeFullName.Add(childN.InnerText);
                                                     }
                                                 }
                                             }

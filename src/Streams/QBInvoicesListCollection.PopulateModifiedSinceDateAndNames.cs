@@ -1065,10 +1065,8 @@ namespace Streams
                                             newInvoicesList.GroupLineAmount.Add(null);
                                         if (linenode.SelectSingleNode("./" + DataProcessingBlocks.QBInvoicesList.ServiceDate.ToString()) == null)
                                             newInvoicesList.GroupLineServiceDate.Add("");
-                                        // Sub-line tax codes share SalesTaxCodeFullName with plain
-                                        // lines, so that list mixes both kinds in document order.
                                         if (linenode.SelectSingleNode("./" + DataProcessingBlocks.QBInvoicesList.SalesTaxCodeRef.ToString()) == null)
-                                            newInvoicesList.SalesTaxCodeFullName.Add("");
+                                            newInvoicesList.GroupLineSalesTaxCodeFullName.Add("");
                                         if (linenode.SelectSingleNode("./" + DataProcessingBlocks.QBInvoicesList.InventorySiteRef.ToString()) == null)
                                             newInvoicesList.ItemGroupInventorySite.Add(null);
                                         if (linenode.SelectSingleNode("./" + DataProcessingBlocks.QBInvoicesList.InventorySiteLocationRef.ToString()) == null)
@@ -1259,7 +1257,7 @@ namespace Streams
                                                 {
                                                     if (SalesTaxCodeRefnode.Name.Equals(DataProcessingBlocks.QBInvoicesList.FullName.ToString()))
                                                     {
-                                                        newInvoicesList.SalesTaxCodeFullName.Add(SalesTaxCodeRefnode.InnerText);
+                                                        newInvoicesList.GroupLineSalesTaxCodeFullName.Add(SalesTaxCodeRefnode.InnerText);
                                                     }
                                                 }
 

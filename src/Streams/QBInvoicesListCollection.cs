@@ -98,7 +98,7 @@ namespace Streams
             if (childNode.SelectSingleNode("./" + DataProcessingBlocks.QBInvoicesList.ServiceDate.ToString()) == null)
                 invoicesList.GroupLineServiceDate.Add(null);
             if (childNode.SelectSingleNode("./" + DataProcessingBlocks.QBInvoicesList.SalesTaxCodeRef.ToString()) == null)
-                invoicesList.SalesTaxCodeFullName.Add(null);
+                invoicesList.GroupLineSalesTaxCodeFullName.Add(null);
             if (childNode.SelectSingleNode("./" + DataProcessingBlocks.QBInvoicesList.Other1.ToString()) == null)
                 invoicesList.LineOther1.Add(null);
             if (childNode.SelectSingleNode("./" + DataProcessingBlocks.QBInvoicesList.Other2.ToString()) == null)

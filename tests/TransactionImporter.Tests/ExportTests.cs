@@ -120,21 +120,25 @@ namespace TransactionImporter.Tests
         [InlineData(QBExportFilter.ModifiedDate, "Acme")]
         [InlineData(QBExportFilter.RefNumber, "")]
         [InlineData(QBExportFilter.RefNumber, "Acme")]
-        public void EachInvoiceLineKeepsItsOwnServiceDate(QBExportFilter filter, string entities)
+        [InlineData(QBExportFilter.All, "")]
+        public void EachInvoiceLineKeepsItsOwnServiceDateAndTaxCode(QBExportFilter filter, string entities)
         {
             using (MainWindow window = new MainWindow())
             {
-                string lines = "<InvoiceLineAdd><Desc>Undated</Desc><Amount>10.00</Amount></InvoiceLineAdd><InvoiceLineAdd><Desc>Dated</Desc><Amount>10.00</Amount><ServiceDate>2024-01-15</ServiceDate></InvoiceLineAdd>";
+                Func<string, string> lines = tax => "<InvoiceLineAdd><Desc>Undated</Desc><Amount>10.00</Amount><SalesTaxCodeRef><FullName>" + tax + "1</FullName></SalesTaxCodeRef></InvoiceLineAdd>"
+                    + "<InvoiceLineAdd><Desc>Dated</Desc><Amount>10.00</Amount><ServiceDate>2024-01-15</ServiceDate><SalesTaxCodeRef><FullName>" + tax + "2</FullName></SalesTaxCodeRef></InvoiceLineAdd>";
                 window.Add("<AccountAdd><Name>Sales</Name><AccountType>Income</AccountType></AccountAdd>", "<CustomerAdd><Name>Acme</Name></CustomerAdd>",
                     "<ItemServiceAdd><Name>Labour</Name><SalesOrPurchase><AccountRef><FullName>Sales</FullName></AccountRef></SalesOrPurchase></ItemServiceAdd>",
                     "<ItemGroupAdd><Name>Kit</Name><ItemGroupLine><ItemRef><FullName>Labour</FullName></ItemRef></ItemGroupLine></ItemGroupAdd>",
-                    "<InvoiceAdd><CustomerRef><FullName>Acme</FullName></CustomerRef><TxnDate>" + DateTime.Today.ToString("yyyy-MM-dd") + "</TxnDate><RefNumber>1001</RefNumber>" + lines
-                    + "<InvoiceLineGroupAdd><ItemGroupRef><FullName>Kit</FullName></ItemGroupRef>" + lines + "</InvoiceLineGroupAdd></InvoiceAdd>");
+                    "<InvoiceAdd><CustomerRef><FullName>Acme</FullName></CustomerRef><TxnDate>" + DateTime.Today.ToString("yyyy-MM-dd") + "</TxnDate><RefNumber>1001</RefNumber>" + lines("T")
+                    + "<InvoiceLineGroupAdd><ItemGroupRef><FullName>Kit</FullName></ItemGroupRef>" + lines("G") + "</InvoiceLineGroupAdd>" + lines("U") + "</InvoiceAdd>");
                 DataTable table = window.Export(QBExportType.Invoice, filter, DateTime.Today, DateTime.Today, "1001", "1001", entities: entities);
                 string date = Column(table, "ServiceDate")[1];
                 Assert.Contains("2024", date);
-                Assert.Equal(new[] { "", date, "", "" }, Column(table, "ServiceDate"));
-                Assert.Equal(new[] { "", "", "", date }, Column(table, "GroupLineServiceDate"));
+                Assert.Equal(new[] { "", date, "", date, "", "" }, Column(table, "ServiceDate"));
+                Assert.Equal(new[] { "", "", "", "", "", date }, Column(table, "GroupLineServiceDate"));
+                Assert.Equal(new[] { "T1", "T2", "U1", "U2", "", "" }, Column(table, "SalesTaxCodeFullName"));
+                Assert.Equal(new[] { "", "", "", "", "G1", "G2" }, Column(table, "GroupLineSalesTaxCodeFullName"));
             }
         }
 
