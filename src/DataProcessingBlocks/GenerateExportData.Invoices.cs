@@ -500,9 +500,9 @@ namespace DataProcessingBlocks
                         {
                             dr["GroupQuantity"] = (string.Empty);
                         }
-                        if (qbInvoiceListRet.UOM.Count != 0 && qbInvoiceListRet.UOM.ElementAtOrDefault(id) != null)
+                        if (qbInvoiceListRet.GroupUOM.Count != 0 && qbInvoiceListRet.GroupUOM.ElementAtOrDefault(id) != null)
                         {
-                            dr["GroupUOM"] = qbInvoiceListRet.UOM[id];
+                            dr["GroupUOM"] = qbInvoiceListRet.GroupUOM[id];
                         }
                         else
                         {

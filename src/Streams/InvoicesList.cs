@@ -48,6 +48,7 @@ namespace Streams
         protected List<string> m_GroupLineUOM = new List<string>();
         protected List<decimal?> m_GroupQuantity = new List<decimal?>();
         protected List<string> m_GroupTxnLineID = new List<string>();
+        protected List<string> m_GroupUOM = new List<string>();
         protected string m_ISPending;
         protected List<string> m_InventorySiteLocationRef = new List<string>();
         protected List<string> m_InventorySiteRefFullName = new List<string>();
@@ -337,6 +338,12 @@ namespace Streams
         {
             get { return m_GroupTxnLineID; }
             set { m_GroupTxnLineID = value; }
+        }
+
+        public List<string> GroupUOM
+        {
+            get { return m_GroupUOM; }
+            set { m_GroupUOM = value; }
         }
 
         public string ISPending

@@ -753,11 +753,9 @@ namespace Streams
                                             invoices.GroupQuantity.Add(null);
                                         }
                                     }
-                                    // The group's unit of measure goes into the same UOM list used
-                                    // by plain lines, not a group-specific list.
                                     if (children.Name.Equals(DataProcessingBlocks.QBInvoicesList.UnitOfMeasure.ToString()))
                                     {
-                                        invoices.UOM.Add(children.InnerText);
+                                        invoices.GroupUOM.Add(children.InnerText);
                                     }
                                     if (children.Name.Equals(DataProcessingBlocks.QBInvoicesList.IsPrintItemsInGroup.ToString()))
                                     {

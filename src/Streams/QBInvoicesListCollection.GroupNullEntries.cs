@@ -18,7 +18,7 @@ namespace Streams
             invoicesList.ItemGroupFullName.Add(null);
             invoicesList.GroupDesc.Add(null);
             invoicesList.GroupQuantity.Add(null);
-            invoicesList.UOM.Add(null);
+            invoicesList.GroupUOM.Add(null);
             // Uses an empty string rather than null here.
             invoicesList.IsPrintItemsInGroup.Add("");
         }

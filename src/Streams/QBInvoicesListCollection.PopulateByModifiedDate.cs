@@ -611,8 +611,7 @@ namespace Streams
 
                             #region Line Group Details
                             // Group elements use their own parallel lists, which are kept aligned
-                            // with placeholders in the same way as lines. UOM is shared with
-                            // standalone lines, so both kinds of element append to the same list.
+                            // with placeholders in the same way as lines.
                             if (nodeInvList.Name.Equals(DataProcessingBlocks.QBInvoicesList.InvoiceLineGroupRet.ToString()))
                             {
                                 if (nodeInvList.SelectSingleNode("./" + DataProcessingBlocks.QBInvoicesList.ItemGroupRef.ToString()) == null)
@@ -629,7 +628,7 @@ namespace Streams
                                 }
                                 if (nodeInvList.SelectSingleNode("./" + DataProcessingBlocks.QBInvoicesList.UnitOfMeasure.ToString()) == null)
                                 {
-                                    objInvList.UOM.Add("");
+                                    objInvList.GroupUOM.Add("");
                                 }
                                 if (nodeInvList.SelectSingleNode("./" + DataProcessingBlocks.QBInvoicesList.IsPrintItemsInGroup.ToString()) == null)
                                 {
@@ -679,7 +678,7 @@ namespace Streams
                                     }
                                     if (child.Name.Equals(DataProcessingBlocks.QBInvoicesList.UnitOfMeasure.ToString()))
                                     {
-                                        objInvList.UOM.Add(child.InnerText);
+                                        objInvList.GroupUOM.Add(child.InnerText);
                                     }
                                     if (child.Name.Equals(DataProcessingBlocks.QBInvoicesList.IsPrintItemsInGroup.ToString()))
                                     {

@@ -615,11 +615,8 @@ namespace Streams
                                     objInvoicesLists.GroupDesc.Add("");
                                 if (childNodes.SelectSingleNode("./" + QBInvoicesList.Quantity.ToString()) == null)
                                     objInvoicesLists.GroupQuantity.Add(null);
-                                // Group-level UOM goes into the same UOM list that item lines use,
-                                // so UOM entries from item lines and group headers appear in
-                                // document order in one list.
                                 if (childNodes.SelectSingleNode("./" + QBInvoicesList.UnitOfMeasure.ToString()) == null)
-                                    objInvoicesLists.UOM.Add("");
+                                    objInvoicesLists.GroupUOM.Add("");
                                 if (childNodes.SelectSingleNode("./" + QBInvoicesList.IsPrintItemsInGroup.ToString()) == null)
                                     objInvoicesLists.IsPrintItemsInGroup.Add("");
 
@@ -684,7 +681,7 @@ namespace Streams
                                     if (grandChildNodes.Name.Equals(QBInvoicesList.UnitOfMeasure.ToString()))
                                     {
 
-                                        objInvoicesLists.UOM.Add(grandChildNodes.InnerText);
+                                        objInvoicesLists.GroupUOM.Add(grandChildNodes.InnerText);
 
                                     }
 

@@ -696,9 +696,7 @@ namespace Streams
 
                             }
                             // A group line fills its own Group* lists and pads missing fields with
-                            // placeholders, as plain lines do. UnitOfMeasure for a group goes into
-                            // the same UOM list as plain lines, so that list mixes group and item
-                            // entries.
+                            // placeholders, as plain lines do.
                             if (childnode.Name.Equals(DataProcessingBlocks.QBInvoicesList.InvoiceLineGroupRet.ToString()))
                             {
                                 if (childnode.SelectSingleNode("./" + DataProcessingBlocks.QBInvoicesList.ItemGroupRef.ToString()) == null)
@@ -715,7 +713,7 @@ namespace Streams
                                 }
                                 if (childnode.SelectSingleNode("./" + DataProcessingBlocks.QBInvoicesList.UnitOfMeasure.ToString()) == null)
                                 {
-                                    InvoicesLst.UOM.Add("");
+                                    InvoicesLst.GroupUOM.Add("");
                                 }
                                 if (childnode.SelectSingleNode("./" + DataProcessingBlocks.QBInvoicesList.IsPrintItemsInGroup.ToString()) == null)
                                 {
@@ -765,7 +763,7 @@ namespace Streams
                                     }
                                     if (InvoiceLineGroup.Name.Equals(DataProcessingBlocks.QBInvoicesList.UnitOfMeasure.ToString()))
                                     {
-                                        InvoicesLst.UOM.Add(InvoiceLineGroup.InnerText);
+                                        InvoicesLst.GroupUOM.Add(InvoiceLineGroup.InnerText);
                                     }
                                     if (InvoiceLineGroup.Name.Equals(DataProcessingBlocks.QBInvoicesList.IsPrintItemsInGroup.ToString()))
                                     {

@@ -530,9 +530,6 @@ namespace Streams
 
                                 if (myNode.SelectSingleNode("./" + QBInvoicesList.UnitOfMeasure.ToString()) == null)
                                 {
-                                    // UOM is shared with group lines further down, so plain lines
-                                    // and groups append to the same list in the order they appear
-                                    // in the invoice.
                                     oInvoicesList.UOM.Add("");
                                 }
 
@@ -826,9 +823,7 @@ namespace Streams
 
                                 if (myNode.SelectSingleNode("./" + QBInvoicesList.UnitOfMeasure.ToString()) == null)
                                 {
-                                    // This placeholder goes into the same UOM list that plain
-                                    // lines use, not into a group-only list.
-                                    oInvoicesList.UOM.Add("");
+                                    oInvoicesList.GroupUOM.Add("");
                                 }
 
                                 if (myNode.SelectSingleNode("./" + QBInvoicesList.IsPrintItemsInGroup.ToString()) == null)
@@ -884,7 +879,7 @@ namespace Streams
                                     }
                                     if (cNode.Name.Equals(QBInvoicesList.UnitOfMeasure.ToString()))
                                     {
-                                        oInvoicesList.UOM.Add(cNode.InnerText);
+                                        oInvoicesList.GroupUOM.Add(cNode.InnerText);
                                     }
                                     if (cNode.Name.Equals(QBInvoicesList.IsPrintItemsInGroup.ToString()))
                                     {                                       

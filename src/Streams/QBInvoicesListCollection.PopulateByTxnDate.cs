@@ -782,11 +782,8 @@ namespace Streams
                                 if (oInvoiceNodeChilds.SelectSingleNode("./" + QBInvoicesList.Quantity.ToString()) == null)
                                     InvoicesList.GroupQuantity.Add(null);
 
-                                // Group units of measure go into the same UOM list as plain lines.
-                                // Its entries follow document order, so lines and groups are
-                                // interleaved there.
                                 if (oInvoiceNodeChilds.SelectSingleNode("./" + QBInvoicesList.UnitOfMeasure.ToString()) == null)
-                                    InvoicesList.UOM.Add("");
+                                    InvoicesList.GroupUOM.Add("");
 
                                 if (oInvoiceNodeChilds.SelectSingleNode("./" + QBInvoicesList.IsPrintItemsInGroup.ToString()) == null)
                                     InvoicesList.IsPrintItemsInGroup.Add("");
@@ -844,7 +841,7 @@ namespace Streams
 
                                     if (oInvoiceNode.Name.Equals(QBInvoicesList.UnitOfMeasure.ToString()))
                                     {
-                                        InvoicesList.UOM.Add(oInvoiceNode.InnerText);
+                                        InvoicesList.GroupUOM.Add(oInvoiceNode.InnerText);
                                     }
 
                                     if (oInvoiceNode.Name.Equals(QBInvoicesList.IsPrintItemsInGroup.ToString()))

@@ -718,9 +718,7 @@ namespace Streams
 							}
 
 							// Group lines follow the same placeholder-then-fill pattern as
-							// ordinary lines, with their own group lists. A group's UnitOfMeasure
-							// goes into the same UOM list as ordinary lines, so that list mixes
-							// line and group entries in document order.
+							// ordinary lines, with their own group lists.
 							if (eldInvoicesList.Name.Equals(QBInvoicesList.InvoiceLineGroupRet.ToString()))
 							{
 								if (eldInvoicesList.SelectSingleNode("./" + QBInvoicesList.ItemGroupRef.ToString()) == null)
@@ -737,7 +735,7 @@ namespace Streams
 								}
 								if (eldInvoicesList.SelectSingleNode("./" + QBInvoicesList.UnitOfMeasure.ToString()) == null)
 								{
-									InvoicesListObj.UOM.Add("");
+									InvoicesListObj.GroupUOM.Add("");
 								}
 								if (eldInvoicesList.SelectSingleNode("./" + QBInvoicesList.IsPrintItemsInGroup.ToString()) == null)
 								{
@@ -799,7 +797,7 @@ namespace Streams
 									}
 									if (eldInvoicesLineItem.Name.Equals(QBInvoicesList.UnitOfMeasure.ToString()))
 									{
-										InvoicesListObj.UOM.Add(eldInvoicesLineItem.InnerText);
+										InvoicesListObj.GroupUOM.Add(eldInvoicesLineItem.InnerText);
 									}
 									if (eldInvoicesLineItem.Name.Equals(QBInvoicesList.IsPrintItemsInGroup.ToString()))
 									{

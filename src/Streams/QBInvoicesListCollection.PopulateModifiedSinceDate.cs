@@ -735,11 +735,7 @@ namespace Streams
                                 }
                                 if (childNode.SelectSingleNode("./" + DataProcessingBlocks.QBInvoicesList.UnitOfMeasure.ToString()) == null)
                                 {
-                                    // Group unit of measure goes into UOM, the same list that line
-                                    // items use. Each group therefore adds one entry between line
-                                    // entries, and UOM indexes follow the order of lines and
-                                    // groups together, not TxnLineID alone.
-                                    InvoicesLst.UOM.Add("");
+                                    InvoicesLst.GroupUOM.Add("");
                                 }
                                 if (childNode.SelectSingleNode("./" + DataProcessingBlocks.QBInvoicesList.IsPrintItemsInGroup.ToString()) == null)
                                 {
@@ -797,7 +793,7 @@ namespace Streams
                                     }
                                     if (childnode.Name.Equals(DataProcessingBlocks.QBInvoicesList.UnitOfMeasure.ToString()))
                                     {
-                                        InvoicesLst.UOM.Add(childnode.InnerText);
+                                        InvoicesLst.GroupUOM.Add(childnode.InnerText);
                                     }
                                     if (childnode.Name.Equals(DataProcessingBlocks.QBInvoicesList.IsPrintItemsInGroup.ToString()))
                                     {

@@ -925,11 +925,8 @@ namespace Streams
                                 if (Node.SelectSingleNode("./" + DataProcessingBlocks.QBInvoicesList.Quantity.ToString()) == null)
                                     newInvoicesList.GroupQuantity.Add(null);
 
-                                // Group units of measure go into the same UOM list as plain-line
-                                // units. That list's indexes therefore follow the order in which
-                                // lines and groups appear, not lines alone.
                                 if (Node.SelectSingleNode("./" + DataProcessingBlocks.QBInvoicesList.UnitOfMeasure.ToString()) == null)
-                                    newInvoicesList.UOM.Add("");
+                                    newInvoicesList.GroupUOM.Add("");
 
                                 if (Node.SelectSingleNode("./" + DataProcessingBlocks.QBInvoicesList.IsPrintItemsInGroup.ToString()) == null)
                                     newInvoicesList.IsPrintItemsInGroup.Add("");
@@ -993,7 +990,7 @@ namespace Streams
                                     //UnitOfMeasure
                                     if (linenode.Name.Equals(DataProcessingBlocks.QBInvoicesList.UnitOfMeasure.ToString()))
                                     {
-                                        newInvoicesList.UOM.Add(linenode.InnerText);
+                                        newInvoicesList.GroupUOM.Add(linenode.InnerText);
 
                                     }
 

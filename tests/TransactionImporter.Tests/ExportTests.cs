@@ -121,17 +121,17 @@ namespace TransactionImporter.Tests
         [InlineData(QBExportFilter.RefNumber, "")]
         [InlineData(QBExportFilter.RefNumber, "Acme")]
         [InlineData(QBExportFilter.All, "")]
-        public void EachInvoiceLineKeepsItsOwnServiceDateAndTaxCode(QBExportFilter filter, string entities)
+        public void EachInvoiceLineKeepsItsOwnServiceDateTaxCodeAndUnit(QBExportFilter filter, string entities)
         {
             using (MainWindow window = new MainWindow())
             {
-                Func<string, string> lines = tax => "<InvoiceLineAdd><Desc>Undated</Desc><Amount>10.00</Amount><SalesTaxCodeRef><FullName>" + tax + "1</FullName></SalesTaxCodeRef></InvoiceLineAdd>"
+                Func<string, string> lines = tax => "<InvoiceLineAdd><Desc>Undated</Desc><UnitOfMeasure>" + tax + "-ea</UnitOfMeasure><Amount>10.00</Amount><SalesTaxCodeRef><FullName>" + tax + "1</FullName></SalesTaxCodeRef></InvoiceLineAdd>"
                     + "<InvoiceLineAdd><Desc>Dated</Desc><Amount>10.00</Amount><ServiceDate>2024-01-15</ServiceDate><SalesTaxCodeRef><FullName>" + tax + "2</FullName></SalesTaxCodeRef></InvoiceLineAdd>";
                 window.Add("<AccountAdd><Name>Sales</Name><AccountType>Income</AccountType></AccountAdd>", "<CustomerAdd><Name>Acme</Name></CustomerAdd>",
                     "<ItemServiceAdd><Name>Labour</Name><SalesOrPurchase><AccountRef><FullName>Sales</FullName></AccountRef></SalesOrPurchase></ItemServiceAdd>",
                     "<ItemGroupAdd><Name>Kit</Name><ItemGroupLine><ItemRef><FullName>Labour</FullName></ItemRef></ItemGroupLine></ItemGroupAdd>",
                     "<InvoiceAdd><CustomerRef><FullName>Acme</FullName></CustomerRef><TxnDate>" + DateTime.Today.ToString("yyyy-MM-dd") + "</TxnDate><RefNumber>1001</RefNumber>" + lines("T")
-                    + "<InvoiceLineGroupAdd><ItemGroupRef><FullName>Kit</FullName></ItemGroupRef>" + lines("G") + "</InvoiceLineGroupAdd>" + lines("U") + "</InvoiceAdd>");
+                    + "<InvoiceLineGroupAdd><ItemGroupRef><FullName>Kit</FullName></ItemGroupRef><UnitOfMeasure>Box</UnitOfMeasure>" + lines("G") + "</InvoiceLineGroupAdd>" + lines("U") + "</InvoiceAdd>");
                 DataTable table = window.Export(QBExportType.Invoice, filter, DateTime.Today, DateTime.Today, "1001", "1001", entities: entities);
                 string date = Column(table, "ServiceDate")[1];
                 Assert.Contains("2024", date);
@@ -139,6 +139,8 @@ namespace TransactionImporter.Tests
                 Assert.Equal(new[] { "", "", "", "", "", date }, Column(table, "GroupLineServiceDate"));
                 Assert.Equal(new[] { "T1", "T2", "U1", "U2", "", "" }, Column(table, "SalesTaxCodeFullName"));
                 Assert.Equal(new[] { "", "", "", "", "G1", "G2" }, Column(table, "GroupLineSalesTaxCodeFullName"));
+                Assert.Equal(new[] { "T-ea", "", "U-ea", "", "", "" }, Column(table, "UOM"));
+                Assert.Equal(new[] { "", "", "", "", "Box", "" }, Column(table, "GroupUOM"));
             }
         }
 
