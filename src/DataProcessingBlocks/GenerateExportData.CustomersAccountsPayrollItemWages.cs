@@ -131,7 +131,7 @@ namespace DataProcessingBlocks
                     dr["BillAddr2"] = QbCustomerList.BillAddr2 = (QbCustomerList.BillAddr2 == null ? string.Empty : QbCustomerList.BillAddr2);
                     dr["BillAddr3"] = QbCustomerList.AddressLine3 = (QbCustomerList.AddressLine3 == null ? string.Empty : QbCustomerList.AddressLine3);
                     dr["BillAddr4"] = QbCustomerList.BillAddr4 = (QbCustomerList.BillAddr4 == null ? string.Empty : QbCustomerList.BillAddr4);
-                    dr["BillAddr4"] = QbCustomerList.BillAddr5 = (QbCustomerList.BillAddr5 == null ? string.Empty : QbCustomerList.BillAddr5);
+                    dr["BillAddr5"] = QbCustomerList.BillAddr5 = (QbCustomerList.BillAddr5 == null ? string.Empty : QbCustomerList.BillAddr5);
                     dr["BillCity"] = QbCustomerList.City = (QbCustomerList.City == null ? string.Empty : QbCustomerList.City);
                     dr["BillState"] = QbCustomerList.State = (QbCustomerList.State == null ? string.Empty : QbCustomerList.State);
                     dr["BillPostalCode"] = QbCustomerList.PostalCode = (QbCustomerList.PostalCode == null ? string.Empty : QbCustomerList.PostalCode);
@@ -139,6 +139,9 @@ namespace DataProcessingBlocks
                     dr["BillNote"] = QbCustomerList.Note = (QbCustomerList.Note == null ? string.Empty : QbCustomerList.Note);
                     dr["ShipAddr1"] = QbCustomerList.ShipAddr1 = (QbCustomerList.ShipAddr1 == null ? string.Empty : QbCustomerList.ShipAddr1);
                     dr["ShipAddr2"] = QbCustomerList.ShipAddr2 = (QbCustomerList.ShipAddr2 == null ? string.Empty : QbCustomerList.ShipAddr2);
+                    dr["ShipAddr3"] = QbCustomerList.ShipAddr3 = (QbCustomerList.ShipAddr3 == null ? string.Empty : QbCustomerList.ShipAddr3);
+                    dr["ShipAddr4"] = QbCustomerList.ShipAddr4 = (QbCustomerList.ShipAddr4 == null ? string.Empty : QbCustomerList.ShipAddr4);
+                    dr["ShipAddr5"] = QbCustomerList.ShipAddr5 = (QbCustomerList.ShipAddr5 == null ? string.Empty : QbCustomerList.ShipAddr5);
                     dr["ShipCity"] = QbCustomerList.ShipCity = (QbCustomerList.ShipCity == null ? string.Empty : QbCustomerList.ShipCity);
                     dr["ShipState"] = QbCustomerList.ShipState = (QbCustomerList.ShipState == null ? string.Empty : QbCustomerList.ShipState);
                     dr["ShipPostalCode"] = QbCustomerList.ShipPostalCode = (QbCustomerList.ShipPostalCode == null ? string.Empty : QbCustomerList.ShipPostalCode);
@@ -216,6 +219,12 @@ namespace DataProcessingBlocks
                     else dr["ShipAddr1"] = QbCustomerList.ShipAddr1;
                     if (QbCustomerList.ShipAddr2 == null) dr["ShipAddr2"] = string.Empty;
                     else dr["ShipAddr2"] = QbCustomerList.ShipAddr2;
+                    if (QbCustomerList.ShipAddr3 == null) dr["ShipAddr3"] = string.Empty;
+                    else dr["ShipAddr3"] = QbCustomerList.ShipAddr3;
+                    if (QbCustomerList.ShipAddr4 == null) dr["ShipAddr4"] = string.Empty;
+                    else dr["ShipAddr4"] = QbCustomerList.ShipAddr4;
+                    if (QbCustomerList.ShipAddr5 == null) dr["ShipAddr5"] = string.Empty;
+                    else dr["ShipAddr5"] = QbCustomerList.ShipAddr5;
                     if (QbCustomerList.ShipCity == null) dr["ShipCity"] = string.Empty;
                     else dr["ShipCity"] = QbCustomerList.ShipCity;
                     if (QbCustomerList.ShipState == null) dr["ShipState"] = string.Empty;

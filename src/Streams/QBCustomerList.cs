@@ -59,6 +59,9 @@ namespace Streams
         protected string m_Salutation;
         protected string m_ShipAddr1;
         protected string m_ShipAddr2;
+        protected string m_ShipAddr3;
+        protected string m_ShipAddr4;
+        protected string m_ShipAddr5;
         protected string m_ShipCity;
         protected string m_ShipCountry;
         protected string m_ShipNote;
@@ -393,6 +396,24 @@ namespace Streams
         {
             get { return m_ShipAddr2; }
             set { m_ShipAddr2 = value; }
+        }
+
+        public string ShipAddr3
+        {
+            get { return m_ShipAddr3; }
+            set { m_ShipAddr3 = value; }
+        }
+
+        public string ShipAddr4
+        {
+            get { return m_ShipAddr4; }
+            set { m_ShipAddr4 = value; }
+        }
+
+        public string ShipAddr5
+        {
+            get { return m_ShipAddr5; }
+            set { m_ShipAddr5 = value; }
         }
 
         public string ShipCity

@@ -369,6 +369,14 @@ namespace Streams
                                 {
                                     qbCustomerList.AddressLine3 = outputNode2.InnerText;
                                 }
+                                if (outputNode2.Name.Equals(DataProcessingBlocks.QBXmlCustomerList.Addr4.ToString()))
+                                {
+                                    qbCustomerList.BillAddr4 = outputNode2.InnerText;
+                                }
+                                if (outputNode2.Name.Equals(DataProcessingBlocks.QBXmlCustomerList.Addr5.ToString()))
+                                {
+                                    qbCustomerList.BillAddr5 = outputNode2.InnerText;
+                                }
 
                                 if (outputNode2.Name.Equals(DataProcessingBlocks.QBXmlCustomerList.City.ToString()))
                                 {
@@ -393,8 +401,6 @@ namespace Streams
 
                             }
                         }
-                        // The shipping address branch has no Addr3 case, so a third shipping
-                        // address line in the response is not stored anywhere.
                         if (outputNode1.Name.Equals(DataProcessingBlocks.QBXmlCustomerList.ShipAddress.ToString()))
                         {
                             foreach (XmlNode outputNode2 in outputNode1.ChildNodes)
@@ -408,6 +414,18 @@ namespace Streams
                                 {
                                     qbCustomerList.ShipAddr2 = outputNode2.InnerText;
 
+                                }
+                                if (outputNode2.Name.Equals(DataProcessingBlocks.QBXmlCustomerList.Addr3.ToString()))
+                                {
+                                    qbCustomerList.ShipAddr3 = outputNode2.InnerText;
+                                }
+                                if (outputNode2.Name.Equals(DataProcessingBlocks.QBXmlCustomerList.Addr4.ToString()))
+                                {
+                                    qbCustomerList.ShipAddr4 = outputNode2.InnerText;
+                                }
+                                if (outputNode2.Name.Equals(DataProcessingBlocks.QBXmlCustomerList.Addr5.ToString()))
+                                {
+                                    qbCustomerList.ShipAddr5 = outputNode2.InnerText;
                                 }
 
                                 if (outputNode2.Name.Equals(DataProcessingBlocks.QBXmlCustomerList.City.ToString()))
@@ -782,6 +800,14 @@ namespace Streams
                                     // Addr3 of the billing address goes to AddressLine3.
                                     qbCustomerList.AddressLine3 = outputNode2.InnerText;
                                 }
+                                if (outputNode2.Name.Equals(DataProcessingBlocks.QBXmlCustomerList.Addr4.ToString()))
+                                {
+                                    qbCustomerList.BillAddr4 = outputNode2.InnerText;
+                                }
+                                if (outputNode2.Name.Equals(DataProcessingBlocks.QBXmlCustomerList.Addr5.ToString()))
+                                {
+                                    qbCustomerList.BillAddr5 = outputNode2.InnerText;
+                                }
 
                                 if (outputNode2.Name.Equals(DataProcessingBlocks.QBXmlCustomerList.City.ToString()))
                                 {
@@ -806,7 +832,6 @@ namespace Streams
 
                             }
                         }
-                        // The shipping branch reads no Addr3, so that line is dropped.
                         if (outputNode1.Name.Equals(DataProcessingBlocks.QBXmlCustomerList.ShipAddress.ToString()))
                         {
                             foreach (XmlNode outputNode2 in outputNode1.ChildNodes)
@@ -820,6 +845,18 @@ namespace Streams
                                 {
                                     qbCustomerList.ShipAddr2 = outputNode2.InnerText;
 
+                                }
+                                if (outputNode2.Name.Equals(DataProcessingBlocks.QBXmlCustomerList.Addr3.ToString()))
+                                {
+                                    qbCustomerList.ShipAddr3 = outputNode2.InnerText;
+                                }
+                                if (outputNode2.Name.Equals(DataProcessingBlocks.QBXmlCustomerList.Addr4.ToString()))
+                                {
+                                    qbCustomerList.ShipAddr4 = outputNode2.InnerText;
+                                }
+                                if (outputNode2.Name.Equals(DataProcessingBlocks.QBXmlCustomerList.Addr5.ToString()))
+                                {
+                                    qbCustomerList.ShipAddr5 = outputNode2.InnerText;
                                 }
 
                                 if (outputNode2.Name.Equals(DataProcessingBlocks.QBXmlCustomerList.City.ToString()))
@@ -1182,6 +1219,14 @@ namespace Streams
                                     // The billing Addr3 is stored as AddressLine3.
                                     qbCustomerList.AddressLine3 = outputNode2.InnerText;
                                 }
+                                if (outputNode2.Name.Equals(DataProcessingBlocks.QBXmlCustomerList.Addr4.ToString()))
+                                {
+                                    qbCustomerList.BillAddr4 = outputNode2.InnerText;
+                                }
+                                if (outputNode2.Name.Equals(DataProcessingBlocks.QBXmlCustomerList.Addr5.ToString()))
+                                {
+                                    qbCustomerList.BillAddr5 = outputNode2.InnerText;
+                                }
 
                                 if (outputNode2.Name.Equals(DataProcessingBlocks.QBXmlCustomerList.City.ToString()))
                                 {
@@ -1206,7 +1251,6 @@ namespace Streams
 
                             }
                         }
-                        // No Addr3 is read for the shipping address.
                         if (outputNode1.Name.Equals(DataProcessingBlocks.QBXmlCustomerList.ShipAddress.ToString()))
                         {
                             foreach (XmlNode outputNode2 in outputNode1.ChildNodes)
@@ -1220,6 +1264,18 @@ namespace Streams
                                 {
                                     qbCustomerList.ShipAddr2 = outputNode2.InnerText;
 
+                                }
+                                if (outputNode2.Name.Equals(DataProcessingBlocks.QBXmlCustomerList.Addr3.ToString()))
+                                {
+                                    qbCustomerList.ShipAddr3 = outputNode2.InnerText;
+                                }
+                                if (outputNode2.Name.Equals(DataProcessingBlocks.QBXmlCustomerList.Addr4.ToString()))
+                                {
+                                    qbCustomerList.ShipAddr4 = outputNode2.InnerText;
+                                }
+                                if (outputNode2.Name.Equals(DataProcessingBlocks.QBXmlCustomerList.Addr5.ToString()))
+                                {
+                                    qbCustomerList.ShipAddr5 = outputNode2.InnerText;
                                 }
 
                                 if (outputNode2.Name.Equals(DataProcessingBlocks.QBXmlCustomerList.City.ToString()))

@@ -959,6 +959,8 @@ namespace DataProcessingBlocks
         Addr1,
         Addr2,
         Addr3,
+        Addr4,
+        Addr5,
         AltContact,
         AltPhone,
         Balance,

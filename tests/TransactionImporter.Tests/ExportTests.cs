@@ -329,6 +329,19 @@ namespace TransactionImporter.Tests
         }
 
         [Fact]
+        public void EachCustomerAddressLineExportsIntoItsOwnColumn()
+        {
+            using (MainWindow window = new MainWindow())
+            {
+                window.Add("<CustomerAdd><Name>Acme</Name><BillAddress><Addr1>B1</Addr1><Addr2>B2</Addr2><Addr3>B3</Addr3><Addr4>B4</Addr4><Addr5>B5</Addr5></BillAddress>"
+                    + "<ShipAddress><Addr1>S1</Addr1><Addr2>S2</Addr2><Addr3>S3</Addr3><Addr4>S4</Addr4><Addr5>S5</Addr5></ShipAddress></CustomerAdd>");
+                DataRow row = window.Export(QBExportType.Customer).Rows[0];
+                Assert.Equal(new[] { "B1", "B2", "B3", "B4", "B5", "S1", "S2", "S3", "S4", "S5" },
+                    new[] { "Bill", "Ship" }.SelectMany(a => Enumerable.Range(1, 5).Select(i => Convert.ToString(row[a + "Addr" + i]))).ToArray());
+            }
+        }
+
+        [Fact]
         public void CustomersComeInPagesOfFiveHundredAndQuitStopsAfterAPage()
         {
             using (MainWindow window = new MainWindow())
