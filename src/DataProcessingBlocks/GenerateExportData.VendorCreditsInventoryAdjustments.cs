@@ -98,6 +98,7 @@ namespace DataProcessingBlocks
                         dr["RefNumber"] = qbvendorCredit.RefNumber = (qbvendorCredit.RefNumber == null ? string.Empty : qbvendorCredit.RefNumber);
                         dr["Memo"] = qbvendorCredit.Memo = (qbvendorCredit.Memo == null ? string.Empty : qbvendorCredit.Memo);
                         dr["ExternalGUID"] = qbvendorCredit.ExternalGUID = (qbvendorCredit.ExternalGUID == null ? string.Empty : qbvendorCredit.ExternalGUID);
+                        dr["ExpTxnLineID"] = qbvendorCredit.ExpTxnLineID[i];
                         // ElementAtOrDefault yields null when the list is shorter than the line
                         // list, so a short or null entry gives an empty cell instead of an
                         // exception. For example, with 3 expense lines and 2 ExpMemo entries, the
@@ -507,6 +508,7 @@ namespace DataProcessingBlocks
                         dr["CustomerRefFullName"] = qbInventoryAdjustment.CustomerRefFullName = (qbInventoryAdjustment.CustomerRefFullName == null ? string.Empty : qbInventoryAdjustment.CustomerRefFullName);
                         dr["ClassRefFullName"] = qbInventoryAdjustment.ClassRefFullName = (qbInventoryAdjustment.ClassRefFullName == null ? string.Empty : qbInventoryAdjustment.ClassRefFullName);
                         dr["ExternalGUID"] = qbInventoryAdjustment.ExternalGUID = (qbInventoryAdjustment.ExternalGUID == null ? string.Empty : qbInventoryAdjustment.ExternalGUID);
+                        dr["TxnLineID"] = qbInventoryAdjustment.InvenAdjLineTxnLineID[i];
                         // InvenAdjLineItemRef fills the ItemFullName column, and
                         // InvenAdjLineInvSiteLocRef fills InventorySiteLocationRefFullName. A list
                         // shorter than InvenAdjLineTxnLineID gives empty cells for the trailing

@@ -91,6 +91,18 @@ namespace TransactionImporter.Tests
             }
         }
 
+        [Theory]
+        [InlineData(QBExportType.VendorCredit, "VendorCreditRet", "ExpenseLineRet", "ExpTxnLineID")]
+        [InlineData(QBExportType.InventoryAdjustment, "InventoryAdjustmentRet", "InventoryAdjustmentLineRet", "TxnLineID")]
+        public void EachLineExportsItsOwnLineID(QBExportType type, string record, string line, string column)
+        {
+            using (MainWindow window = new MainWindow())
+            {
+                string lineID = window.Add(Seed.All).Single(r => r.Name == record).SelectSingleNode(line + "/TxnLineID").InnerText;
+                Assert.Equal(new[] { lineID }, Column(window.Export(type), column));
+            }
+        }
+
         private static string Invoice(string customer, string date, string refNumber)
         {
             return "<InvoiceAdd><CustomerRef><FullName>" + customer + "</FullName></CustomerRef><TxnDate>" + date + "</TxnDate><RefNumber>" + refNumber
