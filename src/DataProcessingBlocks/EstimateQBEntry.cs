@@ -1032,8 +1032,15 @@ namespace DataProcessingBlocks
             string REFnumber = string.Empty;
 
 
-            // Phone, Fax, Email and site location are removed as in the other requests.
-            // CurrencyRef is not removed in this method.
+            // Currency, Phone, Fax, Email and site location are removed as in the other requests.
+            foreach (System.Xml.XmlNode node in xmldollarbillDoc.SelectNodes("/QBXML/QBXMLMsgsRq/EstimateModRq/EstimateMod"))
+            {
+                if (node.SelectSingleNode("CurrencyRef") != null)
+                {
+                    System.Xml.XmlNode removeCurrencyRef = xmldollarbillDoc.SelectSingleNode("/QBXML/QBXMLMsgsRq/EstimateModRq/EstimateMod/CurrencyRef");
+                    estimateModRs.RemoveChild(removeCurrencyRef);
+                }
+            }
             foreach (System.Xml.XmlNode node in xmldollarbillDoc.SelectNodes("/QBXML/QBXMLMsgsRq/EstimateModRq/EstimateMod"))
             {
                 if (node.SelectSingleNode("Phone") != null)
