@@ -168,6 +168,7 @@ namespace DataProcessingBlocks
             string xmlbody = string.Empty;
             string responseText = string.Empty;
 
+            TransactionImporter.TransactionImporter.testFlag = true;
             try
             {
                 XeroConnectionInfo xero = new XeroConnectionInfo();
@@ -236,11 +237,11 @@ namespace DataProcessingBlocks
             catch (System.Exception ex)
             {
                 // Connection or API failures are logged and do not propagate. The message and ID
-                // below are still stored.
+                // below are still stored, and the export reports failure.
                 CommonUtilities.WriteErrorLog(ex.Message);
                 CommonUtilities.WriteErrorLog(ex.StackTrace);
+                TransactionImporter.TransactionImporter.testFlag = false;
             }
-            TransactionImporter.TransactionImporter.testFlag = true;
 
             // The strings are passed by value, so the import screen reads the status message and
             // new ID from the shared instance, not from the parameters.
