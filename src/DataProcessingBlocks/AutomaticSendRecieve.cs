@@ -1068,7 +1068,7 @@ namespace DataProcessingBlocks
                         {
                             MySqlConnection myConnection = new MySqlConnection();
                             MySqlCommand dCommand = new MySqlCommand();
-                            myConnection.ConnectionString = "Server=" + dbHostName + ";User id=" + dbUserName + ";Pwd=" + dbPassword + ";Database=" + dbName + ";Connection Timeout =30;";
+                            myConnection.ConnectionString = "Server=localhost;Port=" + dbPort + ";User id=" + dbUserName + ";Pwd=" + dbPassword + ";Database=" + dbName + ";Connection Timeout =30;";
 
                             myConnection.Open();
 
@@ -1185,7 +1185,7 @@ namespace DataProcessingBlocks
                                 MySqlConnection myConnection1 = new MySqlConnection();
                                 MySqlCommand myCommand1 = new MySqlCommand();
 
-                                myConnection1.ConnectionString = "Server=" + dbHostName + ";User id=" + dbUserName + ";Pwd=" + dbPassword + ";Database=" + dbName + ";Connection Timeout = 30;";
+                                myConnection1.ConnectionString = "Server=localhost;Port=" + dbPort + ";User id=" + dbUserName + ";Pwd=" + dbPassword + ";Database=" + dbName + ";Connection Timeout = 30;";
 
                                 if (myConnection1.State != ConnectionState.Open)
                                 {
@@ -1304,7 +1304,7 @@ namespace DataProcessingBlocks
                         {
                             MySqlConnection myConnection1 = new MySqlConnection();
                             MySqlCommand myCommand1 = new MySqlCommand();
-                            myConnection1.ConnectionString = "Server=" + dbHostName + ";User id=" + dbUserName + ";Pwd=" + dbPassword + ";Database=" + dbName + ";Connection Timeout = 30;";
+                            myConnection1.ConnectionString = "Server=localhost;Port=" + dbPort + ";User id=" + dbUserName + ";Pwd=" + dbPassword + ";Database=" + dbName + ";Connection Timeout = 30;";
 
                             if (myConnection1.State != System.Data.ConnectionState.Open)
                             {
@@ -1421,7 +1421,7 @@ namespace DataProcessingBlocks
                         {
                             MySqlConnection myConnection = new MySqlConnection();
                             MySqlCommand dCommand = new MySqlCommand();
-                            myConnection.ConnectionString = "Server=" + dbHostName + ";User id=" + dbUserName + ";Pwd=" + dbPassword + ";Database=" + dbName + ";Connection Timeout = 30;";
+                            myConnection.ConnectionString = "Server=localhost;Port=" + dbPort + ";User id=" + dbUserName + ";Pwd=" + dbPassword + ";Database=" + dbName + ";Connection Timeout = 30;";
 
                             if (myConnection.State != ConnectionState.Open)
                             {
@@ -1693,7 +1693,7 @@ namespace DataProcessingBlocks
                     {
                         try
                         {
-                            sqlConnection.ConnectionString = "Server=" + dbHostName + ";User id=" + dbUserName + ";Pwd=" + dbPassword + ";Database=" + dbName + ";Connection Timeout = 30;";
+                            sqlConnection.ConnectionString = "Server=localhost;Port=" + dbPort + ";User id=" + dbUserName + ";Pwd=" + dbPassword + ";Database=" + dbName + ";Connection Timeout = 30;";
                             osCommerceConnectionString = sqlConnection.ConnectionString;
                             MySqlCommand sqlCommand1 = new MySqlCommand();
                             sqlCommand1.Connection = sqlConnection;
@@ -1767,7 +1767,7 @@ namespace DataProcessingBlocks
                             {
                                 try
                                 {
-                                    sqlConnection.ConnectionString = "Server=" + dbHostName + ";User id=" + dbUserName + ";Pwd=" + dbPassword + ";Database=" + dbName + ";Connection Timeout = 30;";
+                                    sqlConnection.ConnectionString = "Server=localhost;Port=" + dbPort + ";User id=" + dbUserName + ";Pwd=" + dbPassword + ";Database=" + dbName + ";Connection Timeout = 30;";
                                     osCommerceConnectionString = sqlConnection.ConnectionString;
                                     MySqlCommand sqlCommand1 = new MySqlCommand();
                                     sqlCommand1.Connection = sqlConnection;

@@ -916,7 +916,7 @@ namespace FinancialEntities
                     {
                         MySqlConnection internalConn = new MySqlConnection();
                         MySqlCommand internalCmd = new MySqlCommand();
-                        string internalString = @"Server=" + dbHostName + ";User id=" + dbUserName + ";Pwd=" + dbPassword + ";Database=" + dbName + ";Connection Timeout = 30;";
+                        string internalString = @"Server=localhost;Port=" + dbPort + ";User id=" + dbUserName + ";Pwd=" + dbPassword + ";Database=" + dbName + ";Connection Timeout = 30;";
                         internalConn.ConnectionString = internalString;
                         internalConn.Open();
                         internalCmd.Connection = internalConn;
@@ -1006,7 +1006,7 @@ namespace FinancialEntities
                     {
                         MySqlConnection internalConn = new MySqlConnection();
                         MySqlCommand internalCmd = new MySqlCommand();
-                        string internalString = @"Server=" + dbHostName + ";User id=" + dbUserName + ";Pwd=" + dbPassword + ";Database=" + dbName + ";Connection Timeout = 30;";
+                        string internalString = @"Server=localhost;Port=" + dbPort + ";User id=" + dbUserName + ";Pwd=" + dbPassword + ";Database=" + dbName + ";Connection Timeout = 30;";
                         internalConn.ConnectionString = internalString;
                         internalConn.Open();
                         internalCmd.Connection = internalConn;
@@ -1097,10 +1097,10 @@ namespace FinancialEntities
                             password = "'" + password + "'";
                         }
                         string internalString = string.Empty;
-                        // The tunnel branch builds its connection string from the dbHostName and
-                        // dbPassword fields, not from the parameters. The quoted copy of password
+                        // The tunnel branch connects to the tunnel's local port and takes the
+                        // dbPassword field, not the parameters. The quoted copy of password
                         // made just above is never used.
-                        internalString = "Server=" + dbHostName + ";User id=" + dbUserName + ";Pwd=" + dbPassword + ";Database=" + dbName + ";Connection Timeout = 30;";
+                        internalString = "Server=localhost;Port=" + dbPort + ";User id=" + dbUserName + ";Pwd=" + dbPassword + ";Database=" + dbName + ";Connection Timeout = 30;";
                         conn.ConnectionString = internalString;
                         conn.Open();
                         cmd = new MySqlCommand();
@@ -1193,7 +1193,7 @@ namespace FinancialEntities
                             password = "'" + password + "'";
                         }
                         string internalString = string.Empty;
-                        internalString = "Server=" + dbHostName + ";User id=" + dbUserName + ";Pwd=" + dbPassword + ";Database=" + dbName + ";Connection Timeout = 30;";
+                        internalString = "Server=localhost;Port=" + dbPort + ";User id=" + dbUserName + ";Pwd=" + dbPassword + ";Database=" + dbName + ";Connection Timeout = 30;";
                         conn.ConnectionString = internalString;
                         conn.Open();
                         cmd = new MySqlCommand();
@@ -1289,7 +1289,7 @@ namespace FinancialEntities
                             password = "'" + password + "'";
                         }
                         string internalString = string.Empty;
-                        internalString = "Server=" + dbHostName + ";User id=" + dbUserName + ";Pwd=" + dbPassword + ";Database=" + dbName + ";Connection Timeout = 30;";
+                        internalString = "Server=localhost;Port=" + dbPort + ";User id=" + dbUserName + ";Pwd=" + dbPassword + ";Database=" + dbName + ";Connection Timeout = 30;";
                         conn.ConnectionString = internalString;
                         conn.Open();
                         cmd = new MySqlCommand();

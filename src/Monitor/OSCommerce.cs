@@ -143,7 +143,7 @@ namespace Monitor
                             {
                                 conn = new MySqlConnection();
                                 myCmd = new MySqlCommand();
-                                conn.ConnectionString = "Server=" + dbHostName + ";User id=" + dbUserName + ";Pwd=" + dbPassword + ";Database=" + dbName + ";Connection Timeout = 30;";
+                                conn.ConnectionString = "Server=localhost;Port=" + dbPort + ";User id=" + dbUserName + ";Pwd=" + dbPassword + ";Database=" + dbName + ";Connection Timeout = 30;";
                                 conn.Open();
                                 myCmd = new MySqlCommand();
                                 myCmd.Connection = conn;
@@ -260,7 +260,7 @@ namespace Monitor
                     {
                         try
                         {
-                            conn.ConnectionString = "Server=" + dbHostName + ";User id=" + dbUserName + ";Pwd=" + dbPassword + ";Database=" + dbName + ";Connection Timeout = 30;";
+                            conn.ConnectionString = "Server=localhost;Port=" + dbPort + ";User id=" + dbUserName + ";Pwd=" + dbPassword + ";Database=" + dbName + ";Connection Timeout = 30;";
                             conn.Open();
                             myCmd = new MySqlCommand();
                             myCmd.Connection = conn;
@@ -356,7 +356,7 @@ namespace Monitor
 
                             MySqlConnection MyConn = new MySqlConnection();
                             MySqlCommand myCmd = new MySqlCommand();
-                            MyConn.ConnectionString = "Server=" + dbHostName + ";User id=" + dbUserName + ";Pwd=" + dbPassword + ";Database=" + dbName + ";Connection Timeout = 30;";
+                            MyConn.ConnectionString = "Server=localhost;Port=" + dbPort + ";User id=" + dbUserName + ";Pwd=" + dbPassword + ";Database=" + dbName + ";Connection Timeout = 30;";
                             MyConn.Open();
                             myCmd = new MySqlCommand();
                             myCmd.Connection = MyConn;
@@ -458,7 +458,7 @@ namespace Monitor
                             #region last web service updated time
                             MySqlConnection MyConn = new MySqlConnection();
                             MySqlCommand myCmd = new MySqlCommand();
-                            MyConn.ConnectionString = "Server=" + dbHostName + ";User id=" + dbUserName + ";Pwd=" + dbPassword + ";Database=" + dbName + ";Connection Timeout = 30;";
+                            MyConn.ConnectionString = "Server=localhost;Port=" + dbPort + ";User id=" + dbUserName + ";Pwd=" + dbPassword + ";Database=" + dbName + ";Connection Timeout = 30;";
                             MyConn.Open();
                             myCmd = new MySqlCommand();
                             myCmd.Connection = MyConn;
@@ -575,7 +575,7 @@ namespace Monitor
                     {
                         try
                         {
-                            MyConn.ConnectionString = "Server=" + dbHostName + ";User id=" + dbUserName + ";Pwd=" + dbPassword + ";Database=" + dbName + ";Connection Timeout = 30;";
+                            MyConn.ConnectionString = "Server=localhost;Port=" + dbPort + ";User id=" + dbUserName + ";Pwd=" + dbPassword + ";Database=" + dbName + ";Connection Timeout = 30;";
                             MySqlCommand MyCommand1 = new MySqlCommand();
                             MyCommand1.Connection = MyConn;
                             MyCommand1.CommandText = orderListQuery;
@@ -650,7 +650,7 @@ namespace Monitor
                             {
                                 try
                                 {
-                                    MyConn.ConnectionString = "Server=" + dbHostName + ";User id=" + dbUserName + ";Pwd=" + dbPassword + ";Database=" + dbName + ";Connection Timeout = 30;";
+                                    MyConn.ConnectionString = "Server=localhost;Port=" + dbPort + ";User id=" + dbUserName + ";Pwd=" + dbPassword + ";Database=" + dbName + ";Connection Timeout = 30;";
                                     MySqlCommand MyCommand = new MySqlCommand();
                                     MyCommand.Connection = MyConn;
                                     MyCommand.CommandText = orderQuery;
@@ -927,7 +927,7 @@ namespace Monitor
                             {
                                 conn = new MySqlConnection();
                                 myCmd = new MySqlCommand();
-                                conn.ConnectionString = "Server=" + dbHostName + ";User id=" + dbUserName + ";Pwd=" + dbPassword + ";Database=" + dbName + ";Connection Timeout = 30;";
+                                conn.ConnectionString = "Server=localhost;Port=" + dbPort + ";User id=" + dbUserName + ";Pwd=" + dbPassword + ";Database=" + dbName + ";Connection Timeout = 30;";
                                 conn.Open();
                                 #region Get the Order status id for Processing
 
@@ -951,7 +951,7 @@ namespace Monitor
 
                                 conn = new MySqlConnection();
                                 myCmd = new MySqlCommand();
-                                conn.ConnectionString = "Server=" + dbHostName + ";User id=" + dbUserName + ";Pwd=" + dbPassword + ";Database=" + dbName + ";Connection Timeout = 30;";
+                                conn.ConnectionString = "Server=localhost;Port=" + dbPort + ";User id=" + dbUserName + ";Pwd=" + dbPassword + ";Database=" + dbName + ";Connection Timeout = 30;";
                                 conn.Open();
                                 myCmd = new MySqlCommand();
                                 myCmd.Connection = conn;
