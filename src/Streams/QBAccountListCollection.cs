@@ -229,29 +229,16 @@ namespace Streams
                         {
                             foreach (XmlNode salestaxcoderef in itemDetail.ChildNodes)
                             {
-                                // The SalesID and SalesRefFullName values are looked for one level
-                                // below the same-named child, and stored at slot i of arrays owned
-                                // by the record. If the record's arrays are shorter than i + 1,
-                                // the write throws.
-                                if (salestaxcoderef.Name.Equals(QBXmlAccountList.SalesID.ToString()))
+                                // The reference's ListID and FullName are stored as SalesID and
+                                // SalesRefFullName at slot i of arrays owned by the record. If the
+                                // record's arrays are shorter than i + 1, the write throws.
+                                if (salestaxcoderef.Name.Equals(QBXmlAccountList.ListID.ToString()))
                                 {
-                                    foreach (XmlNode salesId in salestaxcoderef.ChildNodes)
-                                    {
-                                        if (salesId.Name.Equals(QBXmlAccountList.SalesID.ToString()))
-                                        {
-                                            itemListTobePopulated.SalesID[i] = salesId.InnerText;
-                                        }
-                                    }
+                                    itemListTobePopulated.SalesID[i] = salestaxcoderef.InnerText;
                                 }
-                                if (salestaxcoderef.Name.Equals(QBXmlAccountList.SalesRefFullName.ToString()))
+                                if (salestaxcoderef.Name.Equals(QBXmlAccountList.FullName.ToString()))
                                 {
-                                    foreach (XmlNode salesfullname in salestaxcoderef.ChildNodes)
-                                    {
-                                        if (salesfullname.Name.Equals(QBXmlAccountList.SalesRefFullName.ToString()))
-                                        {
-                                            itemListTobePopulated.SalesRefFullName[i] = salesfullname.InnerText;
-                                        }
-                                    }
+                                    itemListTobePopulated.SalesRefFullName[i] = salestaxcoderef.InnerText;
                                 }
 
                             }
@@ -437,25 +424,13 @@ namespace Streams
                         {
                             foreach (XmlNode salestaxcoderef in itemDetail.ChildNodes)
                             {
-                                if (salestaxcoderef.Name.Equals(QBXmlAccountList.SalesID.ToString()))
+                                if (salestaxcoderef.Name.Equals(QBXmlAccountList.ListID.ToString()))
                                 {
-                                    foreach (XmlNode salesId in salestaxcoderef.ChildNodes)
-                                    {
-                                        if (salesId.Name.Equals(QBXmlAccountList.SalesID.ToString()))
-                                        {
-                                            itemListTobePopulated.SalesID[i] = salesId.InnerText;
-                                        }
-                                    }
+                                    itemListTobePopulated.SalesID[i] = salestaxcoderef.InnerText;
                                 }
-                                if (salestaxcoderef.Name.Equals(QBXmlAccountList.SalesRefFullName.ToString()))
+                                if (salestaxcoderef.Name.Equals(QBXmlAccountList.FullName.ToString()))
                                 {
-                                    foreach (XmlNode salesfullname in salestaxcoderef.ChildNodes)
-                                    {
-                                        if (salesfullname.Name.Equals(QBXmlAccountList.SalesRefFullName.ToString()))
-                                        {
-                                            itemListTobePopulated.SalesRefFullName[i] = salesfullname.InnerText;
-                                        }
-                                    }
+                                    itemListTobePopulated.SalesRefFullName[i] = salestaxcoderef.InnerText;
                                 }
 
                             }
@@ -629,25 +604,13 @@ namespace Streams
                         {
                             foreach (XmlNode salestaxcoderef in itemDetail.ChildNodes)
                             {
-                                if (salestaxcoderef.Name.Equals(QBXmlAccountList.SalesID.ToString()))
+                                if (salestaxcoderef.Name.Equals(QBXmlAccountList.ListID.ToString()))
                                 {
-                                    foreach (XmlNode salesId in salestaxcoderef.ChildNodes)
-                                    {
-                                        if (salesId.Name.Equals(QBXmlAccountList.SalesID.ToString()))
-                                        {
-                                            itemListTobePopulated.SalesID[i] = salesId.InnerText;
-                                        }
-                                    }
+                                    itemListTobePopulated.SalesID[i] = salestaxcoderef.InnerText;
                                 }
-                                if (salestaxcoderef.Name.Equals(QBXmlAccountList.SalesRefFullName.ToString()))
+                                if (salestaxcoderef.Name.Equals(QBXmlAccountList.FullName.ToString()))
                                 {
-                                    foreach (XmlNode salesfullname in salestaxcoderef.ChildNodes)
-                                    {
-                                        if (salesfullname.Name.Equals(QBXmlAccountList.SalesRefFullName.ToString()))
-                                        {
-                                            itemListTobePopulated.SalesRefFullName[i] = salesfullname.InnerText;
-                                        }
-                                    }
+                                    itemListTobePopulated.SalesRefFullName[i] = salestaxcoderef.InnerText;
                                 }
 
                             }
