@@ -22,8 +22,8 @@ namespace Streams
         /// </summary>
         private string XmlFileData = string.Empty;
         /// <summary>
-        /// Collects the distinct account full names found directly under each PayrollItemWageRet
-        /// node. The list is returned and also stored in the shared CommonUtilities instance. The
+        /// Collects the distinct expense account full names of the PayrollItemWageRet nodes. The
+        /// list is returned and also stored in the shared CommonUtilities instance. The
         /// collection itself is never filled by this method. It returns an empty list when the
         /// query yields no data.
         /// </summary>
@@ -47,9 +47,8 @@ namespace Streams
 
             //Obtain the worker object
             BackgroundWorker worker = ((TransactionImporter.TransactionImporter)Application.OpenForms["TransactionImporter"]).backgroundWorkerQBItemLoader;
-            // Only FullName elements that are direct children of a PayrollItemWageRet are matched.
-            // A FullName nested inside ExpenseAccountRef is one level deeper, so this loop does
-            // not see it.
+            // Only the FullName inside a PayrollItemWageRet's ExpenseAccountRef is matched: the
+            // record carries its account's name there.
             foreach (XmlNode xmlNodePayrollItemWage in xmlDoc.GetElementsByTagName(DataProcessingBlocks.QBXmlPayrollItemWageList.PayrollItemWageRet.ToString()))
             {
                 // When cancellation is requested the remaining nodes are skipped instead of ending
@@ -59,7 +58,7 @@ namespace Streams
                     // This record is created on every pass but is never filled or added to
                     // anything.
                     QBPayrollItemWageList QBPayrollItemWage = new QBPayrollItemWageList();
-                    foreach (XmlNode xmlNodeQBPayrollItemWageDetails in xmlNodePayrollItemWage.ChildNodes)
+                    foreach (XmlNode xmlNodeQBPayrollItemWageDetails in xmlNodePayrollItemWage.SelectNodes(DataProcessingBlocks.QBXmlPayrollItemWageList.ExpenseAccountRef.ToString() + "/*"))
                     {
                         if (xmlNodeQBPayrollItemWageDetails.Name.Equals(DataProcessingBlocks.QBXmlAccountList.FullName.ToString()))
                         {
