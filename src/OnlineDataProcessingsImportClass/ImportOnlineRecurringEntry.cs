@@ -554,7 +554,7 @@ namespace OnlineDataProcessingsImportClass
                                                         {
                                                             // Bill lines that are not item-based expense lines
                                                             // fail this cast. The failure is swallowed, and the
-                                                            // line is added without its detail.
+                                                            // line is left out of the template.
                                                             Intuit.Ipp.Data.ItemBasedExpenseLineDetail lineItemDetail = (Intuit.Ipp.Data.ItemBasedExpenseLineDetail)line.AnyIntuitObject;
                                                             if (lineItemDetail != null)
                                                             {
@@ -588,13 +588,13 @@ namespace OnlineDataProcessingsImportClass
                                                                     ItemLineDetail.Qty = lineItemDetail.Qty.ToString();
                                                                 }
                                                                 _Line.ItemBasedExpenseLineDetail.Add(ItemLineDetail);
+                                                                oQBEntry.Line.Add(_Line);
                                                             }
 
                                                         }
                                                         catch (Exception ioe)
                                                         {
                                                         }
-                                                        oQBEntry.Line.Add(_Line);
                                                     }
                                                 }
                                                 count = count + 1;
@@ -662,13 +662,13 @@ namespace OnlineDataProcessingsImportClass
                                                                     ItemLineDetail.LineQty = lineItemDetail.Qty.ToString();
                                                                 }
                                                                 _Line.SalesItemLineDetail.Add(ItemLineDetail);
+                                                                oQBEntry.Line.Add(_Line);
                                                             }
 
                                                         }
                                                         catch (Exception ioe)
                                                         {
                                                         }
-                                                        oQBEntry.Line.Add(_Line);
                                                     }
                                                 }
                                                 count = count + 1;

@@ -236,7 +236,7 @@ namespace TransactionImporter.Tests
                 summary = window.ImportOnline(OnlineImportType.RecurringTransaction, "TemplateName,TxnType,RecurType,EntityName,DocNumber,IntervalType,NumInterval,StartDate\nBad date,Invoice,Automated,Ann Lee,1001,Monthly,1,someday\n");
                 Assert.StartsWith("0 added, 0 updated, 1 failed", summary);
 
-                // Every line of a bill keeps its item-based expense detail.
+                // Every item line of a bill keeps its item-based expense detail; other lines are left out.
                 Vendor vendor = window.AddOnline(new Vendor { DisplayName = "Bolt Ltd" });
                 Item screw = window.AddOnline(new Item { Name = "Screw" });
                 window.AddOnline(new Bill
@@ -245,6 +245,7 @@ namespace TransactionImporter.Tests
                     VendorRef = new ReferenceType { name = "Bolt Ltd", Value = vendor.Id },
                     Line = new[]
                     {
+                        new Line { Id = "3", Amount = 5m, AmountSpecified = true, DetailType = LineDetailTypeEnum.AccountBasedExpenseLineDetail, AnyIntuitObject = new AccountBasedExpenseLineDetail() },
                         new Line { Id = "1", Amount = 30m, AmountSpecified = true, DetailType = LineDetailTypeEnum.ItemBasedExpenseLineDetail, AnyIntuitObject = new ItemBasedExpenseLineDetail { ItemRef = new ReferenceType { name = "Widget", Value = widget.Id }, Qty = 3m, QtySpecified = true } },
                         new Line { Id = "2", Amount = 8m, AmountSpecified = true, DetailType = LineDetailTypeEnum.ItemBasedExpenseLineDetail, AnyIntuitObject = new ItemBasedExpenseLineDetail { ItemRef = new ReferenceType { name = "Screw", Value = screw.Id }, Qty = 4m, QtySpecified = true } }
                     }
