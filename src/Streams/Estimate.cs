@@ -83,6 +83,9 @@ namespace Streams
         protected string m_IsToBeEmailed;
         protected string m_ItemSalesTaxRefFullName;
         protected string m_LinkType;
+        protected string m_LinkedTxnDate;
+        protected string m_LinkedTxnID;
+        protected string m_LinkedTxnRefNumber;
         protected string m_Memo;
         protected string m_Other;
         protected string m_OwnerId;
@@ -563,6 +566,24 @@ namespace Streams
         {
             get { return m_LinkType; }
             set { m_LinkType = value; }
+        }
+
+        public string LinkedTxnDate
+        {
+            get { return m_LinkedTxnDate; }
+            set { m_LinkedTxnDate = value; }
+        }
+
+        public string LinkedTxnID
+        {
+            get { return m_LinkedTxnID; }
+            set { m_LinkedTxnID = value; }
+        }
+
+        public string LinkedTxnRefNumber
+        {
+            get { return m_LinkedTxnRefNumber; }
+            set { m_LinkedTxnRefNumber = value; }
         }
 
         public string Memo

@@ -238,30 +238,31 @@ namespace Streams
                             }
                             if (myEstimateNodeChilds.Name.Equals(QBXmlEstimateList.Other.ToString())) { myEstimation.Other = (myEstimateNodeChilds.InnerText); }
                             if (myEstimateNodeChilds.Name.Equals(QBXmlEstimateList.ExternalGUID.ToString())) { myEstimation.ExternalGIUD = (myEstimateNodeChilds.InnerText); }
-                            // The values inside a LinkedTxn are written onto the estimate's own
-                            // fields. When an estimate has several LinkedTxn elements, the last
-                            // one read wins.
+                            // The ID, date and reference number inside a LinkedTxn go to the
+                            // LinkedTxn fields, and its type, link type and amount to TxnType,
+                            // LinkType and Amount, which only a LinkedTxn fills. When an estimate
+                            // has several LinkedTxn elements, the last one read wins.
                             if (myEstimateNodeChilds.Name.Equals(QBXmlEstimateList.LinkedTxn.ToString()))
                             {
                                 foreach (XmlNode myLinkedTxnNode in myEstimateNodeChilds.ChildNodes)
                                 {
-                                    if (myLinkedTxnNode.Name.Equals(QBXmlEstimateList.TxnID.ToString())) { myEstimation.TxnID = (myLinkedTxnNode.InnerText); }
+                                    if (myLinkedTxnNode.Name.Equals(QBXmlEstimateList.TxnID.ToString())) { myEstimation.LinkedTxnID = (myLinkedTxnNode.InnerText); }
                                     if (myLinkedTxnNode.Name.Equals(QBXmlEstimateList.TxnType.ToString())) { myEstimation.TxnType = (myLinkedTxnNode.InnerText); }
                                     if (myLinkedTxnNode.Name.Equals(QBXmlEstimateList.TxnDate.ToString()))
                                     {
                                         try
                                         {
                                             DateTime txnDate = Convert.ToDateTime(myLinkedTxnNode.InnerText);
-                                            myEstimation.TxnDate = (txnDate.ToString("yyyy-MM-dd"));
+                                            myEstimation.LinkedTxnDate = (txnDate.ToString("yyyy-MM-dd"));
                                         }
                                         catch
                                         {
-                                            myEstimation.TxnDate = (myLinkedTxnNode.InnerText);
+                                            myEstimation.LinkedTxnDate = (myLinkedTxnNode.InnerText);
                                         }
-                                        myEstimation.TxnDate = (myLinkedTxnNode.InnerText);
+                                        myEstimation.LinkedTxnDate = (myLinkedTxnNode.InnerText);
 
                                     }
-                                    if (myLinkedTxnNode.Name.Equals(QBXmlEstimateList.RefNumber.ToString())) { myEstimation.RefNumber = (myLinkedTxnNode.InnerText); }
+                                    if (myLinkedTxnNode.Name.Equals(QBXmlEstimateList.RefNumber.ToString())) { myEstimation.LinkedTxnRefNumber = (myLinkedTxnNode.InnerText); }
                                     if (myLinkedTxnNode.Name.Equals(QBXmlEstimateList.LinkType.ToString())) { myEstimation.LinkType = (myLinkedTxnNode.InnerText); }
                                     if (myLinkedTxnNode.Name.Equals(QBXmlEstimateList.Amount.ToString()))
                                     {

@@ -103,6 +103,20 @@ namespace TransactionImporter.Tests
             }
         }
 
+        [Fact]
+        public void AnEstimateKeepsItsOwnIDDateAndNumberBesideItsLinkedTransaction()
+        {
+            using (MainWindow window = new MainWindow())
+            {
+                string invoiceID = window.Add("<CustomerAdd><Name>Acme</Name></CustomerAdd>", Invoice("Acme", "2024-03-20", "INV-9")).Last()["TxnID"].InnerText;
+                string estimateID = window.Add("<EstimateAdd><CustomerRef><FullName>Acme</FullName></CustomerRef><TxnDate>2024-03-09</TxnDate><RefNumber>E-1</RefNumber>"
+                    + "<LinkedTxn><TxnID>" + invoiceID + "</TxnID><TxnType>Invoice</TxnType><TxnDate>2024-03-20</TxnDate><RefNumber>INV-9</RefNumber><LinkType>QUANTYPE</LinkType><Amount>250.00</Amount></LinkedTxn>"
+                    + "<EstimateLineAdd><Desc>Estimate line</Desc><Amount>250.00</Amount></EstimateLineAdd></EstimateAdd>").Single()["TxnID"].InnerText;
+                DataRow row = window.Export(QBExportType.Estimate).Rows.Cast<DataRow>().Single();
+                Assert.Equal(new[] { estimateID, "2024-03-09", "E-1", "Invoice" }, new[] { row["TxnID"], row["TxnDate"], row["RefNumber"], row["TxnType"] });
+            }
+        }
+
         private static string Invoice(string customer, string date, string refNumber)
         {
             return "<InvoiceAdd><CustomerRef><FullName>" + customer + "</FullName></CustomerRef><TxnDate>" + date + "</TxnDate><RefNumber>" + refNumber
