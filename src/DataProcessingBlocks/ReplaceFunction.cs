@@ -332,10 +332,10 @@ namespace DataProcessingBlocks
                         {
                             if (!textboxFunctionName.Text.Contains("<") && !textboxFunctionName.Text.Contains(">"))
                             {
-                                // Each of these clears comboBoxFunctionName before adding the
-                                // names from its own file. The duplicate-name test below checks
-                                // whatever the list holds after the last call that found and
-                                // loaded its file.
+                                // The list is cleared once, and each of these adds the names
+                                // from its own file, so the duplicate-name test below checks the
+                                // names of all three files.
+                                comboBoxFunctionName.Items.Clear();
                                 FetchConcateFunctionName();
                                 FetchFunctionName();
                                 FetchRightAndLeftName();
@@ -457,6 +457,7 @@ namespace DataProcessingBlocks
                         {
                             if (!textboxFunctionName.Text.Contains("<") && !textboxFunctionName.Text.Contains(">"))
                             {
+                                comboBoxFunctionName.Items.Clear();
                                 FetchConcateFunctionName();
                                 FetchFunctionName();
                                 FetchRightAndLeftName();
@@ -723,6 +724,7 @@ namespace DataProcessingBlocks
                             {
                                 if (!textboxFunctionName.Text.Contains("<") && !textboxFunctionName.Text.Contains(">"))
                                 {
+                                    comboBoxFunctionName.Items.Clear();
                                     FetchConcateFunctionName();
                                     FetchFunctionName();
                                     FetchRightAndLeftName();
@@ -1981,9 +1983,7 @@ namespace DataProcessingBlocks
 
                     XmlDocument doc = new XmlDocument();
                     doc.Load(GetFunctionFilePath().ToString());
-                    // The list is cleared only after the file has loaded. A missing file leaves
-                    // the previous names in place, and a load error leaves them too.
-                    comboBoxFunctionName.Items.Clear();
+                    // The names are added to those already in the list, which the caller clears.
                     XmlNode root = doc.DocumentElement;
                     XmlNodeList functionsNode = doc.GetElementsByTagName("Functions");
                     XmlNodeList functionNode = root.SelectNodes("//Function");
@@ -2030,7 +2030,6 @@ namespace DataProcessingBlocks
 
                     XmlDocument doc = new XmlDocument();
                     doc.Load(GetConcateFunctionFilePath().ToString());
-                    comboBoxFunctionName.Items.Clear();
                     XmlNode root = doc.DocumentElement;
                     XmlNodeList functionsNode = doc.GetElementsByTagName("ConcatenateFunctions");
                     XmlNodeList functionNode = root.SelectNodes("//ConcatenateFunction");
@@ -2077,7 +2076,6 @@ namespace DataProcessingBlocks
 
                     XmlDocument doc = new XmlDocument();
                     doc.Load(GetRightAndLeftFilePath().ToString());
-                    comboBoxFunctionName.Items.Clear();
                     XmlNode root = doc.DocumentElement;
                     XmlNodeList functionsNode = doc.GetElementsByTagName("RightAndLefts");
                     XmlNodeList functionNode = root.SelectNodes("//RightAndLeft");

@@ -80,6 +80,14 @@ namespace TransactionImporter.Tests
                 Assert.NotNull(window.AxisFile("ConcatenateFunction.xml").SelectSingleNode("/ConcatenateFunctions/ConcatenateFunction[Name='Concat " + id + "']/string[expression='{First}&\" \"&{Last}']"));
                 Assert.NotNull(window.AxisFile("RightAndLeft.xml").SelectSingleNode("/RightAndLefts/RightAndLeft[Name='Left " + id + "']/string[expression='LEFT(\"City\",[6])']"));
 
+                // A new function may not take a name already saved, whichever file holds it.
+                MainWindow.Click(screen, "buttonNewFunction");
+                Form again = Application.OpenForms["ReplaceFunction"];
+                ((ComboBox)again.Controls["comboBoxType"]).SelectedIndex = 0;
+                again.Controls["textboxFunctionName"].Text = "Replace " + id;
+                Assert.Equal(new[] { "Function Name already exists." }, MainWindow.AnswerMessageBoxes(() => MainWindow.Click(again, "buttonOk")));
+                again.Close();
+
                 MainWindow.Map(screen, "Name", function: "Concat " + id);
                 MainWindow.Map(screen, "CompanyName", column: "Company", function: "Replace " + id);
                 MainWindow.Map(screen, "BillCity", function: "Left " + id);
