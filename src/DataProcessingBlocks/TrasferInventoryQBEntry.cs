@@ -228,11 +228,11 @@ namespace DataProcessingBlocks
             QBEntryNode = QBEntryNode.Replace("</TransferInventoryLineAddREM>", string.Empty);
             findREElement.InnerXml = QBEntryNode;
             string strrefnumber = string.Empty;
-            foreach (XmlNode DeleteNode in doc.SelectNodes("/QBXML/QBXMLMsgsRq/TransferInventoryModRq/TransferInventoryMod"))
+            foreach (XmlNode DeleteNode in doc.SelectNodes("/QBXML/QBXMLMsgsRq/TransferInventoryAddRq/TransferInventoryAdd"))
             {
                 if (DeleteNode.SelectSingleNode("InventorySiteLocationRef") != null)
                 {
-                    XmlNode DELExistDecliningBalance = doc.SelectSingleNode("/QBXML/QBXMLMsgsRq/TransferInventoryModRq/TransferInventoryMod/InventorySiteLocationRef");
+                    XmlNode DELExistDecliningBalance = doc.SelectSingleNode("/QBXML/QBXMLMsgsRq/TransferInventoryAddRq/TransferInventoryAdd/InventorySiteLocationRef");
                     DELExistDecliningBalance.ParentNode.RemoveChild(DELExistDecliningBalance);
                     DELExistDecliningBalance.RemoveAll();
                 }

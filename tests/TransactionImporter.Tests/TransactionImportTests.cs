@@ -284,11 +284,13 @@ namespace TransactionImporter.Tests
                 Assert.Equal(2, lines.Count);
                 Assert.Equal("Nut", lines[1]["ItemRef"]["FullName"].InnerText);
 
-                // Without a RefNumber column the line still takes its site locations.
-                summary = window.Import(ImportType.TransferInventory, "TxnDate,FromInventorySiteRefFullName,ToInventorySiteRefFullName,ItemRefFullName,QuantityToTransfer,FromInventorySiteLocationRef,ToInventorySiteLocationRef\n2024-03-14,Main,Annex,Bolt,5,Shelf A,Shelf B\n");
+                // Without a RefNumber column the line still takes its site locations; a site
+                // location for the whole transfer is left out of the request, as in a Mod.
+                summary = window.Import(ImportType.TransferInventory, "TxnDate,FromInventorySiteRefFullName,ToInventorySiteRefFullName,ItemRefFullName,QuantityToTransfer,FromInventorySiteLocationRef,ToInventorySiteLocationRef,InventorySiteLocationRef\n2024-03-14,Main,Annex,Bolt,5,Shelf A,Shelf B,Shelf C\n");
                 Assert.StartsWith("1 added, 0 updated, 0 failed", summary);
                 XmlNode line = window.Query("<TransferInventoryQueryRq />").SelectSingleNode("//TransferInventoryRet[TxnDate='2024-03-14']/TransferInventoryLineRet");
                 Assert.Equal("Shelf B", line["ToInventorySiteLocationRef"]["FullName"].InnerText);
+                Assert.Null(line.ParentNode["InventorySiteLocationRef"]);
             }
         }
 
