@@ -2697,7 +2697,9 @@ namespace DataProcessingBlocks
                             {
                                 DateTime BillingHourDate = new DateTime();
 
-                                if (!DateTime.TryParse(dr["EmployeePayrollSickHoursHoursAvailable"].ToString(), out BillingHourDate))
+                                // A value with a dot, such as "8.30", takes the dot rule below; date
+                                // parsing would read it as a date whose time is midnight.
+                                if (dr["EmployeePayrollSickHoursHoursAvailable"].ToString().Contains(".") || !DateTime.TryParse(dr["EmployeePayrollSickHoursHoursAvailable"].ToString(), out BillingHourDate))
                                 {
                                     hoursAvailable = dr["EmployeePayrollSickHoursHoursAvailable"].ToString();
                                     if (hoursAvailable.Contains("PT"))
@@ -2841,7 +2843,7 @@ namespace DataProcessingBlocks
                             {
                                 DateTime BillingHourDate = new DateTime();
 
-                                if (!DateTime.TryParse(dr["EmployeePayrollSickHoursHoursAccrued"].ToString(), out BillingHourDate))
+                                if (dr["EmployeePayrollSickHoursHoursAccrued"].ToString().Contains(".") || !DateTime.TryParse(dr["EmployeePayrollSickHoursHoursAccrued"].ToString(), out BillingHourDate))
                                 {
                                     hoursAccrued = dr["EmployeePayrollSickHoursHoursAccrued"].ToString();
                                     if (hoursAccrued.Contains("PT"))
@@ -2949,7 +2951,7 @@ namespace DataProcessingBlocks
                             {
                                 DateTime BillingHourDate = new DateTime();
 
-                                if (!DateTime.TryParse(dr["EmployeePayrollSickHoursMaximumHours"].ToString(), out BillingHourDate))
+                                if (dr["EmployeePayrollSickHoursMaximumHours"].ToString().Contains(".") || !DateTime.TryParse(dr["EmployeePayrollSickHoursMaximumHours"].ToString(), out BillingHourDate))
                                 {
                                     maximumHours = dr["EmployeePayrollSickHoursMaximumHours"].ToString();
                                     if (maximumHours.Contains("PT"))
@@ -3057,7 +3059,7 @@ namespace DataProcessingBlocks
                             {
                                 DateTime BillingHourDate = new DateTime();
 
-                                if (!DateTime.TryParse(dr["EmployeePayrollSickHoursHoursUsed"].ToString(), out BillingHourDate))
+                                if (dr["EmployeePayrollSickHoursHoursUsed"].ToString().Contains(".") || !DateTime.TryParse(dr["EmployeePayrollSickHoursHoursUsed"].ToString(), out BillingHourDate))
                                 {
                                     hoursUsed = dr["EmployeePayrollSickHoursHoursUsed"].ToString();
                                     if (hoursUsed.Contains("PT"))
@@ -3304,7 +3306,7 @@ namespace DataProcessingBlocks
                             {
                                 DateTime BillingHourDate = new DateTime();
 
-                                if (!DateTime.TryParse(dr["EmployeePayrollVacationHoursHoursAvailable"].ToString(), out BillingHourDate))
+                                if (dr["EmployeePayrollVacationHoursHoursAvailable"].ToString().Contains(".") || !DateTime.TryParse(dr["EmployeePayrollVacationHoursHoursAvailable"].ToString(), out BillingHourDate))
                                 {
                                     hoursAvailable = dr["EmployeePayrollVacationHoursHoursAvailable"].ToString();
                                     if (hoursAvailable.Contains("PT"))
@@ -3426,7 +3428,7 @@ namespace DataProcessingBlocks
                             {
                                 DateTime BillingHourDate = new DateTime();
 
-                                if (!DateTime.TryParse(dr["EmployeePayrollVacationHoursHoursAccrued"].ToString(), out BillingHourDate))
+                                if (dr["EmployeePayrollVacationHoursHoursAccrued"].ToString().Contains(".") || !DateTime.TryParse(dr["EmployeePayrollVacationHoursHoursAccrued"].ToString(), out BillingHourDate))
                                 {
                                     hoursAccrued = dr["EmployeePayrollVacationHoursHoursAccrued"].ToString();
                                     if (hoursAccrued.Contains("PT"))
@@ -3534,7 +3536,7 @@ namespace DataProcessingBlocks
                             {
                                 DateTime BillingHourDate = new DateTime();
 
-                                if (!DateTime.TryParse(dr["EmployeePayrollVacationHoursMaximumHours"].ToString(), out BillingHourDate))
+                                if (dr["EmployeePayrollVacationHoursMaximumHours"].ToString().Contains(".") || !DateTime.TryParse(dr["EmployeePayrollVacationHoursMaximumHours"].ToString(), out BillingHourDate))
                                 {
                                     maximumHours = dr["EmployeePayrollVacationHoursMaximumHours"].ToString();
                                     if (maximumHours.Contains("PT"))
@@ -3642,7 +3644,7 @@ namespace DataProcessingBlocks
                             {
                                 DateTime BillingHourDate = new DateTime();
 
-                                if (!DateTime.TryParse(dr["EmployeePayrollVacationHoursHoursUsed"].ToString(), out BillingHourDate))
+                                if (dr["EmployeePayrollVacationHoursHoursUsed"].ToString().Contains(".") || !DateTime.TryParse(dr["EmployeePayrollVacationHoursHoursUsed"].ToString(), out BillingHourDate))
                                 {
                                     hoursUsed = dr["EmployeePayrollVacationHoursHoursUsed"].ToString();
                                     if (hoursUsed.Contains("PT"))

@@ -52,11 +52,13 @@ namespace TransactionImporter.Tests
         {
             using (MainWindow window = new MainWindow())
             {
-                string summary = window.Import(ImportType.Employee, "FirstName,LastName,EmployeeCity,Gender\nAnna,Berg,Oslo,female\n");
+                string summary = window.Import(ImportType.Employee, "FirstName,LastName,EmployeeCity,Gender,EmployeePayrollSickHoursHoursAvailable\nAnna,Berg,Oslo,female,8.30\n");
                 Assert.StartsWith("1 added, 0 updated, 0 failed", summary);
                 XmlNode employee = One(window, "<EmployeeQueryRq><FullName>Anna Berg</FullName></EmployeeQueryRq>", "EmployeeRet");
                 Assert.Equal("Oslo", employee["EmployeeAddress"]["City"].InnerText);
                 Assert.Equal("Female", employee["Gender"].InnerText);
+                // Hours with a dot are hours and minutes, not a date.
+                Assert.Equal("PT8H30M", employee["EmployeePayrollInfo"]["SickHours"]["HoursAvailable"].InnerText);
             }
         }
 
