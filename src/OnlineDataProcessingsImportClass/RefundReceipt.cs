@@ -574,12 +574,12 @@ namespace OnlineDataProcessingsImportClass
                                     if (ClsRef.Name != null)
                                     {
                                         privID = string.Empty;
-                                        // Class names are looked up through the item query, and
+                                        // Class names are looked up through the class query, and
                                         // the id of the last match becomes the class reference
                                         // value.
-                                        foreach (Intuit.Ipp.Data.Item itm in await DataProcessingBlocks.CommonUtilities.GetItemExistsInOnlineQBO(ClsRef.Name.Trim()))
+                                        foreach (Intuit.Ipp.Data.Class cls in await DataProcessingBlocks.CommonUtilities.GetClassExistsInOnlineQBO(ClsRef.Name.Trim()))
                                         {
-                                            privID = itm.Id;
+                                            privID = cls.Id;
                                         }
                                         lineSalesItemLineDetail.ClassRef = new Intuit.Ipp.Data.ReferenceType()
                                         {
@@ -911,9 +911,9 @@ namespace OnlineDataProcessingsImportClass
                                     if (!string.IsNullOrEmpty(ClsRef.Name))
                                     {
                                         privID = string.Empty;
-                                        foreach (Intuit.Ipp.Data.Item itm in await DataProcessingBlocks.CommonUtilities.GetItemExistsInOnlineQBO(ClsRef.Name.Trim()))
+                                        foreach (Intuit.Ipp.Data.Class cls in await DataProcessingBlocks.CommonUtilities.GetClassExistsInOnlineQBO(ClsRef.Name.Trim()))
                                         {
-                                            privID = itm.Id;
+                                            privID = cls.Id;
                                         }
                                         lineSalesItemLineDetail.ClassRef = new Intuit.Ipp.Data.ReferenceType()
                                         {
@@ -1244,8 +1244,7 @@ namespace OnlineDataProcessingsImportClass
                             RefShipAddr.Line3 = custShipAddr_soitem.ShipLine3;
                             RefShipAddr.City = custShipAddr_soitem.ShipCity;
                             RefShipAddr.Country = custShipAddr_soitem.ShipCountry;
-                            // The country subdivision code is taken from ShipLine3.
-                            RefShipAddr.CountrySubDivisionCode = custShipAddr_soitem.ShipLine3;
+                            RefShipAddr.CountrySubDivisionCode = custShipAddr_soitem.ShipCountrySubDivisionCode;
                             RefShipAddr.PostalCode = custShipAddr_soitem.ShipPostalCode;
                             RefShipAddr.Note = custShipAddr_soitem.ShipNote;
                             RefShipAddr.Line4 = custShipAddr_soitem.ShipLine4;
@@ -1262,9 +1261,9 @@ namespace OnlineDataProcessingsImportClass
                     privID = string.Empty;
                     if (ClsRef.Name != null)
                     {
-                        foreach (Intuit.Ipp.Data.Item itm in await DataProcessingBlocks.CommonUtilities.GetItemExistsInOnlineQBO(ClsRef.Name.Trim()))
+                        foreach (Intuit.Ipp.Data.Class cls in await DataProcessingBlocks.CommonUtilities.GetClassExistsInOnlineQBO(ClsRef.Name.Trim()))
                         {
-                            privID = itm.Id;
+                            privID = cls.Id;
                         }
                         addedRefundReceipt1.ClassRef = new Intuit.Ipp.Data.ReferenceType()
                         {
@@ -1706,9 +1705,9 @@ namespace OnlineDataProcessingsImportClass
                                     if (ClsRef.Name != null)
                                     {
                                         string strClassURL = string.Empty;
-                                        foreach (Intuit.Ipp.Data.Item itm in await DataProcessingBlocks.CommonUtilities.GetItemExistsInOnlineQBO(ClsRef.Name.Trim()))
+                                        foreach (Intuit.Ipp.Data.Class cls in await DataProcessingBlocks.CommonUtilities.GetClassExistsInOnlineQBO(ClsRef.Name.Trim()))
                                         {
-                                            strClassURL = itm.Id;
+                                            strClassURL = cls.Id;
                                         }
                                         lineSalesItemLineDetail.ClassRef = new Intuit.Ipp.Data.ReferenceType()
                                         {
@@ -2001,9 +2000,9 @@ namespace OnlineDataProcessingsImportClass
                                     if (!string.IsNullOrEmpty(ClsRef.Name))
                                     {
                                         string strClassID = string.Empty;
-                                        foreach (Intuit.Ipp.Data.Item itm in await DataProcessingBlocks.CommonUtilities.GetItemExistsInOnlineQBO(ClsRef.Name.Trim()))
+                                        foreach (Intuit.Ipp.Data.Class cls in await DataProcessingBlocks.CommonUtilities.GetClassExistsInOnlineQBO(ClsRef.Name.Trim()))
                                         {
-                                            strClassID = itm.Id;
+                                            strClassID = cls.Id;
                                         }
                                         lineSalesItemLineDetail.ClassRef = new Intuit.Ipp.Data.ReferenceType()
                                         {
@@ -2323,8 +2322,7 @@ namespace OnlineDataProcessingsImportClass
                             shpAddr.Line3 = custShipAddr_soitem.ShipLine3;
                             shpAddr.City = custShipAddr_soitem.ShipCity;
                             shpAddr.Country = custShipAddr_soitem.ShipCountry;
-                            // CountrySubDivisionCode is filled from ShipLine3.
-                            shpAddr.CountrySubDivisionCode = custShipAddr_soitem.ShipLine3;
+                            shpAddr.CountrySubDivisionCode = custShipAddr_soitem.ShipCountrySubDivisionCode;
                             shpAddr.PostalCode = custShipAddr_soitem.ShipPostalCode;
                             shpAddr.Note = custShipAddr_soitem.ShipNote;
                             shpAddr.Line4 = custShipAddr_soitem.ShipLine4;
@@ -2341,9 +2339,9 @@ namespace OnlineDataProcessingsImportClass
                     string strClsRef = string.Empty;
                     if (ClsRef.Name != null)
                     {
-                        foreach (Intuit.Ipp.Data.Item itm in await DataProcessingBlocks.CommonUtilities.GetItemExistsInOnlineQBO(ClsRef.Name.Trim()))
+                        foreach (Intuit.Ipp.Data.Class cls in await DataProcessingBlocks.CommonUtilities.GetClassExistsInOnlineQBO(ClsRef.Name.Trim()))
                         {
-                            strClsRef = itm.Id;
+                            strClsRef = cls.Id;
                         }
                         addedRefundReceipt2.ClassRef = new Intuit.Ipp.Data.ReferenceType()
                         {

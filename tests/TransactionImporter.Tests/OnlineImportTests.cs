@@ -201,6 +201,15 @@ namespace TransactionImporter.Tests
                 summary = window.ImportOnline(OnlineImportType.RefundReceipt, "DocNumber,TxnDate,CustomerFullyQualifiedName,DepositToAccountRef,LineSalesItemRefName,SKU,LineAmount\nR-2,2026-03-02,Ann Lee,Checking,Widget,,10\nR-2,2026-03-02,Ann Lee,Checking,,W-100,5\n");
                 Assert.StartsWith("1 added", summary);
                 Assert.Equal(new[] { 10m, 5m }, window.QueryOnline<RefundReceipt>("select * from RefundReceipt where DocNumber = 'R-2'").Single().Line.Select(l => l.Amount));
+
+                // The ship address keeps its state, and classes are found by their names.
+                Class east = window.AddOnline(new Class { Name = "East" });
+                summary = window.ImportOnline(OnlineImportType.RefundReceipt, "DocNumber,TxnDate,CustomerFullyQualifiedName,DepositToAccountRef,LineSalesItemRefName,LineAmount,ShipAddrLine1,ShipAddrSubDivisionCode,ClassRef,LineSalesItemClassRef\nR-3,2026-03-03,Ann Lee,Checking,Widget,10,1 Main St,CA,East,East\n");
+                Assert.StartsWith("1 added", summary);
+                receipt = window.QueryOnline<RefundReceipt>("select * from RefundReceipt where DocNumber = 'R-3'").Single();
+                Assert.Equal("CA", receipt.ShipAddr.CountrySubDivisionCode);
+                Assert.Equal(east.Id, receipt.ClassRef.Value);
+                Assert.Equal(east.Id, ((SalesItemLineDetail)receipt.Line[0].AnyIntuitObject).ClassRef.Value);
             }
         }
     
