@@ -355,8 +355,10 @@ namespace DataProcessingBlocks
                                         // Called without a name, so AddOrEditReplaceFunction
                                         // appends a new function.
                                         AddOrEditReplaceFunction();
-                                        incomplete = 0;
-                                        CloseFormWithSuccess();
+                                        if (incomplete == 0)
+                                        {
+                                            CloseFormWithSuccess();
+                                        }
                                     }
                                     else
                                     {
@@ -409,8 +411,10 @@ namespace DataProcessingBlocks
                                 // Passing the selected name makes AddOrEditReplaceFunction rewrite
                                 // that function instead of appending one.
                                 AddOrEditReplaceFunction(comboBoxFunctionName.SelectedItem.ToString());
-                                incomplete = 0;
-                                CloseFormWithSuccess();
+                                if (incomplete == 0)
+                                {
+                                    CloseFormWithSuccess();
+                                }
                             }
                             else
                             {
@@ -676,7 +680,10 @@ namespace DataProcessingBlocks
                     if (flagNewEdit == 0 && incomplete == -1)
                     {
                         AddNewOrEditConcateFunction();
-                        CloseFormWithSuccess();
+                        if (incomplete == 0)
+                        {
+                            CloseFormWithSuccess();
+                        }
                     }
                     else if (flagNewEdit == 1 && incomplete == -1)
                     {
@@ -684,7 +691,10 @@ namespace DataProcessingBlocks
                         // AddNewOrEditConcateFunction writes only this value into the stored
                         // function.
                         AddNewOrEditConcateFunction(comboBoxFunctionName.SelectedItem.ToString(), Expression);
-                        CloseFormWithSuccess();
+                        if (incomplete == 0)
+                        {
+                            CloseFormWithSuccess();
+                        }
                     }
                 }
 
@@ -903,10 +913,10 @@ namespace DataProcessingBlocks
 
                                                 // Here the rule is reversed: the number of lengths
                                                 // may fall short of the number of quoted column
-                                                // names by at most one. 3 names with 1 length fail,
-                                                // 2 names with 1 length pass, and 1 name with no
-                                                // length passes.
-                                                if (tOrderno.Count < tEle.Count && tOrderno.Count != tEle.Count - 1)    //no text for last() = tOrderno.Count+0 = tEle.Count+1 
+                                                // names by at most one, but there must be one. 3
+                                                // names with 1 length fail, 2 names with 1 length
+                                                // pass, and 1 name with no length fails.
+                                                if (tOrderno.Count == 0 || (tOrderno.Count < tEle.Count && tOrderno.Count != tEle.Count - 1))    //no text for last() = tOrderno.Count+0 = tEle.Count+1 
                                                 {
                                                     incomplete = 2;
                                                     closeForm = false;
@@ -1120,7 +1130,7 @@ namespace DataProcessingBlocks
                                     }
 
 
-                                    if (tOrderno.Count < tEle.Count && tOrderno.Count != tEle.Count - 1)    //no text for last() = tOrderno.Count+0 = tEle.Count+1 
+                                    if (tOrderno.Count == 0 || (tOrderno.Count < tEle.Count && tOrderno.Count != tEle.Count - 1))    //no text for last() = tOrderno.Count+0 = tEle.Count+1 
                                     {
                                         incomplete = 2;
                                         closeForm = false;
@@ -1186,15 +1196,20 @@ namespace DataProcessingBlocks
                     if (flagNewEdit == 0 && incomplete == -1)
                     {
                         AddNewOrEditRightandLeftFunction();
-                        CloseFormWithSuccess();
+                        if (incomplete == 0)
+                        {
+                            CloseFormWithSuccess();
+                        }
                     }
                     else if (flagNewEdit == 1 && incomplete == -1)
                     {
                         // passedString is the expression as typed, before the parsing above
                         // stripped words and parentheses.
                         AddNewOrEditRightandLeftFunction(comboBoxFunctionName.SelectedItem.ToString(), passedString);
-
-                        CloseFormWithSuccess();
+                        if (incomplete == 0)
+                        {
+                            CloseFormWithSuccess();
+                        }
                     }
                 }
             }
@@ -1558,7 +1573,7 @@ namespace DataProcessingBlocks
             {
                 return Preview = incorrectExpression;
             }
-            if (tOrderno.Count < tEle.Count && tOrderno.Count != tEle.Count - 1)    //no text for last() = tOrderno.Count+0 = tEle.Count+1 
+            if (tOrderno.Count == 0 || (tOrderno.Count < tEle.Count && tOrderno.Count != tEle.Count - 1))    //no text for last() = tOrderno.Count+0 = tEle.Count+1 
             {
                 return Preview = incorrectExpression;
             }
@@ -1582,8 +1597,7 @@ namespace DataProcessingBlocks
                 int index = mappingColumns.IndexOf(tEle[i]);
                 Preview = previewColList[index - 1];
                 // tOrderno holds only digits, so "0004" gives 4. A value above int.MaxValue throws
-                // OverflowException, and with no length part, tOrderno[0] throws; neither is
-                // caught in this method.
+                // OverflowException, which is not caught in this method.
                 int len = Convert.ToInt32(tOrderno[i]);
                 // With sample "ABCDEFG" and length 3, LEFT gives "ABC" and RIGHT gives "EFG"
                 // (Substring(7 - 3)). A length of 0 gives an empty preview. A length above 7

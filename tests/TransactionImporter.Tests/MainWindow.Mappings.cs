@@ -68,7 +68,7 @@ namespace TransactionImporter.Tests
         /// <summary>
         /// Types text into a cell of the first row, as a user does, ending the edit.
         /// </summary>
-        private static void TypeInto(DataGridView grid, int column, string text)
+        public static void TypeInto(DataGridView grid, int column, string text)
         {
             grid.CurrentCell = grid.Rows[0].Cells[column];
             grid.BeginEdit(true);

@@ -88,6 +88,39 @@ namespace TransactionImporter.Tests
                 Assert.Equal(new[] { "Function Name already exists." }, MainWindow.AnswerMessageBoxes(() => MainWindow.Click(again, "buttonOk")));
                 again.Close();
 
+                // A LEFT or RIGHT expression needs a length.
+                MainWindow.Click(screen, "buttonNewFunction");
+                Form left = Application.OpenForms["ReplaceFunction"];
+                ((ComboBox)left.Controls["comboBoxType"]).SelectedIndex = 2;
+                left.Controls["textboxFunctionName"].Text = "No length " + id;
+                DataGridView grid = (DataGridView)left.Controls.Find("dataGridViewFunction", true).Single();
+                MainWindow.TypeInto(grid, 0, "LEFT(\"City\")");
+                Assert.Equal("Invalid Expression", grid.Rows[0].Cells[1].Value);
+                Assert.Equal(new[] { "Invalid expression please try with correct syntax" }, MainWindow.AnswerMessageBoxes(() => MainWindow.Click(left, "buttonOk")));
+                left.Close();
+
+                // A function that cannot be saved keeps its screen open.
+                MainWindow.Click(screen, "buttonNewFunction");
+                Form unsaved = Application.OpenForms["ReplaceFunction"];
+                unsaved.Controls["textboxFunctionName"].Text = "Unsaved " + id;
+                grid = (DataGridView)unsaved.Controls.Find("dataGridViewFunction", true).Single();
+                MainWindow.TypeInto(grid, 0, "Inc");
+                MainWindow.TypeInto(grid, 1, "Incorporated");
+                string file = System.IO.Path.Combine(Constants.xpmsgPath, "Axis", "Function.xml");
+                System.IO.File.Move(file, file + ".saved");
+                System.IO.Directory.CreateDirectory(file);
+                try
+                {
+                    MainWindow.AnswerMessageBoxes(() => MainWindow.Click(unsaved, "buttonOk"));
+                    Assert.False(unsaved.IsDisposed);
+                }
+                finally
+                {
+                    System.IO.Directory.Delete(file);
+                    System.IO.File.Move(file + ".saved", file);
+                }
+                unsaved.Close();
+
                 MainWindow.Map(screen, "Name", function: "Concat " + id);
                 MainWindow.Map(screen, "CompanyName", column: "Company", function: "Replace " + id);
                 MainWindow.Map(screen, "BillCity", function: "Left " + id);
