@@ -498,10 +498,10 @@ namespace Streams
                    {
                        // Only the first selected name is resolved. Its customer ListIDs are each
                        // added as a CustomerListID element, and then the outer loop stops. If that
-                       // name has no IDs, no customer filter is added.
+                       // name has no IDs, nothing is sent and no sales are returned.
                        List<string> custIdLists = GetCustomerListIdFromQBPOS(QBFileName, TransTypeReq, custTypeName.ToString());
                        if (custIdLists.Count <= 0)
-                           break;
+                           return string.Empty;
 
                        foreach (string name in custIdLists)
                        {

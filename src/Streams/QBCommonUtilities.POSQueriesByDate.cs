@@ -262,11 +262,11 @@ namespace Streams
                     foreach (string dr in comp)
                     {
                         // The unconditional break below means only the first company in comp is
-                        // looked up. If it has no customer IDs, no customer filter is added and
-                        // the query is not narrowed.
+                        // looked up. If it has no customer IDs, nothing is sent and no sales are
+                        // returned.
                         System.Collections.Generic.List<string> cID = QBCommonUtilities.GetCustomerListIdFromQBPOS(QBFileName, TransTypeReq, dr.ToString());
                         if (cID.Count <= 0)
-                            break;
+                            return string.Empty;
                         else
                         {
                             foreach (string id in cID)

@@ -19,7 +19,7 @@ namespace Streams
         /// <summary>
         /// Builds and sends a sales query filtered by the customers of the first selected company
         /// and by transaction date. It returns the raw response text, or an empty string if the
-        /// processor returned nothing.
+        /// processor returned nothing or that company matches no customer.
         /// </summary>
         public static string GetSalesOrderFromQuickBookPOSByDate(string TransTypeReq, string QBFileName, DateTime FromDate, DateTime ToDate, List<string> companyName)
         {
@@ -77,6 +77,11 @@ namespace Streams
                                 oXmlNFilter.InnerText = customerId;
                                 oXmlMainELement.AppendChild(oXmlNFilter);
                             }
+                        }
+                        else
+                        {
+                            // A name that matches no customer has no sales.
+                            return string.Empty;
                         }
                         // The break means only the first selected name is ever resolved. Any
                         // further names are ignored.
@@ -636,8 +641,13 @@ namespace Streams
                                 oXmlMainELement.AppendChild(oXmlNFilter);
                             }
                         }
-                        // Only the first name is looked up. If it matches no customer, no
-                        // CustomerListID is added and the sales query goes out unfiltered.
+                        else
+                        {
+                            // A name that matches no customer has no sales.
+                            return string.Empty;
+                        }
+                        // Only the first name is looked up. If it matches no customer, nothing
+                        // is sent and no sales are returned.
                         break;
                     }
                 }

@@ -668,8 +668,8 @@ namespace Streams
                 //Filtering Cusomters in the Query
                 if (TransTypeReq == "SalesOrderQueryRq" || TransTypeReq == "SalesReceiptQueryRq")
                 {
-                    // Only the first company name is looked up. The loop breaks after it whether
-                    // or not customer ids were found.
+                    // Only the first company name is looked up; with no customer ids found,
+                    // nothing is sent.
                     foreach (string companyname in cMPList)
                     {
                         // Every list id returned for that company is added as a separate
@@ -690,7 +690,8 @@ namespace Streams
                         }
                         else
                         {
-                            break;
+                            // A name that matches no customer has no sales.
+                            return string.Empty;
                         }
                     }
                 }

@@ -39,5 +39,20 @@ namespace TransactionImporter.Tests
                 Assert.NotEqual("Error", window.QueryPOS("<EmployeeQueryRq requestID=\"1\" />").SelectSingleNode("/QBPOSXML/QBPOSXMLMsgsRs/EmployeeQueryRs/@statusSeverity").Value);
             }
         }
+
+        [Fact]
+        public void SalesReceiptsOfANameThatMatchesNoCustomerAreNone()
+        {
+            using (MainWindow window = new MainWindow(pointOfSale: true))
+            {
+                window.QueryPOS("<SalesReceiptAddRq><SalesReceiptAdd><TxnDate>" + System.DateTime.Today.ToString("yyyy-MM-dd") + "</TxnDate><SalesReceiptItemAdd><ListID>80000001-1</ListID><Qty>1</Qty></SalesReceiptItemAdd></SalesReceiptAdd></SalesReceiptAddRq>");
+                Assert.Single(window.Export(POSExportType.SalesReceipt, QBExportFilter.TransactionDate).Rows);
+                foreach (QBExportFilter filter in new[] { QBExportFilter.TransactionDate, QBExportFilter.All })
+                {
+                    DataTable table = window.Export(POSExportType.SalesReceipt, filter, entities: "Nobody");
+                    Assert.True(table == null || table.Rows.Count == 0);
+                }
+            }
+        }
     }
 }
