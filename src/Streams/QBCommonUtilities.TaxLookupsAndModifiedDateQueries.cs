@@ -121,7 +121,7 @@ namespace Streams
             ItemListQueryRq.AppendChild(NameFilterReq);
             System.Xml.XmlElement MatchCriterionReq = inputXMLDoc.CreateElement("MatchCriterion");
             // Contains matches anywhere in the name, not only at the start. For example "VAT"
-            // matches both "VAT" and "Reduced VAT".
+            // matches both "VAT" and "Reduced VAT"; the reply is read for "VAT" alone.
             MatchCriterionReq.InnerText = "Contains";
             NameFilterReq.AppendChild(MatchCriterionReq);
             System.Xml.XmlElement NameReq = inputXMLDoc.CreateElement("Name");
@@ -158,6 +158,10 @@ namespace Streams
                 outputXMLDocFinal.LoadXml(resp);
                 foreach (XmlNode oNode in outputXMLDocFinal.GetElementsByTagName("ItemSalesTaxRet"))
                 {
+                    if (!oNode["Name"].InnerText.Equals(name, StringComparison.OrdinalIgnoreCase))
+                    {
+                        continue;
+                    }
                     foreach (XmlNode oNode1 in oNode.ChildNodes)
                     {
                         if (oNode1.Name.Equals("TaxRate"))
