@@ -354,8 +354,11 @@ namespace Streams
                             {
                                 XmlElement ReportAccountFilter = xmldoc.CreateElement("ReportAccountFilter");
                                 innerElement.AppendChild(ReportAccountFilter);
-                                XmlElement ReportAccountFilterType = xmldoc.CreateElement("FullName");
-                                ReportAccountFilter.AppendChild(ReportAccountFilterType).InnerText = AccountTypeFilterValue.ToString();
+                                foreach (string account in AccountTypeFilterValue)
+                                {
+                                    XmlElement ReportAccountFilterType = xmldoc.CreateElement("FullName");
+                                    ReportAccountFilter.AppendChild(ReportAccountFilterType).InnerText = account;
+                                }
                             }
                             break;
                         }
@@ -843,6 +846,7 @@ namespace Streams
             }
             catch (Exception ex)
             {
+                CommonUtilities.GetInstance().writeInvoiceErrorLog("\r\nGetListByTxnIDAndListIDFromQuickBook_QBRequestProcessor " + ex.Message + "\r\n" + ex.StackTrace);
             }
 
 
@@ -917,8 +921,8 @@ namespace Streams
             {
 
             }
-            // An empty string means nothing was received or sending failed. The silent catches do
-            // not tell these two cases apart.
+            // An empty string means nothing was received or sending failed; a failed send is
+            // written to the error log.
             return Resp;
 
 
