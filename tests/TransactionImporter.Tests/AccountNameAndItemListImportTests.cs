@@ -133,6 +133,25 @@ namespace TransactionImporter.Tests
                 // A blank IsActive cell is left out without a dialog.
                 Assert.StartsWith("1 added", window.Import(ImportType.ItemOtherCharge, "Name,IsActive\nHandling,\n"));
                 Assert.Empty(window.Dialogs);
+
+                // In a UK company with gross prices, a tax-included price is made net at the rate
+                // of the code's own sales tax item, not of another whose name holds it.
+                System.IO.File.WriteAllText(window.CompanyFile, "<QBCompany CompanyName=\"UK\" Country=\"UK\" NextID=\"1\" NextTxnNumber=\"1\" />");
+                window.Form.OpenCompanyFile(window.CompanyFile);
+                window.Have("Account", "Sales");
+                window.Add("<ItemSalesTaxAdd><Name>VAT</Name><TaxRate>20</TaxRate></ItemSalesTaxAdd>", "<ItemSalesTaxAdd><Name>VAT reduced</Name><TaxRate>5</TaxRate></ItemSalesTaxAdd>",
+                    "<SalesTaxCodeAdd><Name>S</Name><ItemSalesTaxRef><FullName>VAT</FullName></ItemSalesTaxRef></SalesTaxCodeAdd>");
+                string settings = DataProcessingBlocks.DefaultAccountSettings.SettingsFilePath;
+                System.IO.File.WriteAllText(settings, "<DefaultAccountSettings><GrossToNet>1</GrossToNet></DefaultAccountSettings>");
+                try
+                {
+                    Assert.StartsWith("1 added", window.Import(ImportType.ItemOtherCharge, "Name,SalesOrPurchasePrice,SalesOrPurchaseAccountFullName,SalesTaxCodeFullName,IsTaxInclude\nPostage,120,Sales,S,true\n"));
+                }
+                finally
+                {
+                    System.IO.File.Delete(settings);
+                }
+                Assert.Equal("100", One(window, "<ItemOtherChargeQueryRq><FullName>Postage</FullName></ItemOtherChargeQueryRq>", "ItemOtherChargeRet")["SalesOrPurchase"]["Price"].InnerText);
             }
         }
 
