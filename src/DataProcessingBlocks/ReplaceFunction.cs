@@ -355,10 +355,7 @@ namespace DataProcessingBlocks
                                         // Called without a name, so AddOrEditReplaceFunction
                                         // appends a new function.
                                         AddOrEditReplaceFunction();
-                                        if (incomplete == 0)
-                                        {
-                                            CloseFormWithSuccess();
-                                        }
+                                        CloseFormWithSuccess();
                                     }
                                     else
                                     {
@@ -411,10 +408,7 @@ namespace DataProcessingBlocks
                                 // Passing the selected name makes AddOrEditReplaceFunction rewrite
                                 // that function instead of appending one.
                                 AddOrEditReplaceFunction(comboBoxFunctionName.SelectedItem.ToString());
-                                if (incomplete == 0)
-                                {
-                                    CloseFormWithSuccess();
-                                }
+                                CloseFormWithSuccess();
                             }
                             else
                             {
@@ -680,10 +674,7 @@ namespace DataProcessingBlocks
                     if (flagNewEdit == 0 && incomplete == -1)
                     {
                         AddNewOrEditConcateFunction();
-                        if (incomplete == 0)
-                        {
-                            CloseFormWithSuccess();
-                        }
+                        CloseFormWithSuccess();
                     }
                     else if (flagNewEdit == 1 && incomplete == -1)
                     {
@@ -691,10 +682,7 @@ namespace DataProcessingBlocks
                         // AddNewOrEditConcateFunction writes only this value into the stored
                         // function.
                         AddNewOrEditConcateFunction(comboBoxFunctionName.SelectedItem.ToString(), Expression);
-                        if (incomplete == 0)
-                        {
-                            CloseFormWithSuccess();
-                        }
+                        CloseFormWithSuccess();
                     }
                 }
 
@@ -1196,20 +1184,14 @@ namespace DataProcessingBlocks
                     if (flagNewEdit == 0 && incomplete == -1)
                     {
                         AddNewOrEditRightandLeftFunction();
-                        if (incomplete == 0)
-                        {
-                            CloseFormWithSuccess();
-                        }
+                        CloseFormWithSuccess();
                     }
                     else if (flagNewEdit == 1 && incomplete == -1)
                     {
                         // passedString is the expression as typed, before the parsing above
                         // stripped words and parentheses.
                         AddNewOrEditRightandLeftFunction(comboBoxFunctionName.SelectedItem.ToString(), passedString);
-                        if (incomplete == 0)
-                        {
-                            CloseFormWithSuccess();
-                        }
+                        CloseFormWithSuccess();
                     }
                 }
             }
@@ -1226,6 +1208,11 @@ namespace DataProcessingBlocks
 
         private void CloseFormWithSuccess()
         {
+            // A save that failed has set incomplete to 1; the screen then stays open.
+            if (incomplete != 0)
+            {
+                return;
+            }
             // DialogResult is set first so a caller using ShowDialog sees OK; Close also ends a
             // form shown without ShowDialog.
             this.DialogResult = DialogResult.OK;
